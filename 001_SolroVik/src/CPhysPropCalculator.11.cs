@@ -1,0 +1,58 @@
+namespace SolroVik
+{
+	public partial class CPhysPropCalculator
+	{
+		/// <summary>
+		/// Returns the liquid density of FluidName at the state CalcProp sets from InpCode and the
+		/// inputs, in the units named by Units.
+		/// </summary>
+		private object LiquidDensity(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, dynamic Prop2 = null, double Prop3 = -1E+35)
+		{
+			dynamic Result = null;
+			double tempD_B_T = -1E+35;
+			int tempD_B_T2 = -999;
+			string Lcode = InpCode;
+			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
+			// Result is still null here, so an early return after an input error gives back
+			// whatever CheckCalcPropError leaves it as.
+			dynamic Needinput = CheckCalcPropError(Result, ierr);
+			if (Needinput == true)
+			{
+				return Result;
+			}
+
+			tempD_B_T2 = CASRDecl.v_B_T(FluidName, Prop1, ref tempD_B_T);
+			// Density is taken as the reciprocal of the value v_B_T fills in.
+			if (CheckASRPoutput(ref Result, 1.0/tempD_B_T, tempD_B_T2))
+			{
+				Result = ConvertUnits("-D", Units, FluidName, Result, 0);
+			}
+
+			return Result;
+		}
+
+		private object VaporDensity(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, dynamic Prop2 = null, double Prop3 = -1E+35)
+		{
+			dynamic Result = null;
+			double tempD_B_T = -1E+35;
+			int tempD_B_T2 = -999;
+			string Lcode = InpCode;
+			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
+			dynamic Needinput = CheckCalcPropError(Result, ierr);
+			if (Needinput == true)
+			{
+				return Result;
+			}
+
+			tempD_B_T2 = CASRDecl.v_D_T(FluidName, Prop1, ref tempD_B_T);
+			// Same reciprocal step as the liquid path, using the v_D_T value.
+			if (CheckASRPoutput(ref Result, 1.0/tempD_B_T, tempD_B_T2))
+			{
+				Result = ConvertUnits("-D", Units, FluidName, Result, 0);
+			}
+
+			return Result;
+		}
+	}
+
+}

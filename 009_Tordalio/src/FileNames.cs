@@ -1,0 +1,10 @@
+namespace Tordalio
+{
+    public static class FileNames
+    {
+        /// <summary>
+        /// File name without an extension.
+        /// </summary>
+        public const string DefaultExcelName = "results";
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tordalio
+{
+    /// <summary>
+    /// Kind of button: an info popup or tutorial playback.
+    /// </summary>
+    public enum UILogicButtonType
+    {
+        InfoButton,
+        PlayButton
+    };
+}

@@ -1,0 +1,13 @@
+namespace Tordalio
+{
+	/// <summary>
+	/// Compressor configuration; the CO2 kinds are for subcritical and transcritical use.
+	/// </summary>
+	public enum enComprKind
+	{
+		Single = 0,
+		Tandem = 1,
+		VELVORA_CO2Sub = 2,
+        VELVORA_CO2Trans = 3
+    };
+}

@@ -1,0 +1,41 @@
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Tordalio.Selection.Platform.Abstractions.PostProcessor;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Domain.Models;
+using Domain.Results;
+
+namespace Tordalio.Selection.Platform.PostProcessor;
+
+public abstract class BasePostProcessor : IPostProcessor
+{
+    /// <summary>
+    /// Runs one task per operator/report pair concurrently; Task.WhenAll keeps the results in input
+    /// order, so index i of the result matches index i of the input.
+    /// </summary>
+    public async Task<IList<Result<ISystemReport>>> PostProcess(IList<(IOperator Operator, Result<ISystemReport> Report)> operatorReportPairs, ISearchFocus searchFocus)
+    {
+        return await Task.WhenAll(operatorReportPairs.Select(async pair =>
+        {
+            // Failed reports pass through unchanged so one failing operator does not stop the
+            // others.
+            if (pair.Report.IsFailure)
+            {
+                return pair.Report;
+            }
+            
+            var apiInput = pair.Report.Value.APIinput;
+            // Regulation is adjusted only in target-capacity mode and never for UFD inverters;
+            // every other report is returned as calculated.
+            if (apiInput.CalculationConfig.CalculationMode == CalculationMode.TargetCapacity &&
+                apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.UFD)
+            {
+                return await AdjustCapacityRegulationToMatchCapacityRequest(pair.Report.Value, pair.Operator, searchFocus);
+            }
+            
+            return pair.Report;
+        }));
+    }
+    
+    protected abstract Task<Result<ISystemReport>> AdjustCapacityRegulationToMatchCapacityRequest(ISystemReport report, Abstractions.Operator.IOperator op, ISearchFocus searchFocus);
+}

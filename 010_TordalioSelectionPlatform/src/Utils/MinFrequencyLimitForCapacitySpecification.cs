@@ -1,0 +1,20 @@
+using Domain.Models;
+using Tordalio.Selection.Platform.Services;
+using Tordalio.Selection.Platform.Operator;
+
+namespace Tordalio.Selection.Platform.Utils;
+
+public static class MinFrequencyLimitForCapacitySpecification
+{
+    /// <summary>
+    /// Minimum frequency in Hz used for capacity specification; an inverter type of Without gives
+    /// no lower bound.
+    /// </summary>
+    public static int GetMinFrequencyLimit(FrequencyInverterType frequencyInverterType) => frequencyInverterType switch
+    {
+        FrequencyInverterType.With => 40,
+        FrequencyInverterType.IHM => 55,
+        FrequencyInverterType.Without => 0,
+        _ => throw new NotImplementedException($"Frequency inverter type {frequencyInverterType} is not supported.")
+    };
+}

@@ -1,0 +1,11 @@
+using Tordalio.Selection.Platform.Inputs;
+
+namespace Tordalio.Selection.Platform.VELVORA.Inputs;
+/// <summary>
+/// Handles the input passed for the API for the VELVORA selection
+/// </summary>
+public record HHKAPIInput : APIinput
+{
+
+
+}

@@ -1,0 +1,11 @@
+namespace API.DTOs
+{
+    public class DisclaimerDto
+    {
+        public string Heading1 { get; set; }
+        public List<string> DisclaimerContent1 { get; set; }
+        public string Heading2 { get; set; }
+        public List<string> DisclaimerContent2 { get; set; }
+        public List<string> DisclaimerFooterContent { get; set; }
+    }
+}

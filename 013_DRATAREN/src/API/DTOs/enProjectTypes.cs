@@ -1,0 +1,9 @@
+namespace API.DTOs
+{
+    public enum enProjectTypes
+    {
+        winsw = 0,
+        best,
+        bestxp
+    }
+}
