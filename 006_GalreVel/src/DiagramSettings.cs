@@ -7,7 +7,12 @@ namespace GalreVel
    using System.Runtime.Serialization;
    using System.Runtime.Serialization.Formatters.Binary;
 
+   // Fonts write their style and unit as objects and markers hold bitmaps; the DataContract copy
+   // (Utils.DeepClone) must know these types.
    [Serializable]
+   [KnownType(typeof(FontStyle))]
+   [KnownType(typeof(GraphicsUnit))]
+   [KnownType(typeof(Bitmap))]
    public class LimitDiagramSettings
    {
       DiagramTheme style = new DiagramTheme();
@@ -28,7 +33,7 @@ namespace GalreVel
       Color colorSetPoint = Color.Red;
       float sizeSetPoint = 10.0f;
       readonly List<EditPoint> editPoints = new List<EditPoint>();
-      System.Windows.Forms.Padding padding = new System.Windows.Forms.Padding(5);
+      Padding padding = new Padding(5);
       float shadowOffset = 4.0f;
       byte opacity = 100;
       Point backgroundImageOffset = new Point(0, 0);
@@ -232,13 +237,13 @@ namespace GalreVel
          set => this.showSetPoint = value;
       }
 
-      public System.Windows.Forms.Padding Padding
+      public Padding Padding
       {
          get
          {
             if (this.zoomFactor != 1.0f)
             {
-               return new System.Windows.Forms.Padding((int)(padding.Left * zoomFactor), 
+               return new Padding((int)(padding.Left * zoomFactor), 
                   (int)(padding.Top * zoomFactor), (int)(padding.Right * zoomFactor), 
                   (int)(padding.Bottom * zoomFactor));
             }
@@ -286,39 +291,6 @@ namespace GalreVel
          }
 
          this.serializedVersion = CURRENT_SERIALIZE_VERSION;
-      }
-   }
-
-   [Serializable]
-   public class LimitDiagramMarker
-   {
-      bool    drawMarker;
-      Image   img;
-      PointF  offset;
-
-      public LimitDiagramMarker(bool drawMarker, Image img, PointF offset)
-      {
-         this.drawMarker = drawMarker;
-         this.img = img;
-         this.offset = offset;
-      }
-
-      public bool DrawMarker
-      {
-         get => this.drawMarker;
-         set => this.drawMarker = value;
-      }
-
-      public Image Image
-      {
-         get => this.img;
-         set => this.img = value;
-      }
-
-      public PointF Offset
-      {
-         get => this.offset;
-         set => this.offset = value;
       }
    }
 }

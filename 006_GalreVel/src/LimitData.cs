@@ -470,7 +470,7 @@ namespace GalreVel
         /// <summary>
         /// lässt beim Einlesen von Diagrammdateien nur erwartete Typen zu
         /// </summary>
-        private sealed class DiagramTypeBinder : SerializationBinder
+        internal sealed class DiagramTypeBinder : SerializationBinder
         {
             /// <summary>
             /// The own assembly is matched by simple name only, so the full name stored in the file

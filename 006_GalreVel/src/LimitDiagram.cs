@@ -9,46 +9,6 @@ using System.Windows.Forms;
 namespace GalreVel
 {
     /// <summary>
-    /// markierter Punkt (Diagrammeinheit)
-    /// </summary>
-    [Serializable]
-    public class EditPoint
-    {
-        /// <summary>
-        /// The Location setter raises ChangeEvent only when X or Y actually changes.
-        /// </summary>
-        private PointF location;
-        /// <summary>
-        /// Position des markierten Punkts (User oder gecalled)
-        /// </summary>
-        public PointF Location { get { return location; } set { if (location.X != value.X || location.Y != value.Y) { location = value; FireEvent(); } } }
-        /// <summary>
-        /// Benutzerdefiniertes Objekt (Nummer oder Name)
-        /// </summary>
-        public object tag;
-        /// <summary>
-        /// Fläche, worin auf den Punkt geklickt werden kann (Runtime)
-        /// </summary>
-        public RectangleF area;
-        /// <summary>
-        /// Ist der Punkt aktiv (Runtime). Nur ein Punkt kann aktiv sein (z.B. Klick)
-        /// </summary>
-        public bool active;
-        /// <summary>
-        /// Farbe des Punkts
-        /// </summary>
-        public Brush brush = Brushes.Aqua;
-
-        /// <summary>
-        /// Änderungsereignis
-        /// </summary>
-        public event EventHandler ChangeEvent;
-        private void FireEvent()
-        {
-            if (ChangeEvent != null) ChangeEvent(this, new EventArgs());
-        }
-    }
-    /// <summary>
     /// Diagrammsteuerelement
     /// </summary>
     public class LimitDiagram : Control
@@ -286,38 +246,6 @@ namespace GalreVel
             catch (Exception)       //unwahrscheinlich, aber wenn nicht gezeichnet wird ist auch schöner und bequemer
             {                       //Display bleibt weiß
             }
-        }
-        /// <summary>
-        /// Diagrammeinheit in Fensterkoordinatesystem umrechnen
-        /// </summary>
-        /// <param name="pt"></param>
-        /// <returns></returns>
-        private PointF DiagramToWindowPos(PointF pt)
-        {
-            pt.X = DiagramToWindowX(pt.X);
-            pt.Y = DiagramToWindowY(pt.Y);
-            return pt;
-        }
-        /// <summary>
-        /// Diagrammeinheit in Fensterkoordinatesystem umrechnen
-        /// </summary>
-        /// <param name="x"></param>
-        /// <returns></returns>
-        private float DiagramToWindowX(float x)
-        {
-            // Linear map from the axis range onto RectDiag. Example: XMin -50, XMax 20, Left 40
-            // and Width 700 map x = -15 to 40 + 35/70·700 = 390.
-            return vld.RectDiag.Left + ((x - data.XMin) / (data.XMax - data.XMin) * vld.RectDiag.Width);
-        }
-        /// <summary>
-        /// Diagrammeinheit in Fensterkoordinatesystem umrechnen
-        /// </summary>
-        /// <param name="y"></param>
-        /// <returns></returns>
-        private float DiagramToWindowY(float y)
-        {
-            // Screen y grows downward, so YMin maps to Bottom and YMax to Top.
-            return vld.RectDiag.Bottom - ((y - data.YMin) / (data.YMax - data.YMin) * vld.RectDiag.Height);
         }
         /// <summary>
         /// Fensterkoordinatesystem in Diagrammeinheit umrechnen

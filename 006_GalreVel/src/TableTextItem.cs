@@ -6,7 +6,7 @@ namespace GalreVel
    {
       private string text;
       private Font font;
-      private System.Windows.Forms.Padding padding = new System.Windows.Forms.Padding(0);
+      private Padding padding = new Padding(0);
       private Color bkColor = Color.White;
       private Color foreColor = Color.Black;
       private ContentAlignment alignment = ContentAlignment.TopLeft;
@@ -33,7 +33,7 @@ namespace GalreVel
          set { this.font = value; }
       }
 
-      public System.Windows.Forms.Padding Padding
+      public Padding Padding
       {
          get { return this.padding; }
          set { this.padding = value; }
