@@ -683,7 +683,7 @@ namespace GalriRio
 
         /// <summary>
         /// CO2 transcritical requests go to the native library. All others are handled by
-        /// GalriRioApiService.
+        /// BriroLixApiService.
         /// </summary>
         public VELVORA_Design_Output VELVORA_Design(VELVORA_Design_Input input, bool isCO2Transcritical)
         {
@@ -776,7 +776,7 @@ namespace GalriRio
             else
             {
                 // A new service instance is created on every non-transcritical call.
-                GalriRioApiService galriRioApiService = new GalriRioApiService();
+                BriroLixApiService galriRioApiService = new BriroLixApiService();
                 return galriRioApiService.VELVORA(input);
             }
         }
@@ -801,10 +801,8 @@ namespace GalriRio
             }
             else
             {
-                GalriRioApiService galriRioApiService = new GalriRioApiService();
-                // The flag passed on here is always false, since this branch runs only when
-                // isCO2Transcritical is false.
-                output = galriRioApiService.VELVORA_TechData(input, isCO2Transcritical);
+                BriroLixApiService galriRioApiService = new BriroLixApiService();
+                output = galriRioApiService.VELVORA_TechData(input);
                 return output;
             }
         }

@@ -1,0 +1,34 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace BelraNex
+{
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class BNP_Motor_Input
+    {
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_NPath = "";
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_Typ = "";
+        public int i_CC;
+        public int i_Freq;
+        public int i_OpVolt;
+    }
+
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class BNP_Motor_Output
+    {
+        public int result;
+        public int o_Net;
+        public int o_Design;
+        public int o_OpVolt;
+    }
+}

@@ -1,0 +1,140 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace BelraNex
+{
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class SHK_Design_Input
+    {
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_RPath = "";
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_NPath = "";
+        public int i_Flags;
+        public int i_Serie;
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_Typ = "";
+        public int i_CC;
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_Ref = "";
+        public double i_Q;
+        public double i_T0;
+        public double i_TC;
+        public double i_TS;
+        public double i_TL;
+        public int i_TM;
+        public double i_TLC;
+        public double i_TN;
+        public int i_NET;
+        public int i_DS;
+        public int i_OV;
+        public int i_FI;
+        public double i_FCF;
+        public int i_FCV;
+        public int i_FCOF;
+        public int i_FCMV;
+        public int i_OP;
+        public float i_CR;
+    }
+
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class SHK_Design_Output
+    {
+        public int result;
+        [MarshalAs(UnmanagedType.BStr)]
+        public String o_T1 = "";
+        [MarshalAs(UnmanagedType.BStr)]
+        public String o_T2 = "";
+        public int o_OP1;
+        public int o_OP2;
+        public int o_FCF1;
+        public int o_FCF2;
+        public int o_FCFmin1;
+        public int o_FCFmin2;
+        public int o_FCFmax1;
+        public int o_FCFmax2;
+        public double o_Q1;
+        public double o_Q2;
+        public double o_Qmin1;
+        public double o_Qmin2;
+        public double o_Qmax1;
+        public double o_Qmax2;
+        public double o_QU1;
+        public double o_QU2;
+        public double o_QN1;
+        public double o_QN2;
+        public double o_QC1;
+        public double o_QC2;
+        public double o_QH1;
+        public double o_QH2;
+        public double o_P1;
+        public double o_P2;
+        public double o_I1;
+        public double o_I2;
+        public double o_COS1;
+        public double o_COS2;
+        public double o_E1;
+        public double o_E2;
+        public double o_EN1;
+        public double o_EN2;
+        public double o_VG1;
+        public double o_VG2;
+        public double o_VH1;
+        public double o_VH2;
+        public double o_ME1;
+        public double o_ME2;
+        public double o_MH1;
+        public double o_MH2;
+        public double o_ML1;
+        public double o_ML2;
+        public double o_QS1;
+        public double o_QS2;
+        public double o_TI1;
+        public double o_TI2;
+        public double o_PI1;
+        public double o_PI2;
+        public double o_DT1;
+        public double o_DT2;
+        public double o_TL1;
+        public double o_TL2;
+        public double o_TH1;
+        public double o_TH2;
+        public int o_Hint1;
+        public int o_Hint2;
+        [MarshalAs(UnmanagedType.BStr)]
+        public String o_Err = "";
+    }
+
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class SHK_TechData_Input
+    {
+        public int i_CC;
+        [MarshalAs(UnmanagedType.BStr)]
+        public String i_Typ = "";
+        public int i_Net;
+    }
+
+    /// <summary>
+    /// Marshalled in place: sequential layout, so the field order is the native record's order.
+    /// </summary>
+    [System.Serializable]
+    [StructLayout(LayoutKind.Sequential)]
+    public class SHK_TechData_Output
+    {
+        public int result;
+        public int o_Mult;
+        public float o_PC;
+    }
+}

@@ -1,0 +1,172 @@
+// Stand-in for the CLSTDLLWrpr evaporator calculation wrapper (CSTDLLWrpr session calls used by
+// GalriRio.SQD_Design). CalcEvap rates shell-and-tube evaporators with a plain heat balance:
+// brine duty Q = V * rho * cp * (Tin - Tout), LMTD against the dew temperature, and a model's
+// capacity U * A * LMTD from its tube count and length.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+
+namespace CLSTDLLWrpr
+{
+    public static class Global
+    {
+        public static class STGenConst
+        {
+            /// <summary>Marker the callers send for an input that is not set.</summary>
+            public const double NotSet = -1E+35f;
+        }
+    }
+
+    public class CSTDLLWrpr
+    {
+        private string swVersion = "";
+        private string dbPath = "";
+        private int applicationType;
+
+        public void OpenSTCalcSession(string sSWVersion, ref string sProfile, ref long Ax)
+        {
+            swVersion = sSWVersion ?? "";
+            sProfile = swVersion;
+            Ax = 0;
+        }
+
+        public void OpenSTCalcDB(int isExistingTable, string dbFilePath, ref string sProfile, ref long Ax)
+        {
+            dbPath = dbFilePath ?? "";
+            sProfile = swVersion;
+            Ax = 0;
+        }
+
+        public void SetApplicationType(int appType, ref string sProfile, ref long Ax)
+        {
+            applicationType = appType;
+            sProfile = swVersion;
+            Ax = 0;
+        }
+
+        public void CloseSTSession(ref string sReturn, ref long nReturn)
+        {
+            sReturn = swVersion;
+            nReturn = 0;
+        }
+
+        private static bool IsSet(double v) => v > -1E+30;
+
+        public void CalcEvap(CEvapIn input, ref List<CEvapOutStr> outputs, ref string sProfile, ref long Ax, ref int nRet)
+        {
+            outputs = new List<CEvapOutStr>();
+            double cp = IsSet(input.BrineSpecHeat) && input.BrineSpecHeat > 0 ? input.BrineSpecHeat : 4.186 - 0.02 * Math.Max(0, input.BrineConc);
+            double rho = IsSet(input.BrineDens) && input.BrineDens > 0 ? input.BrineDens : 1000 + 1.5 * Math.Max(0, input.BrineConc);
+            double te = IsSet(input.TeDew) ? input.TeDew : 0;
+
+            double tin = input.BrineInTemp, tout = input.BrineOutTemp, flow = input.BrineFlowRate, q = input.NomCapacity;
+            // Three of capacity (W), volume flow (m3/s), inlet and outlet temperature give the fourth.
+            if (!IsSet(q) && IsSet(flow) && IsSet(tin) && IsSet(tout)) q = flow * rho * cp * 1000 * (tin - tout);
+            else if (!IsSet(flow) && IsSet(q) && IsSet(tin) && IsSet(tout) && tin != tout) flow = q / (rho * cp * 1000 * (tin - tout));
+            else if (!IsSet(tin) && IsSet(q) && IsSet(flow) && IsSet(tout) && flow > 0) tin = tout + q / (flow * rho * cp * 1000);
+            else if (!IsSet(tout) && IsSet(q) && IsSet(flow) && IsSet(tin) && flow > 0) tout = tin - q / (flow * rho * cp * 1000);
+
+            if (!IsSet(q) || !IsSet(flow) || !IsSet(tin) || !IsSet(tout) || tout <= te || tin <= tout || q <= 0)
+            {
+                nRet = 1;
+                Ax = 1;
+                sProfile = "Brine side not determined: inlet above outlet above evaporating temperature is required";
+                return;
+            }
+
+            double lmtd = ((tin - te) - (tout - te)) / Math.Log((tin - te) / (tout - te));
+            double fouling = Math.Max(0, IsSet(input.FoulingFactorShell) ? input.FoulingFactorShell : 0) + Math.Max(0, IsSet(input.FoulingFactorTube) ? input.FoulingFactorTube : 0);
+            double u = 1.0 / (1.0 / 1500.0 + fouling);
+            double tubeLength = ParseOr(input.sTLength, 2.4);
+            double circuits = Math.Max(1, ParseOr(input.sNCircuits, 1));
+            double refMassFlow = q / 180000.0;
+            double dpBrine = 0;
+
+            string[] models = input.Model == "ALL" || string.IsNullOrEmpty(input.Model)
+                ? new[] { "SQD 40", "SQD 80", "SQD 160", "SQD 320" }
+                : new[] { input.Model };
+
+            foreach (string model in models)
+            {
+                int tubes = (int)Math.Max(10, ParseOr(new string(Array.FindAll(model.ToCharArray(), char.IsDigit)), 40));
+                double area = tubes * Math.PI * 0.016 * tubeLength;
+                double capacity = u * area * lmtd;
+                double margin = (capacity / q - 1) * 100;
+                if (margin < input.MinMargin || margin > input.MaxMargin)
+                {
+                    continue;
+                }
+                double vShell = flow / (0.25 * Math.PI * Math.Pow(0.002 * tubes, 2) + 1e-6);
+                dpBrine = 2000 * vShell * vShell;
+                outputs.Add(new CEvapOutStr
+                {
+                    strCFG = input.sCfg,
+                    strSeries = input.Series,
+                    strModel = model,
+                    strErrLevel = "0",
+                    strErrMsg = "",
+                    strDelTime = "0",
+                    strNomCapacity = F(q / 1000),
+                    strMargin = F(margin),
+                    strBrineFlowRate = F(flow * 3600),
+                    strBrineInTemp = F(tin),
+                    strBrineOutTemp = F(tout),
+                    strBrineDp = F(dpBrine / 1000),
+                    strBrineSpecHeat = F(cp),
+                    strBrineTherCond = F(IsSet(input.BrineTherCond) ? input.BrineTherCond : 0.58),
+                    strBrineDens = F(rho),
+                    strBrineDynVisc = F(IsSet(input.BrineDynVisc) ? input.BrineDynVisc : 0.0015),
+                    strBrineFreezP = F(IsSet(input.BrineFreezP) ? input.BrineFreezP : -0.5 * Math.Max(0, input.BrineConc)),
+                    strRefMassFlow = F(refMassFlow),
+                    strRefDp = F(5 * refMassFlow / circuits * tubeLength),
+                    strRefDpNoDist = F(4 * refMassFlow / circuits * tubeLength),
+                    strRefDpDist = F(1 * refMassFlow / circuits * tubeLength),
+                    strRefDpCondExpV = F(0.5 * refMassFlow),
+                    strTeDewCalc = F(tout - (tout - te) * capacity / Math.Max(capacity, q)),
+                    strTeDewCalcOHC = F(te),
+                    strTeStart = F(te - 0.5),
+                    strTRefOut = F(te + (IsSet(input.Superheat) ? input.Superheat : 5)),
+                    strTRefInDist = F(te + 0.5),
+                    strT_ExpV_In = F((IsSet(input.TCbub) ? input.TCbub : 40) - (IsSet(input.SubC) ? input.SubC : 0)),
+                    strXRefInDist = F(0.25),
+                    strVaporInQuality = F(0.25),
+                    strPsat = F(1 + 0.04 * (te + 40)),
+                    strLMTD = F(lmtd),
+                    strMeanHTC = F(u),
+                    strHF = F(q / area),
+                    strHTSExtSmooth = F(area),
+                    strGRef = F(refMassFlow / (tubes * 0.25 * Math.PI * 0.012 * 0.012)),
+                    strVRefOut = F(refMassFlow / 20 / circuits),
+                    strVRefVapor = F(refMassFlow / 25 / circuits),
+                    strVShellCross = F(vShell),
+                    strVShellNozzle = F(vShell * 1.5),
+                    strVShellWindow = F(vShell * 1.2),
+                    strReShellCross = F(vShell * 0.02 * rho / 0.0015),
+                    strMinVFRShell = F(flow * 3600 * 0.5),
+                    strMaxVFRShell = F(flow * 3600 * 2),
+                    strMinRMFRCirc = F(refMassFlow / circuits * 0.3),
+                    strShellIDE = F(Math.Sqrt(tubes) * 0.03 * 1000),
+                    strTubeLength = F(tubeLength),
+                    strTubeL = F(tubeLength),
+                    strTubeMat = input.TubeMat,
+                    strNTubes = tubes.ToString(CultureInfo.CurrentCulture),
+                    strNRowsC = input.sNRowsC,
+                    strBaffles = input.sBaffles,
+                    strDist = input.sDist,
+                });
+            }
+
+            nRet = outputs.Count > 0 ? 0 : 2;
+            Ax = nRet;
+            sProfile = nRet == 0 ? swVersion : "No evaporator model within the margin limits";
+        }
+
+        private static double ParseOr(string text, double fallback)
+        {
+            double v;
+            return double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out v) && v > 0 ? v : fallback;
+        }
+
+        private static string F(double v) => v.ToString("0.###", CultureInfo.CurrentCulture);
+    }
+}
