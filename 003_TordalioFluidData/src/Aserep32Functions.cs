@@ -220,6 +220,22 @@ namespace Tordalio.FluidData
         static extern short Aserep_visc_L_Tv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double specificVolume, out double dynamicViscosity);
         [DllImport(aserepLibrary, EntryPoint = "visc_V_Tv", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
         static extern short Aserep_visc_V_Tv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double specificVolume, out double dynamicViscosity);
+        [DllImport(aserepLibrary, EntryPoint = "h_Tv", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_h_Tv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double specificVolume, out double enthalpy);
+        [DllImport(aserepLibrary, EntryPoint = "s_Tv", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_s_Tv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double specificVolume, out double entropy);
+        [DllImport(aserepLibrary, EntryPoint = "p_Tv", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_p_Tv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double specificVolume, out double pressure);
+        [DllImport(aserepLibrary, EntryPoint = "T_D_s", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_T_D_s([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double entropy, out double temperature);
+        [DllImport(aserepLibrary, EntryPoint = "T_pv", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_T_pv([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double pressure, double specificVolume, out double temperature);
+        [DllImport(aserepLibrary, EntryPoint = "Tv_hp", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_Tv_hp([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume);
+        [DllImport(aserepLibrary, EntryPoint = "v_Tp", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_v_Tp([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double pressure, out double specificVolume);
+        [DllImport(aserepLibrary, EntryPoint = "Phase_Tp", ExactSpelling = true, CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall)]
+        static extern short Aserep_Phase_Tp([MarshalAs(UnmanagedType.LPStr)] string refrigerant, double temperature, double pressure, out int phase);
         #endregion
 
         /// <summary>
@@ -726,6 +742,55 @@ namespace Tordalio.FluidData
         public short Visc_V_Tv(string refrigerant, double temperature, double specificVolume, out double dynamicViscosity)
         {
             return Aserep_visc_V_Tv(refrigerant, temperature,specificVolume, out dynamicViscosity);
+        }
+        public short library_Version(out char version)
+        {
+            throw new NotImplementedException();
+        }
+
+        public short fluid_file_gui_version(string refrigerant, out char version)
+        {
+            throw new NotImplementedException();
+        }
+
+        public short h_Tv(string refrigerant, double temperature, double specificVolume, out double enthalpy)
+        {
+            return Aserep_h_Tv(refrigerant, temperature, specificVolume, out enthalpy);
+        }
+
+        public short s_Tv(string refrigerant, double temperature, double specificVolume, out double entropy)
+        {
+            return Aserep_s_Tv(refrigerant, temperature, specificVolume, out entropy);
+        }
+
+        public short p_Tv(string refrigerant, double temperature, double specificVolume, out double pressure)
+        {
+            return Aserep_p_Tv(refrigerant, temperature, specificVolume, out pressure);
+        }
+
+        public short T_D_s(string refrigerant, double entropy, out double temperature)
+        {
+            return Aserep_T_D_s(refrigerant, entropy, out temperature);
+        }
+
+        public short T_pv(string refrigerant, double pressure, double specificVolume, out double temperature)
+        {
+            return Aserep_T_pv(refrigerant, pressure, specificVolume, out temperature);
+        }
+
+        public short Tv_hp(string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume)
+        {
+            return Aserep_Tv_hp(refrigerant, enthalpy, pressure, out temperature, out specificVolume);
+        }
+
+        public short v_Tp(string refrigerant, double temperature, double pressure, out double specificVolume)
+        {
+            return Aserep_v_Tp(refrigerant, temperature, pressure, out specificVolume);
+        }
+
+        public short Phase_Tp(string refrigerant, double temperature, double pressure, out int phase)
+        {
+            return Aserep_Phase_Tp(refrigerant, temperature, pressure, out phase);
         }
         #endregion
     }

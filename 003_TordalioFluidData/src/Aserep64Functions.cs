@@ -317,6 +317,36 @@ internal sealed class Aserep64Functions : IAserepFunctions
     [DllImport(aserepLibrary, EntryPoint = "visc_V_Tv", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
     private static extern short Aserep_visc_V_Tv(string refrigerant, double temperature, double specificVolume, out double dynamicViscosity);
 
+    [DllImport(aserepLibrary, EntryPoint = "h_Tv", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_h_Tv(string refrigerant, double temperature, double specificVolume, out double enthalpy);
+
+    [DllImport(aserepLibrary, EntryPoint = "s_Tv", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_s_Tv(string refrigerant, double temperature, double specificVolume, out double entropy);
+
+    [DllImport(aserepLibrary, EntryPoint = "p_Tv", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_p_Tv(string refrigerant, double temperature, double specificVolume, out double pressure);
+
+    [DllImport(aserepLibrary, EntryPoint = "T_D_s", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_T_D_s(string refrigerant, double entropy, out double temperature);
+
+    [DllImport(aserepLibrary, EntryPoint = "T_pv", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_T_pv(string refrigerant, double pressure, double specificVolume, out double temperature);
+
+    [DllImport(aserepLibrary, EntryPoint = "Tv_hp", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_Tv_hp(string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume);
+
+    [DllImport(aserepLibrary, EntryPoint = "v_Tp", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_v_Tp(string refrigerant, double temperature, double pressure, out double specificVolume);
+
+    [DllImport(aserepLibrary, EntryPoint = "Phase_Tp", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_Phase_Tp(string refrigerant, double temperature, double pressure, out int phase);
+
+    /// <summary>
+    /// Molar mass of the refrigerant; 001_SolroVik calls this export with a ref argument.
+    /// </summary>
+    [DllImport(aserepLibrary, EntryPoint = "m_mass", CharSet = CharSet.Ansi, ExactSpelling = true, CallingConvention = CallingConvention.StdCall)]
+    private static extern short Aserep_m_mass(string refrigerant, ref double molarMass);
+
     public Aserep64Functions(string fluidPath)
     {
         // The constructor throws when the path cannot be set, so a constructed instance has always
@@ -411,6 +441,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short h_V_Tv(string refrigerant, double temperature, double specificVolume, out double enthalpy) => Aserep_h_V_Tv(refrigerant, temperature, specificVolume, out enthalpy);
 
+    public short h_Tv(string refrigerant, double temperature, double specificVolume, out double enthalpy) => Aserep_h_Tv(refrigerant, temperature, specificVolume, out enthalpy);
+
     public short s_B_T(string refrigerant, double temperature, out double entropy) => Aserep_s_B_T(refrigerant, temperature, out entropy);
 
     public short s_C_T(string refrigerant, double temperature, out double entropy) => Aserep_s_C_T(refrigerant, temperature, out entropy);
@@ -424,6 +456,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
     public short s_Tx(string refrigerant, double temperature, double quality, out double entropy) => Aserep_s_Tx(refrigerant, temperature, quality, out entropy);
 
     public short s_V_Tv(string refrigerant, double temperature, double specificVolume, out double entropy) => Aserep_s_V_Tv(refrigerant, temperature, specificVolume, out entropy);
+
+    public short s_Tv(string refrigerant, double temperature, double specificVolume, out double entropy) => Aserep_s_Tv(refrigerant, temperature, specificVolume, out entropy);
 
     /// <summary>
     /// The wrapper names kappa and the Ka casing differ from the native ka exports. Only the
@@ -460,6 +494,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short p_V_Tv(string refrigerant, double temperature, double specificVolume, out double pressure) => Aserep_p_V_Tv(refrigerant, temperature, specificVolume, out pressure);
 
+    public short p_Tv(string refrigerant, double temperature, double specificVolume, out double pressure) => Aserep_p_Tv(refrigerant, temperature, specificVolume, out pressure);
+
     /// <summary>
     /// The Sn wrappers call the native sn exports. The out value is named soundSpeed here but sn in
     /// the import, and that name is not marshalled.
@@ -492,6 +528,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short T_D_p(string refrigerant, double pressure, out double temperature) => Aserep_T_D_p(refrigerant, pressure, out temperature);
 
+    public short T_D_s(string refrigerant, double entropy, out double temperature) => Aserep_T_D_s(refrigerant, entropy, out temperature);
+
     /// <summary>
     /// This maps to the Tmax export.
     /// </summary>
@@ -509,6 +547,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short T_V_pv(string refrigerant, double pressure, double specificVolume, out double temperature) => Aserep_T_V_pv(refrigerant, pressure, specificVolume, out temperature);
 
+    public short T_pv(string refrigerant, double pressure, double specificVolume, out double temperature) => Aserep_T_pv(refrigerant, pressure, specificVolume, out temperature);
+
     public short Tv_L_ps(string refrigerant, double pressure, double entropy, out double temperature, out double specificVolume) => Aserep_Tv_L_ps(refrigerant, pressure, entropy, out temperature, out specificVolume);
 
     public short Tv_L_hp(string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume) => Aserep_Tv_L_hp(refrigerant, enthalpy, pressure, out temperature, out specificVolume);
@@ -520,6 +560,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
     public short Tv_V_hp(string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume) => Aserep_Tv_V_hp(refrigerant, enthalpy, pressure, out temperature, out specificVolume);
 
     public short Tv_V_hs(string refrigerant, double enthalpy, double entropy, out double temperature, out double specificVolume) => Aserep_Tv_V_hs(refrigerant, enthalpy, entropy, out temperature, out specificVolume);
+
+    public short Tv_hp(string refrigerant, double enthalpy, double pressure, out double temperature, out double specificVolume) => Aserep_Tv_hp(refrigerant, enthalpy, pressure, out temperature, out specificVolume);
 
     public short v_B_T(string refrigerant, double temperature, out double specificVolume) => Aserep_v_B_T(refrigerant, temperature, out specificVolume);
 
@@ -542,7 +584,7 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short v_V_Tp(string refrigerant, double temperature, double pressure, out double specificVolume) => Aserep_v_V_Tp(refrigerant, temperature, pressure, out specificVolume);
 
-    public short v_Tp(string refrigerant, double temperature, double pressure, out double specificVolume) => throw new NotImplementedException();
+    public short v_Tp(string refrigerant, double temperature, double pressure, out double specificVolume) => Aserep_v_Tp(refrigerant, temperature, pressure, out specificVolume);
 
     public short Visc_B_T(string refrigerant, double temperature, out double dynamicViscosity) => Aserep_visc_B_T(refrigerant, temperature, out dynamicViscosity);
 
@@ -554,5 +596,5 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short Visc_V_Tv(string refrigerant, double temperature, double specificVolume, out double dynamicViscosity) => Aserep_visc_V_Tv(refrigerant, temperature, specificVolume, out dynamicViscosity);
 
-    public short Phase_Tp(string refrigerant, double temperature, double pressure, out int phase) => throw new NotImplementedException();
+    public short Phase_Tp(string refrigerant, double temperature, double pressure, out int phase) => Aserep_Phase_Tp(refrigerant, temperature, pressure, out phase);
 }

@@ -328,6 +328,13 @@ public class AserepFluidData : IFluidData
         return result;
     }
 
+    public double h_Tv(double temperature, double specificVolume)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.h_Tv(_refrigerant, temperature, specificVolume, out result));
+        return result;
+    }
+
     public double s_B_T(double temperature)
     {
         double result;
@@ -420,6 +427,13 @@ public class AserepFluidData : IFluidData
     {
         double result;
         CheckAserepErrorCode(_aserepFunctions.s_V_Tv(_refrigerant, temperature, specificVolume, out result));
+        return result;
+    }
+
+    public double s_Tv(double temperature, double specificVolume)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.s_Tv(_refrigerant, temperature, specificVolume, out result));
         return result;
     }
 
@@ -581,6 +595,13 @@ public class AserepFluidData : IFluidData
         return result;
     }
 
+    public double p_Tv(double temperature, double specificVolume)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.p_Tv(_refrigerant, temperature, specificVolume, out result));
+        return result;
+    }
+
     public double Sn_B_T(double temperature)
     {
         double result;
@@ -708,6 +729,14 @@ public class AserepFluidData : IFluidData
     {
         double result;
         CheckAserepErrorCode(_aserepFunctions.T_D_p(_refrigerant, pressure, out result));
+
+        return result;
+    }
+
+    public double T_D_s(double entropy)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.T_D_s(_refrigerant, entropy, out result));
 
         return result;
     }
@@ -872,6 +901,21 @@ public class AserepFluidData : IFluidData
     {
         double result;
         CheckAserepErrorCode(_aserepFunctions.T_V_pv(_refrigerant, pressure, specificVolume, out result));
+        return result;
+    }
+
+    public double T_hp(double enthalpy, double pressure)
+    {
+        double result, v_dummy;
+        // Only the temperature output of the combined call is used. v_hp reads the volume output.
+        CheckAserepErrorCode(_aserepFunctions.Tv_hp(_refrigerant, enthalpy, pressure, out result, out v_dummy));
+        return result;
+    }
+
+    public double T_pv(double pressure, double specificVolume)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.T_pv(_refrigerant, pressure, specificVolume, out result));
         return result;
     }
 
@@ -1041,6 +1085,21 @@ public class AserepFluidData : IFluidData
     {
         double result;
         CheckAserepErrorCode(_aserepFunctions.v_V_Tp(_refrigerant, temperature, pressure, out result));
+        return result;
+    }
+
+    public double v_Tp(double temperature, double pressure)
+    {
+        double result;
+        CheckAserepErrorCode(_aserepFunctions.v_Tp(_refrigerant, temperature, pressure, out result));
+        return result;
+    }
+
+    public double v_hp(double enthalpy, double pressure)
+    {
+        double result, temperature_dummy;
+        // The volume is taken from the second output of the combined call.
+        CheckAserepErrorCode(_aserepFunctions.Tv_hp(_refrigerant, enthalpy, pressure, out temperature_dummy, out result));
         return result;
     }
 

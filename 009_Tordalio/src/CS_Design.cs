@@ -79,9 +79,9 @@ namespace Tordalio
             // Written straight to the engine input, not staged, because no staging field exists
             // for it. Execute does not reset it, so it survives until the next run.
             this.Input.i_IsUL = (input.PowerFrequence == enPowerFrequence.Hertz50UL) || (input.PowerFrequence == enPowerFrequence.Hertz60UL);
-            // With an ECO frequency converter the CR input carries the capacity regulation;
+            // Without a frequency converter the CR input carries the capacity regulation;
             // otherwise it carries the motor frequency.
-            if (input.FCType == enFCType.ECO)
+            if (input.FCType == enFCType.WithoutFC)
             {
                 this.Input_CR = input.CapReg;
             }
@@ -169,16 +169,14 @@ namespace Tordalio
                 this.outputs[1].output_M = this.Output.o_M2;
                 this.outputs[0].output_ME = this.Output.o_ME1;
                 this.outputs[1].output_ME = this.Output.o_ME2;
-                // These four values collapse null to 0.0 because the target fields are not
-                // nullable.
-                this.outputs[0].output_QS = this.Output.o_QS1 ?? 0.0;
-                this.outputs[1].output_QS = this.Output.o_QS2 ?? 0.0;
-                this.outputs[0].output_TE = this.Output.o_TE1 ?? 0.0;
-                this.outputs[1].output_TE = this.Output.o_TE2 ?? 0.0;
-                this.outputs[0].output_PE = this.Output.o_PE1 ?? 0.0;
-                this.outputs[1].output_PE = this.Output.o_PE2 ?? 0.0;
-                this.outputs[0].output_TL = this.Output.o_TL1 ?? 0.0;
-                this.outputs[1].output_TL = this.Output.o_TL2 ?? 0.0;
+                this.outputs[0].output_QS = this.Output.o_QS1;
+                this.outputs[1].output_QS = this.Output.o_QS2;
+                this.outputs[0].output_TE = this.Output.o_TE1;
+                this.outputs[1].output_TE = this.Output.o_TE2;
+                this.outputs[0].output_PE = this.Output.o_PE1;
+                this.outputs[1].output_PE = this.Output.o_PE2;
+                this.outputs[0].output_TL = this.Output.o_TL1;
+                this.outputs[1].output_TL = this.Output.o_TL2;
                 this.outputs[0].output_TH = this.Output.o_TH1;
                 this.outputs[1].output_TH = this.Output.o_TH2;
                 this.outputs[0].output_QA = this.Output.o_QA1;

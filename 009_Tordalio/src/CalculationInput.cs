@@ -298,20 +298,20 @@ namespace Tordalio
 		/// </summary>
 		public string GetCO2EjektorTyp(int index)
 		{
-			// Makes sure the array has the fourth row used for the JET step before indexing it.
+			// Makes sure the array has the fourth row used for the EJ step before indexing it.
 			AllocComprTypeArray();
 			if (Flags_PreselCapa)
 				return "Auto";
 			string res = "";
 			if (index >= 0 && index < comprTypeArray.GetLength(1))
-				res = comprTypeArray[(int)enCO2Step.JET, index];
+				res = comprTypeArray[(int)enCO2Step.EJ, index];
 			return res;
 		}
 		public void SetCO2EjectorTyp(int index, string typ)
 		{
 			AllocComprTypeArray();
 			if (index >= 0 && index < comprTypeArray.GetLength(1))
-				comprTypeArray[(int)enCO2Step.JET, index] = typ;
+				comprTypeArray[(int)enCO2Step.EJ, index] = typ;
 		}
 		// Berechnungsklasse mit neuen flags versorgen, bevorzugte methode
 		public int Flags
@@ -876,7 +876,7 @@ namespace Tordalio
 		[field: NonSerialized] public event EventHandler EvaporatorModelChanged;
 		public string EvaporatorModel { get { return evaporatorModel; } set { if (evaporatorModel != value) { evaporatorModel = value; FireChangeEvent(EvaporatorModelChanged); } } }
 
-		enAppVersion appVersion = enAppVersion.S;
+		enAppVersion appVersion = enAppVersion.NominalData;
 		[field: NonSerialized] public event EventHandler AppVersionChanged;
 		public enAppVersion AppVersion { get { return appVersion; } set { if (appVersion != value) { appVersion = value; FireChangeEvent(AppVersionChanged); } } }
 
@@ -1917,7 +1917,7 @@ namespace Tordalio
 		[field: NonSerialized] public event EventHandler MotorCouplingSelectedOpPointChanged;
 		public enAccOpPoints MotorCouplingSelectedOpPoint { get { return motorCouplingSelectedOpPoint; } set { if (value != motorCouplingSelectedOpPoint) { motorCouplingSelectedOpPoint = value; FireChangeEvent(MotorCouplingSelectedOpPointChanged); } } }
 
-		enEfficClass mC_EfficClass = enEfficClass.Class1;
+		enEfficClass mC_EfficClass = enEfficClass.IE2;
 		[field: NonSerialized] public event EventHandler MC_EfficClassChanged;
 		public enEfficClass MC_EfficClass { get { return mC_EfficClass; } set { if (value != mC_EfficClass) { mC_EfficClass = value; FireChangeEvent(MC_EfficClassChanged); } } }
 
@@ -2416,7 +2416,7 @@ namespace Tordalio
 				// combinations fnished to be replaced:
 				// WV.. -> WV_.. | WV_.._K
 				// .._RSD -> .._RSD_K
-				if (Series >= enSeries.WV_HT && seriesArray == null)
+				if (Series >= enSeries.WV_Seawater && seriesArray == null)
 					Series += 4;
 				// Leaves three entries. The SeriesArray getter pads to four, with HDV as the
 				// fourth.

@@ -552,11 +552,11 @@ namespace Tordalio
         /// <returns>Seriennummer als Ganzzahl (0:Standard, 1:VARISpeed/CSH, 2:ME/CSW...)</returns>
         public static int SeriesNo(CalculationInput input, bool package = false, enCO2Step co2step = enCO2Step.undefined)
         {
-            // A co2step picks a fixed slot of SeriesArray: startup 0, MT 1, PA 2, EJ 3. The array
+            // A co2step picks a fixed slot of SeriesArray: LT 0, MT 1, PA 2, EJ 3. The array
             // needs four entries for EJ, otherwise indexing throws.
             enSeries ser = input.Series;
 
-            if (co2step == enCO2Step.startup)
+            if (co2step == enCO2Step.LT)
             {
                 ser = input.SeriesArray[0];
             }

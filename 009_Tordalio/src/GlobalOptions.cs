@@ -209,8 +209,9 @@ namespace Tordalio
         }
       }
 
-      // Only trailing whitespace is removed; leading whitespace stays.
-      return path.TrimEnd();
+      // Only trailing whitespace is removed; leading whitespace stays. Backslashes are read as the
+      // separator of this system.
+      return path.TrimEnd().Replace('\\', Path.DirectorySeparatorChar);
     }
 
     public static string PathToRefrigerantFiles { get { return Path.GetFullPath(ExpandPath(Properties.Settings.Default.RefrigerantPath)); } }
@@ -219,9 +220,9 @@ namespace Tordalio
     public static string PathToDataBase { get { return Path.GetFullPath(Path.Combine(ExpandPath(Properties.Settings.Default.DBPath), Properties.Settings.Default.DBName)); } }
     public static string PathToTechDataDataBase { get { return Path.GetFullPath(Path.Combine(ExpandPath(Properties.Settings.Default.DBPath), Properties.Settings.Default.TechDataDbName)); } }
     /// <summary>
-    /// Has a trailing backslash so file names can be appended directly.
+    /// Has a trailing separator so file names can be appended directly.
     /// </summary>
-    public static string PathToLicenceText { get { return Path.Combine(PathToImagesDirectory, "licence\\"); } }
+    public static string PathToLicenceText { get { return Path.Combine(PathToImagesDirectory, "licence" + Path.DirectorySeparatorChar); } }
 
     public static string PathToDefaultDataDirectory { get { return Path.GetFullPath(ExpandPath(Properties.Settings.Default.DefDataPath)); } }
     public static string PathToImagesDirectory { get { return Path.GetFullPath(ExpandPath(Properties.Settings.Default.ImagesPath)); } }
@@ -348,7 +349,7 @@ namespace Tordalio
         if (settings == null)
         {
           // The style file sits in the limits subfolder of the images directory.
-          string stylePath = Path.Combine(PathToImagesDirectory, "limits\\LimitEditor.style");
+          string stylePath = Path.Combine(PathToImagesDirectory, "limits", "LimitEditor.style");
 
           try
           {
@@ -380,7 +381,7 @@ namespace Tordalio
         // path when it is unset.
         if (isDesktop)
         {
-          return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"TORDALIO\WindowsSoftware\log");
+          return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TORDALIO", "WindowsSoftware", "log");
         }
         else
         {
@@ -389,10 +390,10 @@ namespace Tordalio
           {
             directory = Path.GetTempPath();
           }
-          // Always ends in a backslash so callers can append a file name.
-          if (directory.Substring(directory.Length - 1) != @"\")
+          // Always ends in a separator so callers can append a file name.
+          if (directory.Substring(directory.Length - 1) != Path.DirectorySeparatorChar.ToString())
           {
-            directory = directory + @"\";
+            directory = directory + Path.DirectorySeparatorChar;
           }
           return directory;
         }
@@ -411,7 +412,7 @@ namespace Tordalio
       {
         if (isDesktop)
         {
-          return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"TORDALIO\WindowsSoftware\proj");
+          return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "TORDALIO", "WindowsSoftware", "proj");
         }
         else
         {
@@ -420,9 +421,9 @@ namespace Tordalio
           {
             directory = Path.GetTempPath();
           }
-          if (directory.Substring(directory.Length - 1) != @"\")
+          if (directory.Substring(directory.Length - 1) != Path.DirectorySeparatorChar.ToString())
           {
-            directory = directory + @"\";
+            directory = directory + Path.DirectorySeparatorChar;
           }
           return directory;
         }

@@ -121,7 +121,7 @@ namespace Tordalio
             }
 
             // 4.
-            if (calculationInput.ShellSide1 == enShellSide1.Undefined)
+            if (calculationInput.ShellSide1 == enShellSide1.Cap)
             {
                 CEvapIn.BrineFlowRate = CEvapIn.RefMassFlowRate = NotSet;
             }
@@ -142,7 +142,7 @@ namespace Tordalio
                 CEvapIn.BrineFlowRate = calculationInput.ShellSide2Number / brineFlowRateDivisor;
                 CEvapIn.BrineInTemp = NotSet;
             }
-            else if (calculationInput.ShellSide2 == enShellSide2.Undefined)
+            else if (calculationInput.ShellSide2 == enShellSide2.Tin)
             {
                 CEvapIn.BrineInTemp = calculationInput.ShellSide2Number;
             }
@@ -152,9 +152,9 @@ namespace Tordalio
             {
                 CEvapIn.BrineOutTemp = calculationInput.ShellSide3Number;
             }
-            else if (calculationInput.ShellSide3 == enShellSide3.Undefined)
+            else if (calculationInput.ShellSide3 == enShellSide3.Tin)
             {
-                // An undefined ShellSide3 moves its number into the inlet temperature and leaves
+                // An inlet choice on ShellSide3 moves its number into the inlet temperature and leaves
                 // the outlet temperature free.
                 CEvapIn.BrineInTemp = calculationInput.ShellSide3Number;
                 CEvapIn.BrineOutTemp = NotSet;

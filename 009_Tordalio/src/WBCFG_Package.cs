@@ -172,7 +172,7 @@ namespace Tordalio
 			Input.i_SP     = System.Convert.ToSingle(input.ComprRPM);
 			switch (input.PowerCtrlType)
 			{
-				case enPowCtrlType.FINone:
+				case enPowCtrlType.None:
 				default:
 				{
 					Input.i_FI     = 0;

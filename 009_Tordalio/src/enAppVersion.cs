@@ -5,7 +5,7 @@ namespace Tordalio
 	/// </summary>
 	public enum enAppVersion
 	{
-		Cooling     = 0,
-		Heating     = 1
+		NominalData = 0,
+		Detailed    = 1
 	};
 }

@@ -5,7 +5,7 @@ namespace Tordalio
     /// </summary>
     public enum enHost
     {
-        WinSW = 0,
+        Desktop = 0,
         WebSrv = 1
     }
 }

@@ -3,7 +3,10 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Runtime.Serialization;
 using System.Text.Json;
+using Domain.Extensions;
 using Domain.Limits;
+
+namespace Domain.Models.BriroLixEntities;
 
 /// <summary>
 /// Stores one operating-limit region as a list of points, persisted as a single JSON column.
@@ -12,7 +15,12 @@ public class LimitsRegions
 {
     [Key]
     public int Id { get; set; }
-    public required string RegionType { get; set; }
+    public int LimitsDataId { get; set; }
+    public string TypeIdentifier { get; set; } = string.Empty;
+    [NotMapped]
+    public RegionType Type => RegionTypeParser.Parse(TypeIdentifier);
+    [NotMapped]
+    public string RegionType => TypeIdentifier;
     [IgnoreDataMember]
     public string PointsJson
     {

@@ -180,9 +180,9 @@ public sealed class CapacitySpecNoCompressorFoundError() : ErrorCodeException(-4
 
 public sealed class EcoCalculationFailedError(Exception? innerException = null) : ErrorCodeException(-58, "", innerException);
 
-public class InvalidLambdaFunctionIdException : Exception
+public class InvalidLambdaFunctionIdException(int functionId) : Exception($"Invalid lambda function id {functionId}.")
 {
-    public int FunctionId { get; }
+    public int FunctionId { get; } = functionId;
 }
 
 #endregion

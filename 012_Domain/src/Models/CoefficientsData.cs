@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Domain.Limits;
 using Domain.Models.SharedEntities;
+using Domain.Models.BriroLixEntities.ProductCoefficients;
 
 namespace Domain.Models;
 

@@ -26,4 +26,11 @@ public static class OperatingModeExtensions
 
         return runtimeMode;
     }
+
+    /// <summary>
+    /// A capacity regulation below 100 % can only be run in the standard operating mode (or when
+    /// the mode is left to the selection); every mode runs at 100 %.
+    /// </summary>
+    public static bool IsCompatibleWithCapacityRegulation(this OperatingMode operatingMode, int capacityRegulation) =>
+        capacityRegulation == 100 || operatingMode is OperatingMode.AUTO or OperatingMode.STANDARD;
 }

@@ -1,3 +1,4 @@
+using Domain.Extensions;
 using Domain.Limits;
 
 namespace Domain.Records;
