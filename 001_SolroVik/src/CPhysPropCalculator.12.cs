@@ -8,14 +8,14 @@ namespace SolroVik
     public partial class CPhysPropCalculator
     {
         // Viscosity
-        private Object Viscosity(String FluidName, String InpCode, String Units = "", Object Prop1 = null, Object Prop2 = null, Double Prop3 = -1e+35)
+        private dynamic Viscosity(String FluidName, String InpCode, String Units = "", dynamic Prop1 = null, dynamic Prop2 = null, Double Prop3 = -1e+35)
         {
             // -1e+35 marks a value not yet computed; mu1 keeps it when no branch below matches or
             // a lookup is skipped.
             Double mu1 = -1e+35;
             Double H = -1e+35;
             Object vvalue = null;
-            Object vvalue2 = null;
+            dynamic vvalue2 = null;
             Int32 err = -999;
             Int32 iierr = -999;
 
@@ -26,7 +26,7 @@ namespace SolroVik
             // Calculate Property
             CalcProp(FluidName, InpCode, ref INPC, Units, ref Prop1, ref Prop2, Prop3);
 
-            if (CheckCalcPropError(vvalue, iierr) == true)
+            if (CheckCalcPropError(vvalue, ierr) == true)
                 return vvalue;
 
             if (String.Equals(INPC, "B_T", StringComparison.OrdinalIgnoreCase))

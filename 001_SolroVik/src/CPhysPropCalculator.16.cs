@@ -649,13 +649,13 @@ namespace SolroVik
 			//     Setup working dir for DLL
 			wrkFolder = Environment.CurrentDirectory;
 			// Adds the separator so the folder name is not glued onto the last path segment.
-			if (!wrkFolder.EndsWith(@"\")) {
-				wrkFolder = wrkFolder + @"\";
+			if (!wrkFolder.EndsWith(System.IO.Path.DirectorySeparatorChar)) {
+				wrkFolder = wrkFolder + System.IO.Path.DirectorySeparatorChar;
 			}
 			sFlPath = wrkFolder + "AserepFluids";
-			// The result always ends in a backslash, so callers can append a file name directly.
-			if (!sFlPath.EndsWith(@"\")) {
-				sFlPath = sFlPath + @"\";
+			// The result always ends in the path separator, so callers can append a file name directly.
+			if (!sFlPath.EndsWith(System.IO.Path.DirectorySeparatorChar)) {
+				sFlPath = sFlPath + System.IO.Path.DirectorySeparatorChar;
 			}
 		}
 

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 using System.Runtime.CompilerServices;
 using Microsoft.CSharp.RuntimeBinder;
 
@@ -26,7 +25,7 @@ namespace SolroVik
             string CalcCode = InpCode;
             // CalcProp may rewrite CalcCode and Prop1/Prop2, so the branches below dispatch on
             // CalcCode rather than InpCode.
-            CalcProp(FluidName, InpCode, ref CalcCode, Units, ref Prop1, ref Prop2, Prop3: Prop3);
+            CalcProp(FluidName, InpCode, ref CalcCode, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(StrProp1, this.ierr) == true)
                 return StrProp1;

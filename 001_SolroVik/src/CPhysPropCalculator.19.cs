@@ -1,5 +1,4 @@
 using System;
-using static SolroVik.Environment;
 using SolroVik.CLEnvironment;
 
 namespace SolroVik

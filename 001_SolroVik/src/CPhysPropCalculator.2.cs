@@ -102,27 +102,27 @@ namespace SolroVik {
 			//------- --------- ---- ------------------- -------------- --------------- --------
 			//
 			try {
-				CPPR.SaturationPressure = System.Convert.ToSingle(GetPhysProp((ppProperty.ppSATURATION_PRESSURE), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.SaturationTemperature = System.Convert.ToSingle(GetPhysProp((ppProperty.ppSATURATION_TEMPERATURE), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.CriticalPressure = System.Convert.ToSingle(GetPhysProp((ppProperty.ppCRITICAL_PRESSURE), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.CriticalTemperature = System.Convert.ToSingle(GetPhysProp((ppProperty.ppCRITICAL_TEMPERATURE), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.FreezingPoint = System.Convert.ToSingle(GetPhysProp((ppProperty.ppFREEZING_POINT), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.Glide = System.Convert.ToSingle(GetPhysProp((ppProperty.ppGLIDE), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.LatentHeat = System.Convert.ToSingle(GetPhysProp((ppProperty.ppLATENT_HEAT), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.MolecularWeight = System.Convert.ToSingle(GetPhysProp((ppProperty.ppMOLECULAR_WEIGHT), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.SurfaceTension = System.Convert.ToSingle(GetPhysProp((ppProperty.ppSURFACE_TENSION), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.DensityLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppDENSITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.DensityVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppDENSITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.EnthalpyLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTHALPY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.EnthalpyVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTHALPY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.EntropyLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTROPY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.EntropyVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTROPY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.SpecificHeatLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppSPECIFIC_HEAT_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.SpecificHeatVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppSPECIFIC_HEAT_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.ThermalConductivityLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppTHERMAL_CONDUCTIVITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.ThermalConductivityVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppTHERMAL_CONDUCTIVITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.ViscosityLiquid = System.Convert.ToSingle(GetPhysProp((ppProperty.ppVISCOSITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp));
-				CPPR.ViscosityVapor = System.Convert.ToSingle(GetPhysProp((ppProperty.ppVISCOSITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp));
+				CPPR.set_SaturationPressure(System.Convert.ToSingle(GetPhysProp((ppProperty.ppSATURATION_PRESSURE), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_SaturationTemperature(System.Convert.ToSingle(GetPhysProp((ppProperty.ppSATURATION_TEMPERATURE), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_CriticalPressure(System.Convert.ToSingle(GetPhysProp((ppProperty.ppCRITICAL_PRESSURE), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_CriticalTemperature(System.Convert.ToSingle(GetPhysProp((ppProperty.ppCRITICAL_TEMPERATURE), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_FreezingPoint(System.Convert.ToSingle(GetPhysProp((ppProperty.ppFREEZING_POINT), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_Glide(System.Convert.ToSingle(GetPhysProp((ppProperty.ppGLIDE), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_LatentHeat(System.Convert.ToSingle(GetPhysProp((ppProperty.ppLATENT_HEAT), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_MolecularWeight(System.Convert.ToSingle(GetPhysProp((ppProperty.ppMOLECULAR_WEIGHT), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_SurfaceTension(System.Convert.ToSingle(GetPhysProp((ppProperty.ppSURFACE_TENSION), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_DensityLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppDENSITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_DensityVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppDENSITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_EnthalpyLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTHALPY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_EnthalpyVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTHALPY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_EntropyLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTROPY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_EntropyVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppENTROPY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_SpecificHeatLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppSPECIFIC_HEAT_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_SpecificHeatVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppSPECIFIC_HEAT_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_ThermalConductivityLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppTHERMAL_CONDUCTIVITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_ThermalConductivityVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppTHERMAL_CONDUCTIVITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_ViscosityLiquid(System.Convert.ToSingle(GetPhysProp((ppProperty.ppVISCOSITY_LIQUID), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
+				CPPR.set_ViscosityVapor(System.Convert.ToSingle(GetPhysProp((ppProperty.ppVISCOSITY_VAPOR), sngT, sngP, sngX, iSIDE, ref sPhysProp)));
 
 				return CPPR;
 			} catch {

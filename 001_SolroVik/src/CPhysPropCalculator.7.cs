@@ -8,7 +8,7 @@ namespace SolroVik
         // REUTRNS THE GIVEN PROP. FOR THE GIVEN FLUIDNAME
         // ---------------------------------------------------------------------------
 
-        object Temperature(string FluidName, string InpCode, string Units = "",
+        dynamic Temperature(string FluidName, string InpCode, string Units = "",
                            dynamic Prop1 = null, dynamic Prop2 = null, double Prop3 = -1e+35)
         {
             // Sentinel start value; it stays in T if no library call below writes to it.

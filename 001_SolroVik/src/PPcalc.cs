@@ -295,7 +295,7 @@ namespace SolroVik {
 		}
 		
 		/// <summary>
-		/// Values run from 0 to 20 in declaration order. Inserting or reordering a member renumbers
+		/// Values run from 0 to 21 in declaration order. Inserting or reordering a member renumbers
 		/// every member after it.
 		/// </summary>
 		public enum ppProperty {
@@ -319,7 +319,8 @@ namespace SolroVik {
 			ppCRITICAL_PRESSURE,
 			ppCRITICAL_TEMPERATURE,
 			ppGLIDE,
-			ppFREEZING_POINT
+			ppFREEZING_POINT,
+			ppQUALITY
 		}
 		
 		/// <summary>

@@ -407,6 +407,8 @@ internal sealed class Aserep64Functions : IAserepFunctions
 
     public short Cond_V_Tv(string refrigerant, double temperature, double specificVolume, out double thermalConductivity) => Aserep_cond_V_Tv(refrigerant, temperature, specificVolume, out thermalConductivity);
 
+    public short m_mass(string refrigerant, ref double molarMass) => Aserep_m_mass(refrigerant, ref molarMass);
+
     public short cp_B_T(string refrigerant, double temperature, out double cp) => Aserep_cp_B_T(refrigerant, temperature, out cp);
 
     public short cp_C_T(string refrigerant, double temperature, out double cp) => Aserep_cp_C_T(refrigerant, temperature, out cp);
