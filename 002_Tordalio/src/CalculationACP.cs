@@ -23,17 +23,17 @@ namespace Tordalio
         protected override void InitInputData()
         {
             base.InitInputData();
-            Input.ModulID = enModulID.enModulID_ACP;
+            Input.ModulID = enModulID.ACP;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 1500;
-            Input.CalcMethod = enCalcMethod.NominalCap;
+            Input.CalcMethod = enCalcMethod.Points1;
             Input.TempUsefSuperh = 1;
-            Input.LiqTempMode = enLiqTempMode.SubcMethod;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 2;
-            Input.AcpSubcoolingMethod = enSubcMethod.acp_closedeco;
+            Input.AcpSubcoolingMethod = enSubcMethod.closedEco;
             // The default mains frequency follows the unit system: 60 Hz for IP and 50 Hz
             // otherwise.
-            Input.PowerFrequence = Options.IpUnits ? enPowerFrequence.pf_60hz : enPowerFrequence.pf_50hz;
+            Input.PowerFrequence = Options.IpUnits ? enPowerFrequence.Hertz60 : enPowerFrequence.Hertz50;
             Input.Refrigerant = enRef.R449A;
         }
 
@@ -88,7 +88,7 @@ namespace Tordalio
 
         private void Input_UsageTypeChanged(object sender, EventArgs e)
         {
-            if (Input.UsageType == enUsageType.Freezer)
+            if (Input.UsageType == enUsageType.LowTemp)
             {
                 // Both unit systems use -10 for the freezer evaporation temperature.
                 Input.Temp0 = Options.UnitSystem == enUnitSystem.SI ? -10 : -10;
@@ -141,9 +141,9 @@ namespace Tordalio
 
         private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.OpMode == enOpMode.HeatPump)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
-                Input.LiqTempSubcMode = enLiqTempSubcMode.SuggestedTemp;
+                Input.LiqTempSubcMode = enLiqTempSubcMode.HSCS_Auto;
             }
         }
 
@@ -168,7 +168,7 @@ namespace Tordalio
 
         private void input_LiqTempModeChanged(object sender, EventArgs e)
         {
-            if(Input.LiqTempMode == enLiqTempMode.SubcMethod)
+            if(Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 // Switching to the subcooling method resets the liquid temperature value to 0.
                 Input.TempLiquid = 0;
@@ -193,14 +193,14 @@ namespace Tordalio
 			: base(user)
         {
 			// The module id and ACP mode are set here as well as in InitInputData.
-			Input.ModulID = enModulID.enModulID_ACP;
+			Input.ModulID = enModulID.ACP;
 			Input.ModeACP = true;
 
             this.telemetryClient = telemetryClient;
         }
 		public override enModulID InheritedModule
 		{
-			get { return enModulID.enModulID_ACP; }
+			get { return enModulID.ACP; }
 		}
         public override void CalculateSingle()
         {
@@ -243,7 +243,7 @@ namespace Tordalio
                 errTxt = "Internal Error [" + ex.Message + "]";
             }
             // The calculation is logged to user history whether it succeeded or failed.
-            WriteUserHistory(enLoggingEvents.CalcDone);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
             if (err < 0)
             {
                 // global programm fatal error
@@ -345,7 +345,7 @@ namespace Tordalio
                         newRes.PressECO = newRes.ACPData.o_PerformanceData.o_PE;
                         // The liquid temperature source depends on SubcMethod: o_TL for liquid
                         // subcooling, otherwise o_TCout.
-                        newRes.TempLiquid = Input.SubcMethod == enSubcMethod.Liquid ? newRes.ACPData.o_PerformanceData.o_TL : newRes.ACPData.o_PerformanceData.o_TCout;
+                        newRes.TempLiquid = Input.SubcMethod == enSubcMethod.ECO ? newRes.ACPData.o_PerformanceData.o_TL : newRes.ACPData.o_PerformanceData.o_TCout;
                         newRes.TempHotGas = newRes.ACPData.o_PerformanceData.o_THcool;
                         newRes.CapacityAddc = newRes.ACPData.o_PerformanceData.o_QA;
                         newRes.OilVolFlow = newRes.ACPData.o_PerformanceData.o_VOL;
@@ -705,7 +705,7 @@ namespace Tordalio
                 var result = Output.CalcResList[i];
                 if (result != null)
                 {
-                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_NumCompressor, 0, enUnits.Dimensionless, Options, style);
+                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_NumCompressor, 0, enUnits.undefined, Options, style);
                 }
                 else
                 {
@@ -727,7 +727,7 @@ namespace Tordalio
                 var result = Output.CalcResList[i];
                 if (result != null && compr < result.ACPData.o_NumCompressor)
                 {
-                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[compr].i_MotorSize, 0, enUnits.CompressorPower, Options, style);
+                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[compr].i_MotorSize, 0, enUnits.Pe, Options, style);
                     anyValue = true;
                 }
             }
@@ -812,7 +812,7 @@ namespace Tordalio
                 var result = Output.CalcResList[i];
                 if (result != null)
                 {
-                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_OilSeparatorData.o_OilVolume, 1, enUnits.Volume_L, Options, style);
+                    cells[i + 1] = new ResultMatrixCell(result.ACPData.o_OilSeparatorData.o_OilVolume, 1, enUnits.Liter, Options, style);
                 }
             }
             AddResultMatrixLine(cells);
@@ -870,8 +870,8 @@ namespace Tordalio
                     string tc = "";
                     if (i < operatingPoints.GetLength(0))
                     {
-                        ts = Converter.DblStr(operatingPoints[i, (int)enAcpOutputs.T0], Options.DecimalCharMode, false, 1) + Converter.Units(enUnits.Temp, Options.UnitSystem == enUnitSystem.IP);
-                        tc = Converter.DblStr(operatingPoints[i, (int)enAcpOutputs.TC], Options.DecimalCharMode, false, 1) + Converter.Units(enUnits.Temp, Options.UnitSystem == enUnitSystem.IP);
+                        ts = Converter.DblStr(operatingPoints[i, (int)enAcpOutputs.T0], Options.DecimalCharMode, false, 1) + Converter.Units(enUnits.T, Options.UnitSystem == enUnitSystem.IP);
+                        tc = Converter.DblStr(operatingPoints[i, (int)enAcpOutputs.TC], Options.DecimalCharMode, false, 1) + Converter.Units(enUnits.T, Options.UnitSystem == enUnitSystem.IP);
                     }
                     columns[i+1] = ts + " | " + tc;
                 }
@@ -897,11 +897,11 @@ namespace Tordalio
             string style = "STD_leg";
             ResultMatrixCell[] cells = new ResultMatrixCell[1 + result.ACPData.o_NumCompressor];
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Motor", Options.Lang), "", style);
-            cells[1] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[0].i_MotorSize, 0, enUnits.CompressorPower, Options, style);
-            cells[2] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[1].i_MotorSize, 0, enUnits.CompressorPower, Options, style);
+            cells[1] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[0].i_MotorSize, 0, enUnits.Pe, Options, style);
+            cells[2] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[1].i_MotorSize, 0, enUnits.Pe, Options, style);
             if (cells.Length > 3)
             {
-                cells[3] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[2].i_MotorSize, 0, enUnits.CompressorPower, Options, style);
+                cells[3] = new ResultMatrixCell(result.ACPData.o_CompressorConfig[2].i_MotorSize, 0, enUnits.Pe, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -940,7 +940,7 @@ namespace Tordalio
             string style = "STD_leg";
             ResultMatrixCell[] cells = new ResultMatrixCell[1 + result.ACPData.o_NumCompressor];
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Volume", Options.Lang), "", style);
-            cells[1] = new ResultMatrixCell(result.ACPData.o_OilSeparatorData.o_OilVolume, 1, enUnits.Volume_L, Options, style);
+            cells[1] = new ResultMatrixCell(result.ACPData.o_OilSeparatorData.o_OilVolume, 1, enUnits.Liter, Options, style);
             AddResultMatrixLine(cells, style);
         }
         private void AddResultMatrixDataHdrAcpTyp()
@@ -968,7 +968,7 @@ namespace Tordalio
             double[,] operatingPoints = Input.GetAcpOpPoints();
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(i < operatingPoints.GetLength(0) ? operatingPoints[i, (int)enAcpOutputs.T0] : 0, 1, enUnits.Temp, Options, style);
+                cells[i + 1] = new ResultMatrixCell(i < operatingPoints.GetLength(0) ? operatingPoints[i, (int)enAcpOutputs.T0] : 0, 1, enUnits.T, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -980,7 +980,7 @@ namespace Tordalio
             double[,] operatingPoints = Input.GetAcpOpPoints();
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(i < operatingPoints.GetLength(0) ? operatingPoints[i, (int)enAcpOutputs.TC] : 0, 1, enUnits.Temp, Options, style);
+                cells[i + 1] = new ResultMatrixCell(i < operatingPoints.GetLength(0) ? operatingPoints[i, (int)enAcpOutputs.TC] : 0, 1, enUnits.T, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1010,7 +1010,7 @@ namespace Tordalio
                         style = "TORDALIO2";
                     }
                 }
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_Q0, -1, enUnits.Power, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_Q0, -1, enUnits.Q, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1021,7 +1021,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Shaft_Power", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_PwR, -1, enUnits.CompressorPower, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_PwR, -1, enUnits.Pe, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1032,7 +1032,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Condenser_Capacity", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_QC, -1, enUnits.Power, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_QC, -1, enUnits.Q, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1054,7 +1054,7 @@ namespace Tordalio
                         style = "TORDALIO2b";
                     }
                 }
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_COPw, -1, enUnits.Dimensionless, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_COPw, -1, enUnits.undefined, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1067,13 +1067,13 @@ namespace Tordalio
             {
                 switch (Input.AcpSubcoolingMethod)
                 {
-                    case enSubcMethod.acp_openeco:
+                    case enSubcMethod.openECO:
                         columns[i + 1] = DataBase.Token("ACP_Open_Eco", Options.Lang);
                         break;
-                    case enSubcMethod.Natural:
+                    case enSubcMethod.naturalSC:
                         columns[i + 1] = DataBase.Token("ACP_Natural_Subcooling", Options.Lang);
                         break;
-                    case enSubcMethod.acp_closedeco:
+                    case enSubcMethod.closedEco:
                         columns[i + 1] = DataBase.Token("ACP_Closed_Eco", Options.Lang);
                         break;
                     default:
@@ -1089,13 +1089,13 @@ namespace Tordalio
             // With natural subcooling the liquid outlet temperature (o_TCout) is shown. Otherwise
             // the saturated economizer temperature (o_TE) is shown, followed by the extra
             // economizer rows.
-            bool liquidTempMode = Input.AcpSubcoolingMethod == enSubcMethod.Natural;
+            bool liquidTempMode = Input.AcpSubcoolingMethod == enSubcMethod.naturalSC;
             string title = liquidTempMode ? "ACP_Liquid_Temp" : "ACP_Satuated_Eco_Temp";
             cells[0] = new ResultMatrixCell(DataBase.Token(title, Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
                 var temp = liquidTempMode ? Output.CalcResList[i].ACPData.o_PerformanceData.o_TCout : Output.CalcResList[i].ACPData.o_PerformanceData.o_TE;
-                cells[i + 1] = new ResultMatrixCell(temp, -1, enUnits.Temp, Options, style);
+                cells[i + 1] = new ResultMatrixCell(temp, -1, enUnits.T, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1106,7 +1106,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_LiqSubCool_After_Eco", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_TL, -1, enUnits.Temp, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_TL, -1, enUnits.T, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1117,7 +1117,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Eco_Capacity", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_QS, -1, enUnits.Power, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_QS, -1, enUnits.Q, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1128,7 +1128,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Pressure_Eco", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_PE, -1, enUnits.Press, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_PE, -1, enUnits.p, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1139,7 +1139,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Massflow_HP", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_MHD, -1, enUnits.MassFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_MHD, -1, enUnits.m, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1150,7 +1150,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Massflow_LP", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_MND, -1, enUnits.MassFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_MND, -1, enUnits.m, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1161,7 +1161,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Massflow_Eco", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_ME, -1, enUnits.MassFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_ME, -1, enUnits.m, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1172,7 +1172,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_DGT_cooled", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_THcool, -1, enUnits.Temp, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_THcool, -1, enUnits.T, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1191,7 +1191,7 @@ namespace Tordalio
                     {
                         // i_Speed is divided by 60 before display. For example, 3000 becomes 50
                         // when shown with the rotational speed unit.
-                        cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_CompressorConfig[index].i_Speed / 60, 0, enUnits.RotSpeed, Options, style);
+                        cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_CompressorConfig[index].i_Speed / 60, 0, enUnits.rpm, Options, style);
                     }
                 }
                 AddResultMatrixLine(cells);
@@ -1211,7 +1211,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Cooler_Capacity", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_Capacity, 0, enUnits.Power, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_Capacity, 0, enUnits.Q, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1222,7 +1222,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Cooler_Load", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_Load, 1, enUnits.Percent, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_Load, 1, enUnits.pct, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1233,7 +1233,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Volume_Flow", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_VOL, 1, enUnits.VolumeFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_PerformanceData.o_VOL, 1, enUnits.V, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1244,7 +1244,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Cooler_Oil_Vol", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_OilVolumeFlow, 1, enUnits.VolumeFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_OilVolumeFlow, 1, enUnits.V, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1255,7 +1255,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Cooler_PressureDrop_Coolant", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantPressureDrop, 3, enUnits.Press, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantPressureDrop, 3, enUnits.p, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1268,7 +1268,7 @@ namespace Tordalio
             {
                 string inlt = Converter.DblStr(Output.CalcResList[i].ACPData.o_OilCoolerData.o_OilInletTemp, Options.DecimalCharMode, false, 1) ;
                 string outlt = Converter.DblStr(Output.CalcResList[i].ACPData.o_OilCoolerData.o_OilOutletTemp, Options.DecimalCharMode, false, 1);
-                cells[i + 1] = new ResultMatrixCell(inlt + " // " + outlt, Converter.Units(enUnits.Temp, Options.IpUnits), style);
+                cells[i + 1] = new ResultMatrixCell(inlt + " // " + outlt, Converter.Units(enUnits.T, Options.IpUnits), style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1279,7 +1279,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Cooler_Coolant_Vol", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantVolumeFlow, 1, enUnits.VolumeFlow, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantVolumeFlow, 1, enUnits.V, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1292,7 +1292,7 @@ namespace Tordalio
             {
                 string inlt = Converter.DblStr(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantInletTemp, Options.DecimalCharMode, false, 1);
                 string outlt = Converter.DblStr(Output.CalcResList[i].ACPData.o_OilCoolerData.o_CoolantOutletTemp, Options.DecimalCharMode, false, 1);
-                cells[i + 1] = new ResultMatrixCell(inlt + " // " + outlt, Converter.Units(enUnits.Temp, Options.IpUnits), style);
+                cells[i + 1] = new ResultMatrixCell(inlt + " // " + outlt, Converter.Units(enUnits.T, Options.IpUnits), style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1310,7 +1310,7 @@ namespace Tordalio
             cells[0] = new ResultMatrixCell(DataBase.Token("ACP_Oil_Separator_Load", Options.Lang), "", style);
             for (int i = 0; i < Output.CalcResList.Count; i++)
             {
-                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilSeparatorData.o_Load, -1, enUnits.Percent, Options, style);
+                cells[i + 1] = new ResultMatrixCell(Output.CalcResList[i].ACPData.o_OilSeparatorData.o_Load, -1, enUnits.pct, Options, style);
             }
             AddResultMatrixLine(cells);
         }
@@ -1320,7 +1320,7 @@ namespace Tordalio
             // This indexes CalcResList[0] without checking the count. Callers reach this only
             // after CalculateSingle has added at least one result.
             var result0 = Output.CalcResList[0];
-            bool liquidTempMode = Input.AcpSubcoolingMethod == enSubcMethod.Natural;
+            bool liquidTempMode = Input.AcpSubcoolingMethod == enSubcMethod.naturalSC;
             // The empty separator rows are sized by compressor count plus the legend column, not
             // by the number of operating points.
             int cnt = 1 + Input.AcpCompressorCount;
@@ -1437,9 +1437,9 @@ namespace Tordalio
         public override GetGenericListResult<enOptWithOrWithout> GetUsesFrequencyConverterList()
         {
             GetGenericListResult<enOptWithOrWithout> result = base.GetUsesFrequencyConverterList();
-            result.Add("GLOB_All", enOptWithOrWithout.Ignore, Input.UsesFrequencyConverter);
-            result.Add("GLOB_With", enOptWithOrWithout.With, Input.UsesFrequencyConverter);
-            result.Add("GLOB_Without", enOptWithOrWithout.Without, Input.UsesFrequencyConverter);
+            result.Add("GLOB_All", enOptWithOrWithout.IncludeAll, Input.UsesFrequencyConverter);
+            result.Add("GLOB_With", enOptWithOrWithout.OnlyWith, Input.UsesFrequencyConverter);
+            result.Add("GLOB_Without", enOptWithOrWithout.OnlyWithout, Input.UsesFrequencyConverter);
             return result;
         }
         // ----------------------------------------------------
@@ -1452,14 +1452,14 @@ namespace Tordalio
             result.WarningAutoChange = false;
             if (Input.Flags_PreselCapa == true)
             {
-                GetUsageTypeList_Fill(result, enUsageType.Cooling_Plus_Heating_Pump, ref idx);
+                GetUsageTypeList_Fill(result, enUsageType.HighTemp, ref idx);
                 dfidx = idx;
             }
             else
             {
-                GetUsageTypeList_Fill(result, enUsageType.Freezer, ref idx);
+                GetUsageTypeList_Fill(result, enUsageType.LowTemp, ref idx);
                 dfidx = idx;
-                GetUsageTypeList_Fill(result, enUsageType.Normal, ref idx);
+                GetUsageTypeList_Fill(result, enUsageType.MediumTemp, ref idx);
             }
             // Typ ändern wenn gefordert und früher gesetzt oder neue Daten
             if ((result.NewItemIndex < 0) || reset == true)
@@ -1512,9 +1512,9 @@ namespace Tordalio
             string qu1 = ALL_;
             switch (Input.AcpApplication)
             {
-                case enAcpApplication.ACP_MediumTemp:
+                case enAcpApplication.MediumTemperature:
                     qu1 = OSKA95_; break;
-                case enAcpApplication.ACP_LowTemp:
+                case enAcpApplication.LowTemperature:
                     qu1 = OSKA8_; break;
                 default:
                     break;
@@ -1522,7 +1522,7 @@ namespace Tordalio
             // The application filter, the edition filter and the current-product and software
             // flags narrow the query, ordered by comprid.
             return " select * from product " + 
-                " where modul like '" + enModulID.enModulID_OS + "' " +
+                " where modul like '" + enModulID.OS + "' " +
                 qu1 + qu0 + " and old is null " + " and software like '1' " +
                 " order by comprid ";
         }
@@ -1555,15 +1555,15 @@ namespace Tordalio
         }
         protected override enSeries GetComprData_Series(string sr)
         {
-            enSeries backlogNumber = enSeries.Unknown;
+            enSeries backlogNumber = enSeries.Standard;
             // The OSK and OSKA prefixes map to the medium series, and OSN and OSNA to the low
             // series. Any other prefix gives Unknown.
             switch (sr)
             {
-                case "OSK": backlogNumber = enSeries.OSK_Medium; break;
-                case "OSKA": backlogNumber = enSeries.OSK_Medium; break;
-                case "OSN": backlogNumber = enSeries.OSN_Low; break;
-                case "OSNA": backlogNumber = enSeries.OSN_Low; break;
+                case "OSK": backlogNumber = enSeries.OS_OSK; break;
+                case "OSKA": backlogNumber = enSeries.OS_OSK; break;
+                case "OSN": backlogNumber = enSeries.OS_OSN; break;
+                case "OSNA": backlogNumber = enSeries.OS_OSN; break;
             }
             return backlogNumber;
         }
@@ -1599,11 +1599,11 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetCalcMethodList_Fill(result, enCalcMethod.NominalCap, ref idx);
+            GetCalcMethodList_Fill(result, enCalcMethod.Points1, ref idx);
             dfidx = idx;
-            GetCalcMethodList_Fill(result, enCalcMethod.DesignCap, ref idx);
-            GetCalcMethodList_Fill(result, enCalcMethod.DesignCap_Aggr, ref idx);
-            GetCalcMethodList_Fill(result, enCalcMethod.DesignCap_Cons, ref idx);
+            GetCalcMethodList_Fill(result, enCalcMethod.Points2, ref idx);
+            GetCalcMethodList_Fill(result, enCalcMethod.Points4, ref idx);
+            GetCalcMethodList_Fill(result, enCalcMethod.Points6, ref idx);
             if ((result.NewItemIndex < 0) || reset == true)
             {
                 result.NewItemIndex = dfidx;
@@ -1618,9 +1618,9 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetCoolingMethodList_Fill(result, enAdditionalCooling.None, ref idx);
+            GetCoolingMethodList_Fill(result, enAdditionalCooling.DefaultCooling, ref idx);
             dfidx = idx;
-            GetCoolingMethodList_Fill(result, enAdditionalCooling.Liquidsub, ref idx);
+            GetCoolingMethodList_Fill(result, enAdditionalCooling.LiquidInjection, ref idx);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = dfidx;
@@ -1636,9 +1636,9 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetSubcMethodList_Fill(result, enSubcMethod.NoSubc, ref idx);
+            GetSubcMethodList_Fill(result, enSubcMethod.Standard, ref idx);
             dfidx = idx;
-            GetSubcMethodList_Fill(result, enSubcMethod.Liquid, ref idx);
+            GetSubcMethodList_Fill(result, enSubcMethod.ECO, ref idx);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = dfidx;
@@ -1655,12 +1655,12 @@ namespace Tordalio
             result.WarningAutoChange = false;
             // The list is visible only to BIM and Admin users. The 75 and 50 steps are also added
             // only for them and only in fixed-compressor mode.
-            result.Visible = (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.Admin);
+            result.Visible = (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.ACP);
             GetCapacityRegulationList_Fill(result, 100, ref idx);
             dfidx = idx;
             if (!Input.Flags_PreselCapa)
             {
-                if (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.Admin)
+                if (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.ACP)
                 {
                     GetCapacityRegulationList_Fill(result, 75, ref idx);
                     GetCapacityRegulationList_Fill(result, 50, ref idx);
@@ -1717,7 +1717,7 @@ namespace Tordalio
                 result.Value = Input.Temp0;
             }
             result.Text = Dbl2Str(result.Value, -1, true);
-            result.Unit = Units(enUnits.Temp);
+            result.Unit = Units(enUnits.T);
             // The edited value is always written back to Input, including when it was reset.
             Input.Temp0 = result.Value;
             return result;
@@ -1738,7 +1738,7 @@ namespace Tordalio
                 result.Value = Input.TempCond;
             }
             result.Text = Dbl2Str(result.Value, -1, true);
-            result.Unit = Units(enUnits.Temp);
+            result.Unit = Units(enUnits.T);
             Input.TempCond = result.Value;
             return result;
         }
@@ -1769,7 +1769,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.SubcMethod == enSubcMethod.Liquid)
+                if (Input.SubcMethod == enSubcMethod.ECO)
                 {
                     return si ? 1 : 2;
                 }
@@ -1802,9 +1802,9 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetSucTempModeList_Fill(result, enSucTempMode.abs, ref idx);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionTemp, ref idx);
             dfidx = idx;
-            GetSucTempModeList_Fill(result, enSucTempMode.rel, ref idx);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionSuperheat, ref idx);
             bool reset2 = false;
             if(reset)
             {
@@ -1844,11 +1844,11 @@ namespace Tordalio
             result.WarningAutoChange = false;
             switch (Input.PowerFrequence)
             {
-                case enPowerFrequence.pf_50hz:
-                    GetMotorList_Fill(result, 100, enMotorWindingType.unspec, 400, "", ref idx);
+                case enPowerFrequence.Hertz50:
+                    GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref idx);
                     break;
-                case enPowerFrequence.pf_60hz:
-                    GetMotorList_Fill(result, 200, enMotorWindingType.unspec, 400, "", ref idx);
+                case enPowerFrequence.Hertz60:
+                    GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 400, "", ref idx);
                     break;
             }
             // The first motor is always selected. The nominal size differs by mains frequency: 100
@@ -1859,24 +1859,24 @@ namespace Tordalio
 		// ----------------------------------------------------
         public override enOpMode OpModeFromDLL(int i, string type)
         {
-            enOpMode denOpMode = enOpMode.unknown;
+            enOpMode denOpMode = enOpMode.undefined;
             switch(i)
             {
                 // Codes 2 and 3 both map to heat pump. Unknown codes fall back to ACC.
                 case 1:
-                    denOpMode = enOpMode.ACC;
+                    denOpMode = enOpMode.HSCS_Standard;
                     break;
                 case 2:
-                    denOpMode = enOpMode.HeatPump;
+                    denOpMode = enOpMode.HSCS_ECO;
                     break;
                 case 3:
-                    denOpMode = enOpMode.HeatPump;
+                    denOpMode = enOpMode.HSCS_ECO;
                     break;
                 case 4:
-                    denOpMode = enOpMode.HeatRec;
+                    denOpMode = enOpMode.HSCS_FU;
                     break;
                 default:
-                    denOpMode = enOpMode.ACC;
+                    denOpMode = enOpMode.HSCS_Standard;
                     break;
             }
             return denOpMode;
@@ -1936,7 +1936,7 @@ namespace Tordalio
         public override string GetLimitsDrawingData_Opmode(string compr)
         {
             // Any subcooling other than natural uses the ECO limits.
-            return Input.AcpSubcoolingMethod != enSubcMethod.Natural ? "ECO" : "STD";
+            return Input.AcpSubcoolingMethod != enSubcMethod.naturalSC ? "ECO" : "STD";
         }
         // ----------------------------------------------------
         public override string GetSchemaDrawing_T7()
@@ -1951,7 +1951,7 @@ namespace Tordalio
             // -200 means no result is available, and the text "n/a" is returned.
             if (tf > -200)
             {
-                val = GetSchemaDrawing_Temp(7, tf, enUnits.Temp);
+                val = GetSchemaDrawing_Temp(7, tf, enUnits.T);
             }
             return val;
         }
@@ -1965,7 +1965,7 @@ namespace Tordalio
             }
             if (tf > -200)
             {
-                val = GetSchemaDrawing_Temp(-1, tf, enUnits.Temp);
+                val = GetSchemaDrawing_Temp(-1, tf, enUnits.T);
             }
             return val;
         }
@@ -1974,28 +1974,28 @@ namespace Tordalio
             SchemaDrawingDataResult result = new SchemaDrawingDataResult();
             // The schema file follows the ACP subcooling method: standard, open economizer, or
             // closed economizer as the default.
-            result.FileName = Input.AcpSubcoolingMethod == enSubcMethod.Natural ? "schema_os_acp_stnd_oilc" :
-                Input.AcpSubcoolingMethod == enSubcMethod.acp_openeco ? "schema_os_acp_open_eco_oilc" :
+            result.FileName = Input.AcpSubcoolingMethod == enSubcMethod.naturalSC ? "schema_os_acp_stnd_oilc" :
+                Input.AcpSubcoolingMethod == enSubcMethod.openECO ? "schema_os_acp_open_eco_oilc" :
                 "schema_os_acp_eco_oilc";
-            result.AddPoint(enSchemaPoint.T7, "", 2, 216);
-            result.AddPoint(enSchemaPoint.T8, "", 352, 144);
-            result.AddPoint(enSchemaPoint.T1, "", 352, 73);
-            result.AddPoint(enSchemaPoint.T4, "", 115, 64);
-            result.AddPoint(enSchemaPoint.T21, "", 250, 216);
-            result.AddPoint(enSchemaPoint.T4_1, "", 140, 210);
-            result.AddPoint(enSchemaPoint.TL, "", 2, 128);
-            if (Input.AcpSubcoolingMethod != enSubcMethod.Natural)
+            result.AddPoint(enSchemaPoint.note, "", 2, 216);
+            result.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            result.AddPoint(enSchemaPoint.t3, "", 352, 73);
+            result.AddPoint(enSchemaPoint.t5, "", 115, 64);
+            result.AddPoint(enSchemaPoint.t9, "", 250, 216);
+            result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+            result.AddPoint(enSchemaPoint.t7, "", 2, 128);
+            if (Input.AcpSubcoolingMethod != enSubcMethod.naturalSC)
             {
-                result.AddPoint(enSchemaPoint.T5_1, "", 175, 216);
+                result.AddPoint(enSchemaPoint.tTL, "", 175, 216);
             }
             // Liquid subcooling adds T4_1 a second time at shifted coordinates and forces the
             // economizer schema, overriding the file chosen above.
-            if(Input.SubcMethod == enSubcMethod.Liquid)
+            if(Input.SubcMethod == enSubcMethod.ECO)
             {
-                result.AddPoint(enSchemaPoint.T4_1, "", 135, 205);
+                result.AddPoint(enSchemaPoint.t8, "", 135, 205);
                 result.FileName = "schema_os_acp_eco_oilc";
-                result.AddPoint(enSchemaPoint.eTE, "", 190, 110);
-                result.AddPoint(enSchemaPoint.eTCout, "", 290, 80);
+                result.AddPoint(enSchemaPoint.t21, "", 190, 110);
+                result.AddPoint(enSchemaPoint.t31, "", 290, 80);
             }
             return result;
         }
@@ -2046,7 +2046,7 @@ namespace Tordalio
 				base.SetAcpPreselCapa(preselCapa);
 				if(preselCapa)
 				{
-					Input.AcpApplication = enAcpApplication.ACP_AutoMode;
+					Input.AcpApplication = enAcpApplication.All;
 					Input.AcpCompressorCount = 0;
 					Input.AcpMotorSize[0] = 0;
 					Input.AcpMotorSize[1] = 0;
@@ -2060,20 +2060,20 @@ namespace Tordalio
             GetGenericListResult<enAcpApplication> result = base.GetAcpApplications(reset);
             if (reset)
             {
-                Input.AcpApplication = enAcpApplication.ACP_AutoMode;
+                Input.AcpApplication = enAcpApplication.All;
             }
             if (Input.Flags_PreselCapa)
             {
                 // The same AutoMode value is labelled "Auto" under preselection and "All"
                 // otherwise.
-                result.Add("ACP_Auto_Mode", enAcpApplication.ACP_AutoMode, Input.AcpApplication); // AUTO
+                result.Add("ACP_Auto_Mode", enAcpApplication.All, Input.AcpApplication); // AUTO
             }
             else
             {
-                result.Add("ACP_All", enAcpApplication.ACP_AutoMode, Input.AcpApplication); // ALL
+                result.Add("ACP_All", enAcpApplication.All, Input.AcpApplication); // ALL
             }
-            result.Add("ACP_Medium_Temp", enAcpApplication.ACP_MediumTemp, Input.AcpApplication); // MEDIUM TEMP
-            result.Add("ACP_Low_Temp", enAcpApplication.ACP_LowTemp, Input.AcpApplication); // LOW TEMP
+            result.Add("ACP_Medium_Temp", enAcpApplication.MediumTemperature, Input.AcpApplication); // MEDIUM TEMP
+            result.Add("ACP_Low_Temp", enAcpApplication.LowTemperature, Input.AcpApplication); // LOW TEMP
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = 0;
@@ -2127,11 +2127,11 @@ namespace Tordalio
             GetGenericListResult<enAcpVsdMode> result = base.GetAcpVsdModeList(reset);
             if (reset)
             {
-                Input.AcpVsdMode = enAcpVsdMode.AutoMode;
+                Input.AcpVsdMode = enAcpVsdMode.Auto;
             }
-            result.Add("ACP_Auto_Mode",enAcpVsdMode.AutoMode, Input.AcpVsdMode);
-            result.Add("ACP_Without", enAcpVsdMode.WithoutVSD, Input.AcpVsdMode);
-            result.Add("ACP_With", enAcpVsdMode.WithVSD, Input.AcpVsdMode);
+            result.Add("ACP_Auto_Mode",enAcpVsdMode.Auto, Input.AcpVsdMode);
+            result.Add("ACP_Without", enAcpVsdMode.Without, Input.AcpVsdMode);
+            result.Add("ACP_With", enAcpVsdMode.One, Input.AcpVsdMode);
             return result;
         }
         
@@ -2152,36 +2152,36 @@ namespace Tordalio
                 {
                     if (compr == 0)
                     {
-                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.Inverter;
+                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.VSD_20_70;
                     }
                     else if (compr == 1)
                     {
-                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.DirectStarting;
+                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.FixedPowerFrequence;
                     }
                     else
                     {
-                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.DirectStarting;
+                        Input.AcpMotorSetting[compr] = enAcpMotorSetting.FixedPowerFrequence;
                     }
                 }
-                result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.DirectStarting, Input.PowerFrequence), enAcpMotorSetting.DirectStarting, Input.AcpMotorSetting[compr], false);
+                result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.FixedPowerFrequence, Input.PowerFrequence), enAcpMotorSetting.FixedPowerFrequence, Input.AcpMotorSetting[compr], false);
                 if(compr==0)
                 {
-                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.DeltaWye, Input.PowerFrequence), enAcpMotorSetting.DeltaWye, Input.AcpMotorSetting[compr], false);
-                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.LighStartingDevice, Input.PowerFrequence), enAcpMotorSetting.LighStartingDevice, Input.AcpMotorSetting[compr], false);
-                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.Inverter, Input.PowerFrequence), enAcpMotorSetting.Inverter, Input.AcpMotorSetting[compr], false);
+                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_25_50, Input.PowerFrequence), enAcpMotorSetting.VSD_25_50, Input.AcpMotorSetting[compr], false);
+                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_25_60, Input.PowerFrequence), enAcpMotorSetting.VSD_25_60, Input.AcpMotorSetting[compr], false);
+                    result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_20_70, Input.PowerFrequence), enAcpMotorSetting.VSD_20_70, Input.AcpMotorSetting[compr], false);
                 }
                 else
                 {
                     // Compressors after the first offer more than direct starting only if
                     // compressor 0 does not start directly. They can use an inverter only if
                     // compressor 0 has one.
-                    if (Input.AcpMotorSetting[0] != enAcpMotorSetting.DirectStarting)
+                    if (Input.AcpMotorSetting[0] != enAcpMotorSetting.FixedPowerFrequence)
                     {
-                        result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.DeltaWye, Input.PowerFrequence), enAcpMotorSetting.DeltaWye, Input.AcpMotorSetting[compr], false);
-                        result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.LighStartingDevice, Input.PowerFrequence), enAcpMotorSetting.LighStartingDevice, Input.AcpMotorSetting[compr], false);
-                        if (Input.AcpMotorSetting[0] == enAcpMotorSetting.Inverter)
+                        result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_25_50, Input.PowerFrequence), enAcpMotorSetting.VSD_25_50, Input.AcpMotorSetting[compr], false);
+                        result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_25_60, Input.PowerFrequence), enAcpMotorSetting.VSD_25_60, Input.AcpMotorSetting[compr], false);
+                        if (Input.AcpMotorSetting[0] == enAcpMotorSetting.VSD_20_70)
                         {
-                            result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.Inverter, Input.PowerFrequence), enAcpMotorSetting.Inverter, Input.AcpMotorSetting[compr], false);
+                            result.Add(Converter.AcpMotorSetting(enAcpMotorSetting.VSD_20_70, Input.PowerFrequence), enAcpMotorSetting.VSD_20_70, Input.AcpMotorSetting[compr], false);
                         }
                     }
                 }
@@ -2221,7 +2221,7 @@ namespace Tordalio
                             for (int i = 0; i < tdata.Output.o_MotorList.Length; i++)
                             {
                                 var d = tdata.Output.o_MotorList[i];
-                                string sizetxt = d.ToString() + " " + Converter.Units(enUnits.CompressorPower, Input.Flags_IPUnits);
+                                string sizetxt = d.ToString() + " " + Converter.Units(enUnits.Pe, Input.Flags_IPUnits);
                                 result.Add(sizetxt, d, Input.AcpMotorSize[compr], false);
                                 result.Visible = compr < 2 || Input.AcpCompressorCount != 2;
                             }
@@ -2258,7 +2258,7 @@ namespace Tordalio
                 // frequency.
                 switch (Input.AcpMotorSetting[compr])
                 {
-                    case enAcpMotorSetting.DeltaWye:
+                    case enAcpMotorSetting.VSD_25_50:
                         result.Min = 25;
                         result.Max = 50;
                         if (reset)
@@ -2266,7 +2266,7 @@ namespace Tordalio
                             Input.AcpCompressorFrequency[compr] = result.Max;
                         }
                         break;
-                    case enAcpMotorSetting.LighStartingDevice:
+                    case enAcpMotorSetting.VSD_25_60:
                         result.Min = 25;
                         result.Max = 60;
                         if (reset)
@@ -2274,7 +2274,7 @@ namespace Tordalio
                             Input.AcpCompressorFrequency[compr] = result.Max;
                         }
                         break;
-                    case enAcpMotorSetting.Inverter:
+                    case enAcpMotorSetting.VSD_20_70:
                         result.Min = 20;
                         result.Max = 70;
                         if (reset)
@@ -2301,7 +2301,7 @@ namespace Tordalio
                 {
                     // The unit is set only when the value was already in range. After clamping,
                     // the text is built without the unit assigned here.
-                    result.Unit = Units(enUnits.RotSpeed);
+                    result.Unit = Units(enUnits.rpm);
                 }
                 result.Text = string.Format("{0} {1}", (int)result.Value, result.Unit);
                 // Setting value 0 disables the editor, as does any compressor index beyond the
@@ -2414,7 +2414,7 @@ namespace Tordalio
                 }
             }
             result.Enabled = opPointIndex < Input.AcpOpPointCountT0;
-            result.Unit = Converter.Units(enUnits.Temp, Input.Flags_IPUnits);
+            result.Unit = Converter.Units(enUnits.T, Input.Flags_IPUnits);
             result.Value = Input.GetAcpT0(opPointIndex);
             // The "#.#" format gives an empty string for 0, unlike the condensing editor, which
             // uses Dbl2Str.
@@ -2456,7 +2456,7 @@ namespace Tordalio
                 }
             }
             result.Enabled = opPointIndex < Input.AcpOpPointCountTC;
-            result.Unit = Converter.Units(enUnits.Temp, Input.Flags_IPUnits);
+            result.Unit = Converter.Units(enUnits.T, Input.Flags_IPUnits);
 			result.Value = Input.GetAcpTC(opPointIndex);
 			result.Text = Dbl2Str(result.Value, -1, true);
         }
@@ -2536,8 +2536,8 @@ namespace Tordalio
                 Input.AcpOilCoolerCoolant = enCoolant.Water;
             }
             result.Add(DataBase.Token("ACP_Water", Options.Lang), enCoolant.Water, Input.AcpOilCoolerCoolant, false);
-            result.Add(DataBase.Token("ACP_PropylenGlykol", Options.Lang), enCoolant.PGW_30, Input.AcpOilCoolerCoolant, false);
-            result.Add(DataBase.Token("ACP_EthylenGlykol", Options.Lang), enCoolant.EGW_30, Input.AcpOilCoolerCoolant, false);
+            result.Add(DataBase.Token("ACP_PropylenGlykol", Options.Lang), enCoolant.PropylenGlykol, Input.AcpOilCoolerCoolant, false);
+            result.Add(DataBase.Token("ACP_EthylenGlykol", Options.Lang), enCoolant.EthylenGlyKol, Input.AcpOilCoolerCoolant, false);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = 0;
@@ -2551,9 +2551,9 @@ namespace Tordalio
             GetGenericListResult<enAcpOilCoolerFlag> result = base.AcpGetOilCoolerCoolantFlag(reset);
             if(reset)
             {
-                Input.AcpOilCoolerCoolantFlag = enAcpOilCoolerFlag.Outlet;
+                Input.AcpOilCoolerCoolantFlag = enAcpOilCoolerFlag.OutletTemp;
             }
-            result.Add(DataBase.Token("ACP_Oil_Cooler_Coolant_Out", Options.Lang), enAcpOilCoolerFlag.Outlet, Input.AcpOilCoolerCoolantFlag, false);
+            result.Add(DataBase.Token("ACP_Oil_Cooler_Coolant_Out", Options.Lang), enAcpOilCoolerFlag.OutletTemp, Input.AcpOilCoolerCoolantFlag, false);
             result.Add(DataBase.Token("ACP_Oil_Cooler_Coolant_Vol", Options.Lang), enAcpOilCoolerFlag.Volume, Input.AcpOilCoolerCoolantFlag, false);
             if (result.NewItemIndex < 0)
             {
@@ -2571,13 +2571,13 @@ namespace Tordalio
             {
                 // The reset default is the open economizer, while InitInputData starts with the
                 // closed economizer.
-                Input.AcpSubcoolingMethod = enSubcMethod.acp_openeco;
+                Input.AcpSubcoolingMethod = enSubcMethod.openECO;
             }
-			result.Add(token, enSubcMethod.Natural, Input.AcpSubcoolingMethod, false);
+			result.Add(token, enSubcMethod.naturalSC, Input.AcpSubcoolingMethod, false);
             token = DataBase.Token("ACP_Open_Eco", Options.Lang);
-            result.Add(token, enSubcMethod.acp_openeco, Input.AcpSubcoolingMethod, false);
+            result.Add(token, enSubcMethod.openECO, Input.AcpSubcoolingMethod, false);
             token = DataBase.Token("ACP_Closed_Eco", Options.Lang);
-            result.Add(token, enSubcMethod.acp_closedeco, Input.AcpSubcoolingMethod, false);
+            result.Add(token, enSubcMethod.closedEco, Input.AcpSubcoolingMethod, false);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = 0;
@@ -2591,10 +2591,10 @@ namespace Tordalio
             GetGenericListResult<enLiqTempMode> result = base.AcpGetLiqTempSubcModeList(reset);
             if (reset)
             {
-                Input.LiqTempMode = enLiqTempMode.SubcMethod;
+                Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             }
-            result.Add("ACP_Subcooling", enLiqTempMode.SubcMethod, Input.LiqTempMode);
-            result.Add("ACP_Liquid_Temp", enLiqTempMode.LiqTemp, Input.LiqTempMode);
+            result.Add("ACP_Subcooling", enLiqTempMode.LiquidSubcooling, Input.LiqTempMode);
+            result.Add("ACP_Liquid_Temp", enLiqTempMode.LiquidTemp, Input.LiqTempMode);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = 0;
@@ -2603,7 +2603,7 @@ namespace Tordalio
             return result;
         }
 
-        public override SortedDictionary<string, string> GetListOfUsedProducts(bool ignoreAcc = false, enCO2Step co2 = enCO2Step.unknown, bool forTechData = false)
+        public override SortedDictionary<string, string> GetListOfUsedProducts(bool ignoreAcc = false, enCO2Step co2 = enCO2Step.undefined, bool forTechData = false)
         {
             SortedDictionary<string, string> result = new SortedDictionary<string, string>();
             if (forTechData)
@@ -2915,7 +2915,7 @@ namespace Tordalio
                 result.Max = 90;
             }
             result.Value = Input.AcpOilCoolerCoolantInletTemp;
-            result.Unit = Converter.Units(enUnits.Temp, Options.IpUnits);
+            result.Unit = Converter.Units(enUnits.T, Options.IpUnits);
             result.Text = Converter.DblStr(Input.AcpOilCoolerCoolantInletTemp, Options.DecimalCharMode, false, 1);
             result.Enabled = true;
             return result;
@@ -2925,7 +2925,7 @@ namespace Tordalio
             EditResult result = base.AcpGetOilCoolerCoolantFlagValue(reset);
             // The flag decides which value is edited: the outlet temperature (reset 95 in IP or 35
             // in SI) or the volume flow (reset 6 in IP or 10 in SI, range 0–10000).
-            if(Input.AcpOilCoolerCoolantFlag == enAcpOilCoolerFlag.Outlet)
+            if(Input.AcpOilCoolerCoolantFlag == enAcpOilCoolerFlag.OutletTemp)
             {
                 if(reset)
                 {
@@ -2942,7 +2942,7 @@ namespace Tordalio
                     result.Min = -50;
                     result.Max = 90;
                 }
-                result.Unit = Converter.Units(enUnits.Temp, Options.IpUnits);
+                result.Unit = Converter.Units(enUnits.T, Options.IpUnits);
                 result.Text = Converter.DblStr(result.Value, Options.DecimalCharMode, false, 1);
             }
             else
@@ -2954,7 +2954,7 @@ namespace Tordalio
                 result.Value = Input.AcpOilCoolerCoolantVolumeFlow;
                 result.Min = 0;
                 result.Max = 10000;
-                result.Unit = Converter.Units(enUnits.VolumeFlow, Options.IpUnits);
+                result.Unit = Converter.Units(enUnits.V, Options.IpUnits);
                 result.Text = Converter.DblStr(result.Value, Options.DecimalCharMode, false, 1);
             }
             result.Enabled = true;

@@ -57,12 +57,12 @@ namespace Tordalio
 
             // build queries
             string refrigerant = Input.Refrigerant == enRef.R404A ||
-                                 Input.Refrigerant == enRef.R404A_HB ? "R404A/R507A" : Input.Refrigerant.ToString();
+                                 Input.Refrigerant == enRef.R507A ? "R404A/R507A" : Input.Refrigerant.ToString();
 
             // Ejector limits are stored under the reciprocating module and CS condensing limits
             // under the condensing module.
-            string modul = (Input.ModulID == enModulID.EJECTOR       ? enModulID.RECIPROCATING :
-                            Input.ModulID == enModulID.CONDENSING_CS ? enModulID.CONDENSING    :
+            string modul = (Input.ModulID == enModulID.CO2       ? enModulID.VELVORA :
+                            Input.ModulID == enModulID.HELICOM ? enModulID.CS    :
                                                                        Input.ModulID).ToString();
 
             Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -148,7 +148,7 @@ namespace Tordalio
                 Dictionary<string, string> limhint = new Dictionary<string, string>();
                 // The ResList count is checked here before ResList[0] is read, so the inner count
                 // check always holds.
-                if (Input.ModeACC == true && Input.PowerCtrlType == enPowCtrlType.AccpowCtrl && Output.AccRes.ResList.Count > 0)
+                if (Input.ModeACC == true && Input.PowerCtrlType == enPowCtrlType.FIExternal && Output.AccRes.ResList.Count > 0)
                 {
                     string accTyp = Output.AccRes.ResList[0].Type;
                     if (Output.AccRes.ResList.Count > 0)
@@ -171,23 +171,23 @@ namespace Tordalio
                         {
                             // 75 Hz is only calculated for the CO2 condensing module; for every
                             // other module the loop stops after 70 Hz, since the list is ordered.
-                            if (hz > 70 && InheritedModule != enModulID.CONDENSING_CO2) break;
+                            if (hz > 70 && InheritedModule != enModulID.CO2) break;
                             int erg = 0;
                             var opmodeTmp = Input.OpMode;
                             var opmodeComprKind = Input.ComprKind;
                             // if this belongs to a CO2T-refrigerant change Input accordingly
-                            if (co2step != enCO2Step.None &&
-                                InheritedModule == enModulID.EJECTOR)
+                            if (co2step != enCO2Step.undefined &&
+                                InheritedModule == enModulID.CO2)
                             {
                                 // The CO2 step's integer value is used as the index into
                                 // OpModeArray, so that array must hold one entry per step.
                                 Input.OpMode = Input.OpModeArray[(int)co2step];
-                                Input.ComprKind = (co2step == enCO2Step.LT) ? enComprKind.NTZ : enComprKind.RZ;
+                                Input.ComprKind = (co2step == enCO2Step.LT) ? enComprKind.VELVORA_CO2Sub : enComprKind.VELVORA_CO2Trans;
                             }
                             EFI_LimitRestriction myCL = new EFI_LimitRestriction(Input, Options, hz, accTyp, workCurr);
                             try
                             {
-                                if (InheritedModule == enModulID.EJECTOR)
+                                if (InheritedModule == enModulID.CO2)
                                 {
                                     myCL.Input.i_CTyp = compr;
                                     ComprDataResult cdr = GetComprData(compr);
@@ -783,46 +783,46 @@ namespace Tordalio
 
                 if(Input.ModeACC == true)
                 {
-                    if(Input.Acc_Kind == enAccKind.accfs || Input.Acc_Kind == enAccKind.accfs_co2 )
+                    if(Input.Acc_Kind == enAccKind.LiqReceiverHoriz || Input.Acc_Kind == enAccKind.LiqReceiverVert )
                     {
                         tabl = "td_fs";
                     }
-                    if (Input.Acc_Kind == enAccKind.acccp)
+                    if (Input.Acc_Kind == enAccKind.MotorCoupl)
                     {
                         tabl = "td_cp";
                     }
-                    if (Input.Acc_Kind == enAccKind.accoa)
+                    if (Input.Acc_Kind == enAccKind.OilSepar)
                     {
                         tabl = "td_oa";
                     }
-                    if (Input.Acc_Kind == enAccKind.accoca)
+                    if (Input.Acc_Kind == enAccKind.OilCoolerAir)
                     {
                         tabl = "td_oca";
                     }
-                    if (Input.Acc_Kind == enAccKind.accoap)
+                    if (Input.Acc_Kind == enAccKind.OilCoolerWater)
                     {
                         tabl = compr.StartsWith("OWD") ? "td_owd" : "td_owc";
                     }
-                    if (Input.Acc_Kind == enAccKind.accwv)
+                    if (Input.Acc_Kind == enAccKind.WaterCooledCondenser)
                     {
                         tabl = "td_wv";
                     }
-                    if (Input.Acc_Kind == enAccKind.accefi)
+                    if (Input.Acc_Kind == enAccKind.ExtFrequInverter)
                     {
                         tabl = "td_efi";
                     }
-                    if (Input.Acc_Kind == enAccKind.acciq)
+                    if (Input.Acc_Kind == enAccKind.GeneralOptions)
                     {
                         tabl = "td_iq";
                     }
                 } 
                 else
                 {
-                    if(Input.ModulID == enModulID.EJECTOR)
+                    if(Input.ModulID == enModulID.CO2)
                     {
                         tabl = compr.StartsWith("HDV") ? "td_ej" : "td_velvora";
                     }
-                    if(Input.ModulID == enModulID.CONDENSING_CS)
+                    if(Input.ModulID == enModulID.HELICOM)
                     {
                         tabl = "td_cs";
                     }
@@ -986,7 +986,7 @@ namespace Tordalio
         /// Adds document names in upper case with prefix and suffix, without duplicates; entries
         /// are split on commas and trimmed. A null or empty input adds nothing.
         /// </summary>
-        public static void SplitAndAddDocs(string dbstr, ref List<string> docs, string pre = "", string post = "")
+        public void SplitAndAddDocs(string dbstr, ref List<string> docs, string pre = "", string post = "")
         {
             if (!string.IsNullOrEmpty(dbstr))
             {

@@ -5,13 +5,11 @@ namespace Tordalio
 
     using GalreVel;
 
-    using TordalioProductDataSQL;
     using BelraNex;
 
-    using PdfSharp;
-    using PdfSharp.Pdf;
+    using PdfSharpCore;
+    using PdfSharpCore.Pdf;
 
-    using TechnicalDataBuilder;
 
 
     /// <summary>
@@ -143,7 +141,7 @@ namespace Tordalio
 
                     foreach (var docnr in docnrlist)
                     {
-                        var doculist = docupool.SelectDocuVersionFromPool(docnr, this.Options.Lang, this.Options.UnitSystem, this.Options.CountryCode, utmCode);
+                        var doculist = docupool.SelectDocuVersionFromPool(docnr, this.Options.Lang, this.Options.UnitSystem, this.Options.CountryCode, utmCode, true);
 
                         for (var j = 0; j < doculist.Count; j++)
                         {
@@ -235,7 +233,7 @@ namespace Tordalio
 
             // At most one query is built for the selected accessory kind. Any other kind leaves
             // sql empty, so only "Auto" is returned.
-            if (this.Input.Acc_Kind == enAccKind.Horizontal)
+            if (this.Input.Acc_Kind == enAccKind.LiqReceiverHoriz)
             {
                 sql = " SELECT *" +
                       " FROM product" +
@@ -250,7 +248,7 @@ namespace Tordalio
                       " ORDER BY comprid ";
             }
 
-            if (this.Input.Acc_Kind == enAccKind.Vertical)
+            if (this.Input.Acc_Kind == enAccKind.LiqReceiverVert)
             {
                 sql = " SELECT *" +
                       " FROM product" +
@@ -265,7 +263,7 @@ namespace Tordalio
                       " ORDER BY comprid ";
             }
 
-            if (this.Input.Acc_Kind == enAccKind.CombigasVertical)
+            if (this.Input.Acc_Kind == enAccKind.OilSepar)
             {
                 // R290 selects the "-A" series. Every other refrigerant uses the base series.
                 if (this.Input.Refrigerant == enRef.R290)
@@ -294,10 +292,10 @@ namespace Tordalio
                 }
             }
 
-            if (this.Input.Acc_Kind == enAccKind.BoosterHermetic)
+            if (this.Input.Acc_Kind == enAccKind.MotorCoupl)
             {
                 var type = this.Input.ComprType;
-                if (this.Input.ModulID == enModulID.Oscroll)
+                if (this.Input.ModulID == enModulID.OS)
                 {
                     // For Oscroll, a type containing 53, 74 or 85 after the first character is
                     // reduced to its family name for the cpalloc lookup. Later matches override
@@ -337,7 +335,7 @@ namespace Tordalio
                       "   speed LIKE '" + freq + "' ";
             }
 
-            if (this.Input.Acc_Kind == enAccKind.OCA)
+            if (this.Input.Acc_Kind == enAccKind.OilCoolerAir)
             {
                 sql = " SELECT *" +
                       " FROM product" +
@@ -350,7 +348,7 @@ namespace Tordalio
                       " ORDER BY comprid ";
             }
 
-            if (this.Input.Acc_Kind == enAccKind.OCW)
+            if (this.Input.Acc_Kind == enAccKind.OilCoolerWater)
             {
                 if (this.Input.Refrigerant == enRef.R290)
                 {
@@ -387,7 +385,7 @@ namespace Tordalio
                 {
                     foreach (var odr in sdbr.Data)
                     {
-                        if (this.Input.Acc_Kind == enAccKind.BoosterHermetic)
+                        if (this.Input.Acc_Kind == enAccKind.MotorCoupl)
                         {
                             // Booster rows list motor powers in columns motor01 to motor09. Zero
                             // or lower is skipped. The key is the raw value, and the text is in
@@ -551,20 +549,20 @@ namespace Tordalio
                 // "-".
                 switch (comprdata.DataOfDesign)
                 {
-                    case enMotorWindingType.PartWinding50_50:
+                    case enMotorWindingType.Dreieck:
                         sval = "D-3-";
                         break;
 
-                    case enMotorWindingType.WyeDelta:
+                    case enMotorWindingType.Stern:
                         sval = "Y-3-";
                         break;
 
-                    case enMotorWindingType.PartWindingWyeDelta:
+                    case enMotorWindingType.PW:
                         sval = "PW-3-";
                         break;
 
-                    case enMotorWindingType.NoWinding:
-                    case enMotorWindingType.DeltaActive:
+                    case enMotorWindingType.Asynchron:
+                    case enMotorWindingType.PM:
                         sval = "-3-";
                         break;
 
@@ -717,11 +715,11 @@ namespace Tordalio
             cell.Add(ccel);
 
             ccel = new ResultMatrixCell();
-            if (this.Input.ModulID == enModulID.Zystems || this.Input.ModulID == enModulID.ZystemsTandem)
+            if (this.Input.ModulID == enModulID.LH || this.Input.ModulID == enModulID.ZystemsTandem)
             {
                 ccel.Text1 = DataBase.Token("FLH_Typ", this.Options.Lang);
             }
-            else if (this.Input.ModulID == enModulID.Exchanger)
+            else if (this.Input.ModulID == enModulID.WV)
             {
                 ccel.Text1 = DataBase.Token("FWV_Typ", this.Options.Lang);
             }
@@ -747,18 +745,18 @@ namespace Tordalio
                     ccel.Text1 = this.GetComprDisplayName(odr);
                     ccel.Special = "TYPVORG";
                     ccel.Link = odr.ComprTypeInt;
-                    if (this.Input.ModulID == enModulID.Exchanger)
+                    if (this.Input.ModulID == enModulID.WV)
                     {
                         ccel.Link += "|" + odr.PassCnt.ToString("#") + "|" + odr.VolFlow.ToString("#.###");
                     }
                     // These module, control and series combinations also add the frequency
                     // converter frequency to the link.
                     if ((this.Input.ModulID == enModulID.Omutec
-                            && (this.Input.PowerCtrlType == enPowCtrlType.FC || this.Input.PowerCtrlType == enPowCtrlType.FCHybrid))
-                        || (this.Input.ModulID == enModulID.Hybreed && this.Input.PowerCtrlType == enPowCtrlType.FC)
-                        || (this.Input.ModulID == enModulID.Hybreed_BOT && this.Input.PowerCtrlType == enPowCtrlType.FC)
-                        || (this.Input.ModulID == enModulID.Tandem && this.Input.PowerCtrlType == enPowCtrlType.FC)
-                        || ((this.Input.ModulID == enModulID.Zystems && this.Input.Series == enSeries.Series7000)
+                            && (this.Input.PowerCtrlType == enPowCtrlType.FIExternal || this.Input.PowerCtrlType == enPowCtrlType.FIInternal))
+                        || (this.Input.ModulID == enModulID.Hybreed && this.Input.PowerCtrlType == enPowCtrlType.FIExternal)
+                        || (this.Input.ModulID == enModulID.Hybreed_BOT && this.Input.PowerCtrlType == enPowCtrlType.FIExternal)
+                        || (this.Input.ModulID == enModulID.Tandem && this.Input.PowerCtrlType == enPowCtrlType.FIExternal)
+                        || ((this.Input.ModulID == enModulID.LH && this.Input.Series == enSeries.LH_LHV)
                             || (this.Input.ModulID == enModulID.Omus && (this.Input.Series == enSeries.OMSK || this.Input.Series == enSeries.Omus610)))
                         )
                     {
@@ -810,17 +808,17 @@ namespace Tordalio
             if (this.Input.ModulID != enModulID.Octans)
             {
                 ccel = new ResultMatrixCell();
-                if (this.Input.ModulID == enModulID.Exchanger)
+                if (this.Input.ModulID == enModulID.WV)
                 {
                     ccel.Text1 = DataBase.Token("FWV_Pass", this.Options.Lang);
                 }
-                else if (this.Input.FCType != enFCType.None)
+                else if (this.Input.FCType != enFCType.WithoutFC)
                 {
                     ccel.Text1 = DataBase.Token("FLH_ComprFreq", this.Options.Lang);
                 }
                 else
                 {
-                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.Oscroll ? "PAR_CapStepsOS" : "PAR_CapSteps", this.Options.Lang);
+                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.OS ? "PAR_CapStepsOS" : "PAR_CapSteps", this.Options.Lang);
                 }
                 ccel.Style = "HDLN2_leg";
                 cell.Add(ccel);
@@ -828,7 +826,7 @@ namespace Tordalio
                 foreach (var odr in this.Output.CalcResList)
                 {
                     ccel = new ResultMatrixCell();
-                    if (this.Input.ModulID == enModulID.Exchanger)
+                    if (this.Input.ModulID == enModulID.WV)
                     {
                         ccel.Text1 = odr.PassCnt.ToString("#");
                     }
@@ -924,14 +922,14 @@ namespace Tordalio
                         // list.
                         if (this.Input.ModeCO2)
                         {
-                            ccel.Text1 = this.ResDbl(this.Input.Temp0, enUnits.Temp, false);
+                            ccel.Text1 = this.ResDbl(this.Input.Temp0, enUnits.T, false);
                         }
                         else
                         {
-                            ccel.Text1 = this.ResDbl(this.Input.SelPerOpPoints[odr.OppointNo - 1].Temp0, enUnits.Temp, false);
+                            ccel.Text1 = this.ResDbl(this.Input.SelPerOpPoints[odr.OppointNo - 1].Temp0, enUnits.T, false);
                         }
 
-                        ccel.Text2 = Converter.Units(enUnits.Capacity, this.Options.UnitSystem == enUnitSystem.IP);
+                        ccel.Text2 = Converter.Units(enUnits.Q, this.Options.UnitSystem == enUnitSystem.IP);
                     }
                     cell.Add(ccel);
                 }
@@ -946,7 +944,7 @@ namespace Tordalio
                 ccel = new ResultMatrixCell();
                 if (this.Input.ModeEER)
                 {
-                    if (this.Input.UsageType == enUsageType.HP)
+                    if (this.Input.UsageType == enUsageType.ChillerWC)
                     {
                         ccel.Text1 = DataBase.Token("FWV_TWE", this.Options.Lang);
                     }
@@ -970,13 +968,13 @@ namespace Tordalio
                     {
                         if (this.Input.ModeCO2)
                         {
-                            ccel.Text1 = this.ResDbl(this.Input.TempCond, enUnits.Temp, false);
+                            ccel.Text1 = this.ResDbl(this.Input.TempCond, enUnits.T, false);
                         }
                         else
                         {
-                            ccel.Text1 = this.ResDbl(this.Input.SelPerOpPoints[odr.OppointNo - 1].TempCA, enUnits.Temp, false);
+                            ccel.Text1 = this.ResDbl(this.Input.SelPerOpPoints[odr.OppointNo - 1].TempCA, enUnits.T, false);
                         }
-                        ccel.Text2 = Converter.Units(enUnits.Capacity, this.Options.UnitSystem == enUnitSystem.IP);
+                        ccel.Text2 = Converter.Units(enUnits.Q, this.Options.UnitSystem == enUnitSystem.IP);
                     }
                     cell.Add(ccel);
                 }
@@ -1009,11 +1007,11 @@ namespace Tordalio
             cell.Add(ccel);
 
             ccel = new ResultMatrixCell();
-            if (this.Input.ModulID == enModulID.Zystems || this.Input.ModulID == enModulID.ZystemsTandem)
+            if (this.Input.ModulID == enModulID.LH || this.Input.ModulID == enModulID.ZystemsTandem)
             {
                 ccel.Text1 = DataBase.Token("FLH_Typ", this.Options.Lang);
             }
-            else if (this.Input.ModulID == enModulID.Teri)
+            else if (this.Input.ModulID == enModulID.ACP)
             {
                 ccel.Text1 = DataBase.Token("ACP_Typ", this.Options.Lang);
             }
@@ -1094,7 +1092,7 @@ namespace Tordalio
                 cell.Add(ccel);
 
                 ccel = new ResultMatrixCell();
-                if (this.Input.FCType != enFCType.None)
+                if (this.Input.FCType != enFCType.WithoutFC)
                 {
                     ccel.Text1 = DataBase.Token("FLH_ComprFreq", this.Options.Lang);
                 }
@@ -1108,7 +1106,7 @@ namespace Tordalio
                 }
                 else if (this.Input.ModeACP && !this.Input.Flags_PreselCapa)
                 {
-                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.Oscroll ? "GLOB_LeistReglOS" : "GLOB_LeistRegl", this.Options.Lang);
+                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.OS ? "GLOB_LeistReglOS" : "GLOB_LeistRegl", this.Options.Lang);
                 }
                 else if (this.Input.ModeCO2)
                 {
@@ -1116,7 +1114,7 @@ namespace Tordalio
                 }
                 else
                 {
-                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.Oscroll ? "PAR_CapStepsOS" : "PAR_CapSteps", this.Options.Lang);
+                    ccel.Text1 = DataBase.Token(this.Input.ModulID == enModulID.OS ? "PAR_CapStepsOS" : "PAR_CapSteps", this.Options.Lang);
                 }
                 ccel.Style = "HDLN2_leg";
                 cell.Add(ccel);
@@ -1184,7 +1182,7 @@ namespace Tordalio
         {
             string sval = null;
 
-            if (this.Input.PowerCtrlType == enPowCtrlType.FC)
+            if (this.Input.PowerCtrlType == enPowCtrlType.FIExternal)
             {
                 var hz = Converter.PowerFreqHz(this.Input.PowerFrequence);
                 if (this.Input.FCMotorFrequence < hz)

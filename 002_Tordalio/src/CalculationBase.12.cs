@@ -43,10 +43,10 @@ namespace Tordalio
                 // In every module except CaliforniaFan, the current legend also shows the voltage
                 // the currents refer to. For example, with a voltage of 400 it reads "<current
                 // label> (400V)".
-                if ((tok == "GLOB_Strom") && (InheritedModule != enModule.CaliforniaFan))
+                if ((tok == "GLOB_Strom") && (InheritedModule != enModulID.CaliforniaFan))
                 {
                     e = GetResultMatrixCurrentVoltage();
-                    e = DataBase.Token("GLOB_Strom", Options.Lang) + " (" + e + Units(enUnits.Volt) + ")";
+                    e = DataBase.Token("GLOB_Strom", Options.Lang) + " (" + e + Units(enUnits.U) + ")";
                 }
 
 
@@ -58,7 +58,7 @@ namespace Tordalio
 
             // In the InventoryList module the legend style is set only when a divider is
             // requested. Otherwise any style already on the cell is kept, which may be none.
-            if ((Input.ModulID == enModule.InventoryList))
+            if ((Input.ModulID == enModulID.InventoryList))
             {
                 if (addDivider)
                 {
@@ -85,7 +85,7 @@ namespace Tordalio
                 // get a column. For example, co2step 0 keeps only the points with CircleNo 1. In
                 // all other modules every point gets a cell, so rows built for different co2step
                 // values stay the same width only within one module.
-                if ((Input.ModulID != enModule.CaliforniaFan) || (op.CircleNo == (int)co2step + 1))
+                if ((Input.ModulID != enModulID.CaliforniaFan) || (op.CircleNo == (int)co2step + 1))
                 {
                     c = new ResultMatrixCell();
 
@@ -95,73 +95,73 @@ namespace Tordalio
                             // The final flag passed to SetTexts marks the value as absent for that
                             // operating point. Most cases test the value for <= 0, so a zero
                             // result is treated the same as an uncalculated one.
-                            c.SetTexts("", op.Capacity, enUnits.kiloW, Options, (op.Capacity <= 0));
+                            c.SetTexts("", op.Capacity, enUnits.Q, Options, (op.Capacity <= 0));
                             break;
 
                         case "GLOB_QHGas":
-                            c.SetTexts("", op.CapacityCondH, enUnits.kiloW, Options, (op.CapacityCondH <= 0));
+                            c.SetTexts("", op.CapacityCondH, enUnits.Q, Options, (op.CapacityCondH <= 0));
                             break;
 
                         case "GLOB_QCGas":
-                            c.SetTexts("", op.CapacityCond, enUnits.kiloW, Options, (op.CapacityCond <= 0));
+                            c.SetTexts("", op.CapacityCond, enUnits.Q, Options, (op.CapacityCond <= 0));
                             break;
 
                         case "GLOB_MCGas":
                             // Here the flag depends on ComprNo rather than on the value itself, so
                             // the CO2 mass flow is flagged for every compressor point and is shown
                             // as a value only on system and circuit points.
-                            c.SetTexts("", op.CO2_MCond, enUnits.kg_h, Options, (op.ComprNo > 0));
+                            c.SetTexts("", op.CO2_MCond, enUnits.m, Options, (op.ComprNo > 0));
                             break;
 
                         case "GLOB_VdpfL":
-                            c.SetTexts("", op.CapacityEvap, enUnits.kiloW, Options, (op.CapacityEvap <= 0));
+                            c.SetTexts("", op.CapacityEvap, enUnits.Q, Options, (op.CapacityEvap <= 0));
                             break;
 
                         case "GLOB_LAufn":
-                            c.SetTexts("", op.PowerConsum, enUnits.Watt, Options, (op.PowerConsum <= 0));
+                            c.SetTexts("", op.PowerConsum, enUnits.Pe, Options, (op.PowerConsum <= 0));
                             break;
 
                         case "FOHK_LAufn":
-                            c.SetTexts("", op.PowerConsum, enUnits.Watt, Options, (op.PowerConsum <= 0));
+                            c.SetTexts("", op.PowerConsum, enUnits.Pe, Options, (op.PowerConsum <= 0));
                             break;
 
                         case "FWV_Volmin":
-                            c.SetTexts("", op.VolFlowMin, enUnits.Lmin, Options, (op.VolFlowMin <= 0));
+                            c.SetTexts("", op.VolFlowMin, enUnits.V2, Options, (op.VolFlowMin <= 0));
                             break;
 
                         case "GLOB_Strom":
-                            c.SetTexts("", op.CurrentConsum, enUnits.Ampere, Options, (op.CurrentConsum <= 0));
+                            c.SetTexts("", op.CurrentConsum, enUnits.I, Options, (op.CurrentConsum <= 0));
                             break;
 
                         case "GLOB_MassN":
-                            c.SetTexts("", op.MassFlowLow, enUnits.kg_h, Options, (op.MassFlowLow <= 0));
+                            c.SetTexts("", op.MassFlowLow, enUnits.m, Options, (op.MassFlowLow <= 0));
                             break;
 
                         case "GLOB_MassH":
-                            c.SetTexts("", op.MassFlow, enUnits.kg_h, Options, (op.MassFlow <= 0));
+                            c.SetTexts("", op.MassFlow, enUnits.m, Options, (op.MassFlow <= 0));
                             break;
 
                         case "HSOS_ZKVol":
-                            c.SetTexts("", op.OilVolFlow, enUnits.Lh, Options, (op.OilVolFlow <= 0));
+                            c.SetTexts("", op.OilVolFlow, enUnits.V2, Options, (op.OilVolFlow <= 0));
                             break;
 
                         case "PAR_outPct":
                             // The evaporator-side ratio is shown only when it is positive and
                             // either capacity preselection is on or the module is CaliforniaFan.
                             // In every other situation the general capacity ratio is shown.
-                            if (((op.CapacityEvapRatio > 0) && (Input.Flags_PreselCapa || (Input.ModulID == enModule.CaliforniaFan))))
+                            if (((op.CapacityEvapRatio > 0) && (Input.Flags_PreselCapa || (Input.ModulID == enModulID.CaliforniaFan))))
                             {
-                                c.SetTexts("", op.CapacityEvapRatio, enUnits.Percent, Options, (op.CapacityEvapRatio <= 0));
+                                c.SetTexts("", op.CapacityEvapRatio, enUnits.pct, Options, (op.CapacityEvapRatio <= 0));
                             }
                             else
                             {
-                                c.SetTexts("", op.CapacityRatio, enUnits.Percent, Options, (op.CapacityRatio <= 0));
+                                c.SetTexts("", op.CapacityRatio, enUnits.pct, Options, (op.CapacityRatio <= 0));
                             }
 
                             break;
 
                         case "FOHK_VDreh":
-                            c.SetTexts("", op.ComprRPM, enUnits.PercentScale_0_100, Options, (op.ComprRPM <= 0));
+                            c.SetTexts("", op.ComprRPM, enUnits.rpm, Options, (op.ComprRPM <= 0));
                             break;
 
                         case "labRGTinSh":
@@ -172,25 +172,25 @@ namespace Tordalio
                             break;
 
                         case "FOHK_Motor":
-                            c.SetTexts("", op.DrivingMotor, enUnits.Watt, Options, (op.DrivingMotor <= 0));
+                            c.SetTexts("", op.DrivingMotor, enUnits.Pe, Options, (op.DrivingMotor <= 0));
                             break;
 
                         case "GLOB_MassE":
-                            c.SetTexts("", op.MassFlowECO, enUnits.kg_h, Options, (op.MassFlowECO <= 0));
+                            c.SetTexts("", op.MassFlowECO, enUnits.m, Options, (op.MassFlowECO <= 0));
                             break;
 
                         case "FWV_Volmax":
-                            c.SetTexts("", op.VolFlowMax, enUnits.Lmin, Options, (op.VolFlowMax <= 0));
+                            c.SetTexts("", op.VolFlowMax, enUnits.V2, Options, (op.VolFlowMax <= 0));
                             break;
 
                         case "GLOB_VdpfM":
                             // Like GLOB_MCGas, this case is flagged by ComprNo > 0 rather than by
                             // the value itself.
-                            c.SetTexts("", op.CO2_MEvap, enUnits.kg_h, Options, (op.ComprNo > 0));
+                            c.SetTexts("", op.CO2_MEvap, enUnits.m, Options, (op.ComprNo > 0));
                             break;
 
                         case "labDelTime":
-                            c.SetTexts(op.DelTime, 0, enUnits.None, Options);
+                            c.SetTexts(op.DelTime, 0, enUnits.undefined, Options);
                             break;
 
                         case "labRGTLEff":
@@ -198,35 +198,35 @@ namespace Tordalio
                             break;
 
                         case "GLOB_KLeisN":
-                            c.SetTexts("", op.CapacityStnd, enUnits.kiloW, Options, (op.CapacityStnd <= 0));
+                            c.SetTexts("", op.CapacityStnd, enUnits.Q, Options, (op.CapacityStnd <= 0));
                             break;
 
                         case "GLOB_cosPhi":
-                            c.SetTexts("", op.CosinusPhi, enUnits.None, Options, (op.CosinusPhi <= 0));
+                            c.SetTexts("", op.CosinusPhi, enUnits.undefined, Options, (op.CosinusPhi <= 0));
                             break;
 
                         case "HSOS_ZKTemp":
-                            c.SetTexts("", op.OilCoolOutlTemp, enUnits.Temperature, Options, (op.OilCoolOutlTemp <= 0));
+                            c.SetTexts("", op.OilCoolOutlTemp, enUnits.T, Options, (op.OilCoolOutlTemp <= 0));
                             break;
 
                         case "HSOS_FETemp":
-                            c.SetTexts("", op.LiqInjectTemp, enUnits.Temperature, Options, (op.LiqInjectTemp <= 0));
+                            c.SetTexts("", op.LiqInjectTemp, enUnits.T, Options, (op.LiqInjectTemp <= 0));
                             break;
 
                         case "GLOB_HGTemp":
-                            c.SetTexts("", op.TempHotGas, enUnits.Temperature, Options, (op.TempHotGas <= 0));
+                            c.SetTexts("", op.TempHotGas, enUnits.T, Options, (op.TempHotGas <= 0));
                             break;
 
                         case "FLH_VentCap":
-                            c.SetTexts("", op.PowerConsumFan, enUnits.Watt, Options, (op.PowerConsumFan <= 0));
+                            c.SetTexts("", op.PowerConsumFan, enUnits.Pe, Options, (op.PowerConsumFan <= 0));
                             break;
 
                         case "PAR_runtime":
-                            c.SetTexts("", op.Runtime, enUnits.Percent, Options, op.Runtime <= 0);
+                            c.SetTexts("", op.Runtime, enUnits.pct, Options, op.Runtime <= 0);
                             break;
 
                         case "FOHF_Hubvol":
-                            c.SetTexts("", op.CylinderVolume, enUnits.PerHour, Options, (op.CylinderVolume <= 0));
+                            c.SetTexts("", op.CylinderVolume, enUnits.V, Options, (op.CylinderVolume <= 0));
                             break;
 
                         case "labRGMargin":
@@ -250,35 +250,35 @@ namespace Tordalio
                             break;
 
                         case "GLOB_Heatcap":
-                            c.SetTexts("", op.Capacity, enUnits.kiloW, Options, (op.Capacity <= 0));
+                            c.SetTexts("", op.Capacity, enUnits.Q, Options, (op.Capacity <= 0));
                             break;
 
                         case "GLOB_LAufn--":
                             // Placeholder value cell: it always shows "--" and is always flagged,
                             // whatever the operating point holds.
-                            c.SetTexts("--", 0, enUnits.None, Options, true);
+                            c.SetTexts("--", 0, enUnits.undefined, Options, true);
                             break;
 
                         case "GLOB_COP_EER":
-                            c.SetTexts("", op.COP, enUnits.None, Options, (op.COP <= 0));
+                            c.SetTexts("", op.COP, enUnits.undefined, Options, (op.COP <= 0));
                             break;
 
                         case "HSOS_ECOMass":
-                            c.SetTexts("", op.MassFlowECO, enUnits.kg_h, Options, (op.MassFlowECO <= 0));
+                            c.SetTexts("", op.MassFlowECO, enUnits.m, Options, (op.MassFlowECO <= 0));
                             break;
 
                         case "HSOS_ECOTemp":
                             // Temperatures that can legitimately be zero or negative use -200 as
                             // the limit for a missing value instead of 0.
-                            c.SetTexts("", op.TempECO, enUnits.Temperature, Options, (op.TempECO <= -200));
+                            c.SetTexts("", op.TempECO, enUnits.T, Options, (op.TempECO <= -200));
                             break;
 
                         case "HSOS_ZKLeist":
-                            c.SetTexts("", op.CapacityAddc, enUnits.kiloW, Options, (op.CapacityAddc <= 0));
+                            c.SetTexts("", op.CapacityAddc, enUnits.Q, Options, (op.CapacityAddc <= 0));
                             break;
 
                         case "HSOS_FEDruck":
-                            c.SetTexts("", op.LiqInjectPress, enUnits.PressureBara, Options, (op.LiqInjectPress <= 0));
+                            c.SetTexts("", op.LiqInjectPress, enUnits.pa, Options, (op.LiqInjectPress <= 0));
                             break;
 
                         case "FLH_LAufnMin":
@@ -286,12 +286,12 @@ namespace Tordalio
                             // The value and the frequency are joined into a single text, such as
                             // "12.5 kW (50 Hz)", with the frequency rounded to a whole number.
                             // Only the capacity decides whether the cell is flagged.
-                            c.SetTexts(ResDbl(op.CapacityMin, enUnits.kiloW, true) + " (" + op.FCFrequenceMin.ToString("0") + " " + Units(enUnits.Hertz) + ")", 0, enUnits.None, Options, (op.CapacityMin <= 0));
+                            c.SetTexts(ResDbl(op.CapacityMin, enUnits.Q, true) + " (" + op.FCFrequenceMin.ToString("0") + " " + Units(enUnits.Hz) + ")", 0, enUnits.undefined, Options, (op.CapacityMin <= 0));
                             break;
 
                         case "FLH_LAufnMax":
                         case "FHHK_HeatCapMax":
-                            c.SetTexts(ResDbl(op.CapacityMax, enUnits.kiloW, true) + " (" + op.FCFrequenceMax.ToString("0") + " " + Units(enUnits.Hertz) + ")", 0, enUnits.None, Options, (op.CapacityMax <= 0));
+                            c.SetTexts(ResDbl(op.CapacityMax, enUnits.Q, true) + " (" + op.FCFrequenceMax.ToString("0") + " " + Units(enUnits.Hz) + ")", 0, enUnits.undefined, Options, (op.CapacityMax <= 0));
                             break;
 
                         case "EvapCapacity":
@@ -307,25 +307,25 @@ namespace Tordalio
                             // with warnings shows each message on its own line.
                             c.Special = "EXCEL";
                             if (op.WarningMessages.Any())
-                                c.SetTexts(string.Join("\n", op.WarningMessages), 0, enUnits.None, Options);
+                                c.SetTexts(string.Join("\n", op.WarningMessages), 0, enUnits.undefined, Options);
                             break;
 
                         case "GLOB_SpannBer":
                             // An empty voltage range is flagged, but the unit text is still
                             // appended to it.
-                            c.SetTexts($"{op.VoltageRange}{Units(enUnits.Volt)}", 0, enUnits.None, Options, (op.VoltageRange == ""));
+                            c.SetTexts($"{op.VoltageRange}{Units(enUnits.U)}", 0, enUnits.undefined, Options, (op.VoltageRange == ""));
                             break;
 
                         case "VELVORA_optHPress":
-                            c.SetTexts("", op.OptimCondPress, enUnits.PressurePSIa, Options, (op.OptimCondPress <= 0));
+                            c.SetTexts("", op.OptimCondPress, enUnits.pa, Options, (op.OptimCondPress <= 0));
                             break;
 
                         case "GLOB_KLeisErf":
-                            c.SetTexts("", op.CapacityRequ, enUnits.kiloW, Options, (op.CapacityRequ <= 0));
+                            c.SetTexts("", op.CapacityRequ, enUnits.Q, Options, (op.CapacityRequ <= 0));
                             break;
 
                         case "GLOB_MiddTemp":
-                            c.SetTexts("", op.TempMidPress, enUnits.Temperature, Options, (op.TempMidPress <= -200));
+                            c.SetTexts("", op.TempMidPress, enUnits.T, Options, (op.TempMidPress <= -200));
                             break;
 
                         case "labTubeLength":
@@ -357,36 +357,36 @@ namespace Tordalio
                             break;
 
                         case "GLOB_QH2":
-                            c.SetTexts("", op.CapacityCondH, enUnits.kiloW, Options, (op.CapacityCondH <= 0));
+                            c.SetTexts("", op.CapacityCondH, enUnits.Q, Options, (op.CapacityCondH <= 0));
                             break;
 
                         case "GLOB_QC2":
-                            c.SetTexts("", op.CapacityCond, enUnits.kiloW, Options, (op.CapacityCond <= 0));
+                            c.SetTexts("", op.CapacityCond, enUnits.Q, Options, (op.CapacityCond <= 0));
                             break;
 
                         case "GLOB_LZN":
-                            c.SetTexts("", op.COPStnd, enUnits.None, Options, (op.COPStnd <= 0));
+                            c.SetTexts("", op.COPStnd, enUnits.undefined, Options, (op.COPStnd <= 0));
                             break;
 
                         case "GLOB_TTc":
-                            c.SetTexts("", op.TempCond, enUnits.Temperature, Options, (op.TempCond <= 0));
+                            c.SetTexts("", op.TempCond, enUnits.T, Options, (op.TempCond <= 0));
                             break;
 
                         case "GLOB_TFU":
-                            c.SetTexts("", op.TempLiquidSubc, enUnits.CapackLiq, Options, (op.TempLiquidSubc <= 0));
+                            c.SetTexts("", op.TempLiquidSubc, enUnits.dT, Options, (op.TempLiquidSubc <= 0));
                             break;
 
                         case "FLH_Tamb":
-                            c.SetTexts("", op.TempAmb, enUnits.Temperature, Options, (op.TempAmb <= 0));
+                            c.SetTexts("", op.TempAmb, enUnits.T, Options, (op.TempAmb <= 0));
                             break;
 
                         case "FWV_Pass":
                             // The "#" format renders a pass count of zero as an empty string.
-                            c.SetTexts(op.PassCnt.ToString("#"), 0, enUnits.None, Options);
+                            c.SetTexts(op.PassCnt.ToString("#"), 0, enUnits.undefined, Options);
                             break;
 
                         case "FWV_Vmax":
-                            c.SetTexts("", op.FlowSpeedMax, enUnits.Velocity, Options, (op.FlowSpeedMax <= 0));
+                            c.SetTexts("", op.FlowSpeedMax, enUnits.G, Options, (op.FlowSpeedMax <= 0));
                             break;
 
                         case "labShell":
@@ -402,41 +402,41 @@ namespace Tordalio
                             break;
 
                         case "GLOB_LZ":
-                            c.SetTexts("", op.COP, enUnits.None, Options, (op.COP <= 0));
+                            c.SetTexts("", op.COP, enUnits.undefined, Options, (op.COP <= 0));
                             break;
 
                         case "HSOS_TL":
-                            c.SetTexts("", op.TempLiquid, enUnits.Temperature, Options, (op.TempLiquid <= -200));
+                            c.SetTexts("", op.TempLiquid, enUnits.T, Options, (op.TempLiquid <= -200));
                             break;
 
                         case "GLOB_QC":
-                            c.SetTexts("", op.CapacityCond, enUnits.kiloW, Options, (op.CapacityCond <= 0));
+                            c.SetTexts("", op.CapacityCond, enUnits.Q, Options, (op.CapacityCond <= 0));
                             break;
 
                         case "GLOB_MC":
-                            c.SetTexts("", op.CO2_MCond, enUnits.kg_h, Options, (op.ComprNo > 0));
+                            c.SetTexts("", op.CO2_MCond, enUnits.m, Options, (op.ComprNo > 0));
                             break;
 
                         case "PAR_EER":
-                            c.SetTexts("", op.EER, enUnits.None, Options, (op.EER <= 0));
+                            c.SetTexts("", op.EER, enUnits.undefined, Options, (op.EER <= 0));
                             break;
 
                         case "GLOB_QE":
-                            c.SetTexts("", op.CapacitySubc, enUnits.kiloW, Options, (op.CapacitySubc <= 0));
+                            c.SetTexts("", op.CapacitySubc, enUnits.Q, Options, (op.CapacitySubc <= 0));
                             break;
 
                         case "FWV_TWA":
                             // This case passes no flag, so any water outlet temperature is shown,
                             // including zero and negative values.
-                            c.SetTexts("", op.TempWaterOut, enUnits.Temperature, Options);
+                            c.SetTexts("", op.TempWaterOut, enUnits.T, Options);
                             break;
 
                         case "FWV_Vol":
-                            c.SetTexts("", op.VolFlow, enUnits.Lmin, Options, (op.VolFlow <= 0));
+                            c.SetTexts("", op.VolFlow, enUnits.V2, Options, (op.VolFlow <= 0));
                             break;
 
                         case "ACP_TTh":
-                            c.SetTexts("", op.TempHotGas, enUnits.Temperature, Options, (op.TempHotGas <= 0));
+                            c.SetTexts("", op.TempHotGas, enUnits.T, Options, (op.TempHotGas <= 0));
                             break;
 
                         case "labRGHF":
@@ -444,49 +444,49 @@ namespace Tordalio
                             break;
 
                         case "labRGNT":
-                            c.SetTexts(op.Ntubes, 0, enUnits.None, Options);
+                            c.SetTexts(op.Ntubes, 0, enUnits.undefined, Options);
                             break;
 
                         case "GLOB_LZ--":
-                            c.SetTexts("--", 0, enUnits.None, Options, true);
+                            c.SetTexts("--", 0, enUnits.undefined, Options, true);
                             break;
 
                         case "GLOB_HCOP":
-                            c.SetTexts("", op.COP, enUnits.None, Options, (op.COP <= 0));
+                            c.SetTexts("", op.COP, enUnits.undefined, Options, (op.COP <= 0));
                             break;
 
                         case "GLOB_Mass":
-                            c.SetTexts("", op.MassFlow, enUnits.kg_h, Options, (op.MassFlow <= 0));
+                            c.SetTexts("", op.MassFlow, enUnits.m, Options, (op.MassFlow <= 0));
                             break;
 
                         case "GLOB_Betr":
                             // GLOB_Betr and GLOB_LeistRegl are flagged by a negative ErrorNr
                             // rather than by their text.
-                            c.SetTexts(OpModeStr(op.OpMode), 0, enUnits.None, Options, op.ErrorNr < 0);
+                            c.SetTexts(OpModeStr(op.OpMode), 0, enUnits.undefined, Options, op.ErrorNr < 0);
                             break;
 
                         case "HSOS_TLsc":
-                            c.SetTexts("", op.TempLiquid, enUnits.Temperature, Options, (op.TempLiquid <= -200));
+                            c.SetTexts("", op.TempLiquid, enUnits.T, Options, (op.TempLiquid <= -200));
                             break;
 
                         case "HSOS_MDrk":
-                            c.SetTexts("", op.PressECO, enUnits.PressurePSIa, Options, (op.PressECO <= 0));
+                            c.SetTexts("", op.PressECO, enUnits.pa, Options, (op.PressECO <= 0));
                             break;
 
                         case "F2HK_MDrk":
-                            c.SetTexts("", op.MiddlePress, enUnits.PressurePSIa, Options, (op.MiddlePress <= 0));
+                            c.SetTexts("", op.MiddlePress, enUnits.pa, Options, (op.MiddlePress <= 0));
                             break;
 
                         case "GLOB_OlkL":
-                            c.SetTexts("", op.CapacityAddc, enUnits.kiloW, Options, (op.CapacityAddc <= 0));
+                            c.SetTexts("", op.CapacityAddc, enUnits.Q, Options, (op.CapacityAddc <= 0));
                             break;
 
                         case "FWV_Qwmax":
-                            c.SetTexts("", op.CapacityMax, enUnits.kiloW, Options, (op.CapacityMax <= 0));
+                            c.SetTexts("", op.CapacityMax, enUnits.Q, Options, (op.CapacityMax <= 0));
                             break;
 
                         case "labRowsTC":
-                            c.SetTexts(op.BundelType, 0, enUnits.None, Options);
+                            c.SetTexts(op.BundelType, 0, enUnits.undefined, Options);
                             break;
 
                         case "labRGWarn":
@@ -506,7 +506,7 @@ namespace Tordalio
                                     break;
                             }
 
-                            c.SetTexts(warnMsg, 0, enUnits.None, Options);
+                            c.SetTexts(warnMsg, 0, enUnits.undefined, Options);
                             break;
 
                         case "labRGDpSh":
@@ -514,7 +514,7 @@ namespace Tordalio
                             break;
 
                         case "labRGReSh":
-                            c.SetTexts(op.ReShellCross, 0, enUnits.None, Options);
+                            c.SetTexts(op.ReShellCross, 0, enUnits.undefined, Options);
                             break;
 
                         case "labRGRMFR":
@@ -526,7 +526,7 @@ namespace Tordalio
                             break;
 
                         case "labRGConf":
-                            c.SetTexts(op.CFG, 0, enUnits.None, Options);
+                            c.SetTexts(op.CFG, 0, enUnits.undefined, Options);
                             break;
 
                         case "labRGSext":
@@ -551,31 +551,31 @@ namespace Tordalio
                             break;
 
                         case "labRGBafN":
-                            c.SetTexts(op.sBaffles, 0, enUnits.None, Options);
+                            c.SetTexts(op.sBaffles, 0, enUnits.undefined, Options);
                             break;
 
                         case "GLOB_COP_total":
-                            c.SetTexts("", op.COPTotal, enUnits.None, Options, (op.COPTotal <= 0));
+                            c.SetTexts("", op.COPTotal, enUnits.undefined, Options, (op.COPTotal <= 0));
                             break;
 
                         case "GLOB_MassFlash":
-                            c.SetTexts("", op.MassFlowFlash, enUnits.kg_h, Options, (op.MassFlowFlash <= 0));
+                            c.SetTexts("", op.MassFlowFlash, enUnits.m, Options, (op.MassFlowFlash <= 0));
                             break;
 
                         case "HSOS_SubcLeist":
-                            c.SetTexts("", op.CapacitySubc, enUnits.kiloW, Options, (op.CapacitySubc <= 0));
+                            c.SetTexts("", op.CapacitySubc, enUnits.Q, Options, (op.CapacitySubc <= 0));
                             break;
 
                         case "GLOB_LeistRegl":
                             // An empty capacity step is replaced by a single space.
-                            c.SetTexts((op.CRStep == "") ? " " : op.CRStep, 0, enUnits.None, Options, (op.ErrorNr < 0));
+                            c.SetTexts((op.CRStep == "") ? " " : op.CRStep, 0, enUnits.undefined, Options, (op.ErrorNr < 0));
                             break;
 
                         case "CSVH_KLeistMin":
-                            c.SetTexts(ResDbl(op.CapacityMin, enUnits.kiloW, true), 0, enUnits.None, Options, (op.CapacityMin <= 0));
+                            c.SetTexts(ResDbl(op.CapacityMin, enUnits.Q, true), 0, enUnits.undefined, Options, (op.CapacityMin <= 0));
                             break;
                         case "CSVH_KLeistMax":
-                            c.SetTexts(ResDbl(op.CapacityMax, enUnits.kiloW, true), 0, enUnits.None, Options, (op.CapacityMax <= 0));
+                            c.SetTexts(ResDbl(op.CapacityMax, enUnits.Q, true), 0, enUnits.undefined, Options, (op.CapacityMax <= 0));
                             break;
 
                         case "labRGDpRefDist":
@@ -583,7 +583,7 @@ namespace Tordalio
                             break;
 
                         case "HSOS_OilVInTemp":
-                            c.SetTexts("", op.OilCoolOutlTemp, enUnits.Temperature, Options, (op.OilCoolOutlTemp <= 0));
+                            c.SetTexts("", op.OilCoolOutlTemp, enUnits.T, Options, (op.OilCoolOutlTemp <= 0));
                             break;
 
                         case "labRGvelShCross":
@@ -591,19 +591,19 @@ namespace Tordalio
                             break;
 
                         case "GLOB_HGTempCooled":
-                            c.SetTexts("", op.HGTempCooled, enUnits.Temperature, Options, (op.HGTempCooled <= 0));
+                            c.SetTexts("", op.HGTempCooled, enUnits.T, Options, (op.HGTempCooled <= 0));
                             break;
 
                         case "GLOB_totSuperheat":
-                            c.SetTexts("", op.TotalSuperheat, enUnits.CapackLiq, Options, (op.TotalSuperheat <= 0));
+                            c.SetTexts("", op.TotalSuperheat, enUnits.dT, Options, (op.TotalSuperheat <= 0));
                             break;
 
                         case "FWV_WI":
-                            c.SetTexts("", op.FlowSpeed, enUnits.Velocity, Options, (op.FlowSpeed <= 0));
+                            c.SetTexts("", op.FlowSpeed, enUnits.G, Options, (op.FlowSpeed <= 0));
                             break;
 
                         case "FWV_DP":
-                            c.SetTexts("", op.PressDrop, enUnits.PressureBara, Options, (op.PressDrop <= 0));
+                            c.SetTexts("", op.PressDrop, enUnits.pa, Options, (op.PressDrop <= 0));
                             break;
 
                         case "labRGTeDEWcalcSL":
@@ -623,7 +623,7 @@ namespace Tordalio
                             break;
 
                         case "PAR_EvaporatorCapacityHR":
-                            c.SetTexts("", op.HeatingCapacity, enUnits.kiloW, Options, (op.HeatingCapacity <= 0));
+                            c.SetTexts("", op.HeatingCapacity, enUnits.Q, Options, (op.HeatingCapacity <= 0));
                             break;
 
                         case "GLOB_CoolingMethod":

@@ -15,23 +15,23 @@ namespace Tordalio
         public virtual enUnits GetUnitByTokenId(string tokenId)
         {
             // Tokens that are not listed return none, so callers get no unit for them.
-            enUnits functionReturnValue = enUnits.none;
+            enUnits functionReturnValue = enUnits.undefined;
 
             switch(tokenId)
             {
-                case "EvapCapacity": functionReturnValue = enUnits.capacity; break;
+                case "EvapCapacity": functionReturnValue = enUnits.Q; break;
                 case "labShell": functionReturnValue = enUnits.degree; break;
-                case "labTubeLength": functionReturnValue = enUnits.length; break;
+                case "labTubeLength": functionReturnValue = enUnits.L; break;
 
                 case "labRGMargin":
-                case "labConc": functionReturnValue = enUnits.percentage; break;
+                case "labConc": functionReturnValue = enUnits.pct; break;
 
                 case "labRGXSh":
                 case "labRGvfrShMin":
                 case "labRGvfrShMax":
                 case "lab_volumeflowrate_min":
                 case "lab_volumeflowrate_max":
-                case "lab_volumeflowrate": functionReturnValue = enUnits.volumeflowrate_liters; break;
+                case "lab_volumeflowrate": functionReturnValue = enUnits.V2; break;
 
                 case "lab_temp_out":
                 case "labFreezPoint":
@@ -46,7 +46,7 @@ namespace Tordalio
                 case "labRGTeDEWcalcSL":
                 case "labRGTeDEWcalcHC":
                 case "labRGTRti":
-                case "labRGTRdi": functionReturnValue = enUnits.temp; break;
+                case "labRGTRdi": functionReturnValue = enUnits.T; break;
 
                 case "labRGDpRExV":
                 case "labRGDpRTOT":
@@ -55,29 +55,29 @@ namespace Tordalio
                 case "labRGDpSh":
                 case "FWV_DP":
                 case "lab_hex_dptube":
-                case "labRGDpRefDist": functionReturnValue = enUnits.pressuredrop; break;
+                case "labRGDpRefDist": functionReturnValue = enUnits.psi; break;
 
-                case "DewEvapP": functionReturnValue = enUnits.pressure; break;
+                case "DewEvapP": functionReturnValue = enUnits.p; break;
 
                 case "labRGRMFRminC":
                 case "lab_massflowrate":
                 case "labRGRMFR": 
-                case "lab_hex_minmassflowratecircuit": functionReturnValue = enUnits.massflow; break;
+                case "lab_hex_minmassflowratecircuit": functionReturnValue = enUnits.m; break;
                 
                 case "lab_massflux": 
-                case "labRGGRef": functionReturnValue = enUnits.massflux; break;
+                case "labRGGRef": functionReturnValue = enUnits.V5; break;
 
-                case "labRGHF": functionReturnValue = enUnits.heatflux; break;
+                case "labRGHF": functionReturnValue = enUnits.ThermCond1; break;
                 case "labRGSext": functionReturnValue = enUnits.enthalpy; break;
 
-                case "labRGHTCmean": functionReturnValue = enUnits.surfheattran; break;
+                case "labRGHTCmean": functionReturnValue = enUnits.ThermCond2; break;
 
                 case "GLOB_TTn":
                 case "lab_totalsubcooling":
-                case "labRGLMTD": functionReturnValue = enUnits.deltatemp; break;
+                case "labRGLMTD": functionReturnValue = enUnits.dT; break;
 
                 case "labRGxRti":
-                case "labRGxRdi": functionReturnValue = enUnits.thermalresistance; break;
+                case "labRGxRdi": functionReturnValue = enUnits.Rw; break;
 
                 case "labRGvelRefOC":
                 case "labRGvelShWin":
@@ -85,28 +85,28 @@ namespace Tordalio
                 case "VaporVelocity":
                 case "labRGvelRefTubes":
                 case "labRGvelShCross":
-                case "lab_hex_crossflowvelocity": functionReturnValue = enUnits.velocity; break;
+                case "lab_hex_crossflowvelocity": functionReturnValue = enUnits.G; break;
 
-                case "labRGTLEff": functionReturnValue = enUnits.efficiency; break;
+                case "labRGTLEff": functionReturnValue = enUnits.pct; break;
 
                 // This token maps to capacity, the same as EvapCapacity.
-                case "GLOB_KLeisErf": functionReturnValue = enUnits.capacity; break;
+                case "GLOB_KLeisErf": functionReturnValue = enUnits.Q; break;
 
-                case "Fouling": functionReturnValue = enUnits.fouling; break;
+                case "Fouling": functionReturnValue = enUnits.Rw; break;
 
                 case "MeanDensity":
-                case "labDens": functionReturnValue = enUnits.densitygas; break;
+                case "labDens": functionReturnValue = enUnits.Density; break;
 
                 case "labSpecHeat":
-                case "MeanSpecificHeat": functionReturnValue = enUnits.specificheat; break;
+                case "MeanSpecificHeat": functionReturnValue = enUnits.SpecHeat; break;
 
                 case "labThermCond":
-                case "MeanConductivity": functionReturnValue = enUnits.conductivity; break;
+                case "MeanConductivity": functionReturnValue = enUnits.ThermCond; break;
 
                 // Both viscosity tokens map to the kinematic viscosity unit, even though one label
                 // suggests dynamic viscosity.
                 case "MeanViscosity":
-                case "labDynVisc": functionReturnValue = enUnits.kinematicviscosity; break;
+                case "labDynVisc": functionReturnValue = enUnits.V4; break;
             }
 
             return functionReturnValue;
@@ -159,7 +159,7 @@ namespace Tordalio
                     // The evaporator module uses a separate logo image, named with a "2" suffix.
                     // Results without the certification flag still get an empty cell so the
                     // columns stay aligned.
-                    cell.Image = "asercomcert" + (this.Input.ModulID == CalculationModul.EVAP ? "2" : "");
+                    cell.Image = "asercomcert" + (this.Input.ModulID == enModulID.EVAP ? "2" : "");
                 }
                 row.Add(cell);
             }
@@ -196,7 +196,7 @@ namespace Tordalio
             {
                 // op point
                 cell = new ResultMatrixCell();
-                if (this.Input.ModeEER && this.Input.CalcMethod != enCalcMethod.COND_UNIT_DATA)
+                if (this.Input.ModeEER && this.Input.CalcMethod != enCalcMethod.SEPR)
                     cell.Text1 = ((1.0 - (opPointNo - 1) * 0.25).ToString("0%"));
                 else
                     cell.Text1 = Converter.IndexToLetterString(opPointNo - 1);
@@ -241,12 +241,12 @@ namespace Tordalio
                     cell = new ResultMatrixCell();
                     // The value is passed with unit none. The unit text goes into its own cell
                     // next to it, in whichever unit system the options select.
-                    cell.Text1 = ResDbl(this.Input.SelPerOpPoints[opPointNo - 1].Temp0, enUnits.none, false);
+                    cell.Text1 = ResDbl(this.Input.SelPerOpPoints[opPointNo - 1].Temp0, enUnits.undefined, false);
                     row.Add(cell);
 
                     // temp out unit
                     cell = new ResultMatrixCell();
-                    cell.Text1 = Converter.Units(enUnits.temp, this.Options.UnitSystem == enUnitSystem.US);
+                    cell.Text1 = Converter.Units(enUnits.T, this.Options.UnitSystem == enUnitSystem.IP);
                     row.Add(cell);
 
                     // empty cell
@@ -278,7 +278,7 @@ namespace Tordalio
                 // it reads as condensing temperature.
                 if (this.Input.ModeEER)
                 {
-                    if (this.Input.UsageType == enUsageType.WSP)
+                    if (this.Input.UsageType == enUsageType.ChillerWC)
                         cell.Text1 = DataBase.Token("FWV_TWE", this.Options.Lang);
                     else
                         cell.Text1 = DataBase.Token("FLH_Tamb", this.Options.Lang);
@@ -292,13 +292,13 @@ namespace Tordalio
                 {
                     // temp amb
                     cell = new ResultMatrixCell();
-                    cell.Text1 = ResDbl(this.Input.SelPerOpPoints[opPointNo - 1].TempCA, enUnits.none, false);
+                    cell.Text1 = ResDbl(this.Input.SelPerOpPoints[opPointNo - 1].TempCA, enUnits.undefined, false);
                     cell.Style = "STD3"; 
                     row.Add(cell);
 
                     // temp amb unit
                     cell = new ResultMatrixCell();
-                    cell.Text1 = Converter.Units(enUnits.temp, this.Options.UnitSystem == enUnitSystem.US);
+                    cell.Text1 = Converter.Units(enUnits.T, this.Options.UnitSystem == enUnitSystem.IP);
                     cell.Style = "STD3"; 
                     row.Add(cell);
 
@@ -346,7 +346,7 @@ namespace Tordalio
                 cell = new ResultMatrixCell();
                 // The efficiency column is headed COP only for condensing unit data; the column's
                 // values, however, are chosen per result further down.
-                cell.Text1 = (this.Input.CalcMethod == enCalcMethod.COND_UNIT_DATA ? "COP" : "EER");
+                cell.Text1 = (this.Input.CalcMethod == enCalcMethod.SEPR ? "COP" : "EER");
                 row.Add(cell);
 
                 if (this.Input.ModePAR)
@@ -376,21 +376,21 @@ namespace Tordalio
                 // units
                 // capacity unit
                 cell = new ResultMatrixCell();
-                cell.Text1 = Converter.Units(enUnits.capacity, this.Options.UnitSystem == enUnitSystem.US);
+                cell.Text1 = Converter.Units(enUnits.Q, this.Options.UnitSystem == enUnitSystem.IP);
                 row.Add(cell);
                 // power unit
                 cell = new ResultMatrixCell();
-                cell.Text1 = Converter.Units(enUnits.power, this.Options.UnitSystem == enUnitSystem.US);
+                cell.Text1 = Converter.Units(enUnits.Pe, this.Options.UnitSystem == enUnitSystem.IP);
                 row.Add(cell);
                 // efficienty unit
                 cell = new ResultMatrixCell();
-                cell.Text1 = Converter.Units(enUnits.ratio, this.Options.UnitSystem == enUnitSystem.US);
+                cell.Text1 = Converter.Units(enUnits.SEER, this.Options.UnitSystem == enUnitSystem.IP);
                 row.Add(cell);
 
                 if (this.Input.ModePAR)
                 {
                     cell = new ResultMatrixCell();
-                    cell.Text1 = Converter.Units(enUnits.percentage, this.Options.UnitSystem == enUnitSystem.US);
+                    cell.Text1 = Converter.Units(enUnits.pct, this.Options.UnitSystem == enUnitSystem.IP);
                     row.Add(cell);
                 }
             }
@@ -400,7 +400,7 @@ namespace Tordalio
             row.Add(cell);
 
 
-            if (this.Input.CalcMethod != enCalcMethod.COND_UNIT_DATA)
+            if (this.Input.CalcMethod != enCalcMethod.SEPR)
             {
                 // TOTAL header
                 //
@@ -420,12 +420,12 @@ namespace Tordalio
                     {
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.undefined, true);
                         cell.Style = "HDLN1_small";
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.undefined, true);
                         cell.Style = "HDLN1_small";
                         row.Add(cell);
 
@@ -433,9 +433,9 @@ namespace Tordalio
                         // COP is shown when it is positive; a zero or negative COP falls back to
                         // EER. So results that carry only an EER still fill this column.
                         if (res.COP > 0)
-                            cell.Text1 = ResDbl(res.COP, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.COP, enUnits.undefined, true);
                         else
-                            cell.Text1 = ResDbl(res.EER, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
                         cell.Style = "HDLN1_small";
                         row.Add(cell);
 
@@ -444,7 +444,7 @@ namespace Tordalio
                             cell = new ResultMatrixCell();
                             // Without the capacity preselection flag the PAR column shows 0 rather
                             // than the evaporator capacity ratio.
-                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.none, true);
+                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.undefined, true);
                             cell.Style = "HDLN1_small";
                             row.Add(cell);
                         }
@@ -482,24 +482,24 @@ namespace Tordalio
                     if (res.CircleNo == 1 && res.ComprNo == 0)
                     {
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.EER, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         if (this.Input.ModePAR)
                         {
                             cell = new ResultMatrixCell();
-                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.none, true);
+                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.undefined, true);
                             cell.Style = "HDLN2_small";
                             row.Add(cell);
                         }
@@ -515,7 +515,7 @@ namespace Tordalio
             // The name says cooling mode, but it is only true for the condensing unit data method.
             // It switches the compressor rows to the HDLN1 styles and to required rather than
             // evaporator capacity.
-            bool isCoolingMode = this.Input.CalcMethod == enCalcMethod.COND_UNIT_DATA;
+            bool isCoolingMode = this.Input.CalcMethod == enCalcMethod.SEPR;
             for (int comprNo = 1; comprNo <= this.Input.NumbOfCompr1; comprNo++)
             {
 
@@ -578,27 +578,27 @@ namespace Tordalio
                         }
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(isCoolingMode ? res.CapacityRequ : res.CapacityEvap, enUnits.none, true);
+                        cell.Text1 = ResDbl(isCoolingMode ? res.CapacityRequ : res.CapacityEvap, enUnits.undefined, true);
                         cell.Style = (isCoolingMode ? "HDLN1_small" : "");
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.undefined, true);
                         cell.Style = (isCoolingMode ? "HDLN1_small" : "");
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
                         if (res.COP > 0)
-                            cell.Text1 = ResDbl(res.COP, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.COP, enUnits.undefined, true);
                         else
-                            cell.Text1 = ResDbl(res.EER, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
                         cell.Style = (isCoolingMode ? "HDLN1_small" : "");
                         row.Add(cell);
 
                         if (this.Input.ModePAR)
                         {
                             cell = new ResultMatrixCell();
-                            cell.Text1 = ResDbl(res.CapacityRatio, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.CapacityRatio, enUnits.undefined, true);
                             cell.Style = (isCoolingMode ? "HDLN1_small" : "");
                             row.Add(cell);
                         }
@@ -627,24 +627,24 @@ namespace Tordalio
                     if (res.CircleNo == 2 && res.ComprNo == 0)
                     {
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.CapacityEvap, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.PowerConsum, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         cell = new ResultMatrixCell();
-                        cell.Text1 = ResDbl(res.EER, enUnits.none, true);
+                        cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
                         cell.Style = "HDLN2_small";
                         row.Add(cell);
 
                         if (this.Input.ModePAR)
                         {
                             cell = new ResultMatrixCell();
-                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.none, true);
+                            cell.Text1 = ResDbl((this.Input.Flags_PreselCapa ? res.CapacityEvapRatio : 0), enUnits.undefined, true);
                             cell.Style = "HDLN2_small";
                             row.Add(cell);
                         }
@@ -705,26 +705,26 @@ namespace Tordalio
                             }
 
                             cell = new ResultMatrixCell();
-                            cell.Text1 = ResDbl(res.CapacityEvap, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.CapacityEvap, enUnits.undefined, true);
                             row.Add(cell);
 
                             cell = new ResultMatrixCell();
-                            cell.Text1 = ResDbl(res.PowerConsum, enUnits.none, true);
+                            cell.Text1 = ResDbl(res.PowerConsum, enUnits.undefined, true);
                             row.Add(cell);
 
                             cell = new ResultMatrixCell();
                             // Unlike circuit 1, which picks COP or EER by whether COP is positive,
                             // circuit 2 picks by the EER mode flag.
                             if(!this.Input.ModeEER)
-                                cell.Text1 = ResDbl(res.COP, enUnits.none, true);
+                                cell.Text1 = ResDbl(res.COP, enUnits.undefined, true);
                             else
-                                cell.Text1 = ResDbl(res.EER, enUnits.none, true);
+                                cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
                             row.Add(cell);
 
                             if (this.Input.ModePAR)
                             {
                                 cell = new ResultMatrixCell();
-                                cell.Text1 = ResDbl(res.CapacityRatio, enUnits.none, true);
+                                cell.Text1 = ResDbl(res.CapacityRatio, enUnits.undefined, true);
                                 cell.Style = (isCoolingMode ? "HDLN1_small" : "");
                                 row.Add(cell);
                             }
@@ -807,7 +807,7 @@ namespace Tordalio
 
             // Selection
             //
-            if (this.Input.Acc_Kind == enAccKind.COMPACC)
+            if (this.Input.Acc_Kind == enAccKind.MotorCoupl)
             {
                 row = new List<ResultMatrixCell>();
 
@@ -844,7 +844,7 @@ namespace Tordalio
             cell = new ResultMatrixCell();
             // Compressor accessories show motor size in this row, while other kinds show the
             // accessory type under a "selection" label.
-            if (Input.Acc_Kind == enAccKind.COMPACC)
+            if (Input.Acc_Kind == enAccKind.MotorCoupl)
                 cell.Text1 = DataBase.Token("Acc_CPMotorsize", this.Options.Lang);
             else
                 cell.Text1 = DataBase.Token("GLOB_Auswahl", this.Options.Lang);
@@ -856,7 +856,7 @@ namespace Tordalio
                 // value
                 cell = new ResultMatrixCell();
                 cell.Style = "HDLN1";
-                if (Input.Acc_Kind == enAccKind.COMPACC)
+                if (Input.Acc_Kind == enAccKind.MotorCoupl)
                     cell.Text1 = Rl.MotorSize;
                 else
                     cell.Text1 = Rl.Type;
@@ -869,7 +869,7 @@ namespace Tordalio
 
 
             // The compressor frequency row is added only for inverter accessories.
-            if (this.Input.Acc_Kind == enAccKind.INVERTER)
+            if (this.Input.Acc_Kind == enAccKind.ExtFrequInverter)
             {
                 row = new List<ResultMatrixCell>();
 

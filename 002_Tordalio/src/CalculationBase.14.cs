@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TordalioTypes.Table;
 using System.Linq;
-using TordalioLogger = GalreVel.TordalioLogger;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 
@@ -60,47 +58,47 @@ namespace Tordalio
         switch (tok)
         {
           case "Acc_Volume":
-            Cell.SetTexts("", res.Volume, enUnits.dm3, Options, res.Volume <= 0);
+            Cell.SetTexts("", res.Volume, enUnits.VolFl, Options, res.Volume <= 0);
             break;
           case "Acc_Charge":
-            Cell.SetTexts("", res.Charge, enUnits.kg, Options, res.Charge <= 0);
+            Cell.SetTexts("", res.Charge, enUnits.Gew, Options, res.Charge <= 0);
             break;
           case "Acc_Rlower":
-            Cell.SetTexts(res.RailLower, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.RailLower, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_Rupper":
-            Cell.SetTexts(res.RailUpper, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.RailUpper, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_Pupper":
-            Cell.SetTexts(res.PlateUpper, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.PlateUpper, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_Util":
             Cell.SetTexts("", res.Util, enUnits.W, Options, res.Util <= 0);
             break;
           case "Acc_State":
             string st = " -- ";
-            if (Input.Acc_Kind == enAccKind.Receiver)
+            if (Input.Acc_Kind == enAccKind.LiqReceiverHoriz)
             {
               // The token key is built from the numeric delivery state, so state 2 reads token
               // "Acc_LRSet2". Accessories other than receivers show " -- ".
               st = DataBase.Token("Acc_LRSet" + (int)res.Delivery, Options.Lang);
             }
-            Cell.SetTexts(st, 0.0, enUnits.none, Options);
+            Cell.SetTexts(st, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_CPMotorpower":
-            Cell.SetTexts(res.MotorPerf, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.MotorPerf, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_Count":
-            Cell.SetTexts(res.AccCount.ToString("0"), 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.AccCount.ToString("0"), 0.0, enUnits.undefined, Options);
             break;
           case "Acc_HDMassMax":
-            Cell.SetTexts(res.PrimaryMassFlow, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.PrimaryMassFlow, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_HDMassPrct":
-            Cell.SetTexts(res.PrimaryMassUsage, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.PrimaryMassUsage, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_OVolMax":
-            Cell.SetTexts(res.OilVolume, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OilVolume, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_OilSep2":
             // The second-stage headline shows each unit's secondary type, or "--" when there is
@@ -109,117 +107,117 @@ namespace Tordalio
             Cell.Style = "HDLN1";
             break;
           case "Acc_CountSec":
-            Cell.SetTexts(res.AccCountSec.ToString("0"), 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.AccCountSec.ToString("0"), 0.0, enUnits.undefined, Options);
             break;
           case "Acc_HDMassMax2":
-            Cell.SetTexts(res.SecundMassFlow, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.SecundMassFlow, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_HDMassPrct2":
             // An empty secondary type is passed as the flag, in the same way zero or negative
             // values flag cells in the volume, charge and power rows.
-            Cell.SetTexts(res.SecundMassUsage, 0.0, enUnits.none, Options, res.TypeSecund == "");
+            Cell.SetTexts(res.SecundMassUsage, 0.0, enUnits.undefined, Options, res.TypeSecund == "");
             break;
           case "OutletTemp":
             // The same token is used twice in the Fwv block. tok2 "FWV_Wasser" picks the
             // water-side value, and any other tok2 picks the oil-side value.
             string oilout = tok2 == "FWV_Wasser" ? res.OCTWO : res.OTOilout;
-            Cell.SetTexts(oilout, 0.0, enUnits.none, Options);
+            Cell.SetTexts(oilout, 0.0, enUnits.undefined, Options);
             break;
           case "FluidDP":
             string dp = tok2 == "FWV_Wasser" ? res.ODPWater : res.OCDP;
-            Cell.SetTexts(dp, 0.0, enUnits.none, Options);
+            Cell.SetTexts(dp, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_OVolPrct":
-            Cell.SetTexts(res.OilVolUsage, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OilVolUsage, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_DP":
-            Cell.SetTexts(res.OCDP, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCDP, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_OCCapPrct":
-            Cell.SetTexts(res.OCUsage, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCUsage, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_DP_Oil":
-            Cell.SetTexts(res.OCDP, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCDP, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_TWA":
-            Cell.SetTexts(res.OCTWO, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCTWO, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_Qwmax":
-            Cell.SetTexts(res.WV_Qwmax, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.WV_Qwmax, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_Vol":
             // With tok2 "FWV_Wasser" the water-side value is shown; otherwise, as in the WVT
             // block, the oil volume is shown.
             string oilcap = tok2 == "FWV_Wasser" ? res.OCVI : res.OilVolume;
-            Cell.SetTexts(oilcap, 0.0, enUnits.none, Options);
+            Cell.SetTexts(oilcap, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_Volmin":
             string toilmin = tok2 == "FWV_Wasser" ? res.OVWaterMin : res.WV_Volmin;
-            Cell.SetTexts(toilmin, 0.0, enUnits.none, Options);
+            Cell.SetTexts(toilmin, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_Volmax":
             string toilmax = tok2 == "FWV_Wasser" ? res.OVWaterMax : res.WV_Volmax;
-            Cell.SetTexts(toilmax, 0.0, enUnits.none, Options);
+            Cell.SetTexts(toilmax, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_QC":
-            Cell.SetTexts(res.WV_QC, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.WV_QC, 0.0, enUnits.undefined, Options);
             break;
           case "FWV_WI":
-            Cell.SetTexts(res.WV_WI, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.WV_WI, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_ShaftLength":
             // A null value becomes a single space so the cell still gets text.
-            Cell.SetTexts(res.ShaftLength != null ? res.ShaftLength : " ", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.ShaftLength != null ? res.ShaftLength : " ", 0.0, enUnits.undefined, Options);
             break;
           case "Acc_CPShaftdiam":
-            Cell.SetTexts(res.ShaftDiameter, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.ShaftDiameter, 0.0, enUnits.undefined, Options);
             break;
           case "td_coupling":
-            Cell.SetTexts(res.Coupling, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.Coupling, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_NPass":
-            Cell.SetTexts(res.OCPass, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCPass, 0.0, enUnits.undefined, Options);
             break;
           case "td_Flansch":
-            Cell.SetTexts(res.FlangeDiameter != null ? res.FlangeDiameter : " ", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.FlangeDiameter != null ? res.FlangeDiameter : " ", 0.0, enUnits.undefined, Options);
             break;
           case "Acc_OCCap":
-            Cell.SetTexts(res.OCCapa, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.OCCapa, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_EFI_IMax":
-            Cell.SetTexts(res.EFI_IMax, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_IMax, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_EFI_HMin":
           case "FLH_LAufnMin":
             // The shaft-power token and the FLH token share this text, for example QMin "12" and
             // FCFMin "30" give "12 (30)".
-            Cell.SetTexts(res.EFI_QMin + " (" + res.EFI_FCFMin + ")", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_QMin + " (" + res.EFI_FCFMin + ")", 0.0, enUnits.undefined, Options);
             break;
           case "Acc_EFI_HMax":
           case "FLH_LAufnMax":
-            Cell.SetTexts(res.EFI_QMax + " (" + res.EFI_FCFMax + ")", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_QMax + " (" + res.EFI_FCFMax + ")", 0.0, enUnits.undefined, Options);
             break;
           case "Acc_EFI_FCFMinMax":
             // This shows the frequency range, for example "30" and "60" give "30..60".
-            Cell.SetTexts(res.EFI_FCFMin + ".." + res.EFI_FCFMax, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_FCFMin + ".." + res.EFI_FCFMax, 0.0, enUnits.undefined, Options);
             break;
           case "GLOB_LAufn":
-            Cell.SetTexts(res.EFI_P, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_P, 0.0, enUnits.undefined, Options);
             break;
           case "GLOB_Strom":
-            Cell.SetTexts(res.EFI_I, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EFI_I, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_EfficClass":
-            Cell.SetTexts(res.EfficClass != null ? res.EfficClass : " ", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.EfficClass != null ? res.EfficClass : " ", 0.0, enUnits.undefined, Options);
             break;
           case "td_enclclass":
-            Cell.SetTexts(res.ProtectClass != null ? res.ProtectClass : " ", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.ProtectClass != null ? res.ProtectClass : " ", 0.0, enUnits.undefined, Options);
             break;
           case "td_couphous":
-            Cell.SetTexts(res.CpHouse, 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.CpHouse, 0.0, enUnits.undefined, Options);
             break;
           case "Acc_HubLength":
-            Cell.SetTexts(res.HubLength != null ? res.HubLength : " ", 0.0, enUnits.none, Options);
+            Cell.SetTexts(res.HubLength != null ? res.HubLength : " ", 0.0, enUnits.undefined, Options);
             break;
         }
         MatrixRow.Add(Cell);
@@ -298,7 +296,7 @@ namespace Tordalio
 
       string secToken = TordalioTypes.Queries.TordalioDataQueries.GetCMRC02TokensQuery(requestValues);
       SqlDataBase db = new SqlDataBase();
-      var result = db.SqlQuery(secToken);
+      var result = db.SqlQuery(secToken, TordalioTypes.Queries.TordalioDataQueries.GetCMRC02TokensParams(requestValues));
       var parentOption = result.Data.FirstOrDefault(x => x["OptionID"].s == "BasicModule");
 
       Cell.Text1 = opt.BasicModule + " " + extBoardToken;
@@ -370,7 +368,7 @@ namespace Tordalio
       {
         GetResultMatrixAcc_Head();
 
-        if ((Input.Acc_Kind == enAccKind.Receiver) || (Input.Acc_Kind == enAccKind.Oilpot))
+        if ((Input.Acc_Kind == enAccKind.LiqReceiverHoriz) || (Input.Acc_Kind == enAccKind.LiqReceiverVert))
         {
           GetResultMatrixAcc_Row("Acc_Volume", "");
           GetResultMatrixAcc_Row("Acc_Charge", "");
@@ -380,7 +378,7 @@ namespace Tordalio
           GetResultMatrixAcc_Row("Acc_Rupper", "");
           GetResultMatrixAcc_Row("Acc_Pupper", "");
         }
-        if (Input.Acc_Kind == enAccKind.CPDrive) // iq13_kind_cpd
+        if (Input.Acc_Kind == enAccKind.MotorCoupl) // iq13_kind_cpd
         {
           GetResultMatrixAcc_Row("Acc_CPMotorpower", "");
           GetResultMatrixAcc_Row("td_enclclass", "");
@@ -392,14 +390,14 @@ namespace Tordalio
           GetResultMatrixAcc_Row("Acc_HubLength", "");
           GetResultMatrixAcc_Row("td_couphous", "");
         }
-        if (Input.Acc_Kind == enAccKind.OilSeparator)
+        if (Input.Acc_Kind == enAccKind.OilSepar)
         {
           GetResultMatrixAcc_Row("Acc_Count", "");
           GetResultMatrixAcc_Row("Acc_HDMassMax", "");
           GetResultMatrixAcc_Row("Acc_HDMassPrct", "");
           GetResultMatrixAcc_Row("Acc_OVolMax", "");
           GetResultMatrixAcc_Row("Acc_OVolPrct", "");
-          if (Input.Refrigerant == enRef.Amonia)
+          if (Input.Refrigerant == enRef.R717)
           {
             bool IsDoubleStage = false;
             foreach (AccResultList accResult in Output.AccRes.ResList)
@@ -420,7 +418,7 @@ namespace Tordalio
             }
           }
         }
-        if (Input.Acc_Kind == enAccKind.Condenser)
+        if (Input.Acc_Kind == enAccKind.OilCoolerAir)
         {
           GetResultMatrixAcc_Row("Acc_Count", "");
           GetResultMatrixAcc_Row("Acc_OCCap", "");
@@ -428,7 +426,7 @@ namespace Tordalio
           GetResultMatrixAcc_Row("Acc_OVolMax", "");
           GetResultMatrixAcc_Row("Acc_OVolPrct", "");
         }
-        if (Input.Acc_Kind == enAccKind.Fwv)
+        if (Input.Acc_Kind == enAccKind.OilCoolerWater)
         {
           GetResultMatrixAcc_Row("Acc_Count", "");
           GetResultMatrixAcc_Row("Acc_NPass", "");
@@ -447,7 +445,7 @@ namespace Tordalio
           GetResultMatrixAcc_Row("FWV_Volmax", "FWV_Wasser");
           GetResultMatrixAcc_Row("FluidDP", "FWV_Wasser");
         }
-        if (Input.Acc_Kind == enAccKind.WVT)
+        if (Input.Acc_Kind == enAccKind.WaterCooledCondenser)
         {
           GetResultMatrixAcc_Row("Acc_NPass", "");
           GetResultMatrixAcc_Row("FWV_QC", "");
@@ -459,14 +457,14 @@ namespace Tordalio
           GetResultMatrixAcc_Row("FWV_WI", "");
           GetResultMatrixAcc_Row("Acc_DP", "");
         }
-        if (Input.Acc_Kind == enAccKind.PowerSupply) // sw44_kind_es
+        if (Input.Acc_Kind == enAccKind.ExtFrequInverter) // sw44_kind_es
         {
           GetResultMatrixAcc_Row("GLOB_LAufn", "");
           GetResultMatrixAcc_Row("GLOB_Strom", "");
           GetResultMatrixAcc_Row("Acc_EFI_IMax", "");
           // For the Efi method the EFI tokens label the min and max rows; otherwise the FLH tokens
           // are used. The cell content is the same in both cases.
-          if (Input.Method == enMethod.Efi) // 2024-08-28 Efi a Elfin - doplnění FLH
+          if (Input.Method == enMethod.heatpump) // 2024-08-28 Efi a Elfin - doplnění FLH
           {
             GetResultMatrixAcc_Row("Acc_EFI_HMin", "");
             GetResultMatrixAcc_Row("Acc_EFI_HMax", "");
@@ -482,7 +480,7 @@ namespace Tordalio
       }
 
       // The options table does not depend on the unit list, so it needs only an error-free result.
-      if (Output.AccRes.Error == 0 && Input.Acc_Kind == enAccKind.Options)
+      if (Output.AccRes.Error == 0 && Input.Acc_Kind == enAccKind.GeneralOptions)
       {
         GetResultMatrixAcc_Options();
       }

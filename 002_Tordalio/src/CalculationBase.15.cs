@@ -26,7 +26,7 @@ namespace Tordalio
                     {
                         PresetProperties cap = new PresetProperties();
 
-                        if (Input.Method == enMethod.Heating)
+                        if (Input.Method == enMethod.heatpump)
                         {
                             cap.Label = DataBase.Token("GLOB_Heatcap", Options.Lang);
                         }
@@ -47,7 +47,7 @@ namespace Tordalio
                         // The third ResDbl argument is true here, as it is for most single values,
                         // and false for the temperature and load values shown elsewhere in this
                         // method.
-                        cap.Value = ResDbl(Input.Capacity, enUnits.CAP_U, true);
+                        cap.Value = ResDbl(Input.Capacity, enUnits.Q, true);
                         Output.PresetProperties.Add(cap);
                     }
                     else if (Input.ModePAR)
@@ -124,7 +124,7 @@ namespace Tordalio
                         {
                             // Values are joined with " / " and no leading separator, e.g. loads
                             // 100, 75 and 50 become "100 / 75 / 50".
-                            value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].Load, enUnits.BL_U, false);
+                            value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].Load, enUnits.pct, false);
                         }
                     }
 
@@ -145,14 +145,14 @@ namespace Tordalio
                         {
                             if (Input.SelPerOpPoints.Count > i)
                             {
-                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].Temp0, enUnits.TEMP_U, false);
+                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].Temp0, enUnits.T, false);
                             }
                         }
                         t0.Value = value;
                     }
                     else
                     {
-                        t0.Value = ResDbl(Input.Temp0, enUnits.TEMP_U, false);
+                        t0.Value = ResDbl(Input.Temp0, enUnits.T, false);
                     }
 
                     Output.PresetProperties.Add(t0);
@@ -171,14 +171,14 @@ namespace Tordalio
                             {
                                 // Condensing temperature per point is read from TempCA, the same
                                 // field the ambient and water temperature rows use.
-                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].TempCA, enUnits.TEMP_U, false);
+                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].TempCA, enUnits.T, false);
                             }
                         }
                         tc.Value = value;
                     }
                     else
                     {
-                        tc.Value = ResDbl(Input.TempCond, enUnits.TEMP_U, false);
+                        tc.Value = ResDbl(Input.TempCond, enUnits.T, false);
                     }
 
                     Output.PresetProperties.Add(tc);
@@ -193,7 +193,7 @@ namespace Tordalio
                     // localized token.
                     if (Input.CondPressManu)
                     {
-                        hp.Value = ResDbl(Input.CondPress, enUnits.PRESS_U, true);
+                        hp.Value = ResDbl(Input.CondPress, enUnits.p, true);
                     }
                     else
                     {
@@ -223,14 +223,14 @@ namespace Tordalio
                         {
                             if (Input.SelPerOpPoints.Count > i)
                             {
-                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].TempCA, enUnits.TEMP_U, false);
+                                value += (value != "" ? " / " : "") + ResDbl(Input.SelPerOpPoints[i].TempCA, enUnits.T, false);
                             }
                         }
                         ta.Value = value;
                     }
                     else
                     {
-                        ta.Value = ResDbl(Input.TempAmbient, enUnits.TEMP_U, false);
+                        ta.Value = ResDbl(Input.TempAmbient, enUnits.T, false);
                     }
 
                     Output.PresetProperties.Add(ta);
@@ -258,19 +258,19 @@ namespace Tordalio
 
                     // Manual liquid temperature is formatted as a temperature difference, any
                     // other mode as an absolute temperature; the label comes from the mode itself.
-                    if (Input.LiqTempMode == enLiqTempMode.Manual)
+                    if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                     {
-                        l.Value = ResDbl(Input.TempLiquid, enUnits.TEMPD_U, false);
+                        l.Value = ResDbl(Input.TempLiquid, enUnits.dT, false);
                     }
                     else
                     {
-                        l.Value = ResDbl(Input.TempLiquid, enUnits.TEMP_U, false);
+                        l.Value = ResDbl(Input.TempLiquid, enUnits.T, false);
                     }
 
                     Output.PresetProperties.Add(l);
 
                     // Add subcool info if needed
-                    if (Input.OpMode == enOpMode.Heating || Input.SubcMethod == enSubcMethod.On || Input.Flags_Subcooler)
+                    if (Input.OpMode == enOpMode.HSCS_ECO || Input.SubcMethod == enSubcMethod.ECO || Input.Flags_Subcooler)
                     {
                         PresetProperties s = new PresetProperties
                         {
@@ -279,20 +279,20 @@ namespace Tordalio
 
                         switch (Input.LiqTempSubcMode)
                         {
-                            case enLiqTempSubcMode.Manual:
-                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.TEMPD_U, false);
+                            case enLiqTempSubcMode.LiquidSubcSC:
+                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.dT, false);
                                 break;
                             // Automatic shows the literal "Auto"; Manual and Difference both use
                             // difference units, and any other mode falls back to absolute
                             // temperature.
-                            case enLiqTempSubcMode.Automatic:
+                            case enLiqTempSubcMode.HSCS_Auto:
                                 s.Value = "Auto";
                                 break;
-                            case enLiqTempSubcMode.Difference:
-                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.TEMPD_U, false);
+                            case enLiqTempSubcMode.HSCS_DeltaTEco:
+                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.dT, false);
                                 break;
                             default:
-                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.TEMP_U, false);
+                                s.Value = ResDbl(Input.TempLiquidSubc, enUnits.T, false);
                                 break;
                         }
 
@@ -307,13 +307,13 @@ namespace Tordalio
 
                     // Same rule as the liquid temperature: Manual means a difference value, other
                     // modes an absolute temperature.
-                    if (Input.SucTempMode == enSucTempMode.Manual)
+                    if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
                     {
-                        ts.Value = ResDbl(Input.TempSuction, enUnits.TEMPD_U, false);
+                        ts.Value = ResDbl(Input.TempSuction, enUnits.dT, false);
                     }
                     else
                     {
-                        ts.Value = ResDbl(Input.TempSuction, enUnits.TEMP_U, false);
+                        ts.Value = ResDbl(Input.TempSuction, enUnits.T, false);
                     }
 
                     Output.PresetProperties.Add(ts);
@@ -350,14 +350,14 @@ namespace Tordalio
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("SEL_TempDiffCondMode_" + Input.TempDiffCondMode, Options.Lang),
-                        Value = ResDbl(Input.TempDiffCond, enUnits.TEMPD_U, false)
+                        Value = ResDbl(Input.TempDiffCond, enUnits.dT, false)
                     });
                     break;
                 case "DTSUBC":
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("GLOB_TLrelSc", Options.Lang),
-                        Value = ResDbl(Input.TempDiffSubc, enUnits.TEMPD_U, false)
+                        Value = ResDbl(Input.TempDiffSubc, enUnits.dT, false)
                     });
                     break;
                 case "PWRSUPL":
@@ -402,11 +402,11 @@ namespace Tordalio
                     // FREQ_U.
                     if (Input.Series == enSeries.GWS || Input.Series == enSeries.GWH)
                     {
-                        fu.Value = ResDbl(Input.FCMotorFrequence, enUnits.BL_U, true);
+                        fu.Value = ResDbl(Input.FCMotorFrequence, enUnits.pct, true);
                     }
                     else
                     {
-                        fu.Value = ResDbl(Input.FCMotorFrequence, enUnits.FREQ_U, true);
+                        fu.Value = ResDbl(Input.FCMotorFrequence, enUnits.Hz, true);
                     }
 
                     Output.PresetProperties.Add(fu);
@@ -421,7 +421,7 @@ namespace Tordalio
                     // temperature.
                     if (Input.Flags_UsefulSuperheat)
                     {
-                        tn.Value = ResDbl(Input.TempUsefSuperh, enUnits.TEMPD_U, true);
+                        tn.Value = ResDbl(Input.TempUsefSuperh, enUnits.dT, true);
                     }
                     else
                     {
@@ -440,7 +440,7 @@ namespace Tordalio
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("GLOBAL_THM", Options.Lang),
-                        Value = ResDbl(Input.TempMaxDischrg, enUnits.TEMP_U, true)
+                        Value = ResDbl(Input.TempMaxDischrg, enUnits.T, true)
                     });
                     break;
                 case "DRIVE":
@@ -467,7 +467,7 @@ namespace Tordalio
                             Label = DataBase.Token("GROUP_Drive", Options.Lang)
                         };
 
-                        if (Input.DriveType == enDriveType.Belt)
+                        if (Input.DriveType == enDriveType.Riemen)
                         {
                             string d = " (auto)";
 
@@ -526,11 +526,11 @@ namespace Tordalio
 
                     // Only these brine media carry a concentration, appended in brackets, e.g.
                     // "(30%)"; water and other media are shown by name only.
-                    if (Input.CoolingMedium == enCoolMedium.Ethanol || 
-                        Input.CoolingMedium == enCoolMedium.Methanol || 
-                        Input.CoolingMedium == enCoolMedium.Ethylenglycol || 
-                        Input.CoolingMedium == enCoolMedium.Propylenglycol || 
-                        Input.CoolingMedium == enCoolMedium.Sodiumchloride)
+                    if (Input.CoolingMedium == enCoolMedium.AntifrogenN || 
+                        Input.CoolingMedium == enCoolMedium.AntifrogenL || 
+                        Input.CoolingMedium == enCoolMedium.Ethylenglykol || 
+                        Input.CoolingMedium == enCoolMedium.Propylenglykol || 
+                        Input.CoolingMedium == enCoolMedium.CaCl2)
                     {
                         coolMedStr += " (" + Input.WaterConc + "%)";
                     }
@@ -545,21 +545,21 @@ namespace Tordalio
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("SEL_CondTempCapMode_" + Input.CondTempCapMode, Options.Lang),
-                        Value = ResDbl(Input.TempCond, Input.CondTempCapMode == enCondTempCapMode.Dewpoint ? enUnits.CAP_U : enUnits.TEMP_U, true)
+                        Value = ResDbl(Input.TempCond, Input.CondTempCapMode == enCondTempCapMode.CondCap ? enUnits.Q : enUnits.T, true)
                     });
                     break;
                 case "HSOS_TTh":
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("HSOS_TTh", Options.Lang),
-                        Value = ResDbl(Input.DischargeGasTemp, enUnits.TEMP_U, true)
+                        Value = ResDbl(Input.DischargeGasTemp, enUnits.T, true)
                     });
                     break;
                 case "WATERIN":
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("FWV_TWE", Options.Lang),
-                        Value = ResDbl(Input.WaterInTemp, enUnits.TEMP_U, true)
+                        Value = ResDbl(Input.WaterInTemp, enUnits.T, true)
                     });
                     break;
                 case "VOLFLOW":
@@ -569,14 +569,14 @@ namespace Tordalio
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("SEL_WaterOutTempVolMode_" + Input.WaterOutTempVolMode, Options.Lang),
-                        Value = ResDbl(Input.WaterOutTempVol, Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterTempOut ? enUnits.VOLFLOW_U : enUnits.TEMP_U, true)
+                        Value = ResDbl(Input.WaterOutTempVol, Input.WaterOutTempVolMode == enWaterOutTempVolMode.VolumeFlow ? enUnits.V2 : enUnits.T, true)
                     });
                     break;
                 case "FOULING":
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("FWV_Ri", Options.Lang),
-                        Value = Input.Fouling.ToString("0.000000") + " " + Units(enUnits.FOUL)
+                        Value = Input.Fouling.ToString("0.000000") + " " + Units(enUnits.Rw)
                     });
                     break;
                 case "ACC":
@@ -603,7 +603,7 @@ namespace Tordalio
 
                         // The kind checks are independent ifs but the kinds are distinct enum
                         // values, so at most one extra row is added.
-                        if (Input.Acc_Kind == enAccKind.Als)
+                        if (Input.Acc_Kind == enAccKind.MotorCoupl)
                         {
                             Output.PresetProperties.Add(new PresetProperties
                             {
@@ -612,25 +612,25 @@ namespace Tordalio
                             });
                         }
 
-                        if (Input.Acc_Kind == enAccKind.AfcAir)
+                        if (Input.Acc_Kind == enAccKind.OilCoolerAir)
                         {
                             Output.PresetProperties.Add(new PresetProperties
                             {
                                 Label = DataBase.Token("Acc_AmbTemp", Options.Lang),
-                                Value = ResDbl(Input.Acc_TAmb, enUnits.TEMP_U, true)
+                                Value = ResDbl(Input.Acc_TAmb, enUnits.T, true)
                             });
                         }
 
-                        if (Input.Acc_Kind == enAccKind.AfcWater)
+                        if (Input.Acc_Kind == enAccKind.OilCoolerWater)
                         {
                             Output.PresetProperties.Add(new PresetProperties
                             {
                                 Label = DataBase.Token("Acc_WaterTemp", Options.Lang),
-                                Value = ResDbl(Input.Acc_TWater, enUnits.TEMP_U, true)
+                                Value = ResDbl(Input.Acc_TWater, enUnits.T, true)
                             });
                         }
 
-                        if (Input.Acc_Kind == enAccKind.ExtFi)
+                        if (Input.Acc_Kind == enAccKind.ExtFrequInverter)
                         {
                             Output.PresetProperties.Add(new PresetProperties
                             {
@@ -650,7 +650,7 @@ namespace Tordalio
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("GLOB_LeistReglOS", Options.Lang),
-                        Value = Input.CapReg.ToString("0") + " " + Units(enUnits.BL_U)
+                        Value = Input.CapReg.ToString("0") + " " + Units(enUnits.pct)
                     });
                     break;
             }

@@ -4,10 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using System.Linq.Expressions;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using System.Collections.Concurrent;
 using TelemetryClient = Microsoft.ApplicationInsights.TelemetryClient;
 
@@ -72,7 +72,7 @@ namespace Tordalio
                     // For a custom heat transfer fluid the name the user entered replaces the
                     // built-in label.
                     string brinename = GetSQDHeatingFluidLabel(Input.HeatingFluid);
-                    if (Input.HeatingFluid == enBrineType.BRTYPE_CUST)
+                    if (Input.HeatingFluid == enHeatingFluid.Other)
                     {
                         brinename = Input.HeatingFluidName;
                     }
@@ -149,7 +149,7 @@ namespace Tordalio
                     break;
                 case "lab_hex_heattransferfluid":
                     string brineName = GetSQDHeatingFluidLabel(Input.HeatingFluid);
-                    if (Input.HeatingFluid == enBrineType.BRTYPE_CUST)
+                    if (Input.HeatingFluid == enHeatingFluid.Other)
                     {
                         brineName = Input.HeatingFluidName;
                     }
@@ -288,7 +288,7 @@ namespace Tordalio
             string rv = "";
             if (stripesunderzero && dbl <= 0)
                 rv = " -- " + Units(unt);
-            else if ((unt == enUnits.UNT_DEG_C) && (dbl < -200))
+            else if ((unt == enUnits.T) && (dbl < -200))
                 rv = " -- " + Units(unt);
             else rv = Dbl2Str(dbl, comma) + " " + Units(unt);
             return rv;
@@ -310,8 +310,8 @@ namespace Tordalio
                     val = value;
                     // UNT_UNDEF means a value without a unit, so no trailing space or unit is
                     // added.
-                    if (unit != enUnits.UNT_UNDEF)
-                        unitStr = " " + Converter.Units(unit, Options.UnitSystem == enUnitSystem.IP_UnitSystem);
+                    if (unit != enUnits.undefined)
+                        unitStr = " " + Converter.Units(unit, Options.UnitSystem == enUnitSystem.IP);
                 }
             }
 
@@ -386,7 +386,7 @@ namespace Tordalio
         public virtual enOpMode OpModeFromDLL(int i, string type)
         {
             // Default-Wert ist Kühlen/Leistung
-            return enOpMode.OPMODE_COOLING;
+            return enOpMode.Standard;
 
         }
         public string Ref(enRef refr, bool forShow = false)
@@ -503,7 +503,7 @@ namespace Tordalio
                         break;
                     }
                 }
-                Options.UnitSystem = siUnit ? enUnitSystem.SI_UnitSystem : enUnitSystem.IP_UnitSystem;
+                Options.UnitSystem = siUnit ? enUnitSystem.SI : enUnitSystem.IP;
 
             }
 
@@ -571,7 +571,7 @@ namespace Tordalio
                     }
                     else
                     {
-                        if (InheritedModule != enModulID.MODID_SQD)
+                        if (InheritedModule != enModulID.SQD)
                         {
                             // The whole name is replaced here, so all later placeholders find
                             // nothing to substitute.
@@ -691,7 +691,7 @@ namespace Tordalio
                         {
                             // MT takes the evaporator capacity of the high CO2 stage and LT that
                             // of the low stage, each for compressor number 0 only.
-                            if (op.Co2Step == enCO2Step.Co2StepHigh && op.ComprNo == 0)
+                            if (op.Co2Step == enCO2Step.MT && op.ComprNo == 0)
                             {
                                 double q0 = op.CapacityEvap;
                                 val = q0.ToString("#.#");
@@ -709,7 +709,7 @@ namespace Tordalio
                     {
                         foreach (OpPointResult op in Output.CalcResList)
                         {
-                            if (op.Co2Step == enCO2Step.Co2StepLow && op.ComprNo == 0)
+                            if (op.Co2Step == enCO2Step.LT && op.ComprNo == 0)
                             {
                                 double q0 = op.CapacityEvap;
                                 val = q0.ToString("#.#");
@@ -815,7 +815,7 @@ namespace Tordalio
         {
             // Only the SQD module builds a descriptive name; all others always export as
             // "results".
-            if (InheritedModule != enModulID.MODID_SQD)
+            if (InheritedModule != enModulID.SQD)
             {
                 return "results";
             }

@@ -59,7 +59,7 @@ namespace Tordalio
         /// Maps a result key to a short column header (islong false) or a localized description
         /// (islong true); unknown keys return the key itself for both.
         /// </summary>
-        public virtual string CapTabLeg(string res, bool islong)
+        public virtual string CapTabLeg(string res, bool islong = false)
         {
             string s1 = "";
             string s2 = "";
@@ -67,66 +67,66 @@ namespace Tordalio
             {
                 case "Q":
                     {
-                        s1 = "Q [" + Units(enUnits.HeatCap) + "]";
-                        if (Input.Method == enMethod.HeatCap) s2 = DataBase.Token("GLOB_Heatcap", Options.Lang);
+                        s1 = "Q [" + Units(enUnits.Q) + "]";
+                        if (Input.Method == enMethod.heatpump) s2 = DataBase.Token("GLOB_Heatcap", Options.Lang);
                         else s2 = DataBase.Token("GLOB_KLeis", Options.Lang);
                         break;
                     }
                 case "QN":
                     {
-                        s1 = "Q* [" + Units(enUnits.HeatCap) + "]";
+                        s1 = "Q* [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("GLOB_KLeisN", Options.Lang);
                         break;
                     }
                 case "QU":
                     {
-                        s1 = "Qu* [" + Units(enUnits.HeatCap) + "]";
+                        s1 = "Qu* [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("GLOB_VdpfL", Options.Lang);
                         break;
                     }
                 case "P": 
                     {
-                        s1 = "P [" + Units(enUnits.MotorPower) + "]";
+                        s1 = "P [" + Units(enUnits.Pe) + "]";
                         s2 = DataBase.Token("GLOB_LAufn", Options.Lang);
                         break;
                     }
                 case "I": 
                     {
-                        s1 = "I [" + Units(enUnits.Amp) + "]";
+                        s1 = "I [" + Units(enUnits.I) + "]";
                         s2 = DataBase.Token("GLOB_Strom", Options.Lang);
                         break;
                     }
                 case "QH":
                     {
-                        s1 = "Qc [" + Units(enUnits.HeatCap) + "]";
+                        s1 = "Qc [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("GLOB_QH2", Options.Lang);
                         break;
                     }
                 case "QC":
                     {
-                        s1 = "Qc [" + Units(enUnits.HeatCap) + "]";
+                        s1 = "Qc [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("GLOB_QC2", Options.Lang);
                         break;
                     }
                 case "COP":
                     {
                         // North American users get the EER label while the same value is shown.
-                        if (Options.CountryGroup == enCountryGroup.NorthAmerica) s1 = "EER [ - ]";
+                        if (Options.CountryGroup == enCountryGroup.US) s1 = "EER [ - ]";
                         else s1 = "COP [ - ]";
-                        if (Input.Method == enMethod.HeatCap) s2 = DataBase.Token("GLOB_HCOP", Options.Lang);
+                        if (Input.Method == enMethod.heatpump) s2 = DataBase.Token("GLOB_HCOP", Options.Lang);
                         else s2 = DataBase.Token("GLOB_LZ", Options.Lang);
                         break;
                     }
                 case "COPN":
                     {
-                        if (Options.CountryGroup == enCountryGroup.NorthAmerica) s1 = "EER* [ - ]";
+                        if (Options.CountryGroup == enCountryGroup.US) s1 = "EER* [ - ]";
                         else s1 = "COP* [ - ]";
                         s2 = DataBase.Token("GLOB_LZN", Options.Lang);
                         break;
                     }
                 case "M": 
                     {
-                        s1 = "m [" + Units(enUnits.RefNogSp) + "]";
+                        s1 = "m [" + Units(enUnits.m) + "]";
                         s2 = DataBase.Token("GLOB_Mass", Options.Lang);
                         break;
                     }
@@ -138,65 +138,65 @@ namespace Tordalio
                     }
                 case "TH": 
                     {
-                        s1 = "th [" + Units(enUnits.Temp) + "]";
+                        s1 = "th [" + Units(enUnits.T) + "]";
                         s2 = DataBase.Token("GLOB_HGTemp", Options.Lang);
                         break;
                     }
                 case "MLP":
                     {
-                        s1 = "mLP [" + Units(enUnits.RefNogSp) + "]";
+                        s1 = "mLP [" + Units(enUnits.m) + "]";
                         s2 = DataBase.Token("GLOB_MassN", Options.Lang);
                         break;
                     }
                 case "MHP":
                     {
-                        s1 = "mHP [" + Units(enUnits.RefNogSp) + "]";
+                        s1 = "mHP [" + Units(enUnits.m) + "]";
                         s2 = DataBase.Token("GLOB_MassH", Options.Lang);
                         break;
                     }
                 case "QA":
                     {
-                        s1 = "Qac [" + Units(enUnits.CapCoolLV) + "]";
+                        s1 = "Qac [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("HSOS_ZKLeist", Options.Lang);
                         break;
                     }
                 case "TL":
                     {
-                        s1 = "tcu [" + Units(enUnits.Temp) + "]";
+                        s1 = "tcu [" + Units(enUnits.T) + "]";
                         s2 = DataBase.Token("HSOS_TL", Options.Lang);
                         break;
                     }
                 case "PE":
                     {
-                        s1 = "pm [" + Units(enUnits.HighPress) + "]";
+                        s1 = "pm [" + Units(enUnits.pa) + "]";
                         s2 = DataBase.Token("HSOS_MDrk", Options.Lang);
                         break;
                     }
                 case "QS":
                     {
-                        s1 = "Qsc [" + Units(enUnits.CapCoolLV) + "]";
+                        s1 = "Qsc [" + Units(enUnits.Q) + "]";
                         s2 = DataBase.Token("HSOS_Tab11", Options.Lang);
                         break;
                     }
                 case "SP":
                     {
-                        s1 = "n [" + Units(enUnits.CompUPM) + "]";
+                        s1 = "n [" + Units(enUnits.rpm) + "]";
                         s2 = DataBase.Token("FOHK_VDreh", Options.Lang);
                         break;
                     }
                 case "TC":
                     {
-                        s1 = "tc [" + Units(enUnits.Temp) + "]";
+                        s1 = "tc [" + Units(enUnits.T) + "]";
                         s2 = DataBase.Token("GLOB_TTc", Options.Lang);
                         break;
                     }
                 case "DTCU":
-                    s1 = "dtcu [" + Units(enUnits.TempDiffTH) + "]";
+                    s1 = "dtcu [" + Units(enUnits.dT) + "]";
                     s2 = DataBase.Token("FLH_Untk", Options.Lang);
                     break;
                 case "PM":
                     {
-                        s1 = "pm [" + Units(enUnits.HighPress) + "]";
+                        s1 = "pm [" + Units(enUnits.pa) + "]";
                         s2 = DataBase.Token("F2HK_MDrk", Options.Lang);
                         break;
                     }
@@ -243,14 +243,14 @@ namespace Tordalio
             sb.AppendLine(sep0);
             sb.AppendLine(DataBase.Token("PAR_Res", Options.Lang));
             sb.AppendLine();
-            if (Input.OpMode == enOpMode.CO2_Transkriticliquid_pHP) sb.Append("Pc [" + Units(enUnits.HighPress) + "]" + s);
-            else sb.Append("Tc [" + Units(enUnits.Temp) + "]" + s);
-            sb.Append("To [" + Units(enUnits.Temp) + "]" + s);
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr) sb.Append("Pc [" + Units(enUnits.pa) + "]" + s);
+            else sb.Append("Tc [" + Units(enUnits.T) + "]" + s);
+            sb.Append("To [" + Units(enUnits.T) + "]" + s);
             // Evaporating temperatures descend from the start value, e.g. start 10, step 5, count
             // 8 gives 10, 5, 0 ... -25.
             for (int i = 0; i < Input.CapTab_Temp0_Count; i++)
             {
-                sb.Append((Input.CapTab_Temp0_Start - i * Input.CapTab_Temp0_Step) + Units(enUnits.Temp) + s);
+                sb.Append((Input.CapTab_Temp0_Start - i * Input.CapTab_Temp0_Step) + Units(enUnits.T) + s);
             }
             sb.AppendLine();
             for (int i = 0; i < Input.CapTab_TempCond.Count; i++)
@@ -268,8 +268,8 @@ namespace Tordalio
                     // following rows get a blank first cell.
                     if (j == 0)
                     {
-                        if (Input.OpMode == enOpMode.CO2_Transkriticliquid_pHP) sb.Append(Input.CapTab_TempCond[i] + " " + Units(enUnits.HighPress) + s);
-                        else sb.Append(Input.CapTab_TempCond[i] + Units(enUnits.Temp) + s);
+                        if (Input.OpMode == enOpMode.VELVORA_CO2transcr) sb.Append(Input.CapTab_TempCond[i] + " " + Units(enUnits.pa) + s);
+                        else sb.Append(Input.CapTab_TempCond[i] + Units(enUnits.T) + s);
                     }
                     else sb.Append(" " + s);
                     sb.Append(CapTabLeg(r, false) + s); 
@@ -309,7 +309,7 @@ namespace Tordalio
         public virtual void GetRealStandardMotorID()
         {
             // check if we have to calculate new MotorID for CapTab/Konfigurator with preselection
-            if (Input.PowerCtrlType == enPowCtrlType.Default) // standard drive motor
+            if (Input.PowerCtrlType == enPowCtrlType.None) // standard drive motor
             {
                 // These four IDs act as placeholders that are resolved to a concrete motor; any
                 // other ID is kept as given.
@@ -381,7 +381,7 @@ namespace Tordalio
             // Preset list and history are written even when the polynomial calculation failed, so
             // the CSV header still shows the inputs.
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.Calculate_Polynom);
+            WriteUserHistory(enLoggingEvents.CALC_POLYNM);
             if (result.Error == 0)
             {
                 result.CoefQ.Clear();
@@ -440,7 +440,7 @@ namespace Tordalio
             sb.AppendLine(DataBase.Token("Tab_Polynom", Options.Lang));
             // Only CO2 in transcritical pHP mode uses high pressure instead of condensing
             // temperature as the second variable; TCmin/TCmax then hold pressures.
-            if(Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Transkriticliquid_pHP)
+            if(Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 sb.AppendLine("y = c1 + c2*to + c3*p_HP + c4*to^2 + c5*to*p_HP + c6*p_HP^2 + c7*to^3 + c8*p_HP*to^2 + c9*to*p_HP^2 + c10*p_HP^3");
             }
@@ -461,16 +461,16 @@ namespace Tordalio
             }
             else
             {
-                sb.Append("Q [" + Units(enUnits.HeatCap) + "]" + s);
+                sb.Append("Q [" + Units(enUnits.Q) + "]" + s);
                 foreach (var c in b.CoefQ) sb.Append(Converter.DblStr(c, Options.DecimalCharMode, true) + s);
                 sb.AppendLine();
-                sb.Append("P [" + Units(enUnits.PolyCoeffP) + "]" + s);
+                sb.Append("P [" + Units(enUnits.Pe2) + "]" + s);
                 foreach (var c in b.CoefP) sb.Append(Converter.DblStr(c, Options.DecimalCharMode, true) + s);
                 sb.AppendLine();
-                sb.Append("m [" + Units(enUnits.RefNogSp) + "]" + s);
+                sb.Append("m [" + Units(enUnits.m) + "]" + s);
                 foreach (var c in b.CoefM) sb.Append(Converter.DblStr(c, Options.DecimalCharMode, true) + s);
                 sb.AppendLine();
-                sb.Append("I [" + Units(enUnits.Amp) + "]" + s);
+                sb.Append("I [" + Units(enUnits.I) + "]" + s);
                 foreach (var c in b.CoefI) sb.Append(Converter.DblStr(c, Options.DecimalCharMode, true) + s);
                 sb.AppendLine();
             }
@@ -478,17 +478,17 @@ namespace Tordalio
             sb.AppendLine(sep0);
             sb.AppendLine(DataBase.Token("Tab_PolyGueltig", Options.Lang));
             sb.AppendLine(DataBase.Token("GLOB_TTo", Options.Lang) + ":" + 
-                s + s + s + Converter.DblStr(b.TOmin, Options.DecimalCharMode) + Units(enUnits.Temp) + s + "..." + s + Converter.DblStr(b.TOmax, Options.DecimalCharMode) + Units(enUnits.Temp));
+                s + s + s + Converter.DblStr(b.TOmin, Options.DecimalCharMode) + Units(enUnits.T) + s + "..." + s + Converter.DblStr(b.TOmax, Options.DecimalCharMode) + Units(enUnits.T));
 
-            if (Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Transkriticliquid_pHP)
+            if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 sb.AppendLine(DataBase.Token("GLOB_Highpressure", Options.Lang) + ":" +
-                s + s + s + Converter.DblStr(b.TCmin, Options.DecimalCharMode) + Units(enUnits.HighPress) + s + "..." + s + Converter.DblStr(b.TCmax, Options.DecimalCharMode) + Units(enUnits.HighPress));
+                s + s + s + Converter.DblStr(b.TCmin, Options.DecimalCharMode) + Units(enUnits.pa) + s + "..." + s + Converter.DblStr(b.TCmax, Options.DecimalCharMode) + Units(enUnits.pa));
             }
             else
             {
                 sb.AppendLine(DataBase.Token("GLOB_TTc", Options.Lang) + ":" +
-                s + s + s + Converter.DblStr(b.TCmin, Options.DecimalCharMode) + Units(enUnits.Temp) + s + "..." + s + Converter.DblStr(b.TCmax, Options.DecimalCharMode) + Units(enUnits.Temp));
+                s + s + s + Converter.DblStr(b.TCmin, Options.DecimalCharMode) + Units(enUnits.T) + s + "..." + s + Converter.DblStr(b.TCmax, Options.DecimalCharMode) + Units(enUnits.T));
             }
 
             if (b.Spec == 1)
@@ -515,7 +515,7 @@ namespace Tordalio
         public virtual void Calculate()
         {
             Output.Clear();
-            if (Input.CurrTabView == enTabView.CapTab)
+            if (Input.CurrTabView == enTabView.TAB)
             {
                 if (!Input.Flags_PreselCapa)
                 {
@@ -526,7 +526,7 @@ namespace Tordalio
             else if (Input.ModeEER)
             {
                 // These two modules use the SEPR calculation and skip PAR and EER entirely.
-                if (Input.ModulID == enModulGroup.ModulNH || Input.ModulID == enModulGroup.ModulHN)
+                if (Input.ModulID == enModulID.ModulNH || Input.ModulID == enModulID.ModulHN)
                 {
                     CalculateSEPR();
                     return;
@@ -554,7 +554,7 @@ namespace Tordalio
             // applies only in PAR/EER mode or for the CO2 process cooler without an ejector or in
             // gas system design.
             if ((Input.ModePAR || Input.ModeEER ||
-                (Input.ModulID == enModulGroup.CO2Prozesskuehler && (!Input.CO2EjectorEnabled || Input.SystemDesign == enSystemDesign.Gas))
+                (Input.ModulID == enModulID.CO2Prozesskuehler && (!Input.CO2EjectorEnabled || Input.SystemDesign == enSystemDesign.CO2GustavLorentzen))
                ) && Input.Flags_PreselCapa && Output != null && Output.FatalErrorNr == 0)
             {
                 // Recalc with Compressor Input                
@@ -581,23 +581,23 @@ namespace Tordalio
             // The SubcMethod branches are mutually exclusive on the enum, so at most one of them
             // rewrites bit 5, i_Method and i_TM; with none matching, the values from Input stay as
             // set above.
-            if(Input.SubcMethod == enSubcMethod.TUA)
+            if(Input.SubcMethod == enSubcMethod.Standard)
             {
                 pack.i_Flags &= ~(1 << 5);
                 pack.i_Method = 0;
                 pack.i_TM = 0;
             }
 
-            if (Input.SubcMethod == enSubcMethod.InternalHX)
+            if (Input.SubcMethod == enSubcMethod.externalSC)
             {
                 pack.i_Flags |= 1 << 5;
                 pack.i_Method = 1;
                 // Any mode other than ToLiquidLine maps to 1, so ToDischargeLine and ToSuctionLine
                 // are not distinguished for the internal heat exchanger.
-                pack.i_TM = Input.LiqTempSubcMode != enLiqTempSubcMode.ToLiquidLine ? 1 : 0;
+                pack.i_TM = Input.LiqTempSubcMode != enLiqTempSubcMode.LiquidTempSC ? 1 : 0;
             }
 
-            if (Input.SubcMethod == enSubcMethod.Interchanger)
+            if (Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 pack.i_Flags |= 1 << 5;
                 pack.i_Method = 2;
@@ -627,7 +627,7 @@ namespace Tordalio
                 }
             }
 
-            if (Input.SubcMethod == enSubcMethod.WK_TC)
+            if (Input.SubcMethod == enSubcMethod.ECO)
             {
                 pack.i_Flags |= 1 << 4;
                 pack.i_Flags |= 1 << 4;
@@ -637,13 +637,13 @@ namespace Tordalio
                 // Converter.TMDLLNo set earlier.
                 switch (input.LiqTempSubcMode)
                 {
-                    case enLiqTempSubcMode.ToLiquidLine:
+                    case enLiqTempSubcMode.LiquidTempSC:
                         pack.i_TM = 0;
                         break;
-                    case enLiqTempSubcMode.ToDischargeLine:
+                    case enLiqTempSubcMode.LiquidSubcSC:
                         pack.i_TM = 1;
                         break;
-                    case enLiqTempSubcMode.ToSuctionLine:
+                    case enLiqTempSubcMode.HSCS_DeltaTEco:
                         pack.i_TM = 2;
                         break;
                 }

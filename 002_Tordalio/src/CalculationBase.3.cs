@@ -25,7 +25,7 @@ namespace Tordalio
             Input.Flags_IncludeSubcooler = Options.IncludeSubcooler; 
 
             // --- user history ---
-            if (!Input.ModeEER) WriteUserHistory(enLoggingEvents.PAR);
+            if (!Input.ModeEER) WriteUserHistory(enLoggingEvents.CALC_PAR);
 
             // --- Internal ---
             int           fErrNr = 0;
@@ -332,12 +332,12 @@ namespace Tordalio
                         {
                             guiSub.OpMode = OpModeFromDLL(fDatRow.o_OPS, guiSub.ComprType);
 
-                            if (Input.FCType != enFCType.None)
+                            if (Input.FCType != enFCType.WithoutFC)
                             {
                                 // --- FC ---
                                 if (fDatRow.o_FCF > 0)
                                 {
-                                    guiSub.CRStep = ResDbl(fDatRow.o_FCF, enUnits.Temperature, true);
+                                    guiSub.CRStep = ResDbl(fDatRow.o_FCF, enUnits.T, true);
                                 } else
                                 {
                                     // Without a DLL frequency (zero or negative), the mains
@@ -390,7 +390,7 @@ namespace Tordalio
                             guiSub.FCFrequenceMax = fDatRow.o_FCFmax;
 
                             // --- Modbus: Preselection FC function GVP-(V)/2B/4B ---
-                            if ((Input.PowerCtrlType == enPowCtrlType.ContinuousFC) && (Input.Flags_PreselCapa) && (Input.ModePAR) && (Input.ModulID == enModulID.ModBus))
+                            if ((Input.PowerCtrlType == enPowCtrlType.FIExternal) && (Input.Flags_PreselCapa) && (Input.ModePAR) && (Input.ModulID == enModulID.ModBus))
                             {
                                 // The FC frequency is written back to Input only while
                                 // Flags_PreselCapa is set. That flag is cleared after the first op
@@ -410,7 +410,7 @@ namespace Tordalio
                             {
                                 guiSub.ComprTypeMC = guiSub.ComprType + "_" + guiSub.MotorCode;
                             }
-                            if ((Input.ModulID == enModulID.LLSH) || (Input.ModulID == enModulID.TBP))
+                            if ((Input.ModulID == enModulID.LSH) || (Input.ModulID == enModulID.TBP))
                             {
                                 guiSub.ComprTypeMC = guiSub.ComprType;
                             }
@@ -471,7 +471,7 @@ namespace Tordalio
                 CapacityAddc = data.O_QA,
                 OilVolFlow = data.O_VOL,
                 CRStep = data.O_CR + "%",
-                OpMode = enOpMode.OFF
+                OpMode = enOpMode.undefined
             };
 
             return guiRes;
@@ -490,7 +490,7 @@ namespace Tordalio
             Input.Flags_IncludeSubcooler = Options.IncludeSubcooler; 
             
             // --- user history ---
-            WriteUserHistory(enLoggingEvents.SEER);
+            WriteUserHistory(enLoggingEvents.CALC_EER);
 
             // --- Clear Results ---
             var         compType1 = new List<string>();
@@ -539,7 +539,7 @@ namespace Tordalio
             else
             {
                 Output.EERCoeff = bmCFG.Output.o_SEER;
-                Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.None, true);
+                Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.undefined, true);
                 Output.Hint1 = bmCFG.Output.o_Hint1;
                 Output.Hint2 = bmCFG.Output.o_Hint2;
                 Output.NormTxt = GetNormen();
@@ -598,10 +598,10 @@ namespace Tordalio
                         }                           
                         if (i == 1)
                         {
-                            if (Input.SubcMethod == enSubcMethod.Subcooler)
-                                guiRes.OpMode = enOpMode.Subcooler;
+                            if (Input.SubcMethod == enSubcMethod.ECO)
+                                guiRes.OpMode = enOpMode.HSCS_ECO;
                             else
-                                guiRes.OpMode = enOpMode.COMP;
+                                guiRes.OpMode = enOpMode.HSCS_Standard;
                         }
 
                         Output.CalcResList.Add(guiRes);
@@ -632,13 +632,13 @@ namespace Tordalio
                             guiRes.EER = 0;
                             if (i == 2)
                             {
-                                if (Input.SubcMethod == enSubcMethod.Subcooler)
-                                    guiRes.OpMode = enOpMode.Subcooler;
+                                if (Input.SubcMethod == enSubcMethod.ECO)
+                                    guiRes.OpMode = enOpMode.HSCS_ECO;
                                 else
-                                    guiRes.OpMode = enOpMode.COMP;
+                                    guiRes.OpMode = enOpMode.HSCS_Standard;
                             }else
                             {
-                                guiRes.OpMode = enOpMode.COMP;
+                                guiRes.OpMode = enOpMode.HSCS_Standard;
                             }
                             Output.CalcResList.Add(guiRes);
                         }
@@ -662,7 +662,7 @@ namespace Tordalio
                             guiRes.CapStep = DataBase.Token("PAR_below", Options.Lang) + " " + ((5 - i) * 0.25).ToString("0%");
                             guiRes.Runtime = 100 - bmCFG.Output.o_RTAry[i - 1];
                             guiRes.EER = 0;
-                            guiRes.OpMode = enOpMode.COMP;
+                            guiRes.OpMode = enOpMode.HSCS_Standard;
                             Output.CalcResList.Add(guiRes);
                         }
                     }

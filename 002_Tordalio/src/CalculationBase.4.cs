@@ -1,13 +1,6 @@
-using Tordalio.Cleasing;
-using Tordalio.DataBase;
 using System;
 using System.Collections.Generic;
-using Tordalio.BtzServices;
-using Tordalio.CalculationInternalWrapper;
-using Tordalio.TechnicalDataBuilder;
 using System.Drawing.Printing;
-using Tordalio.Common;
-using Tordalio.Cleasing.Controls;
 
 namespace Tordalio
 {
@@ -26,12 +19,12 @@ namespace Tordalio
         public virtual void WriteUserHistory(enLoggingEvents loggevnt)
         {
             // Kontrolle
-            if (      (loggevnt == enLoggingEvents.LOGSTART)
-                || (loggevnt == enLoggingEvents.LOGOUTPUT)
-                || (loggevnt == enLoggingEvents.GOTORESULTS)
-                || (loggevnt == enLoggingEvents.WV)
-                || (loggevnt == enLoggingEvents.LOGEND)
-                || (loggevnt == enLoggingEvents.OS))
+            if (      (loggevnt == enLoggingEvents.CALC_SINGLE)
+                || (loggevnt == enLoggingEvents.CALC_CAPTAB)
+                || (loggevnt == enLoggingEvents.CALC_EER)
+                || (loggevnt == enLoggingEvents.CALC_PAR)
+                || (loggevnt == enLoggingEvents.CALC_POLYNM)
+                || (loggevnt == enLoggingEvents.CALC_SEPR))
             {
                 // alle Daten holen
 
@@ -53,30 +46,30 @@ namespace Tordalio
                 hlp.Add(Input.Series.ToString());
 
                 // Verdichterausführung
-                hlp.Add(Input.ModulID == enModulID.CondensingUnit ? Input.ComprKind.ToString() : " -- ");
+                hlp.Add(Input.ModulID == enModulID.ESC ? Input.ComprKind.ToString() : " -- ");
 
                 // Kälteleistung
-                hlp.Add(Input.Flags_PreselCapa ? ResDbl(Input.Capacity, enUnits.CAPAC, true, -1) : " -- ");
+                hlp.Add(Input.Flags_PreselCapa ? ResDbl(Input.Capacity, enUnits.Q, true, -1) : " -- ");
 
                 // Verdichtertype
                 hlp.Add(!Input.Flags_PreselCapa ? Input.ComprTypeTxt : " -- ");
 
                 // Verdampfungstemperatur
-                hlp.Add(ResDbl(Input.Temp0, enUnits.TEMP, false, -1));
+                hlp.Add(ResDbl(Input.Temp0, enUnits.T, false, -1));
 
                 // Verflüssigungstemperatur
-                if (Input.OpMode == enOpMode.Heatpump)
+                if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     // In heat pump mode the condensing side is logged as a pressure when it is set
                     // manually, or as "Auto" otherwise. In every other mode it is logged as a
                     // temperature.
                     if (Input.CondPressManu)
-                        hlp.Add(ResDbl(Input.CondPress, enUnits.PRESS, true, -1));
+                        hlp.Add(ResDbl(Input.CondPress, enUnits.p, true, -1));
                     else
                         hlp.Add("Auto");
                 }
                 else
-                    hlp.Add(ResDbl(Input.TempCond, enUnits.TEMP, false, -1));
+                    hlp.Add(ResDbl(Input.TempCond, enUnits.T, false, -1));
 
                 // Flüssigkeitstemperatur
                 hlp.Add(Input.LiqTempMode.ToString());                      // Modus
@@ -85,23 +78,23 @@ namespace Tordalio
                 // field depends on the mode logged just before it.
                 switch (Input.LiqTempSubcMode)
                 {
-                    case enLiqTempSubcMode.LIQUID: hlp.Add(ResDbl(Input.TempLiquid, enUnits.SPRDIF, false, -1)); break;
-                    case enLiqTempSubcMode.AUTO_LIQUID: hlp.Add("Auto"); break;
-                    case enLiqTempSubcMode.SUBCOOLING: hlp.Add(ResDbl(Input.TempLiquid, enUnits.SPRDIF, false, -1)); break;
-                    default: hlp.Add(ResDbl(Input.TempLiquid, enUnits.TEMP, true, -1)); break;
+                    case enLiqTempSubcMode.LiquidSubcSC: hlp.Add(ResDbl(Input.TempLiquid, enUnits.dT, false, -1)); break;
+                    case enLiqTempSubcMode.HSCS_Auto: hlp.Add("Auto"); break;
+                    case enLiqTempSubcMode.HSCS_DeltaTEco: hlp.Add(ResDbl(Input.TempLiquid, enUnits.dT, false, -1)); break;
+                    default: hlp.Add(ResDbl(Input.TempLiquid, enUnits.T, true, -1)); break;
                 }
 
                 // Saugtemperatur
                 hlp.Add(Input.SucTempMode.ToString());                      // Modus
                 // Superheat over evaporation is logged as a temperature difference. Every other
                 // suction mode is logged as an absolute temperature.
-                if (Input.SucTempMode == enSucTempMode.SUPERHT_OVER_EVAP)
-                    hlp.Add(ResDbl(Input.TempSuction, enUnits.SPRDIF, false, -1));
+                if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
+                    hlp.Add(ResDbl(Input.TempSuction, enUnits.dT, false, -1));
                 else
-                    hlp.Add(ResDbl(Input.TempSuction, enUnits.TEMP, true, -1));
+                    hlp.Add(ResDbl(Input.TempSuction, enUnits.T, true, -1));
 
                 // Nutzbarer Sauggasanteil oder Überhitzung über 0 [K]
-                hlp.Add(Input.Flags_UsefulSuperheat ? ResDbl(Input.TempUsefSuperh, enUnits.SPRDIF, false, -1) : "100%");
+                hlp.Add(Input.Flags_UsefulSuperheat ? ResDbl(Input.TempUsefSuperh, enUnits.dT, false, -1) : "100%");
 
                 // Betriebsart
                 hlp.Add(Input.OpMode.ToString());
@@ -113,23 +106,23 @@ namespace Tordalio
                 hlp.Add(Converter.MotorStr(Input.MotorID, Input.MotorDesign, Input.MotorVoltage, "", Input));
 
                 // FC Motor Frequenz
-                hlp.Add(Input.FCType != enFCType.NON ? ResDbl(Input.FCMotorFrequence, enUnits.FREQ, true, -1) : " -- ");
+                hlp.Add(Input.FCType != enFCType.WithoutFC ? ResDbl(Input.FCMotorFrequence, enUnits.Hz, true, -1) : " -- ");
 
                 // Kühlung
-                hlp.Add((Input.ModulID == enModulID.Unit_Rotar || Input.ModulID == enModulID.Unit_CO2) ? Input.CoolingMethod.ToString() : " -- ");
+                hlp.Add((Input.ModulID == enModulID.HS || Input.ModulID == enModulID.CS) ? Input.CoolingMethod.ToString() : " -- ");
 
                 // T max  Discharge
-                hlp.Add(Input.CoolingMethod != enAdditionalCooling.NOTHING ? ResDbl(Input.TempMaxDischrg, enUnits.TEMP, true, -1) : " -- ");
+                hlp.Add(Input.CoolingMethod != enAdditionalCooling.DefaultCooling ? ResDbl(Input.TempMaxDischrg, enUnits.T, true, -1) : " -- ");
 
                 // Schreiben der Daten
                 switch (loggevnt)
                 {
-                    case enLoggingEvents.LOGSTART:
-                    case enLoggingEvents.LOGEND:
+                    case enLoggingEvents.CALC_SINGLE:
+                    case enLoggingEvents.CALC_POLYNM:
                         User.SaveUserHistory(loggevnt, hlp);
                         break;
 
-                    case enLoggingEvents.LOGOUTPUT:
+                    case enLoggingEvents.CALC_CAPTAB:
                         // The capacity table setup is logged only for LOGOUTPUT. CapTab_TempCond
                         // must hold at least three entries, because indices 0 to 2 are read
                         // directly.
@@ -138,9 +131,9 @@ namespace Tordalio
                         User.SaveUserHistory(loggevnt, hlp);
                         break;
 
-                    case enLoggingEvents.WV:
-                    case enLoggingEvents.GOTORESULTS:
-                    case enLoggingEvents.OS:
+                    case enLoggingEvents.CALC_PAR:
+                    case enLoggingEvents.CALC_EER:
+                    case enLoggingEvents.CALC_SEPR:
                         // Kalkulationsart
                         hlp.Add(Input.CalcMethod.ToString());
 
@@ -232,12 +225,12 @@ namespace Tordalio
         // speziellen Modul - nur in der CS-Anwendung -, falls spezielle Einstellungen nötig sind
             switch (loggevnt)
             {
-                case enLoggingEvents.PARTLOAD:
-                case enLoggingEvents.EER:
-                case enLoggingEvents.PROPERTIES:
-                case enLoggingEvents.ACS:
-                case enLoggingEvents.CALC_CO2:
-                case enLoggingEvents.CO2STEP1:
+                case enLoggingEvents.SESS_START:
+                case enLoggingEvents.SESS_MYBITZER:
+                case enLoggingEvents.PDF_SINGLE:
+                case enLoggingEvents.PDF_CAPTAB:
+                case enLoggingEvents.CSV_CAPTAB:
+                case enLoggingEvents.CSV_POLYNM:
                     List<String> hlp2 = new List<string>();
                     User.SaveUserHistory(loggevnt, hlp2);
                     break;
@@ -258,57 +251,57 @@ namespace Tordalio
         {
             bool ena = false;
 
-            if (ico == enIcon.ABOUT)
+            if (ico == enIcon.projectOpenSave)
             {
                 // The About icon requires a non-empty user id. If myUser is null, the property
                 // access throws.
                 if (!String.IsNullOrEmpty(myUser.MyTordalioAzID)) ena = true;
             }
-            if (ico == enIcon.PROP)
+            if (ico == enIcon.parallel)
             {
                 switch (Input.ModulID)
                 {
-                    case enModulID.Unit_CO2:
+                    case enModulID.CS:
                         // The two CO2 series named here never get the properties icon in this
                         // module. All other series need a tab view other than the standard
                         // operating point.
                         if ((Input.Series != enSeries.CO2Subcritical) && (Input.Series != enSeries.CO2Transcritical))
-                            if (Input.CurrTabView != enTabView.OPstandard)
+                            if (Input.CurrTabView != enTabView.RES)
                                 ena = true;
                         break;
-                    case enModulID.Unit_Compact:
-                    case enModulID.Unit_ECO:
-                    case enModulID.Unit_Rotar:
-                    case enModulID.Unit_Ultra:
-                        if (Input.CurrTabView != enTabView.OPstandard)
+                    case enModulID.VELVORA:
+                    case enModulID.OHK:
+                    case enModulID.HS:
+                    case enModulID.OS:
+                        if (Input.CurrTabView != enTabView.RES)
                             ena = true;
                         break;
-                    case enModulID.CondensingUnit:
+                    case enModulID.ESC:
                         if ((Input.Series != enSeries.OCTAGON) && (Input.Series != enSeries.SemiHermetics))
-                            if (Input.CurrTabView != enTabView.OPstandard)
+                            if (Input.CurrTabView != enTabView.RES)
                                 ena = true;
                         break;
                 }
                 // ACC mode turns the properties icon off, whatever the module check above decided.
                 if (Input.ModeACC) ena = false;
             }
-            if (ico == enIcon.GLOSSARY)
+            if (ico == enIcon.captab)
             {
                 switch (Input.ModulID)
                 {
-                    case enModulID.Unit_CO2:
+                    case enModulID.CS:
                         if ((Input.Series != enSeries.CO2Subcritical) && (Input.Series != enSeries.CO2Transcritical))
-                            if (Input.CurrTabView != enTabView.OPstandard)
+                            if (Input.CurrTabView != enTabView.RES)
                                 ena = true;
                         break;
-                    case enModulID.Unit_Compact_Low:
+                    case enModulID.LH:
                         if ((Options.UnitSystem == enUnitSystem.SI))
-                            if (Input.CurrTabView != enTabView.OPstandard)
+                            if (Input.CurrTabView != enTabView.RES)
                                 ena = true;
                         break;
-                    case enModulID.CondensingUnit:
+                    case enModulID.ESC:
                         if ((Input.Series != enSeries.OCTAGON) && (Input.Series != enSeries.SemiHermetics))
-                            if (Input.CurrTabView != enTabView.OPstandard && Input.PowerCtrlType == enPowCtrlType.NONE)
+                            if (Input.CurrTabView != enTabView.RES && Input.PowerCtrlType == enPowCtrlType.None)
                                 ena = true;
                         break;
                 }
@@ -316,34 +309,34 @@ namespace Tordalio
                 if (Input.ModeACC) ena = false;
             }
 
-            if (ico == enIcon.CALC)
+            if (ico == enIcon.calculate)
             {
                 // Calculation is available only outside the PAR, EER and ACC modes, and never for
                 // the swimming pool or air handling modules.
-                if (!Input.ModePAR && !Input.ModeEER && !Input.ModeACC && Input.ModulID != enModulID.SwimmingPool && Input.ModulID != enModulID.AirHandlingUnit) ena = true;
+                if (!Input.ModePAR && !Input.ModeEER && !Input.ModeACC && Input.ModulID != enModulID.WV && Input.ModulID != enModulID.ACP) ena = true;
             }
-            if (ico == enIcon.EER)
+            if (ico == enIcon.eer)
             {
                 switch (Input.ModulID)
                 {
-                    case enModulID.Unit_Compact:
-                    case enModulID.Unit_SemiHermetic:
+                    case enModulID.VELVORA:
+                    case enModulID.SHK:
                     // The ECO module offers EER only when the country code is not "US". For US,
                     // the case guard fails and the icon stays disabled.
-                    case enModulID.Unit_ECO when Options.CountryCode != "US":
-                    case enModulID.Unit_Rotar:
-                    case enModulID.Unit_Ultra:
-                    case enModulID.Unit_CO2:
-                    case enModulID.NH3:
+                    case enModulID.OHK when Options.CountryCode != "US":
+                    case enModulID.HS:
+                    case enModulID.OS:
+                    case enModulID.CS:
+                    case enModulID.CO2:
                         // EER needs at least one calculation result. Checking Output for null
                         // first keeps the count from being read on a missing output.
-                        if (Input.CurrTabView != enTabView.OPstandard && !Input.Flags_PreselCapa && !Input.ModeEER && Output != null && Output.CalcResList.Count > 0)
+                        if (Input.CurrTabView != enTabView.RES && !Input.Flags_PreselCapa && !Input.ModeEER && Output != null && Output.CalcResList.Count > 0)
                             ena = true;
                         break;
                 }
             }
 
-            if (ico == enIcon.CALCVALIDATION)
+            if (ico == enIcon.acc)
             {
                 // Validation is enabled only when no input error text and no error code are
                 // present.
@@ -370,21 +363,21 @@ namespace Tordalio
         public static Dictionary<enModulID, string> GetListOfCalcModules(UserData user)
         {
             Dictionary<enModulID, string> list = new Dictionary<enModulID, string>();
-            list.Add(enModulID.Unit_Compact, user.GetToken("modtitle_VELVORA"));
-            list.Add(enModulID.Unit_SemiHermetic, user.GetToken("modtitle_SHK"));
-            list.Add(enModulID.Unit_ECO, user.GetToken("modtitle_OHK"));
-            list.Add(enModulID.Unit_ECO_Frying, user.GetToken("modtitle_OHF"));
-            list.Add(enModulID.Unit_Compact_Low, user.GetToken("modtitle_LH"));
-            list.Add(enModulID.Unit_SemiHermetic_Low, user.GetToken("modtitle_LSH"));
-            list.Add(enModulID.Unit_Rotar, user.GetToken("modtitle_HS"));
-            list.Add(enModulID.Unit_CO2, user.GetToken("modtitle_CS"));
-            list.Add(enModulID.Unit_Ultra, user.GetToken("modtitle_OS"));
-            list.Add(enModulID.CondensingUnit, user.GetToken("modtitle_ESC"));
-            list.Add(enModulID.SwimmingPool, user.GetToken("modtitle_WV"));
+            list.Add(enModulID.VELVORA, user.GetToken("modtitle_VELVORA"));
+            list.Add(enModulID.SHK, user.GetToken("modtitle_SHK"));
+            list.Add(enModulID.OHK, user.GetToken("modtitle_OHK"));
+            list.Add(enModulID.OHF, user.GetToken("modtitle_OHF"));
+            list.Add(enModulID.LH, user.GetToken("modtitle_LH"));
+            list.Add(enModulID.LSH, user.GetToken("modtitle_LSH"));
+            list.Add(enModulID.HS, user.GetToken("modtitle_HS"));
+            list.Add(enModulID.CS, user.GetToken("modtitle_CS"));
+            list.Add(enModulID.OS, user.GetToken("modtitle_OS"));
+            list.Add(enModulID.ESC, user.GetToken("modtitle_ESC"));
+            list.Add(enModulID.WV, user.GetToken("modtitle_WV"));
             if (UserData.IncludesACP && user.EnableACP)
-                list.Add(enModulID.AirHandlingUnit, user.GetToken("modtitle_ACP"));
+                list.Add(enModulID.ACP, user.GetToken("modtitle_ACP"));
             // The NH3 module is listed under the "modtitle_CO2" token.
-            list.Add(enModulID.NH3, user.GetToken("modtitle_CO2"));
+            list.Add(enModulID.CO2, user.GetToken("modtitle_CO2"));
             // The SQD entry uses fixed text, not a localized token.
             list.Add(enModulID.SQD, "SQD");
             return list;
@@ -420,7 +413,7 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
 
-            GetMethodList_Fill(result, enMethod.VdI, ref curridx);
+            GetMethodList_Fill(result, enMethod.cooling, ref curridx);
             // The method list always has exactly the one VdI entry, so index 0 is selected here
             // whatever the match in the fill step found, and no auto-change warning is raised.
             result.NewItemIndex = 0;
@@ -572,7 +565,7 @@ namespace Tordalio
 
             // DIN
             int idxDIN = 0;
-            GetBaseTempList_Fill(result, enBaseTemp.DIN, ref curridx);
+            GetBaseTempList_Fill(result, enBaseTemp.DewPoint, ref curridx);
 
             // ZVEI
             int idxZVEI = idxDIN;
@@ -581,9 +574,9 @@ namespace Tordalio
             // trigger the fallback below.
             if ((Input.Refrigerant == enRef.R407F) || (Input.Refrigerant == enRef.R448A) || (Input.Refrigerant == enRef.R449A)
                 || (Input.Refrigerant == enRef.R449B) || (Input.Refrigerant == enRef.R450A) || (Input.Refrigerant == enRef.R513A)
-                || ((Input.Refrigerant == enRef.R455A) && (Input.ModulID == enModulID.Unit_Compact))
-                || (Input.Refrigerant == enRef.R454A) || (Input.Refrigerant == enRef.R454C) || ((Input.Refrigerant == enRef.R32) && (Input.ModulID == enModulID.Unit_Compact)))
-                GetBaseTempList_Fill(result, enBaseTemp.ZVEI, ref curridx);
+                || ((Input.Refrigerant == enRef.R455A) && (Input.ModulID == enModulID.VELVORA))
+                || (Input.Refrigerant == enRef.R454A) || (Input.Refrigerant == enRef.R454C) || ((Input.Refrigerant == enRef.R32) && (Input.ModulID == enModulID.VELVORA)))
+                GetBaseTempList_Fill(result, enBaseTemp.MiddleTemp, ref curridx);
 
             // NewItemIndex stays below zero only when the current base temperature matched no
             // added entry, for example ZVEI after a refrigerant change left only DIN in the list.
@@ -624,7 +617,7 @@ namespace Tordalio
         {
             curridx += 1;
             GetGenericListResult<enAppVersion>.ListItem data = new GetGenericListResult<enAppVersion>.ListItem();
-            data.text = DataBase.DataBase.Token("cboApp" + appVersion.ToString(), Options.Lang);
+            data.text = DataBase.Token("cboApp" + appVersion.ToString(), Options.Lang);
             data.value = appVersion;
             data.localize = true;
             result.Data.Add(data);
@@ -646,7 +639,7 @@ namespace Tordalio
         {
             // The user-defined fluid has its own token. All other fluids reuse the cooling medium
             // tokens.
-            return heatingFluid == enHeatingFluid.USER ? DataBase.DataBase.Token("cboHF" + enHeatingFluid.USER.ToString(), Options.Lang) : DataBase.DataBase.Token("SEL_CoolMedium_" + heatingFluid.ToString(), Options.Lang);
+            return heatingFluid == enHeatingFluid.Other ? DataBase.Token("cboHF" + enHeatingFluid.Other.ToString(), Options.Lang) : DataBase.Token("SEL_CoolMedium_" + heatingFluid.ToString(), Options.Lang);
         }
 
         protected virtual void GetSQDOilConcentrationMass_Fill(GetGenericListResult<enOilConcentrationMass> result, enOilConcentrationMass oilConcentrationMass, ref int curridx)
@@ -671,7 +664,7 @@ namespace Tordalio
         {
             curridx += 1;
             GetGenericListResult<enShellSide1>.ListItem data = new GetGenericListResult<enShellSide1>.ListItem();
-            data.text = DataBase.DataBase.Token("cboSG1" + evaporatorCapacity.ToString(), Options.Lang); ;
+            data.text = DataBase.Token("cboSG1" + evaporatorCapacity.ToString(), Options.Lang); ;
             data.value = evaporatorCapacity;
             data.localize = true;
             result.Data.Add(data);
@@ -705,7 +698,7 @@ namespace Tordalio
         {
             curridx += 1;
             GetGenericListResult<enShellSide1>.ListItem data = new GetGenericListResult<enShellSide1>.ListItem();
-            data.text = DataBase.DataBase.Token("cboSG1" + shellSide1.ToString(), Options.Lang);
+            data.text = DataBase.Token("cboSG1" + shellSide1.ToString(), Options.Lang);
             data.value = shellSide1;
             data.localize = true;
             result.Data.Add(data);
@@ -724,7 +717,7 @@ namespace Tordalio
             GetGenericListResult<enShellSide2>.ListItem data = new GetGenericListResult<enShellSide2>.ListItem();
             data.text = shellSide2.ToString();
             // The token lookup overwrites the plain name set on the line above.
-            data.text = DataBase.DataBase.Token("cboSG2Sh" + shellSide2.ToString(), Options.Lang);
+            data.text = DataBase.Token("cboSG2Sh" + shellSide2.ToString(), Options.Lang);
             data.value = shellSide2;
             data.localize = true;
             result.Data.Add(data);
@@ -741,7 +734,7 @@ namespace Tordalio
         {
             curridx += 1;
             GetGenericListResult<enShellSide3>.ListItem data = new GetGenericListResult<enShellSide3>.ListItem();
-            data.text = DataBase.DataBase.Token("cboSG3Sh" + shellSide3.ToString(), Options.Lang);
+            data.text = DataBase.Token("cboSG3Sh" + shellSide3.ToString(), Options.Lang);
             data.value = shellSide3;
             data.localize = true;
             result.Data.Add(data);
@@ -752,7 +745,7 @@ namespace Tordalio
         {
             curridx += 1;
             GetGenericListResult<enRefrigerantCT>.ListItem data = new GetGenericListResult<enRefrigerantCT>.ListItem();
-            data.text = DataBase.DataBase.Token("cboTCond" + refrigerantCT.ToString(), Options.Lang);
+            data.text = DataBase.Token("cboTCond" + refrigerantCT.ToString(), Options.Lang);
             data.value = refrigerantCT;
             data.localize = true;
             result.Data.Add(data);
@@ -807,7 +800,7 @@ namespace Tordalio
             // as given.
             if (shellSize == "ALL")
             {
-                data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang);
+                data.text = DataBase.Token("SEL_Serie_All", Options.Lang);
             }
             else
             {
@@ -831,7 +824,7 @@ namespace Tordalio
             GetGenericListResult<String>.ListItem data = new GetGenericListResult<String>.ListItem();
             if (bundleType == "ALL")
             {
-                data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang);
+                data.text = DataBase.Token("SEL_Serie_All", Options.Lang);
             }
             else
             {
@@ -857,7 +850,7 @@ namespace Tordalio
 
             if (numberOfBaffle == "ALL")
             {
-                data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang);
+                data.text = DataBase.Token("SEL_Serie_All", Options.Lang);
             }
             else
             {
@@ -877,13 +870,13 @@ namespace Tordalio
             GetGenericListResult<enBafflesOption>.ListItem data = new GetGenericListResult<enBafflesOption>.ListItem();
 
             // Unknow is shown as "-" and is not looked up as a token.
-            if (bafflesOption == enBafflesOption.Unknow)
+            if (bafflesOption == enBafflesOption.Baffles)
             {
                 data.text = "-";
             }
             else
             {
-                data.text = DataBase.DataBase.Token("cbo" + bafflesOption.ToString(), Options.Lang);
+                data.text = DataBase.Token("cbo" + bafflesOption.ToString(), Options.Lang);
             }
             data.value = bafflesOption;
             data.localize = true;
@@ -903,7 +896,7 @@ namespace Tordalio
             GetGenericListResult<String>.ListItem data = new GetGenericListResult<String>.ListItem();
             if (distributor == "ALL")
             {
-                data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang);
+                data.text = DataBase.Token("SEL_Serie_All", Options.Lang);
             }
             else
             {
@@ -921,7 +914,7 @@ namespace Tordalio
             curridx += 1;
             GetGenericListResult<enFlowType>.ListItem data = new GetGenericListResult<enFlowType>.ListItem();
 
-            data.text = DataBase.DataBase.Token("cbo" + flowType.ToString(), Options.Lang);
+            data.text = DataBase.Token("cbo" + flowType.ToString(), Options.Lang);
             data.value = flowType;
             data.localize = true;
             result.Data.Add(data);
@@ -940,7 +933,7 @@ namespace Tordalio
             GetGenericListResult<enNumberOfRefPasses>.ListItem data = new GetGenericListResult<enNumberOfRefPasses>.ListItem();
 
             // Unknow is shown as "-". Every other value is shown as its number.
-            if (refPasses == enNumberOfRefPasses.Unknow)
+            if (refPasses == enNumberOfRefPasses.RefPasses)
             {
                 data.text = "-";
             }
@@ -967,7 +960,7 @@ namespace Tordalio
             
             if (tubeLength == "ALL")
             {
-                data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang); ;
+                data.text = DataBase.Token("SEL_Serie_All", Options.Lang); ;
             }
             else
             {
@@ -1013,18 +1006,18 @@ namespace Tordalio
 
             // air
             int idxAir = 0;
-            GetCoolingMediumList_Fill(result, enCoolMedium.Air, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Wasser, ref curridx);
 
             // Water
             int idxWater = idxAir;
-            GetCoolingMediumList_Fill(result, enCoolMedium.Water, ref curridx);
-            GetCoolingMediumList_Fill(result, enCoolMedium.Water_Glykol, ref curridx);
-            GetCoolingMediumList_Fill(result, enCoolMedium.True, ref curridx);
-            GetCoolingMediumList_Fill(result, enCoolMedium.True_Glykol, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Ethylenglykol, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Propylenglykol, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.CaCl2, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Tyxofit, ref curridx);
 
             // others
-            GetCoolingMediumList_Fill(result, enCoolMedium.NotApplicable, ref curridx);
-            GetCoolingMediumList_Fill(result, enCoolMedium.Remote, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Temper20, ref curridx);
+            GetCoolingMediumList_Fill(result, enCoolMedium.Temper40, ref curridx);
 
             // Fallback when the current cooling medium is not in the list. idxWater takes the
             // value of idxAir, so index 0 (Air) is selected, and the warning flags that the change
@@ -1071,16 +1064,16 @@ namespace Tordalio
             switch (motorseries)
             {
                 case enMotorSeries.All:
-                    data.text = DataBase.DataBase.Token("SEL_Serie_All", Options.Lang);
+                    data.text = DataBase.Token("SEL_Serie_All", Options.Lang);
                     break;
-                case enMotorSeries.MA:
-                    data.text = DataBase.DataBase.Token("GLOB_Motor", Options.Lang) + " 1";
+                case enMotorSeries.Motor1:
+                    data.text = DataBase.Token("GLOB_Motor", Options.Lang) + " 1";
                     break;
-                case enMotorSeries.MAR:
-                    data.text = DataBase.DataBase.Token("GLOB_Motor", Options.Lang) + " 2";
+                case enMotorSeries.Motor2:
+                    data.text = DataBase.Token("GLOB_Motor", Options.Lang) + " 2";
                     break;
-                case enMotorSeries.MEV:
-                    data.text = DataBase.DataBase.Token("GLOB_Motor", Options.Lang) + " 3";
+                case enMotorSeries.Motor3:
+                    data.text = DataBase.Token("GLOB_Motor", Options.Lang) + " 3";
                     break;
             }
             data.type = motorseries;

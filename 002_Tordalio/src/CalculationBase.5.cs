@@ -20,7 +20,7 @@ namespace Tordalio
 
             // The capacity table's first block is used only while the capacity tab is shown and it
             // has at least one block; otherwise the plain result list is read.
-            if(this.Input.CurrTabView == enTabView.tvCapTab && this.Output.CapTab.Count > 0)
+            if(this.Input.CurrTabView == enTabView.TAB && this.Output.CapTab.Count > 0)
             {
                 calcRes = this.Output.CapTab[0].Row;
             }
@@ -192,13 +192,13 @@ namespace Tordalio
             String sqlSeriesCondition = String.Empty;
             // The series filter applies only to modS with series LH or LHZ; every other case
             // matches all series.
-            if (this.Input.ModulID == enModulID.modS)
+            if (this.Input.ModulID == enModulID.LH)
             {
-                if (this.Input.Series == enSeries.series_lh)
+                if (this.Input.Series == enSeries.LH_LH)
                 {
                     sqlSeriesCondition = " AND  (series = 'LH')  ";
                 }
-                else if (this.Input.Series == enSeries.series_lhz)
+                else if (this.Input.Series == enSeries.LH_LHZ)
                 {
                     sqlSeriesCondition = " AND  (series = 'LHZ')  ";
                 }
@@ -256,27 +256,27 @@ namespace Tordalio
 
             if (strOpModes.Contains("B404")) 
             {
-                supportedOpModes.Add(enOpMode.opB404);
+                supportedOpModes.Add(enOpMode.VELVORA_BoosterR404A);
             }
 
             if (strOpModes.Contains("B22"))
             {
-                supportedOpModes.Add(enOpMode.opB22);
+                supportedOpModes.Add(enOpMode.VELVORA_BoosterR22);
             }
 
             if (strOpModes.Contains("VC"))
             {
-                supportedOpModes.Add(enOpMode.opVC);
+                supportedOpModes.Add(enOpMode.VELVORA_VaricSLB);
             }
 
             if (strOpModes.Contains("CIC"))
             {
-                supportedOpModes.Add(enOpMode.opCIC);
+                supportedOpModes.Add(enOpMode.VELVORA_CIC);
             }
 
             if (strOpModes.Contains("RI"))
             {
-                supportedOpModes.Add(enOpMode.opRI);
+                supportedOpModes.Add(enOpMode.VELVORA_RI);
             }
                         
             return supportedOpModes;
@@ -423,11 +423,11 @@ namespace Tordalio
 					type = "";                       
 					// Name column priority: name9 for Russia, then name8 for sales reps, which
 					// overrides name9, then name0 whenever the chosen column is empty.
-					if (this.Options.CountryGroup == enCountryGroup.CG_Russia)
+					if (this.Options.CountryGroup == enCountryGroup.US)
 					{
 							type = dataSet["name9"].s;
 						}
-						if (this.Options.UserGroup == enUserGroup.UG_Salesrep)
+						if (this.Options.UserGroup == enUserGroup.Renrotro)
 						{
 							type = dataSet["name8"].s;
 						}
@@ -448,7 +448,7 @@ namespace Tordalio
 							skip = true;
 						
 				        // In the transcritical CO2 step only rows with mot equal to 1 are offered.
-				        if (this.InheritedModule == enModulID.modCO2COMP && this.co2step == enCO2Step.st_transcrit)
+				        if (this.InheritedModule == enModulID.CO2 && this.co2step == enCO2Step.MT)
                         {
 					        if (dataSet["mot"].i != 1)
 					        {
@@ -702,28 +702,28 @@ namespace Tordalio
 	        hdln3 = "";
 	        hdln4 = "";
 	        string tmp;
-	        tmp = Converter.Units(enUnits.u_temp, this.Options.UnitSystem == enUnitSystem.US_IP);
+	        tmp = Converter.Units(enUnits.T, this.Options.UnitSystem == enUnitSystem.IP);
 	        switch (this.input.CalcMethod)
 	        {
-		        case enCalcMethod.cmSpecTCOndTEva:
-		        case enCalcMethod.cmSaturatedSuctionTdis:
-		        case enCalcMethod.cmSpecTCOndSSt:
-		        case enCalcMethod.cmSpecSCTDT:
+		        case enCalcMethod.Points1:
+		        case enCalcMethod.Points2:
+		        case enCalcMethod.Points4:
+		        case enCalcMethod.Points6:
 			        hdln2 = "to [" + tmp + "]";
 			        hdln3 = "tc [" + tmp + "]";
 			        break;
-		        case enCalcMethod.cmPartLoadrTEvaRCA:
-		        case enCalcMethod.cmPartLoadrTEvaRCD:
-		        case enCalcMethod.cmPartLoadThreePointWAC:
-		        case enCalcMethod.cmPartSpecTemp:
+		        case enCalcMethod.ESEER:
+		        case enCalcMethod.IPLV:
+		        case enCalcMethod.prEN14825:
+		        case enCalcMethod.EERman:
 			        hdln1 = "L [%]";
 			        hdln2 = "to [" + tmp + "]";
 						// The third column is the water temperature for brine, otherwise the
 						// ambient temperature.
-						hdln3 = "t" + ((this.Input.UsageType == enUsageType.utBrine) ? "aq" : "amb") + " [" + tmp + "]";
+						hdln3 = "t" + ((this.Input.UsageType == enUsageType.ChillerWC) ? "aq" : "amb") + " [" + tmp + "]";
 			        hdln4 = "W";
 			        break;
-		        case enCalcMethod.cmPartLoadThreePointAdvance:
+		        case enCalcMethod.SEPR:
 			        hdln2 = "to [" + tmp + "]";
 			        hdln3 = "tamb [" + tmp + "]";
 			        break;
@@ -739,7 +739,7 @@ namespace Tordalio
 	        {
 		        res[i] = new EditResult(-100, 200);
 		        res[i].Enabled = opPointIndex < this.Input.NumbOfOpPoints;
-		        res[i].Unit = Converter.Units(enUnits.u_temp, this.Options.UnitSystem == enUnitSystem.US_IP);
+		        res[i].Unit = Converter.Units(enUnits.T, this.Options.UnitSystem == enUnitSystem.IP);
 		        res[i].Value = 0;
 		        res[i].Text = "";
             }
@@ -751,7 +751,7 @@ namespace Tordalio
         /// Without reset, the stored values are shown unchanged; with reset, the defaults are
         /// written back into SelPerOpPoints.
         /// </summary>
-        public virtual GetOpPointsMatrixResult GetOpPointsMatrix(bool reset)
+        public virtual GetOpPointsMatrixResult GetOpPointsMatrix(bool reset = true)
         {
 	        GetOpPointsMatrixResult result = new GetOpPointsMatrixResult();
 	        result.MaxOpCnt = 6;
@@ -783,31 +783,31 @@ namespace Tordalio
 	        result.Max4 = 200;
 	        switch (this.input.CalcMethod)
 	        {
-		        case enCalcMethod.cmSpecTCOndTEva:
+		        case enCalcMethod.Points1:
 			        this.input.NumbOfOpPoints = 1;
 			        break;
-		        case enCalcMethod.cmSaturatedSuctionTdis:
+		        case enCalcMethod.Points2:
 			        this.input.NumbOfOpPoints = 2;
 			        break;
-		        case enCalcMethod.cmSpecTCOndSSt:
+		        case enCalcMethod.Points4:
 			        this.input.NumbOfOpPoints = 4;
 			        break;
-		        case enCalcMethod.cmSpecSCTDT:
+		        case enCalcMethod.Points6:
 			        this.input.NumbOfOpPoints = 6;
 			        break;
-		        case enCalcMethod.cmPartLoadrTEvaRCA:
+		        case enCalcMethod.ESEER:
 			        this.input.NumbOfOpPoints = 4;
 			        break;
-		        case enCalcMethod.cmPartLoadrTEvaRCD:
+		        case enCalcMethod.IPLV:
 			        this.input.NumbOfOpPoints = 4;
 			        break;
-		        case enCalcMethod.cmPartLoadThreePointWAC:
+		        case enCalcMethod.prEN14825:
 			        this.input.NumbOfOpPoints = 6;
 			        break;
-		        case enCalcMethod.cmPartSpecTemp:
+		        case enCalcMethod.EERman:
 			        this.input.NumbOfOpPoints = 4;
 			        break;
-		        case enCalcMethod.cmPartLoadThreePointAdvance:
+		        case enCalcMethod.SEPR:
 			        this.input.NumbOfOpPoints = 5;
 			        break;
 		        default:
@@ -839,19 +839,19 @@ namespace Tordalio
 		        newdata.enabled4 = false;
 		        switch (this.input.CalcMethod)
 		        {
-			        case enCalcMethod.cmPartLoadrTEvaRCA:
-			        case enCalcMethod.cmPartLoadrTEvaRCD:
-			        case enCalcMethod.cmPartLoadThreePointWAC:
+			        case enCalcMethod.ESEER:
+			        case enCalcMethod.IPLV:
+			        case enCalcMethod.prEN14825:
 				        newdata.visible1 = true;
 				        newdata.enabled3 = false;
 				        newdata.visible4 = true;
 				        break;
-			        case enCalcMethod.cmPartSpecTemp:
+			        case enCalcMethod.EERman:
 				        newdata.visible1 = true;
 				        newdata.visible4 = true;
 				        newdata.enabled4 = true;
 				        break;
-			        case enCalcMethod.cmPartLoadThreePointAdvance:
+			        case enCalcMethod.SEPR:
 				        newdata.enabled2 = false;
 				        newdata.enabled3 = false;
 				        break;
@@ -873,10 +873,10 @@ namespace Tordalio
 		        {
 			        switch (this.input.CalcMethod)
 			        {
-				        case enCalcMethod.cmSpecTCOndTEva:
-				        case enCalcMethod.cmSaturatedSuctionTdis:
-				        case enCalcMethod.cmSpecTCOndSSt:
-				        case enCalcMethod.cmSpecSCTDT:
+				        case enCalcMethod.Points1:
+				        case enCalcMethod.Points2:
+				        case enCalcMethod.Points4:
+				        case enCalcMethod.Points6:
 					        newdata.value1 = 0;
 					        // For BP/AC the second point gets a fixed default (-10/25 SI, 20/75
 					        // IP); the other points copy the main evaporating and condensing
@@ -884,7 +884,7 @@ namespace Tordalio
 					        if (i == 1 && (this.Input.ModulID == enModulID.modBP 
 								        || this.Input.ModulID == enModulID.modAC))
 							{
-								if (this.Options.UnitSystem == enUnitSystem.US_IP){
+								if (this.Options.UnitSystem == enUnitSystem.IP){
 									newdata.value2 = 20;
 									newdata.value3 = 75;
 								}
@@ -903,7 +903,7 @@ namespace Tordalio
 			        // up to 1.00 (0.03+0.33+0.41+0.23). Points 4 and 5 keep only the evaporating
 			        // temperature and the weight 0. For other usage types the stored temperatures
 			        // stay as they are.
-			        case enCalcMethod.cmPartLoadrTEvaRCA:
+			        case enCalcMethod.ESEER:
 				        if (i == 0)
 				        {
 					        newdata.value1 = 100;
@@ -920,44 +920,44 @@ namespace Tordalio
 				        {
 					        newdata.value1 = 25;
 				        }
-				        if (this.input.UsageType == enUsageType.utBrine)
+				        if (this.input.UsageType == enUsageType.ChillerWC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 6 : 43;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 6 : 43;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 30 : 86;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 30 : 86;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 26 : 78.8;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 26 : 78.8;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 22 : 71.6;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 22 : 71.6;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 18 : 64.4;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 18 : 64.4;
 					        }
 				        }
-				        if (this.input.UsageType == enUsageType.utAirCooled)
+				        if (this.input.UsageType == enUsageType.ChillerAC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 3 : 38;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 3 : 38;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 35 : 95;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 35 : 95;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 30 : 86;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 30 : 86;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 25 : 77;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 25 : 77;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 20 : 68;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 20 : 68;
 					        }
 				        }
 				        if (i == 0)
@@ -979,7 +979,7 @@ namespace Tordalio
 				        break;
 			        // Second weight set, which also adds up to 1.00 (0.01+0.42+0.45+0.12). Points
 			        // 3 and 4 share 18.3 °C for brine.
-			        case enCalcMethod.cmPartLoadrTEvaRCD:
+			        case enCalcMethod.IPLV:
 				        if (i == 0)
 				        {
 					        newdata.value1 = 100;
@@ -996,44 +996,44 @@ namespace Tordalio
 				        {
 					        newdata.value1 = 25;
 				        }
-				        if (this.input.UsageType == enUsageType.utBrine)
+				        if (this.input.UsageType == enUsageType.ChillerWC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 6.1 : 43;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 6.1 : 43;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 29.4 : 85;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 29.4 : 85;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 23.9 : 75;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 23.9 : 75;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 18.3 : 65;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 18.3 : 65;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 18.3 : 65;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 18.3 : 65;
 					        }
 				        }
-				        if (this.input.UsageType == enUsageType.utAirCooled)
+				        if (this.input.UsageType == enUsageType.ChillerAC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 3.3 : 38;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 3.3 : 38;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 35 : 95;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 35 : 95;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 26.7 : 80;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 26.7 : 80;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 18.3 : 65;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 18.3 : 65;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 12.5 : 55;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 12.5 : 55;
 					        }
 				        }
 				        if (i == 0)
@@ -1053,13 +1053,13 @@ namespace Tordalio
 					        newdata.value4 = 0.12;
 				        }
 				        break;
-			        case enCalcMethod.cmPartLoadThreePointWAC:
+			        case enCalcMethod.prEN14825:
 				        newdata.value1 = 0;
 				        newdata.value2 = 6;
 				        newdata.value3 = 30;
 				        newdata.value4 = 0;
 				        break;
-			        case enCalcMethod.cmPartSpecTemp:
+			        case enCalcMethod.EERman:
 				        if (i == 0)
 				        {
 					        newdata.value1 = 100;
@@ -1076,49 +1076,49 @@ namespace Tordalio
 				        {
 					        newdata.value1 = 25;
 				        }
-				        if (this.input.UsageType == enUsageType.utBrine)
+				        if (this.input.UsageType == enUsageType.ChillerWC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 6 : 43;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 6 : 43;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 30 : 85;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 30 : 85;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 26 : 75;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 26 : 75;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 22 : 65;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 22 : 65;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 18 : 60;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 18 : 60;
 					        }
 				        }
-				        if (this.input.UsageType == enUsageType.utAirCooled)
+				        if (this.input.UsageType == enUsageType.ChillerAC)
 				        {
-					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.US_SI ? 3 : 38;
+					        newdata.value2 = this.Options.UnitSystem == enUnitSystem.SI ? 3 : 38;
 					        if (i == 0)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 35 : 95;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 35 : 95;
 					        }
 					        else if (i == 1)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 30 : 80;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 30 : 80;
 					        }
 					        else if (i == 2)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 25 : 65;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 25 : 65;
 					        }
 					        else if (i == 3)
 					        {
-						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.US_SI ? 20 : 55;
+						        newdata.value3 = this.Options.UnitSystem == enUnitSystem.SI ? 20 : 55;
 					        }
 				        }
 				        // The weight set follows the unit system: SI uses the first set, IP the
 				        // second. Both add up to 1.00.
-				        if (this.Options.UnitSystem ==  enUnitSystem.US_SI){
+				        if (this.Options.UnitSystem ==  enUnitSystem.SI){
 					        if (i == 0)
 					        {
 						        newdata.value4 = 0.03;
@@ -1158,9 +1158,9 @@ namespace Tordalio
 				        break;
 				        // Points 1 to 5 get ambient temperatures 32, 25, 15, 5 and 43 with no unit
 				        // conversion. A sixth point, if present, keeps its stored ambient value.
-				        case enCalcMethod.cmPartLoadThreePointAdvance:
+				        case enCalcMethod.SEPR:
 					        newdata.value1 = 0;
-					        if (this.Input.UsageType == enUsageType.utHeatPump)
+					        if (this.Input.UsageType == enUsageType.LowTemp)
 					        {
 						        newdata.value2 = -35;
 					        }

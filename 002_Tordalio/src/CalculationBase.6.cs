@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Tordalio.Support;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 using System.Diagnostics.Eventing;
@@ -23,11 +22,11 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
 
-            GetCondTempCapModeList_Fill(result, enCondTempCapMode.NominalCap, ref currentFillIndex);
+            GetCondTempCapModeList_Fill(result, enCondTempCapMode.CondTemp, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
             // PartCap is offered only without preselected capacity. NominalCap is always first and
             // is the default.
-            if (!Input.Flags_PreselCapa) GetCondTempCapModeList_Fill(result, enCondTempCapMode.PartCap, ref currentFillIndex);
+            if (!Input.Flags_PreselCapa) GetCondTempCapModeList_Fill(result, enCondTempCapMode.CondCap, ref currentFillIndex);
 
             // A negative NewItemIndex means the input value matched no offered entry. Fall back to
             // the default entry and flag the change for the caller.
@@ -61,10 +60,10 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetLiqTempModeList_Fill(result, enLiqTempMode.AtSolenoid, ref currentFillIndex);
+            GetLiqTempModeList_Fill(result, enLiqTempMode.LiquidSubcooling, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
             // AtCondensor is not offered for AuxCoolSubc. AtSolenoid is always the default.
-            if (Input.OpMode != enOpMode.AuxCoolSubc) GetLiqTempModeList_Fill(result, enLiqTempMode.AtCondensor, ref currentFillIndex);
+            if (Input.OpMode != enOpMode.HSCS_ECO) GetLiqTempModeList_Fill(result, enLiqTempMode.LiquidTemp, ref currentFillIndex);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = lastCountItemIndex;
@@ -98,7 +97,7 @@ namespace Tordalio
             result.Visible = false;
             // Several blocks below can add entries to the same list. Each later block that sets
             // lastCountItemIndex moves the default into its own entries.
-            if (Input.OpMode == enOpMode.AuxCoolSubc || Input.SubcMethod == enSubcMethod.ArbitVal)
+            if (Input.OpMode == enOpMode.HSCS_ECO || Input.SubcMethod == enSubcMethod.ECO)
             {
                 result.Visible = true;
                 // Additional checks in case data is inconsistant (do not remove these checks)
@@ -109,39 +108,39 @@ namespace Tordalio
                     // LiqValveLiqTempRise.
                     if (!Input.ModePAR && !Input.ModeEER)
                     {
-                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingLiquidSubc, ref currentFillIndex);
+                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.LiquidSubcSC, ref currentFillIndex);
                         lastCountItemIndex = currentFillIndex;
                     }
                     if (!Input.ModeEER)
                     {
-                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingCondLiq, ref currentFillIndex);
+                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.LiquidTempSC, ref currentFillIndex);
                         // AcoolingLiquidSubc stays the default when it was added; otherwise
                         // AcoolingCondLiq becomes the default.
                         if (lastCountItemIndex == -1) lastCountItemIndex = currentFillIndex;
-                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingLiquidCond, ref currentFillIndex);
+                        GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.HSCS_Auto, ref currentFillIndex);
                     }
                 }
                 else
                     lastCountItemIndex = 0;
                 // For EcoFlex this is the only entry of this block. It sits at index 0, which was
                 // set as the default just above.
-                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.LiqValveLiqTempRise, ref currentFillIndex);
+                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.HSCS_DeltaTEco, ref currentFillIndex);
                 // In PAR or EER mode the default moves to LiqValveLiqTempRise, the last entry
                 // added so far.
                 if (Input.ModePAR || Input.ModeEER)
                     lastCountItemIndex = currentFillIndex;
             }
-            if (Input.SubcMethod == enSubcMethod.HeatEx2Ph)
+            if (Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 result.Visible = true;
-                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingCondLiq, ref currentFillIndex);
+                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.LiquidTempSC, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
-                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingLiquidCond, ref currentFillIndex);
+                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.HSCS_Auto, ref currentFillIndex);
             }
-            if (Input.SubcMethod == enSubcMethod.Value1)
+            if (Input.SubcMethod == enSubcMethod.externalSC)
             {
                 result.Visible = true;
-                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.AcoolingLiquidSubc, ref currentFillIndex);
+                GetLiqTempSubcModeList_Fill(result, enLiqTempSubcMode.LiquidSubcSC, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
             }
 
@@ -180,9 +179,9 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetTempDiffCondModeList_Fill(result, enTempDiffCondMode.EnterCondCoolMed, ref currentFillIndex);
+            GetTempDiffCondModeList_Fill(result, enTempDiffCondMode.konstant, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
-            GetTempDiffCondModeList_Fill(result, enTempDiffCondMode.EnterOuterCoilLiq, ref currentFillIndex);
+            GetTempDiffCondModeList_Fill(result, enTempDiffCondMode.variabel, ref currentFillIndex);
             // A reset forces the first entry even when the input matched another one.
             if ((result.NewItemIndex < 0) || reset)
             {
@@ -214,13 +213,13 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetWaterOutTempVolModeList_Fill(result, enWaterOutTempVolMode.Tcout, ref currentFillIndex);
+            GetWaterOutTempVolModeList_Fill(result, enWaterOutTempVolMode.WaterOutTemp, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
             // Without preselected capacity, VWater is added and becomes the default; otherwise
             // only Tcout is offered.
             if (!Input.Flags_PreselCapa)
             {
-                GetWaterOutTempVolModeList_Fill(result, enWaterOutTempVolMode.VWater, ref currentFillIndex);
+                GetWaterOutTempVolModeList_Fill(result, enWaterOutTempVolMode.VolumeFlow, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
             }
             if (result.NewItemIndex < 0)
@@ -254,9 +253,9 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             // TempRise is the default.
-            GetSucTempModeList_Fill(result, enSucTempMode.TempRise, ref currentFillIndex);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionSuperheat, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
-            GetSucTempModeList_Fill(result, enSucTempMode.TempSucSat, ref currentFillIndex);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionTemp, ref currentFillIndex);
             if (result.NewItemIndex < 0)
             {
                 result.NewItemIndex = lastCountItemIndex;
@@ -310,7 +309,7 @@ namespace Tordalio
             result.WarningAutoChange = false;
 
             // The base list offers only AuxCoolOnly.
-            GetOpModeList_Fill(result, enOpMode.AuxCoolOnly, ref currentFillIndex);
+            GetOpModeList_Fill(result, enOpMode.Standard, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
 
             if ((result.NewItemIndex < 0) || reset)
@@ -371,7 +370,7 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             // The base list offers only "No".
-            GetPowerCtrlTypeList_Fill(result, enPowCtrlType.No, ref currentFillIndex);
+            GetPowerCtrlTypeList_Fill(result, enPowCtrlType.None, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
             if ((result.NewItemIndex < 0) || reset)
             {
@@ -425,19 +424,19 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
 
-            GetPowerFreqList_Fill(result, enPowerFrequence._50HZ, ref currentFillIndex);
+            GetPowerFreqList_Fill(result, enPowerFrequence.Hertz50, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
 
             if (HasPowerFreqList_60Hz())
             {
-                GetPowerFreqList_Fill(result, enPowerFrequence._60HZ, ref currentFillIndex);
+                GetPowerFreqList_Fill(result, enPowerFrequence.Hertz60, ref currentFillIndex);
                 // With the IP unit system the default moves to 60 Hz; with SI it stays at 50 Hz.
                 if (Options.UnitSystem == enUnitSystem.IP) lastCountItemIndex = currentFillIndex;
             }
 
             if (HasPowerFreqList_60HzUL())
             {
-                GetPowerFreqList_Fill(result, enPowerFrequence._60HZ_UL, ref currentFillIndex);
+                GetPowerFreqList_Fill(result, enPowerFrequence.Hertz60UL, ref currentFillIndex);
                 // When 60 Hz UL is offered as well, it replaces 60 Hz as the IP default because it
                 // is added later.
                 if (Options.UnitSystem == enUnitSystem.IP) lastCountItemIndex = currentFillIndex;
@@ -460,7 +459,7 @@ namespace Tordalio
             rpmdata.rpm = (float) rpm;
             // The "0" format rounds to a whole number with no group separator, so 2900.0 becomes
             // "2900".
-            rpmdata.text = rpm.ToString("0") + " " + Units(enUnits.opSpeed);
+            rpmdata.text = rpm.ToString("0") + " " + Units(enUnits.rpm);
 
             result.Data.Add(rpmdata);
             if (Input.ComprRPM == rpmdata.rpm) result.NewItemIndex = curridx;
@@ -496,7 +495,7 @@ namespace Tordalio
 
             GetMotorRpmListResult.rpmdata rpmdata;
             rpmdata.rpm = (float) rpm;
-            rpmdata.text = rpm.ToString("0") + " " + Units(enUnits.opSpeed);
+            rpmdata.text = rpm.ToString("0") + " " + Units(enUnits.rpm);
 
             result.Data.Add(rpmdata);
             if (Input.MotorRPM == rpmdata.rpm) result.NewItemIndex = curridx;
@@ -532,7 +531,7 @@ namespace Tordalio
 
             GetDriveTypeListResult.drivedata drivedata;
             drivedata.type = drivetype;
-            if (drivetype == enDriveType.Coupling)
+            if (drivetype == enDriveType.Kupplung)
             {
                 // A coupling always stores diameter 0, whatever was passed in.
                 drivedata.diameter = 0;
@@ -566,13 +565,13 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            GetDriveTypeList_Fill(result, enDriveType.Coupling, 0, ref currentFillIndex);
+            GetDriveTypeList_Fill(result, enDriveType.Kupplung, 0, ref currentFillIndex);
             lastCountItemIndex = currentFillIndex;
             if (Input.Flags_PreselCapa)
             {
                 // With preselected capacity there is a single belt entry with diameter 0, which is
                 // shown as "auto".
-                GetDriveTypeList_Fill(result, enDriveType.Belt, 0, ref currentFillIndex);
+                GetDriveTypeList_Fill(result, enDriveType.Riemen, 0, ref currentFillIndex);
             }
             else
             {
@@ -585,7 +584,7 @@ namespace Tordalio
                     // reached. With FCMax 200 and FCMin 150 the entries are 200, 180 and 160,
                     // because 140 is below the minimum.
                     for (int i = comprdata.FCMax; i >= comprdata.FCMin; i -= 20)
-                            GetDriveTypeList_Fill(result, enDriveType.Belt, i, ref currentFillIndex);
+                            GetDriveTypeList_Fill(result, enDriveType.Riemen, i, ref currentFillIndex);
                 }
             }
 
@@ -625,12 +624,12 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
 
-            if (!Input.Flags_PreselCapa && (Input.ModulID == enModulID.Semi) && (Input.Series == enSeries.E40))
+            if (!Input.Flags_PreselCapa && (Input.ModulID == enModulID.VELVORA) && (Input.Series == enSeries.E40))
             {
                 // Semi E40 without preselected capacity always gets exactly one 400 V motor,
                 // whatever the power frequency. It is written straight to the input, and all
                 // selection logic below is skipped.
-                GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
                 result.NewItemIndex = 0;
                 result.WarningAutoChange = false;
@@ -644,34 +643,34 @@ namespace Tordalio
             if (Input.ModulID == enModulID.CO2)
             {
                 // if vap or liq injection, this is transcritical application and frequency inverter is needed
-                if ((Input.PowerCtrlTypeAry[0] != enPowCtrlType.No) || 
-                    (Input.PowerCtrlTypeAry[1] != enPowCtrlType.No))
+                if ((Input.PowerCtrlTypeAry[0] != enPowCtrlType.None) || 
+                    (Input.PowerCtrlTypeAry[1] != enPowCtrlType.None))
                     {
                         isCO2TranscriticalVCP = true;
                     }
             }
             if (
-                    (Input.ModulID == enModulID.Semi && Input.Series == enSeries.EcolinePlus) ||
-                    (Input.ModulID == enModulID.Octagon && Input.PowerCtrlType == enPowCtrlType.FrequencyInverter) ||
-                    (Input.ModulID == enModulID.TrigoSlimline && Input.PowerCtrlType == enPowCtrlType.FrequencyInverter) ||
-                    (Input.ModulID == enModulID.TwinPack && Input.PowerCtrlType == enPowCtrlType.FrequencyInverter) ||
-                    (Input.ModulID == enModulID.TwinPackHigh && Input.PowerCtrlType == enPowCtrlType.FrequencyInverter) ||
+                    (Input.ModulID == enModulID.VELVORA && Input.Series == enSeries.EcolinePlus) ||
+                    (Input.ModulID == enModulID.Octagon && Input.PowerCtrlType == enPowCtrlType.FIExternal) ||
+                    (Input.ModulID == enModulID.TrigoSlimline && Input.PowerCtrlType == enPowCtrlType.FIExternal) ||
+                    (Input.ModulID == enModulID.TwinPack && Input.PowerCtrlType == enPowCtrlType.FIExternal) ||
+                    (Input.ModulID == enModulID.TwinPackHigh && Input.PowerCtrlType == enPowCtrlType.FIExternal) ||
                     (Input.ModulID == enModulID.CO2 && isCO2TranscriticalVCP)
                 )
             {
                 // Inverter motors use 400 V at 60 Hz for Semi EcolinePlus and 460 V for every
                 // other module. At 50 Hz the voltage is always 400 V.
-                var inverterMotorVoltage = Input.ModulID == enModulID.Semi && Input.Series == enSeries.EcolinePlus ? 400 : 460;
+                var inverterMotorVoltage = Input.ModulID == enModulID.VELVORA && Input.Series == enSeries.EcolinePlus ? 400 : 460;
                 // Only 50 Hz and 60 Hz add an entry. For any other frequency the list stays empty
                 // and the input motor is left unchanged. lastCountItemIndex stays -1 here, so a
                 // non-matching single entry is still picked by the first-entry fallback.
                 switch (Input.PowerFrequence)
                 {
-                    case enPowerFrequence._50HZ:
-                        GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz50:
+                        GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._60HZ:
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, inverterMotorVoltage, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz60:
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, inverterMotorVoltage, "", ref currentFillIndex);
                         break;
                 }
             }
@@ -682,56 +681,56 @@ namespace Tordalio
                 // with the default at index 2.
                 switch (Input.PowerFrequence)
                 {
-                    case enPowerFrequence._50HZ:
+                    case enPowerFrequence.Hertz50:
                         if (Input.ModulID == enModulID.TwinPackHigh)
                         {
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 200, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 380, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 200, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 380, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                             lastCountItemIndex = currentFillIndex;
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 500, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 500, "", ref currentFillIndex);
                         }
                         else
                         {
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 200, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 230, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 200, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 230, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                             lastCountItemIndex = currentFillIndex;
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 420, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 500, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 690, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 420, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 500, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 690, "", ref currentFillIndex);
                         }
 
                         break;
-                    case enPowerFrequence._60HZ:
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 200, "", ref currentFillIndex);
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 230, "", ref currentFillIndex);
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 380, "", ref currentFillIndex);
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 460, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz60:
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 200, "", ref currentFillIndex);
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 230, "", ref currentFillIndex);
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 380, "", ref currentFillIndex);
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 460, "", ref currentFillIndex);
                         lastCountItemIndex = currentFillIndex;
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 575, "", ref currentFillIndex);
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 575, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._50HZ_60HZ:
+                    case enPowerFrequence.Hertz50UL:
                         // This list has a single entry and no default index. If it does not match
                         // the input, the first-entry fallback selects it anyway.
-                        GetMotorList_Fill(result, 300, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                        GetMotorList_Fill(result, 300, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._60HZ_UL:
+                    case enPowerFrequence.Hertz60UL:
                         if (Input.ModulID == enModulID.TwinPackHigh)
                         {
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 208, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 230, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 380, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 460, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 208, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 230, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 380, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 460, "", ref currentFillIndex);
                             lastCountItemIndex = currentFillIndex;
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 575, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 575, "", ref currentFillIndex);
                         }
                         else
                         {
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 230, "", ref currentFillIndex);
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 460, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 230, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 460, "", ref currentFillIndex);
                             lastCountItemIndex = currentFillIndex;
-                            GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 575, "", ref currentFillIndex);
+                            GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 575, "", ref currentFillIndex);
                         }
 
                         break;
@@ -743,17 +742,17 @@ namespace Tordalio
                 // first-entry fallback picks when it does not match the input.
                 switch (Input.PowerFrequence)
                 {
-                    case enPowerFrequence._50HZ:
-                        GetMotorList_Fill(result, 100, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz50:
+                        GetMotorList_Fill(result, 100, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._60HZ:
-                        GetMotorList_Fill(result, 200, enMotorWindingType.Standard, 460, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz60:
+                        GetMotorList_Fill(result, 200, enMotorWindingType.undefined, 460, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._50HZ_60HZ:
-                        GetMotorList_Fill(result, 300, enMotorWindingType.Standard, 400, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz50UL:
+                        GetMotorList_Fill(result, 300, enMotorWindingType.undefined, 400, "", ref currentFillIndex);
                         break;
-                    case enPowerFrequence._60HZ_UL:
-                        GetMotorList_Fill(result, 400, enMotorWindingType.Standard, 460, "", ref currentFillIndex);
+                    case enPowerFrequence.Hertz60UL:
+                        GetMotorList_Fill(result, 400, enMotorWindingType.undefined, 460, "", ref currentFillIndex);
                         break;
                 }
             }
@@ -761,7 +760,7 @@ namespace Tordalio
             {
                 // get motor data from data service
                 Int32 alternativeMotorId = 0;
-                enMotorWindingType alternativeMotorDesign = enMotorWindingType.Standard;
+                enMotorWindingType alternativeMotorDesign = enMotorWindingType.undefined;
                 int alternativeVoltage = 0;
                 // search alternative motor id when compressor type is changing (just first time when selecting a different compressor type)
                 if ((Input.MotorID > 0) && (Input.MotorID != 100) && (Input.MotorID != 200) && (Input.MotorID != 300) && (Input.MotorID != 400) && (Input.LastComprType != ""))
@@ -942,36 +941,36 @@ namespace Tordalio
             // When both PAR and EER are set, only the EER block applies.
             if (!Input.ModePAR && !Input.ModeEER)
             {
-                GetCalcMethodList_Fill(result, enCalcMethod.Vi, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.Points1, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
             }
             if (Input.ModePAR && !Input.ModeEER)
             {
                 // In PAR mode Vi stays the default, and E, Mass and Volume follow it.
-                GetCalcMethodList_Fill(result, enCalcMethod.Vi, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.Points1, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
-                GetCalcMethodList_Fill(result, enCalcMethod.E, ref currentFillIndex);
-                GetCalcMethodList_Fill(result, enCalcMethod.Mass, ref currentFillIndex);
-                GetCalcMethodList_Fill(result, enCalcMethod.Volume, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.Points2, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.Points4, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.Points6, ref currentFillIndex);
             }
             if (Input.ModeEER)
             {
                 // In EER mode Signature is the default with SI and Standard with IP. NPSH is never
                 // the default.
-                GetCalcMethodList_Fill(result, enCalcMethod.Signature, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.ESEER, ref currentFillIndex);
                 lastCountItemIndex = currentFillIndex;
-                GetCalcMethodList_Fill(result, enCalcMethod.Standard, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.IPLV, ref currentFillIndex);
                 if (Options.UnitSystem == enUnitSystem.IP) lastCountItemIndex = currentFillIndex;
-                GetCalcMethodList_Fill(result, enCalcMethod.NPSH, ref currentFillIndex);
+                GetCalcMethodList_Fill(result, enCalcMethod.prEN14825, ref currentFillIndex);
             }
             // The warnings check the method currently in the input before any fallback. Signature
             // with IP gives -10001, and Standard with SI gives -10002.
-            if ((Input.CalcMethod == enCalcMethod.Signature) && (Options.UnitSystem == enUnitSystem.IP))
+            if ((Input.CalcMethod == enCalcMethod.ESEER) && (Options.UnitSystem == enUnitSystem.IP))
             {
                 result.WarningCode = -10001;
                 result.WarningText = (DataBase.Token("PAR_ChangeToSI", Options.Lang) + "<br>");
             }
-            if ((Input.CalcMethod == enCalcMethod.Standard) && (Options.UnitSystem == enUnitSystem.SI))
+            if ((Input.CalcMethod == enCalcMethod.IPLV) && (Options.UnitSystem == enUnitSystem.SI))
             {
                 result.WarningCode = -10002;
                 result.WarningText = (DataBase.Token("PAR_ChangeToIP", Options.Lang) + "<br>");
@@ -1090,7 +1089,7 @@ namespace Tordalio
             result.Max = 10000;
             // The capacity can be edited only when capacity is preselected.
             result.Enabled = Input.Flags_PreselCapa;
-            result.Unit = Units(enUnits.CapacityOld);
+            result.Unit = Units(enUnits.Q);
             // A reset loads the default, 50 for SI or 200 for IP, from virtual getters that
             // modules can override.
             if (reset)

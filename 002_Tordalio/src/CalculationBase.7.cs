@@ -35,7 +35,7 @@ namespace Tordalio
 
 
 			//degree C
-			if (Input.CondTempCapMode == enCondTempCapMode.CondTempCap_Temperature)
+			if (Input.CondTempCapMode == enCondTempCapMode.CondTemp)
 			{
 				//range of allowed values
 				result.Min = -200;
@@ -58,12 +58,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
 
 			//kW
-			if (Input.CondTempCapMode == enCondTempCapMode.CondTempCap_Capacity)
+			if (Input.CondTempCapMode == enCondTempCapMode.CondCap)
 			{
 				//range of allowed values
 				result.Min = 0;
@@ -86,7 +86,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_Power);
+				result.Unit = Units(enUnits.Q);
 			}
 
 			// The shown value is always written back to Input, so a loaded default becomes the
@@ -106,7 +106,7 @@ namespace Tordalio
 			result.Enabled = true;
 
 			//degree C
-			if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterOutTempVol_Temperature)
+			if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterOutTemp)
 			{
 				//range of allowed values
 				result.Min = -200;
@@ -144,12 +144,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
 
 			//Volume flow
-			if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterOutTempVol_Volume)
+			if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.VolumeFlow)
 			{
 				//range of allowed values
 				result.Min = 0;
@@ -190,7 +190,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_Waterflow);
+				result.Unit = Units(enUnits.V2);
 			}
 
 
@@ -333,7 +333,7 @@ namespace Tordalio
 			{
 				// Heat pump usage gets a larger default temperature difference (10 SI / 15 IP)
 				// than other usages (5 / 10).
-				if (Input.UsageType == enUsageType.UsageType_Heatpump)
+				if (Input.UsageType == enUsageType.ChillerWC)
 				{
 					GetEdit_Fill(result, 10, 15);
 				}
@@ -351,7 +351,7 @@ namespace Tordalio
 			result.Text = Dbl2Str(result.Value);
 
 			//get user unit 
-			result.Unit = Units(enUnits.ut_DegreeK);
+			result.Unit = Units(enUnits.dT);
 
 			Input.TempDiffCond = result.Value;
 
@@ -376,10 +376,10 @@ namespace Tordalio
 			result.Text = "   ";
 			result.Unit = "";
 
-			if (Input.SubcMethod == enSubcMethod.SubcMethod_Xkabovedewtemp)
+			if (Input.SubcMethod == enSubcMethod.ECO)
 			{
 				result.Enabled = true;
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 
 				//range of allowed values
 				result.Min = 0;
@@ -402,7 +402,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 
 				Input.TempDiffSubc = result.Value;
 			}
@@ -419,21 +419,21 @@ namespace Tordalio
 		{
 			if (abs)
 			{
-				if ((Input.ModulID == enModulID.Mod_1800 || Input.ModulID == enModulID.Mod_1900) && Input.ModeEER)
+				if ((Input.ModulID == enModulID.CS || Input.ModulID == enModulID.ESC) && Input.ModeEER)
 				{
 					return si ? 15 : 60;
 				}
 				return si ? 20 : 65;
 			}
-			if ((Input.ModulID == enModulID.Mod_1800 || Input.ModulID == enModulID.Mod_1900) && Input.ModeEER)
+			if ((Input.ModulID == enModulID.CS || Input.ModulID == enModulID.ESC) && Input.ModeEER)
 			{
 				return si ? 5 : 10;
 			}
-			if (InheritedModule == enModulID.Mod_1100 && Input.Refrigerant == enRef.enRef_NH3)
+			if (InheritedModule == enModulID.VELVORA && Input.Refrigerant == enRef.R717)
 			{
 				return si ? 10 : 20;
 			}
-			if (Input.Refrigerant == enRef.enRef_CO2)
+			if (Input.Refrigerant == enRef.R744)
 			{
 				return si ? 5 : 10;
 			}
@@ -454,7 +454,7 @@ namespace Tordalio
 			EditResult result = new EditResult();
 			var tempSuction = Input.TempSuction;
 
-			if (InheritedModule == enModulID.Mod_4CC)
+			if (InheritedModule == enModulID.CO2)
 			{
 				// Module 4CC keeps one suction value per CO2 step; the current step co2step picks
 				// the array slot read here and written back at the end.
@@ -462,7 +462,7 @@ namespace Tordalio
 			}
 
 			//degree Sh
-			if (Input.SucTempMode == enSucTempMode.SucTempMode_Sh)
+			if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
 			{
 				//range of allowed values
 				result.Min = 0;
@@ -489,11 +489,11 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 			}
 
 			//degree C
-			if (Input.SucTempMode == enSucTempMode.SucTempMode_TempSuc)
+			if (Input.SucTempMode == enSucTempMode.SuctionTemp)
 			{
 				//range of allowed values
 				result.Min = -200;
@@ -518,10 +518,10 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
-			if (InheritedModule == enModulID.Mod_4CC)
+			if (InheritedModule == enModulID.CO2)
 			{
 
 				// The array is read, changed and assigned back in full, so the Input setter runs
@@ -560,7 +560,7 @@ namespace Tordalio
 			result.Text = Dbl2Str(result.Value);
 
 			//get user unit 
-			result.Unit = Units(enUnits.ut_DegreeC);
+			result.Unit = Units(enUnits.T);
 
 			Input.DischargeGasTemp = result.Value;
 
@@ -575,9 +575,9 @@ namespace Tordalio
 			EditResult result = new EditResult();
 
 			//in OP application the parameter is not enabled for WCC/TL-Hex modules..
-			if (Input.OpMode == enOpMode.enOpmode_Op && Input.ModeEER == false && Options.UserGroup != enUserGroup.UserGroup_OemOem && Options.UserGroup != enUserGroup.UserGroup_OemBra)
+			if (Input.OpMode == enOpMode.HSCS_ECO && Input.ModeEER == false && Options.UserGroup != enUserGroup.OEM && Options.UserGroup != enUserGroup.BIM)
 			{
-				if (Input.ModulID == enModulID.Mod_1800 || Input.ModulID == enModulID.Mod_1600 || Input.ModulID == enModulID.Mod_1700)
+				if (Input.ModulID == enModulID.CS || Input.ModulID == enModulID.HS || Input.ModulID == enModulID.OS)
 				{
 					//cond temp is not in use
 					result.Enabled = false;
@@ -587,7 +587,7 @@ namespace Tordalio
 
 
 			//K
-			if (Input.LiqTempMode == enLiqTempMode.LiqTempMode_DTAmbient)
+			if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
 			{
 
 
@@ -636,12 +636,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 			}
 
 
 			//degree C
-			if (Input.LiqTempMode == enLiqTempMode.LiqTempMode_TempCond)
+			if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
 			{
 
 				//range of allowed values
@@ -656,7 +656,7 @@ namespace Tordalio
 				{
 					// In condensing temperature mode the default is derived from the condensing
 					// temperature, e.g. TempCond 40 and a relative value of 5 give 35.
-					if (Options.UnitSystem == enUnitSystem.US_SI)
+					if (Options.UnitSystem == enUnitSystem.SI)
 					{
 						result.Value = Input.TempCond - GetTempLiquidEdit_relSI();
 					}
@@ -675,12 +675,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
 
 			//degree C
-			if (Input.LiqTempMode == enLiqTempMode.LiqTempMode_TempLiq)
+			if (Input.LiqTempMode == enLiqTempMode.VELVORA_GasCoolOutl)
 			{
 
 				//range of allowed values
@@ -704,7 +704,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
 			Input.TempLiquid = result.Value;
@@ -717,14 +717,14 @@ namespace Tordalio
 
 			errtxt = "";
 
-			if (Input.ModulID == enModulID.Mod_1800)
+			if (Input.ModulID == enModulID.CS)
 			{
 				// Only module 1800 is checked; dift is the liquid subcooling in K. In condensing
 				// temperature mode it is the condensing temperature minus TempLiquid, taken from
 				// the first operating point in PAR mode, e.g. 40 - 37 = 3 K, inside 1..5.
 				double dift = Input.TempLiquid;
 
-				if (Input.LiqTempMode == enLiqTempMode.LiqTempMode_TempCond)
+				if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
 				{
 					dift = (Input.ModePAR ? Input.SelPerOpPoints[0].TempCA : Input.TempCond) - Input.TempLiquid;
 				}
@@ -771,7 +771,7 @@ namespace Tordalio
 
 
 			//K
-			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiqTempSubcMode_DTAmbient)
+			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiquidSubcSC)
 			{
 
 
@@ -797,12 +797,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 			}
 
 
 			//degree C
-			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiqTempSubcMode_TempCond)
+			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiquidTempSC)
 			{
 
 				//range of allowed values
@@ -815,7 +815,7 @@ namespace Tordalio
 				//load default values or leave db value
 				if (reset)
 				{
-					if (Options.UnitSystem == enUnitSystem.US_SI)
+					if (Options.UnitSystem == enUnitSystem.SI)
 					{
 						result.Value = Input.TempCond - GetTempLiquidSubcEdit_relSI();
 					}
@@ -833,12 +833,12 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 
 
 			//inlet temp vessel
-			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiqTempSubcMode_NoSubcooling)
+			if (Input.LiqTempSubcMode == enLiqTempSubcMode.HSCS_Auto)
 			{
 				result.Min = 0;
 				result.Max = 100;
@@ -850,7 +850,7 @@ namespace Tordalio
 
 
 			//K
-			if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiqTempSubcMode_Default)
+			if (Input.LiqTempSubcMode == enLiqTempSubcMode.HSCS_DeltaTEco)
 			{
 
 				//0..100
@@ -874,7 +874,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 			}
 
 			Input.TempLiquidSubc = result.Value;
@@ -910,7 +910,7 @@ namespace Tordalio
 			result.Text = result.Value.ToString("0.######");
 
 			//get user unit 
-			result.Unit = Units(enUnits.ut_ThermConduct);
+			result.Unit = Units(enUnits.Rw);
 
 			Input.Fouling = result.Value;
 
@@ -937,7 +937,7 @@ namespace Tordalio
 					// In suction temperature mode the useful superheat default is the suction
 					// temperature minus Temp0; in superheat mode the suction value is already a
 					// difference. The TWIwidth method caps it at 7 K.
-					if (Input.SucTempMode == enSucTempMode.SucTempMode_TempSuc)
+					if (Input.SucTempMode == enSucTempMode.SuctionTemp)
 					{
 						Input.TempUsefSuperh = Input.TempSuction - Input.Temp0;
 					}
@@ -946,7 +946,7 @@ namespace Tordalio
 						Input.TempUsefSuperh = Input.TempSuction;
 					}
 
-					if ((Input.SubcMethod == enSubcMethod.SubcMethod_TWIwidth) && (Input.TempUsefSuperh > 7))
+					if ((Input.SubcMethod == enSubcMethod.innerHtEx) && (Input.TempUsefSuperh > 7))
 					{
 						Input.TempUsefSuperh = 7;
 					}
@@ -958,7 +958,7 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value, -1, false);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeK);
+				result.Unit = Units(enUnits.dT);
 			}
 			else
 			{
@@ -1012,27 +1012,27 @@ namespace Tordalio
 			string result = "";
 			switch (step)
 			{
-				case enCO2Step.CO2_Step0:
+				case enCO2Step.LT:
 					// With the ejector system design steps 0 to 2 return an empty name unless
 					// uncoditional is set; step 3 needs the ejector flag.
-					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.SL) && !Input.SystemDesign.HasFlag(enSystemDesign.Ejector))
+					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT) && !Input.SystemDesign.HasFlag(enSystemDesign.CO2GustavLorentzen))
 					{
 						result = DataBase.Token("FCO2_TKStufe", Options.Lang);
 					}
 					break;
-				case enCO2Step.CO2_Step1:
-					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.VL) && !Input.SystemDesign.HasFlag(enSystemDesign.Ejector))
+				case enCO2Step.MT:
+					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT) && !Input.SystemDesign.HasFlag(enSystemDesign.CO2GustavLorentzen))
 					{
 						result = DataBase.Token("FCO2_NKStufe", Options.Lang);
 					}
 					break;
-				case enCO2Step.CO2_Step2:
-					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.CH) && !Input.SystemDesign.HasFlag(enSystemDesign.Ejector))
+				case enCO2Step.PA:
+					if (uncoditional || Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA) && !Input.SystemDesign.HasFlag(enSystemDesign.CO2GustavLorentzen))
 					{
 						result = DataBase.Token("FCO2_ParalleStufe", Options.Lang);
 					}
 					break;
-				case enCO2Step.CO2_Step3:
+				case enCO2Step.EJ:
 					if (uncoditional || Input.CO2EjectorEnabled)
 					{
 						result = DataBase.Token("FCO2_EjectorStage", Options.Lang);
@@ -1057,7 +1057,7 @@ namespace Tordalio
 
 			// Without extra cooling the field shows "Auto" and stores the default for the unit
 			// system.
-			if (Input.CoolingMethod != enAdditionalCooling.ACool_None)
+			if (Input.CoolingMethod != enAdditionalCooling.DefaultCooling)
 			{
 				result.Enabled = true;
 
@@ -1078,14 +1078,14 @@ namespace Tordalio
 				result.Text = Dbl2Str(result.Value);
 
 				//get user unit 
-				result.Unit = Units(enUnits.ut_DegreeC);
+				result.Unit = Units(enUnits.T);
 			}
 			else
 			{
 				result.Text = "Auto";
 				result.Enabled = false;
 				result.Unit = "";
-				if (Options.UnitSystem == enUnitSystem.US_SI)
+				if (Options.UnitSystem == enUnitSystem.SI)
 				{
 					result.Value = GetMaxDischargeGasTempEdit_DefSI();
 				}
@@ -1127,7 +1127,7 @@ namespace Tordalio
 			result.Text = Dbl2Str(result.Value);
 
 			//get user unit 
-			result.Unit = Units(enUnits.ut_DegreeC);
+			result.Unit = Units(enUnits.T);
 
 			Input.WaterInTemp = result.Value;
 
@@ -1147,7 +1147,7 @@ namespace Tordalio
 		//get Input
 		public virtual CheckResult GetEconomizerCheck(bool reset = true)
 		{
-			return new CheckResult { Visible = true, Enabled = true, Value = Input.OpMode == enOpMode.enOpmode_Op };
+			return new CheckResult { Visible = true, Enabled = true, Value = Input.OpMode == enOpMode.HSCS_ECO };
 		}
 
 		//get Expanded Limits flag - Input Check Box
@@ -1237,7 +1237,7 @@ namespace Tordalio
 
 				result.Min = 25;
 
-				if (InheritedModule == enModulID.Mod_1600 || InheritedModule == enModulID.Mod_1900)
+				if (InheritedModule == enModulID.HS || InheritedModule == enModulID.ESC)
 				{
 
 					result.Max = 87;
@@ -1272,7 +1272,7 @@ namespace Tordalio
 				if (Input.FCMotorFrequence == 0)
 				{
 
-					if (Input.ModulID == enModulID.Mod_1100 && Input.PowerCtrlType == enPowCtrlType.PowCtrlType_FrequSupply)
+					if (Input.ModulID == enModulID.VELVORA && Input.PowerCtrlType == enPowCtrlType.FIInternal)
 					{
 
 						result.Value = 70;
@@ -1342,7 +1342,7 @@ namespace Tordalio
 			ComprDataResult compr = null;
 
 			//Wenn es kein Compressor gibt 
-			if ((Input.PowerCtrlType == enPowCtrlType.PowCtrlType_CapaReg) == false || Input.Flags_PreselCapa)
+			if ((Input.PowerCtrlType == enPowCtrlType.CRSteps) == false || Input.Flags_PreselCapa)
 			{
 				result.Enabled = false;
 			}
@@ -1410,52 +1410,52 @@ namespace Tordalio
 		public virtual void GetModulData()
 		{
 
-			enModulID modulID = enModulID.Mod_1100;
+			enModulID modulID = enModulID.VELVORA;
 
 			if (Input.ModeACC)
 			{
 
 				// The last viewed accessory result wins over the stored accessory kind, so the
 				// shown module matches what the user last saw.
-				if (LastViewedAccResult != enAccKind.AccNone && LastViewedAccResult != Input.Acc_Kind)
+				if (LastViewedAccResult != enAccKind.undefined && LastViewedAccResult != Input.Acc_Kind)
 				{
 
 					Input.Acc_Kind = LastViewedAccResult; //#39440
 
 				}
 
-				if ((Input.Acc_Kind == enAccKind.AccStdTXV) || (Input.Acc_Kind == enAccKind.AccEEVRetrofit))
+				if ((Input.Acc_Kind == enAccKind.LiqReceiverHoriz) || (Input.Acc_Kind == enAccKind.LiqReceiverVert))
 				{
-					modulID = enModulID.Mod_ACC_TXV;
+					modulID = enModulID.ACC_FS;
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccICECOOL)
+				if (Input.Acc_Kind == enAccKind.MotorCoupl)
 				{
-					modulID = enModulID.Mod_ACC_ICECOOL;
+					modulID = enModulID.ACC_CP;
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccEVO)
+				if (Input.Acc_Kind == enAccKind.OilSepar)
 				{
-					modulID = enModulID.Mod_ACC_EVO;
+					modulID = enModulID.ACC_OA;
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccModBus || Input.Acc_Kind == enAccKind.AccECO)
+				if (Input.Acc_Kind == enAccKind.OilCoolerAir || Input.Acc_Kind == enAccKind.OilCoolerWater)
 				{
-					modulID = enModulID.Mod_ACC_MODBUS;
+					modulID = enModulID.ACC_OC;
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccPerCharacteristics)
+				if (Input.Acc_Kind == enAccKind.WaterCooledCondenser)
 				{
-					modulID = enModulID.Mod_ACC_PERFORMANCE;
+					modulID = enModulID.ACC_WV;
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccWeightCheck)
+				if (Input.Acc_Kind == enAccKind.ExtFrequInverter)
 				{
-					modulID = enModulID.Mod_ACC_WEIGHTCHECK;
+					modulID = enModulID.ACC_FI;
 				}
-				if (Input.Acc_Kind == enAccKind.AccRelays)
+				if (Input.Acc_Kind == enAccKind.GeneralOptions)
 				{
-					modulID = enModulID.Mod_ACC_RELAYS;
+					modulID = enModulID.ACC_IQ;
 				}
 
 
@@ -1463,7 +1463,7 @@ namespace Tordalio
 			else
 			{
 				// Module 1850 shares the module data of 1800.
-				modulID = Input.ModulID == enModulID.Mod_1850 ? enModulID.Mod_1800 : Input.ModulID;
+				modulID = Input.ModulID == enModulID.HELICOM ? enModulID.CS : Input.ModulID;
 			}
 
 			// Title and info text are loaded again only when the module or language changes.
@@ -1574,7 +1574,7 @@ namespace Tordalio
 
 			if (Input.ModeACC && !ignoreAcc)
 			{
-				if (LastViewedAccResult != enAccKind.AccNone && LastViewedAccResult != Input.Acc_Kind)
+				if (LastViewedAccResult != enAccKind.undefined && LastViewedAccResult != Input.Acc_Kind)
 				{
 					Input.Acc_Kind = LastViewedAccResult; //#39440
 					// The accessory result is recalculated after the kind changes so the product
@@ -1582,7 +1582,7 @@ namespace Tordalio
 					UpdateAccResult(); //# so ist die Rechenmethode fuer Kommunksationsmodule ModBus //# 39594 # 39595
 				}
 
-				if (Input.Acc_Kind == enAccKind.AccICECOOL)
+				if (Input.Acc_Kind == enAccKind.MotorCoupl)
 				{
 
 					diffprods = new SortedDictionary<string, string>();
@@ -1600,7 +1600,7 @@ namespace Tordalio
 
 
 				}
-				else if (Input.Acc_Kind == enAccKind.AccRelays)
+				else if (Input.Acc_Kind == enAccKind.GeneralOptions)
 				{
 
 					diffprods = new SortedDictionary<string, string>();
@@ -1623,7 +1623,7 @@ namespace Tordalio
 						diffprods = Output.DiffAccTypes;
 					}
 
-					if (Input.Acc_Kind == enAccKind.AccEVO && Output != null && Output.AccRes.ResList.Count > 0)
+					if (Input.Acc_Kind == enAccKind.OilSepar && Output != null && Output.AccRes.ResList.Count > 0)
 					{
 						string secondType = Output.AccRes.ResList[0].TypeSecund.Trim();
 						if (!string.IsNullOrEmpty(secondType))
@@ -1659,7 +1659,7 @@ namespace Tordalio
 			SortedDictionary<string, string> result = diffprods;
 			// Only the external frequency inverter filter changes the list; others return the same
 			// dictionary. Without inverter data the result is empty.
-			if (filter == enProductFilter.ExtFrequInverter)
+			if (filter == enProductFilter.OnlyVaripackCompr)
 			{
 				ExtFrequInverter FI = GetAccessoryType<ExtFrequInverter>(false);
 				result = new SortedDictionary<string, string>();
@@ -1682,7 +1682,7 @@ namespace Tordalio
 		}
 
 		public string GetAsercomLink() =>
-			Input.ModulID == enModulID.Mod_5100 || Input.ModulID == enModulID.Mod_5300 ? "https://www.asercom.org/list-of-certified-condensing-units/?wdt_column_filter[MANUFACTURER]=TORDALIO" : "https://www.asercom.org/list-of-certified-compressors/?wdt_column_filter[manufacturer]=TORDALIO";
+			Input.ModulID == enModulID.LH || Input.ModulID == enModulID.LSH ? "https://www.asercom.org/list-of-certified-condensing-units/?wdt_column_filter[MANUFACTURER]=TORDALIO" : "https://www.asercom.org/list-of-certified-compressors/?wdt_column_filter[manufacturer]=TORDALIO";
 
 		public virtual double GetTempLiquidEdit_relSI() => 0;
 

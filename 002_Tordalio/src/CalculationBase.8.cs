@@ -3,8 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Xml.Serialization;
 
-using Tordalio.Pipes;
-using Tordalio.Thermodynamics;
 using Tordalio.Accessories;
 using GalreVel;
 
@@ -27,7 +25,7 @@ namespace Tordalio
             // without a case here, the output stays empty instead of showing stale rows from an
             // earlier accessory.
             Output.AccRes.ResList.Clear();
-            if (LastViewedAccResult != AccResult.enAccKind.none)
+            if (LastViewedAccResult != enAccKind.undefined)
             {
                 AccessoryBase acc = null;
                 // Form A and form B receivers share one accessory object, as do the air and water
@@ -35,21 +33,21 @@ namespace Tordalio
                 // combined results.
                 switch (LastViewedAccResult)
                 {
-                    case AccResult.enAccKind.liquid_receiver_form_A:
-                    case AccResult.enAccKind.liquid_receiver_form_B:
+                    case enAccKind.LiqReceiverHoriz:
+                    case enAccKind.LiqReceiverVert:
                         acc = GetAccessoryType<Tordalio.Accessories.LiquidReceiver>();
                         break;
-                    case AccResult.enAccKind.motor_coupling:
+                    case enAccKind.MotorCoupl:
                         acc = GetAccessoryType<Tordalio.Accessories.MotorCoupling>();
                         break;
-                    case AccResult.enAccKind.cooler_air:
-                    case AccResult.enAccKind.cooler_water:
+                    case enAccKind.OilCoolerAir:
+                    case enAccKind.OilCoolerWater:
                         acc = GetAccessoryType<Tordalio.Accessories.OilCooler>();
                         break;
-                    case AccResult.enAccKind.oil_separator:
+                    case enAccKind.OilSepar:
                         acc = GetAccessoryType<Tordalio.Accessories.OilSeparator>();
                         break;
-                    case AccResult.enAccKind.extfrequinvert:
+                    case enAccKind.ExtFrequInverter:
                         acc = GetAccessoryType<Tordalio.Accessories.ExtFrequInverter>();
                         break;
                 }
@@ -87,31 +85,31 @@ namespace Tordalio
             }
         }
 
-        protected virtual Series.enSeries GetComprData_Series(string sr)
+        protected virtual enSeries GetComprData_Series(string sr)
         {
-            // The base class ignores the database value and always reports the twin series;
+            // The base class ignores the database value and always reports the standard series;
             // derived modules override this to map their own series strings.
-            return Series.enSeries.S_TWIN;
+            return enSeries.Standard;
         }
 
         /// <summary>
         /// Unknown or empty kinds fall back to the single kind. The checks are exact and
         /// case-sensitive, so "tandem" maps to single.
         /// </summary>
-        public virtual ComprData.enComprKind GetComprData_ComprKind(string ck)
+        public virtual enComprKind GetComprData_ComprKind(string ck)
         {
-            ComprData.enComprKind ret = Tordalio.ComprData.enComprKind.CK_SINGLE;
+            enComprKind ret = enComprKind.Single;
             if (ck == "TANDEM")
             {
-                ret = Tordalio.ComprData.enComprKind.CK_TANDEM;
+                ret = enComprKind.Tandem;
             }
             if (ck == "CO2SUB")
             {
-                ret = Tordalio.ComprData.enComprKind.CK_CO2SUB;
+                ret = enComprKind.VELVORA_CO2Sub;
             }
             if (ck == "CO2TRK")
             {
-                ret = Tordalio.ComprData.enComprKind.CK_CO2TRK;
+                ret = enComprKind.VELVORA_CO2Trans;
             }
             return ret;
         }
@@ -204,7 +202,7 @@ namespace Tordalio
                 comprData = ComprData.Set[type];
                 // For these two modules the technical data depend on the current input, so they
                 // are rebuilt even when the entry comes from the cache.
-                if (InheritedModule == enModulID.Mod_7000 || InheritedModule == enModulID.Mod_1850)
+                if (InheritedModule == enModulID.ACP || InheritedModule == enModulID.HELICOM)
                 {
                     comprData.TechDataList = GetTechDataList(type, ref comprData);
                 }
@@ -226,13 +224,13 @@ namespace Tordalio
                 string textst = "";
                 // Only in the 5100 module the series narrows the query, so LH and LHZ variants
                 // with the same name are told apart.
-                if (Input.ModulID == enModulID.Mod_5100)
+                if (Input.ModulID == enModulID.LH)
                 {
-                    if (Input.Series == Series.enSeries.S_SERIES_LH)
+                    if (Input.Series == enSeries.LH_LH)
                     {
                         textst = " AND  (series like 'LH')  ";
                     }
-                    if (Input.Series == Series.enSeries.S_SERIES_LHZ)
+                    if (Input.Series == enSeries.LH_LHZ)
                     {
                         textst = " AND  (series like 'LHZ')  ";
                     }
@@ -280,49 +278,49 @@ namespace Tordalio
                         else
                             comprData.DoppelDreieckMotor = false;
                         // A mot value of 0 or any value not listed below means a 2-pole motor.
-                        comprData.MotorSeries = CalculationInput.enMotorSeries.MS_2p;
+                        comprData.MotorSeries = enMotorSeries.Motor0;
                         switch (rec["mot"].i)
                         {
-                            case 1: comprData.MotorSeries = CalculationInput.enMotorSeries.MS_4p; break;
-                            case 2: comprData.MotorSeries = CalculationInput.enMotorSeries.MS_6p; break;
-                            case 3: comprData.MotorSeries = CalculationInput.enMotorSeries.MS_2x2p; break;
+                            case 1: comprData.MotorSeries = enMotorSeries.Motor1; break;
+                            case 2: comprData.MotorSeries = enMotorSeries.Motor2; break;
+                            case 3: comprData.MotorSeries = enMotorSeries.Motor3; break;
                         }
                         // A non-empty cell in a refrigerant column means the compressor is
                         // released for that refrigerant; the cell content itself is not used.
-                        if (rec["R12"].s != "") comprData.Refr.Add(Converter.enRef.R_12);
-                        if (rec["R448A"].s != "") comprData.Refr.Add(Converter.enRef.R_448A);
-                        if (rec["R449A"].s != "") comprData.Refr.Add(Converter.enRef.R_449A);
-                        if (rec["R450A"].s != "") comprData.Refr.Add(Converter.enRef.R_450A);
-                        if (rec["R513A"].s != "") comprData.Refr.Add(Converter.enRef.R_513A);
-                        if (rec["R22"].s != "") comprData.Refr.Add(Converter.enRef.R_22);
-                        if (rec["R134a"].s != "") comprData.Refr.Add(Converter.enRef.R_134a);
-                        if (rec["R502"].s != "") comprData.Refr.Add(Converter.enRef.R_502);
-                        if (rec["R404A"].s != "") comprData.Refr.Add(Converter.enRef.R_404A);
-                        if (rec["R507A"].s != "") comprData.Refr.Add(Converter.enRef.R_507A);
-                        if (rec["R717"].s != "") comprData.Refr.Add(Converter.enRef.R_717);
-                        if (rec["R407C"].s != "") comprData.Refr.Add(Converter.enRef.R_407C);
-                        if (rec["R410A"].s != "") comprData.Refr.Add(Converter.enRef.R_410A);
-                        if (rec["R744"].s != "") comprData.Refr.Add(Converter.enRef.R_744);
-                        if (rec["R290"].s != "") comprData.Refr.Add(Converter.enRef.R_290);
-                        if (rec["R1270"].s != "") comprData.Refr.Add(Converter.enRef.R_1270);
-                        if (rec["R407A"].s != "") comprData.Refr.Add(Converter.enRef.R_407A);
-                        if (rec["R407F"].s != "") comprData.Refr.Add(Converter.enRef.R_407F);
-                        if (rec["R1234yf"].s != "") comprData.Refr.Add(Converter.enRef.R_1234yf);
-                        if (rec["R1234ze"].s != "") comprData.Refr.Add(Converter.enRef.R_1234ze);
-                        if (rec["R32"].s != "") comprData.Refr.Add(Converter.enRef.R_32);
-                        if (rec["R454B"].s != "") comprData.Refr.Add(Converter.enRef.R_454B);
-                        if (rec["R452B"].s != "") comprData.Refr.Add(Converter.enRef.R_452B);
-                        if (rec["R454C"].s != "") comprData.Refr.Add(Converter.enRef.R_454C);
-                        if (rec["R455A"].s != "") comprData.Refr.Add(Converter.enRef.R_455A);
+                        if (rec["R12"].s != "") comprData.Refr.Add(enRef.R12);
+                        if (rec["R448A"].s != "") comprData.Refr.Add(enRef.R448A);
+                        if (rec["R449A"].s != "") comprData.Refr.Add(enRef.R449A);
+                        if (rec["R450A"].s != "") comprData.Refr.Add(enRef.R450A);
+                        if (rec["R513A"].s != "") comprData.Refr.Add(enRef.R513A);
+                        if (rec["R22"].s != "") comprData.Refr.Add(enRef.R22);
+                        if (rec["R134a"].s != "") comprData.Refr.Add(enRef.R134a);
+                        if (rec["R502"].s != "") comprData.Refr.Add(enRef.R502);
+                        if (rec["R404A"].s != "") comprData.Refr.Add(enRef.R404A);
+                        if (rec["R507A"].s != "") comprData.Refr.Add(enRef.R507A);
+                        if (rec["R717"].s != "") comprData.Refr.Add(enRef.R717);
+                        if (rec["R407C"].s != "") comprData.Refr.Add(enRef.R407C);
+                        if (rec["R410A"].s != "") comprData.Refr.Add(enRef.R410A);
+                        if (rec["R744"].s != "") comprData.Refr.Add(enRef.R744);
+                        if (rec["R290"].s != "") comprData.Refr.Add(enRef.R290);
+                        if (rec["R1270"].s != "") comprData.Refr.Add(enRef.R1270);
+                        if (rec["R407A"].s != "") comprData.Refr.Add(enRef.R407A);
+                        if (rec["R407F"].s != "") comprData.Refr.Add(enRef.R407F);
+                        if (rec["R1234yf"].s != "") comprData.Refr.Add(enRef.R1234yf);
+                        if (rec["R1234ze"].s != "") comprData.Refr.Add(enRef.R1234ze);
+                        if (rec["R32"].s != "") comprData.Refr.Add(enRef.R32);
+                        if (rec["R454B"].s != "") comprData.Refr.Add(enRef.R454B);
+                        if (rec["R452B"].s != "") comprData.Refr.Add(enRef.R452B);
+                        if (rec["R454C"].s != "") comprData.Refr.Add(enRef.R454C);
+                        if (rec["R455A"].s != "") comprData.Refr.Add(enRef.R455A);
 
                         string opmode = rec["opmode"].s;
                         // The operating mode field is matched by substring, so one field can list
                         // several modes, for example "B404,VC".
-                        if (opmode.IndexOf("B404") >= 0) comprData.OpModes.Add(Tordalio.ComprData.enOpMode.OM_B404A);
-                        if (opmode.IndexOf("B22") >= 0) comprData.OpModes.Add(Tordalio.ComprData.enOpMode.OM_B22);
-                        if (opmode.IndexOf("VC") >= 0) comprData.OpModes.Add(Tordalio.ComprData.enOpMode.OM_VC);
-                        if (opmode.IndexOf("CIC") >= 0) comprData.OpModes.Add(Tordalio.ComprData.enOpMode.OM_CIC);
-                        if (opmode.IndexOf("RI") >= 0) comprData.OpModes.Add(Tordalio.ComprData.enOpMode.OM_RI);
+                        if (opmode.IndexOf("B404") >= 0) comprData.OpModes.Add(Tordalio.enOpMode.VELVORA_BoosterR404A);
+                        if (opmode.IndexOf("B22") >= 0) comprData.OpModes.Add(Tordalio.enOpMode.VELVORA_BoosterR22);
+                        if (opmode.IndexOf("VC") >= 0) comprData.OpModes.Add(Tordalio.enOpMode.VELVORA_VaricSLB);
+                        if (opmode.IndexOf("CIC") >= 0) comprData.OpModes.Add(Tordalio.enOpMode.VELVORA_CIC);
+                        if (opmode.IndexOf("RI") >= 0) comprData.OpModes.Add(Tordalio.enOpMode.VELVORA_RI);
 
                         comprData.CRCount = rec["CR"].i;
                         // CRsteplessMin is read as an integer, so any fraction in the database is
@@ -523,18 +521,18 @@ namespace Tordalio
             // product's module; that kind is also written back to the input as a side effect.
             if (Input.ModeACC == true)
             {
-                if ((LastViewedAccResult != AccResult.enAccKind.none) && (LastViewedAccResult != Input.Acc_Kind))
+                if ((LastViewedAccResult != enAccKind.undefined) && (LastViewedAccResult != Input.Acc_Kind))
                 {
                     Input.Acc_Kind = LastViewedAccResult;
                 }
 
-                if (Input.Acc_Kind == AccResult.enAccKind.liquid_receiver_form_A || Input.Acc_Kind == AccResult.enAccKind.liquid_receiver_form_B) selectedModul = enModulID.Mod_6101;
-                if (Input.Acc_Kind == AccResult.enAccKind.motor_coupling) selectedModul = enModulID.Mod_6102;
-                if (Input.Acc_Kind == AccResult.enAccKind.oil_separator) selectedModul = enModulID.Mod_6103;
-                if (Input.Acc_Kind == AccResult.enAccKind.cooler_air || Input.Acc_Kind == AccResult.enAccKind.cooler_water) selectedModul = enModulID.Mod_6104;
-                if (Input.Acc_Kind == AccResult.enAccKind.filter_drier) selectedModul = enModulID.Mod_6105;
-                if (Input.Acc_Kind == AccResult.enAccKind.extfrequinvert) selectedModul = enModulID.Mod_6106;
-                if (Input.Acc_Kind == AccResult.enAccKind.powerpack) selectedModul = enModulID.Mod_6107;
+                if (Input.Acc_Kind == enAccKind.LiqReceiverHoriz || Input.Acc_Kind == enAccKind.LiqReceiverVert) selectedModul = enModulID.ACC_FS;
+                if (Input.Acc_Kind == enAccKind.MotorCoupl) selectedModul = enModulID.ACC_CP;
+                if (Input.Acc_Kind == enAccKind.OilSepar) selectedModul = enModulID.ACC_OA;
+                if (Input.Acc_Kind == enAccKind.OilCoolerAir || Input.Acc_Kind == enAccKind.OilCoolerWater) selectedModul = enModulID.ACC_OC;
+                if (Input.Acc_Kind == enAccKind.WaterCooledCondenser) selectedModul = enModulID.ACC_WV;
+                if (Input.Acc_Kind == enAccKind.ExtFrequInverter) selectedModul = enModulID.ACC_FI;
+                if (Input.Acc_Kind == enAccKind.GeneralOptions) selectedModul = enModulID.ACC_IQ;
             }
 
             string drawing = string.Empty;
@@ -544,7 +542,7 @@ namespace Tordalio
             {
                 var dimSql = TordalioDataQueries.GetDimensionInformation(Converter.LangStr(Options.Lang), module);
 
-                SqlDBResult res = db.SqlQuery(dimSql);
+                SqlDBResult res = db.SqlQuery(dimSql, new Dictionary<string, object>() { { "@module", module } });
                 if (res.Success)
                 {
                     // If several rows come back, the last one wins.
@@ -580,8 +578,8 @@ namespace Tordalio
             // A water oil cooler takes precedence over the 9000 module when choosing the dimension
             // table. If neither applies, the selector is null and the table name becomes "dim_",
             // so the queries fail and empty tables are returned.
-            var owd = Input.Acc_Kind == AccResult.enAccKind.cooler_water;
-            var sqd = Input.ModulID == enModulID.Mod_9000;
+            var owd = Input.Acc_Kind == enAccKind.OilCoolerWater;
+            var sqd = Input.ModulID == enModulID.SQD;
             var selectedType = Input.TechData_SelectedType;
             var selector = owd ? "owd" : sqd ? "sqd" : null;
 
@@ -754,46 +752,46 @@ namespace Tordalio
             // Modules not listed here have no generic image, and an empty string is returned.
             switch (Input.ModulID)
             {
-                case enModulID.Mod_1100:
+                case enModulID.VELVORA:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_1200:
+                case enModulID.OHK:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_1250:
+                case enModulID.OHF:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_1300:
+                case enModulID.SHK:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_1400:
+                case enModulID.ZOK:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_1500:
+                case enModulID.HSC:
                     fn = "_screw.png";
                     break;
-                case enModulID.Mod_1600:
+                case enModulID.HS:
                     fn = "_screw.png";
                     break;
-                case enModulID.Mod_1700:
+                case enModulID.OS:
                     fn = "_screw.png";
                     break;
-                case enModulID.Mod_1800:
+                case enModulID.CS:
                     fn = "_screw.png";
                     break;
-                case enModulID.Mod_1900:
+                case enModulID.ESC:
                     fn = "_scroll.png";
                     break;
-                case enModulID.Mod_5100:
+                case enModulID.LH:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_5300:
+                case enModulID.LSH:
                     fn = "_velvora.png";
                     break;
-                case enModulID.Mod_6100:
+                case enModulID.WV:
                     fn = "_press.png";
                     break;
-                case enModulID.Mod_9000:
+                case enModulID.SQD:
                     fn = "_sqd.png";
                     break;
                 default:
@@ -925,9 +923,9 @@ namespace Tordalio
                 // The liquid temperature is set only when subcooling is referred to the
                 // condensing/ambient temperature and the base temperature is T0; otherwise the
                 // function's own default applies.
-                if (Input.SubcMethod == enSubcMethod.RE_COND_AMB_TEMP && Input.BaseTemp == enBaseTemp.T0)
+                if (Input.SubcMethod == enSubcMethod.externalSC && Input.BaseTemp == enBaseTemp.DewPoint)
                 {
-                    if (Input.LiqTempSubcMode == enLiqTempSubcMode.TEMPDIFF)
+                    if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiquidTempSC)
                     {
                         func.I_TL = Input.TempLiquidSubc;
                         // Clearing bit 0x0010 marks the liquid temperature as absolute when
@@ -936,7 +934,7 @@ namespace Tordalio
                     }
                     else 
                     {
-                        if (Input.LiqTempMode == enLiqTempMode.TEMPDIFF)
+                        if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
                         {
                             func.I_TL = (Input.TempLiquid + Input.TempLiquidSubc);
                         }
@@ -990,7 +988,7 @@ namespace Tordalio
         public virtual string GetSchemaDrawing_T1()
         {
             double tt1 = -200;
-            if (Input.SucTempMode == enSucTempMode.ACT_DEW_POINT)
+            if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
             {
                 // In dew-point mode the suction input is a superheat added to the dew point. A
                 // failed dew point of -999 keeps the sum below -200 unless superheat exceeds 799,
@@ -1004,7 +1002,7 @@ namespace Tordalio
 
             if (tt1 > -200)
             {
-                return GetSchemaDrawing_Temp(1, tt1, Enums.enUnits.TEMPERATURE_K);
+                return GetSchemaDrawing_Temp(1, tt1, enUnits.T);
             }
             else
             {
@@ -1025,10 +1023,10 @@ namespace Tordalio
                 // For these screw modules with additional cooling capacity, the displayed
                 // discharge temperature is capped at the maximum. Example: 110 with a maximum of
                 // 90 shows 90.
-                if (Input.ModulID == enModulID.Mod_1600 || Input.ModulID == enModulID.Mod_1700 || Input.ModulID == enModulID.Mod_1800)
+                if (Input.ModulID == enModulID.HS || Input.ModulID == enModulID.OS || Input.ModulID == enModulID.CS)
                 {
                     double tmax = 0;
-                    if (Input.CoolingMethod != Thermodynamics.AdditionalCooling.enAdditionalCooling.NONE)
+                    if (Input.CoolingMethod != enAdditionalCooling.DefaultCooling)
                     {
                         tmax = Input.TempMaxDischrg;
                     }
@@ -1062,7 +1060,7 @@ namespace Tordalio
             }
             if (tt3 > -200)
             {
-                return GetSchemaDrawing_Temp(1, tt3, Enums.enUnits.TEMPERATURE_K);
+                return GetSchemaDrawing_Temp(1, tt3, enUnits.T);
             }
             else
             {

@@ -85,14 +85,14 @@ namespace Tordalio
             // bubble or dew point
             if (!Input.ModePAR && !Input.ModeEER)
             {
-                if (Input.OpMode == enOpMode.heatp_useful)
+                if (Input.OpMode == enOpMode.HSCS_ECO)
                 {
                     bubble = true;
                 }
             }
             else
             {
-                if (Input.SubcMethod == enSubcMethod.direct)
+                if (Input.SubcMethod == enSubcMethod.ECO)
                 {
                     bubble = true;
                 }
@@ -100,7 +100,7 @@ namespace Tordalio
             if (!bubble)
             {
                 // liquid temperature known
-                if (Input.LiqTempMode == enLiqTempMode.tliqknown)
+                if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
                 {
                     schema_t7_c1 = Input.TempLiquid;
                     if (Input.NumbOfCompr2 > 0)
@@ -109,7 +109,7 @@ namespace Tordalio
                     }
                 }
                 // subcooling known
-                if (Input.LiqTempMode == enLiqTempMode.subcknown)
+                if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 {
                     // GetTCBubble is only called when T5 is known, so a -200 marker is never
                     // turned into a wrong temperature.
@@ -169,23 +169,23 @@ namespace Tordalio
             // bubble or dew point
             if (!Input.ModePAR && !Input.ModeEER)
             {
-                if (Input.OpMode == enOpMode.heatp_useful)
+                if (Input.OpMode == enOpMode.HSCS_ECO)
                 {
                     bubble = true;
                 }
             }
             else
             {
-                if (Input.SubcMethod == enSubcMethod.direct)
+                if (Input.SubcMethod == enSubcMethod.ECO)
                 {
                     bubble = true;
                 }
             }
             if (!bubble)
             {
-                if (Input.SubcMethod == enSubcMethod.tLInterchanger)
+                if (Input.SubcMethod == enSubcMethod.externalSC)
                 {
-                    if (Input.LiqTempSubcMode == enLiqTempSubcMode.dTC)
+                    if (Input.LiqTempSubcMode == enLiqTempSubcMode.LiquidSubcSC)
                     {
                         // T7 input required
                         if (schema_t7_c1 < -199)
@@ -199,7 +199,7 @@ namespace Tordalio
                         t81 = Input.TempLiquidSubc;
                     }
                 }
-                else if (Input.SubcMethod == enSubcMethod.hiT_intermediate_coolant)
+                else if (Input.SubcMethod == enSubcMethod.innerHtEx)
                 {
                     // Any exception or a nonzero return leaves t81 at -200, and the label then
                     // shows n/a.
@@ -277,7 +277,7 @@ namespace Tordalio
             {
                 tsuc = GetT0Dewpoint() + Input.TempUsefSuperh;
             }
-            else if (Input.SucTempMode == enSucTempMode.sh)
+            else if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
             {
                 tsuc = GetT0Dewpoint() + Input.TempSuction;
             }
@@ -545,25 +545,25 @@ namespace Tordalio
             {
                 SchemaDrawingDataResult.datarow row;
                 // T1
-                row = data.Find(enSchemaPoint.T1);
+                row = data.Find(enSchemaPoint.t1);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T1();
                 }
                 // T3
-                row = data.Find(enSchemaPoint.T3);
+                row = data.Find(enSchemaPoint.t3);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T3();
                 }
                 // T5
-                row = data.Find(enSchemaPoint.T5);
+                row = data.Find(enSchemaPoint.t5);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T5();
                 }
                 // T6
-                row = data.Find(enSchemaPoint.T6);
+                row = data.Find(enSchemaPoint.tamb);
                 if (row != null)
                 {
                     // In PAR and EER modes this reads SelPerOpPoints[0], so at least one operating
@@ -571,73 +571,73 @@ namespace Tordalio
                     row.text = "tamb = " + GetSchemaDrawing_Temp(5, (Input.ModePAR || Input.ModeEER ? Input.SelPerOpPoints[0].TempCA : Input.TempAmbient));
                 }
                 // T7
-                row = data.Find(enSchemaPoint.T7);
+                row = data.Find(enSchemaPoint.t7);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T7();
                 }
                 // T8
-                row = data.Find(enSchemaPoint.T8);
+                row = data.Find(enSchemaPoint.t8);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T8();
                 }
                 // T9
-                row = data.Find(enSchemaPoint.T9);
+                row = data.Find(enSchemaPoint.t9);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_Temp(9, (Input.ModePAR || Input.ModeEER || Input.ModeACP ? Input.SelPerOpPoints[0].Temp0 : Input.Temp0));
                 }
                 // T10
-                row = data.Find(enSchemaPoint.T10);
+                row = data.Find(enSchemaPoint.t10);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T10();
                 }
                 // T21
-                row = data.Find(enSchemaPoint.T21);
+                row = data.Find(enSchemaPoint.t21);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T21();
                 }
                 // T31
-                row = data.Find(enSchemaPoint.T31);
+                row = data.Find(enSchemaPoint.t31);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_T31();
                 }
                 // TLI
-                row = data.Find(enSchemaPoint.TLI);
+                row = data.Find(enSchemaPoint.tLI);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TLI();
                 }
                 // TI
-                row = data.Find(enSchemaPoint.TI);
+                row = data.Find(enSchemaPoint.tI);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TI();
                 }
                 // TWI
-                row = data.Find(enSchemaPoint.TWI);
+                row = data.Find(enSchemaPoint.tWI);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TWI();
                 }
                 // TWO
-                row = data.Find(enSchemaPoint.TWO);
+                row = data.Find(enSchemaPoint.tWO);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TWO();
                 }
                 // TL
-                row = data.Find(enSchemaPoint.TL);
+                row = data.Find(enSchemaPoint.tTL);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TL();
                 }
                 // TDIS
-                row = data.Find(enSchemaPoint.TDIS);
+                row = data.Find(enSchemaPoint.tDis);
                 if (row != null)
                 {
                     row.text = GetSchemaDrawing_TDIS();
@@ -647,7 +647,7 @@ namespace Tordalio
                     GetSQDSchemaDrawingData(data);
                 }
                 // compressor type and no
-                row = data.Find(enSchemaPoint.CTYPE);
+                row = data.Find(enSchemaPoint.note);
                 if (row != null)
                 {
                     row.text = "";
@@ -701,37 +701,37 @@ namespace Tordalio
             }
 
             // TINT
-            SchemaDrawingDataResult.datarow row = data.Find(enSchemaPoint.TINt);
+            SchemaDrawingDataResult.datarow row = data.Find(enSchemaPoint.sqdInT);
             if (row != null)
             {
                 row.text = GetSchemaDrawing_SQDInT(sqdOutput);
             }
             // TOUT
-            row = data.Find(enSchemaPoint.TOUT);
+            row = data.Find(enSchemaPoint.sqdOutT);
             if (row != null)
             {
                 row.text = GetSchemaDrawing_SQDOutT(sqdOutput);
             }
             // TeDew
-            row = data.Find(enSchemaPoint.TEDEW);
+            row = data.Find(enSchemaPoint.sqdTeDew);
             if (row != null)
             {
                 row.text = GetSchemaDrawing_SQDTeDew(sqdOutput);
             }
             // TRef_Out
-            row = data.Find(enSchemaPoint.TREF_OUT);
+            row = data.Find(enSchemaPoint.sqdTRefOut);
             if (row != null)
             {
                 row.text = GetSchemaDrawing_SQDTRefOut(sqdOutput);
             }
             // TEXP_Vin
-            row = data.Find(enSchemaPoint.TEXP_VIN);
+            row = data.Find(enSchemaPoint.sqdTExpVIn);
             if (row != null )
             {
                 row.text = GetSchemaDrawing_SQDTExpVIn(sqdOutput);
             }
             // Modellname
-            row = data.Find(enSchemaPoint.MODELLNAME);
+            row = data.Find(enSchemaPoint.sqdModelName);
             if (row != null)
             {
                 row.text = GetSchemaDrawing_SQDModelName(sqdOutput);
@@ -794,7 +794,7 @@ namespace Tordalio
         public virtual string GetLimitsDrawingData_UserGrp()
         {
             string str = "";
-            if (Options.UserGroup == enUserGroup.Technical || Options.UserGroup == enUserGroup.OEM)
+            if (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.OEM)
             {
                 str = "OEM";
             }
@@ -841,7 +841,7 @@ namespace Tordalio
                 if (limits.Temp0.Count > i && limits.TempC.Count > i)
                 {
                     // boiling or useful superheat temperature -> exversive
-                    if (Input.BaseTemp == enBaseTemp.Useful_Superheat)
+                    if (Input.BaseTemp == enBaseTemp.MiddleTemp)
                     {
                         int retVal;
                         // With useful superheat as the base, both temperatures are replaced by
@@ -871,7 +871,7 @@ namespace Tordalio
                         }
                     }
                     // for refprop fluids: convert temperature to pressure
-                    if (Input.Refrigerant == enRef.R1270 && Input.ComprKind == enComprKind.tandem)
+                    if (Input.Refrigerant == enRef.R1270 && Input.ComprKind == enComprKind.Tandem)
                     {
                         int retVal;
                         TE_TempPress TE_TempPress_cls = new TE_TempPress(Input, limits.Temp0[i]);
@@ -895,7 +895,7 @@ namespace Tordalio
                         // manual CondPress when set, otherwise the first result's OptimCondPress,
                         // otherwise 9999. In every other mode TempC[i] is converted the same way
                         // as Temp0.
-                        if (Input.OpMode == enOpMode.Heatp_internPressure)
+                        if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
                         {
                             if (Input.CondPressManu)
                             {

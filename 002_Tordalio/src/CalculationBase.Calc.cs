@@ -21,7 +21,7 @@ namespace Tordalio
 
             // These settings overwrite the caller's Input for good and are not restored
             // afterwards. Any calculation run later on this instance sees them.
-            Input.CalcMethod = enCalcMethod.Sepr;
+            Input.CalcMethod = enCalcMethod.SEPR;
             Input.CapReg = 1000;
             Input.LimitTrigger_CapReg = 1000;
             // This is forced to false, so the "Please select a compressor type" branch below
@@ -33,9 +33,9 @@ namespace Tordalio
             {
                 Input.FCMotorFrequence = 87;
                 Input.FCPowerFrequence = 50;
-                Input.FCType = enFCType.Manual;
+                Input.FCType = enFCType.External;
                 Input.FCVoltage = 400;
-                Input.OpMode = enOpMode.Cool;
+                Input.OpMode = enOpMode.Standard;
             }
 
             // Each check below may overwrite res, so only the last error found is returned. Any
@@ -88,14 +88,14 @@ namespace Tordalio
                     foreach (var rd in oRef.Data)
                     {
                         // The none and User refrigerants never get a sheet in multi mode.
-                        if (rd.type != enRef.none && rd.type != enRef.User)
+                        if (rd.type != enRef.undefined && rd.type != enRef.other)
                         {
                             refList.Add(rd.type);
                         }
                     }
                 }
             }
-            else if (Input.Refrigerant != enRef.none)
+            else if (Input.Refrigerant != enRef.undefined)
             {
                 refList.Add(Input.Refrigerant);
             }
@@ -163,10 +163,10 @@ namespace Tordalio
                                 o.Temp0 = -10.0;
                                 Input.SelPerOpPoints[i] = o;
                             }
-                            Input.UsageType = enUsageType.SEPR;
+                            Input.UsageType = enUsageType.MediumTemp;
                             // For the housing technical module the -10 pass is skipped. The matrix
                             // left over from an earlier calculation is then what gets read below.
-                            if (Input.ModulID != enModuleId.TechnicalModul_Housing)
+                            if (Input.ModulID != enModulID.TechnicalModul_Housing)
                             {
                                 CalculateSEPR();
                             }
@@ -251,7 +251,7 @@ namespace Tordalio
                                 tamb.Add(o.TempCA);
                                 Input.SelPerOpPoints[i] = o;
                             }
-                            Input.UsageType = enUsageType.ICOP;
+                            Input.UsageType = enUsageType.LowTemp;
 
                             // Output.Hint3 is captured here because CalculateSEPR may overwrite it
                             // during the -35 pass.
@@ -379,7 +379,7 @@ namespace Tordalio
 
             string modulTitle = DataBase.Token(Utils.GetModuleTitle(Input.ModulID), Options.Lang);
             string headerLine = DataBase.Token("GLOB_VrdAus", Options.Lang) + ": " + modulTitle;
-            if (Input.ModulID == enModuleId.CSVExport)
+            if (Input.ModulID == enModulID.CSVExport)
             {
                 headerLine = modulTitle;
             }
@@ -394,7 +394,7 @@ namespace Tordalio
                     PresetProperties p = Output.PresetProperties[i];
                     // In the CSVExport module only presets marked EXCEL, or presets with no label,
                     // are written.
-                    if (Input.ModulID == enModuleId.CSVExport && p.Special != "EXCEL" && !string.IsNullOrEmpty(p.Label))
+                    if (Input.ModulID == enModulID.CSVExport && p.Special != "EXCEL" && !string.IsNullOrEmpty(p.Label))
                     {
                         continue;
                     }
@@ -417,24 +417,24 @@ namespace Tordalio
                 // already filled Output.
                 if (Input.ModeEER && Output.ResMatrix.Mx.Count > 0)
                 {
-                    if (Input.CalcMethod == enCalcMethod.Esper)
+                    if (Input.CalcMethod == enCalcMethod.ESEER)
                     {
                         bs.Append("ESEER: " + sep + sep + sep + Output.EERCoeff_s);
                     }
-                    if (Input.CalcMethod == enCalcMethod.Iplv)
+                    if (Input.CalcMethod == enCalcMethod.IPLV)
                     {
                         bs.Append("IPLV: " + sep + sep + sep + Output.EERCoeff_s);
                     }
-                    if (Input.CalcMethod == enCalcMethod.Iseer)
+                    if (Input.CalcMethod == enCalcMethod.prEN14825)
                     {
                         bs.Append("ISEER: " + sep + sep + sep + Output.EERCoeff_s);
                     }
-                    if (Input.CalcMethod == enCalcMethod.Sepr)
+                    if (Input.CalcMethod == enCalcMethod.SEPR)
                     {
                         bs.Append("SEPR: " + sep + sep + sep + Output.EERCoeff_s);
                     }
                     bs.AppendLine();
-                    if (Input.CalcMethod == enCalcMethod.Sepr)
+                    if (Input.CalcMethod == enCalcMethod.SEPR)
                     {
                         // The "#" format prints nothing for 0, and the rest is rounded to whole
                         // units.
@@ -475,7 +475,7 @@ namespace Tordalio
                 }
 
                 bs.AppendLine();
-                if (Input.ModulID == enModuleId.CSVExport && Input.HeatingFluid == enHeatingFluid.User)
+                if (Input.ModulID == enModulID.CSVExport && Input.HeatingFluid == enHeatingFluid.Other)
                 {
                     bs.AppendLine(hline1);
                     bs.AppendLine(DataBase.Token("labHeatFluid", Options.Lang) + " " + DataBase.Token("Drk_Vorg", Options.Lang) + ":");
@@ -523,9 +523,9 @@ namespace Tordalio
                 // For these modules, and for preselection, the export stops after the table, even
                 // when polynomDownload is set.
                 if (Input.Flags_PreselCapa ||
-                    Input.ModulID == enModuleId.Housing ||
-                    Input.ModulID == enModuleId.HousingTempCond ||
-                    Input.ModulID == enModuleId.ProductLinearTempCond
+                    Input.ModulID == enModulID.Housing ||
+                    Input.ModulID == enModulID.HousingTempCond ||
+                    Input.ModulID == enModulID.ProductLinearTempCond
                 )
                 {
                     return bs.ToString();
@@ -540,7 +540,7 @@ namespace Tordalio
                 // For R744 in this mode the second variable is the high pressure in bar(a), not
                 // the condensing temperature. The formula line and the range line below must
                 // follow the same choice.
-                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.Ref_HP)
+                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     bs.AppendLine("y = c1 + c2*to + c3*p_HP + c4*to^2 + c5*to*p_HP + c6*p_HP^2 + c7*to^3 + c8*p_HP*to^2 + c9*to*p_HP^2 + c10*p_HP^3");
                 }
@@ -569,19 +569,19 @@ namespace Tordalio
                         bs.Append(Converter.DblStr(x, Options.DecimalCharMode, true) + sep);
                     }
                     bs.AppendLine();
-                    bs.Append("P [" + Units(enUnits.W_P) + "]" + sep);
+                    bs.Append("P [" + Units(enUnits.Pe2) + "]" + sep);
                     foreach (var x in pr.CoefP)
                     {
                         bs.Append(Converter.DblStr(x, Options.DecimalCharMode, true) + sep);
                     }
                     bs.AppendLine();
-                    bs.Append("m [" + Units(enUnits.W_M) + "]" + sep);
+                    bs.Append("m [" + Units(enUnits.m) + "]" + sep);
                     foreach (var x in pr.CoefM)
                     {
                         bs.Append(Converter.DblStr(x, Options.DecimalCharMode, true) + sep);
                     }
                     bs.AppendLine();
-                    bs.Append("I [" + Units(enUnits.A) + "]" + sep);
+                    bs.Append("I [" + Units(enUnits.I) + "]" + sep);
                     foreach (var x in pr.CoefI)
                     {
                         bs.Append(Converter.DblStr(x, Options.DecimalCharMode, true) + sep);
@@ -592,14 +592,14 @@ namespace Tordalio
                 bs.AppendLine(hline1);
 
                 bs.AppendLine(DataBase.Token("Tab_PolyGueltig", Options.Lang));
-                bs.AppendLine(GetRangeOfPolynomials("GLOB_TTo", pr.TOmin, pr.TOmax, sep, enUnits.C));
-                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.Ref_HP)
+                bs.AppendLine(GetRangeOfPolynomials("GLOB_TTo", pr.TOmin, pr.TOmax, sep, enUnits.T));
+                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
-                    bs.AppendLine(GetRangeOfPolynomials("GLOB_Highpressure", pr.TCmin, pr.TCmax, sep, enUnits.bar_a));
+                    bs.AppendLine(GetRangeOfPolynomials("GLOB_Highpressure", pr.TCmin, pr.TCmax, sep, enUnits.pa));
                 }
                 else
                 {
-                    bs.AppendLine(GetRangeOfPolynomials("GLOB_TTc", pr.TCmin, pr.TCmax, sep, enUnits.C));
+                    bs.AppendLine(GetRangeOfPolynomials("GLOB_TTc", pr.TCmin, pr.TCmax, sep, enUnits.T));
                 }
 
                 // Spec picks which standard note goes with the polynomial: 1 or 2. Any other value
@@ -697,34 +697,34 @@ namespace Tordalio
                                 case "Q":
                                     // Capacities are multiplied by 1000 before formatting. Power,
                                     // current, COP and mass flow are passed through unchanged.
-                                    row.Add(ResDbl(cr.Capacity * 1000, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.Capacity * 1000, enUnits.undefined, true));
                                     break;
                                 case "QN":
-                                    row.Add(ResDbl(cr.CapacityStnd * 1000, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacityStnd * 1000, enUnits.undefined, true));
                                     break;
                                 case "QU":
-                                    row.Add(ResDbl(cr.CapacityEvap * 1000, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacityEvap * 1000, enUnits.undefined, true));
                                     break;
                                 case "P":
-                                    row.Add(ResDbl(cr.PowerConsum, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.PowerConsum, enUnits.undefined, true));
                                     break;
                                 case "I":
-                                    row.Add(ResDbl(cr.CurrentConsum, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CurrentConsum, enUnits.undefined, true));
                                     break;
                                 case "QH":
-                                    row.Add(ResDbl(cr.CapacityCondH * 1000, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacityCondH * 1000, enUnits.undefined, true));
                                     break;
                                 case "QC":
-                                    row.Add(ResDbl(cr.CapacityCond * 1000, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacityCond * 1000, enUnits.undefined, true));
                                     break;
                                 case "COP":
-                                    row.Add(ResDbl(cr.COP, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.COP, enUnits.undefined, true));
                                     break;
                                 case "COPN":
-                                    row.Add(ResDbl(cr.COPStnd, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.COPStnd, enUnits.undefined, true));
                                     break;
                                 case "M":
-                                    row.Add(ResDbl(cr.MassFlow, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.MassFlow, enUnits.undefined, true));
                                     break;
                                 case "OP":
                                     row.Add(Converter.OpModeStr(cr.OpMode, Options.Lang));
@@ -732,37 +732,37 @@ namespace Tordalio
                                 case "TH":
                                     // The false passed here is for temperatures, unlike the other
                                     // values. TC below passes true.
-                                    row.Add(ResDbl(cr.TempHotGas, enUnits.NA, false));
+                                    row.Add(ResDbl(cr.TempHotGas, enUnits.undefined, false));
                                     break;
                                 case "MLP":
-                                    row.Add(ResDbl(cr.MassFlowLow, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.MassFlowLow, enUnits.undefined, true));
                                     break;
                                 case "MHP":
-                                    row.Add(ResDbl(cr.MassFlow, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.MassFlow, enUnits.undefined, true));
                                     break;
                                 case "QA":
-                                    row.Add(ResDbl(cr.CapacityAddc, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacityAddc, enUnits.undefined, true));
                                     break;
                                 case "TL":
-                                    row.Add(ResDbl(cr.TempLiquid, enUnits.NA, false));
+                                    row.Add(ResDbl(cr.TempLiquid, enUnits.undefined, false));
                                     break;
                                 case "PE":
-                                    row.Add(ResDbl(cr.PressECO, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.PressECO, enUnits.undefined, true));
                                     break;
                                 case "QS":
-                                    row.Add(ResDbl(cr.CapacitySubc, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.CapacitySubc, enUnits.undefined, true));
                                     break;
                                 case "SP":
-                                    row.Add(ResDbl(cr.ComprRPM, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.ComprRPM, enUnits.undefined, true));
                                     break;
                                 case "TC":
-                                    row.Add(ResDbl(cr.TempCond, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.TempCond, enUnits.undefined, true));
                                     break;
                                 case "DTCU":
-                                    row.Add(ResDbl(cr.TempLiquidSubc, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.TempLiquidSubc, enUnits.undefined, true));
                                     break;
                                 case "PM":
-                                    row.Add(ResDbl(cr.MiddlePress, enUnits.NA, true));
+                                    row.Add(ResDbl(cr.MiddlePress, enUnits.undefined, true));
                                     break;
                                 // An unknown code adds no cell, so that row ends up shorter than
                                 // the others.
@@ -784,7 +784,7 @@ namespace Tordalio
 
             GetPresetList();
 
-            WriteUserHistory(enLoggingEvents.CalcTab);
+            WriteUserHistory(enLoggingEvents.CALC_CAPTAB);
         }
     }
 }

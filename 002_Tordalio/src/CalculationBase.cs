@@ -9,6 +9,12 @@ namespace Tordalio
     public partial class CalculationBase : IDisposable
     {
         /// <summary>
+        /// Error code of a result that holds no error.
+        /// </summary>
+        public const int ERR_SUCCESS = 0;
+        public const int BASERESULT_OK = ERR_SUCCESS;
+
+        /// <summary>
         /// The order matters. The user is stored first because Options reads it, and Reset runs
         /// last because it needs the input data and the UILogic created on demand by GetUILogic.
         /// </summary>
@@ -78,7 +84,7 @@ namespace Tordalio
         /// </summary>
         private void Input_PowerCtrlTypeChanged(object sender, EventArgs e)
         {
-            if (Input.PowerCtrlType != enPowCtrlType.VarSpeed && Input.PowerCtrlType != enPowCtrlType.EFS)
+            if (Input.PowerCtrlType != enPowCtrlType.CRStepless && Input.PowerCtrlType != enPowCtrlType.CRSteps)
             {
                 Input.CapReg = 100;
             }
@@ -165,7 +171,7 @@ namespace Tordalio
             }
         }
 
-        enAccKind _lastViewedAccResult = enAccKind.Nothing;
+        enAccKind _lastViewedAccResult = enAccKind.undefined;
         public enAccKind LastViewedAccResult
         {
             get { return _lastViewedAccResult; }
@@ -277,7 +283,7 @@ namespace Tordalio
                     var input = new AccOptionsResultList.datarow()
                     {
                         type = type,
-                        value = Input.GetGeneralAccessoryOption(inputRow["OptionID"].s), // get the value from the calculation input
+                        value = Input.GetGeneralAccessoryOption(inputRow["OptionID"].s, 0), // get the value from the calculation input
                         title = inputRow["token_input"].s,
                         id = inputRow["OptionID"].s,
                         enabled = true
@@ -495,7 +501,7 @@ namespace Tordalio
         #endregion
 
         #region HTML Report
-        public enCO2Step co2step = enCO2Step.Unknown;
+        public enCO2Step co2step = enCO2Step.undefined;
 
         #region DrawPattern
         Dictionary<string, List<string>> drawlegpool = new Dictionary<string, List<string>>();

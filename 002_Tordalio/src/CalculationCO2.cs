@@ -40,7 +40,7 @@ namespace Tordalio
             Input.ModulID = enModulID.CO2;
             Input.ModeCO2 = true;
             Input.Refrigerant = enRef.R744;
-            Input.FCType = enFCType.all;
+            Input.FCType = enFCType.WithoutFC;
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace Tordalio
         /// </summary>
         private void Input_ModePARChanged(object sender, EventArgs e)
         {
-            Input.CalcMethod = enCalcMethod.SingleOpPoint;
+            Input.CalcMethod = enCalcMethod.Points1;
             GetOpPointsMatrix(true);
         }
 
@@ -218,7 +218,7 @@ namespace Tordalio
         {
             // Transcritical design uses the gas-cooler base layer. In that layer LT, PAR, flash
             // and ejector images are all hidden.
-            bool bGasCooler = (Input.SystemDesign == enSystemDesign.transcritical);
+            bool bGasCooler = (Input.SystemDesign == enSystemDesign.CO2GustavLorentzen);
 
             if (bGasCooler)
             {
@@ -275,7 +275,7 @@ namespace Tordalio
             string pa24 = "";
             string hrt = "";
 
-            string unit = Converter.Units(enUnits.temperature, Options.IpUnits);
+            string unit = Converter.Units(enUnits.T, Options.IpUnits);
 
             // With no design result yet, every label stays empty, so a schema drawn before
             // calculating shows no stale numbers.
@@ -408,7 +408,7 @@ namespace Tordalio
             GetPresetList_Fill("HIGHPRESS");
             GetPresetList_Fill("GASCOOLOUT");
             GetPresetList_Fill("SUBCOOLINT");
-            if (Input.SystemDesign == enSystemDesign.subCritical)
+            if (Input.SystemDesign == enSystemDesign.CO2Flashgas)
                 GetPresetList_Fill("MIDPRESS");
             if (Input.Flags_CO2ParallelSideload)
                 GetPresetList_Fill("KLIMA");
@@ -461,9 +461,9 @@ namespace Tordalio
                                                     });
                         break;
                     case "HR_INLETTEMP":
-                        string fluidInletTemp = ResDbl(Input.GetCo2HcFluidInTemperature(0), enUnits.deltaTemp, false);                        
-                        fluidInletTemp += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidInTemperature(1), enUnits.deltaTemp, false) : "");
-                        fluidInletTemp += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidInTemperature(2), enUnits.deltaTemp, false) : "");
+                        string fluidInletTemp = ResDbl(Input.GetCo2HcFluidInTemperature(0), enUnits.dT, false);                        
+                        fluidInletTemp += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidInTemperature(1), enUnits.dT, false) : "");
+                        fluidInletTemp += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidInTemperature(2), enUnits.dT, false) : "");
 
                         Output.PresetProperties.Add(new PresetProperties
                         {
@@ -472,9 +472,9 @@ namespace Tordalio
                         });
                         break;
                     case "HR_OUTETTEMP":
-                        string fluidOutletTemp = ResDbl(Input.GetCo2HcFluidOutTemperature(0), enUnits.deltaTemp, false);                        
-                        fluidOutletTemp += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidOutTemperature(1), enUnits.deltaTemp, false) : "");
-                        fluidOutletTemp += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidOutTemperature(2), enUnits.deltaTemp, false) : "");
+                        string fluidOutletTemp = ResDbl(Input.GetCo2HcFluidOutTemperature(0), enUnits.dT, false);                        
+                        fluidOutletTemp += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidOutTemperature(1), enUnits.dT, false) : "");
+                        fluidOutletTemp += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidOutTemperature(2), enUnits.dT, false) : "");
 
                         Output.PresetProperties.Add(new PresetProperties
                         {
@@ -483,9 +483,9 @@ namespace Tordalio
                         });
                         break;
                     case "HR_CAPACITY":
-                        string fluidCapacity = ResDbl(Input.GetCo2HcCapacity(0), enUnits.power, false);                        
-                        fluidCapacity += "\t" + (hc2 ? ResDbl(Input.GetCo2HcCapacity(1), enUnits.power, false) : "");
-                        fluidCapacity += "\t" + (hc3 ? ResDbl(Input.GetCo2HcCapacity(2), enUnits.power, false) : "");
+                        string fluidCapacity = ResDbl(Input.GetCo2HcCapacity(0), enUnits.Q, false);                        
+                        fluidCapacity += "\t" + (hc2 ? ResDbl(Input.GetCo2HcCapacity(1), enUnits.Q, false) : "");
+                        fluidCapacity += "\t" + (hc3 ? ResDbl(Input.GetCo2HcCapacity(2), enUnits.Q, false) : "");
 
                         Output.PresetProperties.Add(new PresetProperties
                         {
@@ -494,9 +494,9 @@ namespace Tordalio
                         });
                         break;
                     case "HR_FLUIDCP":
-                        string fluidSpecificHeatCapacity = ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(0), enUnits.powerPerTemp100K, false);          
-                        fluidSpecificHeatCapacity += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(1), enUnits.powerPerTemp100K, false) : "");
-                        fluidSpecificHeatCapacity += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(2), enUnits.powerPerTemp100K, false) : "");
+                        string fluidSpecificHeatCapacity = ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(0), enUnits.Cp, false);          
+                        fluidSpecificHeatCapacity += "\t" + (hc2 ? ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(1), enUnits.Cp, false) : "");
+                        fluidSpecificHeatCapacity += "\t" + (hc3 ? ResDbl(Input.GetCo2HcFluidSpecificHeatCapacity(2), enUnits.Cp, false) : "");
 
                         Output.PresetProperties.Add(new PresetProperties
                         {
@@ -505,9 +505,9 @@ namespace Tordalio
                         });
                         break;
                     case "HR_MINPINCHPIOINT":
-                        string minPinchPoint = ResDbl(Input.GetCo2HcMinPinchPoint(0), enUnits.deltaTemp, false);          
-                        minPinchPoint += "\t" + (hc2 ? ResDbl(Input.GetCo2HcMinPinchPoint(1), enUnits.deltaTemp, false) : "");
-                        minPinchPoint += "\t" + (hc3 ? ResDbl(Input.GetCo2HcMinPinchPoint(2), enUnits.deltaTemp, false) : "");
+                        string minPinchPoint = ResDbl(Input.GetCo2HcMinPinchPoint(0), enUnits.dT, false);          
+                        minPinchPoint += "\t" + (hc2 ? ResDbl(Input.GetCo2HcMinPinchPoint(1), enUnits.dT, false) : "");
+                        minPinchPoint += "\t" + (hc3 ? ResDbl(Input.GetCo2HcMinPinchPoint(2), enUnits.dT, false) : "");
 
                         Output.PresetProperties.Add(new PresetProperties
                         {
@@ -540,10 +540,10 @@ namespace Tordalio
                     // With LT disabled, s stays empty and the following tab leaves the first
                     // column blank.
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
-                        s = ResDbl(Input.CapacityArray[0], enUnits.power, true);
+                        s = ResDbl(Input.CapacityArray[0], enUnits.Q, true);
                     s += "\t";
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
-                        s+= ResDbl(Input.CapacityArray[1], enUnits.power, true);
+                        s+= ResDbl(Input.CapacityArray[1], enUnits.Q, true);
                     Output.PresetProperties.Add(new PresetProperties { Label = DataBase.Token("GLOB_KLeis", Options.Lang), Value = s});
                     break;
                 case "SERIE":
@@ -555,7 +555,7 @@ namespace Tordalio
                         s += Converter.SeriesStr(Input.SeriesArray[1], Options.Lang);
                     // The third column is appended only with the GasCooler flag, so the row is two
                     // or three columns wide depending on that stage.
-                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler))
+                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                         s += "\t" + Converter.SeriesStr(Input.SeriesArray[2], Options.Lang);
                     Output.PresetProperties.Add(new PresetProperties
                     {
@@ -570,7 +570,7 @@ namespace Tordalio
                     s += "\t";
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
                         s += Converter.OpModeStr(Input.OpModeArray[1], Options.Lang);
-                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler))
+                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                         s += "\t" + Converter.OpModeStr(Input.OpModeArray[2], Options.Lang);
                     Output.PresetProperties.Add(new PresetProperties
                     {
@@ -585,7 +585,7 @@ namespace Tordalio
                     s += "\t";
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
                         s += Input.ComprCountArray[1].ToString();
-                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler))
+                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                         s += "\t" + Input.ComprCountArray[2].ToString();
                     Output.PresetProperties.Add(new PresetProperties
                     {
@@ -604,15 +604,15 @@ namespace Tordalio
                         {
                             bool ltStage = i < Input.ComprCountArray[0] && Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
                             bool mtStage = i < Input.ComprCountArray[1] && Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT);
-                            bool gasCoolerStage = i < Input.ComprCountArray[2] && Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler);
+                            bool gasCoolerStage = i < Input.ComprCountArray[2] && Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
                             if (ltStage || mtStage || gasCoolerStage)
                             {
                                 s = ltStage
-                                        ? ResDbl(Input.ComprRatioArray[0, i], enUnits.percent, true)
+                                        ? ResDbl(Input.ComprRatioArray[0, i], enUnits.pct, true)
                                         : "";
                                 s += "\t";
-                                if (mtStage) s += (ResDbl(Input.ComprRatioArray[1, i], enUnits.percent, true));
-                                if (gasCoolerStage) s += ("\t" + ResDbl(Input.ComprRatioArray[2, i], enUnits.percent, true));
+                                if (mtStage) s += (ResDbl(Input.ComprRatioArray[1, i], enUnits.pct, true));
+                                if (gasCoolerStage) s += ("\t" + ResDbl(Input.ComprRatioArray[2, i], enUnits.pct, true));
                                 Output.PresetProperties.Add(new PresetProperties
                                 {
                                     Label = String.Format("#{0}", i + 1),
@@ -626,10 +626,10 @@ namespace Tordalio
                 case "TEMP0":
                     s = "";
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
-                        s += ResDbl(Input.Temp0Array[0], enUnits.temperature, false);
+                        s += ResDbl(Input.Temp0Array[0], enUnits.T, false);
                     s += "\t";
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
-                        s += ResDbl(Input.Temp0Array[1], enUnits.temperature, false);
+                        s += ResDbl(Input.Temp0Array[1], enUnits.T, false);
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("GLOB_TTo", Options.Lang),
@@ -639,9 +639,9 @@ namespace Tordalio
                 case "TEMPC":
                     // The condensing temperature is an input only for transcritical MT operation,
                     // and it goes in the MT column, hence the leading tab.
-                    if (Input.OpModeArray[1] != enOpMode.transcritical)
+                    if (Input.OpModeArray[1] != enOpMode.VELVORA_CO2transcr)
                         break;
-                    s = "\t" + ResDbl(Input.TempCondArray[1], enUnits.temperature, false);
+                    s = "\t" + ResDbl(Input.TempCondArray[1], enUnits.T, false);
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("GLOB_TTc", Options.Lang),
@@ -652,11 +652,11 @@ namespace Tordalio
                     // High pressure and gas-cooler outlet are shown only for subCritical MT
                     // operation. "Auto" means the calculation picks the high pressure because no
                     // fixed value is set.
-                    if (Input.OpModeArray[1] != enOpMode.subCritical)
+                    if (Input.OpModeArray[1] != enOpMode.VELVORA_CO2subcr)
                         break;
                     s = "\t";
                     if (Input.Flags_CO2HighPressure)
-                        s += ResDbl(Input.HighPressure, enUnits.pressure, true);
+                        s += ResDbl(Input.HighPressure, enUnits.p, true);
                     else
                         s += "Auto";
                     Output.PresetProperties.Add(new PresetProperties
@@ -666,7 +666,7 @@ namespace Tordalio
                     });
                     break;
                 case "MIDPRESS":
-                    if (Input.SystemDesign == enSystemDesign.subCritical)
+                    if (Input.SystemDesign == enSystemDesign.CO2Flashgas)
                     {
                         var midpres = GetMediumPressureEdit(false);
                         // GetMediumPressureEdit returns [null, pressure, saturation temperature],
@@ -683,9 +683,9 @@ namespace Tordalio
                     });
                     break;
                 case "GASCOOLOUT":
-                    if (Input.OpModeArray[1] != enOpMode.subCritical)
+                    if (Input.OpModeArray[1] != enOpMode.VELVORA_CO2subcr)
                         break;
-                    s = "\t" + ResDbl(Input.TempGasCooler, enUnits.temperature, false);
+                    s = "\t" + ResDbl(Input.TempGasCooler, enUnits.T, false);
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("VELVORA_GasCoolingOutlet", Options.Lang),
@@ -693,7 +693,7 @@ namespace Tordalio
                     });
                     break;
                 case "SUBCOOLINT":
-                    if (Input.OpModeArray[1] != enOpMode.transcritical)
+                    if (Input.OpModeArray[1] != enOpMode.VELVORA_CO2transcr)
                         break;
                     var subcool = GetSubCoolIntEdit(false);
                     // GetSubCoolIntEdit returns LT and MT entries. Only the MT one is shown, in
@@ -707,8 +707,8 @@ namespace Tordalio
                     break;
                 case "SUBCOOLEXT":
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
-                        s += ResDbl(Input.TempSubCoolExtArray[0], enUnits.deltaTemp, false);
-                    s += "\t" + ResDbl(Input.TempSubCoolExtArray[1], enUnits.deltaTemp, false);
+                        s += ResDbl(Input.TempSubCoolExtArray[0], enUnits.dT, false);
+                    s += "\t" + ResDbl(Input.TempSubCoolExtArray[1], enUnits.dT, false);
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("FCO2_SubCoolExt", Options.Lang),
@@ -733,7 +733,7 @@ namespace Tordalio
                     if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                         s += usefsh[0].Text + " " + usefsh[0].Unit;
                     s += "\t" + usefsh[1].Text + " " + usefsh[1].Unit;
-                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler))
+                    if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                         s += "\t" + usefsh[2].Text + " " + usefsh[2].Unit;
                     Output.PresetProperties.Add(new PresetProperties
                     {
@@ -746,7 +746,7 @@ namespace Tordalio
                         break;
                     // The desuperheater value sits in the LT column, and the trailing tab keeps
                     // the MT column empty.
-                    s = ResDbl(Input.TempDeheatArray[0], enUnits.temperature, false) + "\t";
+                    s = ResDbl(Input.TempDeheatArray[0], enUnits.T, false) + "\t";
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("cadnote_desuperheater", Options.Lang),
@@ -788,7 +788,7 @@ namespace Tordalio
                     if (!Input.IsCo2ParallelMode)
                         break;
                     // Two tabs put the value in the third (PAR) column.
-                    s = "\t\t" + ResDbl(Input.Co2ParallelSideloadCapacity, enUnits.power, false);
+                    s = "\t\t" + ResDbl(Input.Co2ParallelSideloadCapacity, enUnits.Q, false);
                     Output.PresetProperties.Add(new PresetProperties
                     {
                         Label = DataBase.Token("FCO2_ParallelSideload", Options.Lang),
@@ -798,7 +798,7 @@ namespace Tordalio
                 case "IWTPAR":
                     // In the transcritical design the IHX value goes in the MT column. Otherwise
                     // it is a parallel-stage value and needs parallel mode.
-                    if (Input.SystemDesign==enSystemDesign.transcritical)
+                    if (Input.SystemDesign==enSystemDesign.CO2GustavLorentzen)
                     {
                         var iwtpar = GetIHXParallelEdit(false);
                         s = "\t" + iwtpar.Text + " " + iwtpar.Unit;
@@ -812,7 +812,7 @@ namespace Tordalio
                     {
                         if (!Input.IsCo2ParallelMode)
                             break;
-                        s = "\t\t" + ResDbl(Input.Co2IHXParallelCapacity, enUnits.deltaTemp, false);
+                        s = "\t\t" + ResDbl(Input.Co2IHXParallelCapacity, enUnits.dT, false);
                         Output.PresetProperties.Add(new PresetProperties
                         {
                             Label = DataBase.Token("FCO2_IHXParallel", Options.Lang),
@@ -864,7 +864,7 @@ namespace Tordalio
             Input.ModeCO2 = true;
             int rTot = 0;
             string er = "";
-            WriteUserHistory(enLoggingEvents.Calc_Single);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
             // The preset table is built before calculating, so it is available even when the
             // calculation fails.
             GetPresetList();
@@ -902,10 +902,10 @@ namespace Tordalio
                                 er = GetCO2StepName(enCO2Step.MT, false);
                                 break;
                             case -3:
-                                er = GetCO2StepName(enCO2Step.PAR, false);
+                                er = GetCO2StepName(enCO2Step.PA, false);
                                 break;
                             default:
-                                if (Input.SystemDesign != enSystemDesign.transcritical)
+                                if (Input.SystemDesign != enSystemDesign.CO2GustavLorentzen)
                                     er = String.Format("[{0}]", Output.Co2BoosterDesignRes.o_Err2);
                                 else
                                     er = ""; 
@@ -1180,7 +1180,7 @@ namespace Tordalio
 
                 // The PAR stage is gated by the GasCooler flag. The schema and result matrix use
                 // IsCo2ParallelMode for the same stage.
-                if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.GasCooler))
+                if (Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                 {
                     // PAR part
                     cr = new OpPointResult();
@@ -1205,7 +1205,7 @@ namespace Tordalio
                     cr.TotalSuperheat = Output.Co2BoosterDesignRes.o_Data[2].TS;
                     cr.CapacityCond = Output.Co2BoosterDesignRes.o_Data[2].QC;
                     cr.CapacityCondH = Output.Co2BoosterDesignRes.o_Data[2].QC;
-                    cr.Co2Step = enCO2Step.PAR;
+                    cr.Co2Step = enCO2Step.PA;
                     cr.CO2_MEvap = Output.Co2BoosterDesignRes.o_Data[2].MEvap;
                     cr.CO2_MCond = Output.Co2BoosterDesignRes.o_Data[2].MCond;
 
@@ -1219,7 +1219,7 @@ namespace Tordalio
                         Calculate_SplitHints(u.hint3, ref ListHints3);
                     }
 
-                    string hintStartTxt = GetCO2StepName(enCO2Step.PAR, false);
+                    string hintStartTxt = GetCO2StepName(enCO2Step.PA, false);
                     if (hintStartTxt.Length > 0)
                         hintStartTxt += ": ";
                     foreach (int i in ListHints)
@@ -1266,7 +1266,7 @@ namespace Tordalio
                         cr.FCFrequenceMin = Output.Co2BoosterDesignRes.o_Data[2].CompData[i - 1].FCFmin;
                         cr.FCFrequenceMax = Output.Co2BoosterDesignRes.o_Data[2].CompData[i - 1].FCFmax;
                         cr.DisplaceVol = Output.Co2BoosterDesignRes.o_Data[2].CompData[i - 1].VG;
-                        cr.Co2Step = enCO2Step.PAR;
+                        cr.Co2Step = enCO2Step.PA;
 
                         Output.CalcResList.Add(cr);
                     }
@@ -1275,7 +1275,7 @@ namespace Tordalio
                 // The plant-wide efficiency comes from the overall design result, not from any
                 // single stage.
                 Output.EERCoeff = Output.Co2BoosterDesignRes.o_E;
-                Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.none, true);
+                Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.undefined, true);
             }
 
             Output.NormTxt = GetNormen();
@@ -1299,7 +1299,7 @@ namespace Tordalio
                 GetResultMatrix_Row("GLOB_VdpfL", "");
                 // The second evaporating-capacity row depends on the MT operating mode even in the
                 // LT block, so both blocks have matching row counts.
-                if (Input.OpModeArray[1] == enOpMode.subCritical)
+                if (Input.OpModeArray[1] == enOpMode.VELVORA_CO2subcr)
                     GetResultMatrix_Row("GLOB_VdpfM", "");
                 GetResultMatrix_Row("PAR_outPct", "");
                 GetResultMatrix_Row("GLOB_LAufn", "");
@@ -1314,7 +1314,7 @@ namespace Tordalio
             co2step = enCO2Step.MT;
             GetResultMatrix_Head();
             GetResultMatrix_Row("GLOB_VdpfL", "");
-            if (Input.OpModeArray[1] == enOpMode.subCritical)
+            if (Input.OpModeArray[1] == enOpMode.VELVORA_CO2subcr)
                 GetResultMatrix_Row("GLOB_VdpfM", "");
             else
                 GetResultMatrix_Row("GLOB_MC", "");
@@ -1322,7 +1322,7 @@ namespace Tordalio
             GetResultMatrix_Row("PAR_outPct", "");
             // The transcritical MT gets a single QC row. Otherwise the gas-cooler capacity row
             // follows CalcWithHeatLoss and is followed by the GLOB_MCGas row.
-            if (Input.OpModeArray[(int)co2step] == enOpMode.transcritical)
+            if (Input.OpModeArray[(int)co2step] == enOpMode.VELVORA_CO2transcr)
                 GetResultMatrix_Row("GLOB_QC", "");
             else
             {
@@ -1337,7 +1337,7 @@ namespace Tordalio
             GetResultMatrix_Row("GLOB_Strom", "");
             GetResultMatrix_Row("GLOB_SpannBer", "");
             GetResultMatrix_Row("GLOB_Mass", "");
-            if (Input.SystemDesign != enSystemDesign.transcritical)
+            if (Input.SystemDesign != enSystemDesign.CO2GustavLorentzen)
             {
                 // The flash-gas mass flow is not shown in parallel mode.
                 if (!Input.IsCo2ParallelMode)
@@ -1350,7 +1350,7 @@ namespace Tordalio
             // PAR part
             if (Input.IsCo2ParallelMode)
             {
-                co2step = enCO2Step.PAR;
+                co2step = enCO2Step.PA;
     
                 GetResultMatrix_Head();
                 if(Input.Flags_CO2ParallelSideload)
@@ -1450,16 +1450,16 @@ namespace Tordalio
             switch (tok)
             {
                 case "GLOB_PLift":
-                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.PressureLift, enUnits.pressureDelta, Options, false);
+                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.PressureLift, enUnits.psi, Options, false);
                     break;
                 case "GLOB_MMF":
-                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.MotiveMassflow, enUnits.massFlow, Options, false);
+                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.MotiveMassflow, enUnits.m, Options, false);
                     break;
                 case "GLOB_SMF":
-                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.SuctionMassflow, enUnits.massFlow, Options, false);
+                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.SuctionMassflow, enUnits.m, Options, false);
                     break;
                 case "GLOB_ER":
-                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EntrainmentRatio, enUnits.none, Options, false);
+                    mr1.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EntrainmentRatio, enUnits.undefined, Options, false);
                     break;
                 default:
                     mr1.Text1 = "--";
@@ -1476,19 +1476,19 @@ namespace Tordalio
                 switch (tok)
                 {
                     case "GLOB_Utilization":
-                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].Utilization, enUnits.percent, Options, false);
+                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].Utilization, enUnits.pct, Options, false);
                         break;
                     case "GLOB_PLift":
-                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].PressureLift, enUnits.pressureDelta, Options, false);
+                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].PressureLift, enUnits.psi, Options, false);
                         break;
                     case "GLOB_MMF":
-                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].MotiveMassflow, enUnits.massFlow, Options, false);
+                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].MotiveMassflow, enUnits.m, Options, false);
                         break;
                     case "GLOB_SMF":
-                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].SuctionMassflow, enUnits.massFlow, Options, false);
+                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].SuctionMassflow, enUnits.m, Options, false);
                         break;
                     case "GLOB_ER":
-                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].EntrainmentRatio, enUnits.none, Options, false);
+                        mr.SetTexts("", Output.Co2BoosterDesignRes.o_EjectorData.EjectorData[i].EntrainmentRatio, enUnits.undefined, Options, false);
                         break;
                     default:
                         mr.Text1 = "--";
@@ -1544,22 +1544,22 @@ namespace Tordalio
                 switch (tok)
                 {
                     case "GLOB_MassflowFluid":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_FluidMassflow, enUnits.massFlow, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_FluidMassflow, enUnits.m, Options, isDisabled);
                         break;
                     case "GLOB_InletDeltaT":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_DeltaT1, enUnits.deltaTemp, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_DeltaT1, enUnits.dT, Options, isDisabled);
                         break;
                     case "GLOB_OutletDeltaT":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_DeltaT2, enUnits.deltaTemp, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_DeltaT2, enUnits.dT, Options, isDisabled);
                         break;
                     case "GLOB_PinchPoint":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_PinchPoint, enUnits.deltaTemp, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_PinchPoint, enUnits.dT, Options, isDisabled);
                         break;
                     case "GLOB_LogDeltaT":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_LogDeltaT, enUnits.deltaTemp, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_LogDeltaT, enUnits.dT, Options, isDisabled);
                         break;
                     case "GLOB_CO2Outlet":
-                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_RefrOutTemperature, enUnits.temperature, Options, isDisabled);
+                        mr.SetTexts("", Output.Co2HeatRecoveryRes.o_HXArray[hrNr].o_RefrOutTemperature, enUnits.T, Options, isDisabled);
                         break;
                     default:
                         break;
@@ -1709,7 +1709,7 @@ namespace Tordalio
                             mc.Text1 = GetCO2StepName(enCO2Step.MT, false);
                             break;
                         default:
-                            mc.Text1 = GetCO2StepName(enCO2Step.PAR, false);
+                            mc.Text1 = GetCO2StepName(enCO2Step.PA, false);
                             break;
                     }
                     mc.Style = "HDLN1";
@@ -1743,7 +1743,7 @@ namespace Tordalio
             {
                 if (r.CircleNo != (int)this.co2step + 1) continue;
                 mc = new ResultMatrixCell();
-                mc.Text1 = ResDbl(r.FCFrequence, enUnits.frequency, true);
+                mc.Text1 = ResDbl(r.FCFrequence, enUnits.Hz, true);
                 mc.Style = "HDLN2";
 
                 if (r.ComprNo == 0)
@@ -1807,15 +1807,15 @@ namespace Tordalio
             row.Add(mc);
 
             mc = new ResultMatrixCell();
-            mc.Text1 = Converter.Units(enUnits.power, Options.UnitSystem == enUnitSystem.IP);
+            mc.Text1 = Converter.Units(enUnits.Q, Options.UnitSystem == enUnitSystem.IP);
             row.Add(mc);
 
             mc = new ResultMatrixCell();
-            mc.Text1 = Converter.Units(enUnits.current, Options.UnitSystem == enUnitSystem.IP);
+            mc.Text1 = Converter.Units(enUnits.I, Options.UnitSystem == enUnitSystem.IP);
             row.Add(mc);
 
             mc = new ResultMatrixCell();
-            mc.Text1 = Converter.Units(enUnits.percent, Options.UnitSystem == enUnitSystem.IP);
+            mc.Text1 = Converter.Units(enUnits.pct, Options.UnitSystem == enUnitSystem.IP);
             row.Add(mc);
 
             mc = new ResultMatrixCell();
@@ -1848,19 +1848,19 @@ namespace Tordalio
                     row.Add(mc);
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.CapacityEvap, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.CapacityEvap, enUnits.undefined, true);
                     mc.Style = "HDLN1_small";
                     row.Add(mc);
 
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.PowerConsum, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.PowerConsum, enUnits.undefined, true);
                     mc.Style = "HDLN1_small";
                     row.Add(mc);
 
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.CapacityEvapRatio, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.CapacityEvapRatio, enUnits.undefined, true);
                     mc.Style = "HDLN1_small";
                     row.Add(mc);
 
@@ -1882,17 +1882,17 @@ namespace Tordalio
                     row.Add(mc);
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.CapacityEvap, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.CapacityEvap, enUnits.undefined, true);
                     row.Add(mc);
 
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.PowerConsum, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.PowerConsum, enUnits.undefined, true);
                     row.Add(mc);
 
 
                     mc = new ResultMatrixCell();
-                    mc.Text1 = ResDbl(r.CapacityEvapRatio, enUnits.none, true);
+                    mc.Text1 = ResDbl(r.CapacityEvapRatio, enUnits.undefined, true);
                     row.Add(mc);
 
 
@@ -1929,9 +1929,9 @@ namespace Tordalio
             Int32 curridx = -1;
             Int32 startidx = -1;
 
-            GetCO2SystemDesignList_Fill(result, enSystemDesign.subCritical, ref curridx);
+            GetCO2SystemDesignList_Fill(result, enSystemDesign.CO2Flashgas, ref curridx);
             startidx = curridx; // start here
-            GetCO2SystemDesignList_Fill(result, enSystemDesign.transcritical, ref curridx);
+            GetCO2SystemDesignList_Fill(result, enSystemDesign.CO2GustavLorentzen, ref curridx);
 
             // When the stored design is not in the list, or on reset, the list falls back to the
             // first item and flags the automatic change.
@@ -1956,23 +1956,23 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            if (this.co2step == enCO2Step.Ejektor)
+            if (this.co2step == enCO2Step.EJ)
             {
                 GetSeriesList_Fill(res, enSeries.HDV, ref curridx);
                 startidx = curridx;
             }
             else
             {
-                GetSeriesList_Fill(res, enSeries.STD, ref curridx);
+                GetSeriesList_Fill(res, enSeries.Standard, ref curridx);
                 startidx = curridx;
 
-                if (this.co2step == enCO2Step.LT) GetSeriesList_Fill(res, enSeries.ME, ref curridx);
+                if (this.co2step == enCO2Step.LT) GetSeriesList_Fill(res, enSeries.VELVORA_ME, ref curridx);
                 else
                 {
-                    GetSeriesList_Fill(res, enSeries.TEU, ref curridx);
+                    GetSeriesList_Fill(res, enSeries.VELVORA_TEU, ref curridx);
 
                     if (!Input.Flags_PreselCapa)
-                        GetSeriesList_Fill(res, enSeries.SINGLE, ref curridx);
+                        GetSeriesList_Fill(res, enSeries.All, ref curridx);
                 }
             }
 
@@ -2000,32 +2000,32 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            if (this.co2step == enCO2Step.Ejektor)
+            if (this.co2step == enCO2Step.EJ)
             {
                 var opModeArray = Input.OpModeArray;
-                GetOpModeList_Fill(res, opModeArray[(int)enCO2Step.Ejektor], ref curridx);
+                GetOpModeList_Fill(res, opModeArray[(int)enCO2Step.EJ], ref curridx);
                 startidx = curridx;
             }
-            else if (this.co2step == enCO2Step.PAR)
+            else if (this.co2step == enCO2Step.PA)
             {
                 var opModeArray = Input.OpModeArray;
                 GetOpModeList_Fill(res, opModeArray[(int)enCO2Step.MT], ref curridx);
                 startidx = curridx;
 
-                if(opModeArray[(int)enCO2Step.PAR] != opModeArray[(int)enCO2Step.MT])
+                if(opModeArray[(int)enCO2Step.PA] != opModeArray[(int)enCO2Step.MT])
                 {
-                    opModeArray[(int)enCO2Step.PAR] = opModeArray[(int)enCO2Step.MT];
+                    opModeArray[(int)enCO2Step.PA] = opModeArray[(int)enCO2Step.MT];
                     Input.OpModeArray = opModeArray;
                 }
             }
             else
             {
-                GetOpModeList_Fill(res, enOpMode.transcritical, ref curridx);
+                GetOpModeList_Fill(res, enOpMode.VELVORA_CO2transcr, ref curridx);
                 startidx = curridx;
 
                 if (this.co2step == enCO2Step.MT) // MT has standard and transcritical
                 {
-                    GetOpModeList_Fill(res, enOpMode.subCritical, ref curridx);
+                    GetOpModeList_Fill(res, enOpMode.VELVORA_CO2subcr, ref curridx);
                     startidx = curridx;
                 }
             }
@@ -2053,23 +2053,23 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            if (this.co2step == enCO2Step.PAR)
+            if (this.co2step == enCO2Step.PA)
             {
                 var powerCtrlTypeAry = Input.PowerCtrlTypeAry;
-                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.frequInvE, ref curridx);
+                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.FIExternal, ref curridx);
                 startidx = curridx;
 
-                if(powerCtrlTypeAry[(int)enCO2Step.PAR]!=enPowCtrlType.frequInvE)
+                if(powerCtrlTypeAry[(int)enCO2Step.PA]!=enPowCtrlType.FIExternal)
                 {
-                    powerCtrlTypeAry[(int)enCO2Step.PAR] = enPowCtrlType.frequInvE;
+                    powerCtrlTypeAry[(int)enCO2Step.PA] = enPowCtrlType.FIExternal;
                     Input.PowerCtrlTypeAry = powerCtrlTypeAry;
                 }
                 
             }
             else
             {
-                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.FIX_ON_OFF, ref curridx);
-                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.frequInvE, ref curridx);
+                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.None, ref curridx);
+                GetPowerCtrlTypeList_Fill(res, enPowCtrlType.FIExternal, ref curridx);
                 startidx = curridx;
             }
 
@@ -2090,7 +2090,7 @@ namespace Tordalio
         public override SortedDictionary<string, string> GetListOfUsedProducts(Boolean ignoreAcc = false, enCO2Step co2 = (enCO2Step)(-1), bool forTechData = false)
         {
             var ret = base.GetListOfUsedProducts(ignoreAcc, co2, forTechData);
-            if (co2 == enCO2Step.Ejektor || (forTechData && Input.CO2EjectorEnabled))
+            if (co2 == enCO2Step.EJ || (forTechData && Input.CO2EjectorEnabled))
             {
                 if (Output != null && Output.Co2BoosterDesignRes != null && Output.Co2BoosterDesignRes.o_EjectorData != null &&
                     Output.Co2BoosterDesignRes.o_EjectorData.EjectorData != null)
@@ -2104,7 +2104,7 @@ namespace Tordalio
 
                 if (!Input.Flags_PreselCapa)
                 {
-                    var stage = (int) enCO2Step.Ejektor;
+                    var stage = (int) enCO2Step.EJ;
                     var comprCountArray = Input.ComprCountArray;
                     var comprTypeArray = Input.ComprTypeArray;
                     for (int i = 0; i < comprCountArray[stage]; i++)
@@ -2213,8 +2213,8 @@ namespace Tordalio
 
         protected override bool GetComprList_IsDefCompr(String type)
         {
-            if (co2step == enCO2Step.PAR) return type == "2KTE-7K";
-            if (co2step == enCO2Step.Ejektor) return type == "HDV-E30";
+            if (co2step == enCO2Step.PA) return type == "2KTE-7K";
+            if (co2step == enCO2Step.EJ) return type == "HDV-E30";
             
             switch(type)
             {
@@ -2232,7 +2232,7 @@ namespace Tordalio
         /// </summary>
         protected override String GetComprList_Sql()
         {
-            if (co2step == enCO2Step.Ejektor)
+            if (co2step == enCO2Step.EJ)
             {
                 return " select * from product " +
                        " where modul like 'ACC' " +
@@ -2247,15 +2247,15 @@ namespace Tordalio
 
             seriesCond = " and series like 'STD' ";
 
-            if(co2step==enCO2Step.LT && Input.SeriesArray[0] == enSeries.ME) // nur LT kann MEU sein
+            if(co2step==enCO2Step.LT && Input.SeriesArray[0] == enSeries.VELVORA_ME) // nur LT kann MEU sein
                 seriesCond = " and series like 'ME' ";
 
-            if (co2step == enCO2Step.MT || co2step==enCO2Step.PAR)
+            if (co2step == enCO2Step.MT || co2step==enCO2Step.PA)
             {
                 // With frequency control, the first compressor is taken from the variable-speed
                 // series and the rest follow the chosen series. Without it, every compressor
                 // follows the series.
-                if (Input.PowerCtrlTypeAry[(int) co2step] == enPowCtrlType.frequInv)
+                if (Input.PowerCtrlTypeAry[(int) co2step] == enPowCtrlType.FIInternal)
                 {
                     if (this.firstcompr)
                     {
@@ -2265,10 +2265,10 @@ namespace Tordalio
                     {
                         switch (Input.SeriesArray[(int) co2step])
                         {
-                            case enSeries.TEU:
+                            case enSeries.VELVORA_TEU:
                                 seriesCond = " and series in ('TEU') ";
                                 break;
-                            case enSeries.SINGLE:
+                            case enSeries.All:
                                 seriesCond = " and series in ('STD','TEU') ";
                                 break;
                             default: // 0
@@ -2282,10 +2282,10 @@ namespace Tordalio
                 {
                     switch (Input.SeriesArray[(int) co2step])
                     {
-                        case enSeries.TEU:
+                        case enSeries.VELVORA_TEU:
                             seriesCond = " and series in ('TEU') ";
                             break;
-                        case enSeries.SINGLE:
+                        case enSeries.All:
                             seriesCond = " and series in ('STD','TEU') ";
                             break;
                         default: // 0
@@ -2354,7 +2354,7 @@ namespace Tordalio
 
                 res_int[reihe].Min = 0;
                 res_int[reihe].Max = 10000;
-                res_int[reihe].Unit = Units(enUnits.power);
+                res_int[reihe].Unit = Units(enUnits.Q);
                 res_int[reihe].Value = valueToStore[reihe];
                 // Without preselection the capacity is a calculation result, so the edit is
                 // disabled and the stored value is left alone.
@@ -2400,7 +2400,7 @@ namespace Tordalio
                     var stage = (int)step;
             res_int.Min = 0;
             res_int.Max = 100;
-            res_int.Unit = Units(enUnits.percent);
+            res_int.Unit = Units(enUnits.pct);
             res_int.Value = Input.ComprRatioArray[stage, compridx];
             if (Input.Flags_PreselCapa == false)
                 res_int.Enabled = false;
@@ -2453,7 +2453,7 @@ namespace Tordalio
             res_int.Text = Dbl2Str(res_int.Value);
 
             
-            res_int.Unit = Units(enUnits.temperature);
+            res_int.Unit = Units(enUnits.T);
 
             temp0Array[stage] = res_int.Value;
             Input.Temp0Array = temp0Array;
@@ -2502,7 +2502,7 @@ namespace Tordalio
 
             res_int.Text = Dbl2Str(res_int.Value);
 
-            res_int.Unit = Units(enUnits.temperature);
+            res_int.Unit = Units(enUnits.T);
 
             tempCondArray[stage] = res_int.Value;
             Input.TempCondArray = tempCondArray;
@@ -2520,7 +2520,7 @@ namespace Tordalio
             EditResult res = new EditResult();
 
 
-            if (Input.Flags_PreselCapa || Input.PowerCtrlTypeAry[(int) step] == enPowCtrlType.FIX_ON_OFF || step == enCO2Step.PAR)
+            if (Input.Flags_PreselCapa || Input.PowerCtrlTypeAry[(int) step] == enPowCtrlType.None || step == enCO2Step.PA)
             {
                 res.Enabled = false;
                 res.Min = 0;
@@ -2543,8 +2543,8 @@ namespace Tordalio
                 else if (res.Value > res.Max) res.Value = res.Max;
                 else if (res.Value < res.Min) res.Value = res.Min;
 
-                res.Text = string.Format("{0}{1}", res.Value, Units(enUnits.frequency));
-                res.Unit = Units(enUnits.frequency);
+                res.Text = string.Format("{0}{1}", res.Value, Units(enUnits.Hz));
+                res.Unit = Units(enUnits.Hz);
             }
 
             int[] freqAry = Input.FCMotorFrequAry;
@@ -2600,8 +2600,8 @@ namespace Tordalio
             {
                 res_int.Value = Input.TempUsefSuperhArray[stage];
             }
-            res_int.Unit = Units(enUnits.deltaTemp);
-            res_int.Text = Dbl2Str(res_int.Value, sigfig:-1, forceDecDigits:false);
+            res_int.Unit = Units(enUnits.dT);
+            res_int.Text = Dbl2Str(res_int.Value, comma:-1, deciconv:false);
 
             tempUsefSuperhArray[stage] = res_int.Value;
             Input.TempUsefSuperhArray = tempUsefSuperhArray;
@@ -2617,7 +2617,7 @@ namespace Tordalio
             var el = GetUsefulSuperheatEdit(reset);
             co2step = enCO2Step.MT;
             var el2 = GetUsefulSuperheatEdit(reset);
-            co2step = enCO2Step.PAR;
+            co2step = enCO2Step.PA;
             var el3 = GetUsefulSuperheatEdit(reset);
             co2step = tmpstep;
 
@@ -2644,7 +2644,7 @@ namespace Tordalio
                 res.Value = Input.Co2SideloadTempUsefSuperh;
             }
             res.Text = Dbl2Str(res.Value, -1, false);
-            res.Unit = Units(enUnits.deltaTemp);
+            res.Unit = Units(enUnits.dT);
             Input.Co2SideloadTempUsefSuperh = res.Value;
 
             return res;
@@ -2670,7 +2670,7 @@ namespace Tordalio
                 res.Value = Input.Co2SideloadCapacity;
             }
             res.Text = Dbl2Str(res.Value, -1, false);
-            res.Unit = Units(enUnits.deltaTemp);
+            res.Unit = Units(enUnits.dT);
             Input.Co2SideloadCapacity = res.Value;
 
             return res;
@@ -2698,12 +2698,33 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value, -1, false);
-            res.Unit = Units(enUnits.deltaTemp);
+            res.Unit = Units(enUnits.dT);
             Input.Co2IwtTkStage = res.Value;
 
             return res;
         }
 
+
+        /// <summary>
+        /// Temperature difference of the internal heat exchanger of the current CO2 step
+        /// (TempIWTArray, one entry per step); reset sets 1 K (2 °F).
+        /// </summary>
+        protected virtual EditResult GetTempIWTEdit(Boolean reset = true)
+        {
+            EditResult res = new EditResult();
+            double[] iwt = Input.TempIWTArray;
+            int idx = Math.Max(0, Math.Min((int)co2step, iwt.Length - 1));
+            res.Min = 0;
+            res.Max = 100;
+            res.Enabled = Input.Flags_CO2Iwt;
+            res.Value = reset ? (Options.UnitSystem == enUnitSystem.SI ? 1 : 2) : iwt[idx];
+            GetEdit_CheckMinMax(res, ref reset, res.Value);
+            res.Text = Dbl2Str(res.Value, -1, false);
+            res.Unit = Units(enUnits.dT);
+            iwt[idx] = res.Value;
+            Input.TempIWTArray = iwt;
+            return res;
+        }
 
         public virtual EditResult[] GetCO2TempIWTEdit(Boolean reset = true)
         {
@@ -2762,7 +2783,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.temperature);
+            res.Unit = Units(enUnits.T);
             res.Enabled = Input.GetCo2HeatRecovery(index);
             Input.SetCo2HcFluidInTemperature(index, res.Value);
 
@@ -2830,7 +2851,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.temperature);
+            res.Unit = Units(enUnits.T);
             res.Enabled = Input.GetCo2HeatRecovery(index);
             Input.SetCo2HcFluidOutTemperature(index, res.Value);
 
@@ -2874,7 +2895,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.power);
+            res.Unit = Units(enUnits.Q);
             res.Enabled = Input.GetCo2HeatRecovery(index);
             Input.SetCo2HcCapacity(index, res.Value);
 
@@ -2921,7 +2942,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value, 3, true); // 3 decimal places
-            res.Unit = Units(enUnits.powerPerTemp100K);
+            res.Unit = Units(enUnits.Cp);
             res.Enabled = Input.GetCo2HeatRecovery(index);
             Input.SetCo2HcFluidSpecificHeatCapacity(index, res.Value);
 
@@ -2963,7 +2984,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.deltaTemp);
+            res.Unit = Units(enUnits.dT);
             res.Enabled = Input.GetCo2HeatRecovery(index);
             Input.SetCo2HcMinPinchPoint(index, res.Value);
 
@@ -3010,7 +3031,7 @@ namespace Tordalio
 
             if (enable)
             {
-                Input.Co2EnabledStage |= enCo2StageEnable.GasCooler;
+                Input.Co2EnabledStage |= enCo2StageEnable.PA;
                 double[] capacity = Input.CapacityArray;
                 double[] tempDeheat = Input.TempDeheatArray;
                 if (Options.IpUnits)
@@ -3060,7 +3081,7 @@ namespace Tordalio
                 res.Value = Input.HighPressure;
             }
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.pressure);
+            res.Unit = Units(enUnits.p);
             if (Input.Flags_CO2HighPressure == false)
             {
                 res.Text = "Auto";
@@ -3093,7 +3114,7 @@ namespace Tordalio
             res.Text = Dbl2Str(res.Value);
             if (!Input.Flags_CO2Deheater)
                 res.Text = "--";
-            res.Unit = Units(enUnits.temperature);
+            res.Unit = Units(enUnits.T);
             double[] dtmp = Input.TempDeheatArray;
             dtmp[0] = res.Value;
             Input.TempDeheatArray = dtmp;
@@ -3122,7 +3143,7 @@ namespace Tordalio
                 res[1].Value = Input.MediumPressure;
             }
             res[1].Text = Dbl2Str(res[1].Value);
-            res[1].Unit = Units(enUnits.pressure);
+            res[1].Unit = Units(enUnits.p);
             Input.MediumPressure = res[1].Value;
 
             res[2].Enabled = false;
@@ -3149,7 +3170,7 @@ namespace Tordalio
                 res[2].ErrorCode = br;
                 res[2].ErrorMessage = DataBase.Token("Err_" + (br * -1).ToString(), Options.Lang);
             }
-            res[2].Unit = Units(enUnits.temperature);
+            res[2].Unit = Units(enUnits.T);
             return res;
         }
 
@@ -3168,7 +3189,7 @@ namespace Tordalio
                 res.Value = Input.TempGasCooler;
             }
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.temperature);
+            res.Unit = Units(enUnits.T);
             Input.TempGasCooler = res.Value;
 
             return res;
@@ -3196,7 +3217,7 @@ namespace Tordalio
                     res[i].Value = temp[i];
                 }
                 res[i].Text = Dbl2Str(res[i].Value);
-                res[i].Unit = Units(enUnits.deltaTemp);
+                res[i].Unit = Units(enUnits.dT);
                 temp[i] = res[i].Value;
 
             }
@@ -3224,7 +3245,7 @@ namespace Tordalio
                     res[i].Value = temp[i];
                 }
                 res[i].Text = Dbl2Str(res[i].Value);
-                res[i].Unit = Units(enUnits.deltaTemp);
+                res[i].Unit = Units(enUnits.dT);
                 temp[i] = res[i].Value;
 
             }
@@ -3257,7 +3278,7 @@ namespace Tordalio
             }
 
             res.Text = res.Enabled ? Dbl2Str(res.Value) : "--";
-            res.Unit = Units(enUnits.power);
+            res.Unit = Units(enUnits.Q);
             Input.Co2ParallelSideloadCapacity = res.Value;
 
             return res;
@@ -3282,7 +3303,7 @@ namespace Tordalio
                 res.Value = Input.Co2IHXParallelCapacity;
             }
             res.Text = res.Enabled ? Dbl2Str(res.Value) : "--";
-            res.Unit = Units(enUnits.deltaTemp);
+            res.Unit = Units(enUnits.dT);
             Input.Co2IHXParallelCapacity = res.Value;
 
             return res;
@@ -3305,7 +3326,7 @@ namespace Tordalio
                     case enCO2Step.LT:
                         s = "2SL";
                         break;
-                    case enCO2Step.Ejektor:
+                    case enCO2Step.EJ:
                         s = "Ejector";
                         break;
                     default:
@@ -3327,7 +3348,7 @@ namespace Tordalio
                     case enCO2Step.LT:
                         s = "2SL";
                         break;
-                    case enCO2Step.Ejektor:
+                    case enCO2Step.EJ:
                         s = "Ejector";
                         break;
                     default:
@@ -3392,7 +3413,7 @@ namespace Tordalio
                     t0 = temp2Pressure.O_P;
                 }
 
-                if (Input.OpModeArray[1] == enOpMode.subCritical)
+                if (Input.OpModeArray[1] == enOpMode.VELVORA_CO2subcr)
                 {
                     if (Input.Flags_CO2HighPressure)
                         tc = Input.HighPressure;
@@ -3436,11 +3457,11 @@ namespace Tordalio
                 limits.TempC.Add(tc);
             }
 
-            if(co2step==enCO2Step.PAR)
+            if(co2step==enCO2Step.PA)
             {
                 int br = 0;
                 
-                if (Input.OpModeArray[2] == enOpMode.subCritical)
+                if (Input.OpModeArray[2] == enOpMode.VELVORA_CO2subcr)
                 {
                     t0 = Input.MediumPressure;
                     // high pressure
@@ -3518,9 +3539,9 @@ namespace Tordalio
                 }  
             }
 
-            if (co2step == enCO2Step.Ejektor)
+            if (co2step == enCO2Step.EJ)
             {
-                if (Input.OpModeArray[1] == enOpMode.subCritical)
+                if (Input.OpModeArray[1] == enOpMode.VELVORA_CO2subcr)
                 {
                     if (Input.Flags_CO2HighPressure)
                         limits.TempC.Add(Input.HighPressure);
@@ -3545,7 +3566,7 @@ namespace Tordalio
                     // example, 30 - 3 gives 27. co2step is set back to Ejektor.
                     co2step = enCO2Step.MT;
                     GetLimitsDrawingData_OpPoints(limits);
-                    co2step = enCO2Step.Ejektor;
+                    co2step = enCO2Step.EJ;
                     limits.Temp0.Clear();
                     limits.Temp0.Add(Input.TempCondArray[1] - Input.TempSubCoolIntArray[1]);
                 }          
@@ -3559,10 +3580,10 @@ namespace Tordalio
             Boolean ret = base.GetIconEnabledStatus(ico, myUser);
             // The eQO icon is always disabled for CO2. The CO2 accessory icon also needs the
             // variable accessory module to be visible.
-            if (ico == enIcon.eQO) ret = false;
-            if (ico == enIcon.CO2Acc)
+            if (ico == enIcon.parallel) ret = false;
+            if (ico == enIcon.acc)
             {
-                if (ret && !IsAccModulVisible(enAccKind.CO2Variable)) ret = false;
+                if (ret && !IsAccModulVisible(enAccKind.ExtFrequInverter)) ret = false;
             }
 
             return ret;
@@ -3571,13 +3592,13 @@ namespace Tordalio
         public override Boolean IsAccModulVisible(enAccKind acckind)
         {
             var ret = base.IsAccModulVisible(acckind);
-            if (acckind == enAccKind.CO2Variable)
+            if (acckind == enAccKind.ExtFrequInverter)
             {
                 // The CO2 variable accessories apply in parallel mode or when LT or MT uses
                 // frequInvE.
                 ret = Input.IsCo2ParallelMode 
-                                || Input.PowerCtrlTypeAry[(int) enCO2Step.LT] == enPowCtrlType.frequInvE 
-                                || Input.PowerCtrlTypeAry[(int) enCO2Step.MT] == enPowCtrlType.frequInvE;
+                                || Input.PowerCtrlTypeAry[(int) enCO2Step.LT] == enPowCtrlType.FIExternal 
+                                || Input.PowerCtrlTypeAry[(int) enCO2Step.MT] == enPowCtrlType.FIExternal;
             }
             return ret;
         }

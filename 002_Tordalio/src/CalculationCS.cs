@@ -26,22 +26,22 @@ namespace Tordalio
             //Shared settings
             Input.ModulID = enModulID.CS;
             Input.Refrigerant = enRef.R134a;
-            Input.BaseTemp = enBaseTemp.DIN8941;
+            Input.BaseTemp = enBaseTemp.DewPoint;
 
             //settings which are relevant for further calculation without user selction
             Input.Flags_PreselCapa = true;
             Input.Capacity = 300.0;
             Input.Temp0 = 0.0;
             Input.TempCond = 50.0;
-            Input.LiqTempMode = enLiqTempMode.rel;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0.0;
-            Input.SucTempMode = enSucTempMode.SuperHeat;
+            Input.SucTempMode = enSucTempMode.SuctionSuperheat;
             Input.TempSuction = 10.0;
             Input.TempUsefSuperh = 0.0;
             Input.MotorID = 100;       //Preselected code index of reference motor
-            Input.FCType = enFCType.FC_None;
-            Input.Series = enSeries.None;
-            Input.OpMode = enOpMode.std;
+            Input.FCType = enFCType.WithoutFC;
+            Input.Series = enSeries.Standard;
+            Input.OpMode = enOpMode.HSCS_Standard;
         }
 
         public override void Dispose()
@@ -131,13 +131,13 @@ namespace Tordalio
         {
             // The economizer subcooling method implies eco mode; OpModeChanged then sets
             // SubcMethod back consistently.
-            if (this.Input.SubcMethod == enSubcMethod.Compre)
+            if (this.Input.SubcMethod == enSubcMethod.ECO)
             {
-                this.Input.OpMode = enOpMode.eco;
+                this.Input.OpMode = enOpMode.HSCS_ECO;
             }
             else
             {
-                this.Input.OpMode = enOpMode.std;
+                this.Input.OpMode = enOpMode.HSCS_Standard;
             }
         }
 
@@ -154,8 +154,8 @@ namespace Tordalio
         {
             // Switching PAR mode resets to standard mode with external subcooling and a single
             // active circuit before the lists are rebuilt.
-            this.Input.OpMode = enOpMode.std;
-            this.Input.SubcMethod = enSubcMethod.Extern;
+            this.Input.OpMode = enOpMode.HSCS_Standard;
+            this.Input.SubcMethod = enSubcMethod.Standard;
 
             //always set circuit 1 as active and circuit 2 as inactive
             this.Input.SetNumbOfCompr(1, 1);
@@ -180,7 +180,7 @@ namespace Tordalio
             // Plain PAR mode without EER always uses saturated temperatures.
             if (this.Input.ModePAR == true && this.Input.ModeEER == false)
             {
-                this.Input.CalcMethod = enCalcMethod.TempSaturated;
+                this.Input.CalcMethod = enCalcMethod.Points1;
             }
 
             this.GetOpPointsMatrix();
@@ -188,8 +188,8 @@ namespace Tordalio
 
         private void Input_ModeEERChanged(object sender, EventArgs e)
         {
-            this.Input.OpMode = enOpMode.std;
-            this.Input.SubcMethod = enSubcMethod.Extern;
+            this.Input.OpMode = enOpMode.HSCS_Standard;
+            this.Input.SubcMethod = enSubcMethod.Standard;
 
             this.GetCapacityEdit();
 
@@ -208,16 +208,16 @@ namespace Tordalio
                 // In EER mode the calculation method follows the unit system in use.
                 if (this.Options.UnitSystem == enUnitSystem.IP)
                 {
-                    this.Input.CalcMethod = enCalcMethod.EvapSatuSupNetIP;
+                    this.Input.CalcMethod = enCalcMethod.IPLV;
                 }
                 else
                 {
-                    this.Input.CalcMethod = enCalcMethod.EvapSatuSupNetSI;
+                    this.Input.CalcMethod = enCalcMethod.ESEER;
                 }
             }
             else
             {
-                this.Input.CalcMethod = enCalcMethod.TempSaturated;
+                this.Input.CalcMethod = enCalcMethod.Points1;
             }
 
             this.GetOpPointsMatrix();
@@ -260,11 +260,11 @@ namespace Tordalio
             // Only CSVH and CSVW keep frequency converter settings; any other series clears type,
             // voltages and frequencies.
             if (
-                (this.Input.Series != enSeries.CSVH)
-                && (this.Input.Series != enSeries.CSVW))
+                (this.Input.Series != enSeries.CS_CSVH)
+                && (this.Input.Series != enSeries.CS_CSVW))
 
             {
-                Input.FCType = enFCType.FC_None;
+                Input.FCType = enFCType.WithoutFC;
                 Input.FCMaxVoltage = 0;
                 Input.FCMotorFrequence = 0;
                 Input.FCPowerFrequence = 0;
@@ -286,17 +286,17 @@ namespace Tordalio
 
         private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.OpMode == enOpMode.eco)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
-                this.Input.LiqTempSubcMode = enLiqTempSubcMode.Extern;
-                this.Input.SubcMethod = enSubcMethod.Compre;
+                this.Input.LiqTempSubcMode = enLiqTempSubcMode.LiquidSubcSC;
+                this.Input.SubcMethod = enSubcMethod.ECO;
             }
             else
             {
                 // OpMode is reassigned to std; if the property raises its event only on a change,
                 // no recursion follows.
-                this.Input.OpMode = enOpMode.std;
-                this.Input.SubcMethod = enSubcMethod.Extern;
+                this.Input.OpMode = enOpMode.HSCS_Standard;
+                this.Input.SubcMethod = enSubcMethod.Standard;
             }
         }
 
@@ -319,7 +319,7 @@ namespace Tordalio
         {
             // CSHP with R407C uses a suction value of 20 (SI) / 36 (IP); all others use 10 (SI) /
             // 20 (IP).
-            if (Input.Series == enSeries.CSHP && Input.Refrigerant == enRef.R407C)
+            if (Input.Series == enSeries.CS_CSHP && Input.Refrigerant == enRef.R407C)
             {
                 Input.TempSuction = this.Options.UnitSystem == enUnitSystem.IP ? 36 : 20;
             }
@@ -348,7 +348,7 @@ namespace Tordalio
         private void input_LiqTempModeChanged(object sender, EventArgs e)
         {
             // In relative mode the liquid temperature offset is reset to 0.
-            if (Input.LiqTempMode == enLiqTempMode.rel)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 Input.TempLiquid = 0.0;
             }
@@ -508,9 +508,9 @@ namespace Tordalio
                     // With a frequency converter, the CR output is shown as a frequency and also
                     // stored rounded as an integer; otherwise the capacity step percentage is
                     // shown.
-                    if (Input.FCType != enFCType.FC_None)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
-                        opPointResult1.CRStep = this.ResDbl(csDesign.Outputs1.Output_CR, enUnits.T_n, true, -1);
+                        opPointResult1.CRStep = this.ResDbl(csDesign.Outputs1.Output_CR, enUnits.Hz, true, -1);
                         opPointResult1.FCFrequence = (int)Math.Round(csDesign.Outputs1.Output_CR);
                     }
                     else
@@ -586,9 +586,9 @@ namespace Tordalio
                     OpPointResult opPointResult1 = new OpPointResult();
 
                     opPointResult1.CRStepNo = 1;
-                    if (Input.FCType != enFCType.FC_None)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
-                        opPointResult1.CRStep = this.ResDbl(csDesign.Outputs2.Output_CR, enUnits.T_n, true, -1);
+                        opPointResult1.CRStep = this.ResDbl(csDesign.Outputs2.Output_CR, enUnits.Hz, true, -1);
                         opPointResult1.FCFrequence = (int)Math.Round(csDesign.Outputs2.Output_CR);
                     }
                     else
@@ -695,9 +695,9 @@ namespace Tordalio
                 //0 --> Either hint or error
                 if (csDesign.Outputs1.Output_T.Trim() != "")
                 {
-                    if (Input.FCType != enFCType.FC_None)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
-                        opPointResult.CRStep = this.ResDbl(csDesign.Outputs1.Output_CR, enUnits.T_n, true, -1);
+                        opPointResult.CRStep = this.ResDbl(csDesign.Outputs1.Output_CR, enUnits.Hz, true, -1);
                     }
                     else
                     {
@@ -756,7 +756,7 @@ namespace Tordalio
             {
                 if (this.Input.Flags_IPUnits == false)
                 {
-                    if (this.Input.OpMode == enOpMode.std)
+                    if (this.Input.OpMode == enOpMode.HSCS_Standard)
                     {
                         norms.Add(DataBase.Token("FCS_Norm1SI", this.Options.Lang, null));
                     }
@@ -767,7 +767,7 @@ namespace Tordalio
                 }
                 else
                 {
-                    if (this.Input.OpMode == enOpMode.std)
+                    if (this.Input.OpMode == enOpMode.HSCS_Standard)
                     {
                         norms.Add(DataBase.Token("FESC_NormUSorb", this.Options.Lang, null));
                     }
@@ -796,12 +796,12 @@ namespace Tordalio
                 GetPresetList_Fill("USAGETYPE");
             }
 
-            if (this.Input.CurrTabView != enTabView.tabTech && this.Input.ModePAR == false && this.Input.ModeEER == false)
+            if (this.Input.CurrTabView != enTabView.TAB && this.Input.ModePAR == false && this.Input.ModeEER == false)
             {
                 GetPresetList_Fill("TEMP0");
                 if (this.Input.ModeEER == true)
                 {
-                    if (this.Input.UsageType == enUsageType.Chiller)
+                    if (this.Input.UsageType == enUsageType.ChillerAC)
                     {
                         GetPresetList_Fill("TEMPAMB");
                     }
@@ -827,11 +827,11 @@ namespace Tordalio
             GetPresetList_Fill("OPMODE");
             GetPresetList_Fill("PWRSUPL");
 
-            if (this.Input.FCType == enFCType.FC_None && this.Input.ModeEER == false)
+            if (this.Input.FCType == enFCType.WithoutFC && this.Input.ModeEER == false)
             {
                 GetPresetList_Fill("CR");
             }
-            else if (this.Input.CurrTabView == enTabView.tabTech)
+            else if (this.Input.CurrTabView == enTabView.TAB)
             {
                 GetPresetList_Fill("FU");
             }
@@ -843,7 +843,7 @@ namespace Tordalio
                 GetPresetList_Fill("DTCOND");
             }
 
-            if (this.Input.OpMode != enOpMode.std)
+            if (this.Input.OpMode != enOpMode.HSCS_Standard)
             {
                 GetPresetList_Fill("DTSUBC");
             }
@@ -886,7 +886,7 @@ namespace Tordalio
 
             this.GetResultMatrix_Row("GLOB_LAufn");
             this.GetResultMatrix_Row("GLOB_Strom");
-            if (Options.UserGroup == enUserGroup.BIM && this.Input.FCType == enFCType.FC_None)
+            if (Options.UserGroup == enUserGroup.BIM && this.Input.FCType == enFCType.WithoutFC)
             {
                 this.GetResultMatrix_Row("GLOB_cosPhi");
             }
@@ -919,7 +919,7 @@ namespace Tordalio
             this.GetResultMatrix_Row("GLOB_MassN");
             this.GetResultMatrix_Row("GLOB_MassH");
 
-            if (this.Input.FCType != enFCType.FC_None)
+            if (this.Input.FCType != enFCType.WithoutFC)
             {
                 this.GetResultMatrix_Row("CSVH_KLeistMin");
                 this.GetResultMatrix_Row("CSVH_KLeistMax");
@@ -927,7 +927,7 @@ namespace Tordalio
 
             this.GetResultMatrix_Row("GLOB_Betr");
 
-            if (this.Input.OpMode == enOpMode.std)
+            if (this.Input.OpMode == enOpMode.HSCS_Standard)
             {
                 this.GetResultMatrix_Row("HSOS_TL");
             }
@@ -940,11 +940,11 @@ namespace Tordalio
                 this.GetResultMatrix_Row("HSOS_MDrk");
             }
 
-            if (this.Input.Series == enSeries.CSH || this.Input.Series == enSeries.CSVH || this.Input.Series == enSeries.CSH2T)
+            if (this.Input.Series == enSeries.CS_CSH || this.Input.Series == enSeries.CS_CSVH || this.Input.Series == enSeries.CS_CSH2T)
             {
                 this.GetResultMatrix_Row("HSOS_ZKVol");
 
-                if (this.Input.CoolingMethod == enAdditionalCooling.None)
+                if (this.Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
                 {
                     this.GetResultMatrix_Row("GLOB_CoolingMethod");
                 }
@@ -961,7 +961,7 @@ namespace Tordalio
 
             if (bIsEconomizer)
             {
-                if (this.Input.CoolingMethod == enAdditionalCooling.OilCooling)
+                if (this.Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
                 {
                     this.GetResultMatrix_Row("HSOS_ZKTemp");   
                     this.GetResultMatrix_Row("GLOB_OlkL");
@@ -996,13 +996,13 @@ namespace Tordalio
 
             // CSHP offers R22 (default) and R407C; CSH2T offers R446A (default) and R1234ze; all
             // others default to R134a.
-            if (this.Input.Series == enSeries.CSHP)
+            if (this.Input.Series == enSeries.CS_CSHP)
             {
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R22, ref actind);
                 setind = actind;
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R407C, ref actind);
             }
-            else if (Input.Series == enSeries.CSH2T)
+            else if (Input.Series == enSeries.CS_CSH2T)
             {
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R446A, ref actind);
                 setind = actind;
@@ -1010,7 +1010,7 @@ namespace Tordalio
             }
             else
             {
-                if (this.Input.Series == enSeries.CSH || this.Input.Series == enSeries.CSW)
+                if (this.Input.Series == enSeries.CS_CSH || this.Input.Series == enSeries.CS_CSW)
 
                 {
                     GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R404A, ref actind);
@@ -1018,12 +1018,12 @@ namespace Tordalio
 
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R134a, ref actind);
                 setind = actind;
-                if (this.Input.Series == enSeries.CSH || this.Input.Series == enSeries.CSW)
+                if (this.Input.Series == enSeries.CS_CSH || this.Input.Series == enSeries.CS_CSW)
                 {
                     GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R507A, ref actind);
                 }
 
-                if (this.Input.Series == enSeries.CSH)
+                if (this.Input.Series == enSeries.CS_CSH)
                 {
                     if (this.Options.UserGroup == enUserGroup.BIM || this.Options.UserGroup == enUserGroup.OEM)
                     {
@@ -1038,7 +1038,7 @@ namespace Tordalio
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R452A, ref actind);
                 GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R455A, ref actind);
 
-                if (this.Input.Series == enSeries.CSH || this.Input.Series == enSeries.CSVH || this.Input.Series == enSeries.CSVW)
+                if (this.Input.Series == enSeries.CS_CSH || this.Input.Series == enSeries.CS_CSVH || this.Input.Series == enSeries.CS_CSVW)
                 {
                     GetRefrigerantsList_Fill(getRefrigerantsList_res, enRef.R744, ref actind);
                 }
@@ -1071,30 +1071,30 @@ namespace Tordalio
             getSeriesList_res.ErrorText = "";
             getSeriesList_res.WarningAutoChange = false;
 
-            GetSeriesList_Fill(getSeriesList_res, enSeries.CSH, ref actind);
+            GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSH, ref actind);
             setind = actind;
 
-            GetSeriesList_Fill(getSeriesList_res, enSeries.CSH6, ref actind);
+            GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSH6, ref actind);
 
             // CSHP is hidden for country group I.
-            if (this.Options.CountryGroup != enCountryGroup.I)
+            if (this.Options.CountryGroup != enCountryGroup.INT)
             {
-                GetSeriesList_Fill(getSeriesList_res, enSeries.CSHP, ref actind);
+                GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSHP, ref actind);
             }
 
-            GetSeriesList_Fill(getSeriesList_res, enSeries.CSH2T, ref actind);
+            GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSH2T, ref actind);
             
-            GetSeriesList_Fill(getSeriesList_res, enSeries.CSW, ref actind);
+            GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSW, ref actind);
 
             // The CSVH and CSVW series are not offered in PAR or EER mode.
             if (this.Input.ModeEER == false && this.Input.ModePAR == false)
             {
-                GetSeriesList_Fill(getSeriesList_res, enSeries.CSVH, ref actind);
+                GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSVH, ref actind);
             }
 
             if (this.Input.ModeEER == false && this.Input.ModePAR == false)
             {
-                GetSeriesList_Fill(getSeriesList_res, enSeries.CSVW, ref actind);
+                GetSeriesList_Fill(getSeriesList_res, enSeries.CS_CSVW, ref actind);
             }
 
             if (getSeriesList_res.NewItemIndex < 0)
@@ -1121,24 +1121,24 @@ namespace Tordalio
             string seriesCs = "";
             switch (this.Input.Series)
             {
-                case enSeries.CSH:
+                case enSeries.CS_CSH:
                     seriesCs = " and series like 'CSH' ";
                     break;
-                case enSeries.CSH6:
+                case enSeries.CS_CSH6:
                     seriesCs = " and series like 'CSH6' ";
                     break;
-                case enSeries.CSH2T:
+                case enSeries.CS_CSH2T:
                     seriesCs = " and series like 'CSH2T' ";
                     break;
-                case enSeries.CSW:
+                case enSeries.CS_CSW:
                     // CSW uses the wildcard suffix so that sub-series starting with CSW also
                     // match.
                     seriesCs = " and series like 'CSW" + SqlDataBase.JokerN + "' ";
                     break;
-                case enSeries.CSVH:
+                case enSeries.CS_CSVH:
                     seriesCs = " and series like 'CSVH' ";
                     break;
-                case enSeries.CSVW:
+                case enSeries.CS_CSVW:
                     seriesCs = " and series like 'CSVW' ";
                     break;
             }
@@ -1182,30 +1182,30 @@ namespace Tordalio
         /// <param name="sr"></param>
         protected override enSeries GetComprData_Series(string sr)
         {
-            enSeries series = enSeries.None;
+            enSeries series = enSeries.Standard;
             switch (sr)
             {
                 case "CSW":
-                    series = enSeries.CSW;
+                    series = enSeries.CS_CSW;
                     break;
                 case "CSVH":
-                    series = enSeries.CSVH;
+                    series = enSeries.CS_CSVH;
                     break;
                 case "CSVW":
-                    series = enSeries.CSVW;
+                    series = enSeries.CS_CSVW;
                     break;
                 case "CSH6":
-                    series = enSeries.CSH6;
+                    series = enSeries.CS_CSH6;
                     break;
                 case "CSHP":
-                    series = enSeries.CSHP;
+                    series = enSeries.CS_CSHP;
                     break;
                 case "CSH2T":
-                    series = enSeries.CSH2T;
+                    series = enSeries.CS_CSH2T;
                     break;
                 // Any unrecognized series string, including empty, maps to CSH.
                 default:
-                    series = enSeries.CSH;
+                    series = enSeries.CS_CSH;
                     break;
             }
             return series;
@@ -1249,7 +1249,7 @@ namespace Tordalio
         public override bool HasPowerFreqList_60HzUL()
         {
             // CSH6, CSHP and CSH2T have no 60 Hz UL frequency list.
-            if (this.Input.Series == enSeries.CSH6 || this.Input.Series == enSeries.CSHP || this.Input.Series == enSeries.CSH2T)
+            if (this.Input.Series == enSeries.CS_CSH6 || this.Input.Series == enSeries.CS_CSHP || this.Input.Series == enSeries.CS_CSH2T)
                 return false;
             else
                 return true;
@@ -1271,16 +1271,16 @@ namespace Tordalio
             getCoolingMethodList_res.ErrorText = "";
             getCoolingMethodList_res.WarningAutoChange = false;
 
-            GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.None, ref actind);
+            GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.DefaultCooling, ref actind);
             setind = actind;
 
             // Liquid injection and oil cooling are offered only for CSH, CSVH, CSHP and CSH2T;
             // other series offer only None.
-            if (this.Input.Series == enSeries.CSH || this.Input.Series == enSeries.CSVH || this.Input.Series == enSeries.CSHP 
-                || this.Input.Series == enSeries.CSH2T)
+            if (this.Input.Series == enSeries.CS_CSH || this.Input.Series == enSeries.CS_CSVH || this.Input.Series == enSeries.CS_CSHP 
+                || this.Input.Series == enSeries.CS_CSH2T)
             {
-                GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.LiqInjection, ref actind);
-                GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.OilCooling, ref actind);
+                GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.LiquidInjection, ref actind);
+                GetCoolingMethodList_Fill(getCoolingMethodList_res, enAdditionalCooling.ExternalCooling, ref actind);
             }
 
             if (getCoolingMethodList_res.NewItemIndex < 0)
@@ -1306,10 +1306,10 @@ namespace Tordalio
             getSubcMethodList_res.ErrorText = "";
             getSubcMethodList_res.WarningAutoChange = false;
 
-            GetSubcMethodList_Fill(getSubcMethodList_res, enSubcMethod.Extern, ref actind);
+            GetSubcMethodList_Fill(getSubcMethodList_res, enSubcMethod.Standard, ref actind);
             setind = actind;
 
-            GetSubcMethodList_Fill(getSubcMethodList_res, enSubcMethod.Compre, ref actind);
+            GetSubcMethodList_Fill(getSubcMethodList_res, enSubcMethod.ECO, ref actind);
 
             if (getSubcMethodList_res.NewItemIndex < 0)
             {
@@ -1335,20 +1335,20 @@ namespace Tordalio
             getUsageTypeList_res.ErrorText = "";
             getUsageTypeList_res.WarningAutoChange = false;
 
-            GetUsageTypeList_Fill(getUsageTypeList_res, enUsageType.HeatPump, ref actind);
+            GetUsageTypeList_Fill(getUsageTypeList_res, enUsageType.ChillerWC, ref actind);
 
-            if (this.Input.Series == enSeries.CSW)
+            if (this.Input.Series == enSeries.CS_CSW)
             {
                 // Heat pump is the default only for the CSW series; every other series takes
                 // chiller, which is filled next.
                 setind = actind;    // default only if series CSW
             }
 
-            GetUsageTypeList_Fill(getUsageTypeList_res, enUsageType.Chiller, ref actind);
+            GetUsageTypeList_Fill(getUsageTypeList_res, enUsageType.ChillerAC, ref actind);
 
             // setind is overwritten here so that chiller becomes the default for all series except
             // CSW.
-            if (this.Input.Series != enSeries.CSW)
+            if (this.Input.Series != enSeries.CS_CSW)
             {
                 setind = actind;    // default if series not CSW
             }
@@ -1378,7 +1378,7 @@ namespace Tordalio
                 // Stepless control applies only to the listed CSW types, and only when capacity is
                 // not preselected and the economizer is off.
                 return Input.Flags_PreselCapa == false &&
-                    Input.OpMode != enOpMode.eco &&
+                    Input.OpMode != enOpMode.HSCS_ECO &&
                         (Input.ComprType == "CSW10583-290" ||
                         Input.ComprType == "CSW10583-360" ||
                         Input.ComprType == "CSW10593-360" ||
@@ -1416,20 +1416,20 @@ namespace Tordalio
             //                                CSW10573-240
             //                                CSW10573-290
             // condition on                   Input.Flags_PreselCapa == false 
-            //                                AND Input.OpMode == enOpMode.std
+            //                                AND Input.OpMode == enOpMode.HSCS_Standard
 
-            getCapacityRegulationList_res.Visible = this.Input.FCType == enFCType.FC_None && !HasSteplessCapacityControl;
+            getCapacityRegulationList_res.Visible = this.Input.FCType == enFCType.WithoutFC && !HasSteplessCapacityControl;
 
             // 100 % is always offered and is the default.
             GetCapacityRegulationList_Fill(getCapacityRegulationList_res, 100f, ref actind);
             setind = actind;
 
-            if (this.Input.Flags_PreselCapa == false && this.Input.FCType == enFCType.FC_None && this.Input.ModeEER == false && this.Input.ModePAR == false)
+            if (this.Input.Flags_PreselCapa == false && this.Input.FCType == enFCType.WithoutFC && this.Input.ModeEER == false && this.Input.ModePAR == false)
             {
                 // Reduced steps (75/50/25 %) exist only for CSW or CSH6 in standard mode, or for
                 // CSH in standard mode or for BIM users. Logical AND binds before OR here.
-                if ((this.Input.Series == enSeries.CSW || this.Input.Series == enSeries.CSH6) && this.Input.OpMode == enOpMode.std ||
-                        this.Input.Series == enSeries.CSH && (this.Input.OpMode == enOpMode.std || this.Options.UserGroup == enUserGroup.BIM))
+                if ((this.Input.Series == enSeries.CS_CSW || this.Input.Series == enSeries.CS_CSH6) && this.Input.OpMode == enOpMode.HSCS_Standard ||
+                        this.Input.Series == enSeries.CS_CSH && (this.Input.OpMode == enOpMode.HSCS_Standard || this.Options.UserGroup == enUserGroup.BIM))
                 {
                     GetCapacityRegulationList_Fill( getCapacityRegulationList_res, 75f, ref actind);
                     GetCapacityRegulationList_Fill(getCapacityRegulationList_res, 50f, ref actind);
@@ -1495,7 +1495,7 @@ namespace Tordalio
         {
             if (this.Input.ModeEER == true)
             {
-                if (this.Input.UsageType == enUsageType.HeatPump)
+                if (this.Input.UsageType == enUsageType.ChillerWC)
                 {
                     return 800;
                 }
@@ -1518,7 +1518,7 @@ namespace Tordalio
         {
             if (this.Input.ModeEER == true)
             {
-                if (this.Input.UsageType == enUsageType.HeatPump)
+                if (this.Input.UsageType == enUsageType.ChillerWC)
                 {
                     return 3000;
                 }
@@ -1548,14 +1548,14 @@ namespace Tordalio
 
             if (reset == true)
             {
-                if (this.Input.Series == enSeries.CSH2T)
+                if (this.Input.Series == enSeries.CS_CSH2T)
                 {
                     // CSH2T defaults: evaporating 50 °C / 122 °F; other series use 0 °C / 30 °F.
-                    this.GetEdit_Fill(getTemp0Edit_res, equalz: 50, equalf: 122);
+                    this.GetEdit_Fill(getTemp0Edit_res, valueSI: 50, valueIP: 122);
                 }
                 else
                 {
-                    this.GetEdit_Fill(getTemp0Edit_res, equalz: 0, equalf: 30);
+                    this.GetEdit_Fill(getTemp0Edit_res, valueSI: 0, valueIP: 30);
                 }
             }
             else
@@ -1564,7 +1564,7 @@ namespace Tordalio
             }
 
             getTemp0Edit_res.Text = this.Dbl2Str(getTemp0Edit_res.Value, -1, true);
-            getTemp0Edit_res.Unit = Units(enUnits.T_cond);
+            getTemp0Edit_res.Unit = Units(enUnits.T);
             // The chosen value is written back to Input.Temp0, so reading the edit also applies a
             // reset.
             this.Input.Temp0 = getTemp0Edit_res.Value;
@@ -1585,14 +1585,14 @@ namespace Tordalio
 
             if (reset == true)
             {
-                if (this.Input.Series == enSeries.CSH2T)
+                if (this.Input.Series == enSeries.CS_CSH2T)
                 {
                     // CSH2T defaults: condensing 120 °C / 248 °F; otherwise 50 °C / 120 °F.
-                    this.GetEdit_Fill(getTempCondEdit_res, equalz: 120.0, equalf: 248.0);
+                    this.GetEdit_Fill(getTempCondEdit_res, valueSI: 120.0, valueIP: 248.0);
                 }
                 else
                 {
-                    this.GetEdit_Fill(getTempCondEdit_res, equalz: 50.0, equalf: 120.0);
+                    this.GetEdit_Fill(getTempCondEdit_res, valueSI: 50.0, valueIP: 120.0);
                 }
             }
             else
@@ -1601,7 +1601,7 @@ namespace Tordalio
             }
 
             getTempCondEdit_res.Text = this.Dbl2Str(getTempCondEdit_res.Value, -1, true);
-            getTempCondEdit_res.Unit = Units(enUnits.T_cond);
+            getTempCondEdit_res.Unit = Units(enUnits.T);
             // The chosen value is written back to Input.TempCond.
             this.Input.TempCond = getTempCondEdit_res.Value;
             return getTempCondEdit_res;
@@ -1644,10 +1644,10 @@ namespace Tordalio
             getSucTempModeList_res.ErrorText = "";
             getSucTempModeList_res.WarningAutoChange = false;
 
-            this.GetSucTempModeList_Fill(getSucTempModeList_res, enSucTempMode.SuperHeat, ref actind);
+            this.GetSucTempModeList_Fill(getSucTempModeList_res, enSucTempMode.SuctionSuperheat, ref actind);
             setind = actind;
 
-            this.GetSucTempModeList_Fill(getSucTempModeList_res, enSucTempMode.UsefulSuperHeat, ref actind);
+            this.GetSucTempModeList_Fill(getSucTempModeList_res, enSucTempMode.SuctionTemp, ref actind);
 
             // For every refrigerant except R407A the default moves to useful superheat; only R407A
             // keeps superheat as the default.
@@ -1668,7 +1668,7 @@ namespace Tordalio
         {
             // CSH2T uses a higher default discharge gas limit: 140 °C / 284 °F instead of 110 °C /
             // 230 °F.
-            if (this.Input.Series == enSeries.CSH2T)
+            if (this.Input.Series == enSeries.CS_CSH2T)
             {
                 return 140.0;
             }
@@ -1677,7 +1677,7 @@ namespace Tordalio
 
         protected override double GetMaxDischargeGasTempEdit_DefIP()
         {
-            if (this.Input.Series == enSeries.CSH2T)
+            if (this.Input.Series == enSeries.CS_CSH2T)
             {
                 return 284.0;
             }
@@ -1690,14 +1690,14 @@ namespace Tordalio
         /// <param name="i"></param>
         public override enOpMode OpModeFromDLL(int i, string type)
         {
-            enOpMode emop = enOpMode.unknown;
+            enOpMode emop = enOpMode.undefined;
             switch (i)
             {
                 // DLL codes 2 and 3 both map to eco; any other code gives unknown.
-                case 1: emop = enOpMode.std; break;
-                case 2: emop = enOpMode.eco; break;
-                case 3: emop = enOpMode.eco; break;
-                default: emop = enOpMode.unknown; break;
+                case 1: emop = enOpMode.HSCS_Standard; break;
+                case 2: emop = enOpMode.HSCS_ECO; break;
+                case 3: emop = enOpMode.HSCS_ECO; break;
+                default: emop = enOpMode.undefined; break;
             }
             return emop;
         }
@@ -1714,13 +1714,13 @@ namespace Tordalio
             getEconomizerCheck_res.Visible = true;
             // Logical AND binds before OR, so the refrigerant restriction applies only to CSW;
             // every other listed series is always eligible.
-            if (this.Input.Series == enSeries.CSH ||
-                    this.Input.Series == enSeries.CSH6 ||
-                    this.Input.Series == enSeries.CSHP ||
-                    this.Input.Series == enSeries.CSH2T ||
-                    this.Input.Series == enSeries.CSVH ||
-                    this.Input.Series == enSeries.CSVW ||
-                    this.Input.Series == enSeries.CSW &&
+            if (this.Input.Series == enSeries.CS_CSH ||
+                    this.Input.Series == enSeries.CS_CSH6 ||
+                    this.Input.Series == enSeries.CS_CSHP ||
+                    this.Input.Series == enSeries.CS_CSH2T ||
+                    this.Input.Series == enSeries.CS_CSVH ||
+                    this.Input.Series == enSeries.CS_CSVW ||
+                    this.Input.Series == enSeries.CS_CSW &&
                         (this.Input.Refrigerant == enRef.R134a ||
                         this.Input.Refrigerant == enRef.R452A ||
                         this.Input.Refrigerant == enRef.R455A ||
@@ -1741,19 +1741,19 @@ namespace Tordalio
                     getEconomizerCheck_res.Enabled = false;
                 }
                 // Any mode other than eco is normalized to std.
-                if (this.Input.OpMode != enOpMode.eco)
+                if (this.Input.OpMode != enOpMode.HSCS_ECO)
                 {
-                    this.Input.OpMode = enOpMode.std;
+                    this.Input.OpMode = enOpMode.HSCS_Standard;
                 }
             }
             else
             {
                 // Series without economizer support are forced to standard mode.
-                this.Input.OpMode = enOpMode.std;
+                this.Input.OpMode = enOpMode.HSCS_Standard;
                 getEconomizerCheck_res.Enabled = false;
             }
 
-            getEconomizerCheck_res.Value = this.Input.OpMode == enOpMode.eco;
+            getEconomizerCheck_res.Value = this.Input.OpMode == enOpMode.HSCS_ECO;
 
             return getEconomizerCheck_res;
         }
@@ -1767,7 +1767,7 @@ namespace Tordalio
             {
                 getExpandedLimitsCheck_res.Visible = true;
                 //CSW/R134a is not allowed to have expanded limits. Therefore this check has to be disabled.
-                if (Input.Series == enSeries.CSW && Input.Refrigerant == enRef.R134a)
+                if (Input.Series == enSeries.CS_CSW && Input.Refrigerant == enRef.R134a)
                 {
                     getExpandedLimitsCheck_res.Enabled = false;
                     getExpandedLimitsCheck_res.Value = false;
@@ -1811,7 +1811,7 @@ namespace Tordalio
             {
                 // Old types can be included only without preselected capacity and not for the CSVH
                 // or CSVW series.
-                getInclOldCheck_res.Enabled = !this.Input.Flags_PreselCapa && this.Input.Series != enSeries.CSVH && this.Input.Series != enSeries.CSVW;
+                getInclOldCheck_res.Enabled = !this.Input.Flags_PreselCapa && this.Input.Series != enSeries.CS_CSVH && this.Input.Series != enSeries.CS_CSVW;
             }
 
             if (getInclOldCheck_res.Visible && getInclOldCheck_res.Enabled)
@@ -1838,7 +1838,7 @@ namespace Tordalio
         public override string GetLimitsDrawingData_Limitclass(string compr)
         {
             string limitclass = "";
-            if (this.Input.Series == enSeries.CSW)
+            if (this.Input.Series == enSeries.CS_CSW)
             {
                 limitclass = "CSW3";
 
@@ -1851,7 +1851,7 @@ namespace Tordalio
                     }
                 }
             }
-            else if (this.Input.Series == enSeries.CSH6)
+            else if (this.Input.Series == enSeries.CS_CSH6)
             {
                 limitclass = "CSH6";
             }
@@ -1864,19 +1864,19 @@ namespace Tordalio
                 }
                 if (cmprLimitclass == "")
                 {
-                    if (this.Input.Series == enSeries.CSVH)
+                    if (this.Input.Series == enSeries.CS_CSVH)
                     {
                         cmprLimitclass = "CSVH25";
                     }
-                    else if (this.Input.Series == enSeries.CSVW)
+                    else if (this.Input.Series == enSeries.CS_CSVW)
                     {
                         cmprLimitclass = "CSVW24";
                     }
-                    else if (this.Input.Series == enSeries.CSHP)
+                    else if (this.Input.Series == enSeries.CS_CSHP)
                     {
                         cmprLimitclass = "CSHP";
                     }
-                    else if (this.Input.Series == enSeries.CSH2T)
+                    else if (this.Input.Series == enSeries.CS_CSH2T)
                     {
                         cmprLimitclass = "CSH2T";
                     }
@@ -1901,7 +1901,7 @@ namespace Tordalio
         {
             string opmode = "";
 
-            if (this.Input.OpMode == enOpMode.eco)
+            if (this.Input.OpMode == enOpMode.HSCS_ECO)
             {
                 opmode = "ECO";
             }
@@ -1938,7 +1938,7 @@ namespace Tordalio
             string modeIndkind = "";
             if (this.Input.ModeEER == true)
             {
-                if (this.Input.UsageType == enUsageType.HeatPump)
+                if (this.Input.UsageType == enUsageType.ChillerWC)
                 {
                     modeIndkind = "chiller_wc_";
                 }
@@ -1952,29 +1952,29 @@ namespace Tordalio
             // pump, eco with oil cooling gives "schema_cs_chiller_wc_eco_oilc".
             schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "stnd";
 
-            schemaDrawingData_res.AddPoint(enSchemaPoint.LiqInlet, "", 2, 216);
-            schemaDrawingData_res.AddPoint(enSchemaPoint.Outlet, "", 352, 144);
-            schemaDrawingData_res.AddPoint(enSchemaPoint.OilSeperatorIn, "", 352, 80);
-            schemaDrawingData_res.AddPoint(enSchemaPoint.MixingIn, "", 115, 64);
-            schemaDrawingData_res.AddPoint(enSchemaPoint.MotorIn, "", 250, 216);
+            schemaDrawingData_res.AddPoint(enSchemaPoint.note, "", 2, 216);
+            schemaDrawingData_res.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            schemaDrawingData_res.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            schemaDrawingData_res.AddPoint(enSchemaPoint.t5, "", 115, 64);
+            schemaDrawingData_res.AddPoint(enSchemaPoint.t9, "", 250, 216);
 
             if (this.Input.ModeEER == true)
             {
-                schemaDrawingData_res.AddPoint(enSchemaPoint.Evaporator, "", 264, 146);
+                schemaDrawingData_res.AddPoint(enSchemaPoint.t10, "", 264, 146);
             }
             else
             {
-                schemaDrawingData_res.AddPoint(enSchemaPoint.Evaporator, "", 352, 197);
+                schemaDrawingData_res.AddPoint(enSchemaPoint.t10, "", 352, 197);
             }
 
-            if (this.Input.OpMode == enOpMode.eco)    // +Subcooling
+            if (this.Input.OpMode == enOpMode.HSCS_ECO)    // +Subcooling
             {
-                schemaDrawingData_res.AddPoint(enSchemaPoint.CondenserLiquidOut, "", 2, 128);
+                schemaDrawingData_res.AddPoint(enSchemaPoint.t7, "", 2, 128);
 
                 //------------------------------------------------
                 // check if economizer-unit is activated in the CalculationOutput
                 //------------------------------------------------
-                if (this.Input.CoolingMethod == enAdditionalCooling.None)
+                if (this.Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
                 {
                     // With no extra cooling selected, a positive additional-cooling capacity in
                     // the first result switches to the liquid-injection schema.
@@ -1982,75 +1982,75 @@ namespace Tordalio
                     {
                         schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "eco_li";
 
-                        schemaDrawingData_res.AddPoint(enSchemaPoint.LiquidReceiver, "", 140, 210);
-                        schemaDrawingData_res.AddPoint(enSchemaPoint.ECOOut, "", 240, 118);
-                        schemaDrawingData_res.AddPoint(enSchemaPoint.LiqInjectIn, "", 270, 90);
+                        schemaDrawingData_res.AddPoint(enSchemaPoint.t8, "", 140, 210);
+                        schemaDrawingData_res.AddPoint(enSchemaPoint.t21, "", 240, 118);
+                        schemaDrawingData_res.AddPoint(enSchemaPoint.tLI, "", 270, 90);
                     }
                     else
                     {
                         schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "eco";
 
-                        schemaDrawingData_res.AddPoint(enSchemaPoint.LiquidReceiver, "", 140, 210);
-                        schemaDrawingData_res.AddPoint(enSchemaPoint.ECOOut, "", 240, 118);
+                        schemaDrawingData_res.AddPoint(enSchemaPoint.t8, "", 140, 210);
+                        schemaDrawingData_res.AddPoint(enSchemaPoint.t21, "", 240, 118);
                     }
                 }
 
                 //------------------------------------------------
                 // Oil cooler selected?
                 //------------------------------------------------
-                if (this.Input.CoolingMethod == enAdditionalCooling.OilCooling)
+                if (this.Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
                 {
                     schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "eco_oilc";
 
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.LiquidReceiver, "", 140, 210);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t8, "", 140, 210);
 
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.ECOOut, "", 190, 110);
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.Oilcooler, "", 290, 80);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t21, "", 190, 110);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t31, "", 290, 80);
                 }
 
                 // Liquid Injection selected?
-                if (this.Input.CoolingMethod == enAdditionalCooling.LiqInjection)
+                if (this.Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
                 {
                     schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "eco_li";
 
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.LiquidReceiver, "", 140, 210);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t8, "", 140, 210);
 
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.ECOOut, "", 240, 118);
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.LiqInjectIn, "", 270, 90);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t21, "", 240, 118);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.tLI, "", 270, 90);
                 }
             }
             else    // std
             {
-                schemaDrawingData_res.AddPoint(enSchemaPoint.CondenserLiquidOut, "", 2, 128);
+                schemaDrawingData_res.AddPoint(enSchemaPoint.t7, "", 2, 128);
 
                 //------------------------------------------------
                 // check if economizer-unit is activated in the CalculationOutput
                 //------------------------------------------------
-                if (this.Input.CoolingMethod == enAdditionalCooling.None)
+                if (this.Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
                 {
                     if (this.Output != null)
                     {
                         if (this.Output.CalcResList.Count > 0 && this.Output.CalcResList[0].CapacityAddc > 0)
                         {
                             schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "stnd_li";
-                            schemaDrawingData_res.AddPoint(enSchemaPoint.LiqInjectIn, "", 270, 90);
+                            schemaDrawingData_res.AddPoint(enSchemaPoint.tLI, "", 270, 90);
                         }
 
                     }
                 }
 
                 // Oil cooler selected?
-                if (this.Input.CoolingMethod == enAdditionalCooling.OilCooling)
+                if (this.Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
                 {
                     schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "stnd_oilc";
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.Oilcooler, "", 290, 80);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.t31, "", 290, 80);
                 }
 
                 // Liquid Injection selected?
-                if (this.Input.CoolingMethod == enAdditionalCooling.LiqInjection)
+                if (this.Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
                 {
                     schemaDrawingData_res.FileName = "schema_cs_" + modeIndkind + "stnd_li";
-                    schemaDrawingData_res.AddPoint(enSchemaPoint.LiqInjectIn, "", 270, 90);
+                    schemaDrawingData_res.AddPoint(enSchemaPoint.tLI, "", 270, 90);
                 }
             }
 
@@ -2113,7 +2113,7 @@ namespace Tordalio
                 if (en)
                 {
                     // The second mounting icon is disabled for CSHP.
-                    if (Input.Series == enSeries.CSHP)
+                    if (Input.Series == enSeries.CS_CSHP)
                     {
                         en = false;
                     }

@@ -20,19 +20,19 @@ namespace Tordalio
         {
             base.InitInputData();
 
-            Input.ModulID = enModulID.ESCs12_27;
+            Input.ModulID = enModulID.ESC;
             Input.Refrigerant = enRef.R134a;
-            Input.Series = enSeries.ORBIT;
+            Input.Series = enSeries.ESC_ORBIT;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 60;
             Input.Temp0 = 0;
             Input.TempCond = 50;
-            Input.LiqTempMode = enLiqTempMode.DirectEdit;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
-            Input.SucTempMode = enSucTempMode.DirectEdit;
+            Input.SucTempMode = enSucTempMode.SuctionSuperheat;
             Input.TempSuction = 10;
-            Input.FCType = enFCType.Constant;
-            Input.PowerCtrlType = enPowCtrlType.Constant;
+            Input.FCType = enFCType.WithoutFC;
+            Input.PowerCtrlType = enPowCtrlType.None;
         }
 
         public override void Dispose()
@@ -77,21 +77,21 @@ namespace Tordalio
         {
             // Keeps OpMode in step with the subcooler choice; the setter raises OpModeChanged,
             // which in turn forces direct editing of the subcooled liquid temperature.
-            if (Input.SubcMethod == enSubcMethod.withAdditionalSubcooler)
+            if (Input.SubcMethod == enSubcMethod.ECO)
             {
-                Input.OpMode = enOpMode.EconomizerCompressor;
+                Input.OpMode = enOpMode.HSCS_ECO;
             }
             else
             {
-                Input.OpMode = enOpMode.Standard;
+                Input.OpMode = enOpMode.HSCS_Standard;
             }
         }
 
         private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.OpMode == enOpMode.EconomizerCompressor)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
-                Input.LiqTempSubcMode = enLiqTempSubcMode.DirectEdit;
+                Input.LiqTempSubcMode = enLiqTempSubcMode.LiquidSubcSC;
             }
         }
 
@@ -110,8 +110,8 @@ namespace Tordalio
         {
             // Economizer mode and the additional subcooler are only offered for ORBITFIT with
             // ModePAR; any other series change falls back to Standard without subcooler.
-            Input.OpMode = (Input.Series == enSeries.ORBITFIT && Input.ModePAR) ? enOpMode.EconomizerCompressor : enOpMode.Standard;
-            Input.SubcMethod = (Input.Series == enSeries.ORBITFIT && Input.ModePAR) ? enSubcMethod.withAdditionalSubcooler : enSubcMethod.withoutSubcooler;
+            Input.OpMode = (Input.Series == enSeries.ESC_ORBITFIT && Input.ModePAR) ? enOpMode.HSCS_ECO : enOpMode.HSCS_Standard;
+            Input.SubcMethod = (Input.Series == enSeries.ESC_ORBITFIT && Input.ModePAR) ? enSubcMethod.ECO : enSubcMethod.Standard;
             // Dependent lists and edits are rebuilt after OpMode and SubcMethod are set, so they
             // read the new values.
             GetUsageTypeList(true);
@@ -126,9 +126,9 @@ namespace Tordalio
         {
             // Leaving or entering PAR mode always starts from Standard without useful superheat;
             // the subcooler follows the same ORBITFIT and ModePAR rule as a series change.
-            Input.OpMode = enOpMode.Standard;
+            Input.OpMode = enOpMode.HSCS_Standard;
             Input.Flags_UsefulSuperheat = false;
-            Input.SubcMethod = (Input.Series == enSeries.ORBITFIT && Input.ModePAR) ? enSubcMethod.withAdditionalSubcooler : enSubcMethod.withoutSubcooler;
+            Input.SubcMethod = (Input.Series == enSeries.ESC_ORBITFIT && Input.ModePAR) ? enSubcMethod.ECO : enSubcMethod.Standard;
 
 
             if (Input.ModePAR)
@@ -155,7 +155,7 @@ namespace Tordalio
             // EER handler stays.
             if (Input.ModePAR && !Input.ModeEER)
             {
-                Input.CalcMethod = enCalcMethod.HeatingCapacity;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             // Runs last so the operating-point matrix sees the final mode, counts and method.
             GetOpPointsMatrix(true);
@@ -171,10 +171,10 @@ namespace Tordalio
             // to heating capacity when EER is cleared.
             if (Input.ModeEER)
             {
-                Input.CalcMethod = enCalcMethod.TempSCPGUIReverse;
+                Input.CalcMethod = enCalcMethod.ESEER;
             }
             else {
-                Input.CalcMethod = enCalcMethod.HeatingCapacity;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             GetOpPointsMatrix(true);
         }
@@ -186,13 +186,13 @@ namespace Tordalio
 
         public CalculationESC(UserData user = null, TelemetryClient telemetryClient = null) : base(user)
         {
-            Input.ModulID = enModulID.ESCs12_27;
+            Input.ModulID = enModulID.ESC;
             this.telemetryClient = telemetryClient;
         }
 
         public override enModulID InheritedModule
         {
-            get { return enModulID.ESCs12_27; }
+            get { return enModulID.ESC; }
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Tordalio
             }
             // Presets and user history are written whether the calculation succeeded or not.
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.PRINT);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
             // show result or error
             //***********************
@@ -257,11 +257,11 @@ namespace Tordalio
                 {
                     OpPointResult opr = new OpPointResult();
                     opr.CRStepNo = 1;
-                    if (Input.FCType != enFCType.Constant)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
                         // With a frequency converter the step label shows the calculated
                         // frequency; otherwise it shows the capacity regulation as a percentage.
-                        opr.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Frequency, true);
+                        opr.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Hz, true);
                     }
                     else
                     {
@@ -300,7 +300,7 @@ namespace Tordalio
                     GetMotorData(opr);
                     // These series join type and motor code with an underscore, all others with a
                     // hyphen.
-                    if (Input.Series == enSeries.ORBIT || Input.Series == enSeries.ORBITBOR || Input.Series == enSeries.ORBITFIT || Input.Series == enSeries.ORBITPlus || Input.Series == enSeries.BOREAL)
+                    if (Input.Series == enSeries.ESC_ORBIT || Input.Series == enSeries.ESC_ORBITBoreal || Input.Series == enSeries.ESC_ORBITFIT || Input.Series == enSeries.ESC_ORBITPlus || Input.Series == enSeries.ESC_ORBITPRO)
                     {
                         opr.ComprTypeMC = opr.ComprType + "_" + opr.MotorCode;
                     }
@@ -308,7 +308,7 @@ namespace Tordalio
                     {
                         opr.ComprTypeMC = opr.ComprType + "-" + opr.MotorCode;
                     }
-                    opr.ComprTypeInt = Converter.InternalComprName(opr.ComprType, enModulID.ESCs12_27, Input.Refrigerant);
+                    opr.ComprTypeInt = Converter.InternalComprName(opr.ComprType, enModulID.ESC, Input.Refrigerant);
                     // Only the first output set writes the internal type back to Input; the error
                     // branch uses Input.ComprType to find neighbouring types.
                     Input.ComprType = opr.ComprTypeInt;
@@ -331,9 +331,9 @@ namespace Tordalio
                 {
                     OpPointResult opr = new OpPointResult();
                     opr.CRStepNo = 1;
-                    if (Input.FCType != enFCType.Constant)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
-                        opr.CRStep = ResDbl(velvoraDesign.Outputs2.Output_FCF, enUnits.Frequency, true);
+                        opr.CRStep = ResDbl(velvoraDesign.Outputs2.Output_FCF, enUnits.Hz, true);
                     }
                     else
                     {
@@ -368,7 +368,7 @@ namespace Tordalio
                     opr.CapacityMin = velvoraDesign.Outputs2.Output_Qmin;
                     opr.CapacityMax = velvoraDesign.Outputs2.Output_Qmax;
                     GetMotorData(opr);
-                    if (Input.Series == enSeries.ORBIT || Input.Series == enSeries.ORBITBOR || Input.Series == enSeries.ORBITFIT || Input.Series == enSeries.ORBITPlus || Input.Series == enSeries.BOREAL)
+                    if (Input.Series == enSeries.ESC_ORBIT || Input.Series == enSeries.ESC_ORBITBoreal || Input.Series == enSeries.ESC_ORBITFIT || Input.Series == enSeries.ESC_ORBITPlus || Input.Series == enSeries.ESC_ORBITPRO)
                     {
                         opr.ComprTypeMC = opr.ComprType + "_" + opr.MotorCode;
                     }
@@ -376,7 +376,7 @@ namespace Tordalio
                     {
                         opr.ComprTypeMC = opr.ComprType + "-" + opr.MotorCode;
                     }
-                    opr.ComprTypeInt = Converter.InternalComprName(opr.ComprType, enModulID.ESCs12_27, Input.Refrigerant);
+                    opr.ComprTypeInt = Converter.InternalComprName(opr.ComprType, enModulID.ESC, Input.Refrigerant);
 
                     // Both hint sets are carried on each row, so the second row shows the same
                     // hints as the first.
@@ -486,11 +486,11 @@ namespace Tordalio
             {
                 if (velvoraDesign.Outputs1.Output_T.Trim() != "")
                 {
-                    if (Input.FCType != enFCType.Constant)
+                    if (Input.FCType != enFCType.WithoutFC)
                     {
                         // The step label here uses the requested motor frequency from Input, not
                         // the calculated one used in CalculateSingle.
-                        opr.CRStep = ResDbl(Input.FCMotorFrequence, enUnits.Frequency, true);
+                        opr.CRStep = ResDbl(Input.FCMotorFrequence, enUnits.Hz, true);
                     }
                     else
                     {
@@ -532,7 +532,7 @@ namespace Tordalio
             {
                 if (Input.Flags_IPUnits)
                 {
-                    if (Input.Series == enSeries.ORBIT || Input.Series == enSeries.ORBITFIT || Input.Series == enSeries.ORBITBOR || Input.Series == enSeries.ORBITPlus)
+                    if (Input.Series == enSeries.ESC_ORBIT || Input.Series == enSeries.ESC_ORBITFIT || Input.Series == enSeries.ESC_ORBITBoreal || Input.Series == enSeries.ESC_ORBITPlus)
                     {
                         gn.Add(DataBase.Token("FESC_NormUSorb", Options.Lang));
                     }
@@ -549,7 +549,7 @@ namespace Tordalio
                     {
                         gn.Add(DataBase.Token("FESC_Norm407C1", Options.Lang));
                     }
-                    else if (Input.Series == enSeries.ORBIT || Input.Series == enSeries.ORBITFIT || Input.Series == enSeries.ORBITBOR || Input.Series == enSeries.ORBITPlus)
+                    else if (Input.Series == enSeries.ESC_ORBIT || Input.Series == enSeries.ESC_ORBITFIT || Input.Series == enSeries.ESC_ORBITBoreal || Input.Series == enSeries.ESC_ORBITPlus)
                     {
                         gn.Add(DataBase.Token("FESC_NormENorb", Options.Lang));
                     }
@@ -573,19 +573,19 @@ namespace Tordalio
             GetPresetList_Fill("BEZTEMP");
             // Evaporating and condensing temperatures are only stored outside component selection
             // and outside PAR and EER modes.
-            if (Input.CurrTabView != enTabView.ComponentSelection && !Input.ModePAR && !Input.ModeEER)
+            if (Input.CurrTabView != enTabView.TAB && !Input.ModePAR && !Input.ModeEER)
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPC");
             }
             GetPresetList_Fill("TEMPL");
             GetPresetList_Fill("TEMPS");
-            if (Input.Series == enSeries.ORBITFIT)
+            if (Input.Series == enSeries.ESC_ORBITFIT)
             {
                 GetPresetList_Fill("OPMODE");
             }
             GetPresetList_Fill("PWRSUPL");
-            if (Input.FCType != enFCType.Constant && Input.CurrTabView == enTabView.ComponentSelection)
+            if (Input.FCType != enFCType.WithoutFC && Input.CurrTabView == enTabView.TAB)
             {
                 GetPresetList_Fill("FU");
             }
@@ -622,7 +622,7 @@ namespace Tordalio
             }
             GetResultMatrix_Row("GLOB_LAufn", "", false);
             GetResultMatrix_Row("GLOB_Strom", "", false);
-            if (this.Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.Constant)
+            if (this.Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("GLOB_cosPhi", "", false);
             }
@@ -640,22 +640,22 @@ namespace Tordalio
             GetResultMatrix_Row("GLOB_LZN", "", false);
             // Economizer mode splits mass flow into two rows and replaces the plain mass-flow row
             // further down.
-            if (Input.OpMode == enOpMode.EconomizerCompressor)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
                 GetResultMatrix_Row("GLOB_MassN", "", false);
                 GetResultMatrix_Row("GLOB_MassH", "", false);
             }
-            if (Input.FCType != enFCType.Constant)
+            if (Input.FCType != enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("FLH_LAufnMin", "", false);
                 GetResultMatrix_Row("FLH_LAufnMax", "", false);
             }
-            if (Input.Series == enSeries.ORBITFIT)
+            if (Input.Series == enSeries.ESC_ORBITFIT)
             {
                 GetResultMatrix_Row("GLOB_Betr", "", false);
             }
 
-            if (Input.OpMode == enOpMode.EconomizerCompressor)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
                 GetResultMatrix_Row("HSOS_TLsc", "", false);
                 GetResultMatrix_Row("HSOS_ECOMass", "", false);
@@ -679,10 +679,10 @@ namespace Tordalio
             // Precedence matters here: && binds before ||, so Constant is always visible,
             // CRTempIncr only when the series is not ORBITBOR, ES or ELH, and with ModePAR set
             // nothing is visible at all, not even Constant.
-            return (pctype == enPowCtrlType.Constant || pctype == enPowCtrlType.CRTempIncr
-                    && Input.Series != enSeries.ORBITBOR
-                    && Input.Series != enSeries.ES
-                    && Input.Series != enSeries.ELH)
+            return (pctype == enPowCtrlType.None || pctype == enPowCtrlType.FIExternal
+                    && Input.Series != enSeries.ESC_ORBITBoreal
+                    && Input.Series != enSeries.ESC_ESSerie
+                    && Input.Series != enSeries.ESC_ELH)
                     && Input.ModePAR == false;
         }
 
@@ -695,7 +695,7 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            GetMethodList_Fill(res, enMethod.Direct, ref index);
+            GetMethodList_Fill(res, enMethod.cooling, ref index);
 
             defaultIndex = index;
 
@@ -760,13 +760,13 @@ namespace Tordalio
             if (Input.Refrigerant == enRef.R22 || Input.Refrigerant == enRef.R407C || Input.Refrigerant == enRef.R404A)
             {
                 if (Input.ModeEER == false && Input.ModePAR == false)
-                    GetSeriesList_Fill(res, enSeries.ELH, ref index);
+                    GetSeriesList_Fill(res, enSeries.ESC_ELH, ref index);
             }
             if (Input.Refrigerant == enRef.R22 || Input.Refrigerant == enRef.R407A || Input.Refrigerant == enRef.R407F || Input.Refrigerant == enRef.R407C || Input.Refrigerant == enRef.R404A)
             {
                 if (Input.ModeEER == false && Input.ModePAR == false)
                 {
-                    GetSeriesList_Fill(res, enSeries.ES, ref index);
+                    GetSeriesList_Fill(res, enSeries.ESC_ESSerie, ref index);
                     // ES wins as default over ELH, but a later series block for the same
                     // refrigerant would override it.
                     defaultIndex = index;       // Serie ES is prefered:  BUG MP10192 + MP10857
@@ -774,27 +774,27 @@ namespace Tordalio
             }
             if (Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R513A || Input.Refrigerant == enRef.R448A || Input.Refrigerant == enRef.R449A)
             {
-                GetSeriesList_Fill(res, enSeries.ORBIT, ref index);
+                GetSeriesList_Fill(res, enSeries.ESC_ORBIT, ref index);
                 // ORBIT is the default for R134a; for R513A, R448A and R449A the next line moves
                 // the default to ORBITPlus.
                 defaultIndex = index;
-                GetSeriesList_Fill(res, enSeries.ORBITPlus, ref index);
+                GetSeriesList_Fill(res, enSeries.ESC_ORBITPlus, ref index);
                 if (Input.Refrigerant != enRef.R134a)
                 {
                     defaultIndex = index;
                 }
-                GetSeriesList_Fill(res, enSeries.ORBITFIT, ref index);
+                GetSeriesList_Fill(res, enSeries.ESC_ORBITFIT, ref index);
             }
             if (Input.Refrigerant == enRef.R452A)
             {
-                GetSeriesList_Fill(res, enSeries.BOREAL, ref index);
+                GetSeriesList_Fill(res, enSeries.ESC_ORBITPRO, ref index);
                 defaultIndex = index;       
             }
             if (Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R448A)
             {
                 // ORBITBOR is added without updating the default, so it is never chosen
                 // automatically.
-                GetSeriesList_Fill(res, enSeries.ORBITBOR, ref index);       
+                GetSeriesList_Fill(res, enSeries.ESC_ORBITBoreal, ref index);       
             }
             if (res.NewItemIndex < 0)
             {
@@ -833,9 +833,9 @@ namespace Tordalio
 
         protected override bool GetComprList_OilMarker(string type = "")
         {
-            if (Input.Series == enSeries.ES && Options.CountryGroup != enCountryGroup.US)
+            if (Input.Series == enSeries.ESC_ESSerie && Options.CountryGroup != enCountryGroup.US)
                 return true;
-            if (Input.Series == enSeries.ELH)
+            if (Input.Series == enSeries.ESC_ELH)
                 return true;
             return false;
         }
@@ -850,27 +850,27 @@ namespace Tordalio
             string series = "";
             switch (Input.Series)
             {
-                case enSeries.ES:
+                case enSeries.ESC_ESSerie:
                     series = @" and series like 'ES' ";
                     break;
-                case enSeries.ORBIT:
+                case enSeries.ESC_ORBIT:
                     series = @" and series like 'ORBIT' ";
                     break;
-                case enSeries.ORBITBOR:
+                case enSeries.ESC_ORBITBoreal:
                     series = @" and series like 'ORBITBOR' ";
                     break;
-                case enSeries.ELH:
+                case enSeries.ESC_ELH:
                     series = @" and series like 'ELH' ";
                     break;
-                case enSeries.ORBITFIT:
+                case enSeries.ESC_ORBITFIT:
                     series = @" and series like 'ORBITFIT' ";
                     break;
-                case enSeries.ORBITPlus:
+                case enSeries.ESC_ORBITPlus:
                     series = @" and series like 'ORBITPlus' ";
                     break;
                 // BOREAL adds no series condition, so every series that matches the other filters
                 // is listed.
-                case enSeries.BOREAL:
+                case enSeries.ESC_ORBITPRO:
                     break;
             }
             string comprkind = "";
@@ -976,16 +976,16 @@ namespace Tordalio
             switch (sr)
             {
                 case "ES":
-                    series = enSeries.ES;
+                    series = enSeries.ESC_ESSerie;
                     break;
                 case "ORBIT":
-                    series = enSeries.ORBIT;
+                    series = enSeries.ESC_ORBIT;
                     break;
                 case "ORBITBOR":
-                    series = enSeries.ORBITBOR;
+                    series = enSeries.ESC_ORBITBoreal;
                     break;
                 case "ELH":
-                    series = enSeries.ELH;
+                    series = enSeries.ESC_ELH;
                     break;
             }
             return series;
@@ -1018,14 +1018,14 @@ namespace Tordalio
             // && binds before ||, so ORBIT qualifies with any refrigerant while ORBITBOR qualifies
             // only when the refrigerant is not R448A; CRTempIncr power control then rules out
             // both.
-            return (Input.Series == enSeries.ORBIT || Input.Series == enSeries.ORBITBOR && Input.Refrigerant != enRef.R448A)
-                    && !(Input.PowerCtrlType == enPowCtrlType.CRTempIncr);
+            return (Input.Series == enSeries.ESC_ORBIT || Input.Series == enSeries.ESC_ORBITBoreal && Input.Refrigerant != enRef.R448A)
+                    && !(Input.PowerCtrlType == enPowCtrlType.FIExternal);
         }
 
         public override bool HasPowerFreqList_60Hz()
         {
             // True unless the series is BITZERBLUE or the pair ORBITBOR with R448A is chosen.
-            return (Input.Series != enSeries.BITZERBLUE && (Input.Refrigerant != enRef.R448A || Input.Series != enSeries.ORBITBOR ));
+            return (Input.Series != enSeries.ESC_BLUE && (Input.Refrigerant != enRef.R448A || Input.Series != enSeries.ESC_ORBITBoreal ));
         }
 
         /// <summary>
@@ -1081,7 +1081,7 @@ namespace Tordalio
             }
 
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.Temperature);
+            res.Unit = Units(enUnits.T);
 
             // write back
             Input.Temp0 = res.Value;
@@ -1096,9 +1096,9 @@ namespace Tordalio
             // value of its own.
             return new CheckResult()
             {
-                Visible = Input.Series == enSeries.ORBITFIT && !Input.ModePAR && !Input.ModeEER,
+                Visible = Input.Series == enSeries.ESC_ORBITFIT && !Input.ModePAR && !Input.ModeEER,
                 Enabled = true, // tordalio-sscp-747
-                Value = Input.OpMode == enOpMode.EconomizerCompressor
+                Value = Input.OpMode == enOpMode.HSCS_ECO
             };
         }
 
@@ -1119,7 +1119,7 @@ namespace Tordalio
                 res.Value = Input.TempCond;
             }
             res.Text = Dbl2Str(res.Value);
-            res.Unit = Units(enUnits.Temperature);
+            res.Unit = Units(enUnits.T);
 
             // write back
             Input.TempCond = res.Value;
@@ -1162,9 +1162,9 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            GetSucTempModeList_Fill(res, enSucTempMode.DirectEdit, ref index);
+            GetSucTempModeList_Fill(res, enSucTempMode.SuctionSuperheat, ref index);
             defaultIndex = index;
-            GetSucTempModeList_Fill(res, enSucTempMode.SuperheatEdit, ref index);
+            GetSucTempModeList_Fill(res, enSucTempMode.SuctionTemp, ref index);
             // Superheat entry is the default for every refrigerant but R410A, which keeps direct
             // entry.
             if (Input.Refrigerant != enRef.R410A)
@@ -1190,12 +1190,12 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            GetSubcMethodList_Fill(res, enSubcMethod.withoutSubcooler, ref index);
+            GetSubcMethodList_Fill(res, enSubcMethod.Standard, ref index);
             defaultIndex = index;
             // The additional subcooler is only offered for ORBITFIT.
-            if (Input.Series == enSeries.ORBITFIT)
+            if (Input.Series == enSeries.ESC_ORBITFIT)
             {
-                GetSubcMethodList_Fill(res, enSubcMethod.withAdditionalSubcooler, ref index);
+                GetSubcMethodList_Fill(res, enSubcMethod.ECO, ref index);
             }
 
             if (res.NewItemIndex < 0)
@@ -1216,15 +1216,15 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
 
-            GetUsageTypeList_Fill(res, enUsageType.Full, ref index);
-            if (Input.Series == enSeries.ORBITBOR)
+            GetUsageTypeList_Fill(res, enUsageType.ChillerWC, ref index);
+            if (Input.Series == enSeries.ESC_ORBITBoreal)
             {
                 defaultIndex = index;
             }
 
-            GetUsageTypeList_Fill(res, enUsageType.Limited, ref index);
+            GetUsageTypeList_Fill(res, enUsageType.ChillerAC, ref index);
             // Default is Limited for every series except ORBITBOR, which defaults to Full.
-            if (Input.Series != enSeries.ORBITBOR)
+            if (Input.Series != enSeries.ESC_ORBITBoreal)
             {
                 defaultIndex = index;
             }
@@ -1245,25 +1245,25 @@ namespace Tordalio
 
         public override enOpMode OpModeFromDLL(int i, string type) // 130665
         {
-            enOpMode op = enOpMode.Undefined;
+            enOpMode op = enOpMode.undefined;
             // Codes 2 and 3 both mean the economizer compressor; anything outside 1 to 4 is
             // Undefined.
             switch (i)
             {
                 case 1:
-                    op = enOpMode.Standard;
+                    op = enOpMode.HSCS_Standard;
                     break;
                 case 2:
-                    op = enOpMode.EconomizerCompressor;
+                    op = enOpMode.HSCS_ECO;
                     break;
                 case 3:
-                    op = enOpMode.EconomizerCompressor;
+                    op = enOpMode.HSCS_ECO;
                     break;
                 case 4:
-                    op = enOpMode.EconomizerFlashTank;
+                    op = enOpMode.HSCS_FU;
                     break;
                 default:
-                    op = enOpMode.Undefined;
+                    op = enOpMode.undefined;
                     break;
             }
             return op;
@@ -1291,19 +1291,19 @@ namespace Tordalio
             {
                 switch (Input.Series)
                 {
-                    case enSeries.ES:
+                    case enSeries.ESC_ESSerie:
                         limitclass = "ESH";
                         break;
-                    case enSeries.ORBIT:
+                    case enSeries.ESC_ORBIT:
                         limitclass = "ORBIT_GSD";
                         break;
-                    case enSeries.ORBITPlus:
+                    case enSeries.ESC_ORBITPlus:
                         limitclass = "ORBIT_GSU";
                         break;
-                    case enSeries.ORBITFIT:
+                    case enSeries.ESC_ORBITFIT:
                         limitclass = "ORBIT_GED";
                         break;
-                    case enSeries.ORBITBOR:
+                    case enSeries.ESC_ORBITBoreal:
                         limitclass = "BOREAL_GSD8";
                         break;
                 }
@@ -1315,9 +1315,9 @@ namespace Tordalio
         {
             // Mode key for the limit drawing, e.g. economizer with CRTempIncr gives "ECOFU".
             string opmode = "STD";
-            if (Input.OpMode == enOpMode.EconomizerCompressor)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
                 opmode = "ECO";
-            if (Input.PowerCtrlType == enPowCtrlType.CRTempIncr)
+            if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
                 opmode += "FU";
             return opmode;
         }
@@ -1327,29 +1327,29 @@ namespace Tordalio
             SchemaDrawingDataResult sdd = new SchemaDrawingDataResult();
             sdd.FileName = "schema_es_stnd";
 
-            sdd.AddPoint(enSchemaPoint.T5LEC, "", 2, 216);// also C1 
-            sdd.AddPoint(enSchemaPoint.T2L, "", 352, 144);
-            sdd.AddPoint(enSchemaPoint.T3L, "", 352, 80);
-            sdd.AddPoint(enSchemaPoint.T4L, "", 115, 64);
-            sdd.AddPoint(enSchemaPoint.T1L, "", 250, 216); // also C3
-            sdd.AddPoint(enSchemaPoint.T1, "", 352, 197);
+            sdd.AddPoint(enSchemaPoint.note, "", 2, 216);// also C1 
+            sdd.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            sdd.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            sdd.AddPoint(enSchemaPoint.t5, "", 115, 64);
+            sdd.AddPoint(enSchemaPoint.t9, "", 250, 216); // also C3
+            sdd.AddPoint(enSchemaPoint.t10, "", 352, 197);
             // Economizer mode switches to the economizer schema and adds the economizer points.
-            if (Input.OpMode == enOpMode.EconomizerCompressor)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
                 sdd.FileName = "schema_es_eco";
 
-                sdd.AddPoint(enSchemaPoint.T6, "", 135, 205);
-                sdd.AddPoint(enSchemaPoint.T7, "", 190, 110);
-                if (Input.CalcMethod == enCalcMethod.TempSCPGUIReverse && Input.Series == enSeries.ORBITFIT)
+                sdd.AddPoint(enSchemaPoint.t8, "", 135, 205);
+                sdd.AddPoint(enSchemaPoint.t21, "", 190, 110);
+                if (Input.CalcMethod == enCalcMethod.ESEER && Input.Series == enSeries.ESC_ORBITFIT)
                 {
-                    sdd.AddPoint(enSchemaPoint.T5LC1, "", 2, 128);
+                    sdd.AddPoint(enSchemaPoint.t7, "", 2, 128);
                 }
             }
             else  
             {
                 // In standard mode ORBITFIT leaves out this point, which every other series shows.
-                if(Input.Series != enSeries.ORBITFIT)
-                sdd.AddPoint(enSchemaPoint.T5LC1, "", 2, 128);
+                if(Input.Series != enSeries.ESC_ORBITFIT)
+                sdd.AddPoint(enSchemaPoint.t7, "", 2, 128);
             }
 
             return sdd;
@@ -1361,13 +1361,13 @@ namespace Tordalio
             // and the ECO temperature, which is calculated by BBL.VELVORA referring to the selected temperature difference
             string schema7 = "";
 
-            if (Input.CalcMethod == enCalcMethod.TempSCPGUIReverse && Input.Series == enSeries.ORBITFIT)
+            if (Input.CalcMethod == enCalcMethod.ESEER && Input.Series == enSeries.ESC_ORBITFIT)
             {
                 if (this.Output != null && this.Output.CalcResList != null && this.Output.CalcResList.Count > 0)
                 {
                     // Uses the condensing temperature of the first result row minus the liquid
                     // temperature, e.g. 50 - 40 = 10 K.
-                    schema7 = this.GetSchemaDrawing_Temp(0, (((OpPointResult)this.Output.CalcResList[0]).TempCond - Input.TempLiquid), enUnits.Temperature);
+                    schema7 = this.GetSchemaDrawing_Temp(0, (((OpPointResult)this.Output.CalcResList[0]).TempCond - Input.TempLiquid), enUnits.T);
                 }
             }
             else
@@ -1380,13 +1380,13 @@ namespace Tordalio
         public override string GetSchemaDrawing_T21()
         {
             string schema21 = "";
-            if (Input.Series == enSeries.ORBITFIT) // BUG 160574 T21 visible with ORBITFIT only 
+            if (Input.Series == enSeries.ESC_ORBITFIT) // BUG 160574 T21 visible with ORBITFIT only 
             {
                 if (this.Output != null && this.Output.CalcResList != null && this.Output.CalcResList.Count > 0)
                 {
                     foreach (OpPointResult opr in Output.CalcResList)
                     {
-                        if (Input.CalcMethod == enCalcMethod.TempSCPGUIReverse)
+                        if (Input.CalcMethod == enCalcMethod.ESEER)
                         {
                             // In reverse mode only the row with step, circuit and compressor
                             // number all zero is used; rows from CalculateSingle are numbered 1,
@@ -1398,7 +1398,7 @@ namespace Tordalio
                                 if (opr.TempECO > (-273))
                                 {
                                     double temp = opr.TempECO;
-                                    schema21 = this.GetSchemaDrawing_Temp(0, temp, enUnits.Temperature);
+                                    schema21 = this.GetSchemaDrawing_Temp(0, temp, enUnits.T);
                                 }
                                 break;
                             }
@@ -1408,7 +1408,7 @@ namespace Tordalio
                             if (opr.TempECO > (-273))
                             {
                                 double temp = opr.TempECO;
-                                schema21 = this.GetSchemaDrawing_Temp(0, temp, enUnits.Temperature);
+                                schema21 = this.GetSchemaDrawing_Temp(0, temp, enUnits.T);
                             }
                             break;
                         }

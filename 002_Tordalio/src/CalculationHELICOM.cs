@@ -20,23 +20,23 @@ namespace Tordalio
 
 			// variations
 			this.Input.ModulID = Tordalio.enModulID.HELICOM;
-			this.Input.Refrigerant = Tordalio.enRef.R134A;
-			this.Input.BaseTemp = Tordalio.enBaseTemp.RCC;
+			this.Input.Refrigerant = Tordalio.enRef.R134a;
+			this.Input.BaseTemp = Tordalio.enBaseTemp.DewPoint;
 			this.Input.Flags_PreselCapa = false;
 			this.Input.Capacity = 300.0;
 			this.Input.ComprType = "";
 			this.Input.ComprTypeTxt = "";
 			this.Input.Temp0 = 0.0;
 			this.Input.TempCond = 50.0;
-			this.Input.LiqTempMode = Tordalio.enLiqTempMode.SubcOperation;
+			this.Input.LiqTempMode = Tordalio.enLiqTempMode.LiquidSubcooling;
 			this.Input.TempLiquid = 0.0;
-			this.Input.SucTempMode = Tordalio.enSucTempMode.Superheat;
+			this.Input.SucTempMode = Tordalio.enSucTempMode.SuctionSuperheat;
 			this.Input.TempSuction = 10.0;
 			this.Input.TempUsefSuperh = 0.0;
 			this.Input.MotorID = 100;
-			this.Input.FCType = Tordalio.enFCType.Mechanic;
-			this.Input.Series = Tordalio.enSeries.HELICOM;
-			this.Input.OpMode = Tordalio.enOpMode.STD;
+			this.Input.FCType = Tordalio.enFCType.WithoutFC;
+			this.Input.Series = Tordalio.enSeries.HELICOM_HC;
+			this.Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
 		}
 
 		/// <summary>
@@ -108,13 +108,13 @@ namespace Tordalio
 		/// </summary>
 		private void Input_SubcMethodChanged(object sender, EventArgs e)
 		{
-			if (this.Input.SubcMethod == Tordalio.enSubcMethod.Subcooling)
+			if (this.Input.SubcMethod == Tordalio.enSubcMethod.ECO)
 			{
-				this.Input.OpMode = Tordalio.enOpMode.ECO;
+				this.Input.OpMode = Tordalio.enOpMode.HSCS_ECO;
 			}
 			else
 			{
-				this.Input.OpMode = Tordalio.enOpMode.STD;
+				this.Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
 			}
 
 		}
@@ -135,8 +135,8 @@ namespace Tordalio
 		/// </summary>
 		private void Input_ModePARChanged(object sender, EventArgs e)
 		{
-			this.Input.OpMode = Tordalio.enOpMode.STD;
-			this.Input.SubcMethod = Tordalio.enSubcMethod.Superheat;
+			this.Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
+			this.Input.SubcMethod = Tordalio.enSubcMethod.Standard;
 
 			this.Input.SetNumbOfCompr(1, 1);
 			this.Input.SetNumbOfCompr(2, 0);
@@ -157,7 +157,7 @@ namespace Tordalio
 			// PAR without EER forces the technical calculation method.
 			if (this.Input.ModePAR == true && this.Input.ModeEER == false)
 			{
-				this.Input.CalcMethod = Tordalio.enCalcMethod.Technical;
+				this.Input.CalcMethod = Tordalio.enCalcMethod.Points1;
 			}
 
 			GetOpPointsMatrix(true);
@@ -165,8 +165,8 @@ namespace Tordalio
 
 		private void Input_ModeEERChanged(object sender, EventArgs e)
 		{
-			this.Input.OpMode = Tordalio.enOpMode.STD;
-			this.Input.SubcMethod = Tordalio.enSubcMethod.Superheat;
+			this.Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
+			this.Input.SubcMethod = Tordalio.enSubcMethod.Standard;
 
 			GetCapacityEdit(true);
 			GetSubcMethodList(true);
@@ -185,16 +185,16 @@ namespace Tordalio
 			{
 				if (Options.UnitSystem == Tordalio.enUnitSystem.IP)
 				{
-					Input.CalcMethod = Tordalio.enCalcMethod.EERIP;
+					Input.CalcMethod = Tordalio.enCalcMethod.IPLV;
 				}
 				else
 				{
-					Input.CalcMethod = Tordalio.enCalcMethod.EERSI;
+					Input.CalcMethod = Tordalio.enCalcMethod.ESEER;
 				}
 			}
 			else
 			{
-				this.Input.CalcMethod = Tordalio.enCalcMethod.Technical;
+				this.Input.CalcMethod = Tordalio.enCalcMethod.Points1;
 			}
 
 			GetOpPointsMatrix(true);
@@ -221,9 +221,9 @@ namespace Tordalio
 		private void Input_SeriesChanged(object sender, EventArgs e)
 		{
 			GetExpandedLimitsCheck(true);
-			if ((Input.Series != Tordalio.enSeries.CSVH) && (Input.Series != Tordalio.enSeries.CSVW))
+			if ((Input.Series != Tordalio.enSeries.CS_CSVH) && (Input.Series != Tordalio.enSeries.CS_CSVW))
 			{
-				this.Input.FCType = Tordalio.enFCType.Mechanic;
+				this.Input.FCType = Tordalio.enFCType.WithoutFC;
 				this.Input.FCMaxVoltage = 0;
 				this.Input.FCMotorFrequence = 0;
 				this.Input.FCPowerFrequence = 0;
@@ -243,15 +243,15 @@ namespace Tordalio
 		/// </summary>
 		private void Input_OpModeChanged(object sender, EventArgs e)
 		{
-			if (this.Input.OpMode == Tordalio.enOpMode.ECO)
+			if (this.Input.OpMode == Tordalio.enOpMode.HSCS_ECO)
 			{
-				Input.LiqTempSubcMode = Tordalio.enLiqTempSubcMode.Subcooling;
-				Input.SubcMethod = Tordalio.enSubcMethod.Subcooling;
+				Input.LiqTempSubcMode = Tordalio.enLiqTempSubcMode.LiquidSubcSC;
+				Input.SubcMethod = Tordalio.enSubcMethod.ECO;
 			}
 			else
 			{
-				Input.OpMode = Tordalio.enOpMode.STD;
-				Input.SubcMethod = Tordalio.enSubcMethod.Superheat;
+				Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
+				Input.SubcMethod = Tordalio.enSubcMethod.Standard;
 			}
 		}
 		private void Input_Flags_UsefulSuperheatChanged(object sender, EventArgs e)
@@ -263,7 +263,7 @@ namespace Tordalio
 		/// </summary>
 		private void Input_RefrigerantChanged(object sender, EventArgs e)
 		{
-			if ((Input.Series == Tordalio.enSeries.CSHP) && (Input.Refrigerant == Tordalio.enRef.Propane))
+			if ((Input.Series == Tordalio.enSeries.CS_CSHP) && (Input.Refrigerant == Tordalio.enRef.R290))
 			{
 				// special default temp for HPP
 				this.Input.TempSuction = Options.UnitSystem == Tordalio.enUnitSystem.IP ? 36 : 20;
@@ -286,7 +286,7 @@ namespace Tordalio
 		/// </summary>
 		private void input_LiqTempModeChanged(object sender, EventArgs e)
 		{
-			if (this.Input.LiqTempMode == Tordalio.enLiqTempMode.SubcOperation)
+			if (this.Input.LiqTempMode == Tordalio.enLiqTempMode.LiquidSubcooling)
 			{
 				this.Input.TempLiquid = 0;
 			}
@@ -341,7 +341,7 @@ namespace Tordalio
 					telemetryClient?.TrackEvent("CalculationHELICOM.CalculateSingle.PlatformApi-OK");
 					MapApiOutputToResult(apiOutput);
 					GetPresetList();
-					WriteUserHistory(enLoggingEvents.ShowResults);
+					WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 					GetResultMatrix();
 				}
 				catch (Exception ex)
@@ -417,7 +417,7 @@ namespace Tordalio
 				{
 					if ((Input.Flags_IPUnits == false))
 					{
-						if (Input.OpMode == Tordalio.enOpMode.STD)
+						if (Input.OpMode == Tordalio.enOpMode.HSCS_Standard)
 						{
 							result.Add(DataBase.Token("FCS_Norm1SI", Options.Lang));
 						}
@@ -428,7 +428,7 @@ namespace Tordalio
 					}
 					else
 					{
-						if (Input.OpMode == Tordalio.enOpMode.STD)
+						if (Input.OpMode == Tordalio.enOpMode.HSCS_Standard)
 						{
 							result.Add(DataBase.Token("FESC_NormUSorb", Options.Lang));
 						}
@@ -460,12 +460,12 @@ namespace Tordalio
 
 			// Temperature presets are only listed outside view 3, PAR and EER, so the EER branch
 			// inside is never reached.
-			if ((Input.CurrTabView != enTabView.View3) && (Input.ModePAR == false) && (Input.ModeEER == false))
+			if ((Input.CurrTabView != enTabView.TAB) && (Input.ModePAR == false) && (Input.ModeEER == false))
 			{
 				GetPresetList_Fill("TEMP0");
 				if (Input.ModeEER == true)
 				{
-					if ((Input.UsageType == enUsageType.AC))
+					if ((Input.UsageType == enUsageType.ChillerAC))
 					{
 						GetPresetList_Fill("TEMPAMB");
 					}
@@ -492,11 +492,11 @@ namespace Tordalio
 
 			// Mechanical control outside EER lists the capacity control preset; otherwise the
 			// frequency preset is only listed in view 3.
-			if ((Input.FCType == enFCType.Mechanic) && (Input.ModeEER == false))
+			if ((Input.FCType == enFCType.WithoutFC) && (Input.ModeEER == false))
 			{
 				GetPresetList_Fill("CR");
 			}
-			else if ((Input.CurrTabView == Tordalio.enTabView.View3))
+			else if ((Input.CurrTabView == Tordalio.enTabView.TAB))
 			{
 				GetPresetList_Fill("FU");
 			}
@@ -507,7 +507,7 @@ namespace Tordalio
 			{
 				GetPresetList_Fill("DTCOND");
 			}
-			if ((Input.OpMode != enOpMode.STD))
+			if ((Input.OpMode != enOpMode.HSCS_Standard))
 			{
 				GetPresetList_Fill("DTSUBC");
 			}
@@ -542,7 +542,7 @@ namespace Tordalio
 			}
 			GetResultMatrix_Row("GLOB_LAufn");
 			GetResultMatrix_Row("GLOB_Strom");
-			if ((Options.UserGroup == enUserGroup.BIM) && (Input.FCType == enFCType.Mechanic))
+			if ((Options.UserGroup == enUserGroup.BIM) && (Input.FCType == enFCType.WithoutFC))
 			{
 				GetResultMatrix_Row("GLOB_cosPhi");
 			}
@@ -572,7 +572,7 @@ namespace Tordalio
 			GetResultMatrix_Row("GLOB_MassN");
 			GetResultMatrix_Row("GLOB_MassH");
 
-			if ((Input.FCType != enFCType.Mechanic))
+			if ((Input.FCType != enFCType.WithoutFC))
 			{
 				GetResultMatrix_Row("CSVH_KLeistMin");
 				GetResultMatrix_Row("CSVH_KLeistMax");
@@ -580,7 +580,7 @@ namespace Tordalio
 			GetResultMatrix_Row("GLOB_Betr");
 
 			// STD
-			if ((Input.OpMode == enOpMode.STD))
+			if ((Input.OpMode == enOpMode.HSCS_Standard))
 			{
 				GetResultMatrix_Row("HSOS_TL");
 			}
@@ -590,7 +590,7 @@ namespace Tordalio
 			}
 
 			// ECO
-			if ((Input.OpMode != enOpMode.STD))
+			if ((Input.OpMode != enOpMode.HSCS_Standard))
 			{
 				GetResultMatrix_Row("HSOS_ECOMass");
 				GetResultMatrix_Row("HSOS_SubcLeist");
@@ -598,10 +598,10 @@ namespace Tordalio
 				GetResultMatrix_Row("HSOS_MDrk");
 			}
 
-			if ((Input.Series == enSeries.CSI) | (Input.Series == enSeries.CSVH))
+			if ((Input.Series == enSeries.CS_CSH) | (Input.Series == enSeries.CS_CSVH))
 			{
 				GetResultMatrix_Row("HSOS_ZKVol");
-				if((Input.CoolingMethod == enAdditionalCooling.NotActive))
+				if((Input.CoolingMethod == enAdditionalCooling.DefaultCooling))
 				{
 				GetResultMatrix_Row("GLOB_CoolingMethod");
 				}
@@ -620,7 +620,7 @@ namespace Tordalio
 
 			if (hasWaterCooling)
 			{
-				if (Input.CoolingMethod == enAdditionalCooling.OilCooler)
+				if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
 				{
 					GetResultMatrix_Row("HSOS_ZKTemp");
 					GetResultMatrix_Row("GLOB_OlkL");
@@ -663,14 +663,14 @@ namespace Tordalio
 		// HELICOM application type constants
 		private static readonly Dictionary<enHELICOMApplication, HashSet<enRef>> AllowedRefrigerantsByApplication = new Dictionary<enHELICOMApplication, HashSet<enRef>>
 		{
-			{ enHELICOMApplication.Industrial_Low_Temp, new HashSet<enRef> { enRef.R134A, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
-			{ enHELICOMApplication.Industrial_High_Temp, new HashSet<enRef> { enRef.R134A, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
-			{ enHELICOMApplication.IPPC_Industrial_Low_Temp, new HashSet<enRef> { enRef.N40, enRef.R404A, enRef.R448A, enRef.R407A, enRef.R449A, enRef.R452A, enRef.R744 }},
-			{ enHELICOMApplication.IPPC_Industrial_High_Temp, new HashSet<enRef> { enRef.N40, enRef.R404A, enRef.R448A, enRef.R407A, enRef.R449A, enRef.R452A, enRef.R744 }},
-			{ enHELICOMApplication.Supermarket_Low_Temp, new HashSet<enRef> { enRef.R134A, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
-			{ enHELICOMApplication.Supermarket_High_Temp, new HashSet<enRef> { enRef.R134A, enRef.R1234yf, enRef.R513A, enRef.R450A, enRef.Propane }},
-			{ enHELICOMApplication.Heavy_Duty_Refrigeration_Low_Temp, new HashSet<enRef> { enRef.R407F, enRef.R507A, enRef.Propane }},
-			{ enHELICOMApplication.Heavy_Duty_Refrigeration_High_Temp, new HashSet<enRef> { enRef.R134A, enRef.R1234yf, enRef.R407F, enRef.R507A, enRef.Propane }}
+			{ enHELICOMApplication.ChillerAC_ProcessCoolingHT_AC, new HashSet<enRef> { enRef.R134a, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
+			{ enHELICOMApplication.ChillerWC_ProcessCoolingHT_WC, new HashSet<enRef> { enRef.R134a, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
+			{ enHELICOMApplication.ProcessCoolingMT, new HashSet<enRef> { enRef.N40, enRef.R404A, enRef.R448A, enRef.R407A, enRef.R449A, enRef.R452A, enRef.R744 }},
+			{ enHELICOMApplication.ProcessCoolingMT_WC, new HashSet<enRef> { enRef.N40, enRef.R404A, enRef.R448A, enRef.R407A, enRef.R449A, enRef.R452A, enRef.R744 }},
+			{ enHELICOMApplication.DataCenterCooling, new HashSet<enRef> { enRef.R134a, enRef.R1234yf, enRef.R1234ze, enRef.R513A }},
+			{ enHELICOMApplication.HeatingReversible, new HashSet<enRef> { enRef.R134a, enRef.R1234yf, enRef.R513A, enRef.R450A, enRef.R290 }},
+			{ enHELICOMApplication.DistrictHeatingHT, new HashSet<enRef> { enRef.R407F, enRef.R507A, enRef.R290 }},
+			{ enHELICOMApplication.DistrictHeatingLT, new HashSet<enRef> { enRef.R134a, enRef.R1234yf, enRef.R407F, enRef.R507A, enRef.R290 }}
 		};
 
 		/// <summary>
@@ -687,30 +687,30 @@ namespace Tordalio
 		// ViSetup groups by motor type
 		private static readonly HashSet<enHELICOMViSetup> ViSetup_C_E_H = new HashSet<enHELICOMViSetup>
 		{
-			enHELICOMViSetup.Standard,
-			enHELICOMViSetup.Standard_Superheat,
-			enHELICOMViSetup.Low_Noise
+			enHELICOMViSetup.C,
+			enHELICOMViSetup.E,
+			enHELICOMViSetup.H
 		};
 
 		private static readonly HashSet<enHELICOMViSetup> ViSetup_E_H_M_P = new HashSet<enHELICOMViSetup>
 		{
-			enHELICOMViSetup.Standard_Superheat,
-			enHELICOMViSetup.Low_Noise,
-			enHELICOMViSetup.Ultra_Low_Noise,
-			enHELICOMViSetup.Extreme_Low_Noise
+			enHELICOMViSetup.E,
+			enHELICOMViSetup.H,
+			enHELICOMViSetup.M,
+			enHELICOMViSetup.P
 		};
 
 		private static readonly HashSet<enHELICOMViSetup> ViSetup_H_M_P = new HashSet<enHELICOMViSetup>
 		{
-			enHELICOMViSetup.Low_Noise,
-			enHELICOMViSetup.Ultra_Low_Noise,
-			enHELICOMViSetup.Extreme_Low_Noise
+			enHELICOMViSetup.H,
+			enHELICOMViSetup.M,
+			enHELICOMViSetup.P
 		};
 
 		// Common refrigerants available in most applications.
 		private static readonly enRef[] ViSetupCommonRefrigerants = new enRef[]
 		{
-			enRef.R134A, enRef.R1234yf, enRef.R515B, enRef.R513A, enRef.R1234ze, enRef.R450A
+			enRef.R134a, enRef.R1234yf, enRef.R515B, enRef.R513A, enRef.R1234ze, enRef.R450A
 		};
 
 		// Defines valid (application + refrigerant) -> allowed ViSetups combos.
@@ -729,31 +729,31 @@ namespace Tordalio
 			// refrigerants for specific applications.
 			foreach (var r in ViSetupCommonRefrigerants)
 			{
-				dict[(enHELICOMApplication.Supermarket_Low_Temp, r)] = ViSetup_C_E_H;
-				dict[(enHELICOMApplication.Industrial_Low_Temp, r)] = ViSetup_E_H_M_P;
-				dict[(enHELICOMApplication.Industrial_High_Temp, r)] = ViSetup_C_E_H;
-				dict[(enHELICOMApplication.Supermarket_High_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.Heavy_Duty_Refrigeration_High_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.Heavy_Duty_Refrigeration_Low_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.IPPC_Industrial_Low_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.IPPC_Industrial_High_Temp, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.DataCenterCooling, r)] = ViSetup_C_E_H;
+				dict[(enHELICOMApplication.ChillerAC_ProcessCoolingHT_AC, r)] = ViSetup_E_H_M_P;
+				dict[(enHELICOMApplication.ChillerWC_ProcessCoolingHT_WC, r)] = ViSetup_C_E_H;
+				dict[(enHELICOMApplication.HeatingReversible, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.DistrictHeatingLT, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.DistrictHeatingHT, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.ProcessCoolingMT, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.ProcessCoolingMT_WC, r)] = ViSetup_H_M_P;
 			}
 
 			// Heavy Duty Refrigeration: additional refrigerants
-			foreach (var r in new[] { enRef.R507A, enRef.Propane, enRef.R407F })
+			foreach (var r in new[] { enRef.R507A, enRef.R290, enRef.R407F })
 			{
-				dict[(enHELICOMApplication.Heavy_Duty_Refrigeration_High_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.Heavy_Duty_Refrigeration_Low_Temp, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.DistrictHeatingLT, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.DistrictHeatingHT, r)] = ViSetup_H_M_P;
 			}
 
 			// Supermarket High Temp: additional refrigerant
-			dict[(enHELICOMApplication.Supermarket_High_Temp, enRef.Propane)] = ViSetup_H_M_P;
+			dict[(enHELICOMApplication.HeatingReversible, enRef.R290)] = ViSetup_H_M_P;
 
 			// IPPC Industrial: additional refrigerants
 			foreach (var r in new[] { enRef.R449A, enRef.R452A, enRef.R744, enRef.N40, enRef.R404A, enRef.R448A })
 			{
-				dict[(enHELICOMApplication.IPPC_Industrial_Low_Temp, r)] = ViSetup_H_M_P;
-				dict[(enHELICOMApplication.IPPC_Industrial_High_Temp, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.ProcessCoolingMT, r)] = ViSetup_H_M_P;
+				dict[(enHELICOMApplication.ProcessCoolingMT_WC, r)] = ViSetup_H_M_P;
 			}
 
 			return dict;
@@ -773,14 +773,14 @@ namespace Tordalio
 		// Application default ViSetup values
 		private static readonly Dictionary<enHELICOMApplication, enHELICOMViSetup> DefaultViSetupByApplication = new Dictionary<enHELICOMApplication, enHELICOMViSetup>
 		{
-			{ enHELICOMApplication.Industrial_Low_Temp, enHELICOMViSetup.Low_Noise },
-			{ enHELICOMApplication.Industrial_High_Temp, enHELICOMViSetup.Low_Noise },
-			{ enHELICOMApplication.IPPC_Industrial_Low_Temp, enHELICOMViSetup.Extreme_Low_Noise },
-			{ enHELICOMApplication.IPPC_Industrial_High_Temp, enHELICOMViSetup.Extreme_Low_Noise },
-			{ enHELICOMApplication.Supermarket_Low_Temp, enHELICOMViSetup.Standard_Superheat },
-			{ enHELICOMApplication.Supermarket_High_Temp, enHELICOMViSetup.Ultra_Low_Noise },
-			{ enHELICOMApplication.Heavy_Duty_Refrigeration_Low_Temp, enHELICOMViSetup.Extreme_Low_Noise },
-			{ enHELICOMApplication.Heavy_Duty_Refrigeration_High_Temp, enHELICOMViSetup.Extreme_Low_Noise }
+			{ enHELICOMApplication.ChillerAC_ProcessCoolingHT_AC, enHELICOMViSetup.H },
+			{ enHELICOMApplication.ChillerWC_ProcessCoolingHT_WC, enHELICOMViSetup.H },
+			{ enHELICOMApplication.ProcessCoolingMT, enHELICOMViSetup.P },
+			{ enHELICOMApplication.ProcessCoolingMT_WC, enHELICOMViSetup.P },
+			{ enHELICOMApplication.DataCenterCooling, enHELICOMViSetup.E },
+			{ enHELICOMApplication.HeatingReversible, enHELICOMViSetup.M },
+			{ enHELICOMApplication.DistrictHeatingHT, enHELICOMViSetup.P },
+			{ enHELICOMApplication.DistrictHeatingLT, enHELICOMViSetup.P }
 		};
 
 		/// <summary>
@@ -798,48 +798,48 @@ namespace Tordalio
 		}
 
 		// ----- HELICOM Slider/Motor Mapping -----
-		private static readonly (string label, enHELICOMMotorVersion value)[] ViSliderMotorVersionOptions = new[]
+		private static readonly (string Text, enHELICOMMotorVersion Value)[] ViSliderMotorVersionOptions = new[]
 		{
-			("290", enHELICOMMotorVersion.HS15_180),
-			("325", enHELICOMMotorVersion.HS15_200),
-			("375", enHELICOMMotorVersion.HS20_230),
-			("425", enHELICOMMotorVersion.HS20_260),
-			("450", enHELICOMMotorVersion.HS25_280),
-			("500", enHELICOMMotorVersion.HS25_310),
-			("550", enHELICOMMotorVersion.HS25_340)
+			("290", enHELICOMMotorVersion.V0),
+			("325", enHELICOMMotorVersion.V1),
+			("375", enHELICOMMotorVersion.V2),
+			("425", enHELICOMMotorVersion.V3),
+			("450", enHELICOMMotorVersion.V4),
+			("500", enHELICOMMotorVersion.V5),
+			("550", enHELICOMMotorVersion.V6)
 		};
 
-		private static readonly (string label, enHELICOMMotorVersion value)[] CRSliderMotorVersionOptions = new[]
+		private static readonly (string Text, enHELICOMMotorVersion Value)[] CRSliderMotorVersionOptions = new[]
 		{
-			("180", enHELICOMMotorVersion.HS15_180),
-			("200", enHELICOMMotorVersion.HS15_200),
-			("230", enHELICOMMotorVersion.HS20_230),
-			("260", enHELICOMMotorVersion.HS20_260),
-			("280", enHELICOMMotorVersion.HS25_280),
-			("310", enHELICOMMotorVersion.HS25_310),
-			("340", enHELICOMMotorVersion.HS25_340)
+			("180", enHELICOMMotorVersion.V0),
+			("200", enHELICOMMotorVersion.V1),
+			("230", enHELICOMMotorVersion.V2),
+			("260", enHELICOMMotorVersion.V3),
+			("280", enHELICOMMotorVersion.V4),
+			("310", enHELICOMMotorVersion.V5),
+			("340", enHELICOMMotorVersion.V6)
 		};
 
 		private static readonly Dictionary<enHELICOMVolumeDisplacement, int> DisplacementBy2900rpm = new Dictionary<enHELICOMVolumeDisplacement, int>
 		{
-			{ enHELICOMVolumeDisplacement.Standard, 805 },
-			{ enHELICOMVolumeDisplacement.Large, 910 }
+			{ enHELICOMVolumeDisplacement.Size0, 805 },
+			{ enHELICOMVolumeDisplacement.Size5, 910 }
 		};
 
 		private static readonly Dictionary<enHELICOMMotorVersion, (double Idx, double Pidx)> MotorDataByVersion = new Dictionary<enHELICOMMotorVersion, (double Idx, double Pidx)>
 		{
-			{ enHELICOMMotorVersion.HS15_180, (519.8, 287.0) },
-			{ enHELICOMMotorVersion.HS15_200, (573.4, 318.2) },
-			{ enHELICOMMotorVersion.HS20_230, (671.0, 367.6) },
-			{ enHELICOMMotorVersion.HS20_260, (761.9, 415.6) },
-			{ enHELICOMMotorVersion.HS25_280, (798.1, 440.5) },
-			{ enHELICOMMotorVersion.HS25_310, (934.4, 492.8) },
-			{ enHELICOMMotorVersion.HS25_340, (1002.8, 541.2) }
+			{ enHELICOMMotorVersion.V0, (519.8, 287.0) },
+			{ enHELICOMMotorVersion.V1, (573.4, 318.2) },
+			{ enHELICOMMotorVersion.V2, (671.0, 367.6) },
+			{ enHELICOMMotorVersion.V3, (761.9, 415.6) },
+			{ enHELICOMMotorVersion.V4, (798.1, 440.5) },
+			{ enHELICOMMotorVersion.V5, (934.4, 492.8) },
+			{ enHELICOMMotorVersion.V6, (1002.8, 541.2) }
 		};
 
-		internal static (string label, enHELICOMMotorVersion value)[] GetMotorVersionOptionsForSlider(enHELICOMSlider slider)
+		internal static (string Text, enHELICOMMotorVersion Value)[] GetMotorVersionOptionsForSlider(enHELICOMSlider slider)
 		{
-			if (slider == enHELICOMSlider.CR_Slider)
+			if (slider == enHELICOMSlider.CRSlider)
 			{
 				return CRSliderMotorVersionOptions;
 			}
@@ -879,7 +879,7 @@ namespace Tordalio
 				}
 
 				// Try to find R134a as default, otherwise use first available
-				defaultIndex = result.Data.FindIndex(r => r.type == enRef.R134A);
+				defaultIndex = result.Data.FindIndex(r => r.type == enRef.R134a);
 				if (defaultIndex < 0 && result.Data.Count > 0)
 				{
 					defaultIndex = 0;
@@ -957,7 +957,7 @@ namespace Tordalio
 				i_FCOF = Tordalio.Converter.PowerFreqHz(i.PowerFrequence),
 				i_OP = Tordalio.Converter.OpModeDLLNo(i, false),
 				i_CR = i.CapReg,
-				i_IsUL = ((i.PowerFrequence == enPowerFrequence.Hz60UL) || (i.PowerFrequence == enPowerFrequence.Hz50UL)),
+				i_IsUL = ((i.PowerFrequence == enPowerFrequence.Hertz60UL) || (i.PowerFrequence == enPowerFrequence.Hertz50UL)),
 				i_Application = (int)i.HelicomApplicationType,
 				i_Slider = (int)i.HelicomSliderType,
 				i_ViSetup = (int)i.HelicomViSetupType,
@@ -975,9 +975,9 @@ namespace Tordalio
 			// With a frequency converter the capacity control value is the frequency, stored both
 			// formatted and rounded to whole hertz; mechanical control shows the capacity
 			// percentage instead.
-			if (Input.FCType != Tordalio.enFCType.Mechanic)
+			if (Input.FCType != Tordalio.enFCType.WithoutFC)
 			{
-				op.CRStep = ResDbl(o.o_CR1, Tordalio.enUnits.FC, true, -1);
+				op.CRStep = ResDbl(o.o_CR1, Tordalio.enUnits.Hz, true, -1);
 				op.FCFrequence = (int)Math.Round(o.o_CR1);
 			}
 			else
@@ -1087,9 +1087,9 @@ namespace Tordalio
 				OpPointResult op = new OpPointResult();
 				op.CRStepNo = 1;
 
-				if (Input.FCType != Tordalio.enFCType.Mechanic)
+				if (Input.FCType != Tordalio.enFCType.WithoutFC)
 				{
-					op.CRStep = ResDbl(apiOutput.o_CR2, Tordalio.enUnits.FC, true, -1);
+					op.CRStep = ResDbl(apiOutput.o_CR2, Tordalio.enUnits.Hz, true, -1);
 					op.FCFrequence = (int)Math.Round(apiOutput.o_CR2);
 				}
 				else
@@ -1162,7 +1162,7 @@ namespace Tordalio
 			result.ErrorText = "";
 			result.WarningAutoChange = false;
 
-			GetSeriesList_Fill(result, enSeries.HELICOM, ref serIndex);
+			GetSeriesList_Fill(result, enSeries.HELICOM_HC, ref serIndex);
 			defaultIndex = serIndex;
 
 			if (result.NewItemIndex < 0)
@@ -1202,22 +1202,22 @@ namespace Tordalio
 			switch (sr)
 			{
 				case "CSW":
-					serie = Tordalio.enSeries.CSW;
+					serie = Tordalio.enSeries.CS_CSW;
 					break;
 				case "CSVH":
-					serie = Tordalio.enSeries.CSVH;
+					serie = Tordalio.enSeries.CS_CSVH;
 					break;
 				case "CSVW":
-					serie = Tordalio.enSeries.CSVW;
+					serie = Tordalio.enSeries.CS_CSVW;
 					break;
 				case "CSH6":
-					serie = Tordalio.enSeries.CSH;
+					serie = Tordalio.enSeries.CS_CSH6;
 					break;
 				case "CSHP":
-					serie = Tordalio.enSeries.CSHP;
+					serie = Tordalio.enSeries.CS_CSHP;
 					break;
 				default:
-					serie = Tordalio.enSeries.CSI;
+					serie = Tordalio.enSeries.CS_CSH;
 					break;
 			}
 
@@ -1254,8 +1254,8 @@ namespace Tordalio
 		{
 			switch (Input.Series)
 			{
-				case enSeries.CSH:
-				case enSeries.CSHP:
+				case enSeries.CS_CSH6:
+				case enSeries.CS_CSHP:
 					return false;
 				default:
 					return true;
@@ -1271,13 +1271,13 @@ namespace Tordalio
 			result.ErrorText = "";
 			result.WarningAutoChange = false;
 
-			GetCoolingMethodList_Fill(result, enAdditionalCooling.NotActive, ref lstIndex);
+			GetCoolingMethodList_Fill(result, enAdditionalCooling.DefaultCooling, ref lstIndex);
 			defaultIndex = lstIndex;
 
-			if ((Input.Series == enSeries.CSI) | (Input.Series == enSeries.CSVH) | (Input.Series == enSeries.CSHP))
+			if ((Input.Series == enSeries.CS_CSH) | (Input.Series == enSeries.CS_CSVH) | (Input.Series == enSeries.CS_CSHP))
 			{
-				GetCoolingMethodList_Fill(result, enAdditionalCooling.WaterCooledCondenser, ref lstIndex);
-				GetCoolingMethodList_Fill(result, enAdditionalCooling.OilCooler, ref lstIndex);
+				GetCoolingMethodList_Fill(result, enAdditionalCooling.LiquidInjection, ref lstIndex);
+				GetCoolingMethodList_Fill(result, enAdditionalCooling.ExternalCooling, ref lstIndex);
 			}
 
 			if (result.NewItemIndex < 0)
@@ -1299,9 +1299,9 @@ namespace Tordalio
 			result.ErrorText = "";
 			result.WarningAutoChange = false;
 
-			GetSubcMethodList_Fill(result, enSubcMethod.Superheat, ref lstIndex);
+			GetSubcMethodList_Fill(result, enSubcMethod.Standard, ref lstIndex);
 			defaultIndex = lstIndex;
-			GetSubcMethodList_Fill(result, enSubcMethod.Subcooling, ref lstIndex);
+			GetSubcMethodList_Fill(result, enSubcMethod.ECO, ref lstIndex);
 
 			if (result.NewItemIndex < 0)
 			{
@@ -1323,12 +1323,12 @@ namespace Tordalio
 
 			// WC is only the default for CSW; for every other series the AC entry filled next
 			// overrides it.
-			GetUsageTypeList_Fill(result, enUsageType.WC, ref lstIndex);
-			if (Input.Series == enSeries.CSW)
+			GetUsageTypeList_Fill(result, enUsageType.ChillerWC, ref lstIndex);
+			if (Input.Series == enSeries.CS_CSW)
 			{ defaultIndex = lstIndex; }
 
-			GetUsageTypeList_Fill(result, enUsageType.AC, ref lstIndex);
-			if (Input.Series != enSeries.CSW)
+			GetUsageTypeList_Fill(result, enUsageType.ChillerAC, ref lstIndex);
+			if (Input.Series != enSeries.CS_CSW)
 			{ defaultIndex = lstIndex; }
 
 			// With reset true the stored choice is always replaced by the series default: WC for
@@ -1355,7 +1355,7 @@ namespace Tordalio
 			get
 			{
 				if (Input.Flags_PreselCapa == true) return false;
-				if (Input.OpMode == enOpMode.ECO) return false;
+				if (Input.OpMode == enOpMode.HSCS_ECO) return false;
 				switch (Input.ComprType)
 				{
 					case "CSW10583-290":
@@ -1384,17 +1384,17 @@ namespace Tordalio
 
 			// The stepped list is shown only for mechanical capacity control on the CR slider when
 			// stepless control is not available.
-			result.Visible = Input.FCType == enFCType.Mechanic && !HasSteplessCapacityControl && Input.HelicomSliderType == enHELICOMSlider.CR_Slider;
+			result.Visible = Input.FCType == enFCType.WithoutFC && !HasSteplessCapacityControl && Input.HelicomSliderType == enHELICOMSlider.CRSlider;
 
 			GetCapacityRegulationList_Fill(result, 100.0f, ref lstIndex);
 			defaultIndex = lstIndex;
 
 			// The 75/50/25 % steps are only offered for plain technical calculations (no PAR or
 			// EER mode, no preselection, mechanical control); otherwise 100 % is the only entry.
-			if (Input.Flags_PreselCapa == false && Input.FCType == enFCType.Mechanic && !Input.ModeEER && !Input.ModePAR)
+			if (Input.Flags_PreselCapa == false && Input.FCType == enFCType.WithoutFC && !Input.ModeEER && !Input.ModePAR)
 			{
-				if ((Input.Series == enSeries.CSW || Input.Series == enSeries.CSH) && Input.OpMode == enOpMode.STD
-					|| Input.Series == enSeries.CSI && (Input.OpMode == enOpMode.STD || Options.UserGroup == enUserGroup.BIM))
+				if ((Input.Series == enSeries.CS_CSW || Input.Series == enSeries.CS_CSH6) && Input.OpMode == enOpMode.HSCS_Standard
+					|| Input.Series == enSeries.CS_CSH && (Input.OpMode == enOpMode.HSCS_Standard || Options.UserGroup == enUserGroup.BIM))
 				{
 					GetCapacityRegulationList_Fill(result, 75.0f, ref lstIndex);
 					GetCapacityRegulationList_Fill(result, 50.0f, ref lstIndex);
@@ -1452,7 +1452,7 @@ namespace Tordalio
 		{
 			if (Input.ModeEER)
 			{
-				if (Input.UsageType == enUsageType.WC)
+				if (Input.UsageType == enUsageType.ChillerWC)
 				{
 					return 800;
 				}
@@ -1471,7 +1471,7 @@ namespace Tordalio
 		{
 			if (Input.ModeEER)
 			{
-				if (Input.UsageType == enUsageType.WC)
+				if (Input.UsageType == enUsageType.ChillerWC)
 				{
 					return 3000;
 				}
@@ -1504,7 +1504,7 @@ namespace Tordalio
 			}
 
 			result.Text = Dbl2Str(result.Value);
-			result.Unit = Units(enUnits.Temp);
+			result.Unit = Units(enUnits.T);
 			Input.Temp0 = result.Value;
 
 			return result;
@@ -1528,7 +1528,7 @@ namespace Tordalio
 			}
 
 			result.Text = Dbl2Str(result.Value);
-			result.Unit = Units(enUnits.Temp);
+			result.Unit = Units(enUnits.T);
 			Input.TempCond = result.Value;
 
 			return result;
@@ -1567,12 +1567,12 @@ namespace Tordalio
 			result.ErrorText = "";
 			result.WarningAutoChange = false;
 
-			GetSucTempModeList_Fill(result, enSucTempMode.Superheat, ref lstIndex);
+			GetSucTempModeList_Fill(result, enSucTempMode.SuctionSuperheat, ref lstIndex);
 			defaultIndex = lstIndex;
-			GetSucTempModeList_Fill(result, enSucTempMode.RCC, ref lstIndex);
+			GetSucTempModeList_Fill(result, enSucTempMode.SuctionTemp, ref lstIndex);
 
 			// RCC is the default unless the refrigerant is CO2, which uses Superheat instead.
-			if (Input.Refrigerant != enRef.CO2)
+			if (Input.Refrigerant != enRef.R744)
 			{
 				defaultIndex = lstIndex;
 			}
@@ -1601,23 +1601,23 @@ namespace Tordalio
 		/// </summary>
 		public override Tordalio.enOpMode OpModeFromDLL(int i, string type)
 		{
-			Tordalio.enOpMode result = Tordalio.enOpMode.Undefined;
+			Tordalio.enOpMode result = Tordalio.enOpMode.undefined;
 
 			switch (i)
 			{
 				case 1:
-					result = Tordalio.enOpMode.STD;
+					result = Tordalio.enOpMode.HSCS_Standard;
 					break;
 
 				case 2:
-					result = Tordalio.enOpMode.ECO;
+					result = Tordalio.enOpMode.HSCS_ECO;
 					break;
 				case 3:
-					result = Tordalio.enOpMode.ECO;
+					result = Tordalio.enOpMode.HSCS_ECO;
 					break;
 
 				default:
-					result = Tordalio.enOpMode.Undefined;
+					result = Tordalio.enOpMode.undefined;
 					break;
 			}
 
@@ -1636,14 +1636,14 @@ namespace Tordalio
 			result.WarningAutoChange = false;
 			result.Visible = true;
 
-			if ((Input.Series == Tordalio.enSeries.CSI) ||
-				(Input.Series == Tordalio.enSeries.CSH) ||
-				(Input.Series == Tordalio.enSeries.CSHP) ||
-				(Input.Series == Tordalio.enSeries.CSVH) ||
-				(Input.Series == Tordalio.enSeries.CSVW) ||
-				((Input.Series == Tordalio.enSeries.CSW) &&
+			if ((Input.Series == Tordalio.enSeries.CS_CSH) ||
+				(Input.Series == Tordalio.enSeries.CS_CSH6) ||
+				(Input.Series == Tordalio.enSeries.CS_CSHP) ||
+				(Input.Series == Tordalio.enSeries.CS_CSVH) ||
+				(Input.Series == Tordalio.enSeries.CS_CSVW) ||
+				((Input.Series == Tordalio.enSeries.CS_CSW) &&
 				 (
-					 (Input.Refrigerant == Tordalio.enRef.R134A) ||
+					 (Input.Refrigerant == Tordalio.enRef.R134a) ||
 					 (Input.Refrigerant == Tordalio.enRef.R449A) ||
 					 (Input.Refrigerant == Tordalio.enRef.R1234ze) ||
 					 (Input.Refrigerant == Tordalio.enRef.R515B) ||
@@ -1665,18 +1665,18 @@ namespace Tordalio
 				}
 
 				// any mode other than ECO falls back to STD
-				if (Input.OpMode != Tordalio.enOpMode.ECO)
+				if (Input.OpMode != Tordalio.enOpMode.HSCS_ECO)
 				{
-					Input.OpMode = Tordalio.enOpMode.STD;
+					Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
 				}
 			}
 			else
 			{
-				Input.OpMode = Tordalio.enOpMode.STD;
+				Input.OpMode = Tordalio.enOpMode.HSCS_Standard;
 				result.Enabled = false;
 			}
 
-			result.Value = (Input.OpMode == enOpMode.ECO);
+			result.Value = (Input.OpMode == enOpMode.HSCS_ECO);
 			return result;
 		}
 
@@ -1691,7 +1691,7 @@ namespace Tordalio
 
 				// CSW with R134a never allows expanded limits; N40 and S40 always use them and the
 				// user cannot change this.
-				if ((Input.Series == Tordalio.enSeries.CSW) && (Input.Refrigerant == Tordalio.enRef.R134A))
+				if ((Input.Series == Tordalio.enSeries.CS_CSW) && (Input.Refrigerant == Tordalio.enRef.R134a))
 				{
 					result.Enabled = false;
 					result.Value = false;
@@ -1732,7 +1732,7 @@ namespace Tordalio
 			result.Visible = (Input.ModePAR == false);
 			if (result.Visible)
 			{
-				result.Enabled = (Input.Flags_PreselCapa == false) && ((Input.Series == Tordalio.enSeries.CSVH) == false) && ((Input.Series == Tordalio.enSeries.CSVW) == false);
+				result.Enabled = (Input.Flags_PreselCapa == false) && ((Input.Series == Tordalio.enSeries.CS_CSVH) == false) && ((Input.Series == Tordalio.enSeries.CS_CSVW) == false);
 			}
 
 			// Old types are only taken over from the input when the check is both visible and
@@ -1762,7 +1762,7 @@ namespace Tordalio
 
 			switch (Input.Series)
 			{
-				case Tordalio.enSeries.CSW:
+				case Tordalio.enSeries.CS_CSW:
 					result = "CSW3";
 					if (compr != null && compr != "")
 					{
@@ -1771,7 +1771,7 @@ namespace Tordalio
 							result = cls;
 					}
 					break;
-				case Tordalio.enSeries.CSH:
+				case Tordalio.enSeries.CS_CSH6:
 					result = "CSH6";
 					break;
 				default:
@@ -1785,13 +1785,13 @@ namespace Tordalio
 						// standard
 						switch (Input.Series)
 						{
-							case Tordalio.enSeries.CSVH:
+							case Tordalio.enSeries.CS_CSVH:
 								c = "CSVH25";
 								break;
-							case Tordalio.enSeries.CSVW:
+							case Tordalio.enSeries.CS_CSVW:
 								c = "CSVW24";
 								break;
-							case Tordalio.enSeries.CSHP:
+							case Tordalio.enSeries.CS_CSHP:
 								c = "CSHP";
 								break;
 							default:
@@ -1812,7 +1812,7 @@ namespace Tordalio
 
 			switch (Input.OpMode)
 			{
-				case enOpMode.ECO:
+				case enOpMode.HSCS_ECO:
 					result = "ECO";
 					break;
 				default:
@@ -1850,7 +1850,7 @@ namespace Tordalio
 
 			if (Input.ModeEER)
 			{
-				if (Input.UsageType == enUsageType.WC)
+				if (Input.UsageType == enUsageType.ChillerWC)
 				{
 					usageType = "chiller_wc_";
 				}
@@ -1861,78 +1861,78 @@ namespace Tordalio
 			}
 
 			result.FileName = "schema_cs_" + usageType + "stnd";
-			result.AddPoint(enSchemaPoint.CompressorInlet, "", 2, 216);
-			result.AddPoint(enSchemaPoint.CompressorOutlet, "", 352, 144);
-			result.AddPoint(enSchemaPoint.CondenserInlet, "", 352, 80);
-			result.AddPoint(enSchemaPoint.Suction, "", 115, 64);
-			result.AddPoint(enSchemaPoint.Capacity, "", 250, 216);
+			result.AddPoint(enSchemaPoint.note, "", 2, 216);
+			result.AddPoint(enSchemaPoint.t1, "", 352, 144);
+			result.AddPoint(enSchemaPoint.t3, "", 352, 80);
+			result.AddPoint(enSchemaPoint.t5, "", 115, 64);
+			result.AddPoint(enSchemaPoint.t9, "", 250, 216);
 			if (Input.ModeEER)
 			{
-				result.AddPoint(enSchemaPoint.WaterOut, "", 264, 146);
+				result.AddPoint(enSchemaPoint.t10, "", 264, 146);
 			}
 			else
 			{
-				result.AddPoint(enSchemaPoint.WaterOut, "", 352, 197);
+				result.AddPoint(enSchemaPoint.t10, "", 352, 197);
 			}
 
-			if (Input.OpMode == enOpMode.ECO)
+			if (Input.OpMode == enOpMode.HSCS_ECO)
 			{
-				result.AddPoint(enSchemaPoint.Flash, "", 2, 128);
-				if (Input.CoolingMethod == enAdditionalCooling.NotActive)
+				result.AddPoint(enSchemaPoint.t7, "", 2, 128);
+				if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
 				{
 					// Without additional cooling the liquid-injection picture is still used when
 					// the first operating point reports an additional cooling capacity.
 					if ((this.Output != null) && (Output.CalcResList.Count > 0) && (Output.CalcResList[0].CapacityAddc > 0))
 					{
 						result.FileName = "schema_cs_" + usageType + "eco_li";
-						result.AddPoint(enSchemaPoint.SubcInlet, "", 140, 210);
-						result.AddPoint(enSchemaPoint.LiquidInjection, "", 240, 118);
-						result.AddPoint(enSchemaPoint.WaterInletEvap, "", 270, 90);
+						result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+						result.AddPoint(enSchemaPoint.t21, "", 240, 118);
+						result.AddPoint(enSchemaPoint.tLI, "", 270, 90);
 					}
 					else
 					{
 						result.FileName = "schema_cs_" + usageType + "eco";
-						result.AddPoint(enSchemaPoint.SubcInlet, "", 140, 210);
-						result.AddPoint(enSchemaPoint.LiquidInjection, "", 240, 118);
+						result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+						result.AddPoint(enSchemaPoint.t21, "", 240, 118);
 					}
 				}
 
-				if (Input.CoolingMethod == enAdditionalCooling.OilCooler)
+				if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
 				{
 					result.FileName = "schema_cs_" + usageType + "eco_oilc";
-					result.AddPoint(enSchemaPoint.SubcInlet, "", 140, 210);
-					result.AddPoint(enSchemaPoint.LiquidInjection, "", 190, 110);
-					result.AddPoint(enSchemaPoint.OilCooling, "", 290, 80);
+					result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+					result.AddPoint(enSchemaPoint.t21, "", 190, 110);
+					result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 				}
 
-				if (Input.CoolingMethod == enAdditionalCooling.WaterCooledCondenser)
+				if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
 				{
 					result.FileName = "schema_cs_" + usageType + "eco_li";
-					result.AddPoint(enSchemaPoint.SubcInlet, "", 140, 210);
-					result.AddPoint(enSchemaPoint.LiquidInjection, "", 240, 118);
-					result.AddPoint(enSchemaPoint.WaterInletEvap, "", 270, 90);
+					result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+					result.AddPoint(enSchemaPoint.t21, "", 240, 118);
+					result.AddPoint(enSchemaPoint.tLI, "", 270, 90);
 				}
 			}
 			else
 			{
-				result.AddPoint(enSchemaPoint.Flash, "", 2, 128);
-				if (Input.CoolingMethod == enAdditionalCooling.NotActive)
+				result.AddPoint(enSchemaPoint.t7, "", 2, 128);
+				if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
 				{
 					if ((this.Output != null) && (Output.CalcResList.Count > 0) && (Output.CalcResList[0].CapacityAddc > 0))
 					{
 						result.FileName = "schema_cs_" + usageType + "stnd_li";
-						result.AddPoint(enSchemaPoint.WaterInletEvap, "", 270, 90);
+						result.AddPoint(enSchemaPoint.tLI, "", 270, 90);
 					}
 				}
-				if (Input.CoolingMethod == enAdditionalCooling.OilCooler)
+				if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
 				{
 					result.FileName = "schema_cs_" + usageType + "stnd_oilc";
-					result.AddPoint(enSchemaPoint.OilCooling, "", 290, 80);
+					result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 				}
-				if (Input.CoolingMethod == enAdditionalCooling.WaterCooledCondenser)
+				if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
 				{
 					result.FileName = "schema_cs_" + usageType + "stnd_li";
-					result.AddPoint(enSchemaPoint.WaterInletEvap, "", 270, 90);
+					result.AddPoint(enSchemaPoint.tLI, "", 270, 90);
 				}
 			}
 
@@ -1978,7 +1978,7 @@ namespace Tordalio
 			bool result = base.GetIconEnabledStatus(ico, myUser);
 
 			// custom
-			if (ico == enIcon.LifetimeTab)
+			if (ico == enIcon.BilMount1)
 			{
 				// The lifetime tab is turned off for the two CSW10593 types even when the base
 				// class enables it.
@@ -1991,11 +1991,11 @@ namespace Tordalio
 				}
 			}
 
-			if (ico == enIcon.SchemaDrawing)
+			if (ico == enIcon.BilMount2)
 			{
 				if (result == true)
 				{
-					if (Input.Series == enSeries.CSHP)
+					if (Input.Series == enSeries.CS_CSHP)
 					{
 						result = false;
 					}
@@ -2065,7 +2065,7 @@ private static int GetDisplacement3500rpm(int displacement2900rpm)
 			// shows a missing value.
 			if (!DisplacementBy2900rpm.TryGetValue(Input.HelicomVolumeDisplacement, out int displacement2900rpm))
 			{
-				displacement2900rpm = DisplacementBy2900rpm[enHELICOMVolumeDisplacement.Standard];
+				displacement2900rpm = DisplacementBy2900rpm[enHELICOMVolumeDisplacement.Size0];
 			}
 
 			int displacement3500rpm = GetDisplacement3500rpm(displacement2900rpm);
@@ -2074,7 +2074,7 @@ private static int GetDisplacement3500rpm(int displacement2900rpm)
 			// default index points at in both lists.
 			if (!MotorDataByVersion.TryGetValue(Input.HelicomMotorVersionType, out var motorData))
 			{
-				motorData = MotorDataByVersion[enHELICOMMotorVersion.HS20_260];
+				motorData = MotorDataByVersion[enHELICOMMotorVersion.V3];
 			}
 
 			result.Data.Add(CreateTechDataHeadlineRow("Technical Data"));

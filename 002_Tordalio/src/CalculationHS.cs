@@ -19,22 +19,22 @@ namespace Tordalio
 			base.InitInputData();
 
 			// HIM-Ansteuerbare Eigenschaften
-			Input.ModulID = enModulID.HS_Design;
-			Input.Refrigerant = enRef.R404a;
-			Input.BaseTemp = enBaseTemp.Td;
+			Input.ModulID = enModulID.HS;
+			Input.Refrigerant = enRef.R404A;
+			Input.BaseTemp = enBaseTemp.DewPoint;
 			Input.Flags_PreselCapa = true;
 			Input.Capacity = 100;
 			Input.Temp0 = -10;
 			Input.TempCond = 45;
-			Input.LiqTempMode = enLiqTempMode.auto;
+			Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
 			Input.TempLiquid = 0;		// Explizit Undergrad = 0
-			Input.SucTempMode = enSucTempMode.auto;
+			Input.SucTempMode = enSucTempMode.SuctionSuperheat;
 			Input.TempSuction = 10;
 			Input.TempUsefSuperh = 0;
 			Input.MotorID = 100;
-			Input.FCType = enFCType.no;
+			Input.FCType = enFCType.WithoutFC;
 			Input.PowerCtrlType = enPowCtrlType.None;
-			Input.OpMode = enOpMode.Standard;
+			Input.OpMode = enOpMode.HSCS_Standard;
 		}
 
 		public override void Dispose()
@@ -88,17 +88,17 @@ namespace Tordalio
 		}
 		private void Input_SubcMethodChanged(object sender, EventArgs e)
 		{
-			if (Input.SubcMethod == enSubcMethod.eco)
+			if (Input.SubcMethod == enSubcMethod.ECO)
 			{
-				Input.OpMode = enOpMode.ECO;
+				Input.OpMode = enOpMode.HSCS_ECO;
 			}
 			else
 			{
-				Input.OpMode = enOpMode.Standard;
+				Input.OpMode = enOpMode.HSCS_Standard;
 			}
 
-			if ((Input.SubcMethod == enSubcMethod.extWithSubc) ||
-				(Input.SubcMethod == enSubcMethod.intWithSubc))
+			if ((Input.SubcMethod == enSubcMethod.externalSC) ||
+				(Input.SubcMethod == enSubcMethod.innerHtEx))
 			{
 				Input.Flags_Subcooler = true;
 			}
@@ -117,8 +117,8 @@ namespace Tordalio
 		}
 		private void Input_ModePARChanged(object sender, EventArgs e)
 		{
-			Input.OpMode = enOpMode.Standard;
-			Input.SubcMethod = enSubcMethod.noSubc;
+			Input.OpMode = enOpMode.HSCS_Standard;
+			Input.SubcMethod = enSubcMethod.Standard;
 			Input.Flags_UsefulSuperheat = false;
 			if (Input.ModePAR)
 			{
@@ -145,7 +145,7 @@ namespace Tordalio
 			GetTempSuctionEdit();
 			if (Input.ModePAR && !Input.ModeEER)
 			{
-				Input.CalcMethod = enCalcMethod.calculate;
+				Input.CalcMethod = enCalcMethod.Points1;
 			}
 			GetOpPointsMatrix();
 		}
@@ -160,9 +160,9 @@ namespace Tordalio
 		}
 		private void Input_OpModeChanged(object sender, EventArgs e)
 		{
-			if (Input.OpMode == enOpMode.ECO)
+			if (Input.OpMode == enOpMode.HSCS_ECO)
 			{
-				Input.LiqTempSubcMode = enLiqTempSubcMode.manual;
+				Input.LiqTempSubcMode = enLiqTempSubcMode.LiquidSubcSC;
 			}
 		}
 
@@ -180,7 +180,7 @@ namespace Tordalio
 		}
 		private void input_LiqTempModeChanged(object sender, EventArgs e)
 		{
-			if (Input.LiqTempMode == enLiqTempMode.auto)
+			if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
 				Input.TempLiquid = 0;
 		}
 		protected override void CreateAccessories()
@@ -197,11 +197,11 @@ namespace Tordalio
 		#region public Interfaces
 		public CalculationHS(UserData user = null, TelemetryClient telemetryClient = null) : base(user)
 		{
-			Input.ModulID = enModulID.HS_Design;
+			Input.ModulID = enModulID.HS;
 
 			this.telemetryClient = telemetryClient;
 		}
-		public override enModulID InheritedModule { get { return enModulID.HS_Design; } }
+		public override enModulID InheritedModule { get { return enModulID.HS; } }
 		/// <summary>
 		/// die eigentliche Berechnung bei ModulAuslegung1Verdichter oder ModulAuslegung2Verdichter
 		/// (ModulID.ModulAuslegungPAR), ....
@@ -253,7 +253,7 @@ namespace Tordalio
 
 			// The preset list and user history are written whether or not the calculation failed.
 			GetPresetList();
-			WriteUserHistory();
+			WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
 			if (errnr < 0)
 			{
@@ -311,9 +311,9 @@ namespace Tordalio
 				{
 					OpPointResult res = new OpPointResult();
 					res.CRStepNo = 1;
-					if (Input.PowerCtrlType == enPowCtrlType.FC7)
+					if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
 					{
-						res.CRStep = ResDbl(hsDesign.Outputs1.Output_FCF, enUnits.FCFreq, true, -1);
+						res.CRStep = ResDbl(hsDesign.Outputs1.Output_FCF, enUnits.Hz, true, -1);
 					}
 					else
 					{
@@ -357,7 +357,7 @@ namespace Tordalio
 					res.CapacityMax = hsDesign.Outputs1.Output_Qmax;
 					GetMotorData(res);
 					res.ComprTypeMC = res.ComprType + "-" + res.MotorCode;
-					res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.HS_Design, Input.Refrigerant);
+					res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.HS, Input.Refrigerant);
 					// Only the first result writes its internal type back to Input.ComprType,
 					// which the link rows and the type-dependent visibility checks read later.
 					Input.ComprType = res.ComprTypeInt;
@@ -383,9 +383,9 @@ namespace Tordalio
 				{
 					OpPointResult res = new OpPointResult();
 					res.CRStepNo = 1;
-					if (Input.PowerCtrlType == enPowCtrlType.FC7)
+					if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
 					{
-						res.CRStep = ResDbl(hsDesign.Outputs2.Output_FCF, enUnits.FCFreq, true, -1);
+						res.CRStep = ResDbl(hsDesign.Outputs2.Output_FCF, enUnits.Hz, true, -1);
 					}
 					else
 					{
@@ -424,7 +424,7 @@ namespace Tordalio
 					res.CapacityMax = hsDesign.Outputs2.Output_Qmax;
 					GetMotorData(res);
 					res.ComprTypeMC = res.ComprType + "-" + res.MotorCode;
-					res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.HS_Design, Input.Refrigerant);
+					res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.HS, Input.Refrigerant);
 					res.Hint1 = hsDesign.Outputs1.Output_Hint;
 					res.Hint2 = hsDesign.Outputs2.Output_Hint;
 					res.GetHintTxt(Options.Lang);
@@ -525,7 +525,7 @@ namespace Tordalio
 				if (Input.Flags_IPUnits == false)
 				{
 					// Any mode other than Standard gets the ECO note, not only ECO itself.
-					if (Input.OpMode == enOpMode.Standard)
+					if (Input.OpMode == enOpMode.HSCS_Standard)
 					{
 						if (Input.Refrigerant == enRef.R407F)
 						{
@@ -536,7 +536,7 @@ namespace Tordalio
 							normentxt.Add(DataBase.Token("FHS_NormSI", Options.Lang));
 						}
 					}
-					else   /* enOpMode.ECO */
+					else   /* enOpMode.HSCS_ECO */
 					{
 						normentxt.Add(DataBase.Token("HSOS_NormECO", Options.Lang));
 					}
@@ -558,7 +558,7 @@ namespace Tordalio
 			// Evaporating and condensing temperatures are left out of the presets in the capacity
 			// table and in the PAR and EER modes, where the temperatures come from the
 			// operating-point list.
-			if (Input.CurrTabView != enTabView.CapTab && !Input.ModePAR && !Input.ModeEER)
+			if (Input.CurrTabView != enTabView.TAB && !Input.ModePAR && !Input.ModeEER)
 			{
 				GetPresetList_Fill("TEMP0");
 				GetPresetList_Fill("TEMPC");
@@ -596,7 +596,7 @@ namespace Tordalio
 			}
 			GetResultMatrix_Row("GLOB_LAufn");
 			GetResultMatrix_Row("GLOB_Strom");
-			if (Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.no)
+			if (Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.WithoutFC)
 			{
 				GetResultMatrix_Row("GLOB_cosPhi");
 			}
@@ -618,7 +618,7 @@ namespace Tordalio
 			GetResultMatrix_Row("GLOB_MassN");
 			GetResultMatrix_Row("GLOB_MassH");
 
-			if (Input.FCType != enFCType.no)
+			if (Input.FCType != enFCType.WithoutFC)
 			{
 				GetResultMatrix_Row("FLH_LAufnMin");
 				GetResultMatrix_Row("FLH_LAufnMax");
@@ -626,7 +626,7 @@ namespace Tordalio
 
 			GetResultMatrix_Row("GLOB_Betr");
 
-			if (Input.OpMode == enOpMode.Standard)
+			if (Input.OpMode == enOpMode.HSCS_Standard)
 			{
 				GetResultMatrix_Row("HSOS_TL");
 			}
@@ -639,7 +639,7 @@ namespace Tordalio
 				GetResultMatrix_Row("HSOS_MDrk");
 			}
 			GetResultMatrix_Row("HSOS_ZKVol");
-			if (Input.CoolingMethod == enAdditionalCooling.no)
+			if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
 			{
 				GetResultMatrix_Row("GLOB_CoolingMethod");
 			}
@@ -657,7 +657,7 @@ namespace Tordalio
 			if (HatAddCooling)
 			{
 				// Every method except liquid injection, including "no", gets the oil-cooler rows.
-				if (Input.CoolingMethod != enAdditionalCooling.liquid)
+				if (Input.CoolingMethod != enAdditionalCooling.LiquidInjection)
 				{
 					GetResultMatrix_Row("HSOS_ZKTemp");
 					GetResultMatrix_Row("GLOB_OlkL");
@@ -684,15 +684,15 @@ namespace Tordalio
 			{
 				return (Input.ModePAR || Input.Flags_PreselCapa || Input.ComprType != "HSK95103-320");
 			}
-			else if (pctype == enPowCtrlType.FC7)
+			else if (pctype == enPowCtrlType.FIExternal)
 			{
 				return !Input.ModePAR;
 			}
-			else if (pctype == enPowCtrlType.VSD)
+			else if (pctype == enPowCtrlType.FIInternal)
 			{
 				return (!Input.ModePAR && !Input.Flags_PreselCapa && Input.ComprType == "HSK95103-320");
 			}
-			else if (pctype == enPowCtrlType.StepControl)
+			else if (pctype == enPowCtrlType.CRSteps)
 			{
 				return (Options.UserGroup == enUserGroup.BIM &&
                         !Input.ModePAR && Input.ComprType != "HSN95103-280");
@@ -706,7 +706,7 @@ namespace Tordalio
 		{
 			EditResult res = base.GetCRSteplessSlider();
 			// In ECO mode the stepless slider is locked at 100 % and labelled Auto.
-			if (res.Enabled && Input.OpMode == enOpMode.ECO)
+			if (res.Enabled && Input.OpMode == enOpMode.HSCS_ECO)
 			{
 				res.Enabled = false;
 				res.Max = 100;
@@ -726,17 +726,17 @@ namespace Tordalio
 			res.ErrorText = "";
 			res.WarningAutoChange = false;
 
-			GetSeriesList_Fill(res, enSeries.HSD, ref index);
+			GetSeriesList_Fill(res, enSeries.Auto, ref index);
 			pos_default = index;
 			// The HSK and HSN series are listed only in PAR mode or with manual selection; with
 			// capacity preselection only HSD is offered.
 			if (Input.ModePAR || !Input.Flags_PreselCapa)
 			{
-				GetSeriesList_Fill(res, enSeries.HSK, ref index);
+				GetSeriesList_Fill(res, enSeries.HS_HSK, ref index);
 				// The default is HSD if it was added, else HSK; index stays -1 when nothing was
 				// added, which then gives NewItemIndex -1.
 				if (pos_default < 0) pos_default = index;
-				GetSeriesList_Fill(res, enSeries.HSN, ref index);
+				GetSeriesList_Fill(res, enSeries.HS_HSN, ref index);
 			}
 			// falls es die eingestellte Serie nicht mehr gibt
 			if (res.NewItemIndex < 0)
@@ -759,11 +759,11 @@ namespace Tordalio
 
 			GetRefrigerantsList_Fill(res, enRef.R22, ref index);
 			GetRefrigerantsList_Fill(res, enRef.R134a, ref index);
-			GetRefrigerantsList_Fill(res, enRef.R404a, ref index);
+			GetRefrigerantsList_Fill(res, enRef.R404A, ref index);
 			// R404A is the default refrigerant because pos_default is taken right after it is
 			// added.
 			pos_default = index;
-			GetRefrigerantsList_Fill(res, enRef.R507a, ref index);
+			GetRefrigerantsList_Fill(res, enRef.R507A, ref index);
 			GetRefrigerantsList_Fill(res, enRef.R407F, ref index);
 			GetRefrigerantsList_Fill(res, enRef.R1234yf, ref index);
 			GetRefrigerantsList_Fill(res, enRef.R1234ze, ref index);
@@ -873,7 +873,7 @@ namespace Tordalio
 				}
 			}
 
-			if (Input.Refrigerant == enRef.R404a || Input.Refrigerant == enRef.R507a)
+			if (Input.Refrigerant == enRef.R404A || Input.Refrigerant == enRef.R507A)
 			{	// R404A = 5 | R507A = 6
 				if (Options.UnitSystem == enUnitSystem.SI)
 				{
@@ -918,11 +918,11 @@ namespace Tordalio
 			// match.
 			string reducedSerie = SqlDataBase.Joker1;
 
-			if (Input.Series == enSeries.HSK)
+			if (Input.Series == enSeries.HS_HSK)
 			{
 				reducedSerie = "K";
 			}
-			if (Input.Series == enSeries.HSN)
+			if (Input.Series == enSeries.HS_HSN)
 			{
 				reducedSerie = "N";
 			}
@@ -956,7 +956,7 @@ namespace Tordalio
 		protected override bool GetComprList_IsDefCompr(string type)
 		{
 			if (type == "HSK8591-180" ||
-				(Input.Series == enSeries.HSN && type == "HSN8591-160"))
+				(Input.Series == enSeries.HS_HSN && type == "HSN8591-160"))
 			{
 				return (true);
 			}
@@ -992,15 +992,15 @@ namespace Tordalio
 		}
 		protected override enSeries GetComprData_Series(string sr)
 		{
-			enSeries series = enSeries.unknown;
+			enSeries series = enSeries.Standard;
 			// Series texts other than "HSK" and "HSN" give unknown.
 			switch (sr)
 			{
 				case "HSK":
-					series = enSeries.HSK;
+					series = enSeries.HS_HSK;
 					break;
 				case "HSN":
-					series = enSeries.HSN;
+					series = enSeries.HS_HSN;
 					break;
 			}
 			return (series);
@@ -1028,7 +1028,7 @@ namespace Tordalio
 		}
 		public override bool HasPowerFreqList_60HzUL()
 		{
-			return (Input.PowerCtrlType != enPowCtrlType.FC7);
+			return (Input.PowerCtrlType != enPowCtrlType.FIExternal);
 		}
 
 		public override GetCoolingMethodListResult GetCoolingMethodList()
@@ -1041,10 +1041,10 @@ namespace Tordalio
 			res.ErrorText = "";
 			res.WarningAutoChange = false;
 
-			GetCoolingMethodList_Fill(res, enAdditionalCooling.no, ref index);
+			GetCoolingMethodList_Fill(res, enAdditionalCooling.DefaultCooling, ref index);
 			pos_default = index;
-			GetCoolingMethodList_Fill(res, enAdditionalCooling.liquid, ref index);
-			GetCoolingMethodList_Fill(res, enAdditionalCooling.oilcooling, ref index);
+			GetCoolingMethodList_Fill(res, enAdditionalCooling.LiquidInjection, ref index);
+			GetCoolingMethodList_Fill(res, enAdditionalCooling.ExternalCooling, ref index);
 			if (res.NewItemIndex < 0)
 			{
 				res.NewItemIndex = pos_default;
@@ -1062,12 +1062,12 @@ namespace Tordalio
 			res.ErrorText = "";
 			res.WarningAutoChange = false;
 
-			GetSubcMethodList_Fill(res, enSubcMethod.noSubc, ref index);
+			GetSubcMethodList_Fill(res, enSubcMethod.Standard, ref index);
 			pos_default = index;
 
-			GetSubcMethodList_Fill(res, enSubcMethod.extWithSubc, ref index);
-			GetSubcMethodList_Fill(res, enSubcMethod.eco, ref index);
-			GetSubcMethodList_Fill(res, enSubcMethod.intWithSubc, ref index);
+			GetSubcMethodList_Fill(res, enSubcMethod.externalSC, ref index);
+			GetSubcMethodList_Fill(res, enSubcMethod.ECO, ref index);
+			GetSubcMethodList_Fill(res, enSubcMethod.innerHtEx, ref index);
 			if (res.NewItemIndex < 0)
 			{
 				res.NewItemIndex = pos_default;
@@ -1134,7 +1134,7 @@ namespace Tordalio
 				res.Value = Input.Temp0;
 			}
 			res.Text = Dbl2Str(res.Value);
-			res.Unit = Units(enUnits.Temp);
+			res.Unit = Units(enUnits.T);
 
 			// The shown value is written back, so after a reset Input.Temp0 holds the default.
 			Input.Temp0 = res.Value;
@@ -1156,7 +1156,7 @@ namespace Tordalio
 				res.Value = Input.TempCond;
 			}
 			res.Text = Dbl2Str(res.Value);
-			res.Unit = Units(enUnits.Temp);
+			res.Unit = Units(enUnits.T);
 
 			Input.TempCond = res.Value;
 			return (res);
@@ -1185,9 +1185,9 @@ namespace Tordalio
 			res.ErrorText = "";
 			res.WarningAutoChange = false;
 
-			GetSucTempModeList_Fill(res, enSucTempMode.auto, ref index);
+			GetSucTempModeList_Fill(res, enSucTempMode.SuctionSuperheat, ref index);
 			pos_default = index;
-			GetSucTempModeList_Fill(res, enSucTempMode.manual, ref index);
+			GetSucTempModeList_Fill(res, enSucTempMode.SuctionTemp, ref index);
 			// Manual suction temperature becomes the default for every refrigerant except R410A.
 			if (Input.Refrigerant != enRef.R410A)
 			{
@@ -1210,24 +1210,24 @@ namespace Tordalio
 		}
 		public override enOpMode OpModeFromDLL(int i, string type)
 		{
-			enOpMode res = enOpMode.Undefined;
+			enOpMode res = enOpMode.undefined;
 			switch (i)
 			{
 				case 1:
-					res = enOpMode.Standard;
+					res = enOpMode.HSCS_Standard;
 					break;
 				// Codes 2 and 3 both map to ECO; any code outside 1 to 4 gives Undefined.
 				case 2:
-					res = enOpMode.ECO;
+					res = enOpMode.HSCS_ECO;
 					break;
 				case 3:
-					res = enOpMode.ECO;
+					res = enOpMode.HSCS_ECO;
 					break;
 				case 4:
-					res = enOpMode.EVIsaver;
+					res = enOpMode.HSCS_FU;
 					break;
 				default:
-					res = enOpMode.Undefined;
+					res = enOpMode.undefined;
 					break;
 			}
 
@@ -1260,10 +1260,10 @@ namespace Tordalio
 		public override string GetLimitsDrawingData_Opmode(string compr)
 		{
 			string opmode = "";
-			if (Input.OpMode == enOpMode.Standard)
+			if (Input.OpMode == enOpMode.HSCS_Standard)
 			{
 				// HIK_1341
-				if (compr.StartsWith("HSK95") && Input.FCType == enFCType.yes)
+				if (compr.StartsWith("HSK95") && Input.FCType == enFCType.External)
 				{
 					opmode = "STDFU";
 				}
@@ -1284,79 +1284,79 @@ namespace Tordalio
 			SchemaDrawingDataResult result = new SchemaDrawingDataResult();
 
 			result.FileName = "schema_hs_stnd";
-			if (Input.SubcMethod == enSubcMethod.extWithSubc) result.FileName = "schema_hs_extwt";
-			if (Input.SubcMethod == enSubcMethod.intWithSubc) result.FileName = "schema_hs_intwt";
-			result.AddPoint(enSchemaPoint.Evap, "", 2, 216);
-			result.AddPoint(enSchemaPoint.Subc, "", 352, 144);
-			result.AddPoint(enSchemaPoint.Cond, "", 352, 80);
-			result.AddPoint(enSchemaPoint.Vap, "", 115, 64);
+			if (Input.SubcMethod == enSubcMethod.externalSC) result.FileName = "schema_hs_extwt";
+			if (Input.SubcMethod == enSubcMethod.innerHtEx) result.FileName = "schema_hs_intwt";
+			result.AddPoint(enSchemaPoint.note, "", 2, 216);
+			result.AddPoint(enSchemaPoint.t1, "", 352, 144);
+			result.AddPoint(enSchemaPoint.t3, "", 352, 80);
+			result.AddPoint(enSchemaPoint.t5, "", 115, 64);
 
-			result.AddPoint(enSchemaPoint.Compressor, "", 140, 210);
-			result.AddPoint(enSchemaPoint.Suction, "", 250, 216);
-			result.AddPoint(enSchemaPoint.Discharge, "", 352, 197);
+			result.AddPoint(enSchemaPoint.t8, "", 140, 210);
+			result.AddPoint(enSchemaPoint.t9, "", 250, 216);
+			result.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
 			// In ECO mode a second compressor point is added at slightly shifted coordinates; the
 			// file name picked in each branch sets which points belong together.
-			if (Input.OpMode == enOpMode.ECO)
+			if (Input.OpMode == enOpMode.HSCS_ECO)
 			{
-				result.AddPoint(enSchemaPoint.Compressor, "", 135, 205);
-				if (Input.CoolingMethod == enAdditionalCooling.no)
+				result.AddPoint(enSchemaPoint.t8, "", 135, 205);
+				if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
 				{
 					// With no cooling method chosen, an oil cooler drawing is still used when the
 					// first result reports additional cooling.
 					if (Output != null && Output.CalcResList.Count > 0 && Output.CalcResList[0].CapacityAddc > 0)
 					{
 						result.FileName = "schema_hs_eco_oilc";
-						result.AddPoint(enSchemaPoint.HeatSink, "", 190, 110);
-						result.AddPoint(enSchemaPoint.AnnexHX, "", 290, 80);
+						result.AddPoint(enSchemaPoint.t21, "", 190, 110);
+						result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 					}
 					else
 					{
 						result.FileName = "schema_hs_eco";
-						result.AddPoint(enSchemaPoint.HeatSink, "", 190, 110);
+						result.AddPoint(enSchemaPoint.t21, "", 190, 110);
 					}
 				}
-				else if (Input.CoolingMethod == enAdditionalCooling.oilcooling)
+				else if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
 				{
 					result.FileName = "schema_hs_eco_oilc";
-					result.AddPoint(enSchemaPoint.HeatSink, "", 190, 110);
-					result.AddPoint(enSchemaPoint.AnnexHX, "", 290, 80);
+					result.AddPoint(enSchemaPoint.t21, "", 190, 110);
+					result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 				}
-				else if (Input.CoolingMethod == enAdditionalCooling.liquid)
+				else if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
 				{
 					result.FileName = "schema_hs_eco_li";
-					result.AddPoint(enSchemaPoint.HeatSink, "", 260, 125);
-					result.AddPoint(enSchemaPoint.LiquidInjection, "", 140, 100);
+					result.AddPoint(enSchemaPoint.t21, "", 260, 125);
+					result.AddPoint(enSchemaPoint.tLI, "", 140, 100);
 				}
 			}
 			else
 			{
-				result.AddPoint(enSchemaPoint.ESeparation, "", 2, 128);
-				if (Input.CoolingMethod == enAdditionalCooling.no)
+				result.AddPoint(enSchemaPoint.t7, "", 2, 128);
+				if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
 				{
 					// HIK-6411 - Rückgängig gemacht - Es soll weiterhin der Ölkühler (annex) berechnet und ganz normal 
 					// im Ovewrview auch angezeigt werden.
 					if (Output != null && Output.CalcResList.Count > 0 && Output.CalcResList[0].CapacityAddc > 0)
 					{
 						result.FileName = "schema_hs_stnd_oilc";
-						if (Input.SubcMethod == enSubcMethod.extWithSubc) result.FileName = "schema_hs_extwt_oilc";
-						if (Input.SubcMethod == enSubcMethod.intWithSubc) result.FileName = "schema_hs_intwt_oilc";
-						result.AddPoint(enSchemaPoint.AnnexHX, "", 290, 80);
+						if (Input.SubcMethod == enSubcMethod.externalSC) result.FileName = "schema_hs_extwt_oilc";
+						if (Input.SubcMethod == enSubcMethod.innerHtEx) result.FileName = "schema_hs_intwt_oilc";
+						result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 					}
 				}
-				else if (Input.CoolingMethod == enAdditionalCooling.oilcooling)
+				else if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
 				{
 					result.FileName = "schema_hs_stnd_oilc";
-					if (Input.SubcMethod == enSubcMethod.extWithSubc) result.FileName = "schema_hs_extwt_oilc";
-					if (Input.SubcMethod == enSubcMethod.intWithSubc) result.FileName = "schema_hs_intwt_oilc";
-					result.AddPoint(enSchemaPoint.AnnexHX, "", 290, 80);
+					if (Input.SubcMethod == enSubcMethod.externalSC) result.FileName = "schema_hs_extwt_oilc";
+					if (Input.SubcMethod == enSubcMethod.innerHtEx) result.FileName = "schema_hs_intwt_oilc";
+					result.AddPoint(enSchemaPoint.t31, "", 290, 80);
 				}
-				else if (Input.CoolingMethod == enAdditionalCooling.liquid)
+				else if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
 				{
 					result.FileName = "schema_hs_stnd_li";
-					if (Input.SubcMethod == enSubcMethod.extWithSubc) result.FileName = "schema_hs_extwt_li";
-					if (Input.SubcMethod == enSubcMethod.intWithSubc) result.FileName = "schema_hs_intwt_li";
-					result.AddPoint(enSchemaPoint.LiquidInjection, "", 270, 115);
+					if (Input.SubcMethod == enSubcMethod.externalSC) result.FileName = "schema_hs_extwt_li";
+					if (Input.SubcMethod == enSubcMethod.innerHtEx) result.FileName = "schema_hs_intwt_li";
+					result.AddPoint(enSchemaPoint.tLI, "", 270, 115);
 				}
 			}
 
@@ -1374,11 +1374,11 @@ namespace Tordalio
 				temp_ref = temp_ref > t3_mod && t3_mod != 0 ? t3_mod : temp_ref;
 			}
 			// HIK-7280 --> Wenn Thg auf n/a steigt, dann soll der Ölkühleintritt in Brutto-Streudiagramm nicht mehr mit Wert angezeigt werden
-			if (temp_ref <= -200 || (!Output.CalcResList.Any() && Input.CoolingMethod == enAdditionalCooling.no))
+			if (temp_ref <= -200 || (!Output.CalcResList.Any() && Input.CoolingMethod == enAdditionalCooling.DefaultCooling))
 			{
 				return "n/a";
 			}
-			return GetSchemaDrawing_Temp(1, temp_ref, enUnits.Temp);
+			return GetSchemaDrawing_Temp(1, temp_ref, enUnits.T);
 		}
 
 		public override UILogicBase GetUILogic()
@@ -1410,14 +1410,14 @@ namespace Tordalio
 		public override Dictionary<string, string> GetAccKindList()
 		{
 			Dictionary<string, string> lst = new Dictionary<string, string>();
-			lst.Add(enAccKind.SSH.ToString(), Converter.AccKindToken(enAccKind.SSH, Options.Lang));
-			lst.Add(enAccKind.REMOTOR.ToString(), Converter.AccKindToken(enAccKind.REMOTOR, Options.Lang));
-			lst.Add(enAccKind.REMSTAR.ToString(), Converter.AccKindToken(enAccKind.REMSTAR, Options.Lang));
+			lst.Add(enAccKind.OilSepar.ToString(), Converter.AccKindToken(enAccKind.OilSepar, Options.Lang));
+			lst.Add(enAccKind.OilCoolerAir.ToString(), Converter.AccKindToken(enAccKind.OilCoolerAir, Options.Lang));
+			lst.Add(enAccKind.OilCoolerWater.ToString(), Converter.AccKindToken(enAccKind.OilCoolerWater, Options.Lang));
 			// Any kind other than REMOTOR or REMSTAR is reset to SSH, so the selection always
 			// matches one listed entry.
-			if (Input.Acc_Kind != enAccKind.REMOTOR && Input.Acc_Kind != enAccKind.REMSTAR)
+			if (Input.Acc_Kind != enAccKind.OilCoolerAir && Input.Acc_Kind != enAccKind.OilCoolerWater)
 			{
-				Input.Acc_Kind = enAccKind.SSH;
+				Input.Acc_Kind = enAccKind.OilSepar;
 			}
 			return (lst);
 		}
@@ -1426,7 +1426,7 @@ namespace Tordalio
 			if (!Input.Flags_PreselCapa && !string.IsNullOrEmpty(Input.ComprType) && !Input.ModePAR)
 			{
 				bool bIQModul = ShowIQModul();
-				if (bIQModul || Input.PowerCtrlType == enPowCtrlType.FC7)
+				if (bIQModul || Input.PowerCtrlType == enPowCtrlType.FIExternal)
 				{
 					return (true);
 				}
@@ -1436,9 +1436,9 @@ namespace Tordalio
 		public override Boolean IsAccModulVisible(enAccKind acckind)
 		{
 			Boolean vis = false;
-			if (acckind == enAccKind.LIQUISENS)
+			if (acckind == enAccKind.ExtFrequInverter)
 			{
-				vis = (Input.PowerCtrlType == enPowCtrlType.FC7);
+				vis = (Input.PowerCtrlType == enPowCtrlType.FIExternal);
 			}
 			else
 			{

@@ -4,7 +4,6 @@ using Microsoft.ApplicationInsights.DataContracts;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using TDB = TechnicalDataBuilder;
 
 namespace Tordalio
 {
@@ -19,19 +18,19 @@ namespace Tordalio
         protected override void InitInputData()
         {
             base.InitInputData();
-            Input.ModulID = enModulID.mdCOND;
+            Input.ModulID = enModulID.LH;
             //
             Input.Refrigerant = enRef.R410A;
-            Input.Series = enSeries.LH;
+            Input.Series = enSeries.LH_LH;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 9;
             Input.Temp0 = -10;
             Input.TempCond = 45;
-            Input.LiqTempMode = enLiqTempMode.LiqSubcool;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
-            Input.SucTempMode = enSucTempMode.TSupHC;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20;
-            Input.FCType = enFCType.None;
+            Input.FCType = enFCType.WithoutFC;
         }
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace Tordalio
             }
             else
             {
-                Input.CalcMethod = enCalcMethod.Norm;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             //
             GetOpPointsMatrix(true);
@@ -126,9 +125,9 @@ namespace Tordalio
         {
             Input.ComprType = "";
             //
-            if (Input.Series != enSeries.LHV)
+            if (Input.Series != enSeries.LH_LHV)
             {
-                Input.FCType = enFCType.None;
+                Input.FCType = enFCType.WithoutFC;
                 Input.FCMaxVoltage = 0;
                 Input.FCMotorFrequence = 0;
                 Input.FCPowerFrequence = 0;
@@ -168,7 +167,7 @@ namespace Tordalio
 
         public CalculationLH(UserData user = null, TelemetryClient telemetryClient = null) : base(user)
         {
-            Input.ModulID = enModulID.mdCOND;
+            Input.ModulID = enModulID.LH;
             this.telemetryClient = telemetryClient;
         }
 
@@ -176,7 +175,7 @@ namespace Tordalio
         {
             get
             {
-                return enModulID.mdCOND;
+                return enModulID.LH;
             }
         }
 
@@ -228,7 +227,7 @@ namespace Tordalio
             }
             //
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.Calculation);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
             //
             if (result < 0)
             {
@@ -290,7 +289,7 @@ namespace Tordalio
                         OpPointResult b = new OpPointResult();
                         // With a frequency converter the step label is the frequency. Without one
                         // it is the regulation percentage, for example "100%".
-                        if (Input.FCType != enFCType.None) { b.CRStep = ResDbl(o_Data.o_FCF, enUnits.f, true); }
+                        if (Input.FCType != enFCType.WithoutFC) { b.CRStep = ResDbl(o_Data.o_FCF, enUnits.Hz, true); }
                         else { b.CRStep = Input.CapReg.ToString() + "%"; }
                         b.CRStepNo = 1;
                         //
@@ -318,19 +317,19 @@ namespace Tordalio
                         switch (o_Data.o_DS)
                         {
                             case 1:
-                                b.MotorDesign = enMotorWindingType.PartWinding;
+                                b.MotorDesign = enMotorWindingType.PW;
                                 break;
                             case 2:
-                                b.MotorDesign = enMotorWindingType.StarDelta_1400h;
+                                b.MotorDesign = enMotorWindingType.Dreieck;
                                 break;
                             default:
-                                b.MotorDesign = enMotorWindingType.StarDelta_other;
+                                b.MotorDesign = enMotorWindingType.Stern;
                                 break;
                         }
                         b.MotorVoltage = o_Data.o_OV;
                         //
                         b.ComprTypeMC = b.ComprType + "-" + b.MotorCode;
-                        b.ComprTypeInt = Converter.InternalComprName(b.ComprType, enModulID.mdCOND, Input.Refrigerant);
+                        b.ComprTypeInt = Converter.InternalComprName(b.ComprType, enModulID.LH, Input.Refrigerant);
                         //
                         if (ogrp == 1)
                         {
@@ -373,7 +372,7 @@ namespace Tordalio
             BelraNex.LH_Design_OutputData o_Data = (BelraNex.LH_Design_OutputData)dataobj;
             OpPointResult b = new OpPointResult();
             //
-            if (Input.FCType != enFCType.None) { b.CRStep = ResDbl(o_Data.o_FCF, enUnits.f, true); }
+            if (Input.FCType != enFCType.WithoutFC) { b.CRStep = ResDbl(o_Data.o_FCF, enUnits.Hz, true); }
             else { b.CRStep = Input.CapReg.ToString() + "%"; }
             b.CRStepNo = 1;
             //
@@ -400,19 +399,19 @@ namespace Tordalio
             switch (o_Data.o_DS)
             {
                 case 1:
-                    b.MotorDesign = enMotorWindingType.PartWinding;
+                    b.MotorDesign = enMotorWindingType.PW;
                     break;
                 case 2:
-                    b.MotorDesign = enMotorWindingType.StarDelta_1400h;
+                    b.MotorDesign = enMotorWindingType.Dreieck;
                     break;
                 default:
-                    b.MotorDesign = enMotorWindingType.StarDelta_other;
+                    b.MotorDesign = enMotorWindingType.Stern;
                     break;
             }
             b.MotorVoltage = o_Data.o_OV;
             //
             b.ComprTypeMC = b.ComprType + "-" + b.MotorCode;
-            b.ComprTypeInt = Converter.InternalComprName(b.ComprType, enModulID.mdCOND, Input.Refrigerant);
+            b.ComprTypeInt = Converter.InternalComprName(b.ComprType, enModulID.LH, Input.Refrigerant);
             //
             bool noPowCon = ((hint2 & (int)enHints.HiHint2_NoPowCon) != 0);
             //
@@ -442,7 +441,7 @@ namespace Tordalio
             Input.Flags_OEM = (Options.UserGroup == enUserGroup.OEM);
             Input.Flags_IncludeSubcooler = Options.IncludeSubcooler;
             //
-            WriteUserHistory(enLoggingEvents.SEPRCalculation);
+            WriteUserHistory(enLoggingEvents.CALC_SEPR);
             //
             int result = 0;
             string resultText = "";
@@ -456,7 +455,7 @@ namespace Tordalio
             float oCrStep = Input.CapReg;
             //Zwischenoppunkt mit Q0CTYP <-> Q0max
             bool bInt = (oCrStep == 1001);
-            bool eFC = (Input.FCType != enFCType.None);
+            bool eFC = (Input.FCType != enFCType.WithoutFC);
             List<int> crList = new List<int>();
             string crType = Input.ComprType;
             ComprDataResult myComprData = new ComprDataResult();
@@ -467,7 +466,7 @@ namespace Tordalio
             double powconfan = 0;
             // Fan power is taken from the 50 Hz data for both 50 Hz and 50/60 Hz supplies. Only
             // pure 60 Hz uses the 60 Hz figure.
-            if ((Input.PowerFrequence == enPowerFrequence.fHz50) || (Input.PowerFrequence == enPowerFrequence.f50_60Hz))
+            if ((Input.PowerFrequence == enPowerFrequence.Hertz50) || (Input.PowerFrequence == enPowerFrequence.Hertz50UL))
             {
                 powconfan = myComprData.PowerConsumFan50Hz;
             }
@@ -664,7 +663,7 @@ namespace Tordalio
                                     if (capstep == "A") { opres.CapacityRequ = opres.Capacity; }
                                     else
                                     {
-                                        if (Input.UsageType == enUsageType.Multiplex)
+                                        if (Input.UsageType == enUsageType.ChillerAC)
                                         {
                                             // Required-capacity fractions for the Multiplex
                                             // part-load points. For example, D+ at 0.800 with A at
@@ -674,7 +673,7 @@ namespace Tordalio
                                             if (capstep == "D+") fAangf = 0.800;
                                             if (capstep == "E+") fAangf = 1.0;
                                         }
-                                        if (Input.UsageType == enUsageType.CommercialRefrigeration)
+                                        if (Input.UsageType == enUsageType.MediumTemp)
                                         {
                                             // Commercial refrigeration uses lower fractions than
                                             // Multiplex at the same points. For example, D+ at
@@ -805,7 +804,7 @@ namespace Tordalio
                                     //
                                     double fAangf = 0;
                                     //
-                                    if (Input.UsageType == enUsageType.Multiplex)
+                                    if (Input.UsageType == enUsageType.ChillerAC)
                                     {
                                         if (capstep == "B+") fAangf = 0.948;
                                         if (capstep == "C+") fAangf = 0.874;
@@ -814,7 +813,7 @@ namespace Tordalio
                                         // capacity. In the fixed-step path it asks for all of it.
                                         if (capstep == "E+") fAangf = 0.500;
                                     }
-                                    if (Input.UsageType == enUsageType.CommercialRefrigeration)
+                                    if (Input.UsageType == enUsageType.MediumTemp)
                                     {
                                         if (capstep == "B+") fAangf = 0.896;
                                         if (capstep == "C+") fAangf = 0.748;
@@ -1125,9 +1124,9 @@ namespace Tordalio
                 else
                 {
                     Output.EERCoeff = lhDesign.Output.o_SEPR;
-                    Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.NL, true);
+                    Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.SEER, true);
                     Output.AnnualPowerConsum = lhDesign.Output.o_PA;
-                    Output.AnnualPowerConsum_s = ResDbl(Output.AnnualPowerConsum, enUnits.WA, true);
+                    Output.AnnualPowerConsum_s = ResDbl(Output.AnnualPowerConsum, enUnits.W, true);
                     // Annual cost is the annual consumption times a fixed 0.12. For example, 2000
                     // gives 240.
                     Output.AnnualPowerCost = Output.AnnualPowerConsum * 0.12;
@@ -1210,19 +1209,19 @@ namespace Tordalio
                         switch (o_Data.o_DS)
                         {
                             case 1:
-                                opres.MotorDesign = enMotorWindingType.PartWinding;
+                                opres.MotorDesign = enMotorWindingType.PW;
                                 break;
                             case 2:
-                                opres.MotorDesign = enMotorWindingType.StarDelta_1400h;
+                                opres.MotorDesign = enMotorWindingType.Dreieck;
                                 break;
                             default:
-                                opres.MotorDesign = enMotorWindingType.StarDelta_other;
+                                opres.MotorDesign = enMotorWindingType.Stern;
                                 break;
                         }
                         opres.MotorVoltage = o_Data.o_OV;
                         //
                         opres.ComprTypeMC = opres.ComprType + "-" + opres.MotorCode;
-                        opres.ComprTypeInt = Converter.InternalComprName(opres.ComprType, enModulID.mdCOND, Input.Refrigerant);
+                        opres.ComprTypeInt = Converter.InternalComprName(opres.ComprType, enModulID.LH, Input.Refrigerant);
                     }
                 }
                 else
@@ -1247,7 +1246,7 @@ namespace Tordalio
             if (Output.FatalErrorNr == 0)
             {
                 //keine Leistungserhöhungafür MT-Geräte
-                if ((Input.Series != enSeries.LHV) && (Input.ModeEER == false) && ((Output.Hint2 & (int)enHints.HiHint2_NoPowCon) == 0))
+                if ((Input.Series != enSeries.LH_LHV) && (Input.ModeEER == false) && ((Output.Hint2 & (int)enHints.HiHint2_NoPowCon) == 0))
                 {
                     ret.Add(DataBase.Token("FLH_Note1", Options.Lang));
                 }
@@ -1279,7 +1278,7 @@ namespace Tordalio
                 GetPresetList_Fill("USAGETYPE");
             }
 
-            if ((Input.CurrTabView != enTabView.OpPoints) && (Input.ModePAR == false) && (Input.ModeEER == false))
+            if ((Input.CurrTabView != enTabView.TAB) && (Input.ModePAR == false) && (Input.ModeEER == false))
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPAMB");
@@ -1288,11 +1287,11 @@ namespace Tordalio
             GetPresetList_Fill("TEMPN");
             GetPresetList_Fill("OPMODE");
             GetPresetList_Fill("PWRSUPL");
-            if ((Input.FCType == enFCType.None) || (Input.CalcMethod == enCalcMethod.SEPR))
+            if ((Input.FCType == enFCType.WithoutFC) || (Input.CalcMethod == enCalcMethod.SEPR))
             {
                 GetPresetList_Fill("CR");
             }
-            else if (Input.CurrTabView == enTabView.OpPoints)
+            else if (Input.CurrTabView == enTabView.TAB)
             {
                 GetPresetList_Fill("FU");
             }
@@ -1320,20 +1319,20 @@ namespace Tordalio
             {
                 GetResultMatrix_Row("PAR_outPct");
             }
-            if (Input.Series == enSeries.LHW)
+            if (Input.Series == enSeries.LH_LHL)
             {
                 GetResultMatrix_Row("PAR_EvaporatorCapacityHR");
             }
             GetResultMatrix_Row("GLOB_LAufn");
             GetResultMatrix_Row("GLOB_Strom");
-            if ((Input.FCType == enFCType.None) && (Input.ModeEER == false))
+            if ((Input.FCType == enFCType.WithoutFC) && (Input.ModeEER == false))
             {
                 GetResultMatrix_Row("GLOB_SpannBer");
             }
             GetResultMatrix_Row("GLOB_Mass");
             GetResultMatrix_Row("GLOB_TTc");
             GetResultMatrix_Row("GLOB_TFU");
-            if (Input.FCType == enFCType.None)
+            if (Input.FCType == enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("GLOB_Betr");
             }
@@ -1360,7 +1359,7 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            if (Input.Series != enSeries.LHW)
+            if (Input.Series != enSeries.LH_LHL)
             {
                 GetRefrigerantsList_Fill(ret, enRef.R22, ref curridx);
             }
@@ -1372,20 +1371,20 @@ namespace Tordalio
             GetRefrigerantsList_Fill(ret, enRef.R448A, ref curridx);
             GetRefrigerantsList_Fill(ret, enRef.R407C, ref curridx);
             GetRefrigerantsList_Fill(ret, enRef.R449A, ref curridx);
-            if ((Input.Series == enSeries.LH) || (Input.Series == enSeries.LHZ) || (Input.Series == enSeries.LHW))
+            if ((Input.Series == enSeries.LH_LH) || (Input.Series == enSeries.LH_LHZ) || (Input.Series == enSeries.LH_LHL))
             {
                 GetRefrigerantsList_Fill(ret, enRef.R513A, ref curridx);
                 GetRefrigerantsList_Fill(ret, enRef.R452A, ref curridx);
             }
             GetRefrigerantsList_Fill(ret, enRef.R404A, ref curridx);
-            if ((Input.Series != enSeries.LD) && (Input.Series != enSeries.LHQ))
+            if ((Input.Series != enSeries.LH_LD) && (Input.Series != enSeries.LH_LHQ))
             {
                 GetRefrigerantsList_Fill(ret, enRef.R537A, ref curridx);
                 GetRefrigerantsList_Fill(ret, enRef.R537B, ref curridx);
                 GetRefrigerantsList_Fill(ret, enRef.R437A, ref curridx);
                 GetRefrigerantsList_Fill(ret, enRef.R438A, ref curridx);
             }
-            if ((Input.Series == enSeries.LH) || (Input.Series == enSeries.LHZ) || (Input.Series == enSeries.LHW))
+            if ((Input.Series == enSeries.LH_LH) || (Input.Series == enSeries.LH_LHZ) || (Input.Series == enSeries.LH_LHL))
             {
                 GetRefrigerantsList_Fill(ret, enRef.R1234yf, ref curridx);
                 GetRefrigerantsList_Fill(ret, enRef.R1234ze, ref curridx);
@@ -1409,20 +1408,20 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            GetSeriesList_Fill(ret, enSeries.LH, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LH, ref curridx);
             newidx = curridx;
-            GetSeriesList_Fill(ret, enSeries.LHZ, ref curridx);
-            GetSeriesList_Fill(ret, enSeries.LHV, ref curridx);
-            GetSeriesList_Fill(ret, enSeries.LHW, ref curridx);
-            GetSeriesList_Fill(ret, enSeries.LD, ref curridx);
-            GetSeriesList_Fill(ret, enSeries.LHQ, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LHZ, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LHV, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LHL, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LD, ref curridx);
+            GetSeriesList_Fill(ret, enSeries.LH_LHQ, ref curridx);
             //
-            if ((Input.Series == enSeries.LD) && (Input.InclOldTypes == false))
+            if ((Input.Series == enSeries.LH_LD) && (Input.InclOldTypes == false))
             {
                 ret.WarningCode = -10005;
                 ret.WarningText = DataBase.Token("FLH_OldSeriesLD", Options.Lang) + "<br>";
             }
-            if ((Input.Series == enSeries.LHQ) && (Input.InclOldTypes == false))
+            if ((Input.Series == enSeries.LH_LHQ) && (Input.InclOldTypes == false))
             {
                 ret.WarningCode = -10006;
                 ret.WarningText = DataBase.Token("FLH_OldSeriesLHQ", Options.Lang) + "<br>";
@@ -1448,7 +1447,7 @@ namespace Tordalio
             //
             if (!Input.ModeEER)
             {
-                GetCalcMethodList_Fill(ret, enCalcMethod.Norm, ref curridx);
+                GetCalcMethodList_Fill(ret, enCalcMethod.Points1, ref curridx);
                 newidx = curridx;
             }
             if (Input.ModeEER)
@@ -1487,13 +1486,13 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            GetUsageTypeList_Fill(ret, enUsageType.CommercialRefrigeration, ref curridx);
+            GetUsageTypeList_Fill(ret, enUsageType.MediumTemp, ref curridx);
             newidx = curridx;
             // Multiplex is offered only for refrigerants other than R407C, R410A and R22.
             // Commercial refrigeration is always offered and is the default.
             if ((Input.Refrigerant != enRef.R407C) && (Input.Refrigerant != enRef.R410A) && (Input.Refrigerant != enRef.R22))
             {
-                GetUsageTypeList_Fill(ret, enUsageType.Multiplex, ref curridx);
+                GetUsageTypeList_Fill(ret, enUsageType.ChillerAC, ref curridx);
             }
             //
             if (ret.NewItemIndex < 0)
@@ -1514,7 +1513,7 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            GetComprKindList_Fill(ret, enComprKind.rotary_sing, ref curridx);
+            GetComprKindList_Fill(ret, enComprKind.Single, ref curridx);
             newidx = curridx;
             //
             if (ret.NewItemIndex < 0)
@@ -1529,7 +1528,7 @@ namespace Tordalio
         protected override bool GetComprList_OilMarker(string type = "")
         {
             //ohne OelKz bei CountryGroup USA
-            if ((Options.CountryGroup != enCountryGroup.USA)) 
+            if ((Options.CountryGroup != enCountryGroup.US)) 
             {
                 return (true);
             } 
@@ -1545,19 +1544,19 @@ namespace Tordalio
             string strSerie;
             switch (Input.Series)
             {
-                case enSeries.LD:
+                case enSeries.LH_LD:
                     strSerie = " and series like 'LD' ";
                     break;
-                case enSeries.LHQ:
+                case enSeries.LH_LHQ:
                     strSerie = " and series like 'LHQ' ";
                     break;
-                case enSeries.LHV:
+                case enSeries.LH_LHV:
                     strSerie = " and series like 'LHV' ";
                     break;
-                case enSeries.LHZ:
+                case enSeries.LH_LHZ:
                     strSerie = " and series like 'LHZ' ";
                     break;
-                case enSeries.LHW:
+                case enSeries.LH_LHL:
                     // LHW types are stored under the series value 'LHL' in the product table.
                     strSerie = " and series like 'LHL' ";
                     break;
@@ -1567,7 +1566,7 @@ namespace Tordalio
             }
             //
             string strCmptrKind = "";
-            if (Input.ComprKind == enComprKind.tandem)
+            if (Input.ComprKind == enComprKind.Tandem)
             {
                 strCmptrKind = " and comprkind like 'TANDEM' ";
             }
@@ -1615,8 +1614,8 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            GetSucTempModeList_Fill(ret, enSucTempMode.TSuc, ref curridx);
-            GetSucTempModeList_Fill(ret, enSucTempMode.TSupHC, ref curridx);
+            GetSucTempModeList_Fill(ret, enSucTempMode.SuctionSuperheat, ref curridx);
+            GetSucTempModeList_Fill(ret, enSucTempMode.SuctionTemp, ref curridx);
             newidx = curridx;
             //
             if (ret.NewItemIndex < 0)
@@ -1640,15 +1639,15 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            if (Input.Series == enSeries.LHV)
+            if (Input.Series == enSeries.LH_LHV)
             {
-                GetOpModeList_Fill(ret, enOpMode.LiquidInjection_commercial, ref curridx);
+                GetOpModeList_Fill(ret, enOpMode.LHV_eco, ref curridx);
                 newidx = curridx;
-                GetOpModeList_Fill(ret, enOpMode.Oilfree_commercial, ref curridx);
+                GetOpModeList_Fill(ret, enOpMode.LHV_quiet, ref curridx);
             }
             else
             {
-                GetOpModeList_Fill(ret, enOpMode.CoolerDiTemperature, ref curridx);
+                GetOpModeList_Fill(ret, enOpMode.Auto, ref curridx);
                 newidx = curridx;
                 //
                 if (Input.Flags_PreselCapa == false)
@@ -1662,34 +1661,34 @@ namespace Tordalio
                         // R22 gets it only when the type lacks the freezer DI mode.
                         if ((Input.Refrigerant != enRef.R22) && (Input.Refrigerant != enRef.R507A) && (Input.Refrigerant != enRef.R404A))
                         {
-                            GetOpModeList_Fill(ret, enOpMode.AirCooled, ref curridx);
+                            GetOpModeList_Fill(ret, enOpMode.Standard, ref curridx);
                         }
                         if (Input.Refrigerant == enRef.R22)
                         {
-                            if (myComprData.OpModes.Contains(enOpMode.FreezerDiTemperature))
+                            if (myComprData.OpModes.Contains(enOpMode.VELVORA_VaricSLB))
                             {
-                                GetOpModeList_Fill(ret, enOpMode.FreezerTemperature, ref curridx);
-                                GetOpModeList_Fill(ret, enOpMode.FreezerDiTemperature, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.VELVORA_StdSLA, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.VELVORA_VaricSLB, ref curridx);
                             }
                             else
                             {
-                                GetOpModeList_Fill(ret, enOpMode.AirCooled, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.Standard, ref curridx);
                             }
-                            if (myComprData.OpModes.Contains(enOpMode.LiquidInjection))
+                            if (myComprData.OpModes.Contains(enOpMode.VELVORA_CIC))
                             {
-                                GetOpModeList_Fill(ret, enOpMode.LiquidInjection, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.VELVORA_CIC, ref curridx);
                             }
-                            if (myComprData.OpModes.Contains(enOpMode.IceCooler))
+                            if (myComprData.OpModes.Contains(enOpMode.VELVORA_RI))
                             {
-                                GetOpModeList_Fill(ret, enOpMode.IceCooler, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.VELVORA_RI, ref curridx);
                             }
                         }
                         if ((Input.Refrigerant == enRef.R507A) || (Input.Refrigerant == enRef.R404A))
                         {
-                            GetOpModeList_Fill(ret, enOpMode.CoolerTemperature, ref curridx);
-                            if (myComprData.OpModes.Contains(enOpMode.CascadeCooling_2))
+                            GetOpModeList_Fill(ret, enOpMode.Standard1, ref curridx);
+                            if (myComprData.OpModes.Contains(enOpMode.VELVORA_BoosterR404A))
                             {
-                                GetOpModeList_Fill(ret, enOpMode.FreezerDirectExpansion, ref curridx);
+                                GetOpModeList_Fill(ret, enOpMode.VELVORA_Booster, ref curridx);
                             }
                         }
                     }
@@ -1748,7 +1747,7 @@ namespace Tordalio
             ret.ErrorText = "";
             ret.WarningAutoChange = false;
             //
-            ret.Visible = (Input.FCType == enFCType.None);
+            ret.Visible = (Input.FCType == enFCType.WithoutFC);
             // For SEPR only the without and with markers are offered, and "with" only when the
             // type has more than one regulation stage.
             if (Input.CalcMethod == enCalcMethod.SEPR)
@@ -1766,9 +1765,9 @@ namespace Tordalio
                 newidx = curridx;
                 // Reduced stages are offered only to BIM users in type mode without a frequency
                 // converter, and for R22, R507A and R404A only in cooler DI or freezer modes.
-                if ((Input.Flags_PreselCapa == false) && (Input.FCType == enFCType.None) && (Options.UserGroup == enUserGroup.BIM))
+                if ((Input.Flags_PreselCapa == false) && (Input.FCType == enFCType.WithoutFC) && (Options.UserGroup == enUserGroup.BIM))
                 {
-                    if ((Input.Refrigerant == enRef.R410A) || (Input.Refrigerant == enRef.R407C) || (((Input.Refrigerant == enRef.R22) || (Input.Refrigerant == enRef.R507A) || (Input.Refrigerant == enRef.R404A)) && ((Input.OpMode == enOpMode.CoolerDiTemperature) || (Input.OpMode == enOpMode.FreezerTemperature))))
+                    if ((Input.Refrigerant == enRef.R410A) || (Input.Refrigerant == enRef.R407C) || (((Input.Refrigerant == enRef.R22) || (Input.Refrigerant == enRef.R507A) || (Input.Refrigerant == enRef.R404A)) && ((Input.OpMode == enOpMode.Auto) || (Input.OpMode == enOpMode.VELVORA_StdSLA))))
                     {
                         string crType = Input.ComprType;
                         ComprDataResult myComprData = new ComprDataResult();
@@ -1832,7 +1831,7 @@ namespace Tordalio
                 Input.Flags_PreselCapa = false;
                 ret.Value = Input.Flags_PreselCapa;
             }
-            else if ((Input.Series == enSeries.LD) || (Input.Series == enSeries.LHQ))
+            else if ((Input.Series == enSeries.LH_LD) || (Input.Series == enSeries.LH_LHQ))
             {
                 Input.Flags_PreselCapa = false;
                 ret.Value = Input.Flags_PreselCapa;
@@ -1879,7 +1878,7 @@ namespace Tordalio
             }
             //
             ret.Text = Dbl2Str(ret.Value);
-            ret.Unit = Units(enUnits.tc);
+            ret.Unit = Units(enUnits.T);
             Input.Temp0 = ret.Value;
             //
             return ret;
@@ -1903,7 +1902,7 @@ namespace Tordalio
             }
             //
             ret.Text = Dbl2Str(ret.Value);
-            ret.Unit = Units(enUnits.tc);
+            ret.Unit = Units(enUnits.T);
             Input.TempAmbient = ret.Value;
             //
             return ret;
@@ -1915,27 +1914,27 @@ namespace Tordalio
         /// </summary>
         public override enOpMode OpModeFromDLL(int i, string type)
         {
-            enOpMode ret = enOpMode.AirCooled;
+            enOpMode ret = enOpMode.Standard;
 
-            if ((Input.Refrigerant == enRef.R744) && (Input.ComprKind == enComprKind.cascade))
+            if ((Input.Refrigerant == enRef.R744) && (Input.ComprKind == enComprKind.VELVORA_CO2Trans))
             {
                 if (i == 5) {
-                    ret = enOpMode.CascadeDT;
+                    ret = enOpMode.VELVORA_CO2transcr;
                 }
                 else
                 {
-                    ret = enOpMode.Cascade;
+                    ret = enOpMode.VELVORA_CO2subcr;
                 }
             }
             else if ((i == 1) && (Input.Refrigerant == enRef.R22))
             {
-                if (GetComprData(type).OpModes.Contains(enOpMode.FreezerDiTemperature))
+                if (GetComprData(type).OpModes.Contains(enOpMode.VELVORA_VaricSLB))
                 {
-                    ret = enOpMode.FreezerTemperature;
+                    ret = enOpMode.VELVORA_StdSLA;
                 }
                 else
                 {
-                    ret = enOpMode.AirCooled;
+                    ret = enOpMode.Standard;
                 }
             }
             else
@@ -1943,23 +1942,23 @@ namespace Tordalio
                 switch (i)
                 {
                     case 1:
-                        ret = enOpMode.AirCooled;
+                        ret = enOpMode.Standard;
                         break;
                     case 2:
-                        ret = enOpMode.FreezerDiTemperature;
+                        ret = enOpMode.VELVORA_VaricSLB;
                         break;
                     case 3:
-                        ret = enOpMode.LiquidInjection;
+                        ret = enOpMode.VELVORA_CIC;
                         break;
                     case 4:
-                        ret = enOpMode.FreezerDirectExpansion;
+                        ret = enOpMode.VELVORA_Booster;
                         break;
                     case 6:
-                        ret = enOpMode.IceCooler;
+                        ret = enOpMode.VELVORA_RI;
                         break;
                     // Code 5 outside an R744 cascade, and unknown codes, fall back to air cooled.
                     default:
-                        ret = enOpMode.AirCooled;
+                        ret = enOpMode.Standard;
                         break;
                 }
             }
@@ -2036,7 +2035,7 @@ namespace Tordalio
             //
             if (string.IsNullOrEmpty(compr))
             {
-                if ((Input.Series == enSeries.LH) || (Input.Series == enSeries.LHZ))
+                if ((Input.Series == enSeries.LH_LH) || (Input.Series == enSeries.LH_LHZ))
                 {
                     if
                     (
@@ -2053,7 +2052,7 @@ namespace Tordalio
                         r = "NewEco4";
                     }
                 }
-                if (Input.Series == enSeries.LHV)
+                if (Input.Series == enSeries.LH_LHV)
                 {
                     r = "F3F4";
                     if
@@ -2069,7 +2068,7 @@ namespace Tordalio
                         r = "F_NwEcoRI";
                     }
                 }
-                if (Input.Series == enSeries.LHW)
+                if (Input.Series == enSeries.LH_LHL)
                 {
                     r = "NewEcolite";
                 }
@@ -2091,32 +2090,32 @@ namespace Tordalio
             // later checks on the selected mode override it, and the booster modes are applied
             // last.
             string s = "";
-            if (Input.OpMode == enOpMode.CoolerDiTemperature)
+            if (Input.OpMode == enOpMode.Auto)
             {
-                if (Input.LastOpMode == enOpMode.FreezerDirectExpansion) {
+                if (Input.LastOpMode == enOpMode.VELVORA_Booster) {
                     s = "BOOSTER";
                 } 
-                if (Input.LastOpMode == enOpMode.FreezerDiTemperature) {
+                if (Input.LastOpMode == enOpMode.VELVORA_VaricSLB) {
                     s = "SLB";
                 }
-                if (Input.LastOpMode == enOpMode.LiquidInjection) {
+                if (Input.LastOpMode == enOpMode.VELVORA_CIC) {
                     s = "CIC";
                 }
-                if (Input.LastOpMode == enOpMode.IceCooler) {
+                if (Input.LastOpMode == enOpMode.VELVORA_RI) {
                     s = "RI";
                 }
             }
-            if (Input.OpMode == enOpMode.FreezerDiTemperature) {
+            if (Input.OpMode == enOpMode.VELVORA_VaricSLB) {
                 s = "SLB";
             }
-            if (Input.OpMode == enOpMode.LiquidInjection) {
+            if (Input.OpMode == enOpMode.VELVORA_CIC) {
                 s = "CIC";
             }
-            if (Input.OpMode == enOpMode.IceCooler) {
+            if (Input.OpMode == enOpMode.VELVORA_RI) {
                 s = "RI";
             }
             //
-            if ((Input.OpMode == enOpMode.FreezerDirectExpansion) || (Input.OpMode == enOpMode.CascadeCooling) || (Input.OpMode == enOpMode.CascadeCooling_2))
+            if ((Input.OpMode == enOpMode.VELVORA_Booster) || (Input.OpMode == enOpMode.VELVORA_BoosterR22) || (Input.OpMode == enOpMode.VELVORA_BoosterR404A))
             {
                 s = "BOOSTER";
             }
@@ -2147,7 +2146,7 @@ namespace Tordalio
             // The value -200 prints as "n/a".
             if (t5 > -200)
             {
-                return GetSchemaDrawing_Temp(1, t5, enUnits.tc);
+                return GetSchemaDrawing_Temp(1, t5, enUnits.T);
             }
             else
             {
@@ -2166,7 +2165,7 @@ namespace Tordalio
                 // T7 is only drawn in subcooling mode: the bubble temperature at the condensing
                 // temperature minus the subcooling. For example, a bubble temperature of 45 with 3
                 // K subcooling gives 42.
-                if (Input.LiqTempMode == enLiqTempMode.LiqSubcool)
+                if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 {
                     t7 = GetTCBubble(tc) - dtu;
                 }
@@ -2174,7 +2173,7 @@ namespace Tordalio
             //
             if (t7 > -200)
             {
-                return GetSchemaDrawing_Temp(7, t7, enUnits.tc);
+                return GetSchemaDrawing_Temp(7, t7, enUnits.T);
             }
             else
             {
@@ -2186,13 +2185,13 @@ namespace Tordalio
         {
             SchemaDrawingDataResult result = new SchemaDrawingDataResult();
             result.FileName = "schema_velvora_stnd";
-            result.AddPoint(enSchemaPoint.T0, "", 2, 216);
-            result.AddPoint(enSchemaPoint.TC, "", 352, 144);
-            result.AddPoint(enSchemaPoint.TU, "", 352, 197);
-            result.AddPoint(enSchemaPoint.TC_H1, "", 115, 64);
-            result.AddPoint(enSchemaPoint.TC_H2, "", 160, 102);
-            result.AddPoint(enSchemaPoint.TS, "", 2, 128);
-            result.AddPoint(enSchemaPoint.T10, "", 250, 216);
+            result.AddPoint(enSchemaPoint.note, "", 2, 216);
+            result.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            result.AddPoint(enSchemaPoint.t10, "", 352, 197);
+            result.AddPoint(enSchemaPoint.t5, "", 115, 64);
+            result.AddPoint(enSchemaPoint.tamb, "", 160, 102);
+            result.AddPoint(enSchemaPoint.t7, "", 2, 128);
+            result.AddPoint(enSchemaPoint.t9, "", 250, 216);
             return result;
         }
 
@@ -2254,7 +2253,7 @@ namespace Tordalio
                 Input.CapTab_Results.Add("I");
                 Input.CapTab_Results.Add("M");
                 // The operating mode column is only shown without a frequency converter.
-                if (Input.FCType == enFCType.None) Input.CapTab_Results.Add("OP");
+                if (Input.FCType == enFCType.WithoutFC) Input.CapTab_Results.Add("OP");
                 Input.CapTab_Results.Add("TC");
                 Input.CapTab_Results.Add("DTCU");
             }
@@ -2274,7 +2273,7 @@ namespace Tordalio
             // Otherwise the base result stands.
             if ((ico == enIcon.lot) && (Input.Flags_PreselCapa == false))
             {
-                if ((Input.PowerFrequence == enPowerFrequence.fHz50) && (Input.Flags_IPUnits == false)) 
+                if ((Input.PowerFrequence == enPowerFrequence.Hertz50) && (Input.Flags_IPUnits == false)) 
                 {
                     ret =  !GetComprData(Input.ComprType).OldType;
                 }

@@ -17,21 +17,21 @@ namespace Tordalio
         {
             base.InitInputData();
 
-            Input.ModulID = enModulID.DEF_MODULE_LSH;
-            Input.Refrigerant = enRef.Ref_R404A;
-            Input.Series = enSeries.Series1;
+            Input.ModulID = enModulID.LSH;
+            Input.Refrigerant = enRef.R404A;
+            Input.Series = enSeries.Standard;
 			Input.Flags_PreselCapa = true;
 			Input.Capacity = 9.0;
 			Input.Temp0 = -10.0;
 			Input.TempCond = 45.0;
 
-            Input.LiqTempMode = enLiqTempMode.Mode_Subcool;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0.0;
             
-            Input.SucTempMode = enSucTempMode.Mode_Const;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20.0;
 
-            Input.FCType = enFCType.FC_none;
+            Input.FCType = enFCType.WithoutFC;
             Input.FCMaxVoltage = (0);
             Input.FCMotorFrequence = (0);
             Input.FCPowerFrequence = (0);
@@ -93,11 +93,11 @@ namespace Tordalio
 
             if (Input.ModeEER)
             {
-                Input.CalcMethod = enCalcMethod.Calc3;
+                Input.CalcMethod = enCalcMethod.SEPR;
             }
             else
             {
-                Input.CalcMethod = enCalcMethod.Calc1;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             this.GetOpPointsMatrix(true);
         }
@@ -158,14 +158,14 @@ namespace Tordalio
         public CalculationLSH(UserData user = null, TelemetryClient telemetryClient = null)
             : base(user)
         {
-            Input.ModulID = enModulID.DEF_MODULE_LSH;
+            Input.ModulID = enModulID.LSH;
 
             this.telemetryClient = telemetryClient;
         }
 
         #endregion
 
-        public override enModulID InheritedModule { get { return enModulID.DEF_MODULE_LSH; } }
+        public override enModulID InheritedModule { get { return enModulID.LSH; } }
 
         #region calculate
         /// <summary>
@@ -204,7 +204,7 @@ namespace Tordalio
             }
 
 			GetPresetList();
-            WriteUserHistory(enLoggingEvents.Calc);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
             if (iMessage < 0)
             {
                 Output.FatalErrorNr = iMessage;
@@ -284,19 +284,19 @@ namespace Tordalio
                         switch (o.o_DS)
                         {
                             case 1:
-                                res.MotorDesign = enMotorWindingType.PartWind;
+                                res.MotorDesign = enMotorWindingType.PW;
                                 break;
                             case 2:
-                                res.MotorDesign = enMotorWindingType.Delta;
+                                res.MotorDesign = enMotorWindingType.Dreieck;
                                 break;
                             default:
-                                res.MotorDesign = enMotorWindingType.Star;
+                                res.MotorDesign = enMotorWindingType.Stern;
                                 break;
                         }
                         res.MotorVoltage = o.o_OV;
 
                         res.ComprTypeMC = res.ComprType + "-" + res.MotorCode;
-                        res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.DEF_MODULE_LSH, Input.Refrigerant);
+                        res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.LSH, Input.Refrigerant);
 
                         // The first valid result sets Input.ComprType to the internal name, which
                         // later refrigerant changes depend on.
@@ -339,7 +339,7 @@ namespace Tordalio
                 Input.Flags_OEM = Options.UserGroup == enUserGroup.OEM;
                 Input.Flags_IncludeSubcooler = Options.IncludeSubcooler;
 
-            WriteUserHistory(enLoggingEvents.CalcSEPR);
+            WriteUserHistory(enLoggingEvents.CALC_SEPR);
 
             int iMessage = 0;
             string sMessage = "";
@@ -357,7 +357,7 @@ namespace Tordalio
             // A CapReg of 1001 means every capacity step is tried. Otherwise only the first step
             // in vCR is used for the "+" points.
             bool bCapReg100 = (Input.CapReg == 1001);
-            bool bIsTypeFC = !(Input.FCType == enFCType.FC_none);
+            bool bIsTypeFC = !(Input.FCType == enFCType.WithoutFC);
             var vCR = new List<int>();
             string sTyp = Input.ComprType;
             ComprDataResult myres = new ComprDataResult();
@@ -368,7 +368,7 @@ namespace Tordalio
             // back after the loop.
             Input.CapReg = 100;
             double dPowerFan = 0;
-            if (Input.PowerFrequence == enPowerFrequence.PWR_50HZ || Input.PowerFrequence == enPowerFrequence.PWR_BOTH)
+            if (Input.PowerFrequence == enPowerFrequence.Hertz50 || Input.PowerFrequence == enPowerFrequence.Hertz50UL)
             {
                 dPowerFan = myres.PowerConsumFan50Hz;
             }
@@ -572,7 +572,7 @@ namespace Tordalio
                                         // Required capacity is a fixed fraction of the A capacity,
                                         // and the fraction depends on usage type. Example: air
                                         // conditioning at B+ with A = 10 kW needs 9.48 kW.
-                                        if (Input.UsageType == enUsageType.ForAirConditioning)
+                                        if (Input.UsageType == enUsageType.ChillerAC)
                                         {
                                             if (s == "B+") { dCapRequFact = 0.948; }
                                             if (s == "C+") { dCapRequFact = 0.874; }
@@ -581,7 +581,7 @@ namespace Tordalio
                                             // converter branch below uses 0.5 for E.
                                             if (s == "E+") { dCapRequFact = 1; }
                                         }
-                                        if (Input.UsageType == enUsageType.ForCommercialRefrigeration)
+                                        if (Input.UsageType == enUsageType.MediumTemp)
                                         {
                                             if (s == "B+") { dCapRequFact = 0.896; }
                                             if (s == "C+") { dCapRequFact = 0.748; }
@@ -708,14 +708,14 @@ namespace Tordalio
 
                                         // StandardCapacty
                                         double dCapRequFact = 0;
-                                        if (Input.UsageType == enUsageType.ForAirConditioning)
+                                        if (Input.UsageType == enUsageType.ChillerAC)
                                         {
                                             if (s == "B+") { dCapRequFact = 0.948; }
                                             if (s == "C+") { dCapRequFact = 0.874; }
                                             if (s == "D+") { dCapRequFact = 0.8; }
                                             if (s == "E+") { dCapRequFact = 0.5; }
                                         }
-                                        if (Input.UsageType == enUsageType.ForCommercialRefrigeration)
+                                        if (Input.UsageType == enUsageType.MediumTemp)
                                         {
                                             if (s == "B+") { dCapRequFact = 0.896; }
                                             if (s == "C+") { dCapRequFact = 0.748; }
@@ -1059,9 +1059,9 @@ namespace Tordalio
 				else
 				{
 				    Output.EERCoeff = SEPRcoeff.Output.o_SEPR;
-				    Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.X, true, -1);
+				    Output.EERCoeff_s = ResDbl(Output.EERCoeff, enUnits.SEER, true, -1);
 					Output.AnnualPowerConsum = SEPRcoeff.Output.o_PA;
-					Output.AnnualPowerConsum_s = ResDbl(Output.AnnualPowerConsum, enUnits.PWR_kWh, true, -1);
+					Output.AnnualPowerConsum_s = ResDbl(Output.AnnualPowerConsum, enUnits.W, true, -1);
 					// The annual cost uses a fixed energy price of 0.12 per kWh.
 					Output.AnnualPowerCost = Output.AnnualPowerConsum * 0.12;
 				
@@ -1123,19 +1123,19 @@ namespace Tordalio
             switch (d.o_DS)
             {
                 case 1:
-                    osRes.MotorDesign = enMotorWindingType.PartWind;
+                    osRes.MotorDesign = enMotorWindingType.PW;
                     break;
                 case 2:
-                    osRes.MotorDesign = enMotorWindingType.Delta;
+                    osRes.MotorDesign = enMotorWindingType.Dreieck;
                     break;
                 default:
-                    osRes.MotorDesign = enMotorWindingType.Star;
+                    osRes.MotorDesign = enMotorWindingType.Stern;
                     break;
             }
             osRes.MotorVoltage = d.o_OV;
 
             osRes.ComprTypeMC = osRes.ComprType + "-" + osRes.MotorCode;
-            osRes.ComprTypeInt = Converter.InternalComprName(osRes.ComprType, enModulID.DEF_MODULE_LSH, Input.Refrigerant);
+            osRes.ComprTypeInt = Converter.InternalComprName(osRes.ComprType, enModulID.LSH, Input.Refrigerant);
 
             bool bHint2_4096 = ((hint2 & 4096) != 0);
             osRes.PowerConsumFan = 0;
@@ -1196,19 +1196,19 @@ namespace Tordalio
                     switch (o.o_DS)
                     {
                         case 1:
-                            res.MotorDesign = enMotorWindingType.PartWind;
+                            res.MotorDesign = enMotorWindingType.PW;
                             break;
                         case 2:
-                            res.MotorDesign = enMotorWindingType.Delta;
+                            res.MotorDesign = enMotorWindingType.Dreieck;
                             break;
                         default:
-                            res.MotorDesign = enMotorWindingType.Star;
+                            res.MotorDesign = enMotorWindingType.Stern;
                             break;
                     }
                     res.MotorVoltage = o.o_OV;
 
                     res.ComprTypeMC = res.ComprType + "-" + res.MotorCode;
-                    res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.DEF_MODULE_LSH, Input.Refrigerant);
+                    res.ComprTypeInt = Converter.InternalComprName(res.ComprType, enModulID.LSH, Input.Refrigerant);
                 }
             }
             else
@@ -1241,7 +1241,7 @@ namespace Tordalio
             GetPresetList_Fill("LEIST");
             GetPresetList_Fill("REF");
 			GetPresetList_Fill("BEZTEMP");
-			if (Input.CurrTabView != enTabView.NomTab && !Input.ModePAR && !Input.ModeEER)
+			if (Input.CurrTabView != enTabView.TAB && !Input.ModePAR && !Input.ModeEER)
 			{
 				GetPresetList_Fill("TEMP0");
 				GetPresetList_Fill("TEMPAMB");
@@ -1298,15 +1298,15 @@ namespace Tordalio
             // R134a is offered only outside EER mode. R404A is always the default.
             if (!Input.ModeEER)
             {
-               GetRefrigerantsList_Fill(osRes, enRef.Ref_R134a, ref newIdx);
+               GetRefrigerantsList_Fill(osRes, enRef.R134a, ref newIdx);
             }
 
-            GetRefrigerantsList_Fill(osRes, enRef.Ref_R404A, ref newIdx);
+            GetRefrigerantsList_Fill(osRes, enRef.R404A, ref newIdx);
             defRef = newIdx;
-            GetRefrigerantsList_Fill(osRes, enRef.Ref_R448A, ref newIdx);
-            GetRefrigerantsList_Fill(osRes, enRef.Ref_R449A, ref newIdx);
-            GetRefrigerantsList_Fill(osRes, enRef.Ref_R450A, ref newIdx);
-            GetRefrigerantsList_Fill(osRes, enRef.Ref_R513A, ref newIdx);
+            GetRefrigerantsList_Fill(osRes, enRef.R448A, ref newIdx);
+            GetRefrigerantsList_Fill(osRes, enRef.R449A, ref newIdx);
+            GetRefrigerantsList_Fill(osRes, enRef.R450A, ref newIdx);
+            GetRefrigerantsList_Fill(osRes, enRef.R513A, ref newIdx);
 
             if (reset || osRes.NewItemIndex < 0)
             {
@@ -1330,13 +1330,13 @@ namespace Tordalio
 
             if (!Input.ModeEER)
             {
-                GetCalcMethodList_Fill(osRes, enCalcMethod.Calc1, ref newIdx);
+                GetCalcMethodList_Fill(osRes, enCalcMethod.Points1, ref newIdx);
                 defIdx = newIdx;
 			}
 
             if (Input.ModeEER)
             {
-                GetCalcMethodList_Fill(osRes, enCalcMethod.Calc3, ref newIdx);
+                GetCalcMethodList_Fill(osRes, enCalcMethod.SEPR, ref newIdx);
                 defIdx = newIdx;
             }
 
@@ -1374,7 +1374,7 @@ namespace Tordalio
             osRes.ErrorText = "";
             osRes.WarningAutoChange = false;
 
-            GetUsageTypeList_Fill(osRes, enUsageType.ForAirConditioning, ref newIdx);
+            GetUsageTypeList_Fill(osRes, enUsageType.ChillerAC, ref newIdx);
             defIdx = newIdx;
 
 			if (osRes.NewItemIndex < 0)
@@ -1397,7 +1397,7 @@ namespace Tordalio
             osRes.ErrorText = "";
             osRes.WarningAutoChange = false;
 
-            GetComprKindList_Fill(osRes, enComprKind.ckHead, ref newIdx);
+            GetComprKindList_Fill(osRes, enComprKind.Single, ref newIdx);
             defIdx = newIdx;
 
             if (osRes.NewItemIndex < 0)
@@ -1410,7 +1410,7 @@ namespace Tordalio
         }
         protected override bool GetComprList_OilMarker(string type = "")
         {
-			if (Options.CountryGroup == enCountryGroup.Taiwan)
+			if (Options.CountryGroup == enCountryGroup.US)
             {
                 return false;
             }
@@ -1497,7 +1497,7 @@ namespace Tordalio
             }
 
             osRes.Text = Dbl2Str(osRes.Value, -1, true);
-            osRes.Unit = Units(enUnits.Temp_C);
+            osRes.Unit = Units(enUnits.T);
             Input.Temp0 = osRes.Value;
 
             return osRes;
@@ -1520,7 +1520,7 @@ namespace Tordalio
             }
 
             osRes.Text = Dbl2Str(osRes.Value, -1, true);
-            osRes.Unit = Units(enUnits.Temp_C);
+            osRes.Unit = Units(enUnits.T);
             Input.TempAmbient = osRes.Value;
 
             return osRes;
@@ -1592,7 +1592,7 @@ namespace Tordalio
             }
             if (TC > -200.0)
             {
-                return GetSchemaDrawing_Temp(1, TC, enUnits.Temp_C);
+                return GetSchemaDrawing_Temp(1, TC, enUnits.T);
             }
             else
             {
@@ -1628,7 +1628,7 @@ namespace Tordalio
             }
             if (TC > -200.0)
             {
-                return GetSchemaDrawing_Temp(7, TC, enUnits.Temp_C);
+                return GetSchemaDrawing_Temp(7, TC, enUnits.T);
             }
             else
             {
@@ -1644,14 +1644,14 @@ namespace Tordalio
                 double dSaug = Output.CalcResList[0].TempCond;
                 double dTCliq = Output.CalcResList[0].TempLiquidSubc;
 
-                if (Input.LiqTempMode == enLiqTempMode.Mode_Subcool)
+                if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 {
                     TC = this.GetTCBubble(dSaug) - dTCliq;
                 }
             }
             if (TC > -200.0)
             {
-                return GetSchemaDrawing_Temp(8, TC, enUnits.Temp_C);
+                return GetSchemaDrawing_Temp(8, TC, enUnits.T);
             }
             else
             {
@@ -1663,23 +1663,23 @@ namespace Tordalio
         {
             SchemaDrawingDataResult osRes = new SchemaDrawingDataResult();
 
-            osRes.AddPoint(enSchemaPoint.p1i_T0, "", 2, 216);
+            osRes.AddPoint(enSchemaPoint.note, "", 2, 216);
             if (!Input.Flags_Subcooler)
             {
                 osRes.FileName = "schema_shk_stnd";
-                osRes.AddPoint(enSchemaPoint.p6i_Tf, "", 2, 128);
+                osRes.AddPoint(enSchemaPoint.t7, "", 2, 128);
             }
             else
             {
                 osRes.FileName = "schema_shk_subc";
-                osRes.AddPoint(enSchemaPoint.p6i_Tf, "", 2, 128);
-                osRes.AddPoint(enSchemaPoint.p7o_Tq, "", 117, 185);
+                osRes.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                osRes.AddPoint(enSchemaPoint.t8, "", 117, 185);
             }
-            osRes.AddPoint(enSchemaPoint.p2o_Tc, "", 352, 144);
-            osRes.AddPoint(enSchemaPoint.p5o_Tcs, "", 275, 10);
-            osRes.AddPoint(enSchemaPoint.p4i_Ta, "", 58, 20);
-            osRes.AddPoint(enSchemaPoint.p8i_Tiv, "", 250, 216);
-            osRes.AddPoint(enSchemaPoint.p9o_Teva, "", 352, 197);
+            osRes.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            osRes.AddPoint(enSchemaPoint.tamb, "", 275, 10);
+            osRes.AddPoint(enSchemaPoint.t5, "", 58, 20);
+            osRes.AddPoint(enSchemaPoint.t9, "", 250, 216);
+            osRes.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
             return osRes;
         }
@@ -1753,8 +1753,8 @@ namespace Tordalio
 		public override bool GetIconEnabledStatus(enIcon ico, UserData myUser)
 		{
 			bool bHas = base.GetIconEnabledStatus(ico, myUser);
-			if (ico == enIcon.icoSelSoftware) { bHas = false; }
-			if (ico == enIcon.icoSelProduct) { bHas = false; }
+			if (ico == enIcon.lot) { bHas = false; }
+			if (ico == enIcon.lotMulti) { bHas = false; }
 			return bHas;
 		}
 

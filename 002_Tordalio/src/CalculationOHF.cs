@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CLDLLWrapper;
-using TordalioServices;
-using Calculation;
 using Tordalio;
 using Microsoft.ApplicationInsights.Extensibility;
 using Microsoft.ApplicationInsights.DataContracts;
@@ -21,18 +19,18 @@ namespace Tordalio
 
             Input.ModulID = enModulID.OHF;
             Input.Refrigerant = enRef.R134a;
-            Input.Series = enSeries.STD;
+            Input.Series = enSeries.Standard;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 28;
 
             Input.Temp0 = 0;
             Input.TempCond = 50;
-            Input.LiqTempMode = enLiqTempMode.SubCooling;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
-            Input.SucTempMode = enSucTempMode.temp_suct;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20;
 
-            Input.FCType = enFCType.none;
+            Input.FCType = enFCType.WithoutFC;
             Input.FCMaxVoltage = 0;
             Input.FCMotorFrequence = 0;
             Input.FCPowerFrequence = 0;
@@ -107,12 +105,12 @@ namespace Tordalio
             // refilled for the new mode's range and unit.
             if (Input.Refrigerant == enRef.R717)
             {
-                Input.SucTempMode = enSucTempMode.Superheat;
+                Input.SucTempMode = enSucTempMode.SuctionSuperheat;
                 GetTempSuctionEdit(true);
             }
             else
             {
-                Input.SucTempMode = enSucTempMode.temp_suct;
+                Input.SucTempMode = enSucTempMode.SuctionTemp;
                 GetTempSuctionEdit(true);
             }
         }
@@ -186,7 +184,7 @@ namespace Tordalio
             // The preset list and the user history are written whether or not the calculation
             // failed.
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.Calculation);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
             if (errVal < 0)
             {
@@ -260,7 +258,7 @@ namespace Tordalio
                     r.CapacityStnd = ohfDesign.Output.o_QN1;
                     r.CapacityCond = ohfDesign.Output.o_QC1;
                     r.CapacityCondH = ohfDesign.Output.o_QH1;
-                    r.OpMode = enOpMode.CoolingSystem;
+                    r.OpMode = enOpMode.Standard;
                     r.PowerConsum = ohfDesign.Output.o_P1;
                     r.COP = ohfDesign.Output.o_E1;
                     r.COPStnd = ohfDesign.Output.o_EN1;
@@ -311,7 +309,7 @@ namespace Tordalio
                     r.CapacityStnd = ohfDesign.Output.o_QN2;
                     r.CapacityCond = ohfDesign.Output.o_QC2;
                     r.CapacityCondH = ohfDesign.Output.o_QH2;
-                    r.OpMode = enOpMode.CoolingSystem;
+                    r.OpMode = enOpMode.Standard;
                     r.PowerConsum = ohfDesign.Output.o_P2;
                     r.COP = ohfDesign.Output.o_E2;
                     r.COPStnd = ohfDesign.Output.o_EN2;
@@ -389,7 +387,7 @@ namespace Tordalio
                     r.CapacityStnd = ohfDesign.Output.o_QN1;
                     r.CapacityCond = ohfDesign.Output.o_QC1;
                     r.CapacityCondH = ohfDesign.Output.o_QH1;
-                    r.OpMode = enOpMode.CoolingSystem;
+                    r.OpMode = enOpMode.Standard;
                     r.PowerConsum = ohfDesign.Output.o_P1;
                     r.COP = ohfDesign.Output.o_E1;
                     r.COPStnd = ohfDesign.Output.o_EN1;
@@ -421,7 +419,7 @@ namespace Tordalio
             // token.
             if (Output.FatalErrorNr == 0)
             {
-                if (Options.UnitSystem == enUnitSystem.US)
+                if (Options.UnitSystem == enUnitSystem.IP)
                     norms.Add(DataBase.Token("FOHK_NormNH3US", Options.Lang));
                 else
                     norms.Add(DataBase.Token("FOHK_NormNH3", Options.Lang));
@@ -440,7 +438,7 @@ namespace Tordalio
 
             // Evaporating and condensing temperature presets are hidden in the heat recovery view
             // and in PAR and EER mode.
-            if (Input.CurrTabView != enTabView.HeatRecovery && !Input.ModePAR && !Input.ModeEER)
+            if (Input.CurrTabView != enTabView.TAB && !Input.ModePAR && !Input.ModeEER)
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPC");
@@ -455,7 +453,7 @@ namespace Tordalio
 
             // The capacity regulation preset is offered only without a frequency converter, the
             // same condition that sets the list's visibility.
-            if (Input.FCType == enFCType.none)
+            if (Input.FCType == enFCType.WithoutFC)
                 GetPresetList_Fill("CR");
         }
 
@@ -549,10 +547,10 @@ namespace Tordalio
 
         protected override enSeries GetComprData_Series(String sr)
         {
-            enSeries ser = enSeries.STD;
+            enSeries ser = enSeries.Standard;
 
             if (sr == "STD")
-                ser = enSeries.STD;
+                ser = enSeries.Standard;
 
             return ser;
         }
@@ -570,11 +568,11 @@ namespace Tordalio
             // Superheat is listed first and suction temperature second. The preselection follows
             // the refrigerant: superheat for R717 and suction temperature otherwise, matching the
             // mode set on refrigerant change.
-            GetSucTempModeList_Fill(ret, enSucTempMode.Superheat, ref index);
+            GetSucTempModeList_Fill(ret, enSucTempMode.SuctionSuperheat, ref index);
             if (Input.Refrigerant == enRef.R717)
                 preselectedIndex = index;
 
-            GetSucTempModeList_Fill(ret, enSucTempMode.temp_suct, ref index);
+            GetSucTempModeList_Fill(ret, enSucTempMode.SuctionTemp, ref index);
             if (Input.Refrigerant != enRef.R717)
                 preselectedIndex = index;
 
@@ -599,7 +597,7 @@ namespace Tordalio
 
             // The list is hidden when a frequency converter is set, but the 100% entry is still
             // filled.
-            ret.Visible = (Input.FCType == enFCType.none);
+            ret.Visible = (Input.FCType == enFCType.WithoutFC);
 
             GetCapacityRegulationList_Fill(ret, 100, ref index);
             preselectedIndex = index;
@@ -608,7 +606,7 @@ namespace Tordalio
             // frequency converter. Everyone else gets 100% only.
             if (Options.UserGroup == enUserGroup.BIM)
             {
-                if ((Input.Flags_PreselCapa == false) && (Input.FCType == enFCType.none))
+                if ((Input.Flags_PreselCapa == false) && (Input.FCType == enFCType.WithoutFC))
                 {
                     string comprName = Input.ComprType;
                     ComprDataResult comprData = new ComprDataResult();
@@ -690,8 +688,8 @@ namespace Tordalio
             else
                 ret.Value = Input.Temp0;
 
-            ret.Text = Dbl2Str(ret.Value, decPlaces: -1, convert: true);
-            ret.Unit = Units(enUnits.Temp);
+            ret.Text = Dbl2Str(ret.Value, comma: -1, deciconv: true);
+            ret.Unit = Units(enUnits.T);
 
             // The shown value is written back to the input on every call, so reading the edit can
             // also change Input.Temp0.
@@ -716,8 +714,8 @@ namespace Tordalio
             else
                 ret.Value = Input.TempCond;
 
-            ret.Text = Dbl2Str(ret.Value, decPlaces: -1, convert: true);
-            ret.Unit = Units(enUnits.Temp);
+            ret.Text = Dbl2Str(ret.Value, comma: -1, deciconv: true);
+            ret.Unit = Units(enUnits.T);
 
             Input.TempCond = ret.Value;
 
@@ -730,7 +728,7 @@ namespace Tordalio
 
             // The range and unit depend on the suction mode. Superheat is a temperature difference
             // from 0 to 100, and suction temperature is an absolute temperature from -200 to 200.
-            if (Input.SucTempMode == enSucTempMode.Superheat)
+            if (Input.SucTempMode == enSucTempMode.SuctionSuperheat)
             {
                 ret.Min = 0;
                 ret.Max = 100;
@@ -748,11 +746,11 @@ namespace Tordalio
                 else
                     ret.Value = Input.TempSuction;
 
-                ret.Text = Dbl2Str(ret.Value, decPlaces: -1, convert: true);
-                ret.Unit = Units(enUnits.DeltaTemp);
+                ret.Text = Dbl2Str(ret.Value, comma: -1, deciconv: true);
+                ret.Unit = Units(enUnits.dT);
             }
 
-            if (Input.SucTempMode == enSucTempMode.temp_suct)
+            if (Input.SucTempMode == enSucTempMode.SuctionTemp)
             {
                 ret.Min = -200;
                 ret.Max = 200;
@@ -766,8 +764,8 @@ namespace Tordalio
                 else
                     ret.Value = Input.TempSuction;
 
-                ret.Text = Dbl2Str(ret.Value, decPlaces: -1, convert: true);
-                ret.Unit = Units(enUnits.Temp);
+                ret.Text = Dbl2Str(ret.Value, comma: -1, deciconv: true);
+                ret.Unit = Units(enUnits.T);
             }
 
             // The value from whichever mode branch ran is written back to TempSuction.
@@ -797,8 +795,8 @@ namespace Tordalio
             else
                 ret.Value = Input.ComprRPM;
 
-            ret.Text = Dbl2Str(ret.Value, decPlaces: -1, convert: true);
-            ret.Unit = Units(enUnits.comprRPM);
+            ret.Text = Dbl2Str(ret.Value, comma: -1, deciconv: true);
+            ret.Unit = Units(enUnits.rpm);
 
             Input.ComprRPM = ret.Value;
 
@@ -838,23 +836,23 @@ namespace Tordalio
             // drawing.
             ret.FileName = "schema_velvora_stnd";
 
-            ret.AddPoint(enSchemaPoint.T1, "", 2, 216);
-            ret.AddPoint(enSchemaPoint.T3, "", 352, 144);
-            ret.AddPoint(enSchemaPoint.P2, "", 352, 80);
-            ret.AddPoint(enSchemaPoint.Pcond, "", 352, 197);
+            ret.AddPoint(enSchemaPoint.note, "", 2, 216);
+            ret.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            ret.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            ret.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
-            if (Input.OpMode == enOpMode.CoolingSystemCO2)
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 ret.FileName = "schema_velvora_co2trans";
 
-                ret.AddPoint(enSchemaPoint.T2, "", 60, 28);
-                ret.AddPoint(enSchemaPoint.T4, "", 120, 216);
+                ret.AddPoint(enSchemaPoint.t7, "", 60, 28);
+                ret.AddPoint(enSchemaPoint.t9, "", 120, 216);
             }
             else
             {
-                ret.AddPoint(enSchemaPoint.P3, "", 115, 64);
-                ret.AddPoint(enSchemaPoint.T2, "", 2, 128);
-                ret.AddPoint(enSchemaPoint.T4, "", 250, 216);
+                ret.AddPoint(enSchemaPoint.t5, "", 115, 64);
+                ret.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                ret.AddPoint(enSchemaPoint.t9, "", 250, 216);
             }
 
             return ret;

@@ -19,19 +19,19 @@ namespace Tordalio
         protected override void InitInputData()
         {
             base.InitInputData();
-            Input.ModulID = enModulID.Module1200;
+            Input.ModulID = enModulID.OHK;
             Input.Refrigerant = enRef.R404A;
-            Input.Series = enSeries.STD;
+            Input.Series = enSeries.Standard;
 
             Input.Flags_PreselCapa = true;
             Input.Capacity = 28;
             Input.Temp0 = 0;
             Input.TempCond = 50;
-            Input.LiqTempMode = enLiqTempMode.SC;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0.0;
-            Input.SucTempMode = enSucTempMode.SH;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20;
-            Input.FCType = enFCType.typeNA;
+            Input.FCType = enFCType.WithoutFC;
             Input.FCMaxVoltage = 0;
             Input.FCMotorFrequence = 0;
             Input.FCPowerFrequence = 0;
@@ -85,7 +85,7 @@ namespace Tordalio
         private void Input_SubcMethodChanged(object sender, EventArgs e)
         {
             // Only the two subcooler methods set the subcooler flag; any other method clears it.
-            if (Input.SubcMethod == enSubcMethod.ExternalFrom43 || Input.SubcMethod == enSubcMethod.InternalFrom23)
+            if (Input.SubcMethod == enSubcMethod.externalSC || Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 Input.Flags_Subcooler = true;
             }
@@ -108,7 +108,7 @@ namespace Tordalio
         {
             // Switching the mode resets subcooling and useful superheat, and sets the compressor
             // count per circuit: 3 in PAR mode, 1 otherwise. The second circuit is left empty.
-            Input.SubcMethod = enSubcMethod.NoLiquidSubcooling;
+            Input.SubcMethod = enSubcMethod.Standard;
             Input.Flags_UsefulSuperheat = false;
             if (Input.ModePAR)
             {
@@ -157,7 +157,7 @@ namespace Tordalio
             if (Input.ModePAR && !Input.ModeEER)
             {
                 // PAR mode without EER is forced to pressure-based calculation.
-                Input.CalcMethod = enCalcMethod.Pressures;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             GetOpPointsMatrix();
         }
@@ -189,7 +189,7 @@ namespace Tordalio
             // Defaults for the evaporating and condensing temperatures change only when the switch
             // crosses the NH3 boundary. Switching between two non-NH3 refrigerants keeps what the
             // user entered.
-            if (Input.Refrigerant == enRef.NH3 && Input.LastRefrigerant != enRef.NH3 || Input.Refrigerant != enRef.NH3 && Input.LastRefrigerant == enRef.NH3)
+            if (Input.Refrigerant == enRef.R717 && Input.LastRefrigerant != enRef.R717 || Input.Refrigerant != enRef.R717 && Input.LastRefrigerant == enRef.R717)
             {
                 GetTemp0Edit();
                 GetTempCondEdit();
@@ -232,7 +232,7 @@ namespace Tordalio
         public CalculationOHK(UserData user = null, TelemetryClient telemetryClient = null) : base(user)
         {
             // Set again here so the module ID is correct for this module.
-            Input.ModulID = enModulID.Module1200;
+            Input.ModulID = enModulID.OHK;
             this.telemetryClient = telemetryClient;
         }
 
@@ -242,7 +242,7 @@ namespace Tordalio
         //----------------------------------------------------------------------
         // PROPERTIES
         //----------------------------------------------------------------------
-        public override enModulID InheritedModule { get { return enModulID.Module1200; } }
+        public override enModulID InheritedModule { get { return enModulID.OHK; } }
 
         #endregion Properties
 
@@ -255,8 +255,8 @@ namespace Tordalio
         {
             Output.Clear();
 
-            Input.Flags_BIM = (Options.UserGroup == enUserGroup.TordalioInternal);
-            Input.Flags_OEM = (Options.UserGroup == enUserGroup.TordalioOem);
+            Input.Flags_BIM = (Options.UserGroup == enUserGroup.BIM);
+            Input.Flags_OEM = (Options.UserGroup == enUserGroup.OEM);
             Input.Flags_IncludeSubcooler = Options.IncludeSubcooler;
             OHK_Design calc = new OHK_Design(Input, Options);
             // Starts negative so that a failure before Invoke returns counts as an error.
@@ -297,7 +297,7 @@ namespace Tordalio
             // The preset list and user history are written on failure as well as on success,
             // because the early return comes only after these calls.
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.CalcSingleShort);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
             if (res < 0)
             {
@@ -364,7 +364,7 @@ namespace Tordalio
                 res1.CapacityStnd = calc.Output.o_QN1;
                 res1.CapacityCond = calc.Output.o_QC1;
                 res1.CapacityCondH = calc.Output.o_QH1;
-                res1.OpMode = enOpMode.STD;
+                res1.OpMode = enOpMode.Standard;
                 // An o_OP value of zero means direct coupling, which is stored as pulley value 1.
                 // The result matrix shows a pulley of 1 as "coupling (1:1)".
                 if (calc.Output.o_OP1 == 0)
@@ -384,7 +384,7 @@ namespace Tordalio
                 res1.MassFlow = calc.Output.o_M1;
                 res1.TempHotGas = calc.Output.o_TH1;
                 res1.ComprTypeMC = res1.ComprType;
-                res1.ComprTypeInt = Converter.InternalComprName(res1.ComprType, enModulID.Module1200, Input.Refrigerant);
+                res1.ComprTypeInt = Converter.InternalComprName(res1.ComprType, enModulID.OHK, Input.Refrigerant);
                 // Only the first result writes its internal type name back into Input.ComprType.
                 // Later selections, and the neighbour links in the error rows, start from this
                 // type.
@@ -417,7 +417,7 @@ namespace Tordalio
                 res2.CapacityStnd = calc.Output.o_QN2;
                 res2.CapacityCond = calc.Output.o_QC2;
                 res2.CapacityCondH = calc.Output.o_QH2;
-                res2.OpMode = enOpMode.STD;
+                res2.OpMode = enOpMode.Standard;
                 if (calc.Output.o_OP2 == 0)
                 {
                     res2.MotorPulley = 1;
@@ -435,7 +435,7 @@ namespace Tordalio
                 res2.MassFlow = calc.Output.o_M2;
                 res2.TempHotGas = calc.Output.o_TH2;
                 res2.ComprTypeMC = res2.ComprType;
-                res2.ComprTypeInt = Converter.InternalComprName(res2.ComprType, enModulID.Module1200, Input.Refrigerant);
+                res2.ComprTypeInt = Converter.InternalComprName(res2.ComprType, enModulID.OHK, Input.Refrigerant);
                 // Both results take their hint words from the o_Hint1/o_Hint2 outputs; no
                 // per-result hint words exist.
                 res2.Hint1 = calc.Output.o_Hint1;
@@ -490,7 +490,7 @@ namespace Tordalio
                     capres.CapacityStnd = myres.Output.o_QN1;
                     capres.CapacityCond = myres.Output.o_QC1;
                     capres.CapacityCondH = myres.Output.o_QH1;
-                    capres.OpMode = enOpMode.STD;
+                    capres.OpMode = enOpMode.Standard;
                     if (myres.Output.o_OP1 == 0)
                     {
                         capres.MotorPulley = 1;
@@ -508,7 +508,7 @@ namespace Tordalio
                     capres.MassFlow = myres.Output.o_M1;
                     capres.TempHotGas = myres.Output.o_TH1;
                     capres.ComprTypeMC = capres.ComprType;
-                    capres.ComprTypeInt = Converter.InternalComprName(capres.ComprType, enModulID.Module1200, Input.Refrigerant);
+                    capres.ComprTypeInt = Converter.InternalComprName(capres.ComprType, enModulID.OHK, Input.Refrigerant);
                     capres.Hint1 = myres.Output.o_Hint1;
                     capres.Hint2 = myres.Output.o_Hint2;
                     capres.GetHintTxt(Options.Lang);
@@ -531,9 +531,9 @@ namespace Tordalio
             // outcome is known; on a fresh Output the list depends on the cleared FatalErrorNr.
             if (Output.FatalErrorNr == 0)
             {
-                if (Input.Refrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
-                    if (Options.UnitSystem == enUnitSystem.US)
+                    if (Options.UnitSystem == enUnitSystem.IP)
                     {
                         norm.Add(DataBase.Token("FOHK_NormNH3US", Options.Lang));
                     }
@@ -544,7 +544,7 @@ namespace Tordalio
                 }
                 else
                 {
-                    if (Options.UnitSystem == enUnitSystem.US)
+                    if (Options.UnitSystem == enUnitSystem.IP)
                     {
                         norm.Add(DataBase.Token("FOHK_NormUS", Options.Lang));
                     }
@@ -565,7 +565,7 @@ namespace Tordalio
             GetPresetList_Fill("BEZTEMP");
             // The evaporating and condensing temperature presets are left out in the capacity
             // table view and in PAR or EER mode.
-            if (Input.CurrTabView != enTabView.CapTab && !Input.ModePAR && !Input.ModeEER)
+            if (Input.CurrTabView != enTabView.TAB && !Input.ModePAR && !Input.ModeEER)
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPC");
@@ -574,7 +574,7 @@ namespace Tordalio
             GetPresetList_Fill("TEMPS");
             GetPresetList_Fill("TEMPN");
             GetPresetList_Fill("DRIVE");
-            if (Input.FCType == enFCType.typeNA)
+            if (Input.FCType == enFCType.WithoutFC)
             {
                 GetPresetList_Fill("CR");
             }
@@ -679,7 +679,7 @@ namespace Tordalio
             GetRefrigerantsList_Fill(res, enRef.R407A, ref index_last);
             GetRefrigerantsList_Fill(res, enRef.R407F, ref index_last);
             GetRefrigerantsList_Fill(res, enRef.R507A, ref index_last);
-            GetRefrigerantsList_Fill(res, enRef.NH3, ref index_last);
+            GetRefrigerantsList_Fill(res, enRef.R717, ref index_last);
 
             if (reset || res.NewItemIndex < 0)
             {
@@ -692,7 +692,7 @@ namespace Tordalio
         protected override bool GetComprList_OilMarker(string type = "")
         {
             // The oil marker is shown for every country group except Europe.
-            if (Options.CountryGroup != enCountryGroup.Europe)
+            if (Options.CountryGroup != enCountryGroup.US)
             {
                 return true;
             }
@@ -706,7 +706,7 @@ namespace Tordalio
         {
             string edition_not_edition = GetSql_EditionNotEdition();
             string series = "";
-            if (Input.Refrigerant == enRef.NH3)
+            if (Input.Refrigerant == enRef.R717)
             {
                 // NH3 limits the product query to the WA series, all other refrigerants to STD.
                 // Ref() gives the refrigerant column, which must be marked 'X'.
@@ -740,15 +740,15 @@ namespace Tordalio
 
         protected override enSeries GetComprData_Series(string sr)
         {
-            enSeries ser = enSeries.STD;
+            enSeries ser = enSeries.Standard;
             {
                 switch (sr)
                 {
                     case "STD":
-                        ser = enSeries.STD;
+                        ser = enSeries.Standard;
                         break;
                     case "WA":
-                        ser = enSeries.WA;
+                        ser = enSeries.OHK_WA;
                         break;
                     default:
                         break;
@@ -791,23 +791,23 @@ namespace Tordalio
             res.WarningAutoChange = false;
 
             //create dropbox list
-            GetSucTempModeList_Fill(res, enSucTempMode.TG, ref index_last);
+            GetSucTempModeList_Fill(res, enSucTempMode.SuctionSuperheat, ref index_last);
             // The default suction mode is TG (suction gas temperature) for NH3 and SH (superheat)
             // for all other refrigerants.
-            if (Input.Refrigerant == enRef.NH3)
+            if (Input.Refrigerant == enRef.R717)
             {
                 index_def = index_last;
             }
-            GetSucTempModeList_Fill(res, enSucTempMode.SH, ref index_last);
-            if (Input.Refrigerant != enRef.NH3)
+            GetSucTempModeList_Fill(res, enSucTempMode.SuctionTemp, ref index_last);
+            if (Input.Refrigerant != enRef.R717)
             {
                 index_def = index_last;
             }
             bool changedef = false;
             if (reset == true)
             {
-                if (Input.Refrigerant == enRef.NH3 && Input.LastRefrigerant != enRef.NH3
-                 || Input.Refrigerant != enRef.NH3 && Input.LastRefrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717 && Input.LastRefrigerant != enRef.R717
+                 || Input.Refrigerant != enRef.R717 && Input.LastRefrigerant == enRef.R717)
                 {
                     changedef = true;
                 }
@@ -835,17 +835,17 @@ namespace Tordalio
             res.WarningAutoChange = false;
 
             //create dropbox list
-            GetSubcMethodList_Fill(res, enSubcMethod.NoLiquidSubcooling, ref index_last);
+            GetSubcMethodList_Fill(res, enSubcMethod.Standard, ref index_last);
             index_def = index_last;
             // NH3 offers only "no subcooling"; the external and internal subcooler choices exist
             // only for the other refrigerants.
-            if (Input.Refrigerant != enRef.NH3)
+            if (Input.Refrigerant != enRef.R717)
             {
-                GetSubcMethodList_Fill(res, enSubcMethod.ExternalFrom43, ref index_last);
+                GetSubcMethodList_Fill(res, enSubcMethod.externalSC, ref index_last);
             }
-            if (Input.Refrigerant != enRef.NH3)
+            if (Input.Refrigerant != enRef.R717)
             {
-                GetSubcMethodList_Fill(res, enSubcMethod.InternalFrom23, ref index_last);
+                GetSubcMethodList_Fill(res, enSubcMethod.innerHtEx, ref index_last);
             }
             if (res.NewItemIndex < 0)
             {
@@ -864,7 +864,7 @@ namespace Tordalio
             res.ErrorText = "";
             res.WarningAutoChange = false;
             // The capacity step list is hidden whenever a frequency converter type is set.
-            res.Visible = (Input.FCType == enFCType.typeNA);
+            res.Visible = (Input.FCType == enFCType.WithoutFC);
 
             //create dropbox list
             GetCapacityRegulationList_Fill(res, 100, ref index_last);
@@ -872,7 +872,7 @@ namespace Tordalio
             // Steps below 100% are offered only to internal users, without capacity preselection
             // and without a frequency converter. CRCount picks the step set: for example 4 gives
             // 75/50/25 and 6 gives 83/66/50/33/17. Code 33 gives 75/50, and 5 adds no steps.
-            if (Options.UserGroup == enUserGroup.TordalioInternal && !Input.Flags_PreselCapa && Input.FCType == enFCType.typeNA)
+            if (Options.UserGroup == enUserGroup.BIM && !Input.Flags_PreselCapa && Input.FCType == enFCType.WithoutFC)
             {
                 string type = (string)Input.ComprType.Clone();
                 ComprDataResult cdata = GetComprData(type);
@@ -949,7 +949,7 @@ namespace Tordalio
             GetEdit_CheckMinMax(edi, ref reset, Input.Temp0);
             if (reset == true)
             {
-                if (Input.Refrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
                     GetEdit_Fill(edi, 0.0, 30.0);
                 }
@@ -963,7 +963,7 @@ namespace Tordalio
                 edi.Value = Input.Temp0;
             }
             edi.Text = Dbl2Str(edi.Value);
-            edi.Unit = Units(enUnits.Temperature);
+            edi.Unit = Units(enUnits.T);
             // The shown value is always written back into Input, so the input keeps the value that
             // is displayed.
             Input.Temp0 = edi.Value;
@@ -978,7 +978,7 @@ namespace Tordalio
             GetEdit_CheckMinMax(edi, ref reset, Input.TempCond);
             if (reset == true)
             {
-                if (Input.Refrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
                     GetEdit_Fill(edi, 50.0, 120.0);
                 }
@@ -992,7 +992,7 @@ namespace Tordalio
                 edi.Value = Input.TempCond;
             }
             edi.Text = Dbl2Str(edi.Value);
-            edi.Unit = Units(enUnits.Temperature);
+            edi.Unit = Units(enUnits.T);
             Input.TempCond = edi.Value;
             return edi;
         }
@@ -1015,7 +1015,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.Refrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
                     if (si == false)
                     {
@@ -1049,8 +1049,8 @@ namespace Tordalio
                 // The value is reset when the NH3 boundary is crossed or when the call does not
                 // come from a refrigerant change. A reset is never done when the caller passes
                 // reset=false.
-                if (Input.Refrigerant == enRef.NH3 && Input.LastRefrigerant != enRef.NH3
-                 || Input.Refrigerant != enRef.NH3 && Input.LastRefrigerant == enRef.NH3
+                if (Input.Refrigerant == enRef.R717 && Input.LastRefrigerant != enRef.R717
+                 || Input.Refrigerant != enRef.R717 && Input.LastRefrigerant == enRef.R717
                  || refchanged == false)
                 {
                     reset1 = true;
@@ -1073,7 +1073,7 @@ namespace Tordalio
             // 1450 rpm is the default; in US units 1750 rpm becomes the default instead.
             index_def = index_last;
             GetComprRpmList_Fill(res, 1750, ref index_last);
-            if (Options.UnitSystem == enUnitSystem.US)
+            if (Options.UnitSystem == enUnitSystem.IP)
             {
                 index_def = index_last;
             }
@@ -1101,7 +1101,7 @@ namespace Tordalio
                     // speed comes from a fixed table for each motor pulley diameter. Example: at
                     // 1450 rpm a 190 mm pulley gives 1165 rpm, and at 1750 rpm a 250 mm pulley
                     // stays at 1750.
-                    if (Input.DriveType == enDriveType.Coupling)
+                    if (Input.DriveType == enDriveType.Kupplung)
                     {
                         val = (float)Input.MotorRPM;
                     }
@@ -1175,7 +1175,7 @@ namespace Tordalio
                     edi.Value = Input.ComprRPM;
                 }
                 edi.Text = Dbl2Str(edi.Value);
-                edi.Unit = Units(enUnits.RPM);
+                edi.Unit = Units(enUnits.rpm);
             }
             else
             {
@@ -1200,7 +1200,7 @@ namespace Tordalio
         public override CheckResult GetExpandedLimitsCheck(bool reset = true)
         {
             CheckResult che = new CheckResult();
-            if (Options.UserGroup == enUserGroup.TordalioInternal)
+            if (Options.UserGroup == enUserGroup.BIM)
             {
                 che.Visible = true;
                 che.Enabled = true;
@@ -1228,37 +1228,37 @@ namespace Tordalio
             SchemaDrawingDataResult res = new SchemaDrawingDataResult();
             //STD
             res.FileName = "schema_velvora_stnd";
-            res.AddPoint(enSchemaPoint.VQua, "", 2, 216);
-            res.AddPoint(enSchemaPoint.CapC, "", 352, 144);
-            res.AddPoint(enSchemaPoint.Bj5, "", 352, 80);
-            res.AddPoint(enSchemaPoint.LiquidIn, "", 352, 197);
+            res.AddPoint(enSchemaPoint.note, "", 2, 216);
+            res.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            res.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            res.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
             // The file name is chosen in steps, and later tests overwrite earlier ones: NH3 wins
             // over the subcooler schemas. The four base points are added in every case.
-            if (Input.OpMode == enOpMode.CO2Transcritical)
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 res.FileName = "schema_velvora_co2trans";
-                res.AddPoint(enSchemaPoint.VKond, "", 60, 28);
-                res.AddPoint(enSchemaPoint.Qe, "", 120, 216);
+                res.AddPoint(enSchemaPoint.t7, "", 60, 28);
+                res.AddPoint(enSchemaPoint.t9, "", 120, 216);
             }
             else
             {
-                if (Input.SubcMethod == enSubcMethod.ExternalFrom43)
+                if (Input.SubcMethod == enSubcMethod.externalSC)
                 {
                     res.FileName = "schema_velvora_extwt";
                 }
-                if (Input.SubcMethod == enSubcMethod.InternalFrom23)
+                if (Input.SubcMethod == enSubcMethod.innerHtEx)
                 {
                     res.FileName = "schema_velvora_intwt";
                 }
-                if (Input.Refrigerant == enRef.NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
                     res.FileName = "schema_ohk_nh3_stnd";
                 }
-                res.AddPoint(enSchemaPoint.Ql, "", 115, 64);
-                res.AddPoint(enSchemaPoint.VKond, "", 2, 128);
-                res.AddPoint(enSchemaPoint.CapCCond, "", 140, 210);
-                res.AddPoint(enSchemaPoint.Qe, "", 250, 216);
+                res.AddPoint(enSchemaPoint.t5, "", 115, 64);
+                res.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                res.AddPoint(enSchemaPoint.t8, "", 140, 210);
+                res.AddPoint(enSchemaPoint.t9, "", 250, 216);
             }
             return res;
         }
@@ -1306,10 +1306,10 @@ namespace Tordalio
         public override Dictionary<string, string> GetAccKindList()
         {
             Dictionary<string, string> list = new Dictionary<string, string>();
-            list.Add(enAccKind.MotorCoupling.ToString(), Converter.AccKindToken(enAccKind.MotorCoupling, Options.Lang));
+            list.Add(enAccKind.MotorCoupl.ToString(), Converter.AccKindToken(enAccKind.MotorCoupl, Options.Lang));
 
             // MotorCoupling is the only accessory kind, so it is also forced as the selected kind.
-            Input.Acc_Kind = enAccKind.MotorCoupling;
+            Input.Acc_Kind = enAccKind.MotorCoupl;
 
             return list;
         }

@@ -1,5 +1,4 @@
 using System;
-using TordalioCalculation;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.ApplicationInsights.Extensibility;
@@ -17,21 +16,21 @@ namespace Tordalio
         protected override void InitInputData()
         {
             base.InitInputData();
-            Input.ModulID = enModulID.mdlOS;
-            Input.Refrigerant = enRef.ref_NH3;
-            Input.BaseTemp = enBaseTemp.bt_ISO_EN;
+            Input.ModulID = enModulID.OS;
+            Input.Refrigerant = enRef.R717;
+            Input.BaseTemp = enBaseTemp.DewPoint;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 28f;
             Input.Temp0 = -10f;
             Input.TempCond = 30f;
-            Input.LiqTempMode = enLiqTempMode.Ltm_Subcooled;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
-            Input.SucTempMode = enSucTempMode.STM_USH;
+            Input.SucTempMode = enSucTempMode.SuctionSuperheat;
             Input.TempSuction = 1;
             Input.TempUsefSuperh = 1f;
             Input.MotorID = 100;
-            Input.FCType = enFCType.FC_None;
-            Input.OpMode = enOpMode.Op_CO;
+            Input.FCType = enFCType.WithoutFC;
+            Input.OpMode = enOpMode.HSCS_Standard;
         }
 
         public override void Dispose()
@@ -107,15 +106,15 @@ namespace Tordalio
             // The subcooling method decides the operating mode. Liquid subcooling means economiser
             // mode, anything else standard mode. Only the two water-port methods set the subcooler
             // flag.
-            if (Input.SubcMethod == enSubcMethod.NKR_Liquid)
+            if (Input.SubcMethod == enSubcMethod.ECO)
             {
-                Input.OpMode = enOpMode.Op_OW;
+                Input.OpMode = enOpMode.HSCS_ECO;
             }
             else
             {
-                Input.OpMode = enOpMode.Op_CO;
+                Input.OpMode = enOpMode.HSCS_Standard;
             }
-            if (Input.SubcMethod == enSubcMethod.NKR_External_Waterport || Input.SubcMethod == enSubcMethod.NKR_Internal_Waterport)
+            if (Input.SubcMethod == enSubcMethod.externalSC || Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 Input.Flags_Subcooler = true;
             }
@@ -139,8 +138,8 @@ namespace Tordalio
         {
             // Switching parallel mode resets operating mode, subcooling and useful superheat
             // before the dependent lists are rebuilt. The rebuild order follows these steps.
-            Input.OpMode = enOpMode.Op_CO;
-            Input.SubcMethod = enSubcMethod.NKR_None;
+            Input.OpMode = enOpMode.HSCS_Standard;
+            Input.SubcMethod = enSubcMethod.Standard;
             Input.Flags_UsefulSuperheat = false;
             if (Input.ModePAR)
             {
@@ -172,7 +171,7 @@ namespace Tordalio
             // Parallel mode without EER forces the cooling calculation method.
             if (Input.ModePAR && !Input.ModeEER)
             {
-                Input.CalcMethod = enCalcMethod.CM_COOLING;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             GetOpPointsMatrix(true);
         }
@@ -185,10 +184,10 @@ namespace Tordalio
 
         private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.OpMode == enOpMode.Op_OW)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
                 // Economiser mode switches liquid subcooling to the external setpoint.
-                Input.LiqTempSubcMode = enLiqTempSubcMode.LTSM_SC_setpt_ext;
+                Input.LiqTempSubcMode = enLiqTempSubcMode.LiquidSubcSC;
             }
         }
 
@@ -215,7 +214,7 @@ namespace Tordalio
         private void input_LiqTempModeChanged(object sender, EventArgs e)
         {
             // Subcooled mode starts liquid subcooling at 0.
-            if (Input.LiqTempMode == enLiqTempMode.Ltm_Subcooled)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 Input.TempLiquid = 0d;
         }
 
@@ -243,12 +242,12 @@ namespace Tordalio
         {
             // The module ID is set again after the base constructor, so the input identifies this
             // module.
-            Input.ModulID = enModulID.mdlOS;
+            Input.ModulID = enModulID.OS;
             this.telemetryClient = telemetryClient;
         }
         #endregion
         #region Property
-        public override enModulID InheritedModule { get { return enModulID.mdlOS; } }
+        public override enModulID InheritedModule { get { return enModulID.OS; } }
         #endregion
 
         #region Calculation
@@ -295,7 +294,7 @@ namespace Tordalio
             }
 
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.CalcDone);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
             if (retcode < 0)
             {
@@ -390,7 +389,7 @@ namespace Tordalio
                 r.LiqInjectPress = osdesign.Output.o_PJ1;
 
                 r.ComprTypeMC = r.ComprType;
-                r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.mdlOS, Input.Refrigerant);
+                r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.OS, Input.Refrigerant);
                 // Only the first result row writes its internal type name back to the input. The
                 // second row leaves the selected type unchanged.
                 Input.ComprType = r.ComprTypeInt;
@@ -447,7 +446,7 @@ namespace Tordalio
                 r.LiqInjectPress = osdesign.Output.o_PJ2;
 
                 r.ComprTypeMC = r.ComprType;
-                r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.mdlOS, Input.Refrigerant);
+                r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.OS, Input.Refrigerant);
                 r.Hint1 = osdesign.Output.o_Hint1;
                 r.Hint2 = osdesign.Output.o_Hint2;
                 r.GetHintTxt(Options.Lang);
@@ -545,7 +544,7 @@ namespace Tordalio
             {
                 if (Options.UnitSystem == enUnitSystem.IP)
                 {
-                    if (Input.Refrigerant == enRef.ref_NH3)
+                    if (Input.Refrigerant == enRef.R717)
                     {
                         nl.Add(DataBase.Token("FOHK_NormNH3US", Options.Lang));
                     }
@@ -555,9 +554,9 @@ namespace Tordalio
                     }
                 }
                 else
-                    if (Input.OpMode == enOpMode.Op_OW)
+                    if (Input.OpMode == enOpMode.HSCS_ECO)
                 {
-                    if (Input.Refrigerant == enRef.ref_NH3)
+                    if (Input.Refrigerant == enRef.R717)
                     {
                         nl.Add(DataBase.Token("OS_NormECONH3", Options.Lang));
                     }
@@ -568,7 +567,7 @@ namespace Tordalio
                 }
                 else
                 {
-                    if (Input.Refrigerant == enRef.ref_NH3)
+                    if (Input.Refrigerant == enRef.R717)
                     {
                         nl.Add(DataBase.Token("FOHK_NormNH3", Options.Lang));
                     }
@@ -587,7 +586,7 @@ namespace Tordalio
             GetPresetList_Fill("LEIST");
             GetPresetList_Fill("REF");
             GetPresetList_Fill("BEZTEMP");
-            if ((Input.CurrTabView != enTabView.Capacitytable) && !Input.ModePAR && !Input.ModeEER)
+            if ((Input.CurrTabView != enTabView.TAB) && !Input.ModePAR && !Input.ModeEER)
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPC");
@@ -631,11 +630,11 @@ namespace Tordalio
             GetResultMatrix_Row("GLOB_MassN");
             GetResultMatrix_Row("GLOB_MassH");
             GetResultMatrix_Row("GLOB_Betr");
-            if (Input.OpMode == enOpMode.Op_CO)
+            if (Input.OpMode == enOpMode.HSCS_Standard)
                 GetResultMatrix_Row("HSOS_TL");
             else
                 GetResultMatrix_Row("HSOS_TLsc");
-            if (Input.OpMode != enOpMode.Op_CO)
+            if (Input.OpMode != enOpMode.HSCS_Standard)
             {
                 GetResultMatrix_Row("HSOS_ECOMass");
                 GetResultMatrix_Row("HSOS_SubcLeist");
@@ -643,7 +642,7 @@ namespace Tordalio
                 GetResultMatrix_Row("HSOS_MDrk");
             }
             GetResultMatrix_Row("HSOS_ZKVol");
-            if (Input.CoolingMethod == enAdditionalCooling.None)
+            if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
             {
                 GetResultMatrix_Row("GLOB_CoolingMethod");
             }
@@ -656,7 +655,7 @@ namespace Tordalio
                 }
             }
 
-            bool NH3 = (Input.Refrigerant == enRef.ref_NH3);
+            bool NH3 = (Input.Refrigerant == enRef.R717);
 
             if (showOilCooling)
             {
@@ -696,12 +695,12 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetSeriesList_Fill(r, enSeries.ser_HSH, ref encodenumber);
+            GetSeriesList_Fill(r, enSeries.Auto, ref encodenumber);
             fillpos = encodenumber;
-            GetSeriesList_Fill(r, enSeries.ser_HSK, ref encodenumber);
+            GetSeriesList_Fill(r, enSeries.OS_OSK, ref encodenumber);
             if (fillpos < 0) fillpos = encodenumber;
-            GetSeriesList_Fill(r, enSeries.ser_HSN, ref encodenumber);
-            GetSeriesList_Fill(r, enSeries.ser_HSL, ref encodenumber);
+            GetSeriesList_Fill(r, enSeries.OS_OSN, ref encodenumber);
+            GetSeriesList_Fill(r, enSeries.OS_OSHA, ref encodenumber);
             // If the current series is not offered, selection falls back to the position recorded
             // after HSH. If that is still negative, it uses the position recorded after HSK.
             if (r.NewItemIndex < 0)
@@ -720,26 +719,26 @@ namespace Tordalio
             r.ErrorText = "";
             r.WarningAutoChange = false;
             // HSL offers only NH3. HSN additionally leaves out 134a and 449A.
-            if (Input.Series != enSeries.ser_HSL)
+            if (Input.Series != enSeries.OS_OSHA)
             {
-                GetRefrigerantsList_Fill(r, enRef.ref_404a, ref encodenumber);
-                if (Input.Series != enSeries.ser_HSN)
+                GetRefrigerantsList_Fill(r, enRef.R404A, ref encodenumber);
+                if (Input.Series != enSeries.OS_OSN)
                 {
-                    GetRefrigerantsList_Fill(r, enRef.ref_134a, ref encodenumber);
+                    GetRefrigerantsList_Fill(r, enRef.R134a, ref encodenumber);
                 }
-                GetRefrigerantsList_Fill(r, enRef.ref_R22, ref encodenumber);
-                GetRefrigerantsList_Fill(r, enRef.ref_507a, ref encodenumber);
-                if (Input.Series != enSeries.ser_HSN)
+                GetRefrigerantsList_Fill(r, enRef.R22, ref encodenumber);
+                GetRefrigerantsList_Fill(r, enRef.R507A, ref encodenumber);
+                if (Input.Series != enSeries.OS_OSN)
                 {
-                    GetRefrigerantsList_Fill(r, enRef.ref_449A, ref encodenumber);
+                    GetRefrigerantsList_Fill(r, enRef.R449A, ref encodenumber);
                 }
             }
-            GetRefrigerantsList_Fill(r, enRef.ref_NH3, ref encodenumber);
+            GetRefrigerantsList_Fill(r, enRef.R717, ref encodenumber);
             fillpos = encodenumber;
-            if (Input.Series != enSeries.ser_HSL)
+            if (Input.Series != enSeries.OS_OSHA)
             {
-                GetRefrigerantsList_Fill(r, enRef.ref_R32, ref encodenumber);
-                GetRefrigerantsList_Fill(r, enRef.ref_R290, ref encodenumber);
+                GetRefrigerantsList_Fill(r, enRef.R32, ref encodenumber);
+                GetRefrigerantsList_Fill(r, enRef.R290, ref encodenumber);
             }
             // Reset, or a refrigerant that is not offered, selects NH3.
             if ((reset) || (r.NewItemIndex < 0))
@@ -755,7 +754,7 @@ namespace Tordalio
             bool r = false;
             if (!string.IsNullOrEmpty(type1) && !string.IsNullOrEmpty(type2))
             {
-                if (Input.Series == enSeries.ser_HSH)
+                if (Input.Series == enSeries.Auto)
                 {
                     // In the HSH series only exact names match.
                     if (type1 == type2)
@@ -843,7 +842,7 @@ namespace Tordalio
                 teva = Input.SelPerOpPoints[0].Temp0;
                 tcond = Input.SelPerOpPoints[0].TempCA;
             }
-            if (Input.Refrigerant == enRef.ref_404a)
+            if (Input.Refrigerant == enRef.R404A)
             {
                 if (Options.UnitSystem == enUnitSystem.SI)
                 {
@@ -856,7 +855,7 @@ namespace Tordalio
                         r = "N";
                 }
             }
-            if (Input.Refrigerant == enRef.ref_R22 || Input.Refrigerant == enRef.ref_507a)
+            if (Input.Refrigerant == enRef.R22 || Input.Refrigerant == enRef.R507A)
             {
                 if (Options.UnitSystem == enUnitSystem.SI)
                 {
@@ -869,7 +868,7 @@ namespace Tordalio
                         r = "N";
                 }
             }
-            if (Input.Refrigerant == enRef.ref_NH3)
+            if (Input.Refrigerant == enRef.R717)
             {
                 if (Options.UnitSystem == enUnitSystem.SI)
                 {
@@ -890,19 +889,19 @@ namespace Tordalio
             string r_sser = "";
             // NH3 types carry an extra "A" in the series name, so an HSK series with NH3 filters
             // on 'OSKA'.
-            string nh3 = Input.Refrigerant == enRef.ref_NH3 ? "A" : "";
+            string nh3 = Input.Refrigerant == enRef.R717 ? "A" : "";
             // Without a recognised series the joker from SqlDataBase is placed in the LIKE
             // pattern.
             string j = SqlDataBase.Joker1;
-            if (Input.Series == enSeries.ser_HSK)
+            if (Input.Series == enSeries.OS_OSK)
             {
                 j = "K";
             }
-            if (Input.Series == enSeries.ser_HSN)
+            if (Input.Series == enSeries.OS_OSN)
             {
                 j = "N";
             }
-            if (Input.Series == enSeries.ser_HSL)
+            if (Input.Series == enSeries.OS_OSHA)
             {
                 j = "H";
             }
@@ -964,16 +963,16 @@ namespace Tordalio
             switch (sr)
             {
                 case "OSK":
-                    rs = enSeries.ser_HSK;
+                    rs = enSeries.OS_OSK;
                     break;
                 case "OSKA":
-                    rs = enSeries.ser_HSK;
+                    rs = enSeries.OS_OSK;
                     break;
                 case "OSN":
-                    rs = enSeries.ser_HSN;
+                    rs = enSeries.OS_OSN;
                     break;
                 case "OSNA":
-                    rs = enSeries.ser_HSN;
+                    rs = enSeries.OS_OSN;
                     break;
             }
             return rs;
@@ -1012,7 +1011,7 @@ namespace Tordalio
             r.Visible = !Input.ModePAR;
             if (r.Visible)
             {
-                r.Enabled = (!Input.Flags_PreselCapa) && (Input.Series != enSeries.ser_HSL) && ((Options.UserGroup == enUserGroup.OEM) || (Options.UserGroup == enUserGroup.BIM));
+                r.Enabled = (!Input.Flags_PreselCapa) && (Input.Series != enSeries.OS_OSHA) && ((Options.UserGroup == enUserGroup.OEM) || (Options.UserGroup == enUserGroup.BIM));
             }
             if ((r.Visible && r.Enabled))
             {
@@ -1032,9 +1031,9 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetCoolingMethodList_Fill(r, enAdditionalCooling.None, ref encodenumber);
+            GetCoolingMethodList_Fill(r, enAdditionalCooling.DefaultCooling, ref encodenumber);
             fillpos = encodenumber;
-            GetCoolingMethodList_Fill(r, enAdditionalCooling.AutomaticOilCooling, ref encodenumber);
+            GetCoolingMethodList_Fill(r, enAdditionalCooling.ExternalCooling, ref encodenumber);
             if (r.NewItemIndex < 0)
             {
                 r.NewItemIndex = fillpos;
@@ -1049,13 +1048,13 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            r.unitText = Converter.Units(enUnits.Temp0, Input.Flags_IPUnits);
+            r.unitText = Converter.Units(enUnits.T, Input.Flags_IPUnits);
             r.autoText = DataBase.Token("SEL_OpMode_Auto", Options.Lang);
 
             GetExternalOilCoolingMethodListResult.coolingmethoddata elem;
             elem = new GetExternalOilCoolingMethodListResult.coolingmethoddata();
             elem.text = DataBase.Token("PAR_Auto", Options.Lang);
-            elem.type = enExternalOilCooling.None;
+            elem.type = enExternalOilCooling.Auto;
             elem.value = 0;
             // The automatic entry carries no value to edit, so it is disabled.
             elem.enabled = false;
@@ -1065,7 +1064,7 @@ namespace Tordalio
 
             elem = new GetExternalOilCoolingMethodListResult.coolingmethoddata();
             elem.text = DataBase.Token("HSOS_OilVInTemp", Options.Lang);
-            elem.type = enExternalOilCooling.TemperatureLimit;
+            elem.type = enExternalOilCooling.OilInjectionTemp;
             elem.value = Input.ExternaltOilCoolingOilInjectionTemp;
             // The IP upper limit of 300 and the SI upper limit of 200 are given in the active
             // temperature unit.
@@ -1085,7 +1084,7 @@ namespace Tordalio
 
             elem = new GetExternalOilCoolingMethodListResult.coolingmethoddata();
             elem.text = DataBase.Token("GLOB_HGTempCooled", Options.Lang);
-            elem.type = enExternalOilCooling.TemperatureControl;
+            elem.type = enExternalOilCooling.MaxGasTemp;
             elem.value = Input.ExternalOilCoolingMaxGasTemp;
             if (Input.Flags_IPUnits)
             {
@@ -1118,17 +1117,17 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetSubcMethodList_Fill(r, enSubcMethod.NKR_None, ref encodenumber);
+            GetSubcMethodList_Fill(r, enSubcMethod.Standard, ref encodenumber);
             fillpos = encodenumber;
             // The water-port subcooling options are offered only for refrigerants other than NH3.
-            if (Input.Refrigerant != enRef.ref_NH3)
+            if (Input.Refrigerant != enRef.R717)
             {
-                GetSubcMethodList_Fill(r, enSubcMethod.NKR_External_Waterport, ref encodenumber);
+                GetSubcMethodList_Fill(r, enSubcMethod.externalSC, ref encodenumber);
             }
-            GetSubcMethodList_Fill(r, enSubcMethod.NKR_Liquid, ref encodenumber);
-            if (Input.Refrigerant != enRef.ref_NH3)
+            GetSubcMethodList_Fill(r, enSubcMethod.ECO, ref encodenumber);
+            if (Input.Refrigerant != enRef.R717)
             {
-                GetSubcMethodList_Fill(r, enSubcMethod.NKR_Internal_Waterport, ref encodenumber);
+                GetSubcMethodList_Fill(r, enSubcMethod.innerHtEx, ref encodenumber);
             }
             if (r.NewItemIndex < 0)
             {
@@ -1176,7 +1175,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.Refrigerant == enRef.ref_NH3)
+                if (Input.Refrigerant == enRef.R717)
                     return 650;
                 else
                     return 100;
@@ -1190,7 +1189,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.Refrigerant == enRef.ref_NH3)
+                if (Input.Refrigerant == enRef.R717)
                     return 2600;
                 else
                     return 500;
@@ -1223,7 +1222,7 @@ namespace Tordalio
 
             // Text
             r.Text = Dbl2Str(r.Value);
-            r.Unit = Units(enUnits.Temp0);
+            r.Unit = Units(enUnits.T);
 
             Input.Temp0 = r.Value;
             return r;
@@ -1249,7 +1248,7 @@ namespace Tordalio
             // Text
             r.Text = Dbl2Str(r.Value);
 
-            r.Unit = Units(enUnits.Temp0);
+            r.Unit = Units(enUnits.T);
             Input.TempCond = r.Value;
             return r;
         }
@@ -1294,7 +1293,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.Refrigerant == enRef.ref_NH3)
+                if (Input.Refrigerant == enRef.R717)
                 {
                     if (!si)
                         return 2;
@@ -1321,8 +1320,8 @@ namespace Tordalio
                 // the call did not come through a refrigerant change, because refchanged is false
                 // after a suction-mode change. A switch between two non-NH3 refrigerants keeps the
                 // entered value.
-                if (((Input.Refrigerant == enRef.ref_NH3) && (Input.LastRefrigerant != enRef.ref_NH3)) ||
-                    ((Input.Refrigerant != enRef.ref_NH3) && (Input.LastRefrigerant == enRef.ref_NH3)) ||
+                if (((Input.Refrigerant == enRef.R717) && (Input.LastRefrigerant != enRef.R717)) ||
+                    ((Input.Refrigerant != enRef.R717) && (Input.LastRefrigerant == enRef.R717)) ||
                     (refchanged == false))
                 {
                     isreset = true;
@@ -1340,15 +1339,15 @@ namespace Tordalio
             r.ErrorText = "";
             r.WarningAutoChange = false;
 
-            GetSucTempModeList_Fill(r, enSucTempMode.STM_USH, ref encodenumber);
+            GetSucTempModeList_Fill(r, enSucTempMode.SuctionSuperheat, ref encodenumber);
             fillpos = encodenumber;
-            GetSucTempModeList_Fill(r, enSucTempMode.STM_Setpoint, ref encodenumber);
+            GetSucTempModeList_Fill(r, enSucTempMode.SuctionTemp, ref encodenumber);
 
             bool ResetActive = false;
             if (reset)
             {
-                if (((Input.Refrigerant == enRef.ref_NH3) && (Input.LastRefrigerant != enRef.ref_NH3)) ||
-                    ((Input.Refrigerant != enRef.ref_NH3) && (Input.LastRefrigerant == enRef.ref_NH3)))
+                if (((Input.Refrigerant == enRef.R717) && (Input.LastRefrigerant != enRef.R717)) ||
+                    ((Input.Refrigerant != enRef.R717) && (Input.LastRefrigerant == enRef.R717)))
                 {
                     ResetActive = true;
                 }
@@ -1384,23 +1383,23 @@ namespace Tordalio
         /// </summary>
         public override enOpMode OpModeFromDLL(int i, string type)
         {
-            enOpMode ret = enOpMode.Op_none;
+            enOpMode ret = enOpMode.undefined;
             switch (i)
             {
                 case 1:
-                    ret = enOpMode.Op_CO;
+                    ret = enOpMode.HSCS_Standard;
                     break;
                 case 2:
-                    ret = enOpMode.Op_OW;
+                    ret = enOpMode.HSCS_ECO;
                     break;
                 case 3:
-                    ret = enOpMode.Op_OW;
+                    ret = enOpMode.HSCS_ECO;
                     break;
                 case 4:
-                    ret = enOpMode.Op_OC;
+                    ret = enOpMode.HSCS_FU;
                     break;
                 default:
-                    ret = enOpMode.Op_none;
+                    ret = enOpMode.undefined;
                     break;
             }
             return ret;
@@ -1417,7 +1416,7 @@ namespace Tordalio
             // For refrigerants other than 134a and 449A, the class starts from the series prefix,
             // "OSK" unless the type starts with "OSN". A per-compressor class, when one exists,
             // always overrides this.
-            if (Input.Refrigerant != enRef.ref_134a && Input.Refrigerant != enRef.ref_449A)
+            if (Input.Refrigerant != enRef.R134a && Input.Refrigerant != enRef.R449A)
             {
                 // Pauschale aufgrund Kältemittel
                 r = "OSK";
@@ -1443,7 +1442,7 @@ namespace Tordalio
         public override string GetLimitsDrawingData_Opmode(string compr)
         {
             string r = "";
-            if (Input.OpMode == enOpMode.Op_OW)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
                 r = "ECO";
             }
@@ -1462,125 +1461,125 @@ namespace Tordalio
         {
             SchemaDrawingDataResult r = new SchemaDrawingDataResult();
             r.FileName = "schema_hs_stnd";
-            if (Input.SubcMethod == enSubcMethod.NKR_External_Waterport)
+            if (Input.SubcMethod == enSubcMethod.externalSC)
             {
                 r.FileName = "schema_hs_extwt";
             }
-            if (Input.SubcMethod == enSubcMethod.NKR_Internal_Waterport)
+            if (Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 r.FileName = "schema_hs_intwt";
             }
-            if (Input.Refrigerant == enRef.ref_NH3)
+            if (Input.Refrigerant == enRef.R717)
             {
                 r.FileName = "schema_os_nh3_stnd";
             }
-            r.AddPoint(enSchemaPoint.VDP, "", 2, 216);
-            r.AddPoint(enSchemaPoint.Verdichter, "", 352, 144);
-            r.AddPoint(enSchemaPoint.elMotor, "", 352, 80);
-            r.AddPoint(enSchemaPoint.Saugleitung, "", 115, 64);
-            r.AddPoint(enSchemaPoint.Druckleitung, "", 250, 216);
-            r.AddPoint(enSchemaPoint.Kondensator, "", 140, 210);
-            r.AddPoint(enSchemaPoint.Thermometer1, "", 352, 197);
+            r.AddPoint(enSchemaPoint.note, "", 2, 216);
+            r.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            r.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            r.AddPoint(enSchemaPoint.t5, "", 115, 64);
+            r.AddPoint(enSchemaPoint.t9, "", 250, 216);
+            r.AddPoint(enSchemaPoint.t8, "", 140, 210);
+            r.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
-            if (Input.OpMode == enOpMode.Op_OW)
+            if (Input.OpMode == enOpMode.HSCS_ECO)
             {
-                r.AddPoint(enSchemaPoint.Kondensator, "", 135, 205);
-                if (Input.CoolingMethod == enAdditionalCooling.None)
+                r.AddPoint(enSchemaPoint.t8, "", 135, 205);
+                if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
                 {
                     // With no additional cooling selected, the oil-cooler drawing is still used
                     // when the first result shows additional cooling capacity above zero.
                     if (Output != null && Output.CalcResList.Count > 0 && Output.CalcResList[0].CapacityAddc > 0)
                     {
                         r.FileName = "schema_hs_eco_oilc";
-                        if (Input.Refrigerant == enRef.ref_NH3)
+                        if (Input.Refrigerant == enRef.R717)
                         {
                             r.FileName = "schema_os_nh3_eco_oilc";
                         }
-                        r.AddPoint(enSchemaPoint.Thermometer3, "", 190, 110);
-                        r.AddPoint(enSchemaPoint.Oelkuehler, "", 290, 80);
+                        r.AddPoint(enSchemaPoint.t21, "", 190, 110);
+                        r.AddPoint(enSchemaPoint.t31, "", 290, 80);
                     }
                     else
                     {
                         r.FileName = "schema_hs_eco";
-                        if (Input.Refrigerant == enRef.ref_NH3)
+                        if (Input.Refrigerant == enRef.R717)
                         {
                             r.FileName = "schema_os_nh3_eco";
                         }
-                        r.AddPoint(enSchemaPoint.Thermometer3, "", 190, 110);
+                        r.AddPoint(enSchemaPoint.t21, "", 190, 110);
                     }
                 }
-                if (Input.CoolingMethod == enAdditionalCooling.AutomaticOilCooling)
+                if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
                 {
                     r.FileName = "schema_hs_eco_oilc";
-                    if (Input.Refrigerant == enRef.ref_NH3)
+                    if (Input.Refrigerant == enRef.R717)
                     {
                         r.FileName = "schema_os_nh3_eco_oilc";
                     }
-                    r.AddPoint(enSchemaPoint.Thermometer3, "", 190, 110);
-                    r.AddPoint(enSchemaPoint.Oelkuehler, "", 290, 80);
+                    r.AddPoint(enSchemaPoint.t21, "", 190, 110);
+                    r.AddPoint(enSchemaPoint.t31, "", 290, 80);
                 }
                 if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
                 {
                     // The liquid-injection drawings have no NH3 variant here, so NH3 with liquid
                     // injection uses the same file as other refrigerants.
                     r.FileName = "schema_hs_eco_li";
-                    r.AddPoint(enSchemaPoint.Thermometer3, "", 260, 125);
-                    r.AddPoint(enSchemaPoint.Fluessigkeitseinspritzung, "", 140, 100);
+                    r.AddPoint(enSchemaPoint.t21, "", 260, 125);
+                    r.AddPoint(enSchemaPoint.tLI, "", 140, 100);
                 }
             }
             else
             {
-                r.AddPoint(enSchemaPoint.Thermometer2, "", 2, 128);
-                if (Input.CoolingMethod == enAdditionalCooling.None)
+                r.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                if (Input.CoolingMethod == enAdditionalCooling.DefaultCooling)
                 {
                     if (Output != null && Output.CalcResList.Count > 0 && Output.CalcResList[0].CapacityAddc > 0)
                     {
                         r.FileName = "schema_hs_stnd_oilc";
-                        if (Input.SubcMethod == enSubcMethod.NKR_External_Waterport)
+                        if (Input.SubcMethod == enSubcMethod.externalSC)
                         {
                             r.FileName = "schema_hs_extwt_oilc";
                         }
-                        if (Input.SubcMethod == enSubcMethod.NKR_Internal_Waterport)
+                        if (Input.SubcMethod == enSubcMethod.innerHtEx)
                         {
                             r.FileName = "schema_hs_intwt_oilc";
                         }
-                        if (Input.Refrigerant == enRef.ref_NH3)
+                        if (Input.Refrigerant == enRef.R717)
                         {
                             r.FileName = "schema_os_nh3_stnd_oilc";
                         }
-                        r.AddPoint(enSchemaPoint.Oelkuehler, "", 290, 80);
+                        r.AddPoint(enSchemaPoint.t31, "", 290, 80);
                     }
                 }
 
-                if (Input.CoolingMethod == enAdditionalCooling.AutomaticOilCooling)
+                if (Input.CoolingMethod == enAdditionalCooling.ExternalCooling)
                 {
                     r.FileName = "schema_hs_stnd_oilc";
-                    if (Input.SubcMethod == enSubcMethod.NKR_External_Waterport)
+                    if (Input.SubcMethod == enSubcMethod.externalSC)
                     {
                         r.FileName = "schema_hs_extwt_oilc";
                     }
-                    if (Input.SubcMethod == enSubcMethod.NKR_Internal_Waterport)
+                    if (Input.SubcMethod == enSubcMethod.innerHtEx)
                     {
                         r.FileName = "schema_hs_intwt_oilc";
                     }
-                    if (Input.Refrigerant == enRef.ref_NH3)
+                    if (Input.Refrigerant == enRef.R717)
                     {
                         r.FileName = "schema_os_nh3_stnd_oilc";
                     }
-                    r.AddPoint(enSchemaPoint.Oelkuehler, "", 290, 80);
+                    r.AddPoint(enSchemaPoint.t31, "", 290, 80);
                 }
                 if (Input.CoolingMethod == enAdditionalCooling.LiquidInjection)
                 {
                     r.FileName = "schema_hs_stnd_li";
-                    if (Input.SubcMethod == enSubcMethod.NKR_External_Waterport)
+                    if (Input.SubcMethod == enSubcMethod.externalSC)
                     {
                         r.FileName = "schema_hs_extwt_li";
                     }
-                    if (Input.SubcMethod == enSubcMethod.NKR_Internal_Waterport)
+                    if (Input.SubcMethod == enSubcMethod.innerHtEx)
                     {
                         r.FileName = "schema_hs_intwt_li";
                     }
-                    r.AddPoint(enSchemaPoint.Fluessigkeitseinspritzung, "", 270, 115);
+                    r.AddPoint(enSchemaPoint.tLI, "", 270, 115);
                 }
             }
             return r;
@@ -1591,7 +1590,7 @@ namespace Tordalio
             EditResult r = new EditResult();
             // The stepless slider is active only for NH3 with one of the three listed types, and
             // only without capacity preselection.
-            r.Enabled = (!Input.Flags_PreselCapa) && (Input.Refrigerant == enRef.ref_NH3) && (Input.ComprType == "OSKA9593" || Input.ComprType == "OSKA95103" || Input.ComprType == "OSNA95103");
+            r.Enabled = (!Input.Flags_PreselCapa) && (Input.Refrigerant == enRef.R717) && (Input.ComprType == "OSKA9593" || Input.ComprType == "OSKA95103" || Input.ComprType == "OSNA95103");
             if (r.Enabled)
             {
                 ComprDataResult cdat = GetComprData(Input.ComprType);
@@ -1635,7 +1634,7 @@ namespace Tordalio
             }
             if (val > 0)
             {
-                return GetSchemaDrawing_Temp(1, val, enUnits.Temp0);
+                return GetSchemaDrawing_Temp(1, val, enUnits.T);
             }
             else
             {
@@ -1672,22 +1671,22 @@ namespace Tordalio
         public override System.Collections.Generic.Dictionary<string, string> GetAccKindList()
         {
             System.Collections.Generic.Dictionary<string, string> r = new System.Collections.Generic.Dictionary<string, string>();
-            r.Add(enAccKind.DriveShaft.ToString(), Converter.AccKindToken(enAccKind.DriveShaft, Options.Lang));
+            r.Add(enAccKind.MotorCoupl.ToString(), Converter.AccKindToken(enAccKind.MotorCoupl, Options.Lang));
             // Liquid subcooler accessories are listed only for refrigerants other than NH3.
-            if (Input.Refrigerant != enRef.ref_NH3)
+            if (Input.Refrigerant != enRef.R717)
             {
-                r.Add(enAccKind.FEWSingle.ToString(), Converter.AccKindToken(enAccKind.FEWSingle, Options.Lang));
-                r.Add(enAccKind.FEWMulti.ToString(), Converter.AccKindToken(enAccKind.FEWMulti, Options.Lang));
+                r.Add(enAccKind.OilCoolerAir.ToString(), Converter.AccKindToken(enAccKind.OilCoolerAir, Options.Lang));
+                r.Add(enAccKind.OilCoolerWater.ToString(), Converter.AccKindToken(enAccKind.OilCoolerWater, Options.Lang));
             }
-            r.Add(enAccKind.OilSeparator.ToString(), Converter.AccKindToken(enAccKind.OilSeparator, Options.Lang));
+            r.Add(enAccKind.OilSepar.ToString(), Converter.AccKindToken(enAccKind.OilSepar, Options.Lang));
             // Any other accessory kind is replaced by the drive shaft, which is always in the
             // list.
-            if (Input.Acc_Kind == enAccKind.FEWMulti || Input.Acc_Kind == enAccKind.FEWSingle || Input.Acc_Kind == enAccKind.OilSeparator)
+            if (Input.Acc_Kind == enAccKind.OilCoolerWater || Input.Acc_Kind == enAccKind.OilCoolerAir || Input.Acc_Kind == enAccKind.OilSepar)
             {
             }
             else
             {
-                Input.Acc_Kind = enAccKind.DriveShaft;
+                Input.Acc_Kind = enAccKind.MotorCoupl;
             }
             return r;
         }

@@ -22,24 +22,24 @@ namespace Tordalio
         protected override void InitInputData()
         {
             base.InitInputData();
-            Input.ModulID = enModulID.SHK_2;
+            Input.ModulID = enModulID.SHK;
 
             Input.Refrigerant = enRef.R723; // Default
 
-            Input.Series = enSeries.S2; // Default
+            Input.Series = enSeries.Standard; // Default
 
             Input.Flags_PreselCapa = true;
             Input.Capacity = 16;
             Input.Temp0 = -10;
             Input.TempCond = 45;
 
-            Input.LiqTempMode = enLiqTempMode.TBubble_Liq;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
 
-            Input.SucTempMode = enSucTempMode.Temp_Suction;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20;
 
-            Input.FCType = enFCType.FC_None;
+            Input.FCType = enFCType.WithoutFC;
         }
 
         protected override void UnregisterInputEvents()
@@ -100,9 +100,9 @@ namespace Tordalio
         {
             // Switching to the subcooled-liquid mode sets a default of 25 in SI or 75 in IP.
             // Switching to bubble mode sets 0 subcooling.
-            if (Input.LiqTempMode == enLiqTempMode.TSubCool_Liq)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
                 Input.TempLiquid = Options.UnitSystem == enUnitSystem.SI ? 25 : 75;
-            if (Input.LiqTempMode == enLiqTempMode.TBubble_Liq)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 Input.TempLiquid = Options.UnitSystem == enUnitSystem.SI ? 0 : 0;
         }
 
@@ -130,7 +130,7 @@ namespace Tordalio
         {
             // ModulID is set here as well as in InitInputData, so that the module is correct even
             // before initialisation runs.
-            Input.ModulID = enModulID.SHK_2;
+            Input.ModulID = enModulID.SHK;
             this.telemetryClient = telemetryClient;
         }
 
@@ -138,7 +138,7 @@ namespace Tordalio
 
         #region Eigenschaften
 
-        public override enModulID InheritedModule => enModulID.SHK_2;
+        public override enModulID InheritedModule => enModulID.SHK;
 
         #endregion
 
@@ -201,7 +201,7 @@ namespace Tordalio
             GetPresetList();
 
             // Protokollierung: Aufruf der Rechenfunktion
-            WriteUserHistory(enLoggingEvents.CalculationEngine);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
             // No compressor on return, e.g. too low input
             if (ret < 0)
@@ -282,8 +282,8 @@ namespace Tordalio
                     OpPointResult opRes1 = new OpPointResult();
                     // With variable-speed control the step label is the inverter frequency in Hz;
                     // otherwise it is the capacity-control percentage.
-                    if (Input.PowerCtrlType == enPowCtrlType.CtrlType_VarPack)
-                        opRes1.CRStep = ResDbl(shkDesign.Output.o_FCF1, enUnits.Freq_Hz, true);
+                    if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
+                        opRes1.CRStep = ResDbl(shkDesign.Output.o_FCF1, enUnits.Hz, true);
                     else
                         opRes1.CRStep = Input.CapReg.ToString() + "%";
                     opRes1.CRStepNo = 1;
@@ -321,7 +321,7 @@ namespace Tordalio
                     // For example, type "S4T-5.2" with motor code "40P" gives "S4T-5.2-40P".
                     // GetMotorData has to run first to fill MotorCode.
                     opRes1.ComprTypeMC = opRes1.ComprType + "-" + opRes1.MotorCode;
-                    opRes1.ComprTypeInt = Converter.InternalComprName(opRes1.ComprType, enModulID.SHK_2, Input.Refrigerant);
+                    opRes1.ComprTypeInt = Converter.InternalComprName(opRes1.ComprType, enModulID.SHK, Input.Refrigerant);
                     // The internal name of the first result becomes the selected type. The
                     // next/previous links built on a later failed run start from this name.
                     Input.ComprType = opRes1.ComprTypeInt;
@@ -358,8 +358,8 @@ namespace Tordalio
                 if (shkDesign.Output.o_T2.Trim() != "")
                 {
                     OpPointResult opRes2 = new OpPointResult();
-                    if (Input.PowerCtrlType == enPowCtrlType.CtrlType_VarPack)
-                        opRes2.CRStep = ResDbl(shkDesign.Output.o_FCF2, enUnits.Freq_Hz, true);
+                    if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
+                        opRes2.CRStep = ResDbl(shkDesign.Output.o_FCF2, enUnits.Hz, true);
                     else
                         opRes2.CRStep = Input.CapReg.ToString() + "%";
                     opRes2.CRStepNo = 1;
@@ -395,7 +395,7 @@ namespace Tordalio
                     // Motordaten holen
                     GetMotorData(opRes2);
                     opRes2.ComprTypeMC = opRes2.ComprType + "-" + opRes2.MotorCode;
-                    opRes2.ComprTypeInt = Converter.InternalComprName(opRes2.ComprType, enModulID.SHK_2, Input.Refrigerant);
+                    opRes2.ComprTypeInt = Converter.InternalComprName(opRes2.ComprType, enModulID.SHK, Input.Refrigerant);
 
                     // Normen und sonstige Hinweise
                     opRes2.Hint1 = shkDesign.Output.o_Hint1;
@@ -538,7 +538,7 @@ namespace Tordalio
             GetPresetList_Fill("BEZTEMP");
 
             // Temperaturen  t0, tc  ( !! in früheren BiRev. wurden zusätzlich sec_setting + dens_oil ausgegeben) 
-            if (Input.CurrTabView != enTabView.CircleView && (!Input.ModePAR) && (!Input.ModeEER))
+            if (Input.CurrTabView != enTabView.TAB && (!Input.ModePAR) && (!Input.ModeEER))
             {
                 GetPresetList_Fill("TEMP0");
                 GetPresetList_Fill("TEMPC");
@@ -553,7 +553,7 @@ namespace Tordalio
             GetPresetList_Fill("PWRSUPL");
 
             // The inverter preset is listed only for variable-speed control.
-            if (Input.PowerCtrlType == enPowCtrlType.CtrlType_VarPack)
+            if (Input.PowerCtrlType == enPowCtrlType.FIExternal)
                 GetPresetList_Fill("FU");
         }
 
@@ -591,7 +591,7 @@ namespace Tordalio
 
             // The minimum and maximum current rows are only meaningful when a frequency inverter
             // is chosen.
-            if (Input.FCType != enFCType.FC_None)
+            if (Input.FCType != enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("FLH_LAufnMin");    // Stromaufnahme min f(1,60Hz) VP
                 GetResultMatrix_Row("FLH_LAufnMax");    // Stromaufnahme max f(50Hz) VP
@@ -651,7 +651,7 @@ namespace Tordalio
         protected override bool GetComprList_OilMarker(string type = "")
         {
             // Derzeit keine BE Verdichter, also Ölmarker zeigen
-            if (Options.CountryGroup != enCountryGroup.LAM)
+            if (Options.CountryGroup != enCountryGroup.US)
                 return true;
 
             return false;
@@ -720,7 +720,7 @@ namespace Tordalio
             result.WarningAutoChange = false;
 
             // Only the bubble-point mode is offered. If it is not present, the index stays -1.
-            GetLiqTempModeList_Fill(result, enLiqTempMode.TBubble_Liq, ref newReInd);
+            GetLiqTempModeList_Fill(result, enLiqTempMode.LiquidSubcooling, ref newReInd);
             safeReInd = newReInd;
 
             if (result.NewItemIndex < 0)
@@ -743,7 +743,7 @@ namespace Tordalio
 
         public override bool HasPowerFreqList_60HzUL()
         {
-            if (Input.FCType == enFCType.FC_None)
+            if (Input.FCType == enFCType.WithoutFC)
                 return true;
 
             return false;
@@ -781,7 +781,7 @@ namespace Tordalio
             else
                 result.Value = Input.Temp0;
             result.Text = Dbl2Str(result.Value);
-            result.Unit = Units(enUnits.Temperature_C);
+            result.Unit = Units(enUnits.T);
 
             // The edit result is written back to Input, so calling this method also normalises the
             // stored value.
@@ -802,7 +802,7 @@ namespace Tordalio
             else
                 result.Value = Input.TempCond;
             result.Text = Dbl2Str(result.Value);
-            result.Unit = Units(enUnits.Temperature_C);
+            result.Unit = Units(enUnits.T);
 
             Input.TempCond = result.Value;
             return result;
@@ -814,7 +814,7 @@ namespace Tordalio
 
             // Only the bubble-point mode fills the field. In any other mode the result keeps its
             // default Value, and that value is still written to Input.TempLiquid.
-            if (Input.LiqTempMode == enLiqTempMode.TBubble_Liq)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 result.Min = 0.0;
                 result.Max = 100.0;
@@ -827,7 +827,7 @@ namespace Tordalio
                 else
                     result.Value = Input.TempLiquid;
                 result.Text = Dbl2Str(result.Value);
-                result.Unit = Units(enUnits.Dtemp_K);
+                result.Unit = Units(enUnits.dT);
             }
 
             Input.TempLiquid = result.Value;
@@ -848,45 +848,45 @@ namespace Tordalio
 
             // The R744 rule is checked first and then the R717 special case, so the plain code
             // table applies only to the remaining combinations.
-            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.sc_BE)
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
                 // For R744 with this compressor kind, every code other than 5 maps to sc_R744NT.
                 if (i == 5)
-                    om = enOpMode.sc_R744HH;
+                    om = enOpMode.VELVORA_CO2transcr;
                 else
-                    om = enOpMode.sc_R744NT;
+                    om = enOpMode.VELVORA_CO2subcr;
 
             }
             else if (i == 1 && Input.Refrigerant == enRef.R717)
             {
                 // For R717, code 1 depends on whether the type's data lists sc_HTK.
-                if (GetComprData(type).OpModes.Contains(enOpMode.sc_HTK))
-                    om = enOpMode.sc_FZHK;
+                if (GetComprData(type).OpModes.Contains(enOpMode.VELVORA_VaricSLB))
+                    om = enOpMode.VELVORA_StdSLA;
                 else
-                    om = enOpMode.sc_FDHK;
+                    om = enOpMode.Standard;
             }
             else
             {
                 switch (i)
                 {
                     case 1:
-                        om = enOpMode.sc_FDHK;
+                        om = enOpMode.Standard;
                         break;
                     case 2:
-                        om = enOpMode.sc_HTK; // sc_HTK for R600(a)
+                        om = enOpMode.VELVORA_VaricSLB; // sc_HTK for R600(a)
                         break;
                     case 3:
-                        om = enOpMode.sc_KS;
+                        om = enOpMode.VELVORA_CIC;
                         break;
                     case 4:
-                        om = enOpMode.sc_MTK;
+                        om = enOpMode.VELVORA_Booster;
                         break;
                     case 6:
-                        om = enOpMode.sc_HTHHK;
+                        om = enOpMode.VELVORA_RI;
                         break;
                     // Code 5 outside R744, and any unknown code, falls back to sc_FDHK.
                     default:
-                        om = enOpMode.sc_FDHK;
+                        om = enOpMode.Standard;
                         break;
                 }
             }
@@ -930,13 +930,13 @@ namespace Tordalio
             // -200 serves as the "no value" marker. Anything at or below it is shown as "n/a".
             double value = -200;
 
-            if (Input.LiqTempMode == enLiqTempMode.TBubble_Liq)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
                 value = GetTCBubble(Input.TempCond) - Input.TempLiquid;
             else
                 value = Input.TempLiquid;
 
             if (value > -200)
-                return GetSchemaDrawing_Temp(7, value, enUnits.Temperature_C);
+                return GetSchemaDrawing_Temp(7, value, enUnits.T);
 
             return "n/a";
         }
@@ -955,7 +955,7 @@ namespace Tordalio
             }
 
             if (value > -200)
-                return GetSchemaDrawing_Temp(8, value, enUnits.Temperature_C);
+                return GetSchemaDrawing_Temp(8, value, enUnits.T);
 
             return "n/a";
         }
@@ -967,23 +967,23 @@ namespace Tordalio
 
             // The coordinates are pixel positions on the schema image. Point 7 exists only in the
             // subcooler drawing.
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_1, "", 2, 216);
+            schemaData.AddPoint(enSchemaPoint.note, "", 2, 216);
             if (!Input.Flags_Subcooler)
             {
                 schemaData.FileName = "schema_shk_stnd";
-                schemaData.AddPoint(enSchemaPoint.SchemaPoint_6, "", 2, 128);
+                schemaData.AddPoint(enSchemaPoint.t7, "", 2, 128);
             }
             else
             {
                 schemaData.FileName = "schema_shk_subc";
-                schemaData.AddPoint(enSchemaPoint.SchemaPoint_6, "", 2, 128);
-                schemaData.AddPoint(enSchemaPoint.SchemaPoint_7, "", 117, 185);
+                schemaData.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                schemaData.AddPoint(enSchemaPoint.t8, "", 117, 185);
             }
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_2, "", 352, 158);
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_4, "", 58, 20);
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_8, "", 250, 216);
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_9, "", 352, 197);
-            schemaData.AddPoint(enSchemaPoint.SchemaPoint_13, "", 280, 120);
+            schemaData.AddPoint(enSchemaPoint.t1, "", 352, 158);
+            schemaData.AddPoint(enSchemaPoint.t5, "", 58, 20);
+            schemaData.AddPoint(enSchemaPoint.t9, "", 250, 216);
+            schemaData.AddPoint(enSchemaPoint.t10, "", 352, 197);
+            schemaData.AddPoint(enSchemaPoint.tI, "", 280, 120);
 
             return schemaData;
         }
@@ -1036,7 +1036,7 @@ namespace Tordalio
                 Input.CapTab_Results.Add("Q");
                 // The norm-capacity and norm-COP columns are added only with the CompleteAccuracy
                 // method.
-                if (Input.Method == enMethod.CompleteAccuracy)
+                if (Input.Method == enMethod.cooling)
                     Input.CapTab_Results.Add("QN");
                 Input.CapTab_Results.Add("P");
                 Input.CapTab_Results.Add("I");
@@ -1045,7 +1045,7 @@ namespace Tordalio
                 else
                     Input.CapTab_Results.Add("QC");
                 Input.CapTab_Results.Add("COP");
-                if (Input.Method == enMethod.CompleteAccuracy)
+                if (Input.Method == enMethod.cooling)
                     Input.CapTab_Results.Add("COPN");
                 Input.CapTab_Results.Add("MLP");
                 Input.CapTab_Results.Add("PM");
@@ -1061,12 +1061,12 @@ namespace Tordalio
             bool ret = false;
             switch (pctype)
             {
-                case enPowCtrlType.CtrlType_None:
+                case enPowCtrlType.None:
                     {
                         ret = true;
                         break;
                     }
-                case enPowCtrlType.CtrlType_VarPack:
+                case enPowCtrlType.FIExternal:
                     {
                         ret = true;
                         break;
@@ -1100,9 +1100,9 @@ namespace Tordalio
         {
             Dictionary<string, string> dict = new Dictionary<string, string>();
 
-            dict.Add(enAccKind.AIC_2.ToString(), Converter.AccKindToken(enAccKind.AIC_2, Options.Lang));
+            dict.Add(enAccKind.ExtFrequInverter.ToString(), Converter.AccKindToken(enAccKind.ExtFrequInverter, Options.Lang));
             // AIC_2 is the only accessory kind, so it is also forced into Input.
-            Input.Acc_Kind = enAccKind.AIC_2;
+            Input.Acc_Kind = enAccKind.ExtFrequInverter;
 
             return dict;
         }
@@ -1113,8 +1113,8 @@ namespace Tordalio
 
             // AIC_2 is shown only with variable-speed control; otherwise the base class visibility
             // applies.
-            if (acckind == enAccKind.AIC_2)
-                if (Input.PowerCtrlType != enPowCtrlType.CtrlType_VarPack)
+            if (acckind == enAccKind.ExtFrequInverter)
+                if (Input.PowerCtrlType != enPowCtrlType.FIExternal)
                     ret = false;
 
             return ret;
@@ -1135,7 +1135,7 @@ namespace Tordalio
                 // The FU icon can only be switched off here, never switched on over the base class
                 // result.
                 if (ret)
-                    if (Input.PowerCtrlType != enPowCtrlType.CtrlType_VarPack)
+                    if (Input.PowerCtrlType != enPowCtrlType.FIExternal)
                         ret = false;
             }
 
@@ -1151,7 +1151,7 @@ namespace Tordalio
 
             if (!Input.Flags_PreselCapa)
                 if (!string.IsNullOrEmpty(Input.ComprType) && (!Input.ModePAR))
-                    if (ShowIQModul() || Input.PowerCtrlType == enPowCtrlType.CtrlType_VarPack)
+                    if (ShowIQModul() || Input.PowerCtrlType == enPowCtrlType.FIExternal)
                         return true;
 
             return false;

@@ -22,16 +22,16 @@ namespace Tordalio
 			base.InitInputData();
 			Input.ModulID = enModulID.VELVORA;
 			Input.Refrigerant = enRef.R410A;
-			Input.Series = enSeries.STD;
+			Input.Series = enSeries.Standard;
 			Input.Flags_PreselCapa = true;
 			Input.Capacity = 16;
 			Input.Temp0 = -10;
 			Input.TempCond = 45;
-			Input.LiqTempMode = enLiqTempMode.TempDif;
+			Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
 			Input.TempLiquid = 0;
-			Input.SucTempMode = enSucTempMode.Superheat;
+			Input.SucTempMode = enSucTempMode.SuctionTemp;
 			Input.TempSuction = 20;
-			Input.FCType = enFCType.None;
+			Input.FCType = enFCType.WithoutFC;
 			Input.FoulingFactor = 999;
 		}
 
@@ -98,7 +98,7 @@ namespace Tordalio
 
         private void Input_SubcMethodChanged(object sender, EventArgs e)
         {
-			if (Input.SubcMethod is enSubcMethod.MassFlowControl or enSubcMethod.SubcAndUseHeat)
+			if (Input.SubcMethod is enSubcMethod.externalSC or enSubcMethod.innerHtEx)
 			{
 				Input.Flags_Subcooler = true;
 			}
@@ -106,7 +106,7 @@ namespace Tordalio
 			{
 				Input.Flags_Subcooler = false;
 			}
-			if (Input.SubcMethod != enSubcMethod.SubcAndUseHeat)
+			if (Input.SubcMethod != enSubcMethod.innerHtEx)
 			{
 				Input.Flags_UsefulSuperheat = false;
 			}
@@ -127,12 +127,12 @@ namespace Tordalio
 
         private void Input_ModePARChanged(object sender, EventArgs e)
         {
-            Input.OpMode = enOpMode.R513A;
-            Input.SubcMethod = enSubcMethod.SuctionLine;
+            Input.OpMode = enOpMode.undefined;
+            Input.SubcMethod = enSubcMethod.Standard;
             Input.Flags_UsefulSuperheat = false;
 			if (Input.ModePAR)
             {
-                Input.PowerCtrlType = enPowCtrlType.Single;
+                Input.PowerCtrlType = enPowCtrlType.None;
 				Input.SetNumbOfCompr(1, 3); // if PAR, then set non-inverter as default
             }
             else
@@ -157,7 +157,7 @@ namespace Tordalio
 
 			if (Input.ModePAR && !Input.ModeEER)
 			{
-				Input.CalcMethod = enCalcMethod.NomCapacity;
+				Input.CalcMethod = enCalcMethod.Points1;
 			}
 
             // all visible or invisible modules must be recalculated
@@ -176,17 +176,17 @@ namespace Tordalio
 
 		private void Input_ComprKindChanged(object sender, EventArgs e)
 		{
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-                if (Input.ComprKind == enComprKind.CO2trans)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                 {
-                    Input.OpMode = enOpMode.R744Trans;
+                    Input.OpMode = enOpMode.VELVORA_CO2transcr;
                 }
-                if (Input.ComprKind == enComprKind.CO2sub)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
                 {
-                    Input.SucTempMode = enSucTempMode.CalcBubble;
+                    Input.SucTempMode = enSucTempMode.SuctionSuperheat;
                     Input.TempSuction = GetTempSuctionEdit_Value(false, !Input.Flags_IPUnits);
-                    Input.LiqTempMode = enLiqTempMode.TempDif;
+                    Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
                     Input.TempLiquid = 0;
                 }
             }
@@ -194,14 +194,14 @@ namespace Tordalio
 
         private void Input_SeriesChanged(object sender, EventArgs e)
 		{
-			if (Input.Series == enSeries.VARISPD)
+			if (Input.Series == enSeries.VELVORA_VARISPEED)
 			{
-				Input.PowerCtrlType = enPowCtrlType.FcStageless;
+				Input.PowerCtrlType = enPowCtrlType.FIInternal;
 			}
 			else
 			{
-				Input.FCType = enFCType.None;
-				Input.PowerCtrlType = enPowCtrlType.Single;
+				Input.FCType = enFCType.WithoutFC;
+				Input.PowerCtrlType = enPowCtrlType.None;
 				Input.FCMaxVoltage = 0;
 				Input.FCMotorFrequence = 0;
 				Input.FCPowerFrequence = 0;
@@ -211,7 +211,7 @@ namespace Tordalio
 
 		private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
                 GetTemp0Edit();
                 GetTempCondEdit();
@@ -220,12 +220,12 @@ namespace Tordalio
 
 		private void Input_LiqTempModeChanged(object sender, EventArgs e)
 		{
-			if (Input.LiqTempMode == enLiqTempMode.LiqTemp)
+			if (Input.LiqTempMode == enLiqTempMode.VELVORA_GasCoolOutl)
 			{
 
 				Input.TempLiquid = Options.UnitSystem == enUnitSystem.SI ? 25d : 75d;
 			}
-			if (Input.LiqTempMode == enLiqTempMode.TempDif)
+			if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
 			{
 				Input.TempLiquid = Options.UnitSystem == enUnitSystem.SI ? 0d : 0d;
 			}
@@ -237,7 +237,7 @@ namespace Tordalio
 
         private void Input_RefrigerantChanged(object sender, EventArgs e)
         {
-			if (Input.Refrigerant == enRef.CO2 || (Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2))
+			if (Input.Refrigerant == enRef.R744 || (Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744))
 			{
 				GetTemp0Edit();
 				GetTempCondEdit();
@@ -322,7 +322,7 @@ namespace Tordalio
 			}
 			// fill the preset list
 			GetPresetList(myCalc.Outputs);
-			WriteUserHistory(enLoggingEvents.Calculation);
+			WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 			// show error and return
 			if (calcRes < 0)
 			{
@@ -560,7 +560,7 @@ namespace Tordalio
 			OpPointResult myres = new OpPointResult();
 			// For transcritical CO2, the condensing temperature field carries the high pressure,
 			// so it is passed through as a manual condensing pressure.
-			if (Input.OpMode == enOpMode.R744Trans)
+			if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
 			{
 				Input.CondPressManu = true;
 				Input.CondPress = Input.TempCond;
@@ -587,18 +587,18 @@ namespace Tordalio
 				{
 					switch (Input.PowerCtrlType)
 					{
-						case enPowCtrlType.Single:
+						case enPowCtrlType.None:
 							myres.CRStep = "100%";
 							break;
-						case enPowCtrlType.Stageless:
-						case enPowCtrlType.Onoff:
+						case enPowCtrlType.CRStepless:
+						case enPowCtrlType.CRSteps:
 							// The capacity step is shown as a percentage. Math.Abs is applied to
 							// CapReg because it may be stored as a negative value.
 							myres.CRStep = Math.Abs(Input.CapReg).ToString() + "%";
 							break;
-						case enPowCtrlType.FcStageless:
-						case enPowCtrlType.FcInteger:
-							myres.CRStep = ResDbl(myCalc.Outputs1.Output_FCF, enUnits.FREQU, true);
+						case enPowCtrlType.FIInternal:
+						case enPowCtrlType.FIExternal:
+							myres.CRStep = ResDbl(myCalc.Outputs1.Output_FCF, enUnits.Hz, true);
 							break;
 					}
 					myres.ComprType = myCalc.Outputs1.Output_T.Trim();
@@ -636,13 +636,13 @@ namespace Tordalio
 			List<string> strs = new List<string>();
 			// Standard notes are listed only for a successful run with no frequency converter and
 			// user-defined data.
-			if (Output.FatalErrorNr == (int)DBN.ErrorCodes.EC_OK && Input.FCType == enFCType.None && Input.Method == enMethod.ByUserDefinedData)
+			if (Output.FatalErrorNr == ERR_SUCCESS && Input.FCType == enFCType.WithoutFC && Input.Method == enMethod.cooling)
 			{
 				if (Input.Flags_IPUnits)
 				{
-					if (Input.Refrigerant == enRef.CO2)
+					if (Input.Refrigerant == enRef.R744)
 					{
-						if (Input.OpMode == enOpMode.R744Trans)
+						if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
 						{
 							strs.Add(DataBase.Token("FHHK_NormCO2TransUS", Options.Lang));
 						}
@@ -651,7 +651,7 @@ namespace Tordalio
 							strs.Add(DataBase.Token("FHHK_NormCO2SubUS", Options.Lang));
 						}
 					}
-					else if (Input.OpMode != enOpMode.R744Trans)
+					else if (Input.OpMode != enOpMode.VELVORA_CO2transcr)
 					{
 						strs.Add(DataBase.Token("FHHK_NormUS", Options.Lang));
 					}
@@ -663,9 +663,9 @@ namespace Tordalio
 					{
 						strs.Add(DataBase.Token("FHHK_Norm407C1", Options.Lang));
 					}
-					else if (Input.Refrigerant == enRef.CO2)
+					else if (Input.Refrigerant == enRef.R744)
 					{
-						if (Input.OpMode == enOpMode.R744Trans)
+						if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
 						{
 							strs.Add(DataBase.Token("FHHK_NormCO2Trans", Options.Lang));
 						}
@@ -718,7 +718,7 @@ namespace Tordalio
 			GetOutputList_Fill("ShellSide", firstOutput);
 			GetOutputList_Fill("BrineCode", firstOutput);
 			// The concentration row is shown only when a heating fluid is selected.
-			if (Input.HeatingFluid != enHeatingFluid.None)
+			if (Input.HeatingFluid != enHeatingFluid.Other)
 				GetOutputList_Fill("labConc", firstOutput);
 			GetOutputList_Fill("lab_temp_in", firstOutput);
 			GetOutputList_Fill("lab_temp_out", firstOutput);
@@ -748,7 +748,7 @@ namespace Tordalio
 			GetOutputList_Fill("", firstOutput);
 
 			// Other specifications
-			if (Input.HeatingFluid == enHeatingFluid.None)
+			if (Input.HeatingFluid == enHeatingFluid.Other)
 			{
 				GetOutputList_Fill("lab_hex_heattransferfluid", firstOutput);
 				GetOutputList_Fill("MeanDensity", firstOutput);
@@ -783,15 +783,15 @@ namespace Tordalio
             GetResultMatrix_Row("labRGWarn", "", false);
             // Only one shell-side row is added, and it is the one not given as input. Combinations
             // other than the three listed add no such row.
-            if (Input.ShellSide2 == enShellSide2.HXIn && Input.ShellSide3 == enShellSide3.HXOuts)
+            if (Input.ShellSide2 == enShellSide2.Tin && Input.ShellSide3 == enShellSide3.Tout)
             {
 				GetResultMatrix_Row("labRGXSh", "", false);
             }
-            else if (Input.ShellSide2 == enShellSide2.HXOut && Input.ShellSide3 == enShellSide3.XShell)
+            else if (Input.ShellSide2 == enShellSide2.VFR && Input.ShellSide3 == enShellSide3.Tin)
             {
 				GetResultMatrix_Row("labRGToutSh", "", false);
 			}
-			else if (Input.ShellSide2 == enShellSide2.HXOut && Input.ShellSide3 == enShellSide3.HXOuts)
+			else if (Input.ShellSide2 == enShellSide2.VFR && Input.ShellSide3 == enShellSide3.Tout)
 			{
 				GetResultMatrix_Row("labRGTinSh", "", false);
 			}
@@ -838,17 +838,17 @@ namespace Tordalio
             var r = new GetMethodListResult();
             int newindex = -1;
 			int bestIndex = -1;
-			r.ErrorCode = (int)DBN.ErrorCodes.EC_OK;
+			r.ErrorCode = ERR_SUCCESS;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetMethodList_Fill(r, enMethod.ByUserDefinedData, ref newindex);
+            GetMethodList_Fill(r, enMethod.cooling, ref newindex);
 			bestIndex = newindex;
 			// Standard data is offered only outside PAR mode and only to the BIM and OEM groups.
 			if (!Input.ModePAR)
 			{
 				if (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.OEM)
 				{
-					GetMethodList_Fill(r, enMethod.ByStandardData, ref newindex);
+					GetMethodList_Fill(r, enMethod.heatpump, ref newindex);
 				}
 			}
 			// If the current method is no longer listed, selection falls back to user-defined data
@@ -865,22 +865,22 @@ namespace Tordalio
 		{
 			var r = new GetRefrigerantsListResult();
 			int newindex = -1;
-			r.ErrorCode = (int)DBN.ErrorCodes.EC_OK;
+			r.ErrorCode = ERR_SUCCESS;
 			r.ErrorText = "";
 			r.WarningAutoChange = false;
 
 			// sequence is important here, because of the autoselect later on
 			// this is the sequence that is displayed when selecting the refrigerant
-			GetRefrigerantsList_Fill(r, enRef.R1234zeE, ref newindex);
+			GetRefrigerantsList_Fill(r, enRef.R1234ze, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R1234yf, ref newindex);
-			GetRefrigerantsList_Fill(r, enRef.R1233zdE, ref newindex);         
+			GetRefrigerantsList_Fill(r, enRef.R1233zd, ref newindex);         
 			GetRefrigerantsList_Fill(r, enRef.R410A, ref newindex);
 			int bestindex = newindex;
 			GetRefrigerantsList_Fill(r, enRef.R513A, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R450A, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R404A, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R407F, ref newindex);
-			GetRefrigerantsList_Fill(r, enRef.Ammonia, ref newindex);
+			GetRefrigerantsList_Fill(r, enRef.R717, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R507, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R407C, ref newindex);
 			GetRefrigerantsList_Fill(r, enRef.R1234zeEHFC01234zeIMF50, ref newindex);
@@ -922,19 +922,19 @@ namespace Tordalio
 
 			var r = new GetGenericListResult<enHeatingFluid>();
 			int newindex = -1;
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.None, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Water, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Other, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Wasser, ref newindex);
 			// Water is the default because bestindex is taken right after it.
 			int bestindex = newindex;
 			GetSQDHeatingFluid_Fill(r, enHeatingFluid.CaCl2, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.MgCl2, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.KAc, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.NaCl, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.PG, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.EA, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.MA, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.MPG, ref newindex);
-			GetSQDHeatingFluid_Fill(r, enHeatingFluid.MEG, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Freezium, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.HyCool, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Methanol, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Ethanol, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Syltherm800, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.DowthermJ, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Propylenglykol, ref newindex);
+			GetSQDHeatingFluid_Fill(r, enHeatingFluid.Ethylenglykol, ref newindex);
 			if (r.NewItemIndex < 0 | reset)
 			{
 				r.NewItemIndex = bestindex;
@@ -947,10 +947,10 @@ namespace Tordalio
 		{
 			var r = new GetGenericListResult<enShellSide1>();
 			int newindex = -1;
-			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.Q, ref newindex);
+			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.Cap, ref newindex);
 			int bestindex = newindex;
-			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.leavingTemp, ref newindex);
-			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.Massflow, ref newindex);
+			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.RMFR, ref newindex);
+			GetSQDEvaporatorCapacity_Fill(r, enShellSide1.ShVFR, ref newindex);
 			if (r.NewItemIndex < 0)
 			{
 				r.NewItemIndex = bestindex;
@@ -966,13 +966,13 @@ namespace Tordalio
 			int bestindex;
 
 			// A mass flow specification allows only the inlet-temperature option.
-			if(Input.ShellSide1 is enShellSide1.Q or enShellSide1.leavingTemp){
-				GetSQDShellSide2_Fill(r, enShellSide2.HXIn, ref newindex);
+			if(Input.ShellSide1 is enShellSide1.Cap or enShellSide1.RMFR){
+				GetSQDShellSide2_Fill(r, enShellSide2.Tin, ref newindex);
 				bestindex = newindex;
-				GetSQDShellSide2_Fill(r, enShellSide2.HXOut, ref newindex);
+				GetSQDShellSide2_Fill(r, enShellSide2.VFR, ref newindex);
 			}
 			else{
-				GetSQDShellSide2_Fill(r, enShellSide2.HXIn, ref newindex);
+				GetSQDShellSide2_Fill(r, enShellSide2.Tin, ref newindex);
 				bestindex = newindex;
 			}
 			if (r.NewItemIndex < 0)
@@ -990,15 +990,15 @@ namespace Tordalio
 			int bestIndex;
 			// With inlet temperature fixed, only the outlet option remains. Otherwise the default
 			// becomes the last entry filled, HXOuts.
-			if (Input.ShellSide2 == enShellSide2.HXIn)
+			if (Input.ShellSide2 == enShellSide2.Tin)
 			{
-				GetSQDShellSide3_Fill(r, enShellSide3.HXOuts, ref newindex);
+				GetSQDShellSide3_Fill(r, enShellSide3.Tout, ref newindex);
 				bestIndex = newindex;
 			}
 			else
 			{
-				GetSQDShellSide3_Fill(r, enShellSide3.XShell, ref newindex);
-				GetSQDShellSide3_Fill(r, enShellSide3.HXOuts, ref newindex);
+				GetSQDShellSide3_Fill(r, enShellSide3.Tin, ref newindex);
+				GetSQDShellSide3_Fill(r, enShellSide3.Tout, ref newindex);
 				bestIndex = newindex;
 			}
 
@@ -1015,8 +1015,8 @@ namespace Tordalio
 
 			var r = new GetGenericListResult<enRefrigerantCT>();
 			int newindex = -1;
-			GetSQDRefrigerantCT_Fill(r, enRefrigerantCT.TempDiff, ref newindex);
-			GetSQDRefrigerantCT_Fill(r, enRefrigerantCT.RefTemp, ref newindex);
+			GetSQDRefrigerantCT_Fill(r, enRefrigerantCT.BUB, ref newindex);
+			GetSQDRefrigerantCT_Fill(r, enRefrigerantCT.DEW, ref newindex);
 			// The default is RefTemp, the second entry, not the first.
 			int bestindex = newindex;
 			if (r.NewItemIndex < 0 | reset)
@@ -1033,14 +1033,14 @@ namespace Tordalio
 
 			var r = new GetGenericListResult<enOilConcentrationMass>();
 			int newindex = -1;
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.No, ref newindex);
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil01, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass0, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass1, ref newindex);
 			int bestindex = newindex;
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil02, ref newindex);
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil03, ref newindex);
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil04, ref newindex);
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil05, ref newindex);
-			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.Oil06, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass2, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass3, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass4, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass5, ref newindex);
+			GetSQDOilConcentrationMass_Fill(r, enOilConcentrationMass.oilMass6, ref newindex);
 			if (r.NewItemIndex < 0 | reset)
 			{
 				r.NewItemIndex = bestindex;
@@ -1053,7 +1053,7 @@ namespace Tordalio
 		{
 			var r = new GetGenericListResult<enTubeMaterial>();
 			int newindex = -1;
-			GetSQDTubeMaterial_Fill(r, enTubeMaterial.Copper, ref newindex);
+			GetSQDTubeMaterial_Fill(r, enTubeMaterial.Cu, ref newindex);
 			int bestindex = newindex;
 			if (r.NewItemIndex < 0 | reset)
 			{
@@ -1305,10 +1305,10 @@ namespace Tordalio
 			var result = new GetGenericListResult<enBafflesOption>();
 			int newindex = -1;
 			int bestindex = -1;
-			GetSQDBafflesOption_Fill(result, enBafflesOption.No, ref newindex);
+			GetSQDBafflesOption_Fill(result, enBafflesOption.Baffles, ref newindex);
 			bestindex = newindex;
-			GetSQDBafflesOption_Fill(result, enBafflesOption.Standard_shellLimited, ref newindex);
-			GetSQDBafflesOption_Fill(result, enBafflesOption.Optional_Unlimited_Entrance, ref newindex);
+			GetSQDBafflesOption_Fill(result, enBafflesOption.BaffDown, ref newindex);
+			GetSQDBafflesOption_Fill(result, enBafflesOption.BaffUp, ref newindex);
 			if (result.NewItemIndex < 0 | reset)
 			{
 				result.NewItemIndex = bestindex;
@@ -1371,9 +1371,9 @@ namespace Tordalio
 
 			var r = new GetGenericListResult<enFlowType>();
 			int newIndex = -1;
-			GetSQDFlowType_Fill(r, enFlowType.CounterCurrent, ref newIndex);
+			GetSQDFlowType_Fill(r, enFlowType.Counter, ref newIndex);
 			int bestIndex = newIndex;
-			GetSQDFlowType_Fill(r, enFlowType.Cross, ref newIndex);
+			GetSQDFlowType_Fill(r, enFlowType.CoCur, ref newIndex);
 			if (r.NewItemIndex < 0 | reset)
 			{
 				r.NewItemIndex = bestIndex;
@@ -1389,10 +1389,10 @@ namespace Tordalio
 			int newindex = -1;
 			// bestindex stays -1 here, so the fallback sets NewItemIndex to -1.
 			int bestindex = -1;
-			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.No, ref newindex);
-			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses._2, ref newindex);
-			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses._4, ref newindex);
-			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses._8, ref newindex);
+			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses, ref newindex);
+			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses2, ref newindex);
+			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses4, ref newindex);
+			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses8, ref newindex);
 			if (r.NewItemIndex < 0 | reset)
 			{
 				r.NewItemIndex = bestindex;
@@ -1406,7 +1406,7 @@ namespace Tordalio
 			var r = new GetSeriesListResult();
 			int newindex = -1;
 			int bestindex = -1;
-			r.ErrorCode = (int)DBN.ErrorCodes.EC_OK;
+			r.ErrorCode = ERR_SUCCESS;
 			r.ErrorText = "";
 			r.WarningAutoChange = false;
 			GetSeriesList_Fill(r, enSeries.SQD, ref newindex);
@@ -1426,20 +1426,20 @@ namespace Tordalio
 			var r = new GetComprKindListResult();
 			int newindex = -1;
 			int bestindex = -1;
-			r.ErrorCode = (int)DBN.ErrorCodes.EC_OK;
+			r.ErrorCode = ERR_SUCCESS;
 			r.ErrorText = "";
 			r.WarningAutoChange = false;
-			if (Input.Refrigerant == enRef.CO2)
+			if (Input.Refrigerant == enRef.R744)
 			{
-				GetComprKindList_Fill(r, enComprKind.CO2sub, ref newindex);
+				GetComprKindList_Fill(r, enComprKind.VELVORA_CO2Sub, ref newindex);
 				bestindex = newindex;
-				GetComprKindList_Fill(r, enComprKind.CO2trans, ref newindex);
+				GetComprKindList_Fill(r, enComprKind.VELVORA_CO2Trans, ref newindex);
 				// If CO2sub was not added, the default becomes the transcritical entry.
 				if (bestindex < 0) bestindex = newindex;
 			}
 			else
 			{
-				GetComprKindList_Fill(r, enComprKind.Simple, ref newindex);
+				GetComprKindList_Fill(r, enComprKind.Single, ref newindex);
 				bestindex = newindex;
 				// Tandem is offered only outside PAR mode and only for the refrigerants listed.
 				if (!Input.ModePAR)
@@ -1450,7 +1450,7 @@ namespace Tordalio
 						Input.Refrigerant == enRef.R452A || Input.Refrigerant == enRef.R454C ||
 						Input.Refrigerant == enRef.R507 || Input.Refrigerant == enRef.R407C ||
 						Input.Refrigerant == enRef.R1234zeEHFC01234zeIMF50 || Input.Refrigerant == enRef.R407A ||
-						Input.Refrigerant == enRef.R515B || Input.Refrigerant == enRef.R1234zeE ||
+						Input.Refrigerant == enRef.R515B || Input.Refrigerant == enRef.R1234ze ||
 						Input.Refrigerant == enRef.R1234yf)
 					{
 						GetComprKindList_Fill(r, enComprKind.Tandem, ref newindex);
@@ -1470,7 +1470,7 @@ namespace Tordalio
 
         protected override void GetCircleComprList_Filter(GetCircleComprListResult result, int circleno, int comprno, enSeries serie)
 		{
-			if (Input.ModePAR && Input.PowerCtrlType == enPowCtrlType.Stageless)
+			if (Input.ModePAR && Input.PowerCtrlType == enPowCtrlType.CRStepless)
 			{
 				result.InclCREnabled1 = true;
 				result.InclCREnabled2 = true;
@@ -1487,23 +1487,23 @@ namespace Tordalio
 			var r = new GetMotorSeriesListResult();
 			int newindex = -1;
 			int bestindex = -1;
-			r.ErrorCode = (int)DBN.ErrorCodes.EC_OK;
+			r.ErrorCode = ERR_SUCCESS;
 			r.ErrorText = "";
 			r.WarningAutoChange = false;
-			GetMotorSeriesList_Fill(r, enMotorSeries.Standard, ref newindex);
+			GetMotorSeriesList_Fill(r, enMotorSeries.All, ref newindex);
 			bestindex = newindex;
 			// Motor efficiency classes beyond Standard need a concrete compressor or PAR mode. IE3
 			// is excluded for ammonia, and IE5 is offered only for R410A.
 			if (Input.Flags_PreselCapa == false || Input.ModePAR)
 			{
-				GetMotorSeriesList_Fill(r, enMotorSeries.IE2, ref newindex);
-				if (Input.Refrigerant != enRef.Ammonia)
+				GetMotorSeriesList_Fill(r, enMotorSeries.Motor1, ref newindex);
+				if (Input.Refrigerant != enRef.R717)
 				{
-					GetMotorSeriesList_Fill(r, enMotorSeries.IE3, ref newindex);
+					GetMotorSeriesList_Fill(r, enMotorSeries.Motor2, ref newindex);
 				}
 				if (Input.Refrigerant == enRef.R410A)
 				{
-					GetMotorSeriesList_Fill(r, enMotorSeries.IE5, ref newindex);
+					GetMotorSeriesList_Fill(r, enMotorSeries.Motor3, ref newindex);
 				}
 			}
 			if (r.NewItemIndex < 0)
@@ -1520,7 +1520,7 @@ namespace Tordalio
             var oil = "";
             // In the America country group, a type ending in L or H after at least three
             // characters is filtered out as an oil marker.
-            if (Options.CountryGroup == enCountryGroup.America && type.Length > 2)
+            if (Options.CountryGroup == enCountryGroup.US && type.Length > 2)
             {
                 oil = type.Substring(type.Length - 1);
             }
@@ -1534,13 +1534,13 @@ namespace Tordalio
 			var series = "";
 			switch (Input.Series)
 			{
-				case enSeries.VARISPD:
+				case enSeries.VELVORA_VARISPEED:
 					series = " and series like 'VARISPD' ";
 					break;
-                case enSeries.ME:
+                case enSeries.VELVORA_ME:
 					series = " and series like 'ME' ";
 					break;
-                case enSeries.TEU:
+                case enSeries.VELVORA_TEU:
 					series = " and series like 'TEU' ";
 					break;
 				default:
@@ -1553,10 +1553,10 @@ namespace Tordalio
 				case enComprKind.Tandem:
 					comprkind = " and comprkind like 'TANDEM' ";
 					break;
-				case enComprKind.CO2sub:
+				case enComprKind.VELVORA_CO2Sub:
 					comprkind = " and comprkind like 'CO2SUB' ";
 					break;
-				case enComprKind.CO2trans:
+				case enComprKind.VELVORA_CO2Trans:
 					comprkind = " and comprkind like 'CO2TRK' ";
 					break;
 				default:
@@ -1566,13 +1566,13 @@ namespace Tordalio
 			var motorSeries = "";
 			switch (Input.MotorSeries)
 			{
-				case enMotorSeries.IE2:
+				case enMotorSeries.Motor1:
 					motorSeries = " and mot like '1' ";
 					break;
-				case enMotorSeries.IE3:
+				case enMotorSeries.Motor2:
 					motorSeries = " and mot like '2' ";
 					break;
-				case enMotorSeries.IE5:
+				case enMotorSeries.Motor3:
 					motorSeries = " and mot like '3' ";
 					break;
 			}
@@ -1609,14 +1609,14 @@ namespace Tordalio
         /// </summary>
         protected override enSeries GetComprData_Series(string sr)
 		{
-			enSeries ser = enSeries.STD;
+			enSeries ser = enSeries.Standard;
 			switch (sr)
 			{
 				case "VARISPD":
-					ser = enSeries.VARISPD;
+					ser = enSeries.VELVORA_VARISPEED;
 					break;
                 case "TEU":
-				    ser = enSeries.TEU;
+				    ser = enSeries.VELVORA_TEU;
 				    break;
 			}
 			return ser;
@@ -1628,17 +1628,17 @@ namespace Tordalio
         /// </summary>
         public override enComprKind GetComprData_ComprKind(string ck)
         {
-            enComprKind ctype = enComprKind.Simple;
+            enComprKind ctype = enComprKind.Single;
             switch (ck)
             {
                 case "TANDEM":
                     ctype = enComprKind.Tandem;
                     break;
                 case "CO2SUB":
-                    ctype = enComprKind.CO2sub;
+                    ctype = enComprKind.VELVORA_CO2Sub;
                     break;
                 case "CO2TRK":
-                    ctype = enComprKind.CO2trans;
+                    ctype = enComprKind.VELVORA_CO2Trans;
                     break;
             }
             return ctype;
@@ -1679,16 +1679,16 @@ namespace Tordalio
 			r.ErrorText = "";
 			r.WarningAutoChange = false;
             // Transcritical CO2 allows only an absolute liquid temperature.
-            if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2trans && Input.OpMode == enOpMode.R744Trans)
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans && Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
-                GetLiqTempModeList_Fill(r, enLiqTempMode.LiqTemp, ref newindex);
+                GetLiqTempModeList_Fill(r, enLiqTempMode.VELVORA_GasCoolOutl, ref newindex);
                 bestindex = newindex;
             }
             else
             {
-                GetLiqTempModeList_Fill(r, enLiqTempMode.TempDif, ref newindex);
+                GetLiqTempModeList_Fill(r, enLiqTempMode.LiquidSubcooling, ref newindex);
                 bestindex = newindex;
-                GetLiqTempModeList_Fill(r, enLiqTempMode.Subcooling, ref newindex);
+                GetLiqTempModeList_Fill(r, enLiqTempMode.LiquidTemp, ref newindex);
             }
             if (r.NewItemIndex < 0)
 			{
@@ -1706,17 +1706,17 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetSucTempModeList_Fill(r, enSucTempMode.CalcBubble, ref newindex);
+            GetSucTempModeList_Fill(r, enSucTempMode.SuctionSuperheat, ref newindex);
             bestindex = newindex;
-            GetSucTempModeList_Fill(r, enSucTempMode.Superheat, ref newindex);
+            GetSucTempModeList_Fill(r, enSucTempMode.SuctionTemp, ref newindex);
             // The default is Superheat, except for CO2, which defaults to CalcBubble.
-            if (Input.Refrigerant != enRef.CO2) bestindex = newindex;
+            if (Input.Refrigerant != enRef.R744) bestindex = newindex;
             bool changed = false;
             if (reset)
             {
                 // The mode is reset only when the refrigerant switches into or out of CO2.
-                if (Input.Refrigerant == enRef.CO2 && Input.LastRefrigerant != enRef.CO2 ||
-                    Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2)
+                if (Input.Refrigerant == enRef.R744 && Input.LastRefrigerant != enRef.R744 ||
+                    Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744)
                 {
                     changed = true;
                 }
@@ -1740,12 +1740,12 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            GetSubcMethodList_Fill(r, enSubcMethod.SuctionLine, ref newindex);
+            GetSubcMethodList_Fill(r, enSubcMethod.Standard, ref newindex);
             bestindex = newindex;
 			if (Input.ModePAR)
 			{
-				GetSubcMethodList_Fill(r, enSubcMethod.MassFlowControl, ref newindex);
-				GetSubcMethodList_Fill(r, enSubcMethod.SubcAndUseHeat, ref newindex);
+				GetSubcMethodList_Fill(r, enSubcMethod.externalSC, ref newindex);
+				GetSubcMethodList_Fill(r, enSubcMethod.innerHtEx, ref newindex);
 			}
             if (r.NewItemIndex < 0)
             {
@@ -1763,23 +1763,23 @@ namespace Tordalio
             r.ErrorCode = 0;
             r.ErrorText = "";
             r.WarningAutoChange = false;
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-				if (Input.ComprKind == enComprKind.CO2trans)
+				if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
 				{
-					GetOpModeList_Fill(r, enOpMode.R744Trans, ref newindex);
+					GetOpModeList_Fill(r, enOpMode.VELVORA_CO2transcr, ref newindex);
 					bestindex = newindex;
-					GetOpModeList_Fill(r, enOpMode.R744Subcr, ref newindex);
+					GetOpModeList_Fill(r, enOpMode.VELVORA_CO2subcr, ref newindex);
 				}
 				else
 				{
-					GetOpModeList_Fill(r, enOpMode.R744Subcr, ref newindex);
+					GetOpModeList_Fill(r, enOpMode.VELVORA_CO2subcr, ref newindex);
 					bestindex = newindex;
 				}
 			}
             else
             {
-                GetOpModeList_Fill(r, enOpMode.R449A, ref newindex);
+                GetOpModeList_Fill(r, enOpMode.Auto, ref newindex);
                 bestindex = newindex;
                 // The extra operating modes need a chosen compressor's data. Any failure while
                 // reading it is swallowed and leaves only the default mode.
@@ -1791,51 +1791,51 @@ namespace Tordalio
 						var cdata = GetComprData(comprtype);
 						if (!(Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R404A || Input.Refrigerant == enRef.R22))
 						{
-							GetOpModeList_Fill(r, enOpMode.R448A, ref newindex);
+							GetOpModeList_Fill(r, enOpMode.Standard1, ref newindex);
 						}
 						if (Input.Refrigerant == enRef.R134a)
 						{
-							if (cdata.OpModes.Contains(enOpMode.R152a))
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_VaricSLB))
 							{
-								GetOpModeList_Fill(r, enOpMode.R1234yfA, ref newindex);
-								GetOpModeList_Fill(r, enOpMode.R152a, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_StdSLA, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_VaricSLB, ref newindex);
 							}
 							else
 							{
-								GetOpModeList_Fill(r, enOpMode.R448A, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.Standard1, ref newindex);
 							}
-							if (cdata.OpModes.Contains(enOpMode.R32))
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_CIC))
 							{
-								GetOpModeList_Fill(r, enOpMode.R32, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_CIC, ref newindex);
 							}
-							if (cdata.OpModes.Contains(enOpMode.R1234yfC))
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_BoosterR404A))
 							{
 								if (Options.UserGroup == enUserGroup.BIM || Options.UserGroup == enUserGroup.OEM)
 								{
-									GetOpModeList_Fill(r, enOpMode.R134a, ref newindex);
+									GetOpModeList_Fill(r, enOpMode.VELVORA_Booster, ref newindex);
 								}
 							}
 						}
 						if (Input.Refrigerant == enRef.R404A || Input.Refrigerant == enRef.R22)
 						{
-							GetOpModeList_Fill(r, enOpMode.R448A, ref newindex);
-							if (cdata.OpModes.Contains(enOpMode.R1234zeE))
+							GetOpModeList_Fill(r, enOpMode.Standard1, ref newindex);
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_BoosterR22))
 							{
-								GetOpModeList_Fill(r, enOpMode.R134a, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_Booster, ref newindex);
 							}
 						}
 						if (Input.Refrigerant == enRef.R449A || Input.Refrigerant == enRef.R452A)
 						{
-							if (cdata.OpModes.Contains(enOpMode.R450A))
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_RI))
 							{
-								GetOpModeList_Fill(r, enOpMode.R450A, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_RI, ref newindex);
 							}
 						}
 						if (Input.Refrigerant == enRef.R454C || Input.Refrigerant == enRef.R507)
 						{
-							if (cdata.OpModes.Contains(enOpMode.R450A))
+							if (cdata.OpModes.Contains(enOpMode.VELVORA_RI))
 							{
-								GetOpModeList_Fill(r, enOpMode.R450A, ref newindex);
+								GetOpModeList_Fill(r, enOpMode.VELVORA_RI, ref newindex);
 							}
 						}
 					}
@@ -1856,15 +1856,15 @@ namespace Tordalio
         public override bool HasPowerFreqList_60HzUL()
         {
             // this is special because there is no list, just a checkbox
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
                 // For CO2 the 60 Hz UL option is hidden for the TEU series and for an integrated
                 // frequency converter.
-                return Input.Series != enSeries.TEU &&  Input.FCType != enFCType.FcInt;
+                return Input.Series != enSeries.VELVORA_TEU &&  Input.FCType != enFCType.Internal;
             }
             else
             {
-                return Input.FCType == enFCType.None; // no 60/30 Hz
+                return Input.FCType == enFCType.WithoutFC; // no 60/30 Hz
             }
         }
 
@@ -1877,19 +1877,19 @@ namespace Tordalio
             r.ErrorText = "";
             r.WarningAutoChange = false;
             // Visibility is computed, but the list is still filled when it is hidden.
-            r.Visible = Input.FCType == enFCType.None && !Input.ModePAR;
+            r.Visible = Input.FCType == enFCType.WithoutFC && !Input.ModePAR;
 
             {
                 GetCapacityRegulationList_Fill(r, 100, ref newindex);
                 bestindex = newindex;
                 if (!Input.Flags_PreselCapa &&
-                    (Input.PowerCtrlType != enPowCtrlType.FcStageless && Input.PowerCtrlType != enPowCtrlType.FcInteger) && !Input.ModePAR)
+                    (Input.PowerCtrlType != enPowCtrlType.FIInternal && Input.PowerCtrlType != enPowCtrlType.FIExternal) && !Input.ModePAR)
                 {
                     if (Input.Refrigerant == enRef.R410A
                         || Input.Refrigerant == enRef.R407F
                         || Input.Refrigerant == enRef.R449A
                         || Input.Refrigerant == enRef.R452A
-                        || Input.Refrigerant == enRef.R1234zeE
+                        || Input.Refrigerant == enRef.R1234ze
                         || Input.Refrigerant == enRef.R1234yf
                         || ((Input.Refrigerant == enRef.R134a
                              || Input.Refrigerant == enRef.R404A
@@ -1899,7 +1899,7 @@ namespace Tordalio
                              || Input.Refrigerant == enRef.R1234zeEHFC01234zeIMF50
                              || Input.Refrigerant == enRef.R407C
                              || Input.Refrigerant == enRef.R407A)
-                            && (Input.OpMode == enOpMode.R449A || Input.OpMode == enOpMode.R1234yfA)))
+                            && (Input.OpMode == enOpMode.Auto || Input.OpMode == enOpMode.VELVORA_StdSLA)))
                     {
                         string comprtype = Input.ComprType;
                         // CRCount values encode the step pattern. 33 is a separate code with 75/50
@@ -1933,9 +1933,9 @@ namespace Tordalio
                                 break;
                         }
                     }
-                    else if (Input.Refrigerant == enRef.CO2)
+                    else if (Input.Refrigerant == enRef.R744)
                     {
-                        if (Input.Series == enSeries.STD || Input.Series == enSeries.TEU)
+                        if (Input.Series == enSeries.Standard || Input.Series == enSeries.VELVORA_TEU)
                         {
                             if (!string.IsNullOrEmpty(Input.ComprType))
                             {
@@ -1994,9 +1994,9 @@ namespace Tordalio
 			if (reset)
 			{
 				GetEdit_Fill(r, -10.0d, 20.0d); // SI/IP
-				if (Input.Refrigerant == enRef.CO2)
+				if (Input.Refrigerant == enRef.R744)
 				{
-					if (Input.ComprKind == enComprKind.CO2trans)
+					if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
 					{
 						GetEdit_Fill(r, -5.0d, 25.0d); // SI/IP
 					}
@@ -2011,7 +2011,7 @@ namespace Tordalio
 				r.Value = Input.Temp0;
 			}
 			r.Text = Dbl2Str(r.Value);
-			r.Unit = Units(enUnits.TEMP);
+			r.Unit = Units(enUnits.T);
 			Input.Temp0 = r.Value;
             return r;
         }
@@ -2021,7 +2021,7 @@ namespace Tordalio
 			var r = new EditResult();
 			r.Max = 100;
 			r.Min = 0.0d;
-			if (Input.HeatingFluid is enHeatingFluid.Water or enHeatingFluid.EA or enHeatingFluid.MA)
+			if (Input.HeatingFluid is enHeatingFluid.Wasser or enHeatingFluid.Syltherm800 or enHeatingFluid.DowthermJ)
 			{
 				r.Enabled = false;
 			}
@@ -2037,21 +2037,21 @@ namespace Tordalio
         {
 	        string valueUnit;
 	        double value;
-	        if (Input.ShellSide1 == enShellSide1.Q)
+	        if (Input.ShellSide1 == enShellSide1.Cap)
 	        {
-		        valueUnit = DCE.Units(enUnits.PCAP, Input.Flags_IPUnits);
+		        valueUnit = DCE.Units(enUnits.Q, Input.Flags_IPUnits);
 		        // The IP default matches the SI default converted: 500 kW × 3.41214 ≈ 1706.07
 		        // kBtu/h.
 		        value = Input.Flags_IPUnits ? 1706.07 : 500.0;
 	        }
-	        else if (Input.ShellSide1 == enShellSide1.leavingTemp)
+	        else if (Input.ShellSide1 == enShellSide1.RMFR)
 	        {
-		        valueUnit = DCE.Units(enUnits.MASF, Input.Flags_IPUnits);
+		        valueUnit = DCE.Units(enUnits.m, Input.Flags_IPUnits);
 		        value = Input.Flags_IPUnits ? 28183.896 : 12784.0;
 	        }
 	        else
 	        {
-		        valueUnit = DCE.Units(enUnits.MFLO, Input.Flags_IPUnits);
+		        valueUnit = DCE.Units(enUnits.m, Input.Flags_IPUnits);
 		        value = Input.Flags_IPUnits ? 377.52 : 85.8;
 	        }
 
@@ -2070,16 +2070,16 @@ namespace Tordalio
 			EditResult r = new EditResult();
 			string valueUnit;
 			double value;
-			if (Input.ShellSide2 == enShellSide2.HXOut)
+			if (Input.ShellSide2 == enShellSide2.VFR)
 			{
-				valueUnit = DCE.Units(enUnits.MFLO, Input.Flags_IPUnits);
+				valueUnit = DCE.Units(enUnits.m, Input.Flags_IPUnits);
 				value = Input.Flags_IPUnits ? 377.52 : 85.8;
 				r.Max = 99999999;
 				r.Min = 0.0;
 			}
 			else
 			{
-				valueUnit = DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+				valueUnit = DCE.Units(enUnits.T, Input.Flags_IPUnits);
 				// 12 °C = 53.6 °F, and 7 °C = 44.6 °F below.
 				value = Input.Flags_IPUnits ? 53.6 : 12.0;
 				r.Max = 999.0;
@@ -2093,9 +2093,9 @@ namespace Tordalio
 
         public override EditResult GetShellSide3Edit(bool reset = true)
         {
-			string valueUnit =  DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+			string valueUnit =  DCE.Units(enUnits.T, Input.Flags_IPUnits);
 			var value = 0.0;
-			if (Input.ShellSide3 == enShellSide3.XShell)
+			if (Input.ShellSide3 == enShellSide3.Tin)
 			{
 				value = Input.Flags_IPUnits ? 53.6 : 12.0;
 			}
@@ -2122,7 +2122,7 @@ namespace Tordalio
             {
                 Max = 99999.0,
                 Min = 0.0,
-                Unit = DCE.Units(enUnits.PDIF, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.psi, Input.Flags_IPUnits),
                 Value = reset ? value : Input.MaxPressureDrop
             };
         }
@@ -2141,12 +2141,12 @@ namespace Tordalio
                 caValueSi = 0.000243;
             }
 
-            double value = Input.HeatingFluid == enHeatingFluid.Water ? kaValueSi : caValueSi;
+            double value = Input.HeatingFluid == enHeatingFluid.Wasser ? kaValueSi : caValueSi;
             return new EditResult()
             {
                 Max = 99.0,
                 Min = 0.0,
-                Unit = DCE.Units(enUnits.R_FU, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.Rw, Input.Flags_IPUnits),
                 Value = reset ? value : Input.Fouling
             };
         }
@@ -2157,7 +2157,7 @@ namespace Tordalio
             {
                 Max = 99.0,
                 Min = 0.0,
-                Unit = DCE.Units(enUnits.R_FU, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.Rw, Input.Flags_IPUnits),
                 Value = reset ? 0.000001 : Input.FoulingFactor,
             };
         }
@@ -2169,7 +2169,7 @@ namespace Tordalio
             {
                 Max = 999.0,
                 Min = -273.0,
-                Unit = DCE.Units(enUnits.TEMP, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.T, Input.Flags_IPUnits),
                 Value = reset ? value : Input.TCBub
             };
 
@@ -2182,7 +2182,7 @@ namespace Tordalio
             {
                 Max = 999.0,
                 Min = 0.0,
-                Unit = DCE.Units(enUnits.TEMD, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.dT, Input.Flags_IPUnits),
                 Value = reset ? value : Input.Subcooling
             };
         }
@@ -2194,7 +2194,7 @@ namespace Tordalio
             {
                 Max = 999.0,
                 Min = -99.0,
-                Unit = DCE.Units(enUnits.TEMP, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.T, Input.Flags_IPUnits),
                 Value = reset ? value : Input.EvapTempDew
             };
         }
@@ -2205,7 +2205,7 @@ namespace Tordalio
             {
                 Max = 999.0,
                 Min = -99.0,
-                Unit = DCE.Units(enUnits.TEMP, Input.Flags_IPUnits),
+                Unit = DCE.Units(enUnits.T, Input.Flags_IPUnits),
                 Value = reset ? 0 : Input.EvapTempStart
             };
         }
@@ -2216,7 +2216,7 @@ namespace Tordalio
 			{
 				Max = 999.0,
 				Min = -99.0,
-				Unit = DCE.Units(enUnits.TEMP, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.T, Input.Flags_IPUnits),
 				Value = reset ? 0 : Input.EvapTempMean
 			};
 		}
@@ -2228,7 +2228,7 @@ namespace Tordalio
 			{
 				Max = 999.0,
 				Min = 0.0,
-				Unit = DCE.Units(enUnits.TEMD, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.dT, Input.Flags_IPUnits),
 				Value = reset ? value : Input.Superheating
 			};
 		}
@@ -2240,7 +2240,7 @@ namespace Tordalio
 			{
 				Max = 99999.0,
 				Min = 0.0,
-				Unit = DCE.Units(enUnits.PDIF, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.psi, Input.Flags_IPUnits),
 				Value = reset ? value : Input.MaxHEXPressureDrop
 			};
 		}
@@ -2252,7 +2252,7 @@ namespace Tordalio
 			{
 				Max = 9999.0,
 				Min = 0.0,
-				Unit = DCE.Units(enUnits.VSTY, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.Centipoise, Input.Flags_IPUnits),
 				Value = reset ? value : Input.OilViscosity
 			};
 		}
@@ -2264,7 +2264,7 @@ namespace Tordalio
 			{
 				Max = 999.0,
 				Min = 0.0,
-				Unit = DCE.Units(enUnits.TEMD, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.dT, Input.Flags_IPUnits),
 				Value = reset ? value : Input.TeDewRange
 			};
 		}
@@ -2276,7 +2276,7 @@ namespace Tordalio
 			{
 				Max = 99999.0,
 				Min = 0.0,
-				Unit = DCE.Units(enUnits.PDIF, Input.Flags_IPUnits),
+				Unit = DCE.Units(enUnits.psi, Input.Flags_IPUnits),
 				Value = reset ? value : Input.ShellRange
 			};
 		}
@@ -2290,11 +2290,11 @@ namespace Tordalio
 			if (reset)
 			{
 				GetEdit_Fill(r, 45.0d, 110.0d); // SI/IP
-				if (Input.Refrigerant == enRef.CO2)
+				if (Input.Refrigerant == enRef.R744)
 				{
-					if (Input.ComprKind == enComprKind.CO2trans)
+					if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
 					{
-						if (Input.OpMode != enOpMode.R744Trans)
+						if (Input.OpMode != enOpMode.VELVORA_CO2transcr)
 						{
 							GetEdit_Fill(r, 15.0d, 60.0d); // SI/IP
 						}
@@ -2310,7 +2310,7 @@ namespace Tordalio
 				r.Value = Input.TempCond;
 			}
 			r.Text = Dbl2Str(r.Value);
-			r.Unit = Units(enUnits.TEMP);
+			r.Unit = Units(enUnits.T);
 			Input.TempCond = r.Value;
 			return r;
         }
@@ -2337,8 +2337,8 @@ namespace Tordalio
                 // The suction temperature is reset when switching into or out of CO2. It is also
                 // reset whenever the last trigger was a suction-mode change, which clears
                 // refchanged.
-                if (Input.Refrigerant == enRef.CO2 && Input.LastRefrigerant != enRef.CO2 ||
-                    (Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2 ||
+                if (Input.Refrigerant == enRef.R744 && Input.LastRefrigerant != enRef.R744 ||
+                    (Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744 ||
                      !refchanged))
                 {
                     changed = true;
@@ -2362,7 +2362,7 @@ namespace Tordalio
 				{
 					// Only transcritical CO2 has a manual pressure default. In other cases with
 					// reset set, the value stays at the EditResult default.
-					if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2trans && Input.OpMode == enOpMode.R744Trans)
+					if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans && Input.OpMode == enOpMode.VELVORA_CO2transcr)
 					{
 						GetEdit_Fill(r, 90.0d, 1300.0d);
 					}
@@ -2372,7 +2372,7 @@ namespace Tordalio
 					r.Value = Input.CondPress;
 				}
 				r.Text = Dbl2Str(r.Value);
-				r.Unit = Units(enUnits.PRES);
+				r.Unit = Units(enUnits.p);
 			}
             else
             {
@@ -2394,27 +2394,27 @@ namespace Tordalio
         /// </summary>
         public override enOpMode OpModeFromDLL(int i, string type)
         {
-            enOpMode opmode = enOpMode.R407C;
-            if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2trans)
+            enOpMode opmode = enOpMode.Standard;
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
                 if (i == 5)
                 {
-                    opmode = enOpMode.R744Trans;
+                    opmode = enOpMode.VELVORA_CO2transcr;
                 }
                 else
                 {
-                    opmode = enOpMode.R744Subcr;
+                    opmode = enOpMode.VELVORA_CO2subcr;
                 }
             }
             else if (i == 1 && Input.Refrigerant == enRef.R134a)
             {
-                if (GetComprData(type).OpModes.Contains(enOpMode.R152a))
+                if (GetComprData(type).OpModes.Contains(enOpMode.VELVORA_VaricSLB))
                 {
-                    opmode = enOpMode.R1234yfA;
+                    opmode = enOpMode.VELVORA_StdSLA;
                 }
                 else
                 {
-                    opmode = enOpMode.R407C;
+                    opmode = enOpMode.Standard;
                 }
             }
             else
@@ -2422,19 +2422,19 @@ namespace Tordalio
                 switch (i)
                 {
                     case 1:
-                        opmode = enOpMode.R407C;
+                        opmode = enOpMode.Standard;
                         break;
                     case 2:
-                        opmode = enOpMode.R152a;
+                        opmode = enOpMode.VELVORA_VaricSLB;
                         break;
                     case 3:
-                        opmode = enOpMode.R32;
+                        opmode = enOpMode.VELVORA_CIC;
                         break;
                     case 4:
-                        opmode = enOpMode.R134a;
+                        opmode = enOpMode.VELVORA_Booster;
                         break;
                     case 6:
-                        opmode = enOpMode.R450A;
+                        opmode = enOpMode.VELVORA_RI;
                         break;
                 }
             }
@@ -2476,7 +2476,7 @@ namespace Tordalio
             }
             else
             {
-				if (Input.Series == enSeries.VARISPD)
+				if (Input.Series == enSeries.VELVORA_VARISPEED)
                 {
 					limitclass = "F_NwEco";
                 }
@@ -2484,9 +2484,9 @@ namespace Tordalio
                 {
 					limitclass = "NewEco";
                 }
-				if (Input.Refrigerant == enRef.CO2)
+				if (Input.Refrigerant == enRef.R744)
 				{
-					if (Input.ComprKind == enComprKind.CO2trans)
+					if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
 					{
 						limitclass = "TK1";
 					}
@@ -2502,7 +2502,7 @@ namespace Tordalio
         public override string GetLimitsDrawingData_Opmode(string compr)
         {
             string opstring = "";
-            if (Input.OpMode == enOpMode.R449A)
+            if (Input.OpMode == enOpMode.Auto)
             {
                 enOpMode op = 0;
                 // The operating mode of a matching calculated compressor is used first. A value of
@@ -2523,36 +2523,36 @@ namespace Tordalio
                 {
                     op = Input.LastOpMode;
                 }
-                if (op == enOpMode.R134a)
+                if (op == enOpMode.VELVORA_Booster)
                 {
                     opstring = "BOOSTER";
                 }
-                if (op == enOpMode.R152a)
+                if (op == enOpMode.VELVORA_VaricSLB)
                 {
                     opstring = "SLB";
                 }
-                if (op == enOpMode.R32)
+                if (op == enOpMode.VELVORA_CIC)
                 {
                     opstring = "CIC";
                 }
-                if (op == enOpMode.R450A)
+                if (op == enOpMode.VELVORA_RI)
                 {
                     opstring = "RI";
                 }
             }
-            if (Input.OpMode == enOpMode.R152a)
+            if (Input.OpMode == enOpMode.VELVORA_VaricSLB)
             {
                 opstring = "SLB";
             }
-            if (Input.OpMode == enOpMode.R32)
+            if (Input.OpMode == enOpMode.VELVORA_CIC)
             {
                 opstring = "CIC";
             }
-            if (Input.OpMode == enOpMode.R450A)
+            if (Input.OpMode == enOpMode.VELVORA_RI)
             {
                 opstring = "RI";
             }
-            if (Input.OpMode == enOpMode.R134a || Input.OpMode == enOpMode.R1234yfC || Input.OpMode == enOpMode.R1234zeE)
+            if (Input.OpMode == enOpMode.VELVORA_Booster || Input.OpMode == enOpMode.VELVORA_BoosterR404A || Input.OpMode == enOpMode.VELVORA_BoosterR22)
             {
                 opstring = "BOOSTER";
             }
@@ -2563,7 +2563,7 @@ namespace Tordalio
         {
             // number of capacity regulation limits
             int nstufe = 0;
-            if (!Input.Flags_PreselCapa && Input.ComprType != "" && Input.PowerCtrlType != enPowCtrlType.FcInteger)
+            if (!Input.Flags_PreselCapa && Input.ComprType != "" && Input.PowerCtrlType != enPowCtrlType.FIExternal)
             {
                 nstufe = GetCrCountForCompressor(Input.ComprType);
             }
@@ -2577,7 +2577,7 @@ namespace Tordalio
             {
 				return "n/a";
             }
-            return sqdOutput.strBrineInTemp + DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+            return sqdOutput.strBrineInTemp + DCE.Units(enUnits.T, Input.Flags_IPUnits);
         }
 
         public override string GetSchemaDrawing_SQDOutT(CEvapOutStr sqdOutput)
@@ -2587,7 +2587,7 @@ namespace Tordalio
                 return "n/a";
             }
 
-            return sqdOutput.strBrineOutTemp + DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+            return sqdOutput.strBrineOutTemp + DCE.Units(enUnits.T, Input.Flags_IPUnits);
         }
 
 		public override string GetSchemaDrawing_SQDTeDew(CEvapOutStr sqdOutput)
@@ -2596,7 +2596,7 @@ namespace Tordalio
             {
                 return "n/a";
             }
-            return sqdOutput.strTeDewCalc + DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+            return sqdOutput.strTeDewCalc + DCE.Units(enUnits.T, Input.Flags_IPUnits);
 		}
 
         public override string GetSchemaDrawing_SQDTRefOut(CEvapOutStr sqdOutput)
@@ -2605,7 +2605,7 @@ namespace Tordalio
 			{
                 return "n/a";
             }
-            return sqdOutput.strTRefOut + DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+            return sqdOutput.strTRefOut + DCE.Units(enUnits.T, Input.Flags_IPUnits);
 		}
 
         public override string GetSchemaDrawing_SQDTExpVIn(CEvapOutStr sqdOutput)
@@ -2614,7 +2614,7 @@ namespace Tordalio
             {
                 return "n/a";
             }
-            return sqdOutput.strT_ExpV_In + DCE.Units(enUnits.TEMP, Input.Flags_IPUnits);
+            return sqdOutput.strT_ExpV_In + DCE.Units(enUnits.T, Input.Flags_IPUnits);
         }
 
         public override string GetSchemaDrawing_SQDModelName(CEvapOutStr sqdOutput)
@@ -2629,23 +2629,23 @@ namespace Tordalio
         public override string GetSchemaDrawing_T7()
         {
             double temp = -200;
-            if (Input.OpMode == enOpMode.R744Trans)
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
-                return GetSchemaDrawing_Temp(7, Input.TempLiquid, enUnits.TEMP);
+                return GetSchemaDrawing_Temp(7, Input.TempLiquid, enUnits.T);
             }
-            if (Input.LiqTempMode == enLiqTempMode.TempDif)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 // In temperature-difference mode, T7 is the bubble temperature minus the
                 // difference. PAR and EER use the first selected operating point.
                 temp = GetTCBubble(Input.ModePAR || Input.ModeEER ? Input.SelPerOpPoints[0].TempCA : Input.TempCond) - Input.TempLiquid;
             }
-            if (Input.LiqTempMode == enLiqTempMode.Subcooling)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
             {
                 temp = Input.TempLiquid;
             }
             // A corrected value from the last result overrides the estimate. -200 is the marker
             // for no value.
-            if (Input.LiqTempSubcMode == enLiqTempSubcMode.Correct && Output != null && Output.CalcResList.Count > 0)
+            if (Input.LiqTempSubcMode == enLiqTempSubcMode.HSCS_Auto && Output != null && Output.CalcResList.Count > 0)
             {
                 double lastTemp = Output.CalcResList[0].TempLiquid;
                 if (lastTemp > -200) temp = lastTemp;
@@ -2653,7 +2653,7 @@ namespace Tordalio
             schema_t7_c1 = temp;
             if (temp > -200)
             {
-                return GetSchemaDrawing_Temp(7, temp, enUnits.TEMP);
+                return GetSchemaDrawing_Temp(7, temp, enUnits.T);
             }
             else
             {
@@ -2669,12 +2669,12 @@ namespace Tordalio
             // 1) number > display
             // 2) string > display
             // 3) empty > no display
-            r.AddPoint(enSchemaPoint.Evap_BrineInM, "", 10, 45);
-            r.AddPoint(enSchemaPoint.Evap_BrineOutM, "", 350, 45);
-            r.AddPoint(enSchemaPoint.Evap_BrineInT, "", 10, 105);
-            r.AddPoint(enSchemaPoint.Evap_ModelName, "", 200, 125);
-            r.AddPoint(enSchemaPoint.Evap_BrineOutT, "", 350, 105);
-            r.AddPoint(enSchemaPoint.Evap_T7, "", 0, 216);
+            r.AddPoint(enSchemaPoint.sqdTExpVIn, "", 10, 45);
+            r.AddPoint(enSchemaPoint.sqdTRefOut, "", 350, 45);
+            r.AddPoint(enSchemaPoint.sqdInT, "", 10, 105);
+            r.AddPoint(enSchemaPoint.sqdModelName, "", 200, 125);
+            r.AddPoint(enSchemaPoint.sqdOutT, "", 350, 105);
+            r.AddPoint(enSchemaPoint.t7, "", 0, 216);
             return r;
 		}
 
@@ -2687,11 +2687,11 @@ namespace Tordalio
         {
             // condition depend on refrigerant and operating mode
             string mode = "OTHER";
-            if (Input.ComprKind == enComprKind.CO2trans)
+            if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
-                mode = Input.OpMode == enOpMode.R744Subcr ? "CO2TRSUB" : "CO2TRANS";
+                mode = Input.OpMode == enOpMode.VELVORA_CO2subcr ? "CO2TRSUB" : "CO2TRANS";
             }
-            if (Input.ComprKind == enComprKind.CO2sub)
+            if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
             {
                 mode = "CO2SUBCR";
             }
@@ -2784,11 +2784,11 @@ namespace Tordalio
                 // The stored mode key must match the mode computed above, or the defaults would be
                 // rebuilt on every call.
                 Input.CapTab_Extra = "OTHER";
-                if (Input.ComprKind == enComprKind.CO2trans)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                 {
-                    Input.CapTab_Extra = Input.OpMode == enOpMode.R744Subcr ? "CO2TRSUB" : "CO2TRANS";
+                    Input.CapTab_Extra = Input.OpMode == enOpMode.VELVORA_CO2subcr ? "CO2TRSUB" : "CO2TRANS";
                 }
-                if (Input.ComprKind == enComprKind.CO2sub)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
                 {
                     Input.CapTab_Extra = "CO2SUBCR";
                 }
@@ -2816,26 +2816,26 @@ namespace Tordalio
         {
             var res = new Dictionary<string, string>()
             {
-                {enAccKind.Filter.ToString(), DCE.AccKindToken(enAccKind.Filter, Options.Lang)},
+                {enAccKind.LiqReceiverHoriz.ToString(), DCE.AccKindToken(enAccKind.LiqReceiverHoriz, Options.Lang)},
                 {
-                    enAccKind.LiquidDistributor.ToString(), DCE.AccKindToken(enAccKind.LiquidDistributor, Options.Lang)
+                    enAccKind.ExtFrequInverter.ToString(), DCE.AccKindToken(enAccKind.ExtFrequInverter, Options.Lang)
                 },
                 {
-                    enAccKind.DamperValve.ToString(), DCE.AccKindToken(enAccKind.DamperValve, Options.Lang)
+                    enAccKind.GeneralOptions.ToString(), DCE.AccKindToken(enAccKind.GeneralOptions, Options.Lang)
                 }
             };
             // CO2 always forces the damper valve. Other refrigerants keep liquid distributor or
             // damper valve, and everything else falls back to filter.
-            if (Input.Refrigerant != enRef.CO2)
+            if (Input.Refrigerant != enRef.R744)
             {
-                if (Input.Acc_Kind != enAccKind.LiquidDistributor && Input.Acc_Kind != enAccKind.DamperValve)
+                if (Input.Acc_Kind != enAccKind.ExtFrequInverter && Input.Acc_Kind != enAccKind.GeneralOptions)
                 {
-                    Input.Acc_Kind = enAccKind.Filter;
+                    Input.Acc_Kind = enAccKind.LiqReceiverHoriz;
                 }
             }
             else
             {
-                Input.Acc_Kind = enAccKind.DamperValve;
+                Input.Acc_Kind = enAccKind.GeneralOptions;
             }
             return res;
         }
@@ -2843,17 +2843,17 @@ namespace Tordalio
         public override bool IsAccModulVisible(enAccKind acckind)
         {
             bool res = base.IsAccModulVisible(acckind);
-            if (acckind == enAccKind.Filter || acckind == enAccKind.LiquidDistributor)
+            if (acckind == enAccKind.LiqReceiverHoriz || acckind == enAccKind.ExtFrequInverter)
             {
-                if (Input.Refrigerant == enRef.CO2)
+                if (Input.Refrigerant == enRef.R744)
                 {
                     res = false;
                 }
             }
-            if (acckind == enAccKind.DamperValve)
+            if (acckind == enAccKind.GeneralOptions)
             {
                 // The damper valve is shown only with an integer frequency converter.
-                if (Input.PowerCtrlType != enPowCtrlType.FcInteger)
+                if (Input.PowerCtrlType != enPowCtrlType.FIExternal)
                 {
                     res = false;
                 }
@@ -2869,13 +2869,13 @@ namespace Tordalio
         public override bool GetIconEnabledStatus(enIcon ico, UserData myUser)
         {
             bool retval = base.GetIconEnabledStatus(ico, myUser);
-            if (ico == enIcon.ACCESSORIES)
+            if (ico == enIcon.acc)
             {
                 if (retval)
                 {
                     // The accessories icon is disabled when neither the filter nor the damper
                     // valve module is visible.
-                    if (IsAccModulVisible(enAccKind.Filter) == false && IsAccModulVisible(enAccKind.DamperValve) == false)
+                    if (IsAccModulVisible(enAccKind.LiqReceiverHoriz) == false && IsAccModulVisible(enAccKind.GeneralOptions) == false)
                     {
                         retval = false;
                     }
@@ -2889,8 +2889,8 @@ namespace Tordalio
             bool res = false;
             switch (pctype)
             {
-                case enPowCtrlType.Single:
-                    if (Input.Series == enSeries.VARISPD)
+                case enPowCtrlType.None:
+                    if (Input.Series == enSeries.VELVORA_VARISPEED)
                     {
                         res = false;
                     }
@@ -2899,18 +2899,18 @@ namespace Tordalio
                         res = true;
                     }
                     break;
-                case enPowCtrlType.Stageless:
+                case enPowCtrlType.CRStepless:
                     // Stageless control for transcritical CO2 is allowed only for the STD and TEU
                     // series, which overrides the CO2 exclusion below.
-                    if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2trans)
+                    if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                     {
-                        if (Input.Series == enSeries.STD || Input.Series == enSeries.TEU)
+                        if (Input.Series == enSeries.Standard || Input.Series == enSeries.VELVORA_TEU)
                         {
                             res = true;
                             break;
                         }
                     }
-                    if (Input.Series == enSeries.VARISPD || Input.Refrigerant == enRef.CO2)
+                    if (Input.Series == enSeries.VELVORA_VARISPEED || Input.Refrigerant == enRef.R744)
                     {
                         res = false;
                     }
@@ -2919,8 +2919,8 @@ namespace Tordalio
                         res = true;
                     }
                     break;
-                case enPowCtrlType.Onoff:
-                    if (Input.Series == enSeries.VARISPD || Input.Refrigerant == enRef.CO2)
+                case enPowCtrlType.CRSteps:
+                    if (Input.Series == enSeries.VELVORA_VARISPEED || Input.Refrigerant == enRef.R744)
                     {
                         res = false;
                     }
@@ -2929,10 +2929,10 @@ namespace Tordalio
                         res = !Input.ModePAR;
                     }
                     break;
-                case enPowCtrlType.FcInteger:
-                    if (Input.Series == enSeries.VARISPD ||
-                        Input.Refrigerant == enRef.Ammonia || Input.Refrigerant == enRef.R513A ||
-                        Input.Refrigerant == enRef.R1233zdE || Input.ComprKind == enComprKind.Tandem)
+                case enPowCtrlType.FIExternal:
+                    if (Input.Series == enSeries.VELVORA_VARISPEED ||
+                        Input.Refrigerant == enRef.R717 || Input.Refrigerant == enRef.R513A ||
+                        Input.Refrigerant == enRef.R1233zd || Input.ComprKind == enComprKind.Tandem)
                     {
                         res = false;
                     }
@@ -2948,7 +2948,7 @@ namespace Tordalio
         public override bool ShowIQModul()
         {
             if (!Input.Flags_PreselCapa && !string.IsNullOrEmpty(Input.ComprType) && !Input.ModePAR &&
-                Input.Refrigerant != enRef.R1234zeE && Input.Refrigerant != enRef.R1234yf && Input.Refrigerant != enRef.R1234zeEHFC01234zeIMF50 &&
+                Input.Refrigerant != enRef.R1234ze && Input.Refrigerant != enRef.R1234yf && Input.Refrigerant != enRef.R1234zeEHFC01234zeIMF50 &&
                 !string.IsNullOrEmpty(GetComprData(Input.ComprType).AccOptionsGroups)
             )
                 return true;
@@ -2960,7 +2960,7 @@ namespace Tordalio
         {
             if (!Input.Flags_PreselCapa && !string.IsNullOrEmpty(Input.ComprType))
             {
-                if (ShowIQModul() || Input.PowerCtrlType == enPowCtrlType.FcInteger)
+                if (ShowIQModul() || Input.PowerCtrlType == enPowCtrlType.FIExternal)
                     return true;
             }
             return false;
@@ -2974,7 +2974,7 @@ namespace Tordalio
                 // Q0; Refrigerant; t0; tc
                 return "Q0 [TQ0]; [KÄLTEMITTEL]*; t0 [T0P1]; tc [TCP1]";
             }
-            if (input.Refrigerant == enRef.CO2 && input.OpMode == enOpMode.R744Trans)
+            if (input.Refrigerant == enRef.R744 && input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 // CompressorName; Refrigerant; t0; HP
                 template = "[VERDICHTERNAME]; [KÄLTEMITTEL]; t0 [T0]; HP [HOCHDRUCK]";

@@ -1,5 +1,4 @@
 using System;
-using System.Windows.Forms;
 /* 
  * Schnittstelle zur 1100er Dll für Calc und CalcCloud
  * 
@@ -22,20 +21,20 @@ namespace Tordalio
         {
             base.InitInputData();
 
-            Input.ModulID = TordalioFunction.enModulID.velvora;
-            Input.Refrigerant = TordalioFunction.enRef._134a;
-            Input.Series = TordalioFunction.enSeries._velvora_std;
+            Input.ModulID = enModulID.VELVORA;
+            Input.Refrigerant = enRef.R134a;
+            Input.Series = enSeries.Standard;
             Input.Flags_PreselCapa = true;
             Input.Capacity = 16;
 
             Input.Temp0 = -10;
             Input.TempCond = 45;
-            Input.LiqTempMode = TordalioFunction.enLiqTempMode.subcAbs;
+            Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
             Input.TempLiquid = 0;
-            Input.SucTempMode = TordalioFunction.enSucTempMode.tBox;
+            Input.SucTempMode = enSucTempMode.SuctionTemp;
             Input.TempSuction = 20;
 
-            Input.FCType = TordalioFunction.enFCType.none;
+            Input.FCType = enFCType.WithoutFC;
         }
 
         public override void Dispose()
@@ -102,8 +101,8 @@ namespace Tordalio
 
         private void Input_SubcMethodChanged(object sender, EventArgs e)
         {
-            Input.Flags_Subcooler = (Input.SubcMethod == enSubcMethod.IntTrans || Input.SubcMethod == enSubcMethod.IntWTrans);
-            if (Input.SubcMethod == enSubcMethod.IntWTrans)
+            Input.Flags_Subcooler = (Input.SubcMethod == enSubcMethod.externalSC || Input.SubcMethod == enSubcMethod.innerHtEx);
+            if (Input.SubcMethod == enSubcMethod.innerHtEx)
             {
                 Input.Flags_UsefulSuperheat = true;
             }
@@ -124,12 +123,12 @@ namespace Tordalio
 
         private void Input_ModePARChanged(object sender, EventArgs e)
         {
-            Input.OpMode = enOpMode.Undefined;
-            Input.SubcMethod = enSubcMethod.A;
+            Input.OpMode = enOpMode.undefined;
+            Input.SubcMethod = enSubcMethod.Standard;
             Input.Flags_UsefulSuperheat = false;
             if (Input.ModePAR)
             {
-                Input.PowerCtrlType = enPowCtrlType.none;
+                Input.PowerCtrlType = enPowCtrlType.None;
                 Input.SetNumbOfCompr(1, 3);
             }
             else
@@ -143,10 +142,10 @@ namespace Tordalio
 
             if (Input.ModePAR)
             {
-                TordalioTypes.CalculationInput.selpercomprdata ComprSelOut = Input.GetSelPerCompr(0, 0);
+                CalculationInput.selpercomprdata ComprSelOut = Input.GetSelPerCompr(0, 0);
                 enSeries ActSelSeries = this.GetComprData(ComprSelOut.Ctype).Series;
                 GetComprListResult comprList = GetComprList();
-                GetCircleComprList(isReset: true, 0, 0, ActSelSeries, comprList);
+                GetCircleComprList(true, 0, 0, ActSelSeries, comprList);
             }
 
             GetSubcMethodList();
@@ -158,7 +157,7 @@ namespace Tordalio
 
             if (Input.ModePAR && !Input.ModeEER)
             {
-                Input.CalcMethod = enCalcMethod.ByType;
+                Input.CalcMethod = enCalcMethod.Points1;
             }
             GetOpPointsMatrix();
 
@@ -177,17 +176,17 @@ namespace Tordalio
 
         private void Input_ComprKindChanged(object sender, EventArgs e)
         {
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-                if (Input.ComprKind == enComprKind.CO2_Trans)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                 {
-                    Input.OpMode = enOpMode.CO2_Trans;
+                    Input.OpMode = enOpMode.VELVORA_CO2transcr;
                 }
-                if (Input.ComprKind == enComprKind.CO2_SubCr)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
                 {
-                    Input.SucTempMode = enSucTempMode.tSuction;
+                    Input.SucTempMode = enSucTempMode.SuctionSuperheat;
                     Input.TempSuction = GetTempSuctionEdit_Value(false, !Input.Flags_IPUnits);
-                    Input.LiqTempMode = enLiqTempMode.subcAbs;
+                    Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
                     Input.TempLiquid = 0;
                 }
             }
@@ -195,14 +194,14 @@ namespace Tordalio
 
         private void Input_SeriesChanged(object sender, EventArgs e)
         {
-            if (Input.Series == enSeries.VariSpeedDrive)
+            if (Input.Series == enSeries.VELVORA_VARISPEED)
             {
-                Input.PowerCtrlType = enPowCtrlType.FC;
+                Input.PowerCtrlType = enPowCtrlType.FIInternal;
             }
             else
             {
-                Input.FCType = enFCType.none;
-                Input.PowerCtrlType = enPowCtrlType.none;
+                Input.FCType = enFCType.WithoutFC;
+                Input.PowerCtrlType = enPowCtrlType.None;
                 Input.FCMaxVoltage = 0;
                 Input.FCMotorFrequence = 0;
                 Input.FCPowerFrequence = 0;
@@ -212,7 +211,7 @@ namespace Tordalio
 
         private void Input_OpModeChanged(object sender, EventArgs e)
         {
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
                 GetTemp0Edit();
                 GetTempCondEdit();
@@ -221,11 +220,11 @@ namespace Tordalio
 
         private void Input_LiqTempModeChanged(object sender, EventArgs e)
         {
-            if (Input.LiqTempMode == enLiqTempMode.tLiquid)
+            if (Input.LiqTempMode == enLiqTempMode.VELVORA_GasCoolOutl)
             {
                 Input.TempLiquid = (Options.UnitSystem == enUnitSystem.SI) ? 25 : 75;
             }
-            if (Input.LiqTempMode == enLiqTempMode.subcAbs)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 Input.TempLiquid = (Options.UnitSystem == enUnitSystem.SI) ? 0 : 0;
             }
@@ -239,7 +238,7 @@ namespace Tordalio
         {
             // Temperature defaults are reset both when switching to CO2 and when leaving it, since
             // the CO2 ranges differ from those of the other refrigerants.
-            if (Input.Refrigerant == enRef.CO2 || (Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2))
+            if (Input.Refrigerant == enRef.R744 || (Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744))
             {
                 GetTemp0Edit();
                 GetTempCondEdit();
@@ -284,13 +283,13 @@ namespace Tordalio
 
         public CalculationVELVORA(UserData user = null, TelemetryClient telemetryClient = null) : base(user)
         {
-            Input.ModulID = TordalioFunction.enModulID.velvora;
+            Input.ModulID = enModulID.VELVORA;
             this.telemetryClient = telemetryClient;
         }
 
-        public override TordalioFunction.enModulID InheritedModule
+        public override enModulID InheritedModule
         {
-            get { return TordalioFunction.enModulID.velvora; }
+            get { return enModulID.VELVORA; }
         }
 
         public override void CalculateSingle()
@@ -330,7 +329,7 @@ namespace Tordalio
             }
 
             GetPresetList();
-            WriteUserHistory(enLoggingEvents.Single);
+            WriteUserHistory(enLoggingEvents.CALC_SINGLE);
             if (returnValue < 0) {
                 this.Output.FatalErrorNr = returnValue;
                 this.Output.FatalErrorTxt = errorTxt;
@@ -379,17 +378,17 @@ namespace Tordalio
             if (velvoraDesign.Outputs1.Output_T.Trim() != "") {
                 OpPointResult newResult = new OpPointResult();
                 switch (this.Input.PowerCtrlType) {
-                    case enPowCtrlType.none:
+                    case enPowCtrlType.None:
                         newResult.CRStep = "100%";
                         break;
-                    case enPowCtrlType.PWM3:
-                    case enPowCtrlType.PWM5:
+                    case enPowCtrlType.CRStepless:
+                    case enPowCtrlType.CRSteps:
                         // The capacity step is negative in CapReg, so -50 is shown as "50%".
                         newResult.CRStep = Math.Abs(this.Input.CapReg).ToString() + "%";
                         break;
-                    case enPowCtrlType.FC:
-                    case enPowCtrlType.FC60Hz:
-                        newResult.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Frq, true);
+                    case enPowCtrlType.FIInternal:
+                    case enPowCtrlType.FIExternal:
+                        newResult.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Hz, true);
                         break;
                     default:
                         break;
@@ -418,7 +417,7 @@ namespace Tordalio
                 newResult.OptimCondPress = velvoraDesign.Outputs1.Output_PC;
                 GetMotorData(newResult);
                 newResult.ComprTypeMC = newResult.ComprType + "-" + newResult.MotorCode;
-                newResult.ComprTypeInt = Converter.InternalComprName(newResult.ComprType, TordalioFunction.enModulID.velvora, this.Input.Refrigerant);
+                newResult.ComprTypeInt = Converter.InternalComprName(newResult.ComprType, enModulID.VELVORA, this.Input.Refrigerant);
                 // Only the first result writes the internal type name back to the input, so the
                 // next calculation and the limit and capacity-regulation lists work from it.
                 this.Input.ComprType = newResult.ComprTypeInt;
@@ -447,17 +446,17 @@ namespace Tordalio
                     OpPointResult newResult = new OpPointResult();
                     switch (Input.PowerCtrlType)
                     {
-                        case enPowCtrlType.none:
+                        case enPowCtrlType.None:
                             newResult.CRStep = "100%";
                             break;
-                        case enPowCtrlType.PWM3:
-                        case enPowCtrlType.PWM5:
+                        case enPowCtrlType.CRStepless:
+                        case enPowCtrlType.CRSteps:
                             newResult.CRStep = Math.Abs(Input.CapReg).ToString() + "%";
                             break;
-                        case enPowCtrlType.FC:
-                        case enPowCtrlType.FC60Hz:
+                        case enPowCtrlType.FIInternal:
+                        case enPowCtrlType.FIExternal:
                             {
-                                newResult.CRStep = ResDbl(velvoraDesign.Outputs2.Output_FCF, enUnits.Frq, true);
+                                newResult.CRStep = ResDbl(velvoraDesign.Outputs2.Output_FCF, enUnits.Hz, true);
                                 break;
                             }
                         default:
@@ -487,7 +486,7 @@ namespace Tordalio
                     newResult.OptimCondPress = velvoraDesign.Outputs2.Output_PC;
                     GetMotorData(newResult);
                     newResult.ComprTypeMC = newResult.ComprType + "-" + newResult.MotorCode;
-                    newResult.ComprTypeInt = Converter.InternalComprName(newResult.ComprType, TordalioFunction.enModulID.velvora, Input.Refrigerant);
+                    newResult.ComprTypeInt = Converter.InternalComprName(newResult.ComprType, enModulID.VELVORA, Input.Refrigerant);
                     // Both results carry Hint1 from the first output and Hint2 from the second
                     // output.
                     newResult.Hint1 = velvoraDesign.Outputs1.Output_Hint;
@@ -519,7 +518,7 @@ namespace Tordalio
             OpPointResult newResult = new OpPointResult();
             // In transcritical CO2 the table's condensing column holds high pressure, so TempCond
             // is passed on as a manual condensing pressure.
-            if (Input.OpMode == enOpMode.CO2_Trans) {
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr) {
                 Input.CondPressManu = true;
                 Input.CondPress = Input.TempCond;
             }
@@ -543,17 +542,17 @@ namespace Tordalio
                     {
                         switch (Input.PowerCtrlType)
                         {
-                            case enPowCtrlType.none:
+                            case enPowCtrlType.None:
                                 newResult.CRStep = "100%";
                                 break;
-                            case enPowCtrlType.PWM3:
-                            case enPowCtrlType.PWM5:
+                            case enPowCtrlType.CRStepless:
+                            case enPowCtrlType.CRSteps:
                                 newResult.CRStep = Math.Abs(Input.CapReg).ToString() + "%";
                                 break;
-                            case enPowCtrlType.FC:
-                            case enPowCtrlType.FC60Hz:
+                            case enPowCtrlType.FIInternal:
+                            case enPowCtrlType.FIExternal:
                                 {
-                                    newResult.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Frq, true);
+                                    newResult.CRStep = ResDbl(velvoraDesign.Outputs1.Output_FCF, enUnits.Hz, true);
                                     break;
                                 }
                             default:
@@ -597,13 +596,13 @@ namespace Tordalio
             // Standards notes appear only for a faultless standard calculation without frequency
             // inverter; the IP branch adds nothing for transcritical mode on refrigerants other
             // than CO2.
-            if (Output.FatalErrorNr == 0 && Input.FCType == enFCType.none && Input.Method == enMethod.Standard)
+            if (Output.FatalErrorNr == 0 && Input.FCType == enFCType.WithoutFC && Input.Method == enMethod.cooling)
             {
                 if (Input.Flags_IPUnits)
                 {
-                    if (Input.Refrigerant == enRef.CO2)
+                    if (Input.Refrigerant == enRef.R744)
                     {
-                        if (Input.OpMode == enOpMode.CO2_Trans)
+                        if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
                         {
                             ret.Add(DataBase.Token("FHHK_NormCO2TransUS", Options.Lang));
                         }
@@ -612,7 +611,7 @@ namespace Tordalio
                             ret.Add(DataBase.Token("FHHK_NormCO2SubUS", Options.Lang));
                         }
                     }
-                    else if (Input.OpMode != enOpMode.CO2_Trans)
+                    else if (Input.OpMode != enOpMode.VELVORA_CO2transcr)
                     {
                         ret.Add(DataBase.Token("FHHK_NormUS", Options.Lang));
                     }
@@ -621,13 +620,13 @@ namespace Tordalio
                 {
                     switch (Input.Refrigerant)
                     {
-                        case enRef._407C:
-                        case enRef._513B:
-                        case enRef._514A:
+                        case enRef.R407C:
+                        case enRef.R513A:
+                        case enRef.R450A:
                             ret.Add(DataBase.Token("FHHK_Norm407C1", Options.Lang));
                             break;
-                        case enRef.CO2:
-                            if (Input.OpMode == enOpMode.CO2_Trans)
+                        case enRef.R744:
+                            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
                             {
                                 ret.Add(DataBase.Token("FHHK_NormCO2Trans", Options.Lang));
                             }
@@ -654,10 +653,10 @@ namespace Tordalio
             GetPresetList_Fill("BEZTEMP");
             // Evaporating and condensing presets are left out in the overview tab and in the
             // parallel and EER modes, which take operating points from their own matrix.
-            if (Input.CurrTabView != enTabView.velvora_ueb && false == Input.ModePAR && false == Input.ModeEER)
+            if (Input.CurrTabView != enTabView.TAB && false == Input.ModePAR && false == Input.ModeEER)
             {
                 GetPresetList_Fill("TEMP0");
-                if (Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Trans)
+                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     GetPresetList_Fill("HPRESS");
                 }
@@ -671,12 +670,12 @@ namespace Tordalio
             GetPresetList_Fill("OPMODE");
             GetPresetList_Fill("PWRSUPL");
 
-            if (Input.FCType == enFCType.none)
+            if (Input.FCType == enFCType.WithoutFC)
             {
                 GetPresetList_Fill("CR");
             }
             else
-            if (Input.CurrTabView == enTabView.velvora_ueb)
+            if (Input.CurrTabView == enTabView.TAB)
             {
                 GetPresetList_Fill("FU");
             }
@@ -694,7 +693,7 @@ namespace Tordalio
             //-- Kopfzeile
             GetResultMatrix_Head();
             //-- Kühlleistung
-            if (Input.Method == enMethod.HeatCap)
+            if (Input.Method == enMethod.heatpump)
             {
                 GetResultMatrix_Row("GLOB_Heatcap");
             }
@@ -703,9 +702,9 @@ namespace Tordalio
                 GetResultMatrix_Row("GLOB_KLeis");
             }
             //-- Kühlleistung 0°C                       
-            if (Input.Method == enMethod.HeatCap)
+            if (Input.Method == enMethod.heatpump)
             {
-                if (Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Trans)
+                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     if (Options.CalcWithHeatLoss)
                     {
@@ -730,7 +729,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.OpMode != enOpMode.CO2_Trans || Input.Refrigerant == enRef.CO2)
+                if (Input.OpMode != enOpMode.VELVORA_CO2transcr || Input.Refrigerant == enRef.R744)
                 {
                     GetResultMatrix_Row("GLOB_KLeisN");
                 }                
@@ -744,7 +743,7 @@ namespace Tordalio
             // For PWM5, a 4-cylinder type above -50 or a 6-cylinder type above -33 has at most one
             // step, so the reduced row variant is used; the first digit of the type name is taken
             // as the cylinder count and an empty ComprType would throw here.
-            if (Input.PowerCtrlType == enPowCtrlType.PWM5)
+            if (Input.PowerCtrlType == enPowCtrlType.CRSteps)
             {
                 if ((Input.ComprType.Substring(0, 1) == "4" && Input.CapReg > -50) || (Input.ComprType.Substring(0, 1) == "6" && Input.CapReg > -33))
                 {
@@ -762,20 +761,20 @@ namespace Tordalio
             //-- Stromaufnahme
             GetResultMatrix_Row("GLOB_Strom");
             //-- Leistungsfaktor
-            if (Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.none)
+            if (Options.UserGroup == enUserGroup.BIM && Input.FCType == enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("GLOB_cosPhi");
             }
             //-- Spannungsbereich
-            if (Input.FCType == enFCType.none)
+            if (Input.FCType == enFCType.WithoutFC)
             {
                 GetResultMatrix_Row("GLOB_SpannBer");
             }
 
             //-- Kühlleistung
-            if (Input.Method != enMethod.HeatCap)
+            if (Input.Method != enMethod.heatpump)
             {
-                if (Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Trans)
+                if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     if (Options.CalcWithHeatLoss)
                     {
@@ -799,13 +798,13 @@ namespace Tordalio
                 }
             }
             //-- Leistungszahl (COP)
-            if (Input.Method == enMethod.HeatCap)
+            if (Input.Method == enMethod.heatpump)
             {
                 GetResultMatrix_Row("GLOB_HCOP");
             }
             else
             {
-                if (Input.PowerCtrlType == enPowCtrlType.PWM5)
+                if (Input.PowerCtrlType == enPowCtrlType.CRSteps)
                 {
                     if ((Input.ComprType.Substring(0, 1) == "4" && Input.CapReg > -50) || (Input.ComprType.Substring(0, 1) == "6" && Input.CapReg > -33))
                     {
@@ -822,23 +821,23 @@ namespace Tordalio
                 }
             }
             //-- Leistungszahl (COP) Standardbedingungen
-            if (Input.Method != enMethod.HeatCap && Input.OpMode != enOpMode.CO2_Trans)
+            if (Input.Method != enMethod.heatpump && Input.OpMode != enOpMode.VELVORA_CO2transcr)
             {
                 GetResultMatrix_Row("GLOB_LZN");
             }
             //-- Massenstrom
             GetResultMatrix_Row("GLOB_Mass");
             //-- Betriebsgrenzen
-            if (Input.FCType == enFCType.none)
+            if (Input.FCType == enFCType.WithoutFC)
             {
-                if (Input.Refrigerant != enRef.CO2)
+                if (Input.Refrigerant != enRef.R744)
                 {
                     GetResultMatrix_Row("GLOB_Betr");
                 }
             }
             else
             {
-                if (Input.Method == enMethod.HeatCap)
+                if (Input.Method == enMethod.heatpump)
                 {
                     GetResultMatrix_Row("FHHK_HeatCapMin");
                     GetResultMatrix_Row("FHHK_HeatCapMax");
@@ -850,7 +849,7 @@ namespace Tordalio
                 }
             }
             GetResultMatrix_Row("GLOB_HGTemp");
-            if (Input.Refrigerant == enRef.CO2 && Input.OpMode == enOpMode.CO2_Trans)    // CO2 TRANS
+            if (Input.Refrigerant == enRef.R744 && Input.OpMode == enOpMode.VELVORA_CO2transcr)    // CO2 TRANS
             {
                 GetResultMatrix_Row("VELVORA_optHPress");
             }
@@ -868,10 +867,10 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetMethodList_Fill(result, enMethod.Standard, ref actval);
+            GetMethodList_Fill(result, enMethod.cooling, ref actval);
             SelItmN = actval;
             // Heating capacity is offered only outside parallel mode.
-            if(!Input.ModePAR) GetMethodList_Fill(result, enMethod.HeatCap, ref actval);
+            if(!Input.ModePAR) GetMethodList_Fill(result, enMethod.heatpump, ref actval);
             //            
             if (result.NewItemIndex < 0)
             {
@@ -891,30 +890,30 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetRefrigerantsList_Fill(result, enRef._404, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._134a, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R404A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R134a, ref actval);
             // R134a is the fallback entry, so it is picked whenever the current refrigerant is
             // missing from the list or a reset is asked for.
             SelItmN = actval;
-            GetRefrigerantsList_Fill(result, enRef._22, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._507, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._513B, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._407C, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._514A, ref actval);
-            if (!Input.ModePAR) GetRefrigerantsList_Fill(result, enRef._290, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._1234yf, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._1150, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._407F, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._448A, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._449B, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._407A, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._744, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._1270, ref actval);
-            if (!Input.ModePAR) GetRefrigerantsList_Fill(result, enRef.CO2, ref actval);
-            GetRefrigerantsList_Fill(result, enRef.N2, ref actval);
-            GetRefrigerantsList_Fill(result, enRef._410A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R22, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R507A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R513A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R407C, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R450A, ref actval);
+            if (!Input.ModePAR) GetRefrigerantsList_Fill(result, enRef.R290, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R1234yf, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R1234ze, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R407F, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R448A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R449A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R407A, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R454C, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R1270, ref actval);
+            if (!Input.ModePAR) GetRefrigerantsList_Fill(result, enRef.R744, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R454B, ref actval);
+            GetRefrigerantsList_Fill(result, enRef.R410A, ref actval);
             // The "other" refrigerant entry is left out for the Russia country group.
-            if (Options.CountryGroup != enCountryGroup.Russia) GetRefrigerantsList_Fill(result, enRef.other, ref actval);
+            if (Options.CountryGroup != enCountryGroup.US) GetRefrigerantsList_Fill(result, enRef.other, ref actval);
             //                  
             if ((reset == true) || (result.NewItemIndex < 0))
             {
@@ -936,27 +935,27 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetSeriesList_Fill(result, enSeries._velvora_std, ref actval);
+            GetSeriesList_Fill(result, enSeries.Standard, ref actval);
             SelItmN = actval;
 
-            if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2_Trans)
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
-                GetSeriesList_Fill(result, enSeries.TEU, ref actval);
+                GetSeriesList_Fill(result, enSeries.VELVORA_TEU, ref actval);
             }
-            if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2_SubCr)
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Sub)
             {
-                GetSeriesList_Fill(result, enSeries.ME, ref actval);
+                GetSeriesList_Fill(result, enSeries.VELVORA_ME, ref actval);
             }
             else if (!Input.ModePAR && Input.ComprKind != enComprKind.Tandem)
             {
-                // R407C, R514A and R513B get the variable speed series only for OEM and BIM users.
-                if (Input.Refrigerant == enRef._134a || Input.Refrigerant == enRef._507 || Input.Refrigerant == enRef._407A || (Input.Refrigerant == enRef._407C && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || (Input.Refrigerant == enRef._514A && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || (Input.Refrigerant == enRef._513B && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || Input.Refrigerant == enRef._1234yf || Input.Refrigerant == enRef._1150 || Input.Refrigerant == enRef._407F || Input.Refrigerant == enRef._744 || Input.Refrigerant == enRef.CO2)
+                // R407C, R450A and R513A get the variable speed series only for OEM and BIM users.
+                if (Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R507A || Input.Refrigerant == enRef.R407A || (Input.Refrigerant == enRef.R407C && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || (Input.Refrigerant == enRef.R450A && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || (Input.Refrigerant == enRef.R513A && (Options.UserGroup == enUserGroup.OEM || Options.UserGroup == enUserGroup.BIM)) || Input.Refrigerant == enRef.R1234yf || Input.Refrigerant == enRef.R1234ze || Input.Refrigerant == enRef.R407F || Input.Refrigerant == enRef.R454C || Input.Refrigerant == enRef.R744)
                 {
-                    GetSeriesList_Fill(result, enSeries.VariSpeedDrive, ref actval);
+                    GetSeriesList_Fill(result, enSeries.VELVORA_VARISPEED, ref actval);
                 }
-                if (Input.Refrigerant != enRef.CO2 && Input.Refrigerant != enRef._1270 && Input.Refrigerant != enRef._290 && Input.Refrigerant != enRef._448A && Input.Refrigerant != enRef._449B)
+                if (Input.Refrigerant != enRef.R744 && Input.Refrigerant != enRef.R1270 && Input.Refrigerant != enRef.R290 && Input.Refrigerant != enRef.R448A && Input.Refrigerant != enRef.R449A)
                 {
-                    GetSeriesList_Fill(result, enSeries.ATEX_Zone1_2, ref actval);
+                    GetSeriesList_Fill(result, enSeries.ATEX, ref actval);
                     GetSeriesList_Fill(result, enSeries.ATEX_Zone2, ref actval);
                 }
             }
@@ -979,11 +978,11 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-                GetComprKindList_Fill(result, enComprKind.CO2_SubCr, ref actval);
+                GetComprKindList_Fill(result, enComprKind.VELVORA_CO2Sub, ref actval);
                 SelItmN = actval;
-                GetComprKindList_Fill(result, enComprKind.CO2_Trans, ref actval);
+                GetComprKindList_Fill(result, enComprKind.VELVORA_CO2Trans, ref actval);
                 // If CO2_SubCr was not added, the CO2_Trans entry becomes the fallback so that
                 // SelItmN is not -1.
                 if (SelItmN < 0)  //auf den zweiten Eintrag setzen, wenn es keinen ersten gibt (z.B. Init)
@@ -993,11 +992,11 @@ namespace Tordalio
             }
             else
             {
-                GetComprKindList_Fill(result, enComprKind._single, ref actval);
+                GetComprKindList_Fill(result, enComprKind.Single, ref actval);
                 SelItmN = actval;
                 if (false == Input.ModePAR)
                 {
-                     if (Input.Refrigerant == enRef._404 || Input.Refrigerant == enRef._134a || Input.Refrigerant == enRef._507 || Input.Refrigerant == enRef._407A || Input.Refrigerant == enRef._407C || Input.Refrigerant == enRef._513B || Input.Refrigerant == enRef._514A || Input.Refrigerant == enRef._1234yf || Input.Refrigerant == enRef._1150 || Input.Refrigerant == enRef._407F || Input.Refrigerant == enRef._448A || Input.Refrigerant == enRef._449B || Input.Refrigerant == enRef._744 || Input.Refrigerant == enRef._1270 || Input.Refrigerant == enRef.N2 || Input.Refrigerant == enRef._410A)
+                     if (Input.Refrigerant == enRef.R404A || Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R507A || Input.Refrigerant == enRef.R407A || Input.Refrigerant == enRef.R407C || Input.Refrigerant == enRef.R513A || Input.Refrigerant == enRef.R450A || Input.Refrigerant == enRef.R1234yf || Input.Refrigerant == enRef.R1234ze || Input.Refrigerant == enRef.R407F || Input.Refrigerant == enRef.R448A || Input.Refrigerant == enRef.R449A || Input.Refrigerant == enRef.R454C || Input.Refrigerant == enRef.R1270 || Input.Refrigerant == enRef.R454B || Input.Refrigerant == enRef.R410A)
                     {
                         GetComprKindList_Fill(result, enComprKind.Tandem, ref actval);
                     }
@@ -1020,7 +1019,7 @@ namespace Tordalio
         {
             // In parallel mode with PWM3 the capacity regulation boxes for both circles are
             // enabled; otherwise both are disabled.
-            if (Input.ModePAR && Input.PowerCtrlType == enPowCtrlType.PWM3)
+            if (Input.ModePAR && Input.PowerCtrlType == enPowCtrlType.CRStepless)
             {
                 result.InclCREnabled1 = true;
                 result.InclCREnabled2 = true;
@@ -1040,19 +1039,19 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetMotorSeriesList_Fill(result, enMotorSeries.mot0, ref actval);
+            GetMotorSeriesList_Fill(result, enMotorSeries.All, ref actval);
             SelItmN = actval;
             // Extra motor series are offered only when a type is chosen by hand, or in parallel
             // mode.
             if (false == Input.Flags_PreselCapa || Input.ModePAR)
             {
-                if (Input.Refrigerant == enRef._22)
+                if (Input.Refrigerant == enRef.R22)
                 {
-                    GetMotorSeriesList_Fill(result, enMotorSeries.mot5, ref actval);
+                    GetMotorSeriesList_Fill(result, enMotorSeries.Motor0, ref actval);
                 }
-                GetMotorSeriesList_Fill(result, enMotorSeries.mot1, ref actval);
-                if (Input.Refrigerant != enRef._290) GetMotorSeriesList_Fill(result, enMotorSeries.mot2, ref actval);
-                if (Input.Refrigerant == enRef._134a) GetMotorSeriesList_Fill(result, enMotorSeries.mot3, ref actval);                
+                GetMotorSeriesList_Fill(result, enMotorSeries.Motor1, ref actval);
+                if (Input.Refrigerant != enRef.R290) GetMotorSeriesList_Fill(result, enMotorSeries.Motor2, ref actval);
+                if (Input.Refrigerant == enRef.R134a) GetMotorSeriesList_Fill(result, enMotorSeries.Motor3, ref actval);                
             }
             //
             if (result.NewItemIndex < 0)
@@ -1070,7 +1069,7 @@ namespace Tordalio
             string oilanswer = "";
             // For the Russia country group, a type name ending in "L" or "H" has no oil marker;
             // names of two characters or fewer are never checked.
-            if (Options.CountryGroup == enCountryGroup.Russia && type.Length > 2)
+            if (Options.CountryGroup == enCountryGroup.US && type.Length > 2)
             {
                 oilanswer = type.Substring(type.Length - 1);
             }
@@ -1087,16 +1086,16 @@ namespace Tordalio
             string seriessql = "";
             switch (Input.Series)
             {
-                case enSeries.VariSpeedDrive:
+                case enSeries.VELVORA_VARISPEED:
                     seriessql = " and series like 'VARISPD' ";
                     break;
-                case enSeries.ME:
+                case enSeries.VELVORA_ME:
                     seriessql = " and series like 'ME' ";
                     break;
-                case enSeries.TEU:
+                case enSeries.VELVORA_TEU:
                     seriessql = " and series like 'TEU' ";
                     break;
-                case enSeries.ATEX_Zone1_2:
+                case enSeries.ATEX:
                     seriessql = " and series like 'ATEX(Zone 1+2)' ";
                     break;
                 case enSeries.ATEX_Zone2:
@@ -1113,10 +1112,10 @@ namespace Tordalio
                 case enComprKind.Tandem:
                     comprkindsql = " and comprkind like 'TANDEM' ";
                     break;
-                case enComprKind.CO2_SubCr:
+                case enComprKind.VELVORA_CO2Sub:
                     comprkindsql = " and comprkind like 'CO2SUB' ";
                     break;
-                case enComprKind.CO2_Trans:
+                case enComprKind.VELVORA_CO2Trans:
                     comprkindsql = " and comprkind like 'CO2TRK' ";
                     break;
                 default:    //enComprKind._single
@@ -1128,13 +1127,13 @@ namespace Tordalio
             switch (Input.MotorSeries)
             {
 
-                case enMotorSeries.mot1:
+                case enMotorSeries.Motor1:
                     seriessql2 = " and mot like '1' ";
                     break;
-                case enMotorSeries.mot2:
+                case enMotorSeries.Motor2:
                     seriessql2 = " and mot like '2' ";
                     break;
-                case enMotorSeries.mot3:
+                case enMotorSeries.Motor3:
                     seriessql2 = " and mot like '3' ";
                     break;
             }
@@ -1161,14 +1160,14 @@ namespace Tordalio
 
         protected override enSeries GetComprData_Series(string sr)
         {
-            enSeries r = enSeries._velvora_std;
+            enSeries r = enSeries.Standard;
             switch (sr)
             {
                 case "VARISPD":
-                    r = enSeries.VariSpeedDrive;
+                    r = enSeries.VELVORA_VARISPEED;
                     break;
                 case "TEU":
-                    r = enSeries.TEU;
+                    r = enSeries.VELVORA_TEU;
                     break;
             }
             return r;
@@ -1176,17 +1175,17 @@ namespace Tordalio
 
         public override enComprKind GetComprData_ComprKind(string ck)
         {
-            enComprKind r = enComprKind._single;
+            enComprKind r = enComprKind.Single;
             switch (ck)
             {
                 case "TANDEM":
                     r = enComprKind.Tandem;
                     break;
                 case "CO2SUB":
-                    r = enComprKind.CO2_SubCr;
+                    r = enComprKind.VELVORA_CO2Sub;
                     break;
                 case "CO2TRK":
-                    r = enComprKind.CO2_Trans;
+                    r = enComprKind.VELVORA_CO2Trans;
                     break;
             }
             return r;
@@ -1229,16 +1228,16 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            if ((Input.Refrigerant == enRef.CO2) && Input.ComprKind == enComprKind.CO2_Trans && Input.OpMode == enOpMode.CO2_Trans)
+            if ((Input.Refrigerant == enRef.R744) && Input.ComprKind == enComprKind.VELVORA_CO2Trans && Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
-                GetLiqTempModeList_Fill(result, enLiqTempMode.tLiquid, ref actval);
+                GetLiqTempModeList_Fill(result, enLiqTempMode.VELVORA_GasCoolOutl, ref actval);
                 SelItmN = actval;
             }
             else
             {
-                GetLiqTempModeList_Fill(result, enLiqTempMode.subcAbs, ref actval);
+                GetLiqTempModeList_Fill(result, enLiqTempMode.LiquidSubcooling, ref actval);
                 SelItmN = actval;
-                GetLiqTempModeList_Fill(result, enLiqTempMode.subcRel, ref actval);
+                GetLiqTempModeList_Fill(result, enLiqTempMode.LiquidTemp, ref actval);
 
             }
             //---------------------------------------------------------------------------
@@ -1260,11 +1259,11 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetSucTempModeList_Fill(result, enSucTempMode.tSuction, ref actval);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionSuperheat, ref actval);
             SelItmN = actval;
-            GetSucTempModeList_Fill(result, enSucTempMode.tBox, ref actval);
+            GetSucTempModeList_Fill(result, enSucTempMode.SuctionTemp, ref actval);
             // tBox is the default except for CO2, where tSuction stays the default.
-            if (Input.Refrigerant != enRef.CO2) SelItmN = actval;
+            if (Input.Refrigerant != enRef.R744) SelItmN = actval;
             //
             bool resetr = false;
             if (reset == true)
@@ -1272,7 +1271,7 @@ namespace Tordalio
                 // The same test runs in GetTempSuctionEdit_Reset; both use the non-short-circuit
                 // '|', so either change of direction across CO2 forces the list back to its
                 // default entry.
-                if ( (Input.Refrigerant == enRef.CO2 && Input.LastRefrigerant != enRef.CO2) | (Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2) ) resetr = true;
+                if ( (Input.Refrigerant == enRef.R744 && Input.LastRefrigerant != enRef.R744) | (Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744) ) resetr = true;
             }
             if ((result.NewItemIndex < 0) | (resetr == true))
             {
@@ -1295,12 +1294,12 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            GetSubcMethodList_Fill(result, enSubcMethod.A, ref actval);
+            GetSubcMethodList_Fill(result, enSubcMethod.Standard, ref actval);
             SelItmN = actval;
             if (Input.ModePAR)
             {
-                GetSubcMethodList_Fill(result, enSubcMethod.IntTrans, ref actval);
-                GetSubcMethodList_Fill(result, enSubcMethod.IntWTrans, ref actval);
+                GetSubcMethodList_Fill(result, enSubcMethod.externalSC, ref actval);
+                GetSubcMethodList_Fill(result, enSubcMethod.innerHtEx, ref actval);
             }
             //
             if (result.NewItemIndex < 0)
@@ -1321,23 +1320,23 @@ namespace Tordalio
             result.ErrorText = "";
             result.WarningAutoChange = false;
             //
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-                if (Input.ComprKind == enComprKind.CO2_Trans)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                 {
-                    GetOpModeList_Fill(result, enOpMode.CO2_Trans, ref actval);
+                    GetOpModeList_Fill(result, enOpMode.VELVORA_CO2transcr, ref actval);
                     SelItmN = actval;
-                    GetOpModeList_Fill(result, enOpMode.CO2_SubCr, ref actval);
+                    GetOpModeList_Fill(result, enOpMode.VELVORA_CO2subcr, ref actval);
                 }
                 else
                 {
-                    GetOpModeList_Fill(result, enOpMode.CO2_SubCr, ref actval);
+                    GetOpModeList_Fill(result, enOpMode.VELVORA_CO2subcr, ref actval);
                     SelItmN = actval;
                 }
             }
             else
             {
-                GetOpModeList_Fill(result, enOpMode.TS, ref actval);
+                GetOpModeList_Fill(result, enOpMode.Auto, ref actval);
                 SelItmN = actval;
 
                 if (!Input.Flags_PreselCapa)
@@ -1349,60 +1348,60 @@ namespace Tordalio
 
                         // LT is added here for refrigerants other than R404A, R507 and R407A;
                         // those three add their own LT entries further down.
-                        if (Input.Refrigerant != enRef._404 && Input.Refrigerant != enRef._507 && Input.Refrigerant != enRef._407A)
+                        if (Input.Refrigerant != enRef.R404A && Input.Refrigerant != enRef.R507A && Input.Refrigerant != enRef.R407A)
                         {
-                            GetOpModeList_Fill(result, enOpMode.LT, ref actval);
+                            GetOpModeList_Fill(result, enOpMode.Standard1, ref actval);
                         }
 
-                        if (Input.Refrigerant == enRef._404)
+                        if (Input.Refrigerant == enRef.R404A)
                         {
-                            if (availableModes.Contains(enOpMode.SLB))
+                            if (availableModes.Contains(enOpMode.VELVORA_VaricSLB))
                             {
-                                GetOpModeList_Fill(result, enOpMode.MT, ref actval);
-                                GetOpModeList_Fill(result, enOpMode.SLB, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_StdSLA, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_VaricSLB, ref actval);
                             }
                             else
                             {
-                                GetOpModeList_Fill(result, enOpMode.LT, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.Standard1, ref actval);
                             }
-                            if (availableModes.Contains(enOpMode.CIC))
+                            if (availableModes.Contains(enOpMode.VELVORA_CIC))
                             {
-                                GetOpModeList_Fill(result, enOpMode.CIC, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_CIC, ref actval);
                             }
 
-                            if (availableModes.Contains(enOpMode.BoosterSuperheated))
+                            if (availableModes.Contains(enOpMode.VELVORA_BoosterR404A))
                             {
                                 if ((Options.UserGroup == enUserGroup.BIM) || (Options.UserGroup == enUserGroup.OEM))
                                 {
-                                    GetOpModeList_Fill(result, enOpMode.Booster, ref actval);
+                                    GetOpModeList_Fill(result, enOpMode.VELVORA_Booster, ref actval);
                                 }
                             }
                         }
 
-                        if (Input.Refrigerant == enRef._507 || Input.Refrigerant == enRef._407A)
+                        if (Input.Refrigerant == enRef.R507A || Input.Refrigerant == enRef.R407A)
                         {
-                            GetOpModeList_Fill(result, enOpMode.LT, ref actval);
+                            GetOpModeList_Fill(result, enOpMode.Standard1, ref actval);
 
-                            if (availableModes.Contains(enOpMode.BoosterTransSuper))
+                            if (availableModes.Contains(enOpMode.VELVORA_BoosterR22))
                             {
-                                GetOpModeList_Fill(result, enOpMode.Booster, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_Booster, ref actval);
                             }
                         }
 
-                        if (Input.Refrigerant == enRef._513B || Input.Refrigerant == enRef._514A)
+                        if (Input.Refrigerant == enRef.R513A || Input.Refrigerant == enRef.R450A)
                         {
-                            if (availableModes.Contains(enOpMode.RI))
+                            if (availableModes.Contains(enOpMode.VELVORA_RI))
                             {
-                                GetOpModeList_Fill(result, enOpMode.RI, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_RI, ref actval);
                             }
                         }
 
 
-                        if (Input.Refrigerant == enRef._1234yf || Input.Refrigerant == enRef._1150)
+                        if (Input.Refrigerant == enRef.R1234yf || Input.Refrigerant == enRef.R1234ze)
                         {
-                            if (availableModes.Contains(enOpMode.RI))
+                            if (availableModes.Contains(enOpMode.VELVORA_RI))
                             {
-                                GetOpModeList_Fill(result, enOpMode.RI, ref actval);
+                                GetOpModeList_Fill(result, enOpMode.VELVORA_RI, ref actval);
                             }
                         }
                     }
@@ -1425,15 +1424,15 @@ namespace Tordalio
         /// <summary> Frequenzliste 60HZ enthalten</summary>
         public override bool HasPowerFreqList_60HzUL()
         {
-            if (Input.Series == enSeries.VariSpeedDrive)
+            if (Input.Series == enSeries.VELVORA_VARISPEED)
             {
                 return true;
             }
-            if (Input.Refrigerant == enRef.CO2)
+            if (Input.Refrigerant == enRef.R744)
             {
-                return Input.Series != enSeries.TEU && !(Input.FCType == enFCType.HigherTemp20_3);
+                return Input.Series != enSeries.VELVORA_TEU && !(Input.FCType == enFCType.Internal);
             }
-            return Input.FCType == enFCType.none;
+            return Input.FCType == enFCType.WithoutFC;
         }
 
         /// <summary> Result.WarningAutoChange wird auf true geschaltet wenn sich Input ändert </summary>
@@ -1445,13 +1444,13 @@ namespace Tordalio
             result.ErrorCode = 0;
             result.ErrorText = "";
             result.WarningAutoChange = false;
-            result.Visible = (Input.FCType == enFCType.none && Input.ModePAR == false);
+            result.Visible = (Input.FCType == enFCType.WithoutFC && Input.ModePAR == false);
             //
             GetCapacityRegulationList_Fill(result, 100, ref actval);
             SelItmN = actval;
-            if (false == Input.Flags_PreselCapa && Input.PowerCtrlType != enPowCtrlType.FC && Input.PowerCtrlType != enPowCtrlType.FC60Hz && Input.ModePAR == false)
+            if (false == Input.Flags_PreselCapa && Input.PowerCtrlType != enPowCtrlType.FIInternal && Input.PowerCtrlType != enPowCtrlType.FIExternal && Input.ModePAR == false)
             {
-                if (Input.Refrigerant == enRef._134a || Input.Refrigerant == enRef._22 || Input.Refrigerant == enRef._407C || Input.Refrigerant == enRef._513B || Input.Refrigerant == enRef._514A || Input.Refrigerant == enRef.N2 || Input.Refrigerant == enRef._410A || ((Input.Refrigerant == enRef._404 || Input.Refrigerant == enRef._507 || Input.Refrigerant == enRef._407A || Input.Refrigerant == enRef._1234yf || Input.Refrigerant == enRef._1150 || Input.Refrigerant == enRef._448A || Input.Refrigerant == enRef._449B || Input.Refrigerant == enRef._407F || Input.Refrigerant == enRef._744) && (Input.OpMode == enOpMode.TS || Input.OpMode == enOpMode.MT)))
+                if (Input.Refrigerant == enRef.R134a || Input.Refrigerant == enRef.R22 || Input.Refrigerant == enRef.R407C || Input.Refrigerant == enRef.R513A || Input.Refrigerant == enRef.R450A || Input.Refrigerant == enRef.R454B || Input.Refrigerant == enRef.R410A || ((Input.Refrigerant == enRef.R404A || Input.Refrigerant == enRef.R507A || Input.Refrigerant == enRef.R407A || Input.Refrigerant == enRef.R1234yf || Input.Refrigerant == enRef.R1234ze || Input.Refrigerant == enRef.R448A || Input.Refrigerant == enRef.R449A || Input.Refrigerant == enRef.R407F || Input.Refrigerant == enRef.R454C) && (Input.OpMode == enOpMode.Auto || Input.OpMode == enOpMode.VELVORA_StdSLA)))
                 {
 
                     string selType = Input.ComprType;
@@ -1488,7 +1487,7 @@ namespace Tordalio
                             break;
                     }
                 }
-                else if (Input.Refrigerant == enRef.CO2 && (Input.Series == enSeries._velvora_std || Input.Series == enSeries.TEU))
+                else if (Input.Refrigerant == enRef.R744 && (Input.Series == enSeries.Standard || Input.Series == enSeries.VELVORA_TEU))
                 {
                     if (!String.IsNullOrEmpty(Input.ComprType))
                     {
@@ -1546,9 +1545,9 @@ namespace Tordalio
             {
                 // The later fill for CO2 replaces the general default set here.
                 GetEdit_Fill(result, -10, 20);
-                if (Input.Refrigerant == enRef.CO2)
+                if (Input.Refrigerant == enRef.R744)
                 {
-                    if (Input.ComprKind == enComprKind.CO2_Trans)
+                    if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                     {
                         GetEdit_Fill(result, -5, 25);
                     }
@@ -1564,7 +1563,7 @@ namespace Tordalio
             }
             //
             result.Text = Dbl2Str(result.Value);
-            result.Unit = Units(enUnits.Temp);
+            result.Unit = Units(enUnits.T);
             //
             Input.Temp0 = result.Value;
             return result;
@@ -1584,13 +1583,13 @@ namespace Tordalio
             if (reset)
             {
                 GetEdit_Fill(result, 45, 110);
-                if (Input.Refrigerant == enRef.CO2)
+                if (Input.Refrigerant == enRef.R744)
                 {
-                    if (Input.ComprKind == enComprKind.CO2_Trans)
+                    if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                     {
                         // In transcritical mode the general default from the first fill stays,
                         // since in that mode the field holds high pressure.
-                        if (Input.OpMode != enOpMode.CO2_Trans)
+                        if (Input.OpMode != enOpMode.VELVORA_CO2transcr)
                         {
                             GetEdit_Fill(result, 15, 60);
                         }
@@ -1607,7 +1606,7 @@ namespace Tordalio
             }
             //
             result.Text = Dbl2Str(result.Value);
-            result.Unit = Units(enUnits.Temp);
+            result.Unit = Units(enUnits.T);
             //
             Input.TempCond = result.Value;
             return result;
@@ -1637,7 +1636,7 @@ namespace Tordalio
             {
                 // Because && binds tighter than ||, this is true whenever refchanged is false, or
                 // whenever the refrigerant crossed into or out of CO2, whatever refchanged says.
-                if ((refchanged) && (Input.Refrigerant == enRef.CO2 && Input.LastRefrigerant != enRef.CO2) || (Input.Refrigerant != enRef.CO2 && Input.LastRefrigerant == enRef.CO2) || (refchanged == false))
+                if ((refchanged) && (Input.Refrigerant == enRef.R744 && Input.LastRefrigerant != enRef.R744) || (Input.Refrigerant != enRef.R744 && Input.LastRefrigerant == enRef.R744) || (refchanged == false))
                 {
                     returnValue = true;
                 }
@@ -1660,7 +1659,7 @@ namespace Tordalio
                 //
                 if (reset)
                 {
-                    if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2_Trans && Input.OpMode == enOpMode.CO2_Trans)
+                    if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans && Input.OpMode == enOpMode.VELVORA_CO2transcr)
                     {
                         GetEdit_Fill(result, 90, 1300);
                     }
@@ -1671,7 +1670,7 @@ namespace Tordalio
                 }
                 //
                 result.Text = Dbl2Str(result.Value);
-                result.Unit = Units(enUnits.Presno);
+                result.Unit = Units(enUnits.p);
             }
             else
             {
@@ -1689,22 +1688,22 @@ namespace Tordalio
             return result;
         }
 
-        public override TordalioFunction.enOpMode OpModeFromDLL(int i, string type)
+        public override enOpMode OpModeFromDLL(int i, string type)
         {
             enOpMode returnValue = enOpMode.Standard;
             // For transcritical CO2 types the code 5 means transcritical and any other code means
             // subcritical.
-            if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2_Trans)
+            if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
                 if (i == 5)
-                    returnValue = enOpMode.CO2_Trans;
+                    returnValue = enOpMode.VELVORA_CO2transcr;
                 else
-                    returnValue = enOpMode.CO2_SubCr;
+                    returnValue = enOpMode.VELVORA_CO2subcr;
             }
-            else if (i == 1 && Input.Refrigerant == enRef._404)
+            else if (i == 1 && Input.Refrigerant == enRef.R404A)
             {
-                if (GetComprData(type).OpModes.Contains(enOpMode.SLB))
-                    returnValue = enOpMode.MT;
+                if (GetComprData(type).OpModes.Contains(enOpMode.VELVORA_VaricSLB))
+                    returnValue = enOpMode.VELVORA_StdSLA;
                 else
                     returnValue = enOpMode.Standard;
             }
@@ -1716,16 +1715,16 @@ namespace Tordalio
                         returnValue = enOpMode.Standard;
                         break;
                     case 2:
-                        returnValue = enOpMode.SLB;
+                        returnValue = enOpMode.VELVORA_VaricSLB;
                         break;
                     case 3:
-                        returnValue = enOpMode.CIC;
+                        returnValue = enOpMode.VELVORA_CIC;
                         break;
                     case 4:
-                        returnValue = enOpMode.Booster;
+                        returnValue = enOpMode.VELVORA_Booster;
                         break;
                     case 6:
-                        returnValue = enOpMode.RI;
+                        returnValue = enOpMode.VELVORA_RI;
                         break;
                     default:
                         returnValue = enOpMode.Standard;
@@ -1772,7 +1771,7 @@ namespace Tordalio
             }
             else
             {
-                if (Input.Series == enSeries.VariSpeedDrive)
+                if (Input.Series == enSeries.VELVORA_VARISPEED)
                 {
                     returnValue = "F_NwEco";
                 }
@@ -1781,15 +1780,15 @@ namespace Tordalio
                     returnValue = "NewEco";
                 }
 
-                if (Input.Refrigerant == enRef._22)
+                if (Input.Refrigerant == enRef.R22)
                 {
                     returnValue = "ECOLINEPRO";
                 }
 
 
-                if (Input.Refrigerant == enRef.CO2)
+                if (Input.Refrigerant == enRef.R744)
                 {
-                    if (Input.ComprKind == enComprKind.CO2_Trans)
+                    if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                     {
                         returnValue = "TK1";
                     }
@@ -1807,9 +1806,9 @@ namespace Tordalio
         {
             string returnValue = "";
 
-            if (Input.OpMode == enOpMode.TS)
+            if (Input.OpMode == enOpMode.Auto)
             {
-                enOpMode actmode = enOpMode.none;
+                enOpMode actmode = enOpMode.undefined;
                 // In TS mode the drawing uses the mode the design picked for this type, and falls
                 // back to the last calculated mode.
                 if (Output.CalcResList != null && !String.IsNullOrEmpty(compr))
@@ -1823,42 +1822,42 @@ namespace Tordalio
                         }
                     }
                 }
-                if (actmode == enOpMode.none)
+                if (actmode == enOpMode.undefined)
                 {
                     actmode = Input.LastOpMode;
                 }
 
-                if (actmode == enOpMode.Booster)
+                if (actmode == enOpMode.VELVORA_Booster)
                 {
                     returnValue = "BOOSTER";
                 }
-                if (actmode == enOpMode.SLB)
+                if (actmode == enOpMode.VELVORA_VaricSLB)
                 {
                     returnValue = "SLB";
                 }
-                if (actmode == enOpMode.CIC)
+                if (actmode == enOpMode.VELVORA_CIC)
                 {
                     returnValue = "CIC";
                 }
-                if (actmode == enOpMode.RI)
+                if (actmode == enOpMode.VELVORA_RI)
                 {
                     returnValue = "RI";
                 }
             }
 
-            if (Input.OpMode == enOpMode.SLB)
+            if (Input.OpMode == enOpMode.VELVORA_VaricSLB)
             {
                 returnValue = "SLB";
             }
-            if (Input.OpMode == enOpMode.CIC)
+            if (Input.OpMode == enOpMode.VELVORA_CIC)
             {
                 returnValue = "CIC";
             }
-            if (Input.OpMode == enOpMode.RI)
+            if (Input.OpMode == enOpMode.VELVORA_RI)
             {
                 returnValue = "RI";
             }
-            if (Input.OpMode == enOpMode.Booster || Input.OpMode == enOpMode.BoosterSuperheated || Input.OpMode == enOpMode.BoosterTransSuper)
+            if (Input.OpMode == enOpMode.VELVORA_Booster || Input.OpMode == enOpMode.VELVORA_BoosterR404A || Input.OpMode == enOpMode.VELVORA_BoosterR22)
             {
                 returnValue = "BOOSTER";
             }
@@ -1868,7 +1867,7 @@ namespace Tordalio
         public override int GetLimitsDrawingData_CR()
         {
             int returnValue = 0;
-            if (false == Input.Flags_PreselCapa && Input.ComprType != "" && Input.PowerCtrlType != enPowCtrlType.FC60Hz)
+            if (false == Input.Flags_PreselCapa && Input.ComprType != "" && Input.PowerCtrlType != enPowCtrlType.FIExternal)
             {
                 returnValue = GetCrCountForCompressor(Input.ComprType);
             }
@@ -1881,23 +1880,23 @@ namespace Tordalio
             // -200 means no value, so "n/a" is returned unless a branch sets a temperature.
             double schemaTemp = -200;
 
-            if (Input.OpMode == enOpMode.CO2_Trans)
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
-                return GetSchemaDrawing_Temp(7, Input.TempLiquid, enUnits.Temp); 
+                return GetSchemaDrawing_Temp(7, Input.TempLiquid, enUnits.T); 
             }
-            if (Input.LiqTempMode == enLiqTempMode.subcAbs)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidSubcooling)
             {
                 // Absolute subcooling is taken off the bubble point at the condensing temperature,
                 // as in 45 - 5 = 40; parallel and EER modes use the first operating point.
                 schemaTemp = GetTCBubble(Input.ModePAR || Input.ModeEER ? Input.SelPerOpPoints[0].TempCA : Input.TempCond) - Input.TempLiquid;
             }
 
-            if (Input.LiqTempMode == enLiqTempMode.subcRel)
+            if (Input.LiqTempMode == enLiqTempMode.LiquidTemp)
             {
                 schemaTemp = Input.TempLiquid;
             }
 
-            if (Input.LiqTempSubcMode == enLiqTempSubcMode.CalcAtCondenser && Output != null && Output.CalcResList.Count > 0)
+            if (Input.LiqTempSubcMode == enLiqTempSubcMode.HSCS_Auto && Output != null && Output.CalcResList.Count > 0)
             {
                 double calcTemp = Output.CalcResList[0].TempLiquid;
                 if (calcTemp > -200)
@@ -1910,7 +1909,7 @@ namespace Tordalio
 
             if (schemaTemp > -200)
             {
-                return GetSchemaDrawing_Temp(7, schemaTemp, enUnits.Temp);
+                return GetSchemaDrawing_Temp(7, schemaTemp, enUnits.T);
             }
             return "n/a";
         }
@@ -1918,32 +1917,32 @@ namespace Tordalio
         {
             SchemaDrawingDataResult fspecs = new SchemaDrawingDataResult();
             fspecs.FileName = "schema_velvora_stnd";
-            fspecs.AddPoint(enSchemaPoint.Pressno_1, "", 2, 216);
+            fspecs.AddPoint(enSchemaPoint.note, "", 2, 216);
 
-            fspecs.AddPoint(enSchemaPoint.Pressno_2, "", 352, 144);
-            fspecs.AddPoint(enSchemaPoint.Pressno_3, "", 352, 80);
-            fspecs.AddPoint(enSchemaPoint.Power, "", 352, 197);
+            fspecs.AddPoint(enSchemaPoint.t1, "", 352, 144);
+            fspecs.AddPoint(enSchemaPoint.t3, "", 352, 80);
+            fspecs.AddPoint(enSchemaPoint.t10, "", 352, 197);
 
-            if (Input.OpMode == enOpMode.CO2_Trans)
+            if (Input.OpMode == enOpMode.VELVORA_CO2transcr)
             {
                 fspecs.FileName = "schema_velvora_co2trans";
-                fspecs.AddPoint(enSchemaPoint.Temp_6, "", 60, 28);
-                fspecs.AddPoint(enSchemaPoint.Temp_8, "", 120, 216);
+                fspecs.AddPoint(enSchemaPoint.t7, "", 60, 28);
+                fspecs.AddPoint(enSchemaPoint.t9, "", 120, 216);
             }
             else
             {
-                if (Input.SubcMethod == enSubcMethod.IntTrans)
+                if (Input.SubcMethod == enSubcMethod.externalSC)
                 {
                     fspecs.FileName = "schema_velvora_extwt";
                 }
-                if (Input.SubcMethod == enSubcMethod.IntWTrans)
+                if (Input.SubcMethod == enSubcMethod.innerHtEx)
                 {
                     fspecs.FileName = "schema_velvora_intwt";
                 }
-                fspecs.AddPoint(enSchemaPoint.Temp_4, "", 115, 64);
-                fspecs.AddPoint(enSchemaPoint.Temp_6, "", 2, 128);
-                fspecs.AddPoint(enSchemaPoint.Temp_7, "", 140, 210);
-                fspecs.AddPoint(enSchemaPoint.Temp_8, "", 250, 216);
+                fspecs.AddPoint(enSchemaPoint.t5, "", 115, 64);
+                fspecs.AddPoint(enSchemaPoint.t7, "", 2, 128);
+                fspecs.AddPoint(enSchemaPoint.t8, "", 140, 210);
+                fspecs.AddPoint(enSchemaPoint.t9, "", 250, 216);
             }
 
             return fspecs;
@@ -1958,11 +1957,11 @@ namespace Tordalio
         {
             string extra = "OTHER";
 
-            if (Input.ComprKind == enComprKind.CO2_Trans)
+            if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
             {
-                extra = (Input.OpMode == enOpMode.CO2_SubCr) ? "CO2TRSUB" : "CO2TRANS";
+                extra = (Input.OpMode == enOpMode.VELVORA_CO2subcr) ? "CO2TRSUB" : "CO2TRANS";
             }
-            if (Input.ComprKind == enComprKind.CO2_SubCr)
+            if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
             {
                 extra = "CO2SUBCR";
             }
@@ -2062,11 +2061,11 @@ namespace Tordalio
                 // Must match the "extra" key worked out above, or the ranges are rebuilt on every
                 // call.
                 Input.CapTab_Extra = "OTHER";
-                if (Input.ComprKind == enComprKind.CO2_Trans)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                 {
-                    Input.CapTab_Extra = (Input.OpMode == enOpMode.CO2_SubCr) ? "CO2TRSUB" : "CO2TRANS";
+                    Input.CapTab_Extra = (Input.OpMode == enOpMode.VELVORA_CO2subcr) ? "CO2TRSUB" : "CO2TRANS";
                 }
-                if (Input.ComprKind == enComprKind.CO2_SubCr)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Sub)
                 {
                     Input.CapTab_Extra = "CO2SUBCR";
                 }
@@ -2095,24 +2094,24 @@ namespace Tordalio
         {
             var ret = new Dictionary<string, string>
             {
-                { enAccKind.LiquidReceiver.ToString(), Converter.AccKindToken(enAccKind.LiquidReceiver, Options.Lang) },
+                { enAccKind.LiqReceiverHoriz.ToString(), Converter.AccKindToken(enAccKind.LiqReceiverHoriz, Options.Lang) },
                 { enAccKind.ExtFrequInverter.ToString(), Converter.AccKindToken(enAccKind.ExtFrequInverter, Options.Lang) },
-                { enAccKind.GeneralAccessories.ToString(), Converter.AccKindToken(enAccKind.GeneralAccessories, Options.Lang) }
+                { enAccKind.GeneralOptions.ToString(), Converter.AccKindToken(enAccKind.GeneralOptions, Options.Lang) }
             };
-            if(Input.Refrigerant != enRef.CO2)
+            if(Input.Refrigerant != enRef.R744)
             {
                 // For refrigerants other than CO2, a kind other than the inverter or general
                 // accessories falls back to the liquid receiver; CO2 always uses general
                 // accessories.
-                if (Input.Acc_Kind != enAccKind.ExtFrequInverter && Input.Acc_Kind != enAccKind.GeneralAccessories)
+                if (Input.Acc_Kind != enAccKind.ExtFrequInverter && Input.Acc_Kind != enAccKind.GeneralOptions)
                 {
-                    Input.Acc_Kind = enAccKind.LiquidReceiver;
+                    Input.Acc_Kind = enAccKind.LiqReceiverHoriz;
                 }
                 return ret;
             }
             else
             {
-                Input.Acc_Kind = enAccKind.GeneralAccessories;
+                Input.Acc_Kind = enAccKind.GeneralOptions;
             }
             return ret;
         }
@@ -2121,23 +2120,23 @@ namespace Tordalio
         {
             bool returnValue = base.IsAccModulVisible(acckind);
             // General accessories are shown only with the 60 Hz frequency inverter.
-            if (acckind == enAccKind.GeneralAccessories && Input.PowerCtrlType != enPowCtrlType.FC60Hz)
+            if (acckind == enAccKind.GeneralOptions && Input.PowerCtrlType != enPowCtrlType.FIExternal)
             {
                 returnValue = false;
             }
 
-            if (acckind == enAccKind.LiquidReceiver || acckind == enAccKind.ExtFrequInverter)
+            if (acckind == enAccKind.LiqReceiverHoriz || acckind == enAccKind.ExtFrequInverter)
             {
-                if (Input.ComprKind == enComprKind.CO2_Trans || Input.ComprKind == enComprKind.CO2_SubCr)
+                if (Input.ComprKind == enComprKind.VELVORA_CO2Trans || Input.ComprKind == enComprKind.VELVORA_CO2Sub)
                 {
-                    if (Input.Refrigerant == enRef.CO2)
+                    if (Input.Refrigerant == enRef.R744)
                     {
                         returnValue = false;
                     }
                 }
             }
 
-            if(acckind == enAccKind.CMRC_02)
+            if(acckind == enAccKind.GeneralOptions)
             {
                 var sqlDataBase = new SqlDataBase();
                 string cmrc02Sql = TordalioDataQueries.CheckIfCMRC02IsVisibleQuery();
@@ -2155,9 +2154,9 @@ namespace Tordalio
         {
             bool returnValue = base.GetIconEnabledStatus(ico, myUser);
 
-            if(ico == enIcon.BtnDataBook)
+            if(ico == enIcon.acc)
             {
-                if(returnValue && !IsAccModulVisible(enAccKind.LiquidReceiver) && !IsAccModulVisible(enAccKind.GeneralAccessories) && !IsAccModulVisible(enAccKind.CMRC_02))
+                if(returnValue && !IsAccModulVisible(enAccKind.LiqReceiverHoriz) && !IsAccModulVisible(enAccKind.GeneralOptions) && !IsAccModulVisible(enAccKind.GeneralOptions))
                 {
                     returnValue = false;
                 }
@@ -2173,8 +2172,8 @@ namespace Tordalio
             bool isFEP = !string.IsNullOrEmpty(Input.ComprType) && (Input.ComprType.StartsWith("8GEP") || Input.ComprType.StartsWith("8FEP"));
             switch (pctype)
             {              
-                case enPowCtrlType.none:
-                    if (Input.Series == enSeries.VariSpeedDrive)
+                case enPowCtrlType.None:
+                    if (Input.Series == enSeries.VELVORA_VARISPEED)
                     {
                         returnValue = false;
                     }
@@ -2183,16 +2182,16 @@ namespace Tordalio
                         returnValue = true;
                     }
                     break;
-                case enPowCtrlType.PWM3:
-                    if (Input.Refrigerant == enRef.CO2 && Input.ComprKind == enComprKind.CO2_Trans)
+                case enPowCtrlType.CRStepless:
+                    if (Input.Refrigerant == enRef.R744 && Input.ComprKind == enComprKind.VELVORA_CO2Trans)
                     {
-                        if (Input.Series == enSeries._velvora_std || Input.Series == enSeries.TEU)
+                        if (Input.Series == enSeries.Standard || Input.Series == enSeries.VELVORA_TEU)
                         {
                             returnValue = true;
                             break;
                         }
                     }
-                    if (Input.Series == enSeries.VariSpeedDrive || Input.Refrigerant == enRef.CO2)
+                    if (Input.Series == enSeries.VELVORA_VARISPEED || Input.Refrigerant == enRef.R744)
                     {
                         returnValue = false;
                     }
@@ -2201,8 +2200,8 @@ namespace Tordalio
                         returnValue = true;
                     }
                     break;
-                case enPowCtrlType.PWM5:
-                    if (Input.Series == enSeries.VariSpeedDrive || Input.Refrigerant == enRef.CO2)
+                case enPowCtrlType.CRSteps:
+                    if (Input.Series == enSeries.VELVORA_VARISPEED || Input.Refrigerant == enRef.R744)
                     {
                         returnValue = false;
                     }
@@ -2211,8 +2210,8 @@ namespace Tordalio
                         returnValue = !Input.ModePAR;
                     }
                     break;                
-                case enPowCtrlType.FC60Hz:
-                    if ((Input.Series == enSeries.VariSpeedDrive || Input.Refrigerant == enRef._290 || Input.ComprKind == enComprKind.Tandem) | isFEP)
+                case enPowCtrlType.FIExternal:
+                    if ((Input.Series == enSeries.VELVORA_VARISPEED || Input.Refrigerant == enRef.R290 || Input.ComprKind == enComprKind.Tandem) | isFEP)
                     {
                         returnValue = false;
                     }
@@ -2241,7 +2240,7 @@ namespace Tordalio
         {            
             if (Input.Flags_PreselCapa == false && !String.IsNullOrEmpty(Input.ComprType))
             {
-                if(ShowIQModul() ||Input.PowerCtrlType == enPowCtrlType.FC60Hz)
+                if(ShowIQModul() ||Input.PowerCtrlType == enPowCtrlType.FIExternal)
                 {
                     return true;
                 }                
@@ -2266,7 +2265,7 @@ namespace Tordalio
                 result = "Q0 [TQ0]; [KÄLTEMITTEL]*; t0 [T0P1]; tc [TCP1]";
             }
             else
-            if (input.Refrigerant == Converter.enRef.CO2 && input.OpMode == enOpMode.CO2_Trans)      //CO2-Transkritisch     
+            if (input.Refrigerant == enRef.R744 && input.OpMode == enOpMode.VELVORA_CO2transcr)      //CO2-Transkritisch     
             {
                 result = "[VERDICHTERNAME]; [KÄLTEMITTEL]; t0 [T0]; HP [HOCHDRUCK]";
             }

@@ -4,7 +4,7 @@ namespace Tordalio
   using System.Collections.Generic;
   using System.Linq;
   using BelraNex;
-  using MigraDoc.DocumentObjectModel.Shapes;
+  using MigraDocCore.DocumentObjectModel.Shapes;
   using Tordalio;
   using Microsoft.ApplicationInsights;
 
@@ -16,20 +16,20 @@ namespace Tordalio
     {
       base.InitInputData();
 
-      this.Input.ModulID = enModulID.Verfluessiger;
+      this.Input.ModulID = enModulID.WV;
 
       // pre-defined inputs gereander
       this.Input.Refrigerant = enRef.R134a;
-      this.Input.Series = enSeries.STD;
+      this.Input.Series = enSeries.Standard;
       this.Input.Flags_PreselCapa = true;
       this.Input.Capacity = 60;
       this.Input.Temp0 = 0;
       this.Input.TempCond = 50;
-      this.Input.LiqTempMode = enLiqTempMode.Subcooling;
+      this.Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
       this.Input.TempLiquid = 0;
-      this.Input.SucTempMode = enSucTempMode.SuperheatingSeacy;
+      this.Input.SucTempMode = enSucTempMode.SuctionSuperheat;
       this.Input.TempSuction = 10;
-      this.Input.FCType = enFCType.Efficiency;
+      this.Input.FCType = enFCType.WithoutFC;
     }
 
     /// <summary>
@@ -83,11 +83,11 @@ namespace Tordalio
       // flow. Then the edits that depend on it are rebuilt.
       if (this.Input.Flags_PreselCapa == true)
       {
-        this.Input.WaterOutTempVolMode = enWaterOutTempVolMode.WaterOut;
+        this.Input.WaterOutTempVolMode = enWaterOutTempVolMode.WaterOutTemp;
       }
       else
       {
-        this.Input.WaterOutTempVolMode = enWaterOutTempVolMode.VolFlow;
+        this.Input.WaterOutTempVolMode = enWaterOutTempVolMode.VolumeFlow;
       }
 
       this.GetWaterOutTempVolEdit();
@@ -102,13 +102,13 @@ namespace Tordalio
     public CalculationWV(UserData user = null, TelemetryClient telemetryClient = null)
       : base(user)
     {
-      this.Input.ModulID = enModulID.Verfluessiger;
+      this.Input.ModulID = enModulID.WV;
       this.telemetryClient = telemetryClient;
     }
 
     public override enModulID InheritedModule
     {
-      get { return enModulID.Verfluessiger; }
+      get { return enModulID.WV; }
     }
 
     /// <summary>
@@ -218,7 +218,7 @@ namespace Tordalio
       // Output is cleared first, so results from an earlier run never mix with this one.
       this.Output.Clear();
       // These flags come from the options and must be set before LWV_Design is built from Input.
-      this.Input.Flags_BIM = this.Options.UserGroup == enUserGroup.BiMapp;
+      this.Input.Flags_BIM = this.Options.UserGroup == enUserGroup.BIM;
       this.Input.Flags_OEM = this.Options.UserGroup == enUserGroup.OEM;
 
       this.Input.Flags_IncludeSubcooler = Options.IncludeSubcooler;
@@ -262,7 +262,7 @@ namespace Tordalio
       // The preset list and the history entry are written before the error check, so they run on
       // both paths.
       this.GetPresetList();
-      this.WriteUserHistory(enLoggingEvents.CalculationGo);
+      this.WriteUserHistory(enLoggingEvents.CALC_SINGLE);
 
       if (ret < 0)
       {
@@ -368,12 +368,12 @@ namespace Tordalio
       // PreselCapa handler sets.
       if (!Input.Flags_PreselCapa)
       {
-        if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterOut)
+        if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.WaterOutTemp)
         {
           this.GetPresetList_Fill("WATEROUT");
         }
 
-        if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.VolFlow)
+        if (Input.WaterOutTempVolMode == enWaterOutTempVolMode.VolumeFlow)
         {
           this.GetPresetList_Fill("VOLFLOW");
         }
@@ -435,7 +435,7 @@ namespace Tordalio
       res.ErrorText = "";
       res.WarningAutoChange = false;
 
-      this.GetMethodList_Fill(res, enMethod.R404A, ref ii);
+      this.GetMethodList_Fill(res, enMethod.cooling, ref ii);
       // o keeps the index of the default entry, used when the current choice is not in the list.
       o = ii;
 
@@ -464,7 +464,7 @@ namespace Tordalio
 
       // Select list
 
-      if (Input.Series == enSeries.STDPlus || Input.Series == enSeries.SEAWPlus)
+      if (Input.Series == enSeries.WV_P || Input.Series == enSeries.WV_P_Seawater)
       {
         // fixed R-1234yf
         this.GetRefrigerantsList_Fill(res, enRef.R1234yf, ref it);
@@ -516,11 +516,11 @@ namespace Tordalio
       res.WarningAutoChange = false;
 
       // Select list
-      this.GetSeriesList_Fill(res, enSeries.STD, ref ii);
+      this.GetSeriesList_Fill(res, enSeries.Standard, ref ii);
       o = ii;
-      this.GetSeriesList_Fill(res, enSeries.SEAW, ref ii);
-      this.GetSeriesList_Fill(res, enSeries.STDPlus, ref ii);
-      this.GetSeriesList_Fill(res, enSeries.SEAWPlus, ref ii);
+      this.GetSeriesList_Fill(res, enSeries.WV_Seawater, ref ii);
+      this.GetSeriesList_Fill(res, enSeries.WV_P, ref ii);
+      this.GetSeriesList_Fill(res, enSeries.WV_P_Seawater, ref ii);
       if (res.NewItemIndex < 0)
       {
         res.NewItemIndex = o;
@@ -541,12 +541,12 @@ namespace Tordalio
       res.ErrorText = "";
       res.WarningAutoChange = false;
 
-      this.GetComprKindList_Fill(res, enComprKind.Standard, ref ii);
+      this.GetComprKindList_Fill(res, enComprKind.Single, ref ii);
       o = ii;
       // The Variant kind is added only for SEAWVariant, so Standard stays the fallback.
       if (Input.Series == enSeries.SEAWVariant)
       {
-        this.GetComprKindList_Fill(res, enComprKind.Variant, ref ii);
+        this.GetComprKindList_Fill(res, enComprKind.Tandem, ref ii);
       }
 
       if (res.NewItemIndex < 0)
@@ -583,19 +583,19 @@ namespace Tordalio
       // listed.
       switch (this.Input.Series)
       {
-        case enSeries.STD:
+        case enSeries.Standard:
           sql_euro = " and series like 'STD' ";
           break;
 
-        case enSeries.SEAW:
+        case enSeries.WV_Seawater:
           sql_euro = " and series like 'SEAW' ";
           break;
 
-        case enSeries.STDPlus:
+        case enSeries.WV_P:
           sql_euro = " and series like 'STDP' ";
           break;
 
-        case enSeries.SEAWPlus:
+        case enSeries.WV_P_Seawater:
           sql_euro = " and series like 'SEAWP' ";
           break;
       }
@@ -626,7 +626,7 @@ namespace Tordalio
 
     protected override enSeries GetComprData_Series(string sr)
     {
-      return enSeries.STD;
+      return enSeries.Standard;
     }
 
     public override bool HasPowerFreqList_60HzUL()
@@ -645,11 +645,11 @@ namespace Tordalio
 
       // The concentration edit is enabled only for glycol media. For water it stays off, and
       // WaterConc is left as it is.
-      if (this.Input.CoolingMedium == enCoolMedium.GlycolAqua
-        || this.Input.CoolingMedium == enCoolMedium.GlycolAqua_other
-        || this.Input.CoolingMedium == enCoolMedium.EthyVG
-        || this.Input.CoolingMedium == enCoolMedium.EthyVG_other
-        || this.Input.CoolingMedium == enCoolMedium.glyAQ20
+      if (this.Input.CoolingMedium == enCoolMedium.Ethylenglykol
+        || this.Input.CoolingMedium == enCoolMedium.AntifrogenN
+        || this.Input.CoolingMedium == enCoolMedium.Propylenglykol
+        || this.Input.CoolingMedium == enCoolMedium.AntifrogenL
+        || this.Input.CoolingMedium == enCoolMedium.CaCl2
         )
       {
         res.Enabled = true;
@@ -711,7 +711,7 @@ namespace Tordalio
       }
 
       res.Text = Dbl2Str(res.Value, -1);
-      res.Unit = Units(enUnits.C);
+      res.Unit = Units(enUnits.T);
 
       Input.Temp0 = res.Value;
 
@@ -736,7 +736,7 @@ namespace Tordalio
       }
 
       res.Text = Dbl2Str(res.Value, -1);
-      res.Unit = Units(enUnits.C);
+      res.Unit = Units(enUnits.T);
 
       Input.TempCond = res.Value;
 
@@ -765,7 +765,7 @@ namespace Tordalio
       res.ErrorText = "";
       res.WarningAutoChange = false;
 
-      this.GetLiqTempModeList_Fill(res, enLiqTempMode.Subcooling, ref ii);
+      this.GetLiqTempModeList_Fill(res, enLiqTempMode.LiquidSubcooling, ref ii);
       o = ii;
 
       if (res.NewItemIndex < 0)
@@ -789,12 +789,12 @@ namespace Tordalio
       res.ErrorText = "";
       res.WarningAutoChange = false;
 
-      this.GetSucTempModeList_Fill(res, enSucTempMode.SuperheatingSeacy, ref ii);
+      this.GetSucTempModeList_Fill(res, enSucTempMode.SuctionSuperheat, ref ii);
       o = ii;
-      this.GetSucTempModeList_Fill(res, enSucTempMode.SucTemp, ref ii);
+      this.GetSucTempModeList_Fill(res, enSucTempMode.SuctionTemp, ref ii);
       // SucTemp becomes the fallback for every refrigerant except NH3, which keeps the superheat
       // mode.
-      if (Input.Refrigerant != enRef.NH3)
+      if (Input.Refrigerant != enRef.R717)
       {
         o = ii;
       }
@@ -829,7 +829,7 @@ namespace Tordalio
 
       if (val > -200)
       {
-        return GetSchemaDrawing_Temp(1, val, enUnits.C);
+        return GetSchemaDrawing_Temp(1, val, enUnits.T);
       }
 
       return "n/a";
@@ -861,7 +861,7 @@ namespace Tordalio
 
       if (val > -200)
       {
-        return GetSchemaDrawing_Temp(1, val, enUnits.C);
+        return GetSchemaDrawing_Temp(1, val, enUnits.T);
       }
 
       return "n/a";
@@ -873,7 +873,7 @@ namespace Tordalio
 
       if (val > -200)
       {
-        return GetSchemaDrawing_Temp(1, val, enUnits.C);
+        return GetSchemaDrawing_Temp(1, val, enUnits.T);
       }
 
       return "n/a";
@@ -890,14 +890,14 @@ namespace Tordalio
 
       s.FileName = "schema_wv_stnd";
 
-      s.AddPoint(enSchemaPoint.Compr, "", 2, 216);
+      s.AddPoint(enSchemaPoint.note, "", 2, 216);
 
-      s.AddPoint(enSchemaPoint.Cond1, "", 45, 107);
-      s.AddPoint(enSchemaPoint.Cond2, "", 45, 87);
+      s.AddPoint(enSchemaPoint.tWI, "", 45, 107);
+      s.AddPoint(enSchemaPoint.tWO, "", 45, 87);
 
-      s.AddPoint(enSchemaPoint.ExViaCntrl, "", 170, 66);
+      s.AddPoint(enSchemaPoint.t5, "", 170, 66);
 
-      s.AddPoint(enSchemaPoint.EvapGlycol, "", 240, 160);
+      s.AddPoint(enSchemaPoint.tDis, "", 240, 160);
 
       // The water evaporator point is left out for R410A, R600, R290 and R507A.
       if (  this.Input.Refrigerant != enRef.R410A
@@ -906,7 +906,7 @@ namespace Tordalio
          && this.Input.Refrigerant != enRef.R507A
          )
       {
-        s.AddPoint(enSchemaPoint.EvapWater, "", 80, 170);
+        s.AddPoint(enSchemaPoint.t7, "", 80, 170);
       }
 
       return s;

@@ -1,8 +1,8 @@
 using GalreVel;
 using Tordalio.Accessories;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -19,7 +19,7 @@ namespace Tordalio
 {
     public class DocuGenerator:IDisposable
     {
-        private static readonly bool isDesktop = Utils.IsDesktopPlatform;
+        private static readonly bool isDesktop = Environment.GetEnvironmentVariable("IsDesktopAppBuild") == "true";
         private CalculationBase calc;
         private HeaderMode hdrMode = HeaderMode.Undefined;
         private bool calcError = false;
@@ -32,38 +32,38 @@ namespace Tordalio
         DateTime clientDate = DateTime.Now;
         private List<string> tempFiles = new List<string>();
         private List<string> pages = new List<string>();
-        private MigraDoc.DocumentObjectModel.Color colorTableHdr = new MigraDoc.DocumentObjectModel.Color(92, 167, 71);
-        private MigraDoc.DocumentObjectModel.Color colorTableHdr2 = new MigraDoc.DocumentObjectModel.Color(209, 225, 190);
-        private MigraDoc.DocumentObjectModel.Color colorError = new MigraDoc.DocumentObjectModel.Color(254, 208, 208);
-        private MigraDoc.DocumentObjectModel.Color colorHint = new MigraDoc.DocumentObjectModel.Color(209, 225, 190);
-        private MigraDoc.DocumentObjectModel.Color colorOddRowTable = new MigraDoc.DocumentObjectModel.Color(237, 237, 237);
-        private MigraDoc.DocumentObjectModel.Color colorWarning = new MigraDoc.DocumentObjectModel.Color(255, 213, 128);
+        private MigraDocCore.DocumentObjectModel.Color colorTableHdr = new MigraDocCore.DocumentObjectModel.Color(92, 167, 71);
+        private MigraDocCore.DocumentObjectModel.Color colorTableHdr2 = new MigraDocCore.DocumentObjectModel.Color(209, 225, 190);
+        private MigraDocCore.DocumentObjectModel.Color colorError = new MigraDocCore.DocumentObjectModel.Color(254, 208, 208);
+        private MigraDocCore.DocumentObjectModel.Color colorHint = new MigraDocCore.DocumentObjectModel.Color(209, 225, 190);
+        private MigraDocCore.DocumentObjectModel.Color colorOddRowTable = new MigraDocCore.DocumentObjectModel.Color(237, 237, 237);
+        private MigraDocCore.DocumentObjectModel.Color colorWarning = new MigraDocCore.DocumentObjectModel.Color(255, 213, 128);
 
-        private MigraDoc.DocumentObjectModel.Color colorTordalioGreen = new MigraDoc.DocumentObjectModel.Color(58, 170, 53);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN1 = new MigraDoc.DocumentObjectModel.Color(166, 202, 240);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN1_leg = new MigraDoc.DocumentObjectModel.Color(166, 202, 240);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN1_circ = new MigraDoc.DocumentObjectModel.Color(166, 202, 240);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN1_err = new MigraDoc.DocumentObjectModel.Color(166, 202, 240);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN1_small = new MigraDoc.DocumentObjectModel.Color(166, 202, 240);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN2 = new MigraDoc.DocumentObjectModel.Color(221, 238, 255);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN2_circ = new MigraDoc.DocumentObjectModel.Color(209, 225, 190);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN2_leg = new MigraDoc.DocumentObjectModel.Color(221, 238, 255);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN2_sys = new MigraDoc.DocumentObjectModel.Color(221, 238, 255);
-        private MigraDoc.DocumentObjectModel.Color colorHDLN2_small = new MigraDoc.DocumentObjectModel.Color(221, 238, 255);
-        private MigraDoc.DocumentObjectModel.Color colorOPPNT = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD_leg = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD_sys = MigraDoc.DocumentObjectModel.Colors.Gainsboro;
-        private MigraDoc.DocumentObjectModel.Color colorSTD_circ = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD_circ2 = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD_cr = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3 = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3_leg = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3_sys = MigraDoc.DocumentObjectModel.Colors.Gainsboro;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3_circ = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3_circ2 = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorSTD3_cr = MigraDoc.DocumentObjectModel.Colors.White;
-        private MigraDoc.DocumentObjectModel.Color colorDefault = MigraDoc.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorTordalioGreen = new MigraDocCore.DocumentObjectModel.Color(58, 170, 53);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN1 = new MigraDocCore.DocumentObjectModel.Color(166, 202, 240);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN1_leg = new MigraDocCore.DocumentObjectModel.Color(166, 202, 240);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN1_circ = new MigraDocCore.DocumentObjectModel.Color(166, 202, 240);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN1_err = new MigraDocCore.DocumentObjectModel.Color(166, 202, 240);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN1_small = new MigraDocCore.DocumentObjectModel.Color(166, 202, 240);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN2 = new MigraDocCore.DocumentObjectModel.Color(221, 238, 255);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN2_circ = new MigraDocCore.DocumentObjectModel.Color(209, 225, 190);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN2_leg = new MigraDocCore.DocumentObjectModel.Color(221, 238, 255);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN2_sys = new MigraDocCore.DocumentObjectModel.Color(221, 238, 255);
+        private MigraDocCore.DocumentObjectModel.Color colorHDLN2_small = new MigraDocCore.DocumentObjectModel.Color(221, 238, 255);
+        private MigraDocCore.DocumentObjectModel.Color colorOPPNT = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD_leg = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD_sys = MigraDocCore.DocumentObjectModel.Colors.Gainsboro;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD_circ = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD_circ2 = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD_cr = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3 = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3_leg = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3_sys = MigraDocCore.DocumentObjectModel.Colors.Gainsboro;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3_circ = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3_circ2 = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorSTD3_cr = MigraDocCore.DocumentObjectModel.Colors.White;
+        private MigraDocCore.DocumentObjectModel.Color colorDefault = MigraDocCore.DocumentObjectModel.Colors.White;
 
         private double pageWidth = 16;
         private bool pageTitle = true;
@@ -93,7 +93,7 @@ namespace Tordalio
 
         private bool IsCo2OrACP { get { return IsACP || IsCO2; } }
 
-        private bool IsFlashGas { get { return calc.Input.SystemDesign == enSystemDesign.FlashGas; } }
+        private bool IsFlashGas { get { return calc.Input.SystemDesign == enSystemDesign.CO2Flashgas; } }
 
         public string UserTitle1{get { return userTitle1; }set { userTitle1 = value; }}
         public string UserTitle2{get { return userTitle2; }set { userTitle2 = value; }}
@@ -104,7 +104,7 @@ namespace Tordalio
         private const string fallbackFont = "Microsoft Sans Serif";
         private const string fallbackUnicodeFont = "NotoSansSC.ttf";
         private static string standardFontName;
-        public static readonly enLanguage[] asianCountryCodes = new enLanguage[]{ enLanguage.ch, enLanguage.cn, enLanguage.jp, enLanguage.kp };
+        public static readonly enLanguage[] asianCountryCodes = new enLanguage[]{ enLanguage.CN, enLanguage.TH, enLanguage.JP, enLanguage.KO };
         private int techDataBookmarkIndex = 0;
         private bool charSetError = false;
         public bool CharSetError { get { return charSetError; } set { charSetError = value; } }
@@ -428,7 +428,7 @@ namespace Tordalio
                 #region "pageTechData"
                 if (pageTechData)
                 {
-                    SortedDictionary<string, string> types = calc.GetListOfUsedProducts(false, enCO2Step.None, true);
+                    SortedDictionary<string, string> types = calc.GetListOfUsedProducts(false, enCO2Step.undefined, true);
                     foreach (KeyValuePair<string, string> type in types)
                     {
                         string comprType = type.Key;
@@ -465,7 +465,7 @@ namespace Tordalio
         public static void DefineStyles(Document document)
         {
             // Get the predefined style Normal.
-            MigraDoc.DocumentObjectModel.Style style = document.Styles["Normal"];
+            MigraDocCore.DocumentObjectModel.Style style = document.Styles["Normal"];
             style.Font.Size = 9;
             style.Font.Name = standardFontName;
 
@@ -487,7 +487,7 @@ namespace Tordalio
             style.ParagraphFormat.SpaceAfter = "3mm";
 
             //Error
-            MigraDoc.DocumentObjectModel.Style styleError = document.Styles.AddStyle("Error", "Normal");
+            MigraDocCore.DocumentObjectModel.Style styleError = document.Styles.AddStyle("Error", "Normal");
             styleError.Font.Name = standardFontName;
             styleError.Font.Size= 14;
             styleError.Font.Bold=true;
@@ -497,7 +497,7 @@ namespace Tordalio
             styleError.ParagraphFormat.SpaceAfter="1mm";
 
             // Header1
-            MigraDoc.DocumentObjectModel.Style myHeader1 = document.Styles.AddStyle("MyHeader1", "Normal");
+            MigraDocCore.DocumentObjectModel.Style myHeader1 = document.Styles.AddStyle("MyHeader1", "Normal");
             myHeader1.Font.Name = standardFontName;
             myHeader1.Font.Size = 10;
             myHeader1.Font.Bold = true;
@@ -505,54 +505,54 @@ namespace Tordalio
             myHeader1.ParagraphFormat.SpaceAfter = "2mm";
 
             //Standard table
-            MigraDoc.DocumentObjectModel.Style tableHdrBold = document.Styles.AddStyle("TableHdrBold", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableHdrBold = document.Styles.AddStyle("TableHdrBold", "Normal");
             tableHdrBold.Font.Name = standardFontName;
             tableHdrBold.Font.Size = "4mm";
             tableHdrBold.Font.Bold = true;
             tableHdrBold.Font.Italic = false;
 
-            MigraDoc.DocumentObjectModel.Style tableStd = document.Styles.AddStyle("TableStd", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableStd = document.Styles.AddStyle("TableStd", "Normal");
             tableStd.Font.Name = standardFontName;
             tableStd.Font.Size = "3mm";
             tableStd.Font.Bold = false;
             tableStd.Font.Italic = false;
 
-            MigraDoc.DocumentObjectModel.Style tableStdSub = document.Styles.AddStyle("TableStdSub", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableStdSub = document.Styles.AddStyle("TableStdSub", "Normal");
             tableStdSub.Font.Name = standardFontName;
             tableStdSub.Font.Size = "3mm";
             tableStdSub.Font.Bold = false;
             tableStdSub.Font.Italic = false;
             tableStdSub.Font.Subscript=true;
 
-            MigraDoc.DocumentObjectModel.Style tableStdBold = document.Styles.AddStyle("TableStdBold", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableStdBold = document.Styles.AddStyle("TableStdBold", "Normal");
             tableStdBold.Font.Name = standardFontName;
             tableStdBold.Font.Size = "3mm";
             tableStdBold.Font.Bold = true;
             tableStdBold.Font.Italic = false;
 
-            MigraDoc.DocumentObjectModel.Style tableStdBoldCenter = document.Styles.AddStyle("TableStdBoldCenter", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableStdBoldCenter = document.Styles.AddStyle("TableStdBoldCenter", "Normal");
             tableStdBoldCenter.Font.Name = standardFontName;
             tableStdBoldCenter.Font.Size = "3mm";
             tableStdBoldCenter.Font.Bold = true;
             tableStdBoldCenter.Font.Italic = false;
             tableStdBoldCenter.ParagraphFormat.Alignment=ParagraphAlignment.Center;
 
-            MigraDoc.DocumentObjectModel.Style tableSmall = document.Styles.AddStyle("TableSmall", "Normal");
+            MigraDocCore.DocumentObjectModel.Style tableSmall = document.Styles.AddStyle("TableSmall", "Normal");
             tableSmall.Font.Name = standardFontName;
             tableSmall.Font.Size = "2,5mm";
             tableSmall.Font.Bold = false;
             tableSmall.Font.Italic = false;
-            tableSmall.ParagraphFormat.Shading.Color = MigraDoc.DocumentObjectModel.Colors.Transparent;
+            tableSmall.ParagraphFormat.Shading.Color = MigraDocCore.DocumentObjectModel.Colors.Transparent;
 
-            MigraDoc.DocumentObjectModel.Style spaceFont = document.Styles.AddStyle("SpaceFont", "Normal");
+            MigraDocCore.DocumentObjectModel.Style spaceFont = document.Styles.AddStyle("SpaceFont", "Normal");
             spaceFont.Font.Name = standardFontName;
             spaceFont.Font.Size = "1mm";
             spaceFont.Font.Bold = false;
             spaceFont.Font.Italic = false;
-            spaceFont.ParagraphFormat.Shading.Color = MigraDoc.DocumentObjectModel.Colors.Transparent;
+            spaceFont.ParagraphFormat.Shading.Color = MigraDocCore.DocumentObjectModel.Colors.Transparent;
 
             // Header
-            MigraDoc.DocumentObjectModel.Style header = document.Styles["Header"];
+            MigraDocCore.DocumentObjectModel.Style header = document.Styles["Header"];
             header.Font.Name = standardFontName;
             header.ParagraphFormat.SpaceBefore = "1mm";
             header.ParagraphFormat.SpaceAfter = "1mm";
@@ -561,14 +561,14 @@ namespace Tordalio
             header.Font.Italic = true;
 
             // Footer
-            MigraDoc.DocumentObjectModel.Style footer = document.Styles["Footer"];
-            MigraDoc.DocumentObjectModel.Style tocStyle = document.Styles.AddStyle("TOC", "Normal");
+            MigraDocCore.DocumentObjectModel.Style footer = document.Styles["Footer"];
+            MigraDocCore.DocumentObjectModel.Style tocStyle = document.Styles.AddStyle("TOC", "Normal");
             tocStyle.Font.Name = standardFontName;
             tocStyle.ParagraphFormat.AddTabStop("16cm", TabAlignment.Right, TabLeader.Dots);
             tocStyle.ParagraphFormat.Font.Color = Colors.Blue;
             tocStyle.ParagraphFormat.SpaceAfter = "0.25cm";
 
-            MigraDoc.DocumentObjectModel.Style htmH1Styke = document.Styles.AddStyle("HtmlH1", "Normal");
+            MigraDocCore.DocumentObjectModel.Style htmH1Styke = document.Styles.AddStyle("HtmlH1", "Normal");
             htmH1Styke.Font.Name = standardFontName;
             htmH1Styke.Font.Size = "10mm";
             htmH1Styke.Font.Bold = true;
@@ -578,21 +578,21 @@ namespace Tordalio
             htmH1Styke.ParagraphFormat.SpaceBefore = "3mm";
             htmH1Styke.ParagraphFormat.SpaceAfter = "3mm";
 
-            MigraDoc.DocumentObjectModel.Style htmH2Styke = document.Styles.AddStyle("HtmlH2", "Normal");
+            MigraDocCore.DocumentObjectModel.Style htmH2Styke = document.Styles.AddStyle("HtmlH2", "Normal");
             htmH2Styke.Font.Name = standardFontName;
             htmH2Styke.Font.Size = "6mm";
             htmH2Styke.Font.Bold = true;
             htmH2Styke.Font.Italic = false;
             htmH2Styke.Font.Underline = Underline.None;
-            htmH2Styke.Font.Color = new MigraDoc.DocumentObjectModel.Color(66, 66, 66);
+            htmH2Styke.Font.Color = new MigraDocCore.DocumentObjectModel.Color(66, 66, 66);
             htmH2Styke.ParagraphFormat.SpaceBefore = "2mm";
             htmH2Styke.ParagraphFormat.SpaceAfter = "2mm";
 
-            MigraDoc.DocumentObjectModel.Style htmlNormalStyke = document.Styles.AddStyle("HtmlNormal", "Normal");
+            MigraDocCore.DocumentObjectModel.Style htmlNormalStyke = document.Styles.AddStyle("HtmlNormal", "Normal");
             htmlNormalStyke.Font.Name = standardFontName;
             htmlNormalStyke.Font.Size = "3mm";
 
-            MigraDoc.DocumentObjectModel.Style htmlBoldStyke = document.Styles.AddStyle("HtmlBold", "Normal");
+            MigraDocCore.DocumentObjectModel.Style htmlBoldStyke = document.Styles.AddStyle("HtmlBold", "Normal");
             htmlBoldStyke.Font.Name = standardFontName;
             htmlBoldStyke.Font.Size = "3mm";
             htmlBoldStyke.Font.Bold = true;
@@ -626,7 +626,7 @@ namespace Tordalio
                 column = table.AddColumn(Unit.FromCentimeter(pageWidth - 5));
 
                 Row row = table.AddRow();
-                MigraDoc.DocumentObjectModel.Paragraph paragraph = row.Cells[0].AddParagraph();
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph = row.Cells[0].AddParagraph();
                 paragraph.Style = "Header";
                 paragraph.AddImage(Path.Combine(GlobalOptions.PathToImagesDirectory, "Tordalio.png")).Width = "4cm";
                 paragraph.Format.Alignment = ParagraphAlignment.Center;
@@ -701,7 +701,7 @@ namespace Tordalio
         {
             Section section = AddSection(document, false, false);
 
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph();
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph();
             paragraph.Format.SpaceAfter = "3cm";
             section.AddImage(Path.Combine(GlobalOptions.PathToImagesDirectory, "Tordalio.png")).Width = "10cm";
             
@@ -722,7 +722,7 @@ namespace Tordalio
 
         private void DefineTableOfContents(Document document)
         {
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = tocSection.AddParagraph(LoadString("PRT_ContentTable"));
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = tocSection.AddParagraph(LoadString("PRT_ContentTable"));
             paragraph.Style = "Heading1";
             paragraph.Format.SpaceAfter = "1cm";
             paragraph.Format.OutlineLevel = OutlineLevel.Level1;
@@ -759,7 +759,7 @@ namespace Tordalio
             string pageName = "CalcResult";
             pages.Add(pageName + "\n" + ss2);
 
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
             paragraph.Format.SpaceAfter = "1mm";
             paragraph.Format.OutlineLevel = OutlineLevel.Level1;
             paragraph.AddBookmark(pageName);
@@ -820,7 +820,7 @@ namespace Tordalio
             Row row;
             Cell cell;
             Column column;
-            MigraDoc.DocumentObjectModel.Paragraph paragraph;
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph;
             int j;
             int m;
             int maxCols;
@@ -909,8 +909,8 @@ namespace Tordalio
                 {
                     if (table.Rows.Count > 1)
                         row.Borders.Bottom.Style = BorderStyle.Single;
-                    row.TopPadding = MigraDoc.DocumentObjectModel.Unit.FromMillimeter(1);
-                    row.BottomPadding = MigraDoc.DocumentObjectModel.Unit.FromMillimeter(1);
+                    row.TopPadding = MigraDocCore.DocumentObjectModel.Unit.FromMillimeter(1);
+                    row.BottomPadding = MigraDocCore.DocumentObjectModel.Unit.FromMillimeter(1);
                 }
 
                 for (j = 0; j < loopStart; j++)
@@ -949,7 +949,7 @@ namespace Tordalio
                         {
                             try
                             {
-                                MigraDoc.DocumentObjectModel.Shapes.Image img = cell.AddImage(imagePath);
+                                MigraDocCore.DocumentObjectModel.Shapes.Image img = cell.AddImage(imagePath);
                                 img.Width = 62;
                                 img.Height = 48;
                             }
@@ -1166,7 +1166,7 @@ namespace Tordalio
                     // table.
                     if(table.Rows.Count>0)
                     {
-                        MigraDoc.DocumentObjectModel.Paragraph paragraph=table.Rows[0].Cells[0].AddParagraph(s1);
+                        MigraDocCore.DocumentObjectModel.Paragraph paragraph=table.Rows[0].Cells[0].AddParagraph(s1);
                         paragraph.Style = "MyHeader1";
                         paragraph.AddBookmark(s1);
                     }
@@ -1219,11 +1219,11 @@ namespace Tordalio
             return ret;
         }
 
-        private MigraDoc.DocumentObjectModel.Paragraph DefineEERInfo(Section section, string s1)
+        private MigraDocCore.DocumentObjectModel.Paragraph DefineEERInfo(Section section, string s1)
         {
             string co2ModuleInfoLine;
             string wAnnualInfo;
-            MigraDoc.DocumentObjectModel.Paragraph paragraph;
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph;
             Table table = section.AddTable();
             table.AddColumn("4cm");
             table.AddColumn("4cm");
@@ -1233,7 +1233,7 @@ namespace Tordalio
             paragraph.Style = "MyHeader1";
             paragraph.Format.SpaceBefore = 0;
             paragraph.Format.SpaceAfter = 0;
-            MigraDoc.DocumentObjectModel.Paragraph titleParagraph = paragraph;
+            MigraDocCore.DocumentObjectModel.Paragraph titleParagraph = paragraph;
             co2ModuleInfoLine = GetEERInfo();
             if (!string.IsNullOrEmpty(co2ModuleInfoLine))
             {
@@ -1262,7 +1262,7 @@ namespace Tordalio
 
         private void DefinePageResultOverview(Section section)
         {
-            MigraDoc.DocumentObjectModel.Paragraph p;
+            MigraDocCore.DocumentObjectModel.Paragraph p;
             p = section.AddParagraph(" ", "SpaceFont");
             p.Format.SpaceAfter = "3mm";
 
@@ -1314,7 +1314,7 @@ namespace Tordalio
             }
         }
 
-        private bool SetTableStyle(string style, MigraDoc.DocumentObjectModel.Paragraph paragraph, Cell cell)
+        private bool SetTableStyle(string style, MigraDocCore.DocumentObjectModel.Paragraph paragraph, Cell cell)
         {
             bool ret = false;
             cell.Borders.Color=Colors.Silver;
@@ -1487,7 +1487,7 @@ namespace Tordalio
             string pageName = "CalcOverview";
             pages.Add(pageName + "\n" + ss2);
 
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
             paragraph.Format.SpaceAfter = "3mm";
             paragraph.Format.OutlineLevel = OutlineLevel.Level1;
             paragraph.AddBookmark(pageName);
@@ -1659,13 +1659,13 @@ namespace Tordalio
             string co2ModuleInfoLine = "";
             if (calc.Input.ModeEER)
             {
-                if (calc.Input.CalcMethod == enCalcMethod.ER_ESEER)
+                if (calc.Input.CalcMethod == enCalcMethod.ESEER)
                     co2ModuleInfoLine = "ESEER: " + calc.Output.EERCoeff_s;
-                if (calc.Input.CalcMethod == enCalcMethod.ER_IPLV)
+                if (calc.Input.CalcMethod == enCalcMethod.IPLV)
                     co2ModuleInfoLine = "IPLV: " + calc.Output.EERCoeff_s;
-                if (calc.Input.CalcMethod == enCalcMethod.ER_ISEER)
+                if (calc.Input.CalcMethod == enCalcMethod.prEN14825)
                     co2ModuleInfoLine = "ISEER: " + calc.Output.EERCoeff_s;
-                if (calc.Input.CalcMethod == enCalcMethod.ER_CSPF)
+                if (calc.Input.CalcMethod == enCalcMethod.SEPR)
                     co2ModuleInfoLine = "SEPR: " + calc.Output.EERCoeff_s;
             }
             if (calc.Input.ModulID == enModulID.CO2)
@@ -1676,7 +1676,7 @@ namespace Tordalio
         private string GetWAnnualInfo()
         {
             string wAnnualInfo = "";
-            if (calc.Input.ModeEER && calc.Input.CalcMethod == enCalcMethod.ER_CSPF)
+            if (calc.Input.ModeEER && calc.Input.CalcMethod == enCalcMethod.SEPR)
                 wAnnualInfo = calc.Output.AnnualPowerConsum_s;
             return wAnnualInfo;
         }
@@ -1693,7 +1693,7 @@ namespace Tordalio
             string pageName = "CalcResult";
             pages.Add(pageName + "\n" + ss2);
 
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(ss2, "Heading2");
             paragraph.Format.OutlineLevel = OutlineLevel.Level1;
             paragraph.AddBookmark(pageName);
 
@@ -1789,12 +1789,12 @@ namespace Tordalio
                 Row row1 = table.AddRow();
                 Cell cell1 = row1.Cells[0];
                 string ss;
-                string unit = calc.Units(enUnits.TEMP);
+                string unit = calc.Units(enUnits.T);
                 string unit1;
-                if (calc.Input.OpMode == enOpMode.TON)
+                if (calc.Input.OpMode == enOpMode.VELVORA_CO2transcr)
                 {
                     ss = "Pc";
-                    unit1 = calc.Units(enUnits.HP_POWER);
+                    unit1 = calc.Units(enUnits.pa);
                 }
                 else
                 {
@@ -1895,7 +1895,7 @@ namespace Tordalio
             string pageName = "PHDiagram";
             pages.Add(pageName + "\n" + s);
 
-            MigraDoc.DocumentObjectModel.Paragraph p=section.AddParagraph(s,"Heading2");
+            MigraDocCore.DocumentObjectModel.Paragraph p=section.AddParagraph(s,"Heading2");
             
             p.Format.SpaceAfter="0.5cm";
             p.Format.OutlineLevel = OutlineLevel.Level1;
@@ -1931,7 +1931,7 @@ namespace Tordalio
                     img.Dispose();
                 }
 
-                MigraDoc.DocumentObjectModel.Shapes.Image image1=section.AddImage(fname);
+                MigraDocCore.DocumentObjectModel.Shapes.Image image1=section.AddImage(fname);
                 image1.Width=Unit.FromCentimeter(pageWidth);
                 // The chart is drawn at 1600x800, so the height is set to half the width to keep
                 // that 2:1 ratio.
@@ -1945,11 +1945,11 @@ namespace Tordalio
                 table.AddColumn(Unit.FromCentimeter(pageWidth*0.8)).Format.Alignment=ParagraphAlignment.Left;
                 Row row;
                 #region "Condenser"
-                if (dataCon!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.Condenser))
+                if (dataCon!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                 {
                     row=table.AddRow();
-                    string s1=calc.GetCO2StepName(enCO2Step.Condenser,false);
-                    MigraDoc.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
+                    string s1=calc.GetCO2StepName(enCO2Step.LT,false);
+                    MigraDocCore.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
                     p1.Style="TableHdrBold";
                     p1.Format.SpaceAfter="2mm";
 
@@ -1988,11 +1988,11 @@ namespace Tordalio
                 }
                 #endregion
                 #region "Start Stage"
-                if (dataGas!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.Start))
+                if (dataGas!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
                 {
                     row=table.AddRow();
-                    string s1=calc.GetCO2StepName(enCO2Step.Start,false);
-                    MigraDoc.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
+                    string s1=calc.GetCO2StepName(enCO2Step.MT,false);
+                    MigraDocCore.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
                     p1.Style="TableHdrBold";
                     p1.Format.SpaceBefore="2mm";
                     p1.Format.SpaceAfter="2mm";
@@ -2029,11 +2029,11 @@ namespace Tordalio
                 }
                 #endregion
                 #region "Parallel Stage"
-                if (dataSuc!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.Parallel))
+                if (dataSuc!=null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                 {
                     row=table.AddRow();
-                    string s1=calc.GetCO2StepName(enCO2Step.Parallel,false);
-                    MigraDoc.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
+                    string s1=calc.GetCO2StepName(enCO2Step.PA,false);
+                    MigraDocCore.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s1);
                     p1.Style="TableHdrBold";
                     p1.Format.SpaceBefore="2mm";
                     p1.Format.SpaceAfter="2mm";
@@ -2071,7 +2071,7 @@ namespace Tordalio
                 {
                     row=table.AddRow();
                     s=calc.User.GetToken("FCO2_EjectorStage");
-                    MigraDoc.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s);
+                    MigraDocCore.DocumentObjectModel.Paragraph p1=row.Cells[1].AddParagraph(s);
                     p1.Style="TableHdrBold";
                     p1.Format.SpaceBefore="2mm";
                     p1.Format.SpaceAfter="2mm";
@@ -2122,7 +2122,7 @@ namespace Tordalio
             string pageName = "THDiagram";
             pages.Add(pageName + "\n" + s);
 
-            MigraDoc.DocumentObjectModel.Paragraph p=section.AddParagraph(s,"Heading2");
+            MigraDocCore.DocumentObjectModel.Paragraph p=section.AddParagraph(s,"Heading2");
             p.Format.SpaceAfter="0.5cm";
             p.Format.OutlineLevel = OutlineLevel.Level1;
             p.AddBookmark(pageName);
@@ -2171,7 +2171,7 @@ namespace Tordalio
                     img.Dispose();
                 }
 
-                MigraDoc.DocumentObjectModel.Shapes.Image image1=section.AddImage(fname);
+                MigraDocCore.DocumentObjectModel.Shapes.Image image1=section.AddImage(fname);
                 image1.Width=Unit.FromCentimeter(pageWidth);
                 // Same 2:1 ratio as the 1600x800 chart bitmap.
                 image1.Height=(float)image1.Width*0.5;
@@ -2203,10 +2203,10 @@ namespace Tordalio
                 {
                     int imageCt = 0;
                     int divider = varipack ? 2 : 3;
-                    bool isVarispeed = calc.Input.PowerCtrlTypeAry[2] == enPowCtrlType.SpeedCtrl;
-                    if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.Parallel))
+                    bool isVarispeed = calc.Input.PowerCtrlTypeAry[2] == enPowCtrlType.FIInternal;
+                    if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                     {
-                        SortedDictionary<string, string> dict = calc.GetListOfUsedProducts(true, enCO2Step.Parallel);
+                        SortedDictionary<string, string> dict = calc.GetListOfUsedProducts(true, enCO2Step.PA);
                         foreach (KeyValuePair<string, string> types in dict)
                         {
                             bool varispeed = varipack && isVarispeed;
@@ -2220,13 +2220,13 @@ namespace Tordalio
                             // co2step is set before each recursive call because
                             // GetLimitsDrawingData and the step name read the current stage from
                             // calc.
-                            calc.co2step = enCO2Step.Parallel;
-                            FillLimitDiagram(section, types.Key, isVarispeed && types.Key == calc.Input.ComprTypeArray[2, 0], "(" + calc.GetCO2StepName(enCO2Step.Parallel, false) + ")");
+                            calc.co2step = enCO2Step.PA;
+                            FillLimitDiagram(section, types.Key, isVarispeed && types.Key == calc.Input.ComprTypeArray[2, 0], "(" + calc.GetCO2StepName(enCO2Step.PA, false) + ")");
                         }
                     }
 
-                    SortedDictionary<string, string> dict2 = calc.GetListOfUsedProducts(true, enCO2Step.Start);
-                    bool isVarispeed1 = calc.Input.PowerCtrlTypeAry[1] == enPowCtrlType.SpeedCtrl;
+                    SortedDictionary<string, string> dict2 = calc.GetListOfUsedProducts(true, enCO2Step.MT);
+                    bool isVarispeed1 = calc.Input.PowerCtrlTypeAry[1] == enPowCtrlType.FIInternal;
                     foreach (KeyValuePair<string, string> types in dict2)
                     {
                         bool varispeed = varipack && isVarispeed1;
@@ -2234,14 +2234,14 @@ namespace Tordalio
                             continue;
                         if (imageCt++ % divider == 0)
                         section = AddSection(section.Document, true, false);
-                        calc.co2step = enCO2Step.Start;
-                        FillLimitDiagram(section, types.Key, isVarispeed1 && types.Key == calc.Input.ComprTypeArray[1, 0], "(" + calc.GetCO2StepName(enCO2Step.Start, false) + ")");
+                        calc.co2step = enCO2Step.MT;
+                        FillLimitDiagram(section, types.Key, isVarispeed1 && types.Key == calc.Input.ComprTypeArray[1, 0], "(" + calc.GetCO2StepName(enCO2Step.MT, false) + ")");
                     }
 
-                    if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.Condenser))
+                    if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                     {
-                        SortedDictionary<string, string> dict3 = calc.GetListOfUsedProducts(true, enCO2Step.Condenser);
-                        bool isVarispeed2 = calc.Input.PowerCtrlTypeAry[0] == enPowCtrlType.SpeedCtrl;
+                        SortedDictionary<string, string> dict3 = calc.GetListOfUsedProducts(true, enCO2Step.LT);
+                        bool isVarispeed2 = calc.Input.PowerCtrlTypeAry[0] == enPowCtrlType.FIInternal;
                         foreach (KeyValuePair<string, string> types in dict3)
                         {
                             bool varispeed = varipack && isVarispeed2;
@@ -2249,20 +2249,20 @@ namespace Tordalio
                                 continue;
                             if (imageCt++ % divider == 0)
                             section = AddSection(section.Document, true, false);
-                            calc.co2step = enCO2Step.Condenser;
-                            FillLimitDiagram(section, types.Key, types.Key == calc.Input.ComprTypeArray[0, 0], "(" + calc.GetCO2StepName(enCO2Step.Condenser, false) + ")");
+                            calc.co2step = enCO2Step.LT;
+                            FillLimitDiagram(section, types.Key, types.Key == calc.Input.ComprTypeArray[0, 0], "(" + calc.GetCO2StepName(enCO2Step.LT, false) + ")");
                         }
                     }
 
                     if (calc.Input.CO2EjectorEnabled)
                     {
-                        SortedDictionary<string, string> dict4 = calc.GetListOfUsedProducts(true, enCO2Step.Ejector);
+                        SortedDictionary<string, string> dict4 = calc.GetListOfUsedProducts(true, enCO2Step.EJ);
                         foreach (KeyValuePair<string, string> types in dict4)
                         {
                             if (imageCt++ % divider == 0)
                             section = AddSection(section.Document, true, false);
-                            calc.co2step = enCO2Step.Ejector;
-                            FillLimitDiagram(section, types.Key, false, "(" + calc.GetCO2StepName(enCO2Step.Ejector, false) + ")");
+                            calc.co2step = enCO2Step.EJ;
+                            FillLimitDiagram(section, types.Key, false, "(" + calc.GetCO2StepName(enCO2Step.EJ, false) + ")");
                         }
                     }
                     return;
@@ -2484,16 +2484,16 @@ namespace Tordalio
                         s += " " + curLimit.Title;
                     if (!string.IsNullOrEmpty(addTitle))
                         s += " " + addTitle;
-                    MigraDoc.DocumentObjectModel.Paragraph p1 = cell.AddParagraph(s);
+                    MigraDocCore.DocumentObjectModel.Paragraph p1 = cell.AddParagraph(s);
                     p1.Style = "Heading2";
                     p1.Format.SpaceBefore = "5mm";
 
                     row = table.AddRow();
                     cell = row.Cells[0];
 
-                    MigraDoc.DocumentObjectModel.Paragraph paragraph;
+                    MigraDocCore.DocumentObjectModel.Paragraph paragraph;
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image image = new MigraDoc.DocumentObjectModel.Shapes.Image(pngName);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image image = new MigraDocCore.DocumentObjectModel.Shapes.Image() { Source = MigraDocImages.FromFile(pngName) };
                     image.Width = cell.Column.Width;
                     // Keeps the 450:250 aspect ratio of the source and rendered images at the
                     // column width.
@@ -2581,7 +2581,7 @@ namespace Tordalio
                     row2.BottomPadding = "1mm";
                     cell = row2.Cells[1];
                     Cell cell2 = row2.Cells[2];
-                    MigraDoc.DocumentObjectModel.Shapes.Image image1;
+                    MigraDocCore.DocumentObjectModel.Shapes.Image image1;
 
                     {
                         b = IsCO2 ? 1 : calc.Input.NumbOfOpPoints;
@@ -2627,15 +2627,15 @@ namespace Tordalio
                 Row row = table.AddRow();
                 row.Format.SpaceBefore = "2mm";
                 row.Format.SpaceAfter = "1mm";
-                MigraDoc.DocumentObjectModel.Paragraph paragraph = row.Cells[1].AddParagraph(calc.GetCO2StepName(enCO2Step.Condenser, false));
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph = row.Cells[1].AddParagraph(calc.GetCO2StepName(enCO2Step.LT, false));
                 paragraph.Style = "TableHdrBold";
                 paragraph.Format.Alignment = ParagraphAlignment.Left;
-                MigraDoc.DocumentObjectModel.Paragraph paragraph2 = row.Cells[2].AddParagraph(calc.GetCO2StepName(enCO2Step.Start, false));
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph2 = row.Cells[2].AddParagraph(calc.GetCO2StepName(enCO2Step.MT, false));
                 paragraph2.Style = "TableHdrBold";
                 paragraph2.Format.Alignment = ParagraphAlignment.Left;
                 if (calc.Input.IsCo2ParallelMode)
                 {
-                    MigraDoc.DocumentObjectModel.Paragraph paragraph3 = row.Cells[3].AddParagraph(calc.GetCO2StepName(enCO2Step.Parallel, false));
+                    MigraDocCore.DocumentObjectModel.Paragraph paragraph3 = row.Cells[3].AddParagraph(calc.GetCO2StepName(enCO2Step.PA, false));
                     paragraph3.Style = "TableHdrBold";
                     paragraph3.Format.Alignment = ParagraphAlignment.Left;
                 }
@@ -2665,12 +2665,12 @@ namespace Tordalio
                     num3 = i / num2 * 3;
                 }
                 Cell cell = row.Cells[num3];
-                MigraDoc.DocumentObjectModel.Paragraph paragraph4 = cell.AddParagraph(calc.Output.PresetProperties[i].Label);
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph4 = cell.AddParagraph(calc.Output.PresetProperties[i].Label);
                 paragraph4.Style = style;
                 if (!IsCO2)
                 {
                     Cell cell2 = row.Cells[num3 + 1];
-                    MigraDoc.DocumentObjectModel.Paragraph paragraph5 = cell2.AddParagraph(calc.Output.PresetProperties[i].Value);
+                    MigraDocCore.DocumentObjectModel.Paragraph paragraph5 = cell2.AddParagraph(calc.Output.PresetProperties[i].Value);
                     paragraph5.Style = style;
 
                     if (IsSQD)
@@ -2713,7 +2713,7 @@ namespace Tordalio
             }
             if (IsSQD && calc.Output.NonFatalError)
             {
-                MigraDoc.DocumentObjectModel.Paragraph paragraph6 = table.Section.AddParagraph();
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph6 = table.Section.AddParagraph();
                 paragraph6.Format.SpaceBefore = "2mm";
                 foreach (string s in calc.Output.NonFatalErrorTxt)
                 {
@@ -2770,8 +2770,8 @@ namespace Tordalio
             }
         }
 
-        private void SQD_PDF_Styles(MigraDoc.DocumentObjectModel.Paragraph labelParagraph,
-            MigraDoc.DocumentObjectModel.Paragraph valueParagraph,
+        private void SQD_PDF_Styles(MigraDocCore.DocumentObjectModel.Paragraph labelParagraph,
+            MigraDocCore.DocumentObjectModel.Paragraph valueParagraph,
             Cell labelCell, Cell valueCell, Cell schemaCell, string presetLegend)
         {
             void DarkBlueBackground()
@@ -2794,7 +2794,7 @@ namespace Tordalio
             }
 
             // Merges the label over three cells and shows it in upper case as a section heading.
-            void LightBlueAndMerge(MigraDoc.DocumentObjectModel.Paragraph label)
+            void LightBlueAndMerge(MigraDocCore.DocumentObjectModel.Paragraph label)
             {
                 labelCell.MergeRight = 2;
                 labelParagraph.Elements.Clear();
@@ -2860,15 +2860,15 @@ namespace Tordalio
                     // these are capacity steps A to D using required capacity and COP. Otherwise
                     // first-circuit points use capacity and EER.
                     foreach (OpPointResult opPointResult in calc.Output.CalcResList)
-                        if ((calc.Input.CalcMethod == enCalcMethod.ER_CSPF && (opPointResult.CapStep == "A" || opPointResult.CapStep == "B" || opPointResult.CapStep == "C" || opPointResult.CapStep == "D")) || (calc.Input.CalcMethod != enCalcMethod.ER_CSPF && opPointResult.CircleNo == 0))
+                        if ((calc.Input.CalcMethod == enCalcMethod.SEPR && (opPointResult.CapStep == "A" || opPointResult.CapStep == "B" || opPointResult.CapStep == "C" || opPointResult.CapStep == "D")) || (calc.Input.CalcMethod != enCalcMethod.SEPR && opPointResult.CircleNo == 0))
                         {
-                            eer[cnt] = calc.Input.CalcMethod == enCalcMethod.ER_CSPF ? opPointResult.CapacityRequ : opPointResult.Capacity;
+                            eer[cnt] = calc.Input.CalcMethod == enCalcMethod.SEPR ? opPointResult.CapacityRequ : opPointResult.Capacity;
                             if (eer[cnt] > eerMax) eerMax = eer[cnt];
                             // A zero minimum stands for "not yet set", so the first value always
                             // replaces it.
                             if (eer[cnt] < eerMin || eerMin == 0) eerMin = eer[cnt];
 
-                            coeff[cnt] = calc.Input.CalcMethod == enCalcMethod.ER_CSPF ? opPointResult.COP : opPointResult.EER;
+                            coeff[cnt] = calc.Input.CalcMethod == enCalcMethod.SEPR ? opPointResult.COP : opPointResult.EER;
                             if (coeff[cnt] > coeffMax) coeffMax = coeff[cnt];
                             if (coeff[cnt] < coeffMin || coeffMin == 0) coeffMin = coeff[cnt];
 
@@ -2882,7 +2882,7 @@ namespace Tordalio
                 }
 
                 EERDiagram eerdiagram = new EERDiagram();
-                if (calc.Input.CalcMethod == enCalcMethod.ER_CSPF)
+                if (calc.Input.CalcMethod == enCalcMethod.SEPR)
                 {
                     eerdiagram.XAxis.Add(new XValue(100, "A"));
                     eerdiagram.XAxis.Add(new XValue(75, "B"));
@@ -2902,7 +2902,7 @@ namespace Tordalio
                 #region "Cooling Capacity"
                 eerdiagram.LeftCurve = new Curve();
                 eerdiagram.LeftCurve.Name = "Qo";
-                eerdiagram.LeftCurve.Unit = "[" + Converter.Units(enUnits.COOL_POWER, calc.Options.UnitSystem == enUnitSystem.ENG) + "]";
+                eerdiagram.LeftCurve.Unit = "[" + Converter.Units(enUnits.Q, calc.Options.UnitSystem == enUnitSystem.IP) + "]";
                 eerdiagram.LeftCurve.Color = System.Drawing.Color.Blue;
                 eerdiagram.LeftCurve.LineWidth *= 4;
                 if (eerMax > 0)
@@ -2947,7 +2947,7 @@ namespace Tordalio
 
                 #region "COP"
                 eerdiagram.RightCurve = new Curve();
-                eerdiagram.RightCurve.Name = calc.Input.CalcMethod == enCalcMethod.ER_CSPF ? "COP" : "EER";
+                eerdiagram.RightCurve.Name = calc.Input.CalcMethod == enCalcMethod.SEPR ? "COP" : "EER";
                 eerdiagram.RightCurve.Unit = "";
                 eerdiagram.RightCurve.Color = System.Drawing.Color.Green;
                 eerdiagram.RightCurve.LineWidth *= 4;
@@ -2971,19 +2971,19 @@ namespace Tordalio
                     eerdiagram.RightCurve.Level = coeffEer;
                     switch (calc.Input.CalcMethod)
                     {
-                        case enCalcMethod.ER_ESEER:
+                        case enCalcMethod.ESEER:
                             eerdiagram.RightCurve.NameLevel = "ESEER";
                             eerdiagram.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.ER_IPLV:
+                        case enCalcMethod.IPLV:
                             eerdiagram.RightCurve.NameLevel = "IPLV";
                             eerdiagram.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.ER_ISEER:
+                        case enCalcMethod.prEN14825:
                             eerdiagram.RightCurve.NameLevel = "ISEER";
                             eerdiagram.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.ER_CSPF:
+                        case enCalcMethod.SEPR:
                             eerdiagram.RightCurve.NameLevel = "SEPR";
                             eerdiagram.RightCurve.DrawLevel = true;
                             break;
@@ -3011,7 +3011,7 @@ namespace Tordalio
                     tempFiles.Add(fileName);
                     img.Save(fileName, ImageFormat.Png);
 
-                    MigraDoc.DocumentObjectModel.Shapes.Image image = table.Rows[0].Cells[3].AddImage(fileName);
+                    MigraDocCore.DocumentObjectModel.Shapes.Image image = table.Rows[0].Cells[3].AddImage(fileName);
                     image.Width = table.Columns[3].Width;
                     // The EER chart sits in column 3 of the first row and spans all existing rows.
                     // It therefore needs the preset legend and schema rows already in the table.
@@ -3045,7 +3045,7 @@ namespace Tordalio
             string pageName = "TechData" + num;
             pages.Add(pageName + "\n" + s2);
 
-            MigraDoc.DocumentObjectModel.Paragraph p1 = section.AddParagraph(s2, "Heading1");
+            MigraDocCore.DocumentObjectModel.Paragraph p1 = section.AddParagraph(s2, "Heading1");
             p1.AddBookmark(pageName);
             p1.Format.SpaceAfter = "2mm";
             double sideWidth = pageWidth / 2;
@@ -3056,7 +3056,7 @@ namespace Tordalio
             s2 = Path.Combine(GlobalOptions.PathToImagesDirectory, "drawings\\" + comprData.DimensionalDrawing + ".jpg");
             if(File.Exists(s2))
             {
-                MigraDoc.DocumentObjectModel.Shapes.Image img = section.AddImage(s2);
+                MigraDocCore.DocumentObjectModel.Shapes.Image img = section.AddImage(s2);
                 img.Width = Unit.FromCentimeter(pageWidth);
                 using (Image img1 = Image.FromFile(s2))
                 {
@@ -3239,7 +3239,7 @@ namespace Tordalio
                     pages.Add(pageName + "\n" + s1 + ": " + s2);
                     // This Heading1 holds only the bookmark target; 1 mm white text keeps it
                     // effectively invisible.
-                    MigraDoc.DocumentObjectModel.Paragraph p2 = section.AddParagraph(calc.ModulData.ModulInfoTitle, "Heading1");
+                    MigraDocCore.DocumentObjectModel.Paragraph p2 = section.AddParagraph(calc.ModulData.ModulInfoTitle, "Heading1");
                     p2.AddBookmark(pageName);
                     p2.Format.Font.Color = Colors.White;
                     p2.Format.Font.Size = "1mm";
@@ -3365,7 +3365,7 @@ namespace Tordalio
                 // The overview entry is inserted at the front so it leads the contents, even
                 // though it is written after the result pages.
                 pages.Insert(0, overviewPageName + "\n" + s1);
-                MigraDoc.DocumentObjectModel.Paragraph p2=sectionOverview.AddParagraph(s1, "Heading1");
+                MigraDocCore.DocumentObjectModel.Paragraph p2=sectionOverview.AddParagraph(s1, "Heading1");
                 p2.AddBookmark(overviewPageName);
                 p2.Format.SpaceAfter="2mm";
 
@@ -3378,7 +3378,7 @@ namespace Tordalio
                 string s12 = LoadString("PARACC_OvTitle");
                 if (PageOverview)
                 {
-                    MigraDoc.DocumentObjectModel.Paragraph p3 = sectionOverview.AddParagraph(s12, "MyHeader1");
+                    MigraDocCore.DocumentObjectModel.Paragraph p3 = sectionOverview.AddParagraph(s12, "MyHeader1");
                     p3.Format.SpaceBefore = "2mm";
                     p3.Format.SpaceAfter = "2mm";
                 }
@@ -3391,7 +3391,7 @@ namespace Tordalio
                 {
                     List<AccessoryBase> usedAcc = new List<AccessoryBase>();
                     ExtFrequInverter varispeedAcc = calc.GetAccessoryType<ExtFrequInverter>(false);
-                    if (varispeedAcc != null && varispeedAcc.Enabled && calc.Input.PowerCtrlType == enPowCtrlType.SpeedCtrl && varispeedAcc.IsVisible)
+                    if (varispeedAcc != null && varispeedAcc.Enabled && calc.Input.PowerCtrlType == enPowCtrlType.FIInternal && varispeedAcc.IsVisible)
                     {
                         varispeedAcc.UpdateCompressorList();
                         usedAcc.Add(varispeedAcc);
@@ -3439,7 +3439,7 @@ namespace Tordalio
 
         private void AddOperatingPointTableHorizontal(Section section)
         {
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(LoadString("GROUP_OperatingPoints"), "MyHeader1");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(LoadString("GROUP_OperatingPoints"), "MyHeader1");
             paragraph.Format.SpaceBefore = "2mm";
             paragraph.Format.SpaceAfter = "2mm";
             Table table = section.AddTable();
@@ -3474,7 +3474,7 @@ namespace Tordalio
                     selperoppointdata.Temp0=calc.Input.Temp0;
                     selperoppointdata.TempCA=calc.Input.TempCond;
                 }
-                MigraDoc.DocumentObjectModel.Paragraph paragraph2 = row1.Cells[i + 1].AddParagraph(Convert.ToString(curChar));
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph2 = row1.Cells[i + 1].AddParagraph(Convert.ToString(curChar));
                 paragraph2.Style = "TableHdrBold";
                 paragraph2.Format.Alignment = ParagraphAlignment.Center;
                 row2.Cells[i + 1].AddParagraph(Convert.ToString(selperoppointdata.Temp0)).Format.Alignment = ParagraphAlignment.Center;
@@ -3485,7 +3485,7 @@ namespace Tordalio
 
         private void AddOperatingPointTableVertical(Section section)
         {
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(LoadString("GROUP_OperatingPoints"), "MyHeader1");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(LoadString("GROUP_OperatingPoints"), "MyHeader1");
             paragraph.Format.SpaceBefore = "2mm";
             paragraph.Format.SpaceAfter = "2mm";
             Table table = section.AddTable();
@@ -3523,7 +3523,7 @@ namespace Tordalio
             string s2;
             switch (calc.Input.ModulID)
             {
-                case enModulID.CONENS:
+                case enModulID.WV:
                     s2 = LoadString("PARPRT_OvCond");
                     break;
                 case enModulID.SQD:
@@ -3533,7 +3533,7 @@ namespace Tordalio
                     s2 = LoadString("PARPRT_OvCompr");
                     break;
             }
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
             paragraph.Format.SpaceBefore = "5mm";
             paragraph.Format.SpaceAfter = "2mm";
 
@@ -3560,7 +3560,7 @@ namespace Tordalio
                 table.AddRow();
             s2 = LoadString(Utils.GetModuleTitle(calc.Input.ModulID));
             table.Rows[0].Cells[0].AddParagraph(s2);
-            MigraDoc.DocumentObjectModel.Paragraph paragraph1 = section.AddParagraph(" ", "SpaceFont");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph1 = section.AddParagraph(" ", "SpaceFont");
             paragraph1.Format.SpaceAfter = "5mm";
         }
 
@@ -3569,7 +3569,7 @@ namespace Tordalio
             if (IsCO2 && IsFlashGas && calc.Input.CO2EjectorEnabled)
             {
                 string s2 = LoadString("PARPRT_OvEjec");
-                MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
                 paragraph.Format.SpaceBefore = "5mm";
                 paragraph.Format.SpaceAfter = "2mm";
 
@@ -3595,7 +3595,7 @@ namespace Tordalio
                     table.AddRow();
                 s2 = LoadString("GLOB_Ejector");
                 table.Rows[0].Cells[0].AddParagraph(s2);
-                MigraDoc.DocumentObjectModel.Paragraph paragraph1 = section.AddParagraph(" ", "SpaceFont");
+                MigraDocCore.DocumentObjectModel.Paragraph paragraph1 = section.AddParagraph(" ", "SpaceFont");
                 paragraph1.Format.SpaceAfter = "5mm";
             }
         }
@@ -3623,7 +3623,7 @@ namespace Tordalio
             }
             if (table.Rows.Count == 0)
                 table.AddRow();
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = table.Rows[0].Cells[0].AddParagraph();
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = table.Rows[0].Cells[0].AddParagraph();
             paragraph.Format.Font.Underline=Underline.Single;
             paragraph.Format.Font.Color = Colors.Blue;
             // Links to the bookmark set by CreateAccessoryResultPage for the same accessory type.
@@ -3633,7 +3633,7 @@ namespace Tordalio
         private void AddCompressorTable(Section section, AccessoryBase acc)
         {
             string s2 = calc.User.GetToken("PARPRT_OvCompr");
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = section.AddParagraph(s2, "MyHeader1");
             paragraph.Format.SpaceBefore = "2mm";
             paragraph.Format.SpaceAfter = "2mm";
 
@@ -3702,7 +3702,7 @@ namespace Tordalio
             s3 = acc.AccessoryType;
             s2 = s1 + ": " + s3;
             pages.Add(pageName + "\n" + s2);
-            MigraDoc.DocumentObjectModel.Paragraph p = section.AddParagraph(s2, "Heading1");
+            MigraDocCore.DocumentObjectModel.Paragraph p = section.AddParagraph(s2, "Heading1");
             p.AddBookmark(pageName);
             p.Format.SpaceAfter = "2mm";
 
@@ -3735,7 +3735,7 @@ namespace Tordalio
                     row = table.AddRow();
                     row.Cells[0].AddParagraph(mc.OptionText);
                     row.Cells[1].AddParagraph(mc.Option.ToString());
-                    if (calc.Input.ModulID == enModulID.OPEN)
+                    if (calc.Input.ModulID == enModulID.OHK)
                     {
                         row = table.AddRow();
                         row.Cells[0].AddParagraph(mc.EfficClassText);
@@ -3751,7 +3751,7 @@ namespace Tordalio
                         {
                             row = table.AddRow();
                             row.Cells[0].AddParagraph(opt.Text);
-                            row.Cells[1].AddParagraph(((opt.Value == enLiquidReceiverOption.None) ? "" : Converter.DblStr(ricv.GetOption(opt.Value), calc.Options.DecimalCharMode, false, -1) + " " + opt.Unit));
+                            row.Cells[1].AddParagraph(((opt.Value == enLiquidReceiverOption.Auto) ? "" : Converter.DblStr(ricv.GetOption(opt.Value), calc.Options.DecimalCharMode, false, -1) + " " + opt.Unit));
                             break;
                         }
                     }                    
@@ -3771,11 +3771,11 @@ namespace Tordalio
                 {
                     WaterCooledCondenser wcon = (WaterCooledCondenser)acc;
                     string costWaterLabel = DataBase.Token("Acc_WaterTemp", calc.Options.Lang);
-                    string costWaterValue = wcon.WVCalc.GetWaterInTempEdit(true).Text + Converter.Units(enUnits.TEMP, calc.Options.IpUnits);
+                    string costWaterValue = wcon.WVCalc.GetWaterInTempEdit(true).Text + Converter.Units(enUnits.T, calc.Options.IpUnits);
                     row = table.AddRow();
                     row.Cells[0].AddParagraph(costWaterLabel);
                     row.Cells[1].AddParagraph(costWaterValue);
-                    string coolFluidRi = wcon.WVCalc.GetFoulingEdit(true).Text + Converter.Units(enUnits.HEATFLOW, calc.Options.IpUnits);
+                    string coolFluidRi = wcon.WVCalc.GetFoulingEdit(true).Text + Converter.Units(enUnits.Rw, calc.Options.IpUnits);
                     row = table.AddRow();
                     row.Cells[0].AddParagraph(DataBase.Token("FWV_Ri", calc.Options.Lang));
                     row.Cells[1].AddParagraph(coolFluidRi);
@@ -3833,7 +3833,7 @@ namespace Tordalio
                 // Motor couplings are keyed by motor size, coupling and housing together. Entries
                 // with any part missing are skipped. Keys get an "M:" or "T:" prefix, which the
                 // overview strips with Substring(2).
-                if (acc.Type == enAccKind.MC_coupling)
+                if (acc.Type == enAccKind.MotorCoupl)
                 {
                     if (item.MotorSize != null && item.Coupling != null && item.CpHouse != null)
                     {
@@ -3851,7 +3851,7 @@ namespace Tordalio
                         InsertAccessoryType(listOfUsedAccessories, "T:" + item.Type);
                         if (!listOfTypes.ContainsKey(item.Type))
                             listOfTypes.Add(item.Type, item.ComprTitle);
-                        if (acc.Type == enAccKind.LR_liqd_rec)
+                        if (acc.Type == enAccKind.OilSepar)
                         {
                             string secType=item.TypeSecund;
                             if (!string.IsNullOrEmpty(secType) && !listOfTypes.ContainsKey(secType))
@@ -3874,7 +3874,7 @@ namespace Tordalio
             calc.GetPresetList();
             calc.GetResultMatrixAcc();
             CreateResultTable(section, 0, acc);
-            if(acc.Type==enAccKind.MC_frame)
+            if(acc.Type==enAccKind.ExtFrequInverter)
                 FillLimitDiagram(section, acc.Compressors.First().CompressorType, true);
             if(PageTechData)
             {
@@ -3932,7 +3932,7 @@ namespace Tordalio
             string lot = LoadString("LOT_Output");
             string id = lot;
             pages.Add(id + "\n" + lot);
-            MigraDoc.DocumentObjectModel.Paragraph p = section.AddParagraph(lot, "Heading1");
+            MigraDocCore.DocumentObjectModel.Paragraph p = section.AddParagraph(lot, "Heading1");
             p.AddBookmark(id);
             p.Format.SpaceAfter = "2mm";
             
@@ -3963,7 +3963,7 @@ namespace Tordalio
             }
             Table table = section.AddTable();
             table.Borders.Width = 0.25;
-            table.Format.Font.ApplyFont(new MigraDoc.DocumentObjectModel.Font(basicFont, "3mm"));
+            table.Format.Font.ApplyFont(new MigraDocCore.DocumentObjectModel.Font(basicFont, "3mm"));
             Column column = table.AddColumn(Unit.FromCentimeter(pageWidth - 10));
             column.Format.Alignment = ParagraphAlignment.Left;
             column.RightPadding = 0;
@@ -4027,7 +4027,7 @@ namespace Tordalio
             AddLotTableOpPoint(table, "E", "43", lotData, 4);
 
             row = table.AddRow();
-            MigraDoc.DocumentObjectModel.Paragraph p1 = row.Cells[0].AddParagraph(LoadString("LOT_OtherItems"));
+            MigraDocCore.DocumentObjectModel.Paragraph p1 = row.Cells[0].AddParagraph(LoadString("LOT_OtherItems"));
             p1.Format.SpaceBefore = "3mm";
             p1.Format.SpaceAfter = "1mm";
             p1.Format.Font.Bold = true;
@@ -4078,14 +4078,14 @@ namespace Tordalio
             row.Format.SpaceAfter = "1mm";
             row.Cells[0].Format.Font.Italic = true;
             row.Cells[0].MergeRight = 4;
-            MigraDoc.DocumentObjectModel.Paragraph paragraph9 = row.Cells[0].AddParagraph(LoadString("LOT_AddDocument") + ": ");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph9 = row.Cells[0].AddParagraph(LoadString("LOT_AddDocument") + ": ");
             string ad = "ac-001";
             Hyperlink link2 = paragraph9.AddHyperlink("https://www.tordalio.example/websoftware/Download.aspx?lng=de&cnt=de&unt=si&doc=" + ad + "&utm_source=TordalioSW&utm_campaign=pdf&utm_medium=Verweis", HyperlinkType.Web);
             link2.AddText(LoadString("LOT_ConfDecl") + " " + ad.ToUpper());
             link2.Font.Color = Colors.Blue;
             
             row = table.AddRow();
-            MigraDoc.DocumentObjectModel.Paragraph paragraph10 = row.Cells[0].AddParagraph(LoadString("LOT_ContactDetails") + ":");
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph10 = row.Cells[0].AddParagraph(LoadString("LOT_ContactDetails") + ":");
             paragraph10.Format.SpaceBefore = "3mm";
             paragraph10.Format.SpaceAfter = "1mm";
             paragraph10.Format.Font.Bold = true;
@@ -4144,7 +4144,7 @@ namespace Tordalio
             string note = (lotData.lower5kW && point == "B" || point == "E") ? "(" + LoadString("LOT_forInformation") + ")" : "";
 
             Row row = table.AddRow();
-            MigraDoc.DocumentObjectModel.Paragraph paragraph = row.Cells[0].AddParagraph(string.Format(LoadString("Opt_Point") + " {0}: {1} {2}°C {3}", point, paramHeader, temp, note));
+            MigraDocCore.DocumentObjectModel.Paragraph paragraph = row.Cells[0].AddParagraph(string.Format(LoadString("Opt_Point") + " {0}: {1} {2}°C {3}", point, paramHeader, temp, note));
             paragraph.Format.SpaceBefore = "3mm";
             paragraph.Format.SpaceAfter = "1mm";
             paragraph.Format.Font.Bold = true;

@@ -92,6 +92,11 @@ namespace Tordalio
         /// Field indexes used by SetField, EnableFields and ShowFields are positions in this
         /// argument list. Null entries are kept and skipped later.
         /// </summary>
+        public InputElement(UILogicBase.InputID elementId, InputElementType type, bool visible, params InputField[] fields)
+            : this((int)elementId, type, visible, fields)
+        {
+        }
+
         public InputElement(int elementId, InputElementType type, bool visible, params InputField[] fields)
         {
             this.elementId = elementId;

@@ -1,39 +1,7 @@
 using System;
 
 namespace Tordalio {
-    /// <summary>
-    /// Bit values of the packed options word. Values are stored, so existing bits must not be
-    /// renumbered; several bits between the named ones have no member here and are dropped when a
-    /// word is read in and written back.
-    /// </summary>
-    [Flags]
-    internal enum enFlags : int {
-        imperial        = 0x00000001,   // 1:imperial or 0:SI
-        preselectPower  = 0x00000002,   // 1:Power or 0:VCD
-        gasOverheat     = 0x00000004,   // 1:GasOverheat or  0:
-        overheatEnabled = 0x00000008,   // 1:OverheatEnabled or 0:OverheatDisabled
-        liquidCooling   = 0x00000010,   // 1:LiquidCooling or  0:LiquidTemperature
-        calcPressure    = 0x00000020,   // 1:CalcPressure  or 0:
-        calcVolume      = 0x00000040,   // 1:CalcVolume or 0:
-        baseAverage     = 0x00000080,   // 1:BaseIsAverageTemp or 0:BaseIsDewPoint
-        /// <summary>
-        /// Has no backing field in FlagsHelper, so this bit is lost on a read and write round trip.
-        /// </summary>
-        limitsActive    = 0x00000100,   // not used
-        twinConnection  = 0x00000200,   // 1:TwinCompressor or 0:SingleCompressor
-        /// <summary>
-        /// Also has no backing field, so this bit is cleared whenever Flags is rebuilt from the
-        /// properties.
-        /// </summary>
-        error           = 0x00000400,   // 1:Error or 0:
-        perfCalculation = 0x00000800,
-        enhancedlimits  = 0x00004000,   // 1:EnhancedLimits or 0:NormalLimits
-        inputIsGwp      = 0x00008000,
-        piEcoStar       = 0x00020000,
-        withOutNormCalc = 0x08000000,   // 1:WithoutNormCalcualtion or 0:WithNormCalcualtion
-        oemDenied       = 0x10000000,   // 1:OemDisabled or 0:OemEnabled
-        bimEnabled      = 0x40000000,   // 1:BimEnabled or 0:BimDisbled
-    }
+    // The bit values of the packed options word stand in 009's enFlags (same bits, read under 009's names).
 
     /// <summary>
     /// Unpacks the options word into booleans and packs them again. Each option has a pair of
@@ -198,33 +166,33 @@ namespace Tordalio {
         /// </summary>
         public int Flags {
             set {
-                imperialUnits   = ( value & (int)enFlags.imperial        ) != 0;
-                preselectPower  = ( value & (int)enFlags.preselectPower  ) != 0;
-                gasOverheat     = ( value & (int)enFlags.gasOverheat     ) != 0;
-                overheatEnabled = ( value & (int)enFlags.overheatEnabled ) != 0;
-                liquidCooling   = ( value & (int)enFlags.liquidCooling   ) != 0;
-                baseIsAverageTemp = ( value & (int)enFlags.baseAverage  ) != 0;
-                twinCompressor  = ( value & (int)enFlags.twinConnection  ) != 0;
-                enhancedLimits  = ( value & (int)enFlags.enhancedlimits  ) != 0;
-                withoutNormCalcualtion = ( value & (int)enFlags.withOutNormCalc ) != 0;
-                piEcoStar       = ( value & (int)enFlags.piEcoStar       ) != 0;
-                oemDisabled     = ( value & (int)enFlags.oemDenied       ) != 0;
-                bimEnabled      = ( value & (int)enFlags.bimEnabled      ) != 0;
+                imperialUnits   = ( value & (int)enFlags.CalcWithIPUnits        ) != 0;
+                preselectPower  = ( value & (int)enFlags.CalcWithCapacity  ) != 0;
+                gasOverheat     = ( value & (int)enFlags.CalcWithSuperheat     ) != 0;
+                overheatEnabled = ( value & (int)enFlags.CalcWithUsefulSuperheat ) != 0;
+                liquidCooling   = ( value & (int)enFlags.CalcWithSubcooling   ) != 0;
+                baseIsAverageTemp = ( value & (int)enFlags.CalcWithMiddleTemp  ) != 0;
+                twinCompressor  = ( value & (int)enFlags.CalcWithTandem  ) != 0;
+                enhancedLimits  = ( value & (int)enFlags.CalcWithExpansion  ) != 0;
+                withoutNormCalcualtion = ( value & (int)enFlags.SkipNormCalc ) != 0;
+                piEcoStar       = ( value & (int)enFlags.CalcWithEcoStar       ) != 0;
+                oemDisabled     = ( value & (int)enFlags.CalcWithOEM       ) != 0;
+                bimEnabled      = ( value & (int)enFlags.CalcWithBIM      ) != 0;
             }
             get {
                 enFlags r = 0;
-                if( imperialUnits     ) r |= enFlags.imperial       ;
-                if( preselectPower    ) r |= enFlags.preselectPower ;
-                if( gasOverheat       ) r |= enFlags.gasOverheat    ;
-                if( overheatEnabled   ) r |= enFlags.overheatEnabled;
-                if( liquidCooling     ) r |= enFlags.liquidCooling  ;
-                if( baseIsAverageTemp ) r |= enFlags.baseAverage;
-                if( twinCompressor    ) r |= enFlags.twinConnection ;
-                if( enhancedLimits    ) r |= enFlags.enhancedlimits ;
-                if( withoutNormCalcualtion ) r |= enFlags.withOutNormCalc ;
-                if( piEcoStar         ) r |= enFlags.piEcoStar      ;
-                if( oemDisabled       ) r |= enFlags.oemDenied      ;
-                if( bimEnabled        ) r |= enFlags.bimEnabled     ;
+                if( imperialUnits     ) r |= enFlags.CalcWithIPUnits       ;
+                if( preselectPower    ) r |= enFlags.CalcWithCapacity ;
+                if( gasOverheat       ) r |= enFlags.CalcWithSuperheat    ;
+                if( overheatEnabled   ) r |= enFlags.CalcWithUsefulSuperheat;
+                if( liquidCooling     ) r |= enFlags.CalcWithSubcooling  ;
+                if( baseIsAverageTemp ) r |= enFlags.CalcWithMiddleTemp;
+                if( twinCompressor    ) r |= enFlags.CalcWithTandem ;
+                if( enhancedLimits    ) r |= enFlags.CalcWithExpansion ;
+                if( withoutNormCalcualtion ) r |= enFlags.SkipNormCalc ;
+                if( piEcoStar         ) r |= enFlags.CalcWithEcoStar      ;
+                if( oemDisabled       ) r |= enFlags.CalcWithOEM      ;
+                if( bimEnabled        ) r |= enFlags.CalcWithBIM     ;
                 return (int)r;
             }
         }

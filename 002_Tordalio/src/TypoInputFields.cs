@@ -101,7 +101,7 @@ namespace Tordalio {
             this.localize = localize;
         }
 
-        public InputLabel(enLanguage lang, string nameOrToken, bool localize = true, bool enabled = true) : base(lang, enabled) {
+        public InputLabel(enLanguage lang, string nameOrToken = "", bool localize = true, bool enabled = true) : base(lang, enabled) {
             this.nameOrToken = nameOrToken;
             this.localize = localize;
         }
@@ -135,7 +135,7 @@ namespace Tordalio {
             get { return InputFieldType.RadioButton; }
         }
 
-        public InputRadioButton(enLanguage lang, string nameOrToken, bool localize, bool value, bool enabled) : base(lang, nameOrToken, localize, enabled) {
+        public InputRadioButton(enLanguage lang, string nameOrToken, bool localize, bool value, bool enabled = true) : base(lang, nameOrToken, localize, enabled) {
             this.value = value;
         }
     }
@@ -145,7 +145,7 @@ namespace Tordalio {
             get { return InputFieldType.CheckButton; }
         }
 
-        public InputCheckButton(enLanguage lang, string token, bool localize, bool value, bool enabled) : base(lang, token, localize, value, enabled) {
+        public InputCheckButton(enLanguage lang, string token, bool localize, bool value, bool enabled = true) : base(lang, token, localize, value, enabled) {
         }
     }
 
@@ -214,7 +214,7 @@ namespace Tordalio {
             get { return InputFieldType.Number; }
         }
 
-        public InputNumber(enLanguage lang, double value, bool enabled, double min = double.NegativeInfinity, double max = double.PositiveInfinity) : base(lang, enabled) {
+        public InputNumber(enLanguage lang, double value, bool enabled = true, double min = double.NegativeInfinity, double max = double.PositiveInfinity) : base(lang, enabled) {
             this.value = value;
             minimum = min;
             maximum = max;
@@ -364,7 +364,7 @@ namespace Tordalio {
             get { return InputFieldType.ComboBox; }
         }
 
-        public InputComboBox(enLanguage lang, object value, bool enabled) : base(lang, enabled) {
+        public InputComboBox(enLanguage lang, object value, bool enabled = true) : base(lang, enabled) {
             this.value = value;
         }
     }

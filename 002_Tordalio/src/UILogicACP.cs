@@ -19,7 +19,7 @@ namespace Tordalio
             #region Head: Basic Configuration
                 AddInput_Group(5, "ACP_Head_Config", true, true);
 
-                var inputField = new AcpInputFied_AutoManuSwitch(this);
+                UiInputField inputField = new AcpInputFied_AutoManuSwitch(this);
                 mMyInputFields.Add(inputField);
                 InputElements.Add(inputField.MyElement);
 
@@ -150,7 +150,7 @@ namespace Tordalio
         {
             if (InputData.ModePAR && !InputData.ModeEER)
             {
-                InputData.CalcMethod = enCalcMethod.Method_OpDataFromCompPAR;
+                InputData.CalcMethod = enCalcMethod.Points1;
             }
             Calculation.GetOpPointsMatrix(true);
         }
@@ -294,7 +294,7 @@ namespace Tordalio
             var p50 = FindElement(50);
 
             // Element 50 is shown only for the constant temperature difference subcooling method.
-            bool vis = Calculation.Input.SubcMethod == enSubcMethod.Method_TempDifferenc_Const;
+            bool vis = Calculation.Input.SubcMethod == enSubcMethod.ECO;
             if(p50.IsVisible != vis)
             {
                 p50.IsVisible = vis;

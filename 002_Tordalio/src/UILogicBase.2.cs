@@ -13,22 +13,7 @@ namespace Tordalio
 {
     public partial class UILogicBase : IDisposable
     {
-        /// <summary>
-        /// Backing field for Calculation. InputData and every Update_ method read through it, so it
-        /// must be set before any AddInput_ method runs.
-        /// </summary>
-        CalculationBase calc;
-        public CalculationBase Calculation { get { return calc; } }
-
-
-
-        public CalculationInput InputData { get { return calc.Input; } } // Shortcut to input data
-
-        /// <summary>
-        /// The AddInput_ methods append elements here in call order. CanFindElement looks elements
-        /// up by their numeric id.
-        /// </summary>
-        public List<InputElement> InputElements { get; }
+        // calc, Calculation, InputData and InputElements are declared in UILogicBase.cs.
 
 
 
@@ -74,7 +59,7 @@ namespace Tordalio
         {
             if (!CanFindElement(ref el, 60007)) return;
 
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Fusoltherm;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
 
             double d;
             // GetResetValue picks between the NaN default and the current input value according to
@@ -202,7 +187,7 @@ namespace Tordalio
 
             // Shown for every heating fluid except Fusoltherm. This is the opposite of the
             // freezing-point field, so only one of the two is visible at a time.
-            el.IsVisible = InputData.HeatingFluid != enHeatingFluid.Fusoltherm;
+            el.IsVisible = InputData.HeatingFluid != enHeatingFluid.Other;
             // The calculation supplies the allowed range and whether the field is editable. The
             // value shown is the current input value, not a value from the EditResult.
             EditResult conc = Calculation.GetConcentrationEdit(reset == UIResetMode.Reset);
@@ -210,7 +195,7 @@ namespace Tordalio
             ein.Minimum = conc.Min;
             ein.Maximum = conc.Max;
             el.SetField(1, InputData.Concentration);
-            el.SetField(2, Converter.Units(enUnits.Dimensionless, Calculation.Input.Flags_IPUnits));
+            el.SetField(2, Converter.Units(enUnits.undefined, Calculation.Input.Flags_IPUnits));
             // The editable state comes from the calculation, so it can lock the field while it
             // stays visible.
             el.EnableFields(true, conc.Enabled);
@@ -639,8 +624,8 @@ namespace Tordalio
             // The info button triggers EvaporatorMaxPressureDrop as a generic action. It is not
             // tied to a field value.
             el.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false, true);
-            el.ActionButton1.ButtonAction = UILogicButtonAction.EvaporatorMaxPressureDrop;
-            el.ActionButton1.ButtonType = UILogicButtonType.Generic;
+            el.ActionButton1.ButtonAction = UILogicButtonAction.MaxDp;
+            el.ActionButton1.ButtonType = UILogicButtonType.InfoButton;
             InputElements.Add(el);
             Update_MaxPressureDrop(UIChainMode.Unchained, UIResetMode.Reset, el);
         }
@@ -672,7 +657,7 @@ namespace Tordalio
                 {
                     // Changes to pressure drop, subcooling and evaporation temperatures open the
                     // update with evapCapaUpdate set.
-                    BeginDataUpdate(evapCapaUpdate: true);
+                    BeginDataUpdate(opPntChg: true);
                     try
                     {
                         InputData.MaxPressureDrop = value;
@@ -809,7 +794,7 @@ namespace Tordalio
                 double value = (double)e.value;
                 if (InputData.Subcooling != value)
                 {
-                    BeginDataUpdate(evapCapaUpdate: true);
+                    BeginDataUpdate(opPntChg: true);
                     try
                     {
                         InputData.Subcooling = value;
@@ -857,7 +842,7 @@ namespace Tordalio
                 double value = (double)e.value;
                 if (InputData.EvapTempDew != value)
                 {
-                    BeginDataUpdate(evapCapaUpdate: true);
+                    BeginDataUpdate(opPntChg: true);
                     try
                     {
                         InputData.EvapTempDew = value;
@@ -906,7 +891,7 @@ namespace Tordalio
                 double value = (double)e.value;
                 if (InputData.EvapTempStart != value)
                 {
-                    BeginDataUpdate(evapCapaUpdate: true);
+                    BeginDataUpdate(opPntChg: true);
                     try
                     {
                         InputData.EvapTempStart = value;

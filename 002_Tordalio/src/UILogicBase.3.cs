@@ -1,3 +1,4 @@
+using UIElement = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,7 +16,7 @@ namespace Tordalio
 		protected void AddInput_EvapTempMean()
 		{
 			InputElement el = new InputElement( UIElement.EvapTempMean, InputElementType.LabelEditLabel, true,
-				new InputLabel( Calculation.Options.Lang, "labTeMean", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labTeMean", localize: true, enabled: true ),
 				new InputNumber( Calculation.Options.Lang, InputData.EvapTempMean ),
 				new InputLabel( Calculation.Options.Lang ) );
 			// The handler is attached and the row added to InputElements before the first Update,
@@ -108,8 +109,8 @@ namespace Tordalio
 		protected void AddInput_Superheating()
 		{
 			InputElement el = new InputElement( UIElement.Superheating, InputElementType.LabelEditLabel, true,
-				new InputLabel( Calculation.Options.Lang, "labDTSuperH", allowMultiselect: true, narrowLimits: true ),
-				new InputNumber( Calculation.Options.Lang, InputData.Superheating, useStepUpDown: true ),
+				new InputLabel( Calculation.Options.Lang, "labDTSuperH", localize: true, enabled: true ),
+				new InputNumber( Calculation.Options.Lang, InputData.Superheating, enabled: true ),
 				new InputLabel( Calculation.Options.Lang ) );
 			el.ChangeEvent += ChangeEvent_Superheating;
 			InputElements.Add( el );
@@ -171,16 +172,16 @@ namespace Tordalio
 		protected void AddInput_MaxHEXPressureDrop()
 		{
 			InputElement el = new InputElement( UIElement.MaxHEXPressureDrop, InputElementType.LabelEditLabel, true,
-				new InputLabel( Calculation.Options.Lang, "labDpRMax", allowMultiselect: true, narrowLimits: true ),
-				new InputNumber( Calculation.Options.Lang, InputData.MaxHEXPressureDrop, useStepUpDown: true ),
+				new InputLabel( Calculation.Options.Lang, "labDpRMax", localize: true, enabled: true ),
+				new InputNumber( Calculation.Options.Lang, InputData.MaxHEXPressureDrop, enabled: true ),
 				new InputLabel( Calculation.Options.Lang ) );
 			el.ChangeEvent += ChangeEvent_MaxHEXPressureDrop;
 			// The info button opens its own view through ButtonAction. It does not change
 			// InputData.
-			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", allowMultiselect: false )
+			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", localize: false )
 			{
-				ButtonType = UILogicButtonType.Info,
-				ButtonAction = UILogicButtonAction.ShowpIC
+				ButtonType = UILogicButtonType.InfoButton,
+				ButtonAction = UILogicButtonAction.MaxHEXDp
 			};
 			InputElements.Add( el );
 			Update_MaxHEXPressureDrop( UIChainMode.Unchained, UIResetMode.Reset, el );
@@ -244,8 +245,8 @@ namespace Tordalio
 		protected void AddInput_FoulingFactor()
 		{
 			InputElement el = new InputElement( UIElement.FoulingFactor, InputElementType.LabelEditLabel, true,
-				new InputLabel( Calculation.Options.Lang, "LabFoulR", allowMultiselect: true, narrowLimits: true ),
-				new InputNumber( Calculation.Options.Lang, InputData.FoulingFactor, useStepUpDown: true ),
+				new InputLabel( Calculation.Options.Lang, "LabFoulR", localize: true, enabled: true ),
+				new InputNumber( Calculation.Options.Lang, InputData.FoulingFactor, enabled: true ),
 				new InputLabel( Calculation.Options.Lang ) );
 			el.ChangeEvent += ChangeEvent_FoulingFactor;
 			InputElements.Add( el );
@@ -307,8 +308,8 @@ namespace Tordalio
 		protected void AddInput_OilViscosity() // For SQD globally
 		{
 			InputElement el = new InputElement( UIElement.OilViscosity, InputElementType.LabelEditLabel, true,
-				new InputLabel( Calculation.Options.Lang, "labOilVisc", allowMultiselect: true, narrowLimits: true ),
-				new InputNumber( Calculation.Options.Lang, InputData.OilViscosity, useStepUpDown: true ),
+				new InputLabel( Calculation.Options.Lang, "labOilVisc", localize: true, enabled: true ),
+				new InputNumber( Calculation.Options.Lang, InputData.OilViscosity, enabled: true ),
 				new InputLabel( Calculation.Options.Lang ) );
 			el.ChangeEvent += ChangeEvent_OilViscosity;
 			InputElements.Add( el );
@@ -369,7 +370,7 @@ namespace Tordalio
 		protected void AddInput_TubeMaterial()
 		{
 			InputElement el = new InputElement( UIElement.TubeMaterial, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labTubeMat", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labTubeMat", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.TubeMaterial )
 			);
 			el.ChangeEvent += ChangeEvent_TubeMaterial;
@@ -394,7 +395,7 @@ namespace Tordalio
 				{
 					foreach( var data in result.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -451,12 +452,12 @@ namespace Tordalio
 		protected void AddInput_FastDeliveryProduct()
 		{
 			InputElement el = new InputElement( UIElement.FastDeliveryProduct, InputElementType.CheckBoxNone, true,
-				new InputCheckButton( Calculation.Options.Lang, "lab_shortleadtimeonly", true, InputData.FlagFDP, allowMultiselect: true ) );
+				new InputCheckButton( Calculation.Options.Lang, "lab_shortleadtimeonly", true, InputData.FlagFDP, enabled: true ) );
 			el.ChangeEvent += ChangeEvent_FastDeliveryProduct;
-			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", allowMultiselect: false )
+			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", localize: false )
 			{
-				ButtonType = UILogicButtonType.Info,
-				ButtonAction = UILogicButtonAction.ShowFDPInfo
+				ButtonType = UILogicButtonType.InfoButton,
+				ButtonAction = UILogicButtonAction.FastDeliveryProduct
 			};
 			InputElements.Add( el );
 			Update_FastDeliveryProduct( UIChainMode.Unchained, UIResetMode.Reset, el );
@@ -538,7 +539,7 @@ namespace Tordalio
 		protected void AddInput_NumberOfCircuits()
 		{
 			InputElement el = new InputElement( UIElement.NumberOfCircuits, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labNCircR", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labNCircR", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.NumberOfCircuits )
 			);
 			el.ChangeEvent += ChangeEvent_NumberOfCircuits;
@@ -563,7 +564,7 @@ namespace Tordalio
 				{
 					foreach( var data in listResult.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -616,7 +617,7 @@ namespace Tordalio
 		protected void AddInput_NumberOfActiveCircuits()
 		{
 			InputElement el = new InputElement( UIElement.NumberOfActiveCircuits, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labNCircROn", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labNCircROn", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.NumberOfActiveCircuits ) );
 			el.ChangeEvent += ChangeEvent_NumberOfActiveCircuits;
 			InputElements.Add( el );
@@ -638,7 +639,7 @@ namespace Tordalio
 				{
 					foreach( var data in listResult.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -688,7 +689,7 @@ namespace Tordalio
 		protected void AddInput_ShellSize()
 		{
 			InputElement el = new InputElement( UIElement.ShellSize, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labShell", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labShell", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.ShellSize ) );
 			el.ChangeEvent += ChangeEvent_ShellSize;
 			InputElements.Add( el );
@@ -710,7 +711,7 @@ namespace Tordalio
 				{
 					foreach( var data in result.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -771,10 +772,10 @@ namespace Tordalio
 			InputElement el = new InputElement( UIElement.MaxShellSizeOption, InputElementType.CheckBoxNone, true,
 				new InputCheckButton( Calculation.Options.Lang, "chkMaxShell", true, InputData.MaxShellSizeOp, true ) );
 			el.ChangeEvent += ChangeEvent_MaxShellSizeOption;
-			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", allowMultiselect: false )
+			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", localize: false )
 			{
-				ButtonType = UILogicButtonType.Info,
-				ButtonAction = UILogicButtonAction.ShowMaxShellSizeOptionInfo
+				ButtonType = UILogicButtonType.InfoButton,
+				ButtonAction = UILogicButtonAction.MaxShellSizeOption
 			};
 			InputElements.Add( el );
 			Update_MaxShellSizeOption( UIChainMode.Unchained, UIResetMode.Reset, el );
@@ -837,7 +838,7 @@ namespace Tordalio
 		protected void AddInput_TubeLength()
 		{
 			InputElement el = new InputElement( UIElement.TubeLength, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labTubeLength", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labTubeLength", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.TubeLength ) );
 			el.ChangeEvent += ChangeEvent_TubeLength;
 			InputElements.Add( el );
@@ -859,7 +860,7 @@ namespace Tordalio
 				{
 					foreach( var data in result.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -916,10 +917,10 @@ namespace Tordalio
 			InputElement el = new InputElement( UIElement.MaxTubeLengthOption, InputElementType.CheckBoxNone, true,
 				new InputCheckButton( Calculation.Options.Lang, "chkTubeLength", true, InputData.MaxTubeLengthOp, true ) );
 			el.ChangeEvent += ChangeEvent_MaxTubeLengthOption;
-			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", allowMultiselect: false )
+			el.ActionButton1 = new InputButton( Calculation.Options.Lang, "Show Info", localize: false )
 			{
-				ButtonType = UILogicButtonType.Info,
-				ButtonAction = UILogicButtonAction.ShowMaxTubeLengthOptionInfo
+				ButtonType = UILogicButtonType.InfoButton,
+				ButtonAction = UILogicButtonAction.MaxTubeLengthOption
 			};
 			InputElements.Add( el );
 			Update_MaxTubeLengthOption( UIChainMode.Unchained, UIResetMode.Reset, el );
@@ -979,7 +980,7 @@ namespace Tordalio
 		protected void AddInput_BundleType()
 		{
 			InputElement el = new InputElement( UIElement.BundleType, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labRowsTC", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labRowsTC", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.BundleType ) );
 			el.ChangeEvent += ChangeEvent_BundleType;
 			InputElements.Add( el );
@@ -1001,7 +1002,7 @@ namespace Tordalio
 				{
 					foreach( var data in result.Data )
 					{
-						li.Add( new ComboBoxElement( Calculation.Options, data.text, value: data.value ) );
+						li.Add( new ComboBoxElement( Calculation.Options, data.text, false, data.value ) );
 					}
 				}
 				else
@@ -1057,7 +1058,7 @@ namespace Tordalio
 			// The baffle count is a string combo box value. The fast-delivery filter sets it to
 			// "ALL".
 			InputElement el = new InputElement( UIElement.NumberOfBaffle, InputElementType.LabelComboBox, true,
-				new InputLabel( Calculation.Options.Lang, "labBaffN", allowMultiselect: true, narrowLimits: true ),
+				new InputLabel( Calculation.Options.Lang, "labBaffN", localize: true, enabled: true ),
 				new InputComboBox( Calculation.Options.Lang, InputData.NumberOfBaffle ) );
 			el.ChangeEvent += ChangeEvent_NumberOfBaffle;
 			InputElements.Add( el );

@@ -1,3 +1,4 @@
+using UILogicElementIndex = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System;
 using System.Collections.Generic;
 
@@ -362,7 +363,7 @@ namespace Tordalio
             el.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
             {
                 ButtonAction = UILogicButtonAction.TeDewRange,
-                ButtonType = UILogicButtonType.Info
+                ButtonType = UILogicButtonType.InfoButton
             };
             InputElements.Add(el);
             Update_TeDewRange(UIChainMode.Unchained, UIResetMode.Reset, el);
@@ -408,7 +409,7 @@ namespace Tordalio
             {
                 // Number edits open a transient update, unlike the combo-box rows, which open a
                 // normal one.
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try
                 {
                     InputData.TeDewRange = val;
@@ -440,7 +441,7 @@ namespace Tordalio
             el.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
             {
                 ButtonAction = UILogicButtonAction.ShellRange,
-                ButtonType = UILogicButtonType.Info
+                ButtonType = UILogicButtonType.InfoButton
             };
             InputElements.Add(el);
             Update_ShellRange(UIChainMode.Unchained, UIResetMode.Reset, el);
@@ -476,7 +477,7 @@ namespace Tordalio
             var val = (double)e.value;
             if (InputData.ShellRange != val)
             {
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try {
                     InputData.ShellRange = val;
                     ChainUpdate_ShellRange(UIChainMode.Chained, UIResetMode.Normal);
@@ -531,7 +532,7 @@ namespace Tordalio
 
             // The unit text follows the IP units flag each time, so switching unit systems
             // relabels the field.
-            el.SetField(2, Converter.Units(enUnits.MASSFLOW, Calculation.Input.Flags_IPUnits));
+            el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
             if (chain == UIChainMode.Unchained)
                 ChainUpdate_Circuit1(chain, reset);
@@ -549,7 +550,7 @@ namespace Tordalio
             if (InputData.Circuit1 != val)
             {
                 // Transient update, as for the other numeric fields.
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try
                 {
                     InputData.Circuit1 = val;
@@ -594,7 +595,7 @@ namespace Tordalio
             else
                 el.SetField(1, InputData.Circuit2);
 
-            el.SetField(2, Converter.Units(enUnits.MASSFLOW, Calculation.Input.Flags_IPUnits));
+            el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
             if (chain == UIChainMode.Unchained)
                 ChainUpdate_Circuit2(chain, reset);
@@ -610,7 +611,7 @@ namespace Tordalio
             var val = (double)e.value;
             if (InputData.Circuit2 != val)
             {
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try
                 {
                     InputData.Circuit2 = val;
@@ -648,7 +649,7 @@ namespace Tordalio
             // Circuits 3 and 4 have no Reset default. They always show the stored InputData value.
             el.SetField(1, InputData.Circuit3);
 
-            el.SetField(2, Converter.Units(enUnits.MASSFLOW, Calculation.Input.Flags_IPUnits));
+            el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
             if (chain == UIChainMode.Unchained)
                 ChainUpdate_Circuit3(chain, reset);
@@ -664,7 +665,7 @@ namespace Tordalio
             var val = (double)e.value;
             if (InputData.Circuit3 != val)
             {
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try
                 {
                     InputData.Circuit3 = val;
@@ -702,7 +703,7 @@ namespace Tordalio
             // Same as circuit 3: no default, only the stored value.
             el.SetField(1, InputData.Circuit4);
 
-            el.SetField(2, Converter.Units(enUnits.MASSFLOW, Calculation.Input.Flags_IPUnits));
+            el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
             if (chain == UIChainMode.Unchained)
                 ChainUpdate_Circuit4(chain, reset);
@@ -718,7 +719,7 @@ namespace Tordalio
             var val = (double)e.value;
             if (InputData.Circuit4 != val)
             {
-                this.BeginDataUpdate(transient: true);
+                this.BeginDataUpdate(opPntChg: true);
                 try {
                     InputData.Circuit4 = val;
                     ChainUpdate_Circuit4(UIChainMode.Chained, UIResetMode.Normal);
@@ -817,8 +818,8 @@ namespace Tordalio
             // The info button starts disabled. EnableSeriesActionButton decides whether it is
             // usable.
             el.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false) {
-                ButtonAction = UILogicButtonAction.Series,
-                ButtonType = UILogicButtonType.Info,
+                ButtonAction = UILogicButtonAction.SeriesInfo,
+                ButtonType = UILogicButtonType.InfoButton,
                 Enabled = false
             };
             el.ChangeEvent += ChangeEvent_Series;
@@ -897,9 +898,9 @@ namespace Tordalio
                         (InputData.Series == enSeries.CMV_SERIES) ||
                         (InputData.Series == enSeries.TANDEM_CHILLER_BOOSTER) ||
                         (InputData.Series == enSeries.SHAUC_W_ECO_BOOSTER))
-                        InputData.FCType = enFCType.WC;
+                        InputData.FCType = enFCType.Internal;
                     else
-                        InputData.FCType = enFCType.AIR;
+                        InputData.FCType = enFCType.WithoutFC;
 
                     // For this series the evaporating and condensing temperature rows are reset
                     // with their own Unchained cascades before the series' dependents run.
@@ -930,7 +931,7 @@ namespace Tordalio
             // Rows built without an info button are left alone.
             if (el.ActionButton1 == null) return;
 
-            if (Calculation.InheritedModule == Modules.HeatPumps) {
+            if (Calculation.InheritedModule == enModulID.Mod_GenericHP) {
                 el.ActionButton1.Enabled = ((InputData.Series == enSeries.OCTAGON) ||
                      (InputData.Series == enSeries.OCTAGON_2PHP) ||
                      (InputData.Series == enSeries.GEO_NATUR_50) ||

@@ -1,4 +1,4 @@
-using Tordalio.Olib;
+using InnerInputGroups = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -137,7 +137,7 @@ namespace Tordalio
             el.SetField(0, rr.Value);
             // The CO2 module uses its own label regardless of method. Otherwise, heat pump mode
             // shows a heating capacity label instead of the cooling one.
-            string lbl = ((InputData.ModulID == ModuleIDs.CO2Calc) ? "FWV_QC" : ((InputData.Method == enMethod.HeatPump) ? "GLOB_Heatcap" : "GLOB_KLeis"));
+            string lbl = ((InputData.ModulID == enModulID.CO2) ? "FWV_QC" : ((InputData.Method == enMethod.heatpump) ? "GLOB_Heatcap" : "GLOB_KLeis"));
             ((InputRadioButton)el.Fields[0]).UpdateText(lbl, true);
 
             EditResult rn = Calculation.GetCapacityEdit(reset == UIResetMode.Reset);
@@ -218,11 +218,11 @@ namespace Tordalio
             string label0 = "GLOB_Typ";
             // The label key depends on the module; later checks win, so ACP overrides an earlier
             // match.
-            if (InputData.ModulID == ModuleIDs.FLH || InputData.ModulID == ModuleIDs.FLH_Net)
+            if (InputData.ModulID == enModulID.FLH || InputData.ModulID == enModulID.FLH_Net)
                 label0 = "FLH_Typ";
-            if (InputData.ModulID == ModuleIDs.CO2Calc)
+            if (InputData.ModulID == enModulID.CO2)
                 label0 = "FWV_Typ";
-            if (InputData.ModulID == ModuleIDs.ACP)
+            if (InputData.ModulID == enModulID.ACP)
                 label0 = "ACP_Typ";
 
             InputElement el = new InputElement(InnerInputGroups.ComprType, InputElementType.RadioComboBox, true,
@@ -231,11 +231,11 @@ namespace Tordalio
 
             // For ACP and PAR the combo box gives way to an info button. The button starts
             // disabled; EnableComprTypeActionButton decides per series whether it is shown.
-            if (calc.InheritedModule == ModuleIDs.ACP || calc.InheritedModule == ModuleIDs.PAR)
+            if (calc.InheritedModule == enModulID.ACP || calc.InheritedModule == enModulID.ID_PAR)
             {
                 InputButton actionButton = new InputButton(this.Calculation.Options.Lang, "Show Info", false, true);
-                actionButton.ButtonAction = UILogicButtonAction.ShowValueLimited;
-                actionButton.ButtonType = UILogicButtonType.ButtonLb40Db40;
+                actionButton.ButtonAction = UILogicButtonAction.ComprTypeInfo;
+                actionButton.ButtonType = UILogicButtonType.InfoButton;
                 actionButton.Enabled = false;
                 el.ActionButton1 = actionButton;
                 el.Fields[1].Visible = false;
@@ -269,7 +269,7 @@ namespace Tordalio
             // list is fetched. It is then filled with an empty list at index 0, and ComprType
             // stays as it was.
             bool visible = !calc.Input.ModePAR 
-                && !(calc.InheritedModule == ModuleIDs.ACP);
+                && !(calc.InheritedModule == enModulID.ACP);
             if (!InputData.Flags_PreselCapa && visible)
             {
                 // GetComprData is called with the current type before GetComprList. Keep this
@@ -400,9 +400,9 @@ namespace Tordalio
             }
             // For PAR the button is offered only for the DLH, DLE and DLES series. It is always on
             // for ACP and off otherwise.
-            if (Calculation.InheritedModule == ModuleIDs.PAR)
+            if (Calculation.InheritedModule == enModulID.ID_PAR)
                 el.ActionButton1.Enabled = InputData.Series == enSeries.DLH || InputData.Series == enSeries.DLE || InputData.Series == enSeries.DLES;
-            else if (Calculation.InheritedModule == ModuleIDs.ACP)
+            else if (Calculation.InheritedModule == enModulID.ACP)
                 el.ActionButton1.Enabled = true;
             else
                 el.ActionButton1.Enabled = false;
@@ -419,7 +419,7 @@ namespace Tordalio
         {
             // Field 0 is an empty placeholder, so the checkbox sits at index 1, which the update
             // and the handler use.
-            InputElement el = new InputElement(InnerInputGroups.InclOldTypes, InputElementType.NoneCheckBox, true,
+            InputElement el = new InputElement(InnerInputGroups.IncludeOldTypes, InputElementType.NoneCheckBox, true,
                 new InputField(this.Calculation.Options.Lang, false),
                 new InputCheckButton(this.Calculation.Options.Lang, "FHHK_AllTypes", true, InputData.InclOldTypes, true));
 
@@ -436,7 +436,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement(InnerInputGroups.InclOldTypes);
+                el = FindElement(InnerInputGroups.IncludeOldTypes);
                 if (el == null)
                     return;
             }
@@ -1056,8 +1056,8 @@ namespace Tordalio
             // This info button is always enabled and is never passed to
             // EnableComprTypeActionButton, so the PAR and ACP rules do not apply to it.
             InputButton actionButton = new InputButton(this.Calculation.Options.Lang, "Show Info", false, true);
-            actionButton.ButtonAction = UILogicButtonAction.ShowTdTc;
-            actionButton.ButtonType = UILogicButtonType.ButtonLb40Db40;
+            actionButton.ButtonAction = UILogicButtonAction.TempDiffCondInfo;
+            actionButton.ButtonType = UILogicButtonType.InfoButton;
             actionButton.Enabled = true;
             el.ActionButton1 = actionButton;
             el.ChangeEvent += ChangeEvent_TempDiffCond;

@@ -47,8 +47,8 @@ namespace Tordalio
             // The info button is added in a disabled and hidden state. Its action shows the ADV
             // info.
             InputButton b = new InputButton(Calculation.Options.Lang, "Show Info", false, false);
-            b.ButtonAction = UILogicButtonAction.ShowInfoADV;
-            b.ButtonType = UILogicButtonType.InfoSmall;
+            b.ButtonAction = UILogicButtonAction.CalcMethodInfo;
+            b.ButtonType = UILogicButtonType.InfoButton;
             el.ActionButton1 = b;
 
 
@@ -242,8 +242,8 @@ namespace Tordalio
                     new InputLabel( Calculation.Options.Lang, "", false, true ),
                 });
             InputButton b = new InputButton(Calculation.Options.Lang, "Show Info", false, false);
-            b.ButtonAction = UILogicButtonAction.ShowInfoOPoint;
-            b.ButtonType = UILogicButtonType.InfoSmall;
+            b.ButtonAction = UILogicButtonAction.OpPointMatrixInfo;
+            b.ButtonType = UILogicButtonType.InfoButton;
             el.ActionButton1 = b;
             el.ChangeEvent += ChangeEvent_OpPointsMatrix_Hdln;
             InputElements.Add(el);

@@ -376,6 +376,10 @@ namespace Tordalio
 			/// </summary>
 			OpPointsMatrix_Hdln,
 			OpPointsMatrix_HdlnACP,
+			ComprRatio,
+			LimitDiagramSetpointX,
+			LimitDiagramSetpointY,
+			ExternalCoolingLabel,
 			/// <summary>
 			/// This value is fixed at 500 and does not depend on the members above it, as long as
 			/// they stay below 500.

@@ -1,3 +1,4 @@
+using InputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -33,7 +34,7 @@ namespace Tordalio
         protected void AddInput_CapacityRegulation()
         {
             // Module 1700 uses its own label text key.
-            InputElement editor = new InputElement((int)InputId.CapReg, InputElementType.LabelComboBox, true, new InputField[2] {
+            InputElement editor = new InputElement((int)InputId.CapaRegulation, InputElementType.LabelComboBox, true, new InputField[2] {
                       new InputLabel(Calculation.Options.Lang,((int)InputData.ModulID == 1700 ? "GLOB_LeistReglOS" : "GLOB_LeistRegl"),true)
                     , new InputComboBox(Calculation.Options.Lang, InputData.CapReg,true)
               });
@@ -47,7 +48,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputId.CapReg);
+                el = FindElement((int)InputId.CapaRegulation);
                 if (el == null) return;
             }
 
@@ -539,15 +540,15 @@ namespace Tordalio
                     if (i == 0 && (int)calc.InheritedModule == 1100)
                     {
                         //Kompressorfrequenz am Eingang des FU - normal ausgeblendet
-                        editor = new InputElement((int)InputId.MotorFreq, InputElementType.LabelSlider, true, new InputField[3] {
+                        editor = new InputElement((int)InputId.Motorfrequence, InputElementType.LabelSlider, true, new InputField[3] {
                               null
                             , new InputLabel(Calculation.Options.Lang, InputData.FCMotorFrequence.ToString(),false,true)
                             , new InputNumber(Calculation.Options.Lang, InputData.FCMotorFrequence, true, InputData.FCMotorFrequence, InputData.FCMotorFrequence)
                         });
                         editor.ChangeEvent += ChangeEvent_CircleMotorFreq;
                         //eigenen Bestätigungsbutton einblenden
-                        editor.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false, true) { ButtonAction = UILogicButtonAction.DetaillierteDatenAnzeigen
-                            , ButtonType = UILogicButtonType.Button, Enabled = false };
+                        editor.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false, true) { ButtonAction = UILogicButtonAction.MotorFrequencyInfo
+                            , ButtonType = UILogicButtonType.InfoButton, Enabled = false };
 
                         InputElements.Add(editor);
                     }
@@ -617,7 +618,7 @@ namespace Tordalio
         {
             InputElement editor = null;
 
-            editor = FindElement((int)InputId.MotorFreq);
+            editor = FindElement((int)InputId.Motorfrequence);
             if (editor != null)
             {
                 // This makes the slider visible on every refresh, overriding the visibility set in
@@ -1058,10 +1059,10 @@ namespace Tordalio
                 // element does not exist.
                 b = editor.IsVisible = InputData.ModePAR;
             }
-            editor = FindElement((int)InputId.MotorFreq);
+            editor = FindElement((int)InputId.Motorfrequence);
             if (editor != null)
             {
-                editor.IsVisible = InputData.ModePAR && InputData.PowerCtrlType == enPowCtrlType.AUTO_NINJECT;
+                editor.IsVisible = InputData.ModePAR && InputData.PowerCtrlType == enPowCtrlType.FIExternal;
             }
 
             for (int i = 0; i < 100; i++)

@@ -1,3 +1,4 @@
+using ElementId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +8,14 @@ namespace Tordalio
 {
     public partial class UILogicBase : IDisposable
     {
+        /// <summary>
+        /// Element id bases of the circuit and compressor rows; circuit and slot are added as
+        /// circle * 100 + slot.
+        /// </summary>
+        public const int ElementCircle = (int)InputID.CircleComprList1;
+        public const int ElementCompr = (int)InputID.CircleComprList2;
+        public const int ElementComprtype = (int)InputID.CircleComprList3;
+
         private CalculationBase              calc;
         private List<InputElement>           inputElements = new List<InputElement>();
 
@@ -51,6 +60,11 @@ namespace Tordalio
         /// Looks up the element only when none was passed in; returns false when the id is not in
         /// the list, and then el stays null.
         /// </summary>
+        private bool CanFindElement(ref InputElement el, InputID elementId)
+        {
+            return CanFindElement(ref el, (int)elementId);
+        }
+
         private bool CanFindElement(ref InputElement el, int elementId)
         {
             if (el == null)
@@ -272,6 +286,11 @@ namespace Tordalio
         /// Returns the first element with the id, or null when none matches; callers that index
         /// Fields directly assume the element exists.
         /// </summary>
+        public InputElement FindElement(InputID id)
+        {
+            return FindElement((int)id);
+        }
+
         public InputElement FindElement(int id)
         {
             InputElement el = null;
@@ -402,19 +421,19 @@ namespace Tordalio
                 // temperature for power calculation, compressor speed for compressor test, and
                 // motor plus compressor speed for motor efficiency.
                 bool changed = false;
-                if (calc.Input.ModulID == CalculationInput.enModulID.fcCalPower)
+                if (calc.Input.ModulID == enModulID.fcCalPower)
                 {
                     if (tempCond != (calc.Input.ModePAR ? calc.Input.SelPerOpPoints[0].TempCA : calc.Input.TempCond))
                         changed = true;
                     if (tempLiqu != calc.Input.TempLiquid)
                         changed = true;
                 }
-                if (calc.Input.ModulID == CalculationInput.enModulID.fcComprTest)
+                if (calc.Input.ModulID == enModulID.fcComprTest)
                 {
                     if (comprRpm != calc.Input.ComprRPM)
                         changed = true;
                 }
-                if (calc.Input.ModulID == CalculationInput.enModulID.fcMotorEfficiency)
+                if (calc.Input.ModulID == enModulID.fcMotorEfficiency)
                 {
                     if (motorRpm != calc.Input.MotorRPM
                         || comprRpm != calc.Input.ComprRPM)
@@ -481,7 +500,12 @@ namespace Tordalio
         protected virtual void ChainUpdate_First(UIChainMode chain, UIResetMode reset)
         { }
 
-        protected void AddInput_Group(int id, String text, bool localize, bool expanded)
+        protected void AddInput_Group(InputID id, String text)
+        {
+            AddInput_Group((int)id, text);
+        }
+
+        protected void AddInput_Group(int id, String text, bool localize = true, bool expanded = true)
         {
             InputElement el = new InputElement(id, InputElementType.GroupBox, true,
                 new InputCheckButton(calc.Options.Lang, text, localize, expanded, true),
@@ -613,8 +637,8 @@ namespace Tordalio
                 new InputLabel(Calculation.Options.Lang, "GLOB_Ref", true, true),
                 new InputComboBox(Calculation.Options.Lang, InputData.Refrigerant, true));
             InputButton btn = new InputButton(Calculation.Options.Lang, "Show Info", false, true);
-            btn.ButtonAction = UILogicButtonAction.ShowToolTipFluid;
-            btn.ButtonType = UILogicButtonType.Standard;
+            btn.ButtonAction = UILogicButtonAction.RefrigerantInfo;
+            btn.ButtonType = UILogicButtonType.InfoButton;
             btn.Enabled = false;
             el.ActionButton1 = btn;
             el.ChangeEvent += ChangeEvent_Refrigerant;
@@ -723,14 +747,14 @@ namespace Tordalio
 
                     // Fluids other than none, begrint3 and costtran get a default concentration of
                     // 20; those three get 0.
-                    if (InputData.HeatingFluid != enHeatingFluid.NONE && InputData.HeatingFluid != enHeatingFluid.begrint3 && InputData.HeatingFluid != enHeatingFluid.costtran)
+                    if (InputData.HeatingFluid != enHeatingFluid.Other && InputData.HeatingFluid != enHeatingFluid.Syltherm800 && InputData.HeatingFluid != enHeatingFluid.DowthermJ)
                         InputData.Concentration = 20;
                     else
                         InputData.Concentration = 0;
 
                     // For a predefined fluid the user defined property fields are reset to empty
                     // or NaN and hidden; for userdef the values the user entered are kept.
-                    if (InputData.HeatingFluid != enHeatingFluid.userdef)
+                    if (InputData.HeatingFluid != enHeatingFluid.Other)
                     { 
                         Update_HeatingFluidName(UIChainMode.Unchained, UIResetMode.Reset);
                         Update_HeatingFluidDensity(UIChainMode.Unchained, UIResetMode.Reset);
@@ -819,7 +843,7 @@ namespace Tordalio
                 return;
             // The name field is shown only for a user defined fluid; reset clears it to an empty
             // string.
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.userdef;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
             String value = GetResetValue(reset, String.Empty, InputData.HeatingFluidName);
             InputData.HeatingFluidName = value;
             el.SetField(1, value);
@@ -865,7 +889,7 @@ namespace Tordalio
         {
             if (!CanFindElement(ref el, (int)ElementId.HeatingFluidDensity))
                 return;
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.userdef;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
             // NaN marks the density as not entered after a reset, so it must be filled in before
             // it is used.
             double value = GetResetValue(reset, double.NaN, InputData.HeatingFluidDensity);
@@ -873,7 +897,7 @@ namespace Tordalio
             el.SetField(1, value);
             // The unit label follows the current unit system, SI or otherwise, and is refreshed on
             // each update.
-            el.SetField(2, Converter.Units(enUnits.HeatingFluidDense, calc.Options.UnitSystem == enUnitSystem.SI));
+            el.SetField(2, Converter.Units(enUnits.Density, calc.Options.UnitSystem == enUnitSystem.SI));
             if (chain == UIChainMode.Chained)
                 ChainUpdate_HeatingFluidDensity(chain, reset);
         }
@@ -914,12 +938,12 @@ namespace Tordalio
         {
             if (!CanFindElement(ref el, (int)ElementId.HeatingFluidSpecHeat))
                 return;
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.userdef;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
             // NaN marks the specific heat as not entered after a reset.
             double value = GetResetValue(reset, double.NaN, InputData.HeatingFluidSpecHeat);
             InputData.HeatingFluidSpecHeat = value;
             el.SetField(1, value);
-            el.SetField(2, Converter.Units(enUnits.HeatingFluidSpecHeat, calc.Options.UnitSystem == enUnitSystem.SI));
+            el.SetField(2, Converter.Units(enUnits.SpecHeat, calc.Options.UnitSystem == enUnitSystem.SI));
             if (chain == UIChainMode.Chained)
                 ChainUpdate_HeatingFluidSpecHeat(chain, reset);
         }
@@ -960,12 +984,12 @@ namespace Tordalio
         {
             if (!CanFindElement(ref el, (int)ElementId.HeatingFluidThermCond))
                 return;
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.userdef;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
             // NaN marks the thermal conductivity as not entered after a reset.
             double value = GetResetValue(reset, double.NaN, InputData.HeatingFluidThermCond);
             InputData.HeatingFluidThermCond = value;
             el.SetField(1, value);
-            el.SetField(2, Converter.Units(enUnits.HeatingFluidThermal, calc.Options.UnitSystem == enUnitSystem.SI));
+            el.SetField(2, Converter.Units(enUnits.ThermCond, calc.Options.UnitSystem == enUnitSystem.SI));
             if (chain == UIChainMode.Chained)
                 ChainUpdate_HeatingFluidThermCond(chain, reset);
         }
@@ -1006,12 +1030,12 @@ namespace Tordalio
         {
             if (!CanFindElement(ref el, (int)ElementId.HeatingFluidDynVisc))
                 return;
-            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.userdef;
+            el.IsVisible = InputData.HeatingFluid == enHeatingFluid.Other;
             // NaN marks the dynamic viscosity as not entered after a reset.
             double value = GetResetValue(reset, double.NaN, InputData.HeatingFluidDynVisc);
             InputData.HeatingFluidDynVisc = value;
             el.SetField(1, value);
-            el.SetField(2, Converter.Units(enUnits.HeatingFluidThermalDyn, calc.Options.UnitSystem == enUnitSystem.SI));
+            el.SetField(2, Converter.Units(enUnits.Centipoise, calc.Options.UnitSystem == enUnitSystem.SI));
             if (chain == UIChainMode.Chained)
                 ChainUpdate_HeatingFluidDynVisc(chain, reset);
         }

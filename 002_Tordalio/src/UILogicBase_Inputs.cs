@@ -63,9 +63,9 @@ namespace Tordalio
             string text = ((int)InputData.ModulID == 9000) ? "LabFoulSh" : "FWV_Ri";
             InputElement inputElement = new InputElement(49, InputElementType.LabelEditLabel, visible: true, new InputField[3]
             {
-        new InputLabel(Calculation.Options.Lang, text, localize: true, visible: true),
-        new InputNumber(Calculation.Options.Lang, InputData.Fouling, visible: true, double.NegativeInfinity, double.PositiveInfinity),
-        new InputLabel(Calculation.Options.Lang, "", localize: false, visible: true)
+        new InputLabel(Calculation.Options.Lang, text, localize: true, enabled: true),
+        new InputNumber(Calculation.Options.Lang, InputData.Fouling, enabled: true, double.NegativeInfinity, double.PositiveInfinity),
+        new InputLabel(Calculation.Options.Lang, "", localize: false, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_Fouling;
             InputElements.Add(inputElement);
@@ -137,8 +137,8 @@ namespace Tordalio
         {
             InputElement inputElement = new InputElement(60, InputElementType.LabelComboBox, visible: true, new InputField[2]
             {
-        new InputLabel(Calculation.Options.Lang, "GLOB_UsesFC", localize: true, visible: true),
-        new InputComboBox(Calculation.Options.Lang, InputData.UsesFrequencyConverter, visible: true)
+        new InputLabel(Calculation.Options.Lang, "GLOB_UsesFC", localize: true, enabled: true),
+        new InputComboBox(Calculation.Options.Lang, InputData.UsesFrequencyConverter, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_UsesFrequencyConverter;
             InputElements.Add(inputElement);
@@ -231,8 +231,8 @@ namespace Tordalio
         {
             InputElement inputElement = new InputElement(62, InputElementType.LabelComboBox, visible: true, new InputField[2]
             {
-        new InputLabel(Calculation.Options.Lang, "GLOB_NumCompr", localize: true, visible: true),
-        new InputComboBox(Calculation.Options.Lang, InputData.OperatingTemperatureRange, visible: true)
+        new InputLabel(Calculation.Options.Lang, "GLOB_NumCompr", localize: true, enabled: true),
+        new InputComboBox(Calculation.Options.Lang, InputData.OperatingTemperatureRange, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_CompressorCountSelection;
             InputElements.Add(inputElement);
@@ -319,8 +319,8 @@ namespace Tordalio
         {
             InputElement inputElement = new InputElement(63, InputElementType.LabelComboBox, visible: true, new InputField[2]
             {
-        new InputLabel(Calculation.Options.Lang, "GLOB_AcpModel", localize: true, visible: true),
-        new InputComboBox(Calculation.Options.Lang, InputData.OperatingTemperatureRange, visible: true)
+        new InputLabel(Calculation.Options.Lang, "GLOB_AcpModel", localize: true, enabled: true),
+        new InputComboBox(Calculation.Options.Lang, InputData.OperatingTemperatureRange, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_ModelSelection;
             InputElements.Add(inputElement);
@@ -417,7 +417,7 @@ namespace Tordalio
         #region PowerControlNone
         protected void AddInput_PowerControlNone()
         {
-            InputElement inputElement = new InputElement(54, InputElementType.RadioLabel, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_Without", localize: true, visible: true, selected: false));
+            InputElement inputElement = new InputElement(54, InputElementType.RadioLabel, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_Without", localize: true, enabled: true, value: false));
             inputElement.ChangeEvent += ChangeEvent_PowerControlNone;
             InputElements.Add(inputElement);
             Update_PowerControlNone(UIChainMode.Unchained, UIResetMode.Reset, inputElement);
@@ -485,25 +485,25 @@ namespace Tordalio
         // </summary>
         protected void AddInput_PowerControlVaripack()
         {
-            InputElement inputElement = new InputElement(55, InputElementType.RadioLabelSlider, visible: true, new InputRadioButton(Calculation.Options.Lang, "FHHK_VARIPACK", localize: true, visible: true, selected: false), new InputLabel(Calculation.Options.Lang, Calculation.GetFreqSlider().Text, localize: false, visible: true), new InputNumber(Calculation.Options.Lang, InputData.FCMotorFrequence, visible: true, 25.0, 87.0));
+            InputElement inputElement = new InputElement(55, InputElementType.RadioLabelSlider, visible: true, new InputRadioButton(Calculation.Options.Lang, "FHHK_VARIPACK", localize: true, enabled: true, value: false), new InputLabel(Calculation.Options.Lang, Calculation.GetFreqSlider().Text, localize: false, enabled: true), new InputNumber(Calculation.Options.Lang, InputData.FCMotorFrequence, enabled: true, 25.0, 87.0));
             inputElement.ChangeEvent += ChangeEvent_PowerControlVaripack;
             // Module 1900 gets no info button. Module 1600 alone also gets a tutorial button. Both
             // buttons start disabled.
             if ((int)Calculation.InheritedModule != 1900)
             {
-                inputElement.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", localize: false, visible: true)
+                inputElement.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", localize: false, enabled: true)
                 {
-                    ButtonAction = UILogicButtonAction.Show_VaripackTable,
-                    ButtonType = UILogicButtonType.Std,
+                    ButtonAction = UILogicButtonAction.VaripackPowerControlInfo,
+                    ButtonType = UILogicButtonType.InfoButton,
                     Enabled = false
                 };
             }
             if ((int)Calculation.InheritedModule == 1600)
             {
-                inputElement.ActionButton2 = new InputButton(Calculation.Options.Lang, "Tutorial", localize: false, visible: true)
+                inputElement.ActionButton2 = new InputButton(Calculation.Options.Lang, "Tutorial", localize: false, enabled: true)
                 {
-                    ButtonAction = UILogicButtonAction.Show_Html,
-                    ButtonType = UILogicButtonType.Info,
+                    ButtonAction = UILogicButtonAction.PlayTutorial,
+                    ButtonType = UILogicButtonType.InfoButton,
                     Value = "info_TutorialHSVARIPACK",
                     Enabled = false
                 };
@@ -522,13 +522,13 @@ namespace Tordalio
                     return;
                 }
             }
-            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.FC))
+            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.FIExternal))
             {
                 el.IsVisible = false;
                 // When FC is no longer offered but is still selected, control falls back to None
                 // and the "without" button is refreshed. Otherwise the data would keep a control
                 // type the form cannot show.
-                if (InputData.PowerCtrlType == enPowCtrlType.FC)
+                if (InputData.PowerCtrlType == enPowCtrlType.FIExternal)
                 {
                     InputData.PowerCtrlType = enPowCtrlType.None;
                     Update_PowerControlNone(UIChainMode.Unchained, UIResetMode.Normal);
@@ -543,7 +543,7 @@ namespace Tordalio
                 EditResult varipack = Calculation.GetPowerControlVaripack();
                 if (varipack.Enabled)
                 {
-                    if (InputData.PowerCtrlType == enPowCtrlType.FC)
+                    if (InputData.PowerCtrlType == enPowCtrlType.FIExternal)
                     {
                         el.SetField(0, true);
                         EditResult freqSlider = Calculation.GetFreqSlider();
@@ -582,7 +582,7 @@ namespace Tordalio
                     el.EnableFields(new bool[3]);
                     // Varipack is visible but disabled, so a leftover FC selection falls back to
                     // None in the same way as when FC is hidden.
-                    if (InputData.PowerCtrlType == enPowCtrlType.FC)
+                    if (InputData.PowerCtrlType == enPowCtrlType.FIExternal)
                     {
                         InputData.PowerCtrlType = enPowCtrlType.None;
                         Update_PowerControlNone(UIChainMode.Unchained, UIResetMode.Normal);
@@ -604,14 +604,14 @@ namespace Tordalio
             switch (e.fieldIndex)
             {
                 case 0:
-                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.FC))
+                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.FIExternal))
                     {
                         BeginDataUpdate(false, false);
                         try
                         {
                             if ((bool)e.value)
                             {
-                                InputData.PowerCtrlType = enPowCtrlType.FC;
+                                InputData.PowerCtrlType = enPowCtrlType.FIExternal;
                             }
                             // After selecting Varipack, the "without" radio button is refreshed so
                             // it shows as cleared. Clearing this button leaves PowerCtrlType
@@ -654,12 +654,12 @@ namespace Tordalio
         // </summary>
         protected void AddInput_PowerControlCR2()
         {
-            InputElement inputElement = new InputElement(56, InputElementType.RadioLabelSlider, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_CRStepless", localize: true, visible: true, selected: false), new InputLabel(Calculation.Options.Lang, "Auto", localize: false, visible: true), new InputNumber(Calculation.Options.Lang, InputData.CapReg, visible: true, 10.0, 100.0));
+            InputElement inputElement = new InputElement(56, InputElementType.RadioLabelSlider, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_CRStepless", localize: true, enabled: true, value: false), new InputLabel(Calculation.Options.Lang, "Auto", localize: false, enabled: true), new InputNumber(Calculation.Options.Lang, InputData.CapReg, enabled: true, 10.0, 100.0));
             inputElement.ChangeEvent += ChangeEvent_PowerControlCR2;
-            inputElement.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", localize: false, visible: true)
+            inputElement.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", localize: false, enabled: true)
             {
-                ButtonAction = UILogicButtonAction.CR2_Table,
-                ButtonType = UILogicButtonType.Std,
+                ButtonAction = UILogicButtonAction.Cr2PowerControlInfo,
+                ButtonType = UILogicButtonType.InfoButton,
                 Enabled = false
             };
             InputElements.Add(inputElement);
@@ -676,15 +676,15 @@ namespace Tordalio
                     return;
                 }
             }
-            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.Continuous))
+            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRStepless))
             {
                 el.IsVisible = false;
             }
             else
             {
                 el.IsVisible = true;
-                el.SetField(0, InputData.PowerCtrlType == enPowCtrlType.Continuous);
-                if (InputData.PowerCtrlType == enPowCtrlType.Continuous)
+                el.SetField(0, InputData.PowerCtrlType == enPowCtrlType.CRStepless);
+                if (InputData.PowerCtrlType == enPowCtrlType.CRStepless)
                 {
                     EditResult cRSteplessSlider = Calculation.GetCRSteplessSlider();
                     InputNumber obj = el.Fields[2] as InputNumber;
@@ -729,14 +729,14 @@ namespace Tordalio
             switch (e.fieldIndex)
             {
                 case 0:
-                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.Continuous))
+                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.CRStepless))
                     {
                         BeginDataUpdate(false, false);
                         try
                         {
                             if ((bool)e.value)
                             {
-                                InputData.PowerCtrlType = enPowCtrlType.Continuous;
+                                InputData.PowerCtrlType = enPowCtrlType.CRStepless;
                             }
                             // Selecting stepless control refreshes the "without" radio button so
                             // only one control type shows as selected.
@@ -778,7 +778,7 @@ namespace Tordalio
         // </summary>
         protected void AddInput_PowerControlStepped()
         {
-            InputElement inputElement = new InputElement(57, InputElementType.RadioComboBox, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_CRSteps", localize: true, visible: true, selected: false), new InputComboBox(Calculation.Options.Lang, InputData.CapReg, visible: true));
+            InputElement inputElement = new InputElement(57, InputElementType.RadioComboBox, visible: true, new InputRadioButton(Calculation.Options.Lang, "GLOB_CRSteps", localize: true, enabled: true, value: false), new InputComboBox(Calculation.Options.Lang, InputData.CapReg, enabled: true));
             inputElement.ChangeEvent += ChangeEvent_PowerControlStepped;
             InputElements.Add(inputElement);
             Update_PowerControlStepped(UIChainMode.Unchained, UIResetMode.Reset, inputElement);
@@ -794,14 +794,14 @@ namespace Tordalio
                     return;
                 }
             }
-            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.Discontinuous))
+            if (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRSteps))
             {
                 el.IsVisible = false;
             }
             else
             {
                 el.IsVisible = true;
-                el.SetField(0, InputData.PowerCtrlType == enPowCtrlType.Discontinuous);
+                el.SetField(0, InputData.PowerCtrlType == enPowCtrlType.CRSteps);
                 InputComboBox inputComboBox = (InputComboBox)el.Fields[1];
                 GetCapacityRegulationListResult capacityRegulationList = Calculation.GetCapacityRegulationList();
                 List<ComboBoxElement> list = new List<ComboBoxElement>();
@@ -829,7 +829,7 @@ namespace Tordalio
                     // and only when stepped control is active.
                     inputComboBox.Value = capacityRegulationList.Data[inputComboBox.SelectedIndex].value;
                 }
-                if (InputData.PowerCtrlType == enPowCtrlType.Discontinuous)
+                if (InputData.PowerCtrlType == enPowCtrlType.CRSteps)
                 {
                     el.EnableFields(new bool[2]
                     {
@@ -864,14 +864,14 @@ namespace Tordalio
             switch (e.fieldIndex)
             {
                 case 0:
-                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.Discontinuous))
+                    if ((bool)e.value != (InputData.PowerCtrlType == enPowCtrlType.CRSteps))
                     {
                         BeginDataUpdate(false, false);
                         try
                         {
                             if ((bool)e.value)
                             {
-                                InputData.PowerCtrlType = enPowCtrlType.Discontinuous;
+                                InputData.PowerCtrlType = enPowCtrlType.CRSteps;
                             }
                             // Selecting stepped control refreshes the "without" radio button so
                             // only one control type shows as selected.
@@ -909,8 +909,8 @@ namespace Tordalio
         {
             InputElement inputElement = new InputElement(59, InputElementType.LabelComboBox, visible: true, new InputField[2]
             {
-        new InputLabel(Calculation.Options.Lang, "td_capreg", localize: true, visible: true),
-        new InputComboBox(Calculation.Options.Lang, InputData.PowerCtrlType, visible: true)
+        new InputLabel(Calculation.Options.Lang, "td_capreg", localize: true, enabled: true),
+        new InputComboBox(Calculation.Options.Lang, InputData.PowerCtrlType, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_CapacityDropDown;
             InputElements.Add(inputElement);
@@ -942,29 +942,29 @@ namespace Tordalio
                 }
                 list.Add(new ComboBoxElement(Calculation.Options, "GLOB_Without", localize: true, enPowCtrlType.None));
             }
-            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.FC))
+            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.FIExternal))
             {
-                if (InputData.PowerCtrlType == enPowCtrlType.FC)
+                if (InputData.PowerCtrlType == enPowCtrlType.FIExternal)
                 {
                     selectedIndex = list.Count;
                 }
-                list.Add(new ComboBoxElement(Calculation.Options, "FHHK_VARIPACK", localize: true, enPowCtrlType.FC));
+                list.Add(new ComboBoxElement(Calculation.Options, "FHHK_VARIPACK", localize: true, enPowCtrlType.FIExternal));
             }
-            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.Continuous))
+            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRStepless))
             {
-                if (InputData.PowerCtrlType == enPowCtrlType.Continuous)
+                if (InputData.PowerCtrlType == enPowCtrlType.CRStepless)
                 {
                     selectedIndex = list.Count;
                 }
-                list.Add(new ComboBoxElement(Calculation.Options, "GLOB_CRStepless", localize: true, enPowCtrlType.Continuous));
+                list.Add(new ComboBoxElement(Calculation.Options, "GLOB_CRStepless", localize: true, enPowCtrlType.CRStepless));
             }
-            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.Discontinuous))
+            if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRSteps))
             {
-                if (InputData.PowerCtrlType == enPowCtrlType.Discontinuous)
+                if (InputData.PowerCtrlType == enPowCtrlType.CRSteps)
                 {
                     selectedIndex = list.Count;
                 }
-                list.Add(new ComboBoxElement(Calculation.Options, "GLOB_CRSteps", localize: true, enPowCtrlType.Discontinuous));
+                list.Add(new ComboBoxElement(Calculation.Options, "GLOB_CRSteps", localize: true, enPowCtrlType.CRSteps));
             }
             inputComboBox.UpdateComboBox(list.ToArray(), selectedIndex);
             if (list.Count > 0)
@@ -1008,9 +1008,9 @@ namespace Tordalio
         {
             InputElement inputElement = new InputElement(121, InputElementType.ComboBoxEditLabel, visible: true, new InputField[3]
             {
-        new InputComboBox(Calculation.Options.Lang, InputData.CoolingMethod, visible: true),
-        new InputNumber(Calculation.Options.Lang, 80.0, visible: true, double.NegativeInfinity, double.PositiveInfinity),
-        new InputLabel(Calculation.Options.Lang, "°C", localize: true, visible: true)
+        new InputComboBox(Calculation.Options.Lang, InputData.CoolingMethod, enabled: true),
+        new InputNumber(Calculation.Options.Lang, 80.0, enabled: true, double.NegativeInfinity, double.PositiveInfinity),
+        new InputLabel(Calculation.Options.Lang, "°C", localize: true, enabled: true)
             });
             inputElement.ChangeEvent += ChangeEvent_ExternalOilCooling;
             InputElements.Add(inputElement);
@@ -1124,19 +1124,19 @@ namespace Tordalio
                     // Water and Undefined store nothing.
                     switch (InputData.ExternalOilCoolingMethod)
                     {
-                        case enExternalOilCooling.Oil:
+                        case enExternalOilCooling.MaxGasTemp:
                             if (InputData.ExternalOilCoolingMaxGasTemp != (double)e.value)
                             {
                                 InputData.ExternalOilCoolingMaxGasTemp = (double)e.value;
                             }
                             break;
-                        case enExternalOilCooling.Gas:
+                        case enExternalOilCooling.OilInjectionTemp:
                             if (InputData.ExternaltOilCoolingOilInjectionTemp != (double)e.value)
                             {
                                 InputData.ExternaltOilCoolingOilInjectionTemp = (double)e.value;
                             }
                             break;
-                        case enExternalOilCooling.Undefined:
+                        case enExternalOilCooling.Auto:
                         case enExternalOilCooling.Water:
                             break;
                     }

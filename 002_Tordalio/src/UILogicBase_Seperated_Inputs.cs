@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using CLDLLWrapper;
 
 
 namespace Tordalio
@@ -210,8 +211,8 @@ namespace Tordalio
                 // The info link is created enabled and stays that way; Update does not touch it.
                 ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
                 {
-                    ButtonAction = UILogicButtonAction.ShowInfo_TempUsefulSuperheat,
-                    ButtonType = UILogicButtonType.Hyperlink,
+                    ButtonAction = UILogicButtonAction.TempUseSuperheatInfo,
+                    ButtonType = UILogicButtonType.InfoButton,
                     Enabled = true
                 }
             };
@@ -308,8 +309,8 @@ namespace Tordalio
             {
                 ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
                 {
-                    ButtonAction = UILogicButtonAction.ShowInfo_OperatingMode,
-                    ButtonType = UILogicButtonType.Hyperlink,
+                    ButtonAction = UILogicButtonAction.OpmodeInfo,
+                    ButtonType = UILogicButtonType.InfoButton,
                     Enabled = false
                 }
             };
@@ -389,7 +390,7 @@ namespace Tordalio
             // booster mode is selected.
             if ((CL.enModul)Calculation.InheritedModule == CL.enModul.CP2000)
             {
-                el.ActionButton1.Enabled = Calculation.Input.OpMode == enOpMode.booster;
+                el.ActionButton1.Enabled = Calculation.Input.OpMode == enOpMode.VELVORA_Booster;
             }
         }
         #endregion
@@ -442,12 +443,12 @@ namespace Tordalio
                 // FCPowerFrequence unchanged.
                 switch (InputData.PowerFrequence)
                 {
-                    case enPowerFrequence.F50Hz:
-                    case enPowerFrequence.F50_60Hz:
+                    case enPowerFrequence.Hertz50:
+                    case enPowerFrequence.Hertz50UL:
                         InputData.FCPowerFrequence = 50;        // 50 powerFre with FC = 50Hz setting of FC
                         break;
-                    case enPowerFrequence.F60Hz:
-                    case enPowerFrequence.F60_50Hz:
+                    case enPowerFrequence.Hertz60:
+                    case enPowerFrequence.Hertz60UL:
                         InputData.FCPowerFrequence = 60;        // 60 powerFre with FC = 60Hz
                         break;
                 }
@@ -471,12 +472,12 @@ namespace Tordalio
                     // together or the two paths will disagree.
                     switch (InputData.PowerFrequence)
                     {
-                        case enPowerFrequence.F50Hz:
-                        case enPowerFrequence.F50_60Hz:
+                        case enPowerFrequence.Hertz50:
+                        case enPowerFrequence.Hertz50UL:
                             InputData.FCPowerFrequence = 50;        // 50 powerFre with FC = 50Hz setting of FC
                             break;
-                        case enPowerFrequence.F60Hz:
-                        case enPowerFrequence.F60_50Hz:
+                        case enPowerFrequence.Hertz60:
+                        case enPowerFrequence.Hertz60UL:
                             InputData.FCPowerFrequence = 60;        // 60 powerFre with FC = 60Hz
                             break;
                     }
@@ -542,7 +543,7 @@ namespace Tordalio
                 InputData.MotorDesign = res.Data[combobox.SelectedIndex].design;
                 // The converter voltage follows the motor voltage only when a frequency converter
                 // type is set; without one it is 0.
-                if (InputData.FCType != enFCType.None)
+                if (InputData.FCType != enFCType.WithoutFC)
                     InputData.FCVoltage = InputData.MotorVoltage;
                 else
                     InputData.FCVoltage = 0;
@@ -558,7 +559,7 @@ namespace Tordalio
         {
             if (e.fieldIndex == 1)
             {
-                CL.GetMotorListResult.motdata value = (CL.GetMotorListResult.motdata)e.value;
+                GetMotorListResult.motdata value = (GetMotorListResult.motdata)e.value;
                 // Any one of the three motor properties differing counts as a change, since two
                 // entries may share a voltage.
                 if (InputData.MotorVoltage != value.voltage || InputData.MotorID != value.motorid || InputData.MotorDesign != value.design)
@@ -571,7 +572,7 @@ namespace Tordalio
                         InputData.MotorDesign = value.design;
                         // Keeps FCVoltage consistent with the new motor, by the same rule as in
                         // Update_MotorVoltage.
-                        if (InputData.FCType != enFCType.None)
+                        if (InputData.FCType != enFCType.WithoutFC)
                             InputData.FCVoltage = InputData.MotorVoltage;
                         else
                             InputData.FCVoltage = 0;
@@ -671,7 +672,7 @@ namespace Tordalio
         {
             InputElement inputel = new InputElement(58, InputElementType.LabelLabelSlider,true,new InputField[]
            {
-                new InputLabel(Calculation.Options.Lang, (int)InputData.ModulID == (int)enModul.CP9000 ?  "GLOB_LeistReglOS" : "GLOB_LeistRegl", true, true),
+                new InputLabel(Calculation.Options.Lang, (int)InputData.ModulID == (int)CL.enModul.CP9000 ?  "GLOB_LeistReglOS" : "GLOB_LeistRegl", true, true),
                 new InputLabel(Calculation.Options.Lang, InputData.CapReg.ToString()),
                 new InputNumber(Calculation.Options.Lang, InputData.CapReg, true, 0, 100)
             });
@@ -745,8 +746,8 @@ namespace Tordalio
             });
             inputel.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
             {
-                ButtonAction = UILogicButtonAction.ShowInfo_Economizer,
-                ButtonType = UILogicButtonType.Hyperlink,
+                ButtonAction = UILogicButtonAction.EconomizerInfo,
+                ButtonType = UILogicButtonType.InfoButton,
                 Enabled = true
             };
             inputel.ChangeEvent += ChangeEvent_Economizer;
@@ -783,7 +784,7 @@ namespace Tordalio
                 // The economizer checkbox has no field of its own and writes the operating mode.
                 // Checking gives economizer; unchecking always gives normal, whatever mode was set
                 // before.
-                enOpMode newEconomizer = ((bool)e.value) ? enOpMode.economizer : enOpMode.normal;
+                enOpMode newEconomizer = ((bool)e.value) ? enOpMode.HSCS_ECO : enOpMode.HSCS_Standard;
                 if (InputData.OpMode != newEconomizer)
                 {
                     BeginDataUpdate(false, false);
@@ -885,8 +886,8 @@ namespace Tordalio
             {
                 inputel.ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false)
                 {
-                    ButtonAction = UILogicButtonAction.ShowInfo_Economizer,
-                    ButtonType = UILogicButtonType.Hyperlink,
+                    ButtonAction = UILogicButtonAction.EconomizerInfo,
+                    ButtonType = UILogicButtonType.InfoButton,
                     Enabled = true
                 };
             }
@@ -964,8 +965,8 @@ namespace Tordalio
                 // info buttons.
                 ActionButton1 = new InputButton(Calculation.Options.Lang, "Show Info", false, false)
                 {
-                    ButtonAction = UILogicButtonAction.ShowInfo_MaxDischarge,
-                    ButtonType = UILogicButtonType.Hyperlink
+                    ButtonAction = UILogicButtonAction.MaxDischargeInfo,
+                    ButtonType = UILogicButtonType.InfoButton
                 }
             };
             inputel.ChangeEvent += ChangeEvent_TempMaxDischarge;

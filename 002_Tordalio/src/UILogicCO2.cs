@@ -37,7 +37,7 @@ namespace Tordalio
             AddInput_CO2_CompressorTypeOrRatio();
 
             // Einsatzgrenzen Group
-            AddInput_Group((int)InputID.TempGroup, "GROUP_OperatingPoint", true, true);
+            AddInput_Group((int)InputID.Group2, "GROUP_OperatingPoint", true, true);
             AddInput_CO2_Temp0();
             AddInput_CO2_TempCond();
             AddInput_CO2_TempSuction();
@@ -49,18 +49,18 @@ namespace Tordalio
             AddInput_CO2_MidPressure();
             
             // Anlagenkonstellation
-            AddInput_Group((int)InputID.GroupAdditionalConfiguration, "GROUP_AdditionalConfiguration", true, true);
+            AddInput_Group((int)InputID.Group3, "GROUP_AdditionalConfiguration", true, true);
             AddInput_CO2_ParallelSideload();
             AddInput_CO2_IHXParallel();
             AddInput_CO2_Deheater();
             AddInput_CO2_IwtTkStufe();
 
             // Netzwerte group
-            AddInput_Group((int)InputID.PowerSupplyGroup, "GROUP_PowerSupply", true, true);
+            AddInput_Group((int)InputID.CO2PowerGroup, "GROUP_PowerSupply", true, true);
             AddInput_PowerFrequence();
             AddInput_MotorVoltage();
 
-            AddInput_Group((int)InputID.HeatRecoveryGroup, "GROUP_HR", true, true);
+            AddInput_Group((int)InputID.Group6, "GROUP_HR", true, true);
             AddInput_CO2_HeatRecoveryEnable();
             AddInput_CO2_HeatFluidInletTemperature();
             AddInput_CO2_HeatFluidOutletTemperature();
@@ -86,7 +86,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SystemDesign()
         {
-            InputElement grp = new InputElement((int)InputID.SystemDesign, InputElementType.LabelComboBox, true,
+            InputElement grp = new InputElement((int)InputID.CO2SystemDesign, InputElementType.LabelComboBox, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "PAR_System", true, true),
@@ -107,7 +107,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SystemDesign);
+                el = FindElement((int)InputID.CO2SystemDesign);
                 if (el == null)
                     return;
             }
@@ -159,7 +159,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SelectCapacity()
         {
-            InputElement txt = new InputElement((int)InputID.SelectCapacity, InputElementType.RadioLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2SelectCapacity, InputElementType.RadioLabel, true,
               new InputField[]
               {
                         new InputRadioButton(Calculation.Options.Lang, "GLOB_KLeis", true, InputData.Flags_PreselCapa, true),
@@ -176,7 +176,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SelectCapacity);
+                el = FindElement((int)InputID.CO2SelectCapacity);
                 if (el == null)
                     return;
             }
@@ -205,7 +205,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SelectComprType()
         {
-            InputElement txt = new InputElement((int)InputID.SelectComprType, InputElementType.RadioLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2SelectComprType, InputElementType.RadioLabel, true,
               new InputField[]
               {
                         new InputRadioButton(Calculation.Options.Lang, "GLOB_Typ", true, !InputData.Flags_PreselCapa, true),
@@ -222,7 +222,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SelectComprType);
+                el = FindElement((int)InputID.CO2SelectComprType);
                 if (el == null)
                     return;
             }
@@ -258,7 +258,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_OperatingHeader()
         {
-            InputElement grp = new InputElement((int)InputID.OperatingHeader, InputElementType.CO2Header, true,
+            InputElement grp = new InputElement((int)InputID.CO2Header, InputElementType.CO2Header, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "FCO2_TKStufe", true, true, true),
@@ -278,28 +278,28 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.OperatingHeader);
+                el = FindElement((int)InputID.CO2Header);
                 if (el == null)
                     return;
             }
 
             // The stage checkboxes and the ejector apply only to the parallel design.
-            bool iir = InputData.SystemDesign == enSystemDesign.PARALLEL;
+            bool iir = InputData.SystemDesign == enSystemDesign.CO2Flashgas;
 
             // Leaving the parallel design clears stages 1 and 3 and turns the ejector off before
             // any state is read back. This way, fields further down the chain never show stages
             // that the design cannot have.
             if (!iir)
             {
-                InputData.Co2EnabledStage &= ~enCo2StageEnable.STAGE1;
-                InputData.Co2EnabledStage &= ~enCo2StageEnable.STAGE3;
+                InputData.Co2EnabledStage &= ~enCo2StageEnable.LT;
+                InputData.Co2EnabledStage &= ~enCo2StageEnable.PA;
                 ((CalculationCO2)Calculation).SetCo2EjectorEnabled(false);
             }
 
             CheckResult chrCO2Ejector = ((CalculationCO2)Calculation).GetCo2EjectorEnabled();
 
-            el.SetField(0, InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1));
-            el.SetField(2, InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3));
+            el.SetField(0, InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT));
+            el.SetField(2, InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA));
             el.SetField(3, chrCO2Ejector.Value);
 
             // While the ejector is on, the stage-3 checkbox is disabled. The ejector checkbox
@@ -328,12 +328,12 @@ namespace Tordalio
                 {
                     // Only the STAGE1 bit is set or cleared. The other stage bits keep their
                     // values.
-                    InputData.Co2EnabledStage = enabled ? (InputData.Co2EnabledStage | enCo2StageEnable.STAGE1) : (InputData.Co2EnabledStage & ~enCo2StageEnable.STAGE1);
+                    InputData.Co2EnabledStage = enabled ? (InputData.Co2EnabledStage | enCo2StageEnable.LT) : (InputData.Co2EnabledStage & ~enCo2StageEnable.LT);
                     ChainUpdate_CO2_OperatingHeader(UIChainMode.Chained, UIResetMode.Normal);
                 }
                 else if (e.fieldIndex == 2)
                 {
-                    InputData.Co2EnabledStage = enabled ? (InputData.Co2EnabledStage | enCo2StageEnable.STAGE3) : (InputData.Co2EnabledStage & ~enCo2StageEnable.STAGE3);
+                    InputData.Co2EnabledStage = enabled ? (InputData.Co2EnabledStage | enCo2StageEnable.PA) : (InputData.Co2EnabledStage & ~enCo2StageEnable.PA);
                     ChainUpdate_CO2_OperatingHeader(UIChainMode.Chained, UIResetMode.Normal);
                 }
                 else if (e.fieldIndex == 3)
@@ -386,11 +386,11 @@ namespace Tordalio
             // Columns follow the stage flags: field 1 is low pressure (STAGE1), field 2 is medium
             // pressure (always shown), field 3 is high pressure (STAGE3) and field 4 is the
             // ejector.
-            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
-            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
             el.Fields[4].Visible = InputData.CO2EjectorEnabled;
             List<ComboBoxElement> cbeList = new List<ComboBoxElement>();
-            for (enCO2Step step = enCO2Step.STEP1; step <= enCO2Step.STEP4; step++)
+            for (enCO2Step step = enCO2Step.LT; step <= enCO2Step.EJ; step++)
             {
                 // Field index equals step + 1. Field 0 is the label.
                 InputComboBox cbSeries = (InputComboBox)el.Fields[(int)step + 1];
@@ -449,7 +449,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_OpMode2()
         {
-            InputElement grp = new InputElement((int)InputID.OpType2, InputElementType.LabelComboBoxComboBox, true,
+            InputElement grp = new InputElement((int)InputID.CO2OpMode2, InputElementType.LabelComboBoxComboBox, true,
              new InputField[]
              {
                         new InputLabel(Calculation.Options.Lang, "GLOB_Betr", true, true),
@@ -469,16 +469,16 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.OpType2);
+                el = FindElement((int)InputID.CO2OpMode2);
                 if (el == null)
                     return;
             }
-            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
-            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
             el.Fields[4].Visible = InputData.CO2EjectorEnabled;
 
             List<ComboBoxElement> cbeList = new List<ComboBoxElement>();
-            for (enCO2Step step = enCO2Step.STEP1; step <= enCO2Step.STEP4; step++)
+            for (enCO2Step step = enCO2Step.LT; step <= enCO2Step.EJ; step++)
             {
                 InputComboBox cbOpMode = (InputComboBox)el.Fields[(int)step + 1];
                 // Here a missing stored mode falls back to the calculation's NewItemIndex instead
@@ -539,7 +539,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_FreqInv2()
         {
-            InputElement grp = new InputElement((int)InputID.FreqInv2, InputElementType.LabelComboBoxComboBox, true,
+            InputElement grp = new InputElement((int)InputID.CO2FreqInv2, InputElementType.LabelComboBoxComboBox, true,
              new InputField[]
              {
                         new InputLabel(Calculation.Options.Lang, "GLOB_UsesFC", true, true),
@@ -562,15 +562,15 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.FreqInv2);
+                el = FindElement((int)InputID.CO2FreqInv2);
                 if (el == null)
                     return;
             }
-            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
-            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
             List<ComboBoxElement> cbeList = new List<ComboBoxElement>();
             // The loop stops at STEP3, which matches the hidden fourth field.
-            for (enCO2Step step = enCO2Step.STEP1; step <= enCO2Step.STEP3; step++)
+            for (enCO2Step step = enCO2Step.LT; step <= enCO2Step.PA; step++)
             {
                 InputComboBox cbPwrCtrlType = (InputComboBox)el.Fields[(int)step + 1];
                 int idx = -1;
@@ -654,7 +654,7 @@ namespace Tordalio
                     return;
             }
             // The low-pressure number and its unit label hide together when stage 1 is off.
-            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
+            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
 
             EditResult[] result = ((CalculationCO2)Calculation).GetCO2Temp0Edit(reset == UIResetMode.Reset);
             // The calculation must return exactly two entries: index 0 for the low-pressure field
@@ -747,7 +747,7 @@ namespace Tordalio
             InputElement txt = new InputElement((int)InputID.TempCond, InputElementType.LabelEditEditLabel, true,
               new InputField[]
               {
-                        new InputLabel(Calculation.Options.Lang, Calculation.Input.OpMode == enOpMode.HEAT_WATER_COOL_MED_TEMP ? "SEL_LiqTempMode_VELVORA_GasCoolOutl" : "SEL_CondTempCapMode_CondTemp", true, true),
+                        new InputLabel(Calculation.Options.Lang, Calculation.Input.OpMode == enOpMode.VELVORA_CO2transcr ? "SEL_LiqTempMode_VELVORA_GasCoolOutl" : "SEL_CondTempCapMode_CondTemp", true, true),
                         null,
                         null,
                         new InputNumber(Calculation.Options.Lang, 0, true),
@@ -770,7 +770,7 @@ namespace Tordalio
                     return;
             }
 
-            el.SetField(0, DataBase.Token(Calculation.Input.OpMode == enOpMode.HEAT_WATER_COOL_MED_TEMP ? "SEL_LiqTempMode_VELVORA_GasCoolOutl" : "SEL_CondTempCapMode_CondTemp", Calculation.Options.Lang));
+            el.SetField(0, DataBase.Token(Calculation.Input.OpMode == enOpMode.VELVORA_CO2transcr ? "SEL_LiqTempMode_VELVORA_GasCoolOutl" : "SEL_CondTempCapMode_CondTemp", Calculation.Options.Lang));
 
             // Only index 1 is used. The fields for index 0 are null and always disabled.
             EditResult[] result = ((CalculationCO2)Calculation).GetCO2TempCondEdit(reset == UIResetMode.Reset);
@@ -821,7 +821,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_Deheater()
         {
-            InputElement txt = new InputElement((int)InputID.Deheater, InputElementType.CheckBoxEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2Deheater, InputElementType.CheckBoxEditEditLabel, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "cadnote_desuperheater", true,InputData.Flags_CO2Deheater, true),
@@ -840,14 +840,14 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.Deheater);
+                el = FindElement((int)InputID.CO2Deheater);
                 if (el == null)
                     return;
             }
 
             // The deheater row exists only with stage 1. Without it the row is hidden and its data
             // is not reloaded.
-            if (InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1))
+            if (InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
             {
                 el.SetField(0, InputData.Flags_CO2Deheater);
 
@@ -941,7 +941,7 @@ namespace Tordalio
                 if (el == null)
                     return;
             }
-            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
+            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
 
             EditResult[] result = ((CalculationCO2)Calculation).GetCO2TempSuctionEdit(reset == UIResetMode.Reset);
             if (result.Length == 2)
@@ -1023,7 +1023,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_TempUsefSuperheat()
         {
-            InputElement txt = new InputElement((int)InputID.TempUsefSuperheat, InputElementType.LabelEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2TempUsefSuperheat, InputElementType.LabelEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "FCO2_SuperhSuctLine", true, true),
@@ -1046,11 +1046,11 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.TempUsefSuperheat);
+                el = FindElement((int)InputID.CO2TempUsefSuperheat);
                 if (el == null)
                     return;
             }
-            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
+            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
             // The third superheat value applies only in parallel mode and is hidden otherwise.
             el.Fields[5].Visible = el.Fields[6].Visible = Calculation.Input.IsCo2ParallelMode;
 
@@ -1137,7 +1137,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_MidPressure()
         {
-            InputElement txt = new InputElement((int)InputID.MidPressure, InputElementType.LabelEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2MidPressure, InputElementType.LabelEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "F2HK_MDrk", true, true),
@@ -1160,7 +1160,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.MidPressure);
+                el = FindElement((int)InputID.CO2MidPressure);
                 if (el == null)
                     return;
             }
@@ -1223,7 +1223,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_GasCoolOut()
         {
-            InputElement txt = new InputElement((int)InputID.GasCoolOut, InputElementType.LabelEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2GasCoolOut, InputElementType.LabelEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "VELVORA_GasCoolingOutlet", true, true),
@@ -1244,7 +1244,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.GasCoolOut);
+                el = FindElement((int)InputID.CO2GasCoolOut);
                 if (el == null)
                     return;
             }
@@ -1291,7 +1291,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SubCoolInt()
         {
-            InputElement txt = new InputElement((int)InputID.SubCoolInt, InputElementType.LabelEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2SubCoolInt, InputElementType.LabelEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "PAR_TLrel", true, true),
@@ -1312,7 +1312,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SubCoolInt);
+                el = FindElement((int)InputID.CO2SubCoolInt);
                 if (el == null)
                     return;
             }
@@ -1334,7 +1334,7 @@ namespace Tordalio
             InputLabel l = (InputLabel)el.Fields[0];
             // The same number is labelled as liquid subcooling in the subcooling cascade design
             // and as liquid temperature otherwise.
-            if (InputData.SystemDesign == enSystemDesign.CASCADE_USE_LIQUID_SUBCOOLING)
+            if (InputData.SystemDesign == enSystemDesign.CO2GustavLorentzen)
             {
                 l.UpdateText("SEL_LiqTempMode_LiquidSubcooling", true);
             }
@@ -1371,7 +1371,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_HighPressure()
         {
-            InputElement grp = new InputElement((int)InputID.HighPressure, InputElementType.CheckBoxEditEditLabel, true,
+            InputElement grp = new InputElement((int)InputID.CO2HighPressure, InputElementType.CheckBoxEditEditLabel, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "GLOB_Highpressure", true, false, true),
@@ -1392,7 +1392,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HighPressure);
+                el = FindElement((int)InputID.CO2HighPressure);
                 if (el == null)
                     return;
             }
@@ -1457,7 +1457,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SideloadGroup()
         {
-            InputElement grp = new InputElement((int)InputID.SideloadGroup, InputElementType.GroupBox, true,
+            InputElement grp = new InputElement((int)InputID.CO2SideloadGroup, InputElementType.GroupBox, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "FO2_Sideload", true, true, true),
@@ -1473,7 +1473,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SideloadGroup);
+                el = FindElement((int)InputID.CO2SideloadGroup);
                 if (el == null)
                     return;
             }
@@ -1504,7 +1504,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SideloadCapacity()
         {
-            InputElement txt = new InputElement((int)InputID.SideloadPower, InputElementType.LabelEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2SideloadPower, InputElementType.LabelEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_KLeis", true, true),
@@ -1523,7 +1523,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SideloadPower);
+                el = FindElement((int)InputID.CO2SideloadPower);
                 if (el == null)
                     return;
             }
@@ -1564,7 +1564,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SideloadUsefulOverheat()
         {
-            InputElement txt = new InputElement((int)InputID.SideloadUsefulOverheat, InputElementType.LabelEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2SideloadUsefulOverheat, InputElementType.LabelEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_TTn", true, true),
@@ -1583,7 +1583,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.SideloadUsefulOverheat);
+                el = FindElement((int)InputID.CO2SideloadUsefulOverheat);
                 if (el == null)
                     return;
             }
@@ -1625,7 +1625,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_IwtTkStufe()
         {
-            InputElement grp = new InputElement((int)InputID.IwtTkStufe, InputElementType.CheckBoxEditEditLabel, true,
+            InputElement grp = new InputElement((int)InputID.CO2IwtTkStage, InputElementType.CheckBoxEditEditLabel, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "FCO2_IWTTK", true, false,true),
@@ -1644,12 +1644,12 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.IwtTkStufe);
+                el = FindElement((int)InputID.CO2IwtTkStage);
                 if (el == null)
                     return;
             }
 
-            if (InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1))
+            if (InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
             {
                 EditResult result = Calculation.GetCO2IwtTkStufeEdit(reset == UIResetMode.Reset);
                 if (result.ErrorCode == CalculationBase.ERR_SUCCESS)
@@ -1745,7 +1745,7 @@ namespace Tordalio
             }
             // The low-pressure capacity hides with stage 1. The medium-pressure capacity is always
             // shown.
-            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag((enCo2StageEnable.STAGE1));
+            el.Fields[1].Visible = el.Fields[2].Visible = InputData.Co2EnabledStage.HasFlag((enCo2StageEnable.LT));
 
             EditResult[] result = ((CalculationCO2)Calculation).GetCO2CapacityEdit(reset == UIResetMode.Reset);
             if (result.Length == 2)
@@ -1803,7 +1803,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_CompressorCount()
         {
-            InputElement cboxFreq = new InputElement((int)InputID.ComprCount, InputElementType.LabelComboBoxComboBox, true,
+            InputElement cboxFreq = new InputElement((int)InputID.CO2CompressorCount, InputElementType.LabelComboBoxComboBox, true,
              new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "PAR_Cnt", true, true),
@@ -1824,17 +1824,17 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.ComprCount);
+                el = FindElement((int)InputID.CO2CompressorCount);
                 if (el == null)
                     return;
             }
 
-            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
-            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
             el.Fields[4].Visible = InputData.CO2EjectorEnabled;
 
             List<ComboBoxElement> cbeList = new List<ComboBoxElement>();
-            for (enCO2Step step = enCO2Step.STEP1; step <= enCO2Step.STEP4; step++)
+            for (enCO2Step step = enCO2Step.LT; step <= enCO2Step.EJ; step++)
             {
                 // Field index equals step + 1, which relies on STEP1 having the value 0. Field 0
                 // is the label.
@@ -1957,41 +1957,41 @@ namespace Tordalio
             // preselection mode every type row stays hidden, so these lists would never be used.
             if (!InputData.Flags_PreselCapa)
             {
-                result = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP1, reset == UIResetMode.Reset, 0, 10);
+                result = ((CalculationCO2)Calculation).GetComprList(enCO2Step.LT, reset == UIResetMode.Reset, 0, 10);
                 // For these two series, row 0 of the medium stage gets its own list, fetched with
                 // the (0, 1) arguments while firstcompr is set. The remaining rows use the (1, 9)
                 // list.
-                if (InputData.SeriesArray[1] == enSeries.S_INDEX_0 || InputData.SeriesArray[1] == enSeries.PH)
+                if (InputData.SeriesArray[1] == enSeries.Standard || InputData.SeriesArray[1] == enSeries.VELVORA_TEU)
                 {
                     ((CalculationCO2)Calculation).firstcompr = true;
-                    resultLeading = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP2, reset == UIResetMode.Reset, 0, 1);
+                    resultLeading = ((CalculationCO2)Calculation).GetComprList(enCO2Step.MT, reset == UIResetMode.Reset, 0, 1);
                     ((CalculationCO2)Calculation).firstcompr = false; 
-                    resultVar2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP2, reset == UIResetMode.Reset, 1, 9);
+                    resultVar2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.MT, reset == UIResetMode.Reset, 1, 9);
                 }
                 else
                 {
-                    resultVar2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP2, reset == UIResetMode.Reset, 0, 10);
+                    resultVar2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.MT, reset == UIResetMode.Reset, 0, 10);
                 }
-                if (InputData.SeriesArray[2] == enSeries.S_INDEX_0 || InputData.SeriesArray[2] == enSeries.PH)
+                if (InputData.SeriesArray[2] == enSeries.Standard || InputData.SeriesArray[2] == enSeries.VELVORA_TEU)
                 {
                     ((CalculationCO2)Calculation).firstcompr = true;
-                    resultLeading2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP3, reset == UIResetMode.Reset, 0, 1);
+                    resultLeading2 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.PA, reset == UIResetMode.Reset, 0, 1);
                     ((CalculationCO2)Calculation).firstcompr = false;
-                    resultVar3 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP3, reset == UIResetMode.Reset, 1, 9);
+                    resultVar3 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.PA, reset == UIResetMode.Reset, 1, 9);
                 }
                 else
                 {
-                    resultVar3 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP3, reset == UIResetMode.Reset, 0, 10);
+                    resultVar3 = ((CalculationCO2)Calculation).GetComprList(enCO2Step.PA, reset == UIResetMode.Reset, 0, 10);
                 }
             }
             // The ejector list is fetched in both modes. Update_CO2_EjectorType is called from
             // both the type rows and the ratio rows.
-            GetComprListResult resultEjector = ((CalculationCO2)Calculation).GetComprList(enCO2Step.STEP4, reset == UIResetMode.Reset, 0, 10);
+            GetComprListResult resultEjector = ((CalculationCO2)Calculation).GetComprList(enCO2Step.EJ, reset == UIResetMode.Reset, 0, 10);
 
-            bool stage1 = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
+            bool stage1 = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
             // stage2 is tested against STAGE3. It drives the third column, which the header
             // controls through its STAGE3 checkbox.
-            bool stage2 = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            bool stage2 = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
             int[] counts = InputData.ComprCountArray;
             // The limit of 10 must match the number of rows created in
             // AddInput_CO2_CompressorTypeOrRatio. Rows with no element are skipped through the
@@ -2037,11 +2037,11 @@ namespace Tordalio
                     // Field 1 is STEP1, field 3 is STEP2 and field 5 is STEP3, and field 7 is the
                     // ejector combo box.
                     if (lowPressVis && InputData.Flags_PreselCapa)
-                        Update_CO2_CompressorRatio(1, enCO2Step.STEP1, reset, el);
+                        Update_CO2_CompressorRatio(1, enCO2Step.LT, reset, el);
                     if (medPressVis && InputData.Flags_PreselCapa)
-                        Update_CO2_CompressorRatio(3, enCO2Step.STEP2, reset, el);
+                        Update_CO2_CompressorRatio(3, enCO2Step.MT, reset, el);
                     if (highPressVis && InputData.Flags_PreselCapa)
-                        Update_CO2_CompressorRatio(5, enCO2Step.STEP3, reset, el);
+                        Update_CO2_CompressorRatio(5, enCO2Step.PA, reset, el);
                     if (ejectorVis && InputData.Flags_PreselCapa)
                         Update_CO2_EjectorType(7, resultEjector, reset, el);
 
@@ -2258,7 +2258,7 @@ namespace Tordalio
             num.Maximum = 100;
             num.Value = 0;
             num.Visible = false;
-            InputElement sldFU = new InputElement((int)InputID.FreqInv, InputElementType.LabelSliderSlider, true,
+            InputElement sldFU = new InputElement((int)InputID.CO2WithFU, InputElementType.LabelSliderSlider, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "FLH_ComprFreq", true, true),
@@ -2279,17 +2279,17 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.FreqInv);
+                el = FindElement((int)InputID.CO2WithFU);
                 if (el == null)
                     return;
             }
-            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE1);
-            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.STAGE3);
+            el.Fields[1].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+            el.Fields[3].Visible = InputData.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
 
             // The enable flags are indexed by step, which relies on STEP1 to STEP3 having the
             // values 0 to 2.
             bool[] ena = new bool[3] { false, false, false };
-            for (enCO2Step step = enCO2Step.STEP1; step <= enCO2Step.STEP3; step++)
+            for (enCO2Step step = enCO2Step.LT; step <= enCO2Step.PA; step++)
             {
                 EditResult result = ((CalculationCO2)Calculation).GetCO2FreqSlider(step, reset == UIResetMode.Reset);
                 if (result.ErrorCode == CalculationBase.ERR_SUCCESS)
@@ -2337,7 +2337,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_ParallelSideload()
         {
-            InputElement grp = new InputElement((int)InputID.ParallelSideload, InputElementType.CheckBoxEditEditLabel, true,
+            InputElement grp = new InputElement((int)InputID.CO2ParallelSideload, InputElementType.CheckBoxEditEditLabel, true,
              new InputField[]
              {
                         new InputCheckButton(Calculation.Options.Lang, "FCO2_ParallelSideload", true, false, true),
@@ -2360,7 +2360,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.ParallelSideload);
+                el = FindElement((int)InputID.CO2ParallelSideload);
                 if (el == null)
                     return;
             }
@@ -2438,7 +2438,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_IHXParallel()
         {
-            InputElement grp = new InputElement((int)InputID.IHXParallel, InputElementType.CheckBoxEditEditLabel, true,
+            InputElement grp = new InputElement((int)InputID.CO2IHXParallel, InputElementType.CheckBoxEditEditLabel, true,
               new InputField[]
               {
                         new InputCheckButton(Calculation.Options.Lang, "FCO2_IHXParallel", true, true, true),
@@ -2461,7 +2461,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.IHXParallel);
+                el = FindElement((int)InputID.CO2IHXParallel);
                 if (el == null)
                     return;
             }
@@ -2504,7 +2504,7 @@ namespace Tordalio
             InputCheckButton chbxIrange = (InputCheckButton)el.Fields[0];
             // The checkbox text changes with the design. It reads plain IHX in the subcooling
             // cascade and parallel IHX otherwise.
-            if (InputData.SystemDesign == enSystemDesign.CASCADE_USE_LIQUID_SUBCOOLING)
+            if (InputData.SystemDesign == enSystemDesign.CO2GustavLorentzen)
             {
                 chbxIrange.UpdateText("FCO2_IHX", true);
             }
@@ -2556,7 +2556,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_HeatRecoveryEnable()
         {
-            InputElement chb3 = new InputElement((int)InputID.HR_ENABLE, InputElementType.LabelCheckBox3, true,
+            InputElement chb3 = new InputElement((int)InputID.CO2HcEnable, InputElementType.LabelCheckBox3, true,
             new InputField[]
             {
                 new InputLabel(Calculation.Options.Lang, "GLOB_HX", true, true),
@@ -2575,7 +2575,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HR_ENABLE);
+                el = FindElement((int)InputID.CO2HcEnable);
                 if (el == null)
                     return;
             }
@@ -2633,7 +2633,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_HeatFluidInletTemperature()
         {
-            InputElement txt = new InputElement((int)InputID.HC_TEMP_FLUID_IN, InputElementType.LabelEditEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2HcFluidIn, InputElementType.LabelEditEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_FluidIn", true, true),
@@ -2654,7 +2654,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HC_TEMP_FLUID_IN);
+                el = FindElement((int)InputID.CO2HcFluidIn);
                 if (el == null)
                     return;
             }
@@ -2698,7 +2698,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_HeatFluidOutletTemperature()
         {
-            InputElement txt = new InputElement((int)InputID.HC_TEMP_FLUID_OUT, InputElementType.LabelEditEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2HcFluidOut, InputElementType.LabelEditEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_FluidOut", true, true),
@@ -2719,7 +2719,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HC_TEMP_FLUID_OUT);
+                el = FindElement((int)InputID.CO2HcFluidOut);
                 if (el == null)
                     return;
             }
@@ -2759,7 +2759,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_HeatRecoveryCapacity()
         {
-            InputElement txt = new InputElement((int)InputID.HC_CAPACITY, InputElementType.LabelEditEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2HcCapacity, InputElementType.LabelEditEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_Heatcap", true, true),
@@ -2780,7 +2780,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HC_CAPACITY);
+                el = FindElement((int)InputID.CO2HcCapacity);
                 if (el == null)
                     return;
             }
@@ -2820,7 +2820,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_SpecificHeatCapacityOfHeatFluid()
         {
-            InputElement txt = new InputElement((int)InputID.HC_SPECIFIC_HEAT_CAPACITY, InputElementType.LabelEditEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2HcFluidSpecificHeatCapacity, InputElementType.LabelEditEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_SpecHeatCap", true, true),
@@ -2841,7 +2841,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HC_SPECIFIC_HEAT_CAPACITY);
+                el = FindElement((int)InputID.CO2HcFluidSpecificHeatCapacity);
                 if (el == null)
                     return;
             }
@@ -2881,7 +2881,7 @@ namespace Tordalio
 
         protected void AddInput_CO2_MinPinchPoint()
         {
-            InputElement txt = new InputElement((int)InputID.HC_PINCH, InputElementType.LabelEditEditEditLabel, true,
+            InputElement txt = new InputElement((int)InputID.CO2HcMinPinchPoint, InputElementType.LabelEditEditEditLabel, true,
               new InputField[]
               {
                         new InputLabel(Calculation.Options.Lang, "GLOB_MinPinchPoint", true, true),
@@ -2902,7 +2902,7 @@ namespace Tordalio
         {
             if (el == null)
             {
-                el = FindElement((int)InputID.HC_PINCH);
+                el = FindElement((int)InputID.CO2HcMinPinchPoint);
                 if (el == null)
                     return;
             }
@@ -3167,24 +3167,24 @@ namespace Tordalio
         {
             InputElement el = FindElement((int)InputID.TempCond);
             if (el != null)
-                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.COOL);
+                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.VELVORA_CO2subcr);
 
-            el = FindElement((int)InputID.HighPressure);
+            el = FindElement((int)InputID.CO2HighPressure);
             if (el != null)
-                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.HEAT_WATER_COOL_MED_TEMP);
+                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.VELVORA_CO2transcr);
 
-            el = FindElement((int)InputID.GasCoolOut);
+            el = FindElement((int)InputID.CO2GasCoolOut);
             if (el != null)
-                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.HEAT_WATER_COOL_MED_TEMP);
+                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.VELVORA_CO2transcr);
 
-            el = FindElement((int)InputID.SubCoolInt);
+            el = FindElement((int)InputID.CO2SubCoolInt);
             if (el != null)
-                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.COOL);
+                el.IsVisible = (InputData.OpModeArray[1] == enOpMode.VELVORA_CO2subcr);
 
             // The mid-pressure row exists only in the parallel system design.
-            el = FindElement((int)InputID.MidPressure);
+            el = FindElement((int)InputID.CO2MidPressure);
             if (el != null)
-                el.IsVisible = (InputData.SystemDesign == enSystemDesign.PARALLEL);
+                el.IsVisible = (InputData.SystemDesign == enSystemDesign.CO2Flashgas);
         }
 
     }

@@ -462,7 +462,7 @@ namespace Tordalio
 			if (el != null)
 			{
 				// sichtbar nur bei der Unterkühlungsmethode tCond_tLiq
-				bool visible = InputData.SubcMethod == enSubcMethod.tCond_tLiq;
+				bool visible = InputData.SubcMethod == enSubcMethod.ECO;
 				if (el.IsVisible != visible)
 				{
 					el.IsVisible = visible;

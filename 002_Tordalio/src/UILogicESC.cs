@@ -327,7 +327,7 @@ namespace Tordalio
 			// Example: Series XJ in neither PAR nor EER mode shows element 8; XJH in PAR mode
 			// hides it.
 			visible = !InputData.ModePAR && !InputData.ModeEER
-				&& (InputData.Series == enSeries.XJ || InputData.Series == enSeries.XJH);
+				&& (InputData.Series == enSeries.ESC_ESSerie || InputData.Series == enSeries.ESC_ELH);
 			if (el.IsVisible != visible)
 			{
 				el.IsVisible = visible;

@@ -20,13 +20,13 @@ namespace Tordalio
 
         private static readonly (string Text, enHELICOMVolumeDisplacement Value)[] VolumeDisplacementOptions = new[]
         {
-            ("0", enHELICOMVolumeDisplacement.CyclicVolumeDisplacement_0),
-            ("5", enHELICOMVolumeDisplacement.CyclicVolumeDisplacement_5)
+            ("0", enHELICOMVolumeDisplacement.Size0),
+            ("5", enHELICOMVolumeDisplacement.Size5)
         };
 
         private static readonly (string Text, enHELICOMSlider Value)[] SliderOptions = new[]
         {
-            ("Vi-Slider", enHELICOMSlider.Vi_Slider)
+            ("Vi-Slider", enHELICOMSlider.ViSlider)
         };
 
         private static readonly (string Text, enHELICOMViSetup Value)[] ViSetupOptions = new[]
@@ -510,7 +510,7 @@ namespace Tordalio
 
             // The frequency element is shown only for the Vi_Slider type. Its fields are refreshed
             // only while it is visible.
-            el.IsVisible = InputData.HelicomSliderType == enHELICOMSlider.Vi_Slider;
+            el.IsVisible = InputData.HelicomSliderType == enHELICOMSlider.ViSlider;
             if (el.IsVisible)
             {
                 // The limits, unit, text and value come from the calculation on every pass, so the
@@ -813,7 +813,7 @@ namespace Tordalio
             el = FindElement(127);
             if (el != null)
             {
-                bool sc = InputData.HelicomSliderType == enHELICOMSlider.Vi_Slider;
+                bool sc = InputData.HelicomSliderType == enHELICOMSlider.ViSlider;
 
                 if (el.IsVisible != sc)
                     el.IsVisible = sc;
@@ -916,7 +916,7 @@ namespace Tordalio
             el = FindElement(50);
             if (el != null)
             {
-                bool packsolutions = InputData.SubcMethod == enSubcMethod.Basic_Settings;
+                bool packsolutions = InputData.SubcMethod == enSubcMethod.ECO;
                 if (el.IsVisible != packsolutions)
                 {
                     el.IsVisible = packsolutions;

@@ -1,3 +1,4 @@
+using InputElid = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio;
 
 
@@ -27,19 +28,19 @@ public class UILogicHS : UILogicBase
     AddInput_Refrigerant();
     AddInput_BaseTemp();
 
-    AddInput_Group(InputElid.BEG_ComprSelection, "GROUP_ComprSelection");
+    AddInput_Group(InputElid.Group1, "GROUP_ComprSelection");
     AddInput_Capacity();
     AddInput_ComprType();
     AddInput_CircleComprList(1);
 
 
-    AddInput_Group(InputElid.BEG_OperatingPoint, "GROUP_OperatingPoint");
+    AddInput_Group(InputElid.Group2, "GROUP_OperatingPoint");
     AddInput_CalcMethod();
     AddInput_Temp0();
     AddInput_TempCond();
     AddInput_OpPointsMatrix();
 
-    AddInput_Group(InputElid.BEG_OpConditions, "GROUP_OperatingConditions");
+    AddInput_Group(InputElid.Group3, "GROUP_OperatingConditions");
     AddInput_Economizer();
     AddInput_SubcMethod();
     AddInput_TempLiquid();
@@ -49,22 +50,22 @@ public class UILogicHS : UILogicBase
     AddInput_AdditionalCooling();
     AddInput_TempMaxDischarge();
 
-    AddInput_Group(InputElid.BEG_PowerSupply, "td_capreg");
+    AddInput_Group(InputElid.Group4, "td_capreg");
     AddInput_PowerControlNone();
     AddInput_PowerControlCR2();
     AddInput_PowerControlVaripack();
     AddInput_PowerControlStepped();
 
-    AddInput_Group(InputElid.BEG_PowerSupply, "GROUP_PowerSupply");
+    AddInput_Group(InputElid.Group4, "GROUP_PowerSupply");
     AddInput_PowerFrequence();
     AddInput_MotorVoltage();
 
     // This must follow AddInput_PowerControlStepped, because the element has to exist. It replaces
     // that element's label text and removes its action button.
-    InputElement? elem = FindElement(InputElid.PowerControlStepped);
+    InputElement? elem = FindElement(InputElid.SteppedPowerControl);
     if (elem != null)
       {
-      ((InputLabel)elem.Fields[0]).UpdateText("GLOB_LeistRegl");
+      ((InputLabel)elem.Fields[0]).UpdateText("GLOB_LeistRegl", true);
       elem.ActionButton1 = null;
       }
     }
@@ -227,14 +228,14 @@ public class UILogicHS : UILogicBase
       {
       if (InputData.PowerCtrlType == enPowCtrlType.None)
         {
-        if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.CR) == true)
+        if (Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRStepless) == true)
           {
-          InputData.PowerCtrlType = enPowCtrlType.CR;
+          InputData.PowerCtrlType = enPowCtrlType.CRStepless;
           InputData.CapReg = 100.0f;
           }
         else
           {
-          InputData.PowerCtrlType = enPowCtrlType.Stepped;
+          InputData.PowerCtrlType = enPowCtrlType.CRSteps;
           }
         }
       }
@@ -242,7 +243,7 @@ public class UILogicHS : UILogicBase
       {
       // If "None" is offered but CR is selected and not offered, the type falls back to None and
       // CapReg is reset to 100.
-      if ((InputData.PowerCtrlType == enPowCtrlType.CR) && (InputData.PowerCtrlType == enPowCtrlType.CR) && (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.CR)))
+      if ((InputData.PowerCtrlType == enPowCtrlType.CRStepless) && (InputData.PowerCtrlType == enPowCtrlType.CRStepless) && (!Calculation.IsPowerControlTypeVisible(enPowCtrlType.CRStepless)))
         {
         InputData.PowerCtrlType = enPowCtrlType.None;
         InputData.CapReg = 100.0f;
@@ -307,7 +308,7 @@ public class UILogicHS : UILogicBase
       Update_Economizer(UIChainMode.Unchained, UIResetMode.Normal, elem);
       }
 
-    elem = FindElement(InputElid.SubcMethod);
+    elem = FindElement(InputElid.SubcoolMethod);
     b = InputData.ModePAR || InputData.ModeEER;
     if (elem.IsVisible != b)
       {

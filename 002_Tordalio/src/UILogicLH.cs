@@ -1,3 +1,4 @@
+using InputElid = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio;
 
 using System;
@@ -30,23 +31,23 @@ public class UILogicLH : UILogicBase
     AddInput_UsageType();
     AddInput_ComprKind();
 
-    AddInput_Group(InputElid.BEG_ComprSelection, "GROUP_ComprSelection");
+    AddInput_Group(InputElid.Group1, "GROUP_ComprSelection");
     AddInput_Capacity();
     AddInput_ComprType();
     AddInput_IncOldTypes();
 
-    AddInput_Group(InputElid.BEG_OperatingPoint, "GROUP_OperatingPoint");
+    AddInput_Group(InputElid.Group2, "GROUP_OperatingPoint");
     AddInput_Temp0();
     AddInput_TempAmbient();
     AddInput_OpPointsMatrix();
 
-    AddInput_Group(InputElid.BEG_OpConditions, "GROUP_OperatingConditions");
+    AddInput_Group(InputElid.Group3, "GROUP_OperatingConditions");
     AddInput_TempSuction();
     AddInput_TempUsefulSuperheat();
     AddInput_OpMode();
     AddInput_CapacityRegulation();
 
-    AddInput_Group(InputElid.BEG_PowerSupply, "GROUP_PowerSupply");
+    AddInput_Group(InputElid.Group4, "GROUP_PowerSupply");
     AddInput_PowerFrequence();
     AddInput_MotorVoltage();
     AddInput_Motorfrequence();
@@ -219,7 +220,7 @@ public class UILogicLH : UILogicBase
     InputElement? elem;
     bool b;
 
-    elem = FindElement(InputElid.CapacityRegulation);
+    elem = FindElement(InputElid.CapaRegulation);
     // CapacityRegulation is shown only when the calculation reports its list as visible.
     b = Calculation.GetCapacityRegulationList().Visible;
     if (elem.IsVisible != b)

@@ -1,3 +1,4 @@
+using InputElid = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio;
 
 using System;
@@ -28,23 +29,23 @@ public class UILogicLSH : UILogicBase
     AddInput_UsageType();
     AddInput_ComprKind();
 
-    AddInput_Group(InputElid.BEG_ComprSelection, "GROUP_ComprSelection");
+    AddInput_Group(InputElid.Group1, "GROUP_ComprSelection");
     AddInput_Capacity();
     AddInput_ComprType();
     AddInput_IncOldTypes();
 
-    AddInput_Group(InputElid.BEG_OperatingPoint, "GROUP_OperatingPoint");
+    AddInput_Group(InputElid.Group2, "GROUP_OperatingPoint");
     AddInput_CalcMethod();
     AddInput_Temp0();
     AddInput_TempAmbient();
     AddInput_OpPointsMatrix();
 
-    AddInput_Group(InputElid.BEG_OpConditions, "GROUP_OperatingConditions");
+    AddInput_Group(InputElid.Group3, "GROUP_OperatingConditions");
     AddInput_LiquidSubCooler();
     AddInput_TempSuction();
     AddInput_TempUsefulSuperheat();
 
-    AddInput_Group(InputElid.BEG_PowerSupply, "GROUP_PowerSupply");
+    AddInput_Group(InputElid.Group4, "GROUP_PowerSupply");
     AddInput_PowerFrequence();
     AddInput_MotorVoltage();
     }

@@ -1,3 +1,4 @@
+using InputElid = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio;
 
 #region UI Logic OHF/HHF
@@ -25,15 +26,15 @@ public class UILogicOHF : UILogicBase
     AddInput_Refrigerant();
     AddInput_BaseTemp();
 
-    AddInput_Group(InputElid.BEG_ComprSelection, "GROUP_ComprSelection");
+    AddInput_Group(InputElid.Group1, "GROUP_ComprSelection");
     AddInput_Capacity();
     AddInput_ComprType();
 
-    AddInput_Group(InputElid.BEG_OperatingPoint, "GROUP_OperatingPoint");
+    AddInput_Group(InputElid.Group2, "GROUP_OperatingPoint");
     AddInput_Temp0();
     AddInput_TempCond();
 
-    AddInput_Group(InputElid.BEG_OpConditions, "GROUP_OperatingConditions");
+    AddInput_Group(InputElid.Group3, "GROUP_OperatingConditions");
     AddInput_TempLiquid();
     AddInput_TempSuction();
     AddInput_TempUsefulSuperheat();
@@ -41,7 +42,7 @@ public class UILogicOHF : UILogicBase
 
     // The drive group holds only the compressor speed field, which is added with false as its
     // argument.
-    AddInput_Group(InputElid.BEG_PowerSupply, "GROUP_Drive");
+    AddInput_Group(InputElid.Group4, "GROUP_Drive");
     AddInput_ComprRPM2(false);
     }
 
@@ -155,7 +156,7 @@ public class UILogicOHF : UILogicBase
   /// </summary>
   private void Update_Visibility()
     {
-    InputElement? elem = FindElement(InputElid.CapacityRegulation);
+    InputElement? elem = FindElement(InputElid.CapaRegulation);
     GetCapacityRegulationListResult result = Calculation.GetCapacityRegulationList();
     if (elem.IsVisible != result.Visible)
       {

@@ -1,3 +1,5 @@
+using enInputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
+using InputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio
 {
     /// <summary>
@@ -227,7 +229,7 @@ namespace Tordalio
             bool vis;
             // FindElement is not checked for null here, unlike on the OS screen, so every id used
             // below has to have been added in the constructor.
-            InputElement inpEl = FindElement((int)enInputId.capreg);
+            InputElement inpEl = FindElement((int)enInputId.CapaRegulation);
             GetCapacityRegulationListResult capReg = Calculation.GetCapacityRegulationList();
             if (inpEl.IsVisible != capReg.Visible)
             {
@@ -235,7 +237,7 @@ namespace Tordalio
                 Update_CapacityRegulation(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.expandlimit);
+            inpEl = FindElement((int)enInputId.ExpandedLimits);
             CheckResult expLmCk = Calculation.GetExpandedLimitsCheck(true);
             if (inpEl.IsVisible != expLmCk.Visible)
             {
@@ -243,7 +245,7 @@ namespace Tordalio
                 Update_ExpandedLimits(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.testcond);
+            inpEl = FindElement((int)enInputId.CalcMethod);
             // Test conditions and the subcooling method apply only in PAR or EER mode. Temp0 and
             // condensing temperature below apply only outside both modes.
             vis = (InputData.ModePAR || InputData.ModeEER);
@@ -253,7 +255,7 @@ namespace Tordalio
                 Update_CalcMethod(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.subcmethod);
+            inpEl = FindElement((int)enInputId.SubcoolMethod);
             vis = (InputData.ModePAR || InputData.ModeEER);
             if (inpEl.IsVisible != vis)
             {
@@ -263,7 +265,7 @@ namespace Tordalio
 
             ShowCircleComprListElements(1);
 
-            inpEl = FindElement((int)enInputId.cond_temp0);
+            inpEl = FindElement((int)enInputId.Temp0);
             vis = (InputData.ModePAR == false) && (InputData.ModeEER == false);
             if (inpEl.IsVisible != vis)
             {
@@ -271,7 +273,7 @@ namespace Tordalio
                 Update_Temp0(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.cond_tempcond);
+            inpEl = FindElement((int)enInputId.TempCond);
             vis = (InputData.ModePAR == false) && (InputData.ModeEER == false);
             if (inpEl.IsVisible != vis)
             {
@@ -283,7 +285,7 @@ namespace Tordalio
 
             // The optional compressor RPM is shown only in PAR mode. The RPM trigger is cleared on
             // every pass, whether or not the visibility changes.
-            inpEl = FindElement((int)enInputId.cond_drive_comp_opt);
+            inpEl = FindElement((int)enInputId.ComprRPM);
             vis = InputData.ModePAR;
             InputData.Rpmtrigger_par = false;
             if (inpEl.IsVisible != vis)
@@ -294,7 +296,7 @@ namespace Tordalio
 
             // The motor RPM, gear and standard compressor RPM fields are the counterpart of the
             // optional RPM field: they are shown only outside PAR mode.
-            inpEl = FindElement((int)enInputId.cond_drive_motor);
+            inpEl = FindElement((int)enInputId.MotorRPM);
             vis = InputData.ModePAR == false;
             if (inpEl.IsVisible != vis)
             {
@@ -302,7 +304,7 @@ namespace Tordalio
                 Update_MotorRPM(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.cond_drive_gear);
+            inpEl = FindElement((int)enInputId.DriveType);
             vis = InputData.ModePAR == false;
             if (inpEl.IsVisible != vis)
             {
@@ -310,7 +312,7 @@ namespace Tordalio
                 Update_DriveType(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.cond_drive_comp_std); 
+            inpEl = FindElement((int)enInputId.ComprRPM2); 
             vis = InputData.ModePAR == false;
             // The standard RPM trigger is cleared on every pass, just like the PAR trigger above.
             InputData.Rpmtrigger_std = false;
@@ -320,7 +322,7 @@ namespace Tordalio
                 Update_ComprRPM2(UIChainMode.Unchained, UIResetMode.Normal, inpEl);
             }
 
-            inpEl = FindElement((int)enInputId.liqtempsubcmode);
+            inpEl = FindElement((int)enInputId.TempLiquidSubc);
             vis = Calculation.GetLiqTempSubcModeList(false).Visible;
             if (inpEl.IsVisible != vis)
             {

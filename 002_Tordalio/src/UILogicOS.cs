@@ -1,3 +1,5 @@
+using enInputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
+using InputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio
 {
     /// <summary>
@@ -37,11 +39,11 @@ namespace Tordalio
             AddInput_TempMaxDischarge();
             // Label shown in place of the cooling mode fields when external cooling applies; see
             // Update_Visibility.
-            AddInput_Label((int)enInputId.hermetic_ext, "SEL_CoolingMethod_ExternalCooling", true);
+            AddInput_Label((int)enInputId.ExternalCoolingLabel, "SEL_CoolingMethod_ExternalCooling", true);
             AddInput_ExternalOilCooling();
             // Admins get the capacity regulation field, and all other users get sliding power
             // control. Only one of the two exists, so the chain below branches on the same check.
-            if (calc.Options.UserGroup == enUserGroup.Admin)
+            if (calc.Options.UserGroup == enUserGroup.ACP)
             {
                 AddInput_CapacityRegulation();
             }
@@ -205,7 +207,7 @@ namespace Tordalio
         /// </summary>
         protected override void ChainUpdate_ExternalOilCooling(UIChainMode chain, UIResetMode reset)
         {
-            if (Calculation.Options.UserGroup == enUserGroup.Admin) 
+            if (Calculation.Options.UserGroup == enUserGroup.ACP) 
             {
                 Update_CapacityRegulation(chain, reset, null);
             }
@@ -244,7 +246,7 @@ namespace Tordalio
         private void Update_Visibility()
         {
             bool vis = false;
-            InputElement inpEl = FindElement((int)enInputId.capreg);
+            InputElement inpEl = FindElement((int)enInputId.CapaRegulation);
             if (inpEl != null)
             {
                 vis = Calculation.GetCapacityRegulationList().Visible;
@@ -255,7 +257,7 @@ namespace Tordalio
                 }
             }
 
-            inpEl = FindElement((int)enInputId.testcond);
+            inpEl = FindElement((int)enInputId.CalcMethod);
             if (inpEl != null)
             {
                 vis = (InputData.ModePAR || InputData.ModeEER);
@@ -266,7 +268,7 @@ namespace Tordalio
                 }
             }
 
-            inpEl = FindElement((int)enInputId.hermetic_eco_mode);
+            inpEl = FindElement((int)enInputId.Economizer);
             if (inpEl != null)
             {
                 // The economizer field is shown only outside PAR and EER mode. The older types
@@ -279,7 +281,7 @@ namespace Tordalio
                 }
             }
 
-            inpEl = FindElement((int)enInputId.incl_type);
+            inpEl = FindElement((int)enInputId.IncludeOldTypes);
             if (inpEl != null)
             {
                 vis = (InputData.ModePAR == false);
@@ -290,7 +292,7 @@ namespace Tordalio
                 }
             }
             
-            inpEl = FindElement((int)enInputId.subcmethod);
+            inpEl = FindElement((int)enInputId.SubcoolMethod);
             if (inpEl != null) 
             {
                 vis = (InputData.ModePAR || InputData.ModeEER);
@@ -303,7 +305,7 @@ namespace Tordalio
 
             ShowCircleComprListElements(1);
 
-            inpEl = FindElement((int)enInputId.cond_temp0);
+            inpEl = FindElement((int)enInputId.Temp0);
             if (inpEl != null)
             {
                 vis = (InputData.ModePAR == false) && (InputData.ModeEER == false);
@@ -314,7 +316,7 @@ namespace Tordalio
                 }
             }
 
-            inpEl = FindElement((int)enInputId.cond_tempcond);
+            inpEl = FindElement((int)enInputId.TempCond);
             if (inpEl != null)
             {
                 vis = (InputData.ModePAR == false) && (InputData.ModeEER == false);
@@ -327,7 +329,7 @@ namespace Tordalio
 
             ShowOpPointsMatrixElements();
 
-            inpEl = FindElement((int)enInputId.liqtempsubcmode);
+            inpEl = FindElement((int)enInputId.TempLiquidSubc);
             if (inpEl != null)
             {
                 vis = Calculation.GetLiqTempSubcModeList(false).Visible;
@@ -342,25 +344,25 @@ namespace Tordalio
             // mode field and its divider. These fields are set directly, without a refresh.
             bool ExtCool = (Calculation.Input.Refrigerant == enRef.R170);
 
-            inpEl = FindElement((int)enInputId.hermetic_ext_mode);
+            inpEl = FindElement((int)enInputId.CoolingMethod);
             if (inpEl != null)
             {
                 inpEl.IsVisible = !ExtCool;
             }
 
-            inpEl = FindElement((int)enInputId.hermetic_ext_divider);
+            inpEl = FindElement((int)enInputId.TempMaxDischrg);
             if (inpEl != null)
             {
                 inpEl.IsVisible = !ExtCool;
             }
 
-            inpEl = FindElement((int)enInputId.hermetic_ext);
+            inpEl = FindElement((int)enInputId.ExternalCoolingLabel);
             if (inpEl != null)
             {
                 inpEl.IsVisible = ExtCool;
             }
 
-            inpEl = FindElement((int)enInputId.hermetic_ext_heat);
+            inpEl = FindElement((int)enInputId.ExtOilColling);
             if (inpEl != null)
             {
                 inpEl.IsVisible = ExtCool;

@@ -1,3 +1,4 @@
+using enElemId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio
 {
 	/// <summary>
@@ -82,12 +83,12 @@ namespace Tordalio
 		}
 
 		/// <summary>
-		/// Any full refresh enters here. reset == true becomes ResetIssues and false becomes
+		/// Any full refresh enters here. reset == true becomes Reset and false becomes
 		/// Normal, and that mode is passed on through every link of the chain.
 		/// </summary>
 		protected override void InternalUpdateAll(bool reset = false)
 		{
-			ChainUpdate_First(UIChainMode.Chained, reset == true ? UIResetMode.ResetIssues : UIResetMode.Normal);
+			ChainUpdate_First(UIChainMode.Chained, reset == true ? UIResetMode.Reset : UIResetMode.Normal);
 		}
 
 		#region ChainUpdate
@@ -507,10 +508,10 @@ namespace Tordalio
 		{
 
 			enRef refrigerant = InputData.Refrigerant;
-			bool isCalcCO2 = refrigerant == enRef.CO2;
+			bool isCalcCO2 = refrigerant == enRef.R744;
 			// Transcritical is only true for CO2. For any other refrigerant it stays false,
 			// whatever OpMode holds.
-			bool isCO2TransCrit = isCalcCO2 ? InputData.OpMode == enOpMode.CO2TransCritical : false;
+			bool isCO2TransCrit = isCalcCO2 ? InputData.OpMode == enOpMode.VELVORA_CO2transcr : false;
 
 			InputElement element;
 			bool visible;
@@ -551,7 +552,7 @@ namespace Tordalio
 			}
 
 			//ComboBox Inc. Old Types: Wird versteckt, falls ModePAR
-			element = this.FindElement((int)enElemId.IncOldTypes);
+			element = this.FindElement((int)enElemId.IncludeOldTypes);
 			visible = !InputData.ModePAR;
 			if (element.IsVisible != visible)
 			{
@@ -560,7 +561,7 @@ namespace Tordalio
 			}
 
 			//Ausgaben: Wird eingeblendet, falls ModePAR
-			element = this.FindElement((int)enElemId.TableResult);
+			element = this.FindElement((int)enElemId.OpPointsMatrix_Hdln);
 			// The result table has no Update method, so only its flag is changed.
 			visible = InputData.ModePAR;
 			if (element.IsVisible != visible)
@@ -568,7 +569,7 @@ namespace Tordalio
 				element.IsVisible = visible;
 			}
 			//ComboBox SubCool Method: Wird eingeblendet, falls ModePAR / ModeEER
-			element = this.FindElement((int)enElemId.SubcMethod);
+			element = this.FindElement((int)enElemId.SubcoolMethod);
 			visible = InputData.ModePAR || InputData.ModeEER;
 			if (element.IsVisible != visible)
 			{
@@ -578,7 +579,7 @@ namespace Tordalio
 
 			//GroupBox Capacity regulation: Wird versteckt, falls ModePAR
 			visible = !InputData.ModePAR;
-			element = this.FindElement((int)enElemId.PowerControl);
+			element = this.FindElement((int)enElemId.Group4);
 			if (element.IsVisible != visible)
 			{
 				element.IsVisible = visible;

@@ -1,3 +1,4 @@
+using enElemId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 namespace Tordalio
 {
 	/// <summary>
@@ -56,12 +57,12 @@ namespace Tordalio
 		}
 
 		/// <summary>
-		/// reset == true becomes ResetIssues and false becomes Normal, and that mode is carried
+		/// reset == true becomes Reset and false becomes Normal, and that mode is carried
 		/// down the whole chain.
 		/// </summary>
 		protected override void InternalUpdateAll(bool reset = false)
 		{
-			ChainUpdate_First(UIChainMode.Chained, reset == true ? UIResetMode.ResetIssues : UIResetMode.Normal);
+			ChainUpdate_First(UIChainMode.Chained, reset == true ? UIResetMode.Reset : UIResetMode.Normal);
 		}
 
 		#region ChainUpdate
@@ -263,9 +264,9 @@ namespace Tordalio
 		{
 
 			enRef refrigerant = InputData.Refrigerant;
-			bool isCalcCO2 = refrigerant == enRef.CO2;
+			bool isCalcCO2 = refrigerant == enRef.R744;
 			// Only CO2 can be transcritical. For any other refrigerant this is false.
-			bool isCO2TransCrit = isCalcCO2 ? InputData.OpMode == enOpMode.CO2TransCritical : false;
+			bool isCO2TransCrit = isCalcCO2 ? InputData.OpMode == enOpMode.VELVORA_CO2transcr : false;
 
 			InputElement element;
 			bool visible;
@@ -306,7 +307,7 @@ namespace Tordalio
 			}
 
 			//ComboBox Inc. Old Types: Wird versteckt, falls ModePAR
-			element = this.FindElement((int)enElemId.IncOldTypes);
+			element = this.FindElement((int)enElemId.IncludeOldTypes);
 			visible = !InputData.ModePAR;
 			if (element.IsVisible != visible)
 			{
@@ -315,7 +316,7 @@ namespace Tordalio
 			}
 
 			//Ausgaben: Wird eingeblendet, falls ModePAR
-			element = this.FindElement((int)enElemId.TableResult);
+			element = this.FindElement((int)enElemId.OpPointsMatrix_Hdln);
 			// The result table has no Update method, so only its flag is set.
 			visible = InputData.ModePAR;
 			if (element.IsVisible != visible)
@@ -323,7 +324,7 @@ namespace Tordalio
 				element.IsVisible = visible;
 			}
 			//ComboBox SubCool Method: Wird eingeblendet, falls ModePAR / ModeEER
-			element = this.FindElement((int)enElemId.SubcMethod);
+			element = this.FindElement((int)enElemId.SubcoolMethod);
 			visible = InputData.ModePAR || InputData.ModeEER;
 			if (element.IsVisible != visible)
 			{
@@ -333,7 +334,7 @@ namespace Tordalio
 
 			//GroupBox Capacity regulation: Wird versteckt, falls ModePAR
 			visible = !InputData.ModePAR;
-			element = this.FindElement((int)enElemId.PowerControl);
+			element = this.FindElement((int)enElemId.Group4);
 			if (element.IsVisible != visible)
 			{
 				element.IsVisible = visible;

@@ -12,31 +12,7 @@ namespace Tordalio
     {
         SingleCalculation = 0, TableCalculation
     }
-    /// <summary>
-    /// Tag names for the HTML the program writes; each member name is the literal tag text.
-    /// </summary>
-    internal enum HtmlTags
-    {
-        html,
-        head,
-        title,
-        style,
-        body,
-        div,
-        h1,
-        h2,
-        p,
-        br,
-        b,
-        ul,
-        li,
-        a,
-        table,
-        td,
-        tr,
-        font,
-        strong
-    }
+    // HtmlTags: the one copy stands in TypoHtmlToPdf.cs (it holds every tag named here).
     public enum UIChainMode
     {
         /// <summary>
@@ -59,17 +35,7 @@ namespace Tordalio
         CompressorSelection,
         PowerSelection
     }
-    public enum InputFieldType
-    {
-        Disabled,
-        Label,
-        RadioButton,
-        CheckButton,
-        Number,
-        ComboBox,
-        Button,
-        TextBox,
-    }
+    // InputFieldType: the one copy stands in TypoInputFields.cs next to the InputField types.
 
     public enum LogicChangeType
     {
@@ -112,6 +78,15 @@ namespace Tordalio
 RadioInputText,
 ComboBox,
 LabelTextBox,
+        // Names the web front end reads (no element of the engine has them).
+        Standard,
+        SpecSHKBuilder,
+        OpPointCalculationType,
+        ButtonHighest,
+        ButtonHigh,
+        ButtonMedium,
+        ButtonLow,
+        ButtonSignExpert,
     }
 }
 namespace Tordalio.Accessories

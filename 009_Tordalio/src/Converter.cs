@@ -208,7 +208,7 @@ namespace Tordalio
         /// <param name="lang">enum</param>
         /// <param name="fulltxt">true für langen Namen</param>
         /// <returns>Sprachcode als Text</returns>
-        public static string LangStr(enLanguage lang, bool fulltxt)
+        public static string LangStr(enLanguage lang, bool fulltxt = false)
         {
             string ls = lang.ToString();
             if (fulltxt)

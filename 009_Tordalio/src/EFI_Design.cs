@@ -113,7 +113,7 @@ namespace Tordalio
             Input.i_Ref = Converter.Ref(input.Refrigerant, false);
             Input.i_T0 = input.Temp0;
             Input.i_TC = input.TempCond;
-            Input.i_EC = Converter.IPProtClass(input.ExtFIProtectionClass);
+            Input.i_EC = (int)input.ExtFIProtectionClass;
             // For CO2 transcritical, i_TC carries the high pressure instead of the condensing
             // temperature: the manual pressure, else the first result's optimal value.
             if ((input.Refrigerant == enRef.R744) &&

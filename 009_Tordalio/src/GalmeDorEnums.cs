@@ -44,7 +44,55 @@ namespace Tordalio
         REPORT = 9001,
         SMARTUBE = 9002,
         AWA = 9003,
-        CO2GasCooler = 9004
+        CO2GasCooler = 9004,
+        // Modules that 002_Tordalio and DRATAREN read and no entry above stands for; numbers from 9100 on.
+        modAC = 9100,
+        modAWBP = 9101,
+        modAWBPlow = 9102,
+        modBP = 9103,
+        modHZ = 9104,
+        modICECHILLER = 9105,
+        ZystemsTandem = 9106,
+        Octans = 9107,
+        Omus = 9108,
+        OmusVariant = 9109,
+        Omutec = 9110,
+        Hybreed = 9111,
+        Hybreed_BOT = 9112,
+        Tandem = 9113,
+        EcoFlex = 9114,
+        Octagon = 9115,
+        TrigoSlimline = 9116,
+        TwinPack = 9117,
+        TwinPackHigh = 9118,
+        ModBus = 9119,
+        TWM = 9120,
+        TBP = 9121,
+        MPAC = 9122,
+        LHC = 9123,
+        PRS = 9124,
+        ID_PAR = 9125,
+        ID_IPP = 9126,
+        ID_EER = 9127,
+        ID_MLT = 9128,
+        fcCalPower = 9129,
+        fcComprTest = 9130,
+        fcMotorEfficiency = 9131,
+        Mod_GenericHP = 9132,
+        DRV = 9133,
+        CaliforniaFan = 9134,
+        InventoryList = 9135,
+        ModulNH = 9136,
+        ModulHN = 9137,
+        CO2Prozesskuehler = 9138,
+        TechnicalModul_Housing = 9139,
+        CSVExport = 9140,
+        Housing = 9141,
+        HousingTempCond = 9142,
+        ProductLinearTempCond = 9143,
+        FLH = 9144,
+        FLH_Net = 9145,
+        EVAP = 9146
     }
     public enum enOpMode
     {
@@ -141,6 +189,38 @@ namespace Tordalio
         PC,//PremiumCoolerSeries
         ATEX,
         ATEX_Zone2,
+        // Series that 002_Tordalio reads and no entry above stands for (appended, see above).
+        ESC_BLUE,
+        SEAWVariant,
+        OMSK,
+        Omus610,
+        GWS,
+        GWH,
+        CO2Subcritical,
+        CO2Transcritical,
+        OCTAGON,
+        SemiHermetics,
+        E40,
+        EcolinePlus,
+        S4_10,
+        S4_12,
+        Stepless_SEMiAB,
+        VCH_SERIES,
+        CMV_SERIES,
+        TANDEM_CHILLER_BOOSTER,
+        SHAUC_W_ECO_BOOSTER,
+        VMLH_SERIES,
+        OCTAGON_2PHP,
+        GEO_NATUR_50,
+        HEATLINE,
+        V_Ammonia,
+        PolarBearReSerie,
+        BoosterSerie,
+        CuPlus_II,
+        DLH,
+        DLE,
+        DLES,
+        ZC_CO2,
     }
     /// <summary>
     /// Enumaration für den Applikationstyp für WV-Wärmerückgewinnungswasser-Kondensator-Anwendungen 
@@ -222,7 +302,37 @@ namespace Tordalio
         R507 = 27,
         R600a = 28,
         R245fa = 29,
-        R1233zd = 30
+        R1233zd = 30,
+        // Refrigerants that 002_Tordalio reads and no entry above stands for.
+        R452A = 31,
+        R449B = 32,
+        R1150 = 33,
+        N40 = 34,
+        S40 = 35,
+        R537A = 36,
+        R537B = 37,
+        R437A = 38,
+        R438A = 39,
+        R600 = 40,
+        R23 = 41,
+        RXA1 = 42,
+        RXA2 = 43,
+        RN13I = 44,
+        RN13Ia = 45,
+        R23aKlimaWP = 46,
+        R23bKlimaWP = 47,
+        RM12 = 48,
+        RM22 = 49,
+        RM32a = 50,
+        RM32b = 51,
+        RM22a = 52,
+        RM22b = 53,
+        other = 54,
+        R454A = 55,
+        R446A = 56,
+        R723 = 57,
+        R170 = 58,
+        R1234zeEHFC01234zeIMF50 = 59
     }
     /// <summary>
     /// Einheiten einer Wert-Variable
@@ -281,6 +391,8 @@ namespace Tordalio
         ThermCond = 164, // W/(m.K)
         ThermCond1 = 165, // W/(m2.K)
         ThermCond2 = 166, // W/m2
+        degree = 167, // angle (°)
+        enthalpy = 168, // specific enthalpy
     }
     /// <summary>
     /// Motorreihe
@@ -401,9 +513,10 @@ namespace Tordalio
     public enum enProductFilter
     {
         /// <summary>
-        /// This is the only member, with value 0, so every default-initialized field equals it.
+        /// OnlyVaripackCompr has value 0, so every default-initialized field equals it.
         /// </summary>
-        OnlyVaripackCompr = 0
+        OnlyVaripackCompr = 0,
+        eAll = 1 // no product filter
     }
     /// <summary>
     /// Für die Berechnung der Temp.-Differenz am Kühler- bei wahlweser Angabe der Austritts- bzw. Wasservolumenstrom
@@ -524,6 +637,7 @@ namespace Tordalio
         kcal_kJ = 17,
         kW_kcalh = 18,
         kcalh_kW = 19,
+        UmNil = -1, // no conversion (outside the pairs); UnitConversion returns 0 for it
     }
     /// <summary>
     /// Enum speichert das Konzept nach dem der Kältekreislauf aufgebaut ist.

@@ -15,6 +15,15 @@ namespace Tordalio
             this.Input.i_Freq = (int)input.PowerFrequence;
         }
 
+        /// <summary>
+        /// Motor sizes for the compressor at position index of the pack; all compressors of a pack
+        /// are of the pack's compressor type.
+        /// </summary>
+        public SACP_GetMotorList(CalculationInput input, int index)
+            : this(input, input.ComprType)
+        {
+        }
+
         protected override void Execute()
         {
             this.Output = TordalioDLL.SACP_GetMotorList(this.Input);

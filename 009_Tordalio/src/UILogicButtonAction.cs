@@ -24,6 +24,8 @@ namespace Tordalio
         MaxTubeLengthOption,
         TeDewRange,
         ShellRange,
-        FastDeliveryProduct
+        FastDeliveryProduct,
+        MaxDischargeInfo,
+        MotorFrequencyInfo
     };
 }

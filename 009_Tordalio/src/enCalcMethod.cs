@@ -13,6 +13,7 @@ namespace Tordalio
         IPLV        = 5,
         prEN14825   = 6,
         EERman      = 7,
-        SEPR        = 8
+        SEPR        = 8,
+        CalcMethod_PressureAndDeltaP = 9
     };
 }

@@ -8,6 +8,8 @@ namespace Tordalio
 		Single = 0,
 		Tandem = 1,
 		VELVORA_CO2Sub = 2,
-        VELVORA_CO2Trans = 3
+        VELVORA_CO2Trans = 3,
+        // no compressor kind chosen (read by DRATAREN's limit diagram set point)
+        undefined = -1
     };
 }

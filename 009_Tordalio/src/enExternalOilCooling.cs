@@ -7,6 +7,8 @@ namespace Tordalio
     {
         Auto = 0,
         MaxGasTemp = 2,
-        OilInjectionTemp = 3
+        OilInjectionTemp = 3,
+        // water cooling: no temperature to store (read in 002's UILogicBase_Inputs)
+        Water = 4
     }
 }

@@ -76,20 +76,6 @@ namespace Tordalio
         IncludeSubcooler_i = 524288,
         SkipNormCalculation = 134217728,
         OEM = 268435456,
-        BIM = 1073741824,
-
-        // names of the packed options word (FlagsHelper)
-        imperial = 1,
-        preselectPower = 2,
-        gasOverheat = 4,
-        overheatEnabled = 8,
-        liquidCooling = 16,
-        baseAverage = 128,
-        twinConnection = 512,
-        enhancedlimits = 16384,
-        piEcoStar = 131072,
-        withOutNormCalc = 134217728,
-        oemDenied = 268435456,
-        bimEnabled = 1073741824
+        BIM = 1073741824
     };
 }

@@ -1,7 +1,7 @@
 namespace Tordalio
 {
     /// <summary>
-    /// Toolbar icon indices 0–7.
+    /// Toolbar icon indices 0–11.
     /// </summary>
     public enum enIcon
     {
@@ -12,6 +12,10 @@ namespace Tordalio
         acc             = 4,
         calculate       = 5,
         lot             = 6,
-        lotMulti        = 7
+        lotMulti        = 7,
+        BilMount1       = 8,
+        BilMount2       = 9,
+        FU              = 10,
+        bimPrice        = 11
     };
 }

@@ -226,7 +226,7 @@ namespace Tordalio.Accessories
         {
             // NEW keeps the difference at 0; any other choice gets the default, 60 in IP units or
             // 15 otherwise.
-            if (Calculation.Input.OilCoolerSelectedWaterTempDiff != enAccWaterTempDiff.NEW)
+            if (Calculation.Input.OilCoolerSelectedWaterTempDiff != enAccWaterTempDiff.Manual)
             {
                 if (Calculation.Options.IpUnits)
                 {
@@ -252,15 +252,15 @@ namespace Tordalio.Accessories
 
             // Reset puts SelectedWaterTempDiff on NEW before InitWaterTempDiff, so the difference
             // becomes 0.
-            SelectedOpPoint = enAccOpPoints.Worst_Point;
-            SelectedWaterTempDiff = enAccWaterTempDiff.NEW;
-            SelectedSerie = enSeries.Normal;
+            SelectedOpPoint = enAccOpPoints.Auto;
+            SelectedWaterTempDiff = enAccWaterTempDiff.Manual;
+            SelectedSerie = enSeries.Standard;
 
             IncludeOldTypes = false;
             InitTemperatures();
             InitWaterTempDiff();
             // SetType comes last so the type lists use the series and old-type flag just reset.
-            SetType(enAccKind.ocw);
+            SetType(enAccKind.OilCoolerWater);
         }
 
         /// <summary>
@@ -288,15 +288,15 @@ namespace Tordalio.Accessories
                 AccessoryOption<enAccKind> itemAir =
                     new AccessoryOption<enAccKind>(
                         this.Calculation.User.GetToken("PAR_aircooled"),
-                        enAccKind.oca,
-                        this.Type == enAccKind.oca);
+                        enAccKind.OilCoolerAir,
+                        this.Type == enAccKind.OilCoolerAir);
                 l.Add(itemAir);
 
                 AccessoryOption<enAccKind> itemWater =
                     new AccessoryOption<enAccKind>(
                         this.Calculation.User.GetToken("PAR_coolantcooled"),
-                        enAccKind.ocw,
-                        this.Type == enAccKind.ocw);
+                        enAccKind.OilCoolerWater,
+                        this.Type == enAccKind.OilCoolerWater);
                 l.Add(itemWater);
 
                 return l;
@@ -314,21 +314,43 @@ namespace Tordalio.Accessories
 
                 AccessoryOption<enSeries> itemNormal =
                     new AccessoryOption<enSeries>(
-                        Converter.SeriesStr(enSeries.Normal, this.Calculation.User.Options.Lang),
-                        enSeries.Normal,
-                        this.SelectedSerie == enSeries.Normal);
+                        Converter.SeriesStr(enSeries.Standard, this.Calculation.User.Options.Lang),
+                        enSeries.Standard,
+                        this.SelectedSerie == enSeries.Standard);
                 l.Add(itemNormal);
 
                 AccessoryOption<enSeries> itemBoreal =
                     new AccessoryOption<enSeries>(
-                        Converter.SeriesStr(enSeries.Boreal, this.Calculation.User.Options.Lang),
-                        enSeries.Boreal,
-                        this.SelectedSerie == enSeries.Boreal);
+                        Converter.SeriesStr(enSeries.ESC_ORBITBoreal, this.Calculation.User.Options.Lang),
+                        enSeries.ESC_ORBITBoreal,
+                        this.SelectedSerie == enSeries.ESC_ORBITBoreal);
                 l.Add(itemBoreal);
 
                 return l;
             }
         }
+        /// <summary>
+        /// Caption of the water temperature difference choice.
+        /// </summary>
+        public string WaterTempDiffText
+        {
+            get
+            {
+                return this.Calculation.User.GetToken("Acc_WaterTempDiff");
+            }
+        }
+
+        /// <summary>
+        /// Choices of the water temperature difference: the default or a value of the user.
+        /// </summary>
+        public List<AccessoryOption<enAccWaterTempDiff>> GetWaterTempDiff()
+        {
+            List<AccessoryOption<enAccWaterTempDiff>> l = new List<AccessoryOption<enAccWaterTempDiff>>();
+            l.Add(new AccessoryOption<enAccWaterTempDiff>(this.Calculation.User.GetToken("PAR_auto"), enAccWaterTempDiff.Auto, this.SelectedWaterTempDiff == enAccWaterTempDiff.Auto));
+            l.Add(new AccessoryOption<enAccWaterTempDiff>(this.Calculation.User.GetToken("PAR_manual"), enAccWaterTempDiff.Manual, this.SelectedWaterTempDiff == enAccWaterTempDiff.Manual, this.WaterTempDiffUnitText));
+            return l;
+        }
+
         /// <summary>
         /// Constructor.
         /// </summary>
@@ -345,7 +367,7 @@ namespace Tordalio.Accessories
         {
             get
             {
-                if (this.Type == enAccKind.oca)
+                if (this.Type == enAccKind.OilCoolerAir)
                 {
                     return this.Calculation.User.GetToken("Acc_OCA");
                 }
@@ -363,7 +385,7 @@ namespace Tordalio.Accessories
         {
             get
             {
-                if (this.Type == enAccKind.oca)
+                if (this.Type == enAccKind.OilCoolerAir)
                 {
                     return this.Calculation.User.GetToken("Acc_AmbTemp");
                 }
@@ -382,7 +404,7 @@ namespace Tordalio.Accessories
             get
             {
                 // This uses UnitSystem == IP, while the other unit texts use IpUnits.
-                return Converter.Units(enUnits.Temp, Calculation.Options.UnitSystem == enUnitSystem.IP);
+                return Converter.Units(enUnits.T, Calculation.Options.UnitSystem == enUnitSystem.IP);
             }
         }
 
@@ -393,7 +415,7 @@ namespace Tordalio.Accessories
         {
             get
             {
-                return Converter.Units(enUnits.DeltaTemp, Calculation.Options.IpUnits);
+                return Converter.Units(enUnits.dT, Calculation.Options.IpUnits);
             }
         }
 
@@ -406,7 +428,7 @@ namespace Tordalio.Accessories
             // temperature otherwise.
             get
             {
-                if (this.Type == enAccKind.oca)
+                if (this.Type == enAccKind.OilCoolerAir)
                 {
                     return this.EnvrionmentTemperature;
                 }
@@ -417,7 +439,7 @@ namespace Tordalio.Accessories
             }
             set
             {
-                if (this.Type == enAccKind.oca)
+                if (this.Type == enAccKind.OilCoolerAir)
                 {
                     this.EnvrionmentTemperature = value;
                 }
@@ -463,11 +485,11 @@ namespace Tordalio.Accessories
                             {
                                 switch (this.Type)
                                 {
-                                    case enAccKind.oca:
+                                    case enAccKind.OilCoolerAir:
                                         CalculateAir_DLL(points, null, out calctypes);
                                         break;
 
-                                    case enAccKind.ocw:
+                                    case enAccKind.OilCoolerWater:
                                         CalculateWater_DLL(points, null);
                                         break;
 
@@ -488,7 +510,7 @@ namespace Tordalio.Accessories
                                 }
 
                                 //Second calculation, if another operation point is selected
-                                if (this.SelectedOpPoint != BelraNex.enAccOpPoints.Worst_Point)
+                                if (this.SelectedOpPoint != enAccOpPoints.Auto)
                                 {
                                     isAnotherOne = true;
                                     SelOpPointNo = (int)this.SelectedOpPoint;
@@ -496,11 +518,11 @@ namespace Tordalio.Accessories
 
                                     switch (this.Type)
                                     {
-                                        case enAccKind.oca:
+                                        case enAccKind.OilCoolerAir:
                                             CalculateAir_DLL(points, null, out calctypes);
                                             break;
 
-                                        case enAccKind.ocw:
+                                        case enAccKind.OilCoolerWater:
                                             CalculateWater_DLL(points, null);
                                             break;
                                     }
@@ -543,11 +565,11 @@ namespace Tordalio.Accessories
                                     GetCalcResPoints(SelOpPointNo, true, out points, out calcOpPointNo, out TmpVal);
                                     switch (this.Type)
                                     {
-                                        case enAccKind.oca:
+                                        case enAccKind.OilCoolerAir:
                                             CalculateAir_DLL(points, AccestypeList, out recalctypes);
                                             break;
 
-                                        case enAccKind.ocw:
+                                        case enAccKind.OilCoolerWater:
                                             CalculateWater_DLL(points, AccestypeList);
                                             break;
                                     }
@@ -768,7 +790,7 @@ namespace Tordalio.Accessories
 
                     ret = f.Invoke();
 
-                    if (ret == Constants.S_OK)
+                    if (ret == CalculationBase.ERR_SUCCESS)
                     {
                         // Test if all results are with errors
                         bool noerr = true;
@@ -822,11 +844,11 @@ namespace Tordalio.Accessories
                             accTmpRes.Type = od.o_Typ;
 
                             // Values of 0 or less are shown as "-", not as a number.
-                            accTmpRes.OCCapa = (od.o_QOL > 0) ? od.o_QOL.ToString("0.0") + " " + Converter.Units(enUnits.Power, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OCUsage = (od.o_QOD > 0) ? od.o_QOD.ToString("0.0") + " " + Converter.Units(enUnits.Percent, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OCCapa = (od.o_QOL > 0) ? od.o_QOL.ToString("0.0") + " " + Converter.Units(enUnits.Q, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OCUsage = (od.o_QOD > 0) ? od.o_QOD.ToString("0.0") + " " + Converter.Units(enUnits.pct, Calculation.Options.IpUnits) : "-";
 
-                            accTmpRes.OilVolume = (od.o_OV > 0) ? od.o_OV.ToString("0.0") + " " + Converter.Units(enUnits.VolumeFlowRate, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OilVolUsage = (od.o_OVD > 0) ? od.o_OVD.ToString("0.0") + " " + Converter.Units(enUnits.Percent, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OilVolume = (od.o_OV > 0) ? od.o_OV.ToString("0.0") + " " + Converter.Units(enUnits.V2, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OilVolUsage = (od.o_OVD > 0) ? od.o_OVD.ToString("0.0") + " " + Converter.Units(enUnits.pct, Calculation.Options.IpUnits) : "-";
                             accTmpRes.Error = od.o_Err;
                             Compressors[i].Error = accTmpRes.Error;
                             // OP number and capacity step come from the first point for every
@@ -910,7 +932,7 @@ namespace Tordalio.Accessories
 
                     ret = f.Invoke();
 
-                    if (ret == Constants.S_OK)
+                    if (ret == CalculationBase.ERR_SUCCESS)
                     {
                         // Test if all results are with errors
                         bool noerr = true;
@@ -967,18 +989,18 @@ namespace Tordalio.Accessories
                             accTmpRes.Type = od.o_Typ;
 
                             accTmpRes.OCPass = od.o_Pass.ToString("0");
-                            accTmpRes.OCCapa = (od.o_QOL > 0) ? od.o_QOL.ToString("0.0") + " " + Converter.Units(enUnits.Power, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OCCapa = (od.o_QOL > 0) ? od.o_QOL.ToString("0.0") + " " + Converter.Units(enUnits.Q, Calculation.Options.IpUnits) : "-";
                             // Oil outlet temperature is always shown, even when it is 0 or less.
-                            accTmpRes.OTOilout = od.o_TOilout.ToString("0.0") + " " + Converter.Units(enUnits.Temp, Calculation.Options.IpUnits);
-                            accTmpRes.OCUsage = (od.o_QOD > 0) ? od.o_QOD.ToString("0.0") + " " + Converter.Units(enUnits.Percent, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OCTWO = (od.o_TWO > 0) ? od.o_TWO.ToString("0.00") + " " + Converter.Units(enUnits.Temp, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OCVI = (od.o_VI > 0) ? od.o_VI.ToString("0.00") + " " + Converter.Units(enUnits.WaterFlowRate, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OVWaterMin = (od.o_Vwatermin > 0) ? od.o_Vwatermin.ToString("0.00") + " " + Converter.Units(enUnits.WaterFlowRate, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OVWaterMax = (od.o_Vwatermax > 0) ? od.o_Vwatermax.ToString("0.00") + " " + Converter.Units(enUnits.WaterFlowRate, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OTOilout = od.o_TOilout.ToString("0.0") + " " + Converter.Units(enUnits.T, Calculation.Options.IpUnits);
+                            accTmpRes.OCUsage = (od.o_QOD > 0) ? od.o_QOD.ToString("0.0") + " " + Converter.Units(enUnits.pct, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OCTWO = (od.o_TWO > 0) ? od.o_TWO.ToString("0.00") + " " + Converter.Units(enUnits.T, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OCVI = (od.o_VI > 0) ? od.o_VI.ToString("0.00") + " " + Converter.Units(enUnits.V2, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OVWaterMin = (od.o_Vwatermin > 0) ? od.o_Vwatermin.ToString("0.00") + " " + Converter.Units(enUnits.V2, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OVWaterMax = (od.o_Vwatermax > 0) ? od.o_Vwatermax.ToString("0.00") + " " + Converter.Units(enUnits.V2, Calculation.Options.IpUnits) : "-";
                             accTmpRes.ODPWater = (od.o_DPwater > 0) ? od.o_DPwater.ToString("0.00") + " " + Converter.Units(enUnits.Pressure, Calculation.Options.IpUnits) : "-";
                             accTmpRes.OCDP = (od.o_DP > 0) ? od.o_DP.ToString("0.00") + " " + Converter.Units(enUnits.Pressure, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.WV_Volmax = (od.o_OV > 0) ? od.o_OV.ToString("0.0") + " " + Converter.Units(enUnits.VolumeFlowRate, Calculation.Options.IpUnits) : "-";
-                            accTmpRes.OilVolUsage = (od.o_OVD > 0) ? od.o_OVD.ToString("0.0") + " " + Converter.Units(enUnits.Percent, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.WV_Volmax = (od.o_OV > 0) ? od.o_OV.ToString("0.0") + " " + Converter.Units(enUnits.V2, Calculation.Options.IpUnits) : "-";
+                            accTmpRes.OilVolUsage = (od.o_OVD > 0) ? od.o_OVD.ToString("0.0") + " " + Converter.Units(enUnits.pct, Calculation.Options.IpUnits) : "-";
 
                             accTmpRes.Error = od.o_Err;
                             Compressors[i].Error = accTmpRes.Error;
@@ -1029,23 +1051,23 @@ namespace Tordalio.Accessories
         {
             List<KeyValuePair<string, string>> res = base.GetAccessoryTypeList(compr);
             string bindsql = string.Empty;
-            if (this.Type == enAccKind.oca)
+            if (this.Type == enAccKind.OilCoolerAir)
             {
                 bindsql = " AND series LIKE 'OCA' ";
             }
 
-            if (this.Type == enAccKind.ocw)
+            if (this.Type == enAccKind.OilCoolerWater)
             {
                 // Refrigerant R744 uses the OCW-A series
                 if (Calculation.Input.Refrigerant == enRef.R744) 
                 {
                     bindsql = " AND series LIKE 'OCW-A' ";
                 }
-                else if (Calculation.Input.OilCoolerSeries == enSeries.Normal)
+                else if (Calculation.Input.OilCoolerSeries == enSeries.Standard)
                 {
                     bindsql = " AND (serienid LIKE 'KEOC2024' OR serienid LIKE 'Oilcooler2014') ";
                 }
-                else if (Calculation.Input.OilCoolerSeries == enSeries.Boreal)
+                else if (Calculation.Input.OilCoolerSeries == enSeries.ESC_ORBITBoreal)
                 {
                     bindsql = " AND (serienid LIKE 'KEOCBoreal2024' OR serienid LIKE 'OilcoolerBoreal2014') ";
                 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using TordalioTypes;
 using BelraNex;
-using TechnicalDataBuilder;
+using TechnicalDataBuilder = Tordalio; // its Converter is Tordalio.Converter
 
 
 namespace Tordalio.Accessories
@@ -122,7 +122,7 @@ namespace Tordalio.Accessories
                     
                     if (Calculation.Output != null)
                     {
-                        if (SelectedOpPoint != TordalioTypes.enAccOpPoints.Nom)
+                        if (SelectedOpPoint != enAccOpPoints.Auto)
                         {
                             sel_opno = (int)SelectedOpPoint;
                         }
@@ -308,14 +308,14 @@ namespace Tordalio.Accessories
                     rl.OppointNo = calc.OppointNo;
                     rl.RecommOpPoint = calc.RecommOppointNo;
                     rl.OCPass = calc.PassCnt.ToString("0");
-                    rl.WV_QC = Converter.DblStr(WVCalc.Input.Capacity, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.cond_capacity, Calculation.Options.IpUnits);
-                    rl.WV_Qwmax = Converter.DblStr(calc.CapacityMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.cond_capacity, Calculation.Options.IpUnits);
-                    rl.OCTWO = calc.TempWaterOut.ToString("0.00") + " " + TechnicalDataBuilder.Converter.Units(enUnits.temp_diff, Calculation.Options.IpUnits);
-                    rl.OCVI = Converter.DblStr(calc.VolFlow, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.volume_flow, Calculation.Options.IpUnits);
-                    rl.WV_Volmin = Converter.DblStr(calc.VolFlowMin, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.volume_flow, Calculation.Options.IpUnits);
-                    rl.WV_Volmax = Converter.DblStr(calc.VolFlowMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.volume_flow, Calculation.Options.IpUnits);
-                    rl.WV_WI = Converter.DblStr(calc.FlowSpeedMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.volume_flow, Calculation.Options.IpUnits);
-                    rl.OCDP = Converter.DblStr(calc.PressDrop, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.press_diff, Calculation.Options.IpUnits);
+                    rl.WV_QC = Converter.DblStr(WVCalc.Input.Capacity, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.Q, Calculation.Options.IpUnits);
+                    rl.WV_Qwmax = Converter.DblStr(calc.CapacityMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.Q, Calculation.Options.IpUnits);
+                    rl.OCTWO = calc.TempWaterOut.ToString("0.00") + " " + TechnicalDataBuilder.Converter.Units(enUnits.T, Calculation.Options.IpUnits);
+                    rl.OCVI = Converter.DblStr(calc.VolFlow, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.V2, Calculation.Options.IpUnits);
+                    rl.WV_Volmin = Converter.DblStr(calc.VolFlowMin, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.V2, Calculation.Options.IpUnits);
+                    rl.WV_Volmax = Converter.DblStr(calc.VolFlowMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.V2, Calculation.Options.IpUnits);
+                    rl.WV_WI = Converter.DblStr(calc.FlowSpeedMax, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.V2, Calculation.Options.IpUnits);
+                    rl.OCDP = Converter.DblStr(calc.PressDrop, "A") + " " + TechnicalDataBuilder.Converter.Units(enUnits.psi, Calculation.Options.IpUnits);
                     Compressors[cpidx].ResultBuffer.Add(rl);
                 }
             }

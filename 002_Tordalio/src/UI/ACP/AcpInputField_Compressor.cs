@@ -1,3 +1,5 @@
+using enInputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
+using InputId = Tordalio.UILogicBase.InputID; // the element ids of UILogicBase
 using System.Collections.Generic;
 
 namespace Tordalio.UI.ACP
@@ -16,7 +18,7 @@ namespace Tordalio.UI.ACP
 
         public AcpInputField_Compressor(UILogicBase uilogic) : base(uilogic)
         {
-            InputElement inpEl = new InputElement((int)enInputId.acp_comp_select, InputElementType.LabelComboBox, Calculation.Input.Flags_PreselCapa == false, new InputField[]{
+            InputElement inpEl = new InputElement((int)enInputId.ComprType, InputElementType.LabelComboBox, Calculation.Input.Flags_PreselCapa == false, new InputField[]{
                 new InputLabel(Calculation.Options.Lang, "ACP_Compressor", true, true),
                 new InputComboBox(Calculation.Options.Lang, Compressor, true) });
             SetInputElement(inpEl);

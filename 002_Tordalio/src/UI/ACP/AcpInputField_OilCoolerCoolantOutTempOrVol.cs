@@ -90,7 +90,7 @@ namespace Tordalio.UI.ACP
         double fieldValue = (double)e.value;
         // The Invalid flag writes to the outlet temperature; every other flag value writes to the
         // volume flow.
-        if (Flag == enAcpOilCoolerFlag.Invalid)
+        if (Flag == enAcpOilCoolerFlag.OutletTemp)
         {
           if (fieldValue != Temp)
           {

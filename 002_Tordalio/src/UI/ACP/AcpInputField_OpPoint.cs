@@ -50,7 +50,7 @@ namespace Tordalio.UI.ACP
       // The unit label is rebuilt from result.Unit, so "tc[°C]" from the constructor changes when
       // the unit changes.
       string addret = mSelTC ? "tc[" + result.Unit + "]" : "t0[" + result.Unit + "]";
-      (MyElement.Fields[2] as InputLabel).UpdateText(addret);
+      (MyElement.Fields[2] as InputLabel).UpdateText(addret, false);
 
       InputNumber element = (MyElement.Fields[1] as InputNumber);
       element.Minimum = result.Min;
