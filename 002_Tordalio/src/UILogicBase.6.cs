@@ -286,6 +286,8 @@ namespace Tordalio
             var result = Calculation.GetOpPointsMatrix(reset == UIResetMode.Reset);
 
             InputElement el = FindElement(128);
+            if (el == null)
+                return;
             // Runs unchained so that the headline update does not fire the line chain hook before
             // the rows have been refreshed; the matrix-level hook runs once at the end instead.
             Update_OpPointsMatrix_Hdln(UIChainMode.Unchained, reset, el, el.ElementId, result);

@@ -1,10 +1,10 @@
 using System.Reflection;
 using GalreVel;
 using Tordalio;
-using Tordalio.Setting;
 using DRATAREN.IServices;
 using DRATAREN.Services;
 using DRATAREN.Utils;
+using DRATAREN.Filters;
 using CommandLine;
 using Microsoft.AspNetCore.Authentication.Cookies;
 using Microsoft.AspNetCore.Authentication.JwtBearer;

@@ -34,7 +34,7 @@ namespace DRATAREN.Controllers
             if (shouldToggle)
             {
                 calc.Input.ModeACC = !calc.Input.ModeACC;
-                calc.Input.CurrTabView = Tordalio.enTabView.Overview;
+                calc.Input.CurrTabView = Tordalio.enTabView.RES;
             }
 
             calc.Input.Acc_CapaVol = true;

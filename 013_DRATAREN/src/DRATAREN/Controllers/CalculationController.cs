@@ -6,7 +6,7 @@ using Json.Patch;
 using Microsoft.AspNetCore.Mvc;
 using System.Linq;
 using System.Text.Json;
-using DRATAREN.Utils.Helpers;
+using static DRATAREN.Utils.Helpers;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 
@@ -70,7 +70,7 @@ namespace DRATAREN.Controllers
                             continue;
 
                         //validate path
-                        var segments = operation.Path.Source.Remove(0, 1).Split("/");
+                        var segments = operation.Path.ToString().Remove(0, 1).Split("/");
                         // Path is "/main/sec": the first segment indexes visible input elements,
                         // the second a field within that element.
                         var isMainIndexValid = int.TryParse(segments.ElementAtOrDefault(0), out var mainIdx);
@@ -117,7 +117,7 @@ namespace DRATAREN.Controllers
             using var operation = _telemetryClient.StartOperation<DependencyTelemetry>("GetResults");
             // Fallback language for the timeout message if the calculation has not loaded the
             // session yet.
-            enLanguage lang = enLanguage.eng;
+            enLanguage lang = enLanguage.EN;
             // Running on a separate task lets the request return on timeout; the task itself is
             // not stopped and keeps running.
             var resultTask = Task.Run(async () =>

@@ -2,7 +2,7 @@ using Tordalio;
 using DRATAREN.CustomAttributes;
 using DRATAREN.DTOs;
 using DRATAREN.IServices;
-using DRATAREN.Utils.Helpers;
+using static DRATAREN.Utils.Helpers;
 using Microsoft.ApplicationInsights;
 using Microsoft.ApplicationInsights.DataContracts;
 using Microsoft.AspNetCore.Mvc;

@@ -63,7 +63,7 @@ public class DiagramController : ControllerBase
         var theme = await _sessionService.GetSessionDataAsync<string>("Theme") ?? "light";
         using var uiLogic = await _calculationService.GetUILogic();
 
-        if (uiLogic.Calculation.Input.ModulID == MODULID.CO2_MODULE)
+        if (uiLogic.Calculation.Input.ModulID == enModulID.CO2)
         {
             return _diagramService.GenerateCO2Schema(uiLogic.Calculation);
         }

@@ -22,7 +22,7 @@ public class InfoModalController : ControllerBase
     public async Task<string> GetModalInfo(string buttonAction, string buttonType)
     {
         using var uiLogic = await _calculationService.GetUILogic();
-        if (buttonType == UILogicButtonType.AC.ToString())
+        if (buttonType == UILogicButtonType.PlayButton.ToString())
         {
             return uiLogic.Calculation.GetTutorialVideoHtml(buttonAction);
         }

@@ -60,7 +60,7 @@ public class RedirectController : ControllerBase
                 return NotFound("Module was not specified as query parameter.");
             }
         
-            var uiLogic = await _calculationService.GetUILogic(modulId: modulId);
+            var uiLogic = await _calculationService.GetUILogic(mod: modulId);
             var updatedUiLogic = _downloadService.UpdateUiLogic(queryParams, uiLogic);
             _telemetryClient.TrackEvent("UpdateUiLogic-End");
         

@@ -7,8 +7,6 @@ using Swashbuckle.AspNetCore.Filters;
 using Tordalio;
 using Microsoft.Extensions.Hosting;
 using DRATAREN.CustomAttributes;
-using DRATAREN.Extensions;
-using DRATAREN.Middlewares;
 using DRATAREN.DTOs;
 using DRATAREN.IServices;
 using Microsoft.ApplicationInsights;

@@ -31,7 +31,7 @@ namespace DRATAREN.CustomAttributes
                     enModulID modulId;
                     if (Enum.TryParse(modQuery, true, out modulId))
                     {
-                        helicomCalc = modulId == enModulID.mHelicomCC;
+                        helicomCalc = modulId == enModulID.HELICOM;
                     }
                 }
 
@@ -39,7 +39,7 @@ namespace DRATAREN.CustomAttributes
                 if (!helicomCalc)
                 {
                     var calcInput = await sessionService.GetSessionDataAsync<CalculationInput>("CalcInput");
-                    if (calcInput != null && calcInput.ModulID == enModulID.mHelicomCC)
+                    if (calcInput != null && calcInput.ModulID == enModulID.HELICOM)
                     {
                         helicomCalc = true;
                     }

@@ -324,7 +324,7 @@ public class AccOptList
     /// the inspect request belongs to.
     /// </summary>
     public AccessoryDetailsButtonDto BtnInspectOpt { get; set; } =
-        new() { Id = enAccKind.Opt.ToString() };
+        new() { Id = enAccKind.GeneralOptions.ToString() };
 }
 
 

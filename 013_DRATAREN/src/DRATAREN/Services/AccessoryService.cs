@@ -10,7 +10,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
-using UcAccBlockService;
+using static DRATAREN.Services.UcAccBlockService;
 
 namespace DRATAREN.Services
 {
@@ -296,7 +296,7 @@ namespace DRATAREN.Services
 
                 // The coupling is forced on for direct drive and off otherwise; the checkbox is
                 // locked off for other drives.
-                if (calc.Input.DriveType == enDriveType.dtDirectDrive)
+                if (calc.Input.DriveType == enDriveType.Kupplung)
                 {
                     _accessoryInputsDto.trAccMotCpl.UcAccBlockMotCpl.Enabled = true;
                     accessory1.Enabled = true;
@@ -314,7 +314,7 @@ namespace DRATAREN.Services
                 }
 
                 // The efficiency class is shown only for module m1700.
-                if (calc.Input.ModulID == enModulID.m1700)
+                if (calc.Input.ModulID == enModulID.OS)
                 {
                     _accessoryInputsDto.trAccMotCpl.ddlAccMotCplEfficCl.Enabled = true;
                     _accessoryInputsDto.trAccMotCpl.ddlAccMotCplEfficCl.Visible = true;
@@ -426,7 +426,7 @@ namespace DRATAREN.Services
                             _accessoryInputsDto.trAccLiqRec.ddlAccLiqRecCap.Value = o.Value.ToString();
                             // The original capacity option has fixed values, so its edit is
                             // locked.
-                            _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = o.Value == enLiquidReceiverOption.lroOriginal ? false : true;
+                            _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = o.Value == enLiquidReceiverOption.Auto ? false : true;
                             _accessoryInputsDto.trAccLiqRec.lbAccLiqRecCapUnit.Text = o.Unit;
                             _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Text =
                                 accessory3.GetOption(o.Value).ToString(CultureInfo.CurrentCulture);
@@ -784,9 +784,9 @@ namespace DRATAREN.Services
             {
                 _accessoryInputsDto.trAccEFI.lbAccEFITitle.Text = accessory2.AccessoryType;
                 _accessoryInputsDto.trAccEFI.labAmbTempEFI.Text = DataBase.Token("Acc_AmbTemp", calc.Options.Lang);
-                _accessoryInputsDto.trAccEFI.labAmbTempUnitEFI.Text = Converter.Units(enUnits.U_DegC, calc.Options.UnitSystem == enUnitSystem.Imperial);
+                _accessoryInputsDto.trAccEFI.labAmbTempUnitEFI.Text = Converter.Units(enUnits.T, calc.Options.UnitSystem == enUnitSystem.IP);
                 _accessoryInputsDto.trAccEFI.labSeaHeightEFI.Text = DataBase.Token("Acc_SeaHeight", calc.Options.Lang);
-                _accessoryInputsDto.trAccEFI.labSeaHeightUnitEFI.Text = Converter.Units(enUnits.U_m, calc.Options.UnitSystem == enUnitSystem.Imperial);
+                _accessoryInputsDto.trAccEFI.labSeaHeightUnitEFI.Text = Converter.Units(enUnits.L, calc.Options.UnitSystem == enUnitSystem.IP);
                 _accessoryInputsDto.trAccEFI.lbAccEFIOpPoint.Text = accessory2.OpPointText;
                 _accessoryInputsDto.trAccEFI.ddlAccEFIOpPoint.Items.Clear();
                 foreach (AccessoryOption<enAccOpPoints> t in accessory2.GetOpPoints())
@@ -851,7 +851,7 @@ namespace DRATAREN.Services
                     if (o.Selected)
                     {
                         _accessoryInputsDto.trAccLiqRec.ddlAccLiqRecCap.Value = o.Value.ToString();
-                        _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = o.Value == enLiquidReceiverOption.lroOriginal ? false : true;
+                        _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = o.Value == enLiquidReceiverOption.Auto ? false : true;
                         _accessoryInputsDto.trAccLiqRec.lbAccLiqRecCapUnit.Text = o.Unit;
                         _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Text = accessory3.GetOption(o.Value).ToString(CultureInfo.CurrentCulture);;
                         _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Value = accessory3.GetOption(o.Value);
@@ -998,7 +998,7 @@ namespace DRATAREN.Services
         /// Only Oilcooler_water_3PH counts as a water cooler; every other kind hides the water
         /// inputs.
         /// </summary>
-        private bool IsOilCoolerWater(enAccKind accKind) => accKind == enAccKind.Oilcooler_water_3PH;
+        private bool IsOilCoolerWater(enAccKind accKind) => accKind == enAccKind.OilCoolerWater;
 
         private void ToggleVisibilityForOilCoolerInputs(enAccKind accKind)
         {
@@ -1008,7 +1008,7 @@ namespace DRATAREN.Services
             _accessoryInputsDto.trAccOilCool.ddlAccOilCoolWaterTempDiff.Visible = IsOilCoolerWater(accKind);
             // The custom difference edit shows only for the water cooler with the custom
             // difference selected.
-            _accessoryInputsDto.trAccOilCool.edAccOilCoolWaterTempDiff.Visible = (IsOilCoolerWater(accKind) && _accessoryInputsDto.trAccOilCool.ddlAccOilCoolWaterTempDiff.Value?.ToString() == enAccWaterTempDiff.CustomDiff.ToString());
+            _accessoryInputsDto.trAccOilCool.edAccOilCoolWaterTempDiff.Visible = (IsOilCoolerWater(accKind) && _accessoryInputsDto.trAccOilCool.ddlAccOilCoolWaterTempDiff.Value?.ToString() == enAccWaterTempDiff.Manual.ToString());
 
             _accessoryInputsDto.trAccOilCool.chkAccOilCoolInclOldTypes.Visible = IsOilCoolerWater(accKind);
         }
@@ -1437,7 +1437,7 @@ namespace DRATAREN.Services
 
                     // This repeats the custom-difference visibility rule without the water-type
                     // check, for the current dropdown value.
-                    _accessoryInputsDto.trAccOilCool.edAccOilCoolWaterTempDiff.Visible = (_accessoryInputsDto.trAccOilCool.ddlAccOilCoolWaterTempDiff.Value?.ToString() == enAccWaterTempDiff.CustomDiff.ToString());
+                    _accessoryInputsDto.trAccOilCool.edAccOilCoolWaterTempDiff.Visible = (_accessoryInputsDto.trAccOilCool.ddlAccOilCoolWaterTempDiff.Value?.ToString() == enAccWaterTempDiff.Manual.ToString());
 
                     _accessoryInputsDto.trAccOilCool.UcAccBlockOilCool.Accessory?.Calculate();
                     _accessoryInputsDto.trAccOilCool.UcAccBlockOilCool.UpdateResult();
@@ -1679,7 +1679,7 @@ namespace DRATAREN.Services
             _accessoryInputsDto.trAccLiqRec.ddlAccLiqRecCap.Enabled = chkAccLiqRec;
             // For the original capacity option the capacity edit stays locked even while the
             // receiver is enabled.
-            if (accessory3 != null && accessory3.SelectedOption == enLiquidReceiverOption.lroOriginal)
+            if (accessory3 != null && accessory3.SelectedOption == enLiquidReceiverOption.Auto)
             {
                 _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = false;
             }
@@ -1755,14 +1755,14 @@ namespace DRATAREN.Services
                 _accessoryInputsDto.trAccLiqRec.ddlAccLiqRecCap.Value = cp;
                 // Any text other than the standard or extended names falls back to the original
                 // option.
-                enLiquidReceiverOption selected = enLiquidReceiverOption.lroOriginal;
-                if (cp == enLiquidReceiverOption.lroStandard.ToString()) selected = enLiquidReceiverOption.lroStandard;
-                if (cp == enLiquidReceiverOption.lroExtended.ToString()) selected = enLiquidReceiverOption.lroExtended;
+                enLiquidReceiverOption selected = enLiquidReceiverOption.Auto;
+                if (cp == enLiquidReceiverOption.CoolingPower.ToString()) selected = enLiquidReceiverOption.CoolingPower;
+                if (cp == enLiquidReceiverOption.RefrigerantMass.ToString()) selected = enLiquidReceiverOption.RefrigerantMass;
 
                 if (selected != accessory3.SelectedOption)
                 {
                     accessory3.SelectedOption = selected;
-                    _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = selected == enLiquidReceiverOption.lroOriginal ? false : true;
+                    _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Enabled = selected == enLiquidReceiverOption.Auto ? false : true;
                     _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Text = accessory3.GetOption(selected).ToString(CultureInfo.CurrentCulture);
                     _accessoryInputsDto.trAccLiqRec.edAccLiqRecCap.Value = accessory3.GetOption(selected);
                     _accessoryInputsDto.trAccLiqRec.lbAccLiqRecCapUnit.Text = accessory3.GetOptionUnit();
@@ -2116,7 +2116,7 @@ namespace DRATAREN.Services
                     _accessoryInputsDto.trAccMotCpl.UcAccBlockMotCpl.ResetAllInspectImages();
                     // RC-02 is forced as the kind, and no compressor is passed, so only the image
                     // and the last viewed kind change in FireInspectEvent.
-                    accessory7.Calculation.Input.Acc_Kind = enAccKind.Reference_line_RC02;
+                    accessory7.Calculation.Input.Acc_Kind = enAccKind.GeneralOptions;
                     ResultEventArgs args = new ResultEventArgs(accessory7, null);
 
                     FireInspectEvent(calc, args.accessory, args.compr);
@@ -2248,7 +2248,7 @@ namespace DRATAREN.Services
                 }
 
                 // RC-02 has no result type => hard coded
-                if (accessory.Type == enAccKind.Reference_line_RC02)
+                if (accessory.Type == enAccKind.GeneralOptions)
                     type = "CM-RC-02";
 
                 string image = calc.GetAccessoryImg(type);
@@ -2702,7 +2702,7 @@ namespace DRATAREN.Services
 
             // When this condition holds, the limits tab is hidden. Oil separators in accessory
             // mode do not meet the first part of the condition.
-            var showLimitsTab = (calc.Input.ModeACC && calc.Input.Acc_Kind != enAccKind.Oilsep) || calc.Input.ModulID == enModulID.m6100 || calc.Input.ModulID == enModulID.m9000;
+            var showLimitsTab = (calc.Input.ModeACC && calc.Input.Acc_Kind != enAccKind.ExtFrequInverter) || calc.Input.ModulID == enModulID.WV || calc.Input.ModulID == enModulID.SQD;
 
             if (showLimitsTab)
             {

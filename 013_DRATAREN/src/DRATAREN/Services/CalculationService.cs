@@ -10,9 +10,7 @@ namespace DRATAREN.Services
     using System.Web;
 
     using DRATAREN.DTOs;
-    using DRATAREN.DTOs.Filter;
     using DRATAREN.IServices;
-    using DRATAREN.Models;
     using DRATAREN.Utils;
 
     using Tordalio;
@@ -41,49 +39,49 @@ namespace DRATAREN.Services
             CalculationBase calc;
             switch (module)
             {
-                case enModulID.mVELVORA:
+                case enModulID.VELVORA:
                     calc = new CalculationVELVORA(user, _telemetryClient);
                     break;
-                case enModulID.mOHK:
+                case enModulID.OHK:
                     calc = new CalculationOHK(user, _telemetryClient);
                     break;
-                case enModulID.mOHF:
+                case enModulID.OHF:
                     calc = new CalculationOHF(user, _telemetryClient);
                     break;
-                case enModulID.mSHK:
+                case enModulID.SHK:
                     calc = new CalculationSHK(user, _telemetryClient);
                     break;
-                case enModulID.mHS:
+                case enModulID.HS:
                     calc = new CalculationHS(user, _telemetryClient);
                     break;
-                case enModulID.mOS:
+                case enModulID.OS:
                     calc = new CalculationOS(user, _telemetryClient);
                     break;
-                case enModulID.mCS:
+                case enModulID.CS:
                     calc = new CalculationCS(user, _telemetryClient);
                     break;
-                case enModulID.mHELICOM:
+                case enModulID.HELICOM:
                     calc = new CalculationHELICOM(user, _telemetryClient);
                     break;
-                case enModulID.mESC:
+                case enModulID.ESC:
                     calc = new CalculationESC(user, _telemetryClient);
                     break;
-                case enModulID.mLH:
+                case enModulID.LH:
                     calc = new CalculationLH(user, _telemetryClient);
                     break;
-                case enModulID.mLSH:
+                case enModulID.LSH:
                     calc = new CalculationLSH(user, _telemetryClient);
                     break;
-                case enModulID.mWV:
+                case enModulID.WV:
                     calc = new CalculationWV(user, _telemetryClient);
                     break;
-                case enModulID.mCO2:
+                case enModulID.CO2:
                     calc = new CalculationCO2(user, _telemetryClient);
                     break;
-                case enModulID.mACP:
+                case enModulID.ACP:
                     calc = new CalculationACP(user, _telemetryClient);
                     break;
-                case enModulID.mSQD:
+                case enModulID.SQD:
                     calc = new CalculationSQD(user, _telemetryClient);
                     break;
                 default:
@@ -103,7 +101,7 @@ namespace DRATAREN.Services
         {
             // CO2 schemas use a Base64-encoded query that includes a millisecond timestamp "x", so
             // each URL is unique.
-            if (currentCallculation.Input.ModulID == enModulID.mCO2)
+            if (currentCallculation.Input.ModulID == enModulID.CO2)
             {
                 // new link as indicated in #4442
                 var url = new UriBuilder(UrlHelper.SchemaUrl);
@@ -155,7 +153,7 @@ namespace DRATAREN.Services
             // read the decimal character that is selected by the user to return results respecting it.
             string selectedDecimalChar =
                 calculationHandlerDto.UILogic.Calculation.Options.GetDecimalChar(CultureInfo.CurrentCulture);
-            var isCO2 = calculationHandlerDto.UILogic.Calculation.Input.ModulID == enModulID.mCO2;
+            var isCO2 = calculationHandlerDto.UILogic.Calculation.Input.ModulID == enModulID.CO2;
             List<InputElementsDto> controls = calculationHandlerDto.UILogic.GetVisibleInputElements().Select(
                 (visibleInput, visibleInputId) =>
                     {
@@ -195,7 +193,7 @@ namespace DRATAREN.Services
                                                if (field == null)
                                                {
                                                    // A null field at an even index is dropped. At an
-                                                   // odd index a placeholder of type Undefinied is
+                                                   // odd index a placeholder of type Disabled is
                                                    // emitted instead, so the field positions stay
                                                    // aligned for the frontend.
                                                    if (fieldIdx % 2 == 0)
@@ -203,10 +201,10 @@ namespace DRATAREN.Services
                                                        return null;
                                                    }
 
-                                                   fieldProps.Type = InputFieldType.Undefinied.ToString();
+                                                   fieldProps.Type = InputFieldType.Disabled.ToString();
                                                }
 
-                                               if (field != null && field.Type == InputFieldType.Value)
+                                               if (field != null && field.Type == InputFieldType.Number)
                                                {
                                                    if (field.Value != null && !double.IsNaN((double)field.Value))
                                                    {
@@ -217,7 +215,7 @@ namespace DRATAREN.Services
 
                                                    // for combination with decimalSeparator, dropdown (inputType=Value and next is Type)
                                                    if (nextField != null &&
-                                                       nextField.Type == InputFieldType.Type)
+                                                       nextField.Type == InputFieldType.ComboBox)
                                                    {
                                                        fieldProps.Unit = nextField.Value.ToString();
                                                    }
@@ -227,8 +225,8 @@ namespace DRATAREN.Services
                                                // returned as null. Its value has already been
                                                // copied into the preceding field's Unit.
                                                if (previousField != null
-                                                   && previousField.Type == InputFieldType.Value
-                                                   && field != null && field.Type == InputFieldType.Type)
+                                                   && previousField.Type == InputFieldType.Number
+                                                   && field != null && field.Type == InputFieldType.ComboBox)
                                                {
                                                    // if the element is where DS is, set to null continue and set value from
                                                    // Props in React.
@@ -242,7 +240,7 @@ namespace DRATAREN.Services
 
             if (isCO2)
             {
-                var selectFilter = controls?.FirstOrDefault(x => x.ElementName == UILogicBase.InputID.CompressorType.ToString());
+                var selectFilter = controls?.FirstOrDefault(x => x.ElementName == UILogicBase.InputID.ComprType.ToString());
 
                 if (selectFilter != null)
                 {
@@ -251,9 +249,9 @@ namespace DRATAREN.Services
                     // existing field one position to the right.
                     selectFilter.Fields.ForEach(x =>
                         {
-                            if (x?.Type == InputFieldType.Type.ToString())
+                            if (x?.Type == InputFieldType.ComboBox.ToString())
                             {
-                                x.Type = InputFieldType.Text.ToString();
+                                x.Type = InputFieldType.Label.ToString();
                                 x.Enabled = false;
                                 x.Visible = true;
                                 x.Text = x.Value?.ToString();
@@ -263,7 +261,7 @@ namespace DRATAREN.Services
                     // insert a value at the start of the list
                     selectFilter.Fields.Insert(0, new FieldsDto()
                     {
-                        Type = InputFieldType.Type.ToString(),
+                        Type = InputFieldType.ComboBox.ToString(),
                         Visible = true,
                         Value = string.Empty,
                     });
@@ -275,7 +273,7 @@ namespace DRATAREN.Services
                 // the render.
                 int numOfFieldsForSpecificInputTypes = 9;
                 // Builder and op-point inputs are padded up to index 8. Even slots get null and
-                // odd slots get an Undefinied placeholder, which matches the parity rule above.
+                // odd slots get a Disabled placeholder, which matches the parity rule above.
                 controls?.ForEach(x =>
                     {
                         if (x.Type == InputElementType.SpecSHKBuilder.ToString() || x.Type == InputElementType.OpPointCalculationType.ToString())
@@ -292,7 +290,7 @@ namespace DRATAREN.Services
                                     }
                                     else
                                     {
-                                        x.Fields.Add(new FieldsDto() { Id = $"{x.ElementId}_{i}", Type = InputFieldType.Undefinied.ToString() });
+                                        x.Fields.Add(new FieldsDto() { Id = $"{x.ElementId}_{i}", Type = InputFieldType.Disabled.ToString() });
                                     }
                                 }
                             }
@@ -314,7 +312,7 @@ namespace DRATAREN.Services
             string logPhUrl = null;
             string heatRecUrl = null;
 
-            if (calculationHandlerDto.UILogic.Calculation.Input.ModulID == enModulID.mCO2)
+            if (calculationHandlerDto.UILogic.Calculation.Input.ModulID == enModulID.CO2)
             {
                 logPhUrl = this.GetCO2ImgUrl(calculationHandlerDto.UILogic.Calculation, "ph");
                 if (calculationHandlerDto.UILogic.Calculation.Input.GetCo2HeatRecovery(0))
@@ -350,7 +348,7 @@ namespace DRATAREN.Services
 
             if (controls != null)
             {
-                var newGroup = new InputElementsDto() { IsVisible = true, Type = InputElementType.Label.ToString(), };
+                var newGroup = new InputElementsDto() { IsVisible = true, Type = InputElementType.GroupBox.ToString(), };
 
                 // Controls are grouped under the most recent label. Controls that come before the
                 // first label go into a synthetic visible label group. A group is only added when
@@ -358,7 +356,7 @@ namespace DRATAREN.Services
                 // always added, even if it is empty.
                 foreach (var control in controls)
                 {
-                    if (control.Type != InputElementType.Label.ToString())
+                    if (control.Type != InputElementType.GroupBox.ToString())
                     {
                         newGroup?.Children.Add(control);
                     }
@@ -406,7 +404,7 @@ namespace DRATAREN.Services
 
             // Visiblility restriction
             // ModeWWP || PH_Diagram_SQD
-            if (calc.Input.ModulID == enModulID.mWV || calc.Input.ModulID == enModulID.mSQD)
+            if (calc.Input.ModulID == enModulID.WV || calc.Input.ModulID == enModulID.SQD)
             {
                 // The tab is looked up by its translated name. First throws if two tokens produce
                 // the same text and the wrong tab ends up changed.
@@ -415,21 +413,21 @@ namespace DRATAREN.Services
                 limitsTab.Visible = false;
             }
 
-            if (calc.Input.ModulID == enModulID.mSQD)
+            if (calc.Input.ModulID == enModulID.SQD)
             {
                 var informationTab = preloadTabs.First(x => x.Name == informationTabName);
 
                 informationTab.Visible = false;
             }
 
-            var showAccTabWithSecondTabTooltip = calc.Input.ModulID == enModulID.mOHF ||
-                                     calc.Input.ModulID == enModulID.mESC || calc.Input.ModulID == enModulID.mLH || calc.Input.ModulID == enModulID.mLSH || calc.Input.ModulID == enModulID.mWV || calc.Input.ModulID == enModulID.mSQD || calc.Input.ModulID == enModulID.mACP;
+            var showAccTabWithSecondTabTooltip = calc.Input.ModulID == enModulID.OHF ||
+                                     calc.Input.ModulID == enModulID.ESC || calc.Input.ModulID == enModulID.LH || calc.Input.ModulID == enModulID.LSH || calc.Input.ModulID == enModulID.WV || calc.Input.ModulID == enModulID.SQD || calc.Input.ModulID == enModulID.ACP;
 
             var accTab = preloadTabs.First(x => x.Name == accTabName);
             accTab.ToolTip = DataBase.Token(showAccTabWithSecondTabTooltip ? "Acc_TabToolTip2" : "Acc_TabToolTip1", lang);
 
-            accTab.Enabled = calc.GetIconEnabledStatus(enIcon.eAccessories, userData);
-            if (calc.Input.ModulID == enModulID.mLH)
+            accTab.Enabled = calc.GetIconEnabledStatus(enIcon.acc, userData);
+            if (calc.Input.ModulID == enModulID.LH)
             {
                 // The accessory tab is always disabled for mLH, whatever the icon status says.
                 accTab.Enabled = false;
@@ -440,7 +438,7 @@ namespace DRATAREN.Services
 
         private async Task<string> GetLimitsUrlForACP(CalculationBase calc)
         {
-            if (calc.Input.ModulID != enModulID.mACP)
+            if (calc.Input.ModulID != enModulID.ACP)
             {
                 return null;
             }
@@ -519,7 +517,7 @@ namespace DRATAREN.Services
             } // END ACP
             else
             {
-                if (calc.Input.ModulID == enModulID.mWV)
+                if (calc.Input.ModulID == enModulID.WV)
                 {
                     if (compressorTypeValue.Length >= 2 && compressorTypeValue[1] == "4")
                     {
@@ -532,12 +530,12 @@ namespace DRATAREN.Services
 
                     if (compressorTypeValue.Length >= 3 && double.TryParse(compressorTypeValue[2], out double outTemp))
                     {
-                        calc.Input.WaterOutTempVolMode = enWaterOutTempVolMode.Custom;
+                        calc.Input.WaterOutTempVolMode = enWaterOutTempVolMode.WaterOutTemp;
                         calc.Input.WaterOutTempVol2 = outTemp;
                     }
                 }
 
-                if (calc.Input.ModulID == enModulID.mVELVORA || calc.Input.ModulID == enModulID.mSHK || calc.Input.ModulID == enModulID.mLH || calc.Input.ModulID == enModulID.mHS || calc.Input.ModulID == enModulID.mESC || (calc.Input.Series == enSeries.Series15) || (calc.Input.Series == enSeries.Series30))
+                if (calc.Input.ModulID == enModulID.VELVORA || calc.Input.ModulID == enModulID.SHK || calc.Input.ModulID == enModulID.LH || calc.Input.ModulID == enModulID.HS || calc.Input.ModulID == enModulID.ESC || (calc.Input.Series == enSeries.CS_CSVH) || (calc.Input.Series == enSeries.CS_CSVW))
                 {
                     if (compressorTypeValue.Length >= 2 && int.TryParse(compressorTypeValue[1], out int fCMotorFrequence))
                     {
@@ -545,7 +543,7 @@ namespace DRATAREN.Services
                     }
                 }
 
-                if (calc.Input.ModulID == enModulID.mSQD)
+                if (calc.Input.ModulID == enModulID.SQD)
                 {
                     // SQD results are matched by the full unsplit type string, and the compressor
                     // type is left unchanged.
@@ -624,15 +622,15 @@ namespace DRATAREN.Services
                                   Value = UrlHelper.DownloadUrl + $"?cid={calc.CalcID}&cont=lot"
                               };
 
-            calcBtn.Enabled = calc.GetIconEnabledStatus(enIcon.eCalculate, userData);
+            calcBtn.Enabled = calc.GetIconEnabledStatus(enIcon.calculate, userData);
             proOpenBtn.Enabled = true;
             proSaveBtn.Enabled = true;
-            boardDataBtn.Enabled = calc.GetIconEnabledStatus(enIcon.ePAR, userData);
-            seasonalBtn.Enabled = calc.GetIconEnabledStatus(enIcon.eEER, userData);
+            boardDataBtn.Enabled = calc.GetIconEnabledStatus(enIcon.parallel, userData);
+            seasonalBtn.Enabled = calc.GetIconEnabledStatus(enIcon.eer, userData);
 
-            if (calc.Input.ModulID == enModulID.mLH)
+            if (calc.Input.ModulID == enModulID.LH)
             {
-                lotSheetBtn.Enabled = calc.GetIconEnabledStatus(enIcon.eLoT, userData);
+                lotSheetBtn.Enabled = calc.GetIconEnabledStatus(enIcon.lot, userData);
                 boardDataBtn.Enabled = false;
             }
             else
@@ -644,7 +642,7 @@ namespace DRATAREN.Services
 
             // The PDF button is disabled only for SQD, and only when the number of distinct
             // compressor types is not exactly one.
-            pdfBtn.Enabled = calc.Input.ModulID != enModulID.mSQD || calc.Output.DiffComprTypes.Count == 1;
+            pdfBtn.Enabled = calc.Input.ModulID != enModulID.SQD || calc.Output.DiffComprTypes.Count == 1;
 
             return new List<ActionButton>()
                    {
@@ -750,9 +748,9 @@ namespace DRATAREN.Services
                 return;
             }
 
-            if (uiLogic.Calculation.Input.ModulID == enModulID.mCO2)
+            if (uiLogic.Calculation.Input.ModulID == enModulID.CO2)
             {
-                var inDiffComp = uiLogic.Calculation.UILogic.FindElement(UILogicBase.InputID.DifferentCO2);
+                var inDiffComp = uiLogic.Calculation.UILogic.FindElement((int)UILogicBase.InputID.CO2SelectComprType);
                 if (inDiffComp != null)
                 {
                     // Rows 0 to 2 hold compressor types for circles 1 to 3. Row 3 holds ejector
@@ -838,7 +836,7 @@ namespace DRATAREN.Services
             }
             else
             {
-                var inCalcMethod = uiLogic.FindElement(UILogicBase.InputID.CalcMethod);
+                var inCalcMethod = uiLogic.FindElement((int)UILogicBase.InputID.CalcMethod);
                 if (inCalcMethod != null)
                 {
                     inCalcMethod.SetField(0, true);
@@ -929,19 +927,19 @@ namespace DRATAREN.Services
                     if (resultView == "RESOVW" || resultView == "RESDET")
                     {
                         calc.Output.ResultView = resultView;
-                        calc.Input.CurrTabView = enTabView.eOVERVIEW;
+                        calc.Input.CurrTabView = enTabView.RES;
                     }
                 }
             }
 
             // This checks InheritedModule rather than Input.ModulID, and rebuilds the result
             // matrix for ACP overview and detail views.
-            if (calc.InheritedModule == enModulID.mACP)
+            if (calc.InheritedModule == enModulID.ACP)
             {
                 if (resultView == "RESOVW" || resultView == "RESDET")
                 {
                     calc.Output.ResultView = resultView;
-                    calc.Input.CurrTabView = enTabView.eOVERVIEW;
+                    calc.Input.CurrTabView = enTabView.RES;
                     
                     using (this._telemetryClient.StartOperation<DependencyTelemetry>("GetResultMatrix"))
                     {
@@ -1027,12 +1025,12 @@ namespace DRATAREN.Services
             {
                 bool hasDiffComressor = false;
 
-                if (calc.Input.ModePAR || calc.Input.ModeEER || calc.Input.ModulID == enModulID.mCO2)
+                if (calc.Input.ModePAR || calc.Input.ModeEER || calc.Input.ModulID == enModulID.CO2)
                 {
                     if (calc.Output.ResMatrix.Mx.Count > 0 && !calc.Input.ModeACC)
                     {
                         resultsDto.ResultInfo = new ResultInfo();
-                        if (calc.Input.ModulID != enModulID.mCO2)
+                        if (calc.Input.ModulID != enModulID.CO2)
                         {
                             resultsDto.ResultInfo.Tabs = new List<ParallelCompoundTab>()
                                                       {
@@ -1050,12 +1048,12 @@ namespace DRATAREN.Services
                         string hintText = calc.Input.CalcMethod + " " + DataBase.Token("WEB_LegendEERCoeff", calc.Options.Lang);
                         resultsDto.ResultInfo.Table = new List<ParallelCompoundTableField>();
 
-                        if (calc.Input.ModeEER || calc.Input.ModulID == enModulID.mCO2)
+                        if (calc.Input.ModeEER || calc.Input.ModulID == enModulID.CO2)
                         {
                             var validTypes = new List<enCalcMethod>
                             {
-                                enCalcMethod.CM_SEPR_HEATING_T1, enCalcMethod.CM_SEPR_HEATING_T2,
-                                enCalcMethod.CM_ESEER, enCalcMethod.CM_EN14825_SEASONAL,
+                                enCalcMethod.IPLV, enCalcMethod.prEN14825,
+                                enCalcMethod.ESEER, enCalcMethod.SEPR,
                             };
 
                             if (validTypes.Contains(calc.Input.CalcMethod))
@@ -1068,7 +1066,7 @@ namespace DRATAREN.Services
                                                     });
                             }
 
-                            if (calc.Input.ModulID == enModulID.mCO2)
+                            if (calc.Input.ModulID == enModulID.CO2)
                             {
                                 resultsDto.ResultInfo.Table.Add(new ParallelCompoundTableField()
                                                     {
@@ -1079,7 +1077,7 @@ namespace DRATAREN.Services
                             }
                         }
 
-                        if (calc.Input.ModeEER && calc.Input.CalcMethod == enCalcMethod.CM_EN14825_SEASONAL)
+                        if (calc.Input.ModeEER && calc.Input.CalcMethod == enCalcMethod.SEPR)
                         {
                             resultsDto.ResultInfo.Table.Add(new ParallelCompoundTableField()
                                                 {
@@ -1338,7 +1336,7 @@ namespace DRATAREN.Services
                     to a display bug in the page.
                     */
 
-                    string link = (modulId == enModulID.mSQD && cell.Style == "HDLN1") ? cell.Text1 : cell.Link;
+                    string link = (modulId == enModulID.SQD && cell.Style == "HDLN1") ? cell.Text1 : cell.Link;
 
                     row.Add(
                         new ResultMatrixCellDto()
@@ -1375,11 +1373,11 @@ namespace DRATAREN.Services
             var parsedMod = Converter.ModulID(mod);
 
             // ACP falls back to mVELVORA unless both the global ACP flag and the user flag allow it.
-            if (parsedMod == enModulID.mACP)
+            if (parsedMod == enModulID.ACP)
             {
                 if (!UserData.IncludesACP || !user.EnableACP)
                 {
-                    parsedMod = enModulID.mVELVORA;
+                    parsedMod = enModulID.VELVORA;
                 }
             }
 
@@ -1494,24 +1492,24 @@ namespace DRATAREN.Services
                 // Modules without a listed case return an empty string.
                 case "AddCool":
                 case "TempMaxDischrg":
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mHS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.HS)
                     {
                         result = "info_AddCool_HS";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mCS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.CS)
                     {
                         result = "info_AddCool_CS";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mOS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.OS)
                     {
                         result = "info_AddCool_OS";
                     }
 
                     break;
                 case "ComprType":
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mESC)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.ESC)
                     {
                         result = "info_ORBITRefrigerants";
                     }
@@ -1525,7 +1523,7 @@ namespace DRATAREN.Services
                     }
 
                     // This seasonal method overrides the EER or PAR choice made above.
-                    if (uiLogic.Calculation.Input.CalcMethod == enCalcMethod.CM_EN14825_SEASONAL)
+                    if (uiLogic.Calculation.Input.CalcMethod == enCalcMethod.SEPR)
                     {
                         result = "info_CalcMethod_SEPR";
                     }
@@ -1544,12 +1542,12 @@ namespace DRATAREN.Services
                 case "Refrigerant":
                     result = "info_R448A-R513A";
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mCS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.CS)
                     {
                         result = "info_CS_R450A-R1234ze";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mSHK || uiLogic.Calculation.Input.ModulID == enModulID.mHS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.SHK || uiLogic.Calculation.Input.ModulID == enModulID.HS)
                     {
                         result = "info_SHK_R448A-R449A";
                     }
@@ -1557,22 +1555,22 @@ namespace DRATAREN.Services
                     break;
                 case "Economizer":
                 case "ECO":
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mHS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.HS)
                     {
                         result = "info_ECO_HS";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mCS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.CS)
                     {
                         result = "info_ECO_CS";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mOS)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.OS)
                     {
                         result = "info_ECO_OS";
                     }
 
-                    if (uiLogic.Calculation.Input.ModulID == enModulID.mESC)
+                    if (uiLogic.Calculation.Input.ModulID == enModulID.ESC)
                     {
                         result = "info_ECO_ESC";
                     }
@@ -1585,7 +1583,7 @@ namespace DRATAREN.Services
                         result = "info_OpPointMatrix_EER";
                     }
 
-                    if (uiLogic.Calculation.Input.CalcMethod == enCalcMethod.CM_EN14825_SEASONAL)
+                    if (uiLogic.Calculation.Input.CalcMethod == enCalcMethod.SEPR)
                     {
                         result = "info_OpPointMatrix_SEPR";
                     }
@@ -1595,19 +1593,19 @@ namespace DRATAREN.Services
                     result = "info_ORBITfamily";
                     break;
                 default:
-                    if (buttonAction == UILogicBase.InputID.MaxTD.ToString())
+                    if (buttonAction == UILogicBase.InputID.MaxPressureDrop.ToString())
                     {
                         result = "info_Maxdp";
                         break;
                     }
 
-                    if (buttonAction == UILogicBase.InputID.TIMax.ToString())
+                    if (buttonAction == UILogicBase.InputID.MaxHEXPressureDrop.ToString())
                     {
                         result = "info_MaxHEXdp";
                         break;
                     }
 
-                    if (buttonAction == UILogicBase.InputID.NomShellDiam.ToString())
+                    if (buttonAction == UILogicBase.InputID.ShellSize.ToString())
                     {
                         result = "info_Shellsize";
                         break;
@@ -1619,19 +1617,19 @@ namespace DRATAREN.Services
                         break;
                     }
 
-                    if (buttonAction == UILogicBase.InputID.SaturDewPointRange.ToString())
+                    if (buttonAction == UILogicBase.InputID.TeDewRange.ToString())
                     {
                         result = "info_TedewRange";
                         break;
                     }
 
-                    if (buttonAction == UILogicBase.InputID.Owp.ToString())
+                    if (buttonAction == UILogicBase.InputID.ShellRange.ToString())
                     {
                         result = "info_dpshellrange";
                         break;
                     }
 
-                    if (buttonAction == UILogicButtonAction.FAST_ONLY_TIME_BTN.ToString())
+                    if (buttonAction == UILogicButtonAction.FastDeliveryProduct.ToString())
                     {
                         result = "info_fastdeltimeonly";
                         break;
@@ -1650,7 +1648,7 @@ namespace DRATAREN.Services
         /// </summary>
         public List<PhLegendDto> ShowPHDiagrLegendTable(CalculationBase calc)
         {
-            if (calc != null && calc.InheritedModule == enModulID.mCO2)
+            if (calc != null && calc.InheritedModule == enModulID.CO2)
             {
                 List<PhLegendDto> legendRows = new List<PhLegendDto>();
                 // InheritedModule mCO2 is assumed to imply a CalculationCO2 instance. Otherwise
@@ -1665,9 +1663,9 @@ namespace DRATAREN.Services
                     object[,] mp = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[1].SP);
                     object[,] hp = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[2].SP);
                     object[,] ejector = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_EjectorData.SP);
-                    if (lp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eLOW))
+                    if (lp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                     {
-                        string stepTitle = calc.GetCO2StepName(enCO2Step.CO2_LP, false);
+                        string stepTitle = calc.GetCO2StepName(enCO2Step.LT, false);
 
                         legendRows.Add(new PhLegendDto() { IsHeadline = true, Title = stepTitle });
                         for (int row = 0; row < lp.GetLength(0); row++)
@@ -1703,9 +1701,9 @@ namespace DRATAREN.Services
                         }
                     }
 
-                    if (mp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eMID))
+                    if (mp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT))
                     {
-                        string stepTitle = calc.GetCO2StepName(enCO2Step.CO2_MP, false);
+                        string stepTitle = calc.GetCO2StepName(enCO2Step.MT, false);
 
                         legendRows.Add(new PhLegendDto() { IsHeadline = true, Title = stepTitle });
 
@@ -1738,9 +1736,9 @@ namespace DRATAREN.Services
                         }
                     }
 
-                    if (hp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eHIGH))
+                    if (hp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                     {
-                        string stepTitle = calc.GetCO2StepName(enCO2Step.CO2_HP, false);
+                        string stepTitle = calc.GetCO2StepName(enCO2Step.PA, false);
 
                         legendRows.Add(new PhLegendDto() { IsHeadline = true, Title = stepTitle });
                         for (int row = 0; row < hp.GetLength(0); row++)
@@ -1822,11 +1820,11 @@ namespace DRATAREN.Services
             List<LimitDto> limits = new List<LimitDto>();
             try
             {
-                if (calc.InheritedModule == enModulID.mCO2)
+                if (calc.InheritedModule == enModulID.CO2)
                 {
-                    bool mpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eMID);
-                    bool lpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eLOW);
-                    bool hpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.eHIGH);
+                    bool mpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.MT);
+                    bool lpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT);
+                    bool hpVisible = calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA);
                     bool ejectorVisible = calc.Input.CO2EjectorEnabled;
 
                     // LP Stage
@@ -1834,17 +1832,17 @@ namespace DRATAREN.Services
                     {
                         // A passed-in name or drawing applies only to the stage given by co2step.
                         // Other stages use their stored selection.
-                        string lpComprName = co2step == enCO2Step.CO2_LP && !string.IsNullOrEmpty(comprName)
+                        string lpComprName = co2step == enCO2Step.LT && !string.IsNullOrEmpty(comprName)
                                                  ? comprName
                                                  : calc.Input.TechData_SelectedType;
-                        int lpDrawingIndex = co2step == enCO2Step.CO2_LP && drawingVal.HasValue
+                        int lpDrawingIndex = co2step == enCO2Step.LT && drawingVal.HasValue
                                                  ? drawingVal.Value
                                                  : calc.Input.SelectedLimitDrawing_LT;
 
                         LimitDto lpLimitDto = this.AddSingleLimitDiagram(
                             calc,
-                            enCO2Step.CO2_LP,
-                            calc.GetCO2StepName(enCO2Step.CO2_LP, false),
+                            enCO2Step.LT,
+                            calc.GetCO2StepName(enCO2Step.LT, false),
                             ref lpComprName,
                             ref lpDrawingIndex);
                         limits.Add(lpLimitDto);
@@ -1856,17 +1854,17 @@ namespace DRATAREN.Services
                     // MP Stage
                     if (mpVisible)
                     {
-                        string mpComprName = co2step == enCO2Step.CO2_MP && !string.IsNullOrEmpty(comprName)
+                        string mpComprName = co2step == enCO2Step.MT && !string.IsNullOrEmpty(comprName)
                                                  ? comprName
                                                  : calc.Input.TechData_SelectedType2;
-                        int mpDrawingIndex = co2step == enCO2Step.CO2_MP && drawingVal.HasValue
+                        int mpDrawingIndex = co2step == enCO2Step.MT && drawingVal.HasValue
                                                  ? drawingVal.Value
                                                  : calc.Input.SelectedLimitDrawing_MT;
 
                         var mpLimitDto = this.AddSingleLimitDiagram(
                                     calc,
-                                    enCO2Step.CO2_MP,
-                                    calc.GetCO2StepName(enCO2Step.CO2_MP, false),
+                                    enCO2Step.MT,
+                                    calc.GetCO2StepName(enCO2Step.MT, false),
                                     ref mpComprName,
                                     ref mpDrawingIndex);
                         limits.Add(mpLimitDto);
@@ -1878,17 +1876,17 @@ namespace DRATAREN.Services
                     // HP Stage
                     if (hpVisible)
                     {
-                        string hpComprName = co2step == enCO2Step.CO2_HP && !string.IsNullOrEmpty(comprName)
+                        string hpComprName = co2step == enCO2Step.PA && !string.IsNullOrEmpty(comprName)
                                                  ? comprName
                                                  : calc.Input.TechData_SelectedType3;
-                        int hpDrawingIndex = co2step == enCO2Step.CO2_HP && drawingVal.HasValue
+                        int hpDrawingIndex = co2step == enCO2Step.PA && drawingVal.HasValue
                                                  ? drawingVal.Value
                                                  : calc.Input.SelectedLimitDrawing_PA;
 
                         var hpLimitDto = this.AddSingleLimitDiagram(
                                      calc,
-                                     enCO2Step.CO2_HP,
-                                     calc.GetCO2StepName(enCO2Step.CO2_HP, false),
+                                     enCO2Step.PA,
+                                     calc.GetCO2StepName(enCO2Step.PA, false),
                                      ref hpComprName,
                                      ref hpDrawingIndex);
                         limits.Add(hpLimitDto);
@@ -1905,8 +1903,8 @@ namespace DRATAREN.Services
 
                         var limitCo2Dto = this.AddSingleLimitDiagram(
                                               calc,
-                                              enCO2Step.CO2_EJ,
-                                              calc.GetCO2StepName(enCO2Step.CO2_EJ, false),
+                                              enCO2Step.EJ,
+                                              calc.GetCO2StepName(enCO2Step.EJ, false),
                                               ref ejectorComprName,
                                               ref ejectorDrawingIndex);
                         limits.Add(limitCo2Dto);
@@ -1921,7 +1919,7 @@ namespace DRATAREN.Services
                     int drawingIndex = drawingVal ?? calc.Input.SelectedLimitDrawing;
 
                     LimitDto dto =
-                        this.AddSingleLimitDiagram(calc, enCO2Step.CO2_LP, string.Empty, ref selectedComprName, ref drawingIndex);
+                        this.AddSingleLimitDiagram(calc, enCO2Step.LT, string.Empty, ref selectedComprName, ref drawingIndex);
 
                     limits.Add(dto);
 
@@ -1953,10 +1951,10 @@ namespace DRATAREN.Services
         {
             LimitDto limitDto = new LimitDto() { CO2step = co2step };
             InputElementsDto inputElementsDto = new InputElementsDto() { Type = InputElementType.Standard.ToString() };
-            if (co2step != enCO2Step.Undefined)
+            if (co2step != enCO2Step.undefined)
             {
-                FieldsDto inp2 = new FieldsDto() { Type = InputFieldType.List.ToString(), Visible = true, Enabled = true };
-                FieldsDto inp1 = new FieldsDto() { Type = InputFieldType.List.ToString(), Visible = true, Enabled = true };
+                FieldsDto inp2 = new FieldsDto() { Type = InputFieldType.ComboBox.ToString(), Visible = true, Enabled = true };
+                FieldsDto inp1 = new FieldsDto() { Type = InputFieldType.ComboBox.ToString(), Visible = true, Enabled = true };
 
                 SortedDictionary<string, string> compressorList = calc.GetListOfUsedProducts(true, co2step, false);
                 if (calc.Input.ModeACC)
@@ -1964,7 +1962,7 @@ namespace DRATAREN.Services
                     compressorList = calc.FilterListOfUsedProducts(compressorList, enProductFilter.eAll);
                 }
 
-                if (!calc.Input.ModeACC || calc.Input.Acc_Kind == enAccKind.MODACCESSORY)
+                if (!calc.Input.ModeACC || calc.Input.Acc_Kind == enAccKind.ExtFrequInverter)
                 {
                     // An unknown or null selection falls back to the first key in the sorted
                     // product list, or to "" when the list is empty.
@@ -2137,7 +2135,7 @@ namespace DRATAREN.Services
 
                         // ACP image names concatenate the op-point names, while other modules use
                         // the op-point count. For example, 3 points gives "limits_points3.png".
-                        if (calc.InheritedModule == enModulID.mACP)
+                        if (calc.InheritedModule == enModulID.ACP)
                         {
                             // list with N points in it - this is not necessary for other modules.
                             // ReSharper disable once PossibleNullReferenceException

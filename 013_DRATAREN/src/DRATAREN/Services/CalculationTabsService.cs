@@ -28,12 +28,12 @@ namespace DRATAREN.Services
 
             InputElementsDto inputElement = new()
             {
-                Type = InputElementType.combo.ToString()
+                Type = InputElementType.ComboBox.ToString()
             };
 
             FieldsDto selectedCompressorField = new()
             {
-                Type = InputFieldType.combo.ToString(),
+                Type = InputFieldType.ComboBox.ToString(),
                 Value = compr,
                 Visible = true,
                 Enabled = true
@@ -100,7 +100,7 @@ namespace DRATAREN.Services
                 compr = mProducts.First().Key;
 
             // Get Drawings List
-            var drawings = calc.GetDimDrawings(compr);
+            var drawings = calc.GetDimDrawings(compr, false, true);
             // An unknown or null drawing key falls back to the first drawing of the chosen
             // compressor.
             if (drawings.Any() && !drawings.ContainsKey(draw))
@@ -111,12 +111,12 @@ namespace DRATAREN.Services
 
 			InputElementsDto inputElement = new()
             {
-                Type = InputElementType.combo.ToString()
+                Type = InputElementType.ComboBox.ToString()
             };
 
 			FieldsDto selectedCompressorField = new()
             {
-                Type = InputFieldType.combo.ToString(),
+                Type = InputFieldType.ComboBox.ToString(),
                 Value = compr,
                 Visible = true,
                 Enabled = true
@@ -124,7 +124,7 @@ namespace DRATAREN.Services
 
             FieldsDto drawingsField = new()
             {
-                Type = InputFieldType.combo.ToString(),
+                Type = InputFieldType.ComboBox.ToString(),
                 Value = draw,
                 Visible = true,
                 Enabled = true
@@ -135,11 +135,11 @@ namespace DRATAREN.Services
 			SqlDataBase db = new();
             // The optional drawing checkbox is shown only when the query returns at least one row
             // for this compressor.
-            bool showIQModule = db.SqlQuery(showIQModuleSql).Data.Count > 0;
+            bool showIQModule = db.SqlQuery(showIQModuleSql, new Dictionary<string, object> { { "@compressorType", compr } }).Data.Count > 0;
 
 			FieldsDto withOptionalDrawingCheckbox = new()
             {
-                Type = InputFieldType.checkbox.ToString(),
+                Type = InputFieldType.CheckButton.ToString(),
                 Value = calc.Input.WithIQModule,
                 Text = DataBase.Token("cb_OptionalDrawing", calc.Options.Lang),
                 Visible = showIQModule,
@@ -154,7 +154,7 @@ namespace DRATAREN.Services
                 // In TRIAC mode the list shows one entry per distinct 8-character model prefix.
                 // The first key in sorted order wins for each prefix. Product names shorter than 8
                 // characters make Substring throw.
-                if (calc.InheritedModule == UseCaseModules.TRIAC)
+                if (calc.InheritedModule == enModulID.SQD)
                 {
                     string triacPackageModel = item.Value.Substring(0, 8);
                     if (!triacPackageProducts.Contains(triacPackageModel))
@@ -179,7 +179,7 @@ namespace DRATAREN.Services
             }
 
             // Adding Drawings
-            if (calc.InheritedModule != UseCaseModules.TRIAC)
+            if (calc.InheritedModule != enModulID.SQD)
             {
 				foreach (var item in drawings)
 				{
@@ -228,9 +228,9 @@ namespace DRATAREN.Services
             var dimTable = new DimensionTablesSQD();
             // The dimension table is filled only for TRIAC, or for DC accessories in accessory
             // mode. Otherwise the empty default table is returned.
-            var isDCCompr = calc.Input.Acc_Kind == enAccKind.DC;
+            var isDCCompr = calc.Input.Acc_Kind == enAccKind.OilCoolerWater;
             // When triac compr or isDCCompr and calc.Input.ModeAcc include tab Dimension table
-            if ((int)calc.Input.ModulID == (int)UseCaseModules.TRIAC || (calc.Input.ModeACC && isDCCompr))
+            if ((int)calc.Input.ModulID == (int)enModulID.SQD || (calc.Input.ModeACC && isDCCompr))
             {
                 dimTable = calc.GetDimensionTables();
 			}

@@ -408,7 +408,7 @@ namespace DRATAREN.Services
 
                     // Only the CO2 module can draw a p-h chart; any other module gets a blank
                     // 600x400 transparent image with no error text.
-                    if (ok && calc.InheritedModule == CalcModuleID.ID_CO2_MODULE) {
+                    if (ok && calc.InheritedModule == enModulID.CO2) {
                         var co2Calc = (CalculationCO2)calc;
 
                         // init inputs
@@ -476,7 +476,7 @@ namespace DRATAREN.Services
                     Bitmap bmp = new Bitmap(imgwidth, imgheight);
                     string errorText = "";
 
-                    if (ok && calc.InheritedModule == CalcModuleID.ID_CO2_MODULE) {
+                    if (ok && calc.InheritedModule == enModulID.CO2) {
                         var co2Calc = (CalculationCO2)calc;
 
                         // The T/h chart is drawn only when heat recovery circuit 0 is on;
@@ -700,12 +700,12 @@ namespace DRATAREN.Services
         {
             CalculationBase calc = uiLogic.Calculation;
             // update settings
-            if (!limitDiagram.ShowSetPoint || calc.Input.ComprKind == enComprKind.ComprKind_None) {
+            if (!limitDiagram.ShowSetPoint || calc.Input.ComprKind == enComprKind.undefined) {
                 return;
             }
 
             switch (calc.InheritedModule) {
-                case CalcModuleID.ID_VARIO_MODULE:
+                case enModulID.ACP:
                     // SelPerOpPoints holds structs, so the changed copy has to be written back
                     // into element 0.
                     CalculationInput.selperoppointdata selectedOpPoint = calc.Input.SelPerOpPoints[0];
@@ -738,7 +738,7 @@ namespace DRATAREN.Services
                 }
 
                 //single point
-                if (actualOpPointCount == 1 && calc.InheritedModule != CalcModuleID.ID_CASSETTE_MODULE && calc.InheritedModule != CalcModuleID.ID_SML_MULTI_MODULE) {
+                if (actualOpPointCount == 1 && calc.InheritedModule != enModulID.LH && calc.InheritedModule != enModulID.LSH) {
                     limitDiagram.ShowSetPoint = true;
                     data.SetPointX = (float)limitDataResult.Temp0[0];
                     data.SetPointY = (float)limitDataResult.TempC[0];
@@ -919,10 +919,10 @@ namespace DRATAREN.Services
                         // At most four points are taken: EN14511_2019 uses capacity steps A to D,
                         // other methods use points with CircleNo 0, and the loop stops at four.
                         if (
-                            calc.Input.CalcMethod == enCalcMethod.EN14511_2019 && (op.CapStep == "A" || op.CapStep == "B" || op.CapStep == "C" || op.CapStep == "D") ||
-                            calc.Input.CalcMethod != enCalcMethod.EN14511_2019 && op.CircleNo == 0
+                            calc.Input.CalcMethod == enCalcMethod.SEPR && (op.CapStep == "A" || op.CapStep == "B" || op.CapStep == "C" || op.CapStep == "D") ||
+                            calc.Input.CalcMethod != enCalcMethod.SEPR && op.CircleNo == 0
                            ) {
-                            if (calc.Input.CalcMethod == enCalcMethod.EN14511_2019) {
+                            if (calc.Input.CalcMethod == enCalcMethod.SEPR) {
                                 Qo[j] = op.CapacityRequ;
                             }
                             else {
@@ -937,7 +937,7 @@ namespace DRATAREN.Services
                                 Qomin = Qo[j];
                             }
 
-                            if (calc.Input.CalcMethod == enCalcMethod.EN14511_2019) {
+                            if (calc.Input.CalcMethod == enCalcMethod.SEPR) {
                                 EER[j] = op.COP;
                             }
                             else {
@@ -971,7 +971,7 @@ namespace DRATAREN.Services
 
                 #region X-Axis with 5 ticks (75%,50%,25%, 0% are not shown) and unit
 
-                if (calc.Input.CalcMethod == enCalcMethod.EN14511_2019) {
+                if (calc.Input.CalcMethod == enCalcMethod.SEPR) {
                     Diagr.XAxis.Add(new XValue(100.0, "A"));
                     Diagr.XAxis.Add(new XValue(75.0, "B"));
                     Diagr.XAxis.Add(new XValue(50.0, "C"));
@@ -992,7 +992,7 @@ namespace DRATAREN.Services
 
                 Diagr.LeftCurve = new Curve();
                 Diagr.LeftCurve.Name = "Qo";
-                Diagr.LeftCurve.Unit = "[" + Converter.Units(enUnits.U_POWERFACTOR, calc.Options.UnitSystem == enUnitSystem.US) + "]";
+                Diagr.LeftCurve.Unit = "[" + Converter.Units(enUnits.Q, calc.Options.UnitSystem == enUnitSystem.IP) + "]";
                 Diagr.LeftCurve.Color = Color.Blue;
 
                 // The axis is rounded up to an even number of hundreds, or of tens at 100 and
@@ -1038,7 +1038,7 @@ namespace DRATAREN.Services
                 #region RightCurve: EER
 
                 Diagr.RightCurve = new Curve();
-                Diagr.RightCurve.Name = calc.Input.CalcMethod == enCalcMethod.EN14511_2019 ? "COP" : "EER";
+                Diagr.RightCurve.Name = calc.Input.CalcMethod == enCalcMethod.SEPR ? "COP" : "EER";
                 Diagr.RightCurve.Unit = "";
                 Diagr.RightCurve.Color = Color.Green;
 
@@ -1061,20 +1061,20 @@ namespace DRATAREN.Services
 
                     Diagr.RightCurve.Level = dLevel;
                     switch (calc.Input.CalcMethod) {
-                        case enCalcMethod.EN14511_2013:
-                            Diagr.RightCurve.NameLevel = enCalcMethod.EN14511_2013.ToString();
+                        case enCalcMethod.ESEER:
+                            Diagr.RightCurve.NameLevel = enCalcMethod.ESEER.ToString();
                             Diagr.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.ESEER_2013:
-                            Diagr.RightCurve.NameLevel = enCalcMethod.ESEER_2013.ToString();
+                        case enCalcMethod.IPLV:
+                            Diagr.RightCurve.NameLevel = enCalcMethod.IPLV.ToString();
                             Diagr.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.ISEER_2013:
+                        case enCalcMethod.prEN14825:
                             Diagr.RightCurve.NameLevel = "ISEER";
                             Diagr.RightCurve.DrawLevel = true;
                             break;
-                        case enCalcMethod.EN14511_2019:
-                            Diagr.RightCurve.NameLevel = enCalcMethod.EN14511_2019.ToString();
+                        case enCalcMethod.SEPR:
+                            Diagr.RightCurve.NameLevel = enCalcMethod.SEPR.ToString();
                             Diagr.RightCurve.DrawLevel = true;
                             break;
                         default:

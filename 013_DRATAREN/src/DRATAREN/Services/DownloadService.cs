@@ -22,7 +22,7 @@ namespace DRATAREN.Services
         #region Variables 
         public class DownloadFielRequest
         {
-            public enDownloadType Type { get; set; } = enDownloadType.enNone;
+            public enDownloadType Type { get; set; } = enDownloadType.undefined;
             public string File { get; set; } = string.Empty;
             public enLanguage Language { get; set; }
             public enUnitSystem Unit { get; set; } = enUnitSystem.SI;
@@ -36,9 +36,9 @@ namespace DRATAREN.Services
                     var parameters = HttpUtility.ParseQueryString(rawUrl);
 
                     // Type
-                    TryParseDownloadType(parameters, enDownloadType.enDocument);
-                    TryParseDownloadType(parameters, enDownloadType.enDownload);
-                    TryParseDownloadType(parameters, enDownloadType.enCad);
+                    TryParseDownloadType(parameters, enDownloadType.doc);
+                    TryParseDownloadType(parameters, enDownloadType.cad);
+                    TryParseDownloadType(parameters, enDownloadType.cadid);
 
                     // Language
                     Language = GetLanguage(parameters);
@@ -50,9 +50,9 @@ namespace DRATAREN.Services
                     Cntr = GetCntr(parameters);
                     
                     // Google analytics 
-                    TryParseGoogleParamType(parameters, enGoogleParam.enGclid);
-                    TryParseGoogleParamType(parameters, enGoogleParam.enGclsrc);
-                    TryParseGoogleParamType(parameters, enGoogleParam.enUtmsrc);
+                    TryParseGoogleParamType(parameters, enGoogleParam.utm_campaign);
+                    TryParseGoogleParamType(parameters, enGoogleParam.utm_medium);
+                    TryParseGoogleParamType(parameters, enGoogleParam.utm_source);
                     
                 }
                 catch (Exception ex)
@@ -63,7 +63,7 @@ namespace DRATAREN.Services
             }
             public bool IsValid()
             {
-                return (Type != enDownloadType.enNone && string.IsNullOrEmpty(Cntr) == false && string.IsNullOrEmpty(File) == false) ? true : false;
+                return (Type != enDownloadType.undefined && string.IsNullOrEmpty(Cntr) == false && string.IsNullOrEmpty(File) == false) ? true : false;
             }
             private void TryParseGoogleParamType(NameValueCollection parameters, enGoogleParam googleParam)
             {
@@ -98,7 +98,7 @@ namespace DRATAREN.Services
                 {
                     return Converter.Lang(param.ToUpper());
                 }
-                return enLanguage.English;
+                return enLanguage.EN;
             }
             private void TryParseDownloadType(NameValueCollection parameters, enDownloadType docType)
             {
@@ -144,7 +144,7 @@ namespace DRATAREN.Services
                     // Find in Technical documentation database
                     switch (request.Type)
                     {
-                        case enDownloadType.enDocument:
+                        case enDownloadType.doc:
                             DocuPool docuPool = new DocuPool();
                             docuPool.Load(request.Cntr, 0);
                             List<TechDocuResultList.datarow> docuDownloadLinks = docuPool.SelectDocuVersionFromPool(request.File, request.Language, request.Unit, request.Cntr, request.GoogleParam, true);
@@ -160,14 +160,14 @@ namespace DRATAREN.Services
                     
 
                     // Find in CAD Database
-                    case enDownloadType.enDownload:
-                        case enDownloadType.enCad:
+                    case enDownloadType.cad:
+                        case enDownloadType.cadid:
                             request.File = request.File.Replace("_2013", "");
                             request.File = request.File.Replace(".exe", ".zip");
                         string sql = "";
                         var sqlParams = new Dictionary<string, object>(); // Define the parameters
 
-                        if (request.Type == enDownloadType.enCad)
+                        if (request.Type == enDownloadType.cadid)
                         {
                             sql = " SELECT *  FROM   [cad]  WHERE  [cadid] LIKE @fname  OR     [cadfile] LIKE @fext ";
                             sqlParams.Add("@fname", request.File);
@@ -191,7 +191,7 @@ namespace DRATAREN.Services
                                 if (request.File == fname || request.File == row["cadfile"].s || request.File == row["cadid"].s)
                                 {
                                     var dwlFile = (row["cadfile"].s + "." + row["format"].s).ToLower();
-                                    result = Converter.HomepageDocuDownloadLink(dwlFile, OnlineResourceType.Cad, "");
+                                    result = Converter.HomepageDocuDownloadLink(dwlFile, OnlineResourceType.CAD, "");
                                 }
                             }
                         }
@@ -280,7 +280,7 @@ namespace DRATAREN.Services
                     if (string.IsNullOrEmpty(row["Refr"].s) == false)
                     {
                         var refrigerant = Converter.RefEnum(row["Refr"].s);
-                        if (refrigerant != enRef.AUTO)
+                        if (refrigerant != enRef.undefined)
                         {
                             calc.Input.Refrigerant = refrigerant;
                         }
@@ -310,17 +310,17 @@ namespace DRATAREN.Services
                     {
                         var oldSeries = calc.Input.Series;
                         var newSerie = Converter.SeriesNew(capa);
-                        if (newSerie != enSeries.AUTO && newSerie != oldSeries)
+                        if (newSerie != enSeries.All && newSerie != oldSeries)
                         {
                             calc.Input.Series = newSerie;
                         }
                         switch (newSerie)
                         {
-                            case enSeries.INV:
-                            case enSeries.INS:
-                            case enSeries.INT:
-                            case enSeries.XP:
-                                calc.Input.FCType = enFCType.INVERTER;
+                            case enSeries.VELVORA_VARISPEED:
+                            case enSeries.VELVORA_StdVARISPEED:
+                            case enSeries.VELVORA_EXTFU:
+                            case enSeries.VELVORA_MEEXTFU:
+                                calc.Input.FCType = enFCType.External;
                                 break;
                         }
                     }
@@ -336,56 +336,56 @@ namespace DRATAREN.Services
                     capa = row["enOpMode"].s;
                     if (string.IsNullOrEmpty(capa) == false)
                     {
-                        var opMode = enOpMode.NONE;
+                        var opMode = enOpMode.undefined;
 
                         switch (capa)
                         {
                             case "VELVORA_StdSLA":
-                                opMode = enOpMode.StandAlone;
+                                opMode = enOpMode.VELVORA_StdSLA;
                                 break;
                             
                             case "VELVORA_VaricSLB":
-                                opMode = enOpMode.Booster;
+                                opMode = enOpMode.VELVORA_VaricSLB;
                                 break;
                             
                             case "VELVORA_CIC":
-                                opMode = enOpMode.CellIntegration;
+                                opMode = enOpMode.VELVORA_CIC;
                                 break;
                             
                             case "VELVORA_RI":
-                                opMode = enOpMode.RackIntegration;
+                                opMode = enOpMode.VELVORA_RI;
                                 break;
                             
                             case "VELVORA_Booster":
-                                opMode = enOpMode.BoosterIntegration;
+                                opMode = enOpMode.VELVORA_Booster;
                                 break;
                             
                             case "VELVORA_CO2subcr":
-                                opMode = enOpMode.MidCOP;
+                                opMode = enOpMode.VELVORA_CO2subcr;
                                 break;
 
                             case "VELVORA_CO2transcr":
-                                opMode = enOpMode.TransCriticCO2;
+                                opMode = enOpMode.VELVORA_CO2transcr;
                                 break;
 
                             case "HSCS_ECO":
-                                opMode = enOpMode.AC1Eco;
+                                opMode = enOpMode.HSCS_ECO;
                                 break;
 
                             case "HSCS_FU":
-                                opMode = enOpMode.AC1Full;
+                                opMode = enOpMode.HSCS_FU;
                                 break;
 
                             case "LHV_eco":
-                                opMode = enOpMode.EcoMode;
+                                opMode = enOpMode.LHV_eco;
                                 break;
 
                             case "LHV_quiet":
-                                opMode = enOpMode.QuietMode;
+                                opMode = enOpMode.LHV_quiet;
                                 break;
                         }
 
-                        if(opMode != enOpMode.NONE)
+                        if(opMode != enOpMode.undefined)
                         {
                             calc.Input.OpMode = opMode;
                         }
@@ -420,7 +420,7 @@ namespace DRATAREN.Services
                         double.TryParse(capa, out double val);
                         if (val >= 0 && val < 1000)
                         {
-                            calc.Input.SucTempMode = enSucTempMode.Difference;
+                            calc.Input.SucTempMode = enSucTempMode.SuctionSuperheat;
                             calc.Input.TempSuction = val;
                         }
                     }
@@ -432,7 +432,7 @@ namespace DRATAREN.Services
                         double.TryParse(capa, out double val);
                         if (val >= -200 && val < 1000)
                         {
-                            calc.Input.SucTempMode = enSucTempMode.Absolute;
+                            calc.Input.SucTempMode = enSucTempMode.SuctionTemp;
                             calc.Input.TempSuction = val;
                         }
                     }
@@ -444,7 +444,7 @@ namespace DRATAREN.Services
                         double.TryParse(capa, out double val);
                         if (val >= 0 && val < 1000)
                         {
-                            calc.Input.LiqTempMode = enLiqTempMode.Difference;
+                            calc.Input.LiqTempMode = enLiqTempMode.LiquidSubcooling;
                             calc.Input.TempLiquid = val;
                         }
                     }
@@ -529,7 +529,7 @@ namespace DRATAREN.Services
                 var addParamTable = Convert.ToBoolean((string)item.Value);
 
                 // modification for LOT-PDF-Download
-                if ((int)calc.Input.ModulID == (int)enModulID.LEH)
+                if ((int)calc.Input.ModulID == (int)enModulID.VELVORA)
                 {
                     addParamTable = true;
                 }
@@ -605,15 +605,15 @@ namespace DRATAREN.Services
                         data.buffer = buffer;
                         data.docgen = doc;
                         data.calc = calc;
-                        if (calc.Input.CurrTabView == enTabView.AccessorList)
+                        if (calc.Input.CurrTabView == enTabView.RES)
                         {
-                            data.resultPageMode = DocuResultPageMode.Accessoris;
-                            calc.WriteUserHistory(enLoggingEvents.LogPdfAccessoriesDownload);
+                            data.resultPageMode = DocuResultPageMode.SingleCalculation;
+                            calc.WriteUserHistory(enLoggingEvents.PDF_SINGLE);
                         }
                         else
                         {
-                            data.resultPageMode = DocuResultPageMode.Results;
-                            calc.WriteUserHistory(enLoggingEvents.LogPdfResultsDownload);
+                            data.resultPageMode = DocuResultPageMode.SingleCalculation;
+                            calc.WriteUserHistory(enLoggingEvents.PDF_SINGLE);
                         }
 
                         CreatePDF(data);
@@ -664,9 +664,9 @@ namespace DRATAREN.Services
                 if (exportType == "lot")
                 {
                     var error = "";
-                    if ((int)calc.InheritedModule == (int)enModulID.LOU)
+                    if ((int)calc.InheritedModule == (int)enModulID.VELVORA)
                     {
-                        var lot = _calculationService.CreateCalc(user, enModulID.LOU, calc.CalcID);
+                        var lot = _calculationService.CreateCalc(user, enModulID.VELVORA, calc.CalcID);
                         lot.Input.Series = calc.Input.Series;
                         lot.Input.Refrigerant = calc.Input.Refrigerant;
                         lot.Input.ComprType = calc.Input.ComprType;
@@ -750,7 +750,7 @@ namespace DRATAREN.Services
                 if (exportType == "polyfc")
                 {
                     // write userHistory 
-                    calc.WriteUserHistory(enLoggingEvents.LogCsvPolynomDownload);
+                    calc.WriteUserHistory(enLoggingEvents.CSV_POLYNM);
 
                     item = content.FirstOrDefault(x => x.Key == "clientDate");
                     var clientDateString = item.Value.ToString();
@@ -776,7 +776,7 @@ namespace DRATAREN.Services
                 if (exportType == "captab")
                 {
                     // write userHistory 
-                    calc.WriteUserHistory(enLoggingEvents.LogCsvCapacityDownload);
+                    calc.WriteUserHistory(enLoggingEvents.CSV_CAPTAB);
 
                     item = content.FirstOrDefault(x => x.Key == "clientDate");
                     var clientDateString = item.Value.ToString();
@@ -800,7 +800,7 @@ namespace DRATAREN.Services
                 if (exportType == "rescsv" || exportType == "pareer")
                 {
                     // write userHistory 
-                    calc.WriteUserHistory(enLoggingEvents.LogCsvResultsDownload);
+                    calc.WriteUserHistory(enLoggingEvents.CSV_SINGLE);
 
                     item = content.FirstOrDefault(x => x.Key == "clientDate");
                     var clientDateString = item.Value.ToString();
@@ -862,7 +862,7 @@ namespace DRATAREN.Services
             public DocuGenerator? docgen;
             public bool success = false;
             public bool done = false;
-            public DocuResultPageMode resultPageMode = DocuResultPageMode.Results;
+            public DocuResultPageMode resultPageMode = DocuResultPageMode.SingleCalculation;
             public DateTime clientDate = DateTime.Now;
         }
         private void CreatePDF(object? data)
@@ -883,7 +883,7 @@ namespace DRATAREN.Services
         #endregion DownloadFile
 
         #region DownloadCadFile
-        public async Task<(byte[] FileData, string ContentType, string FileName)> DownloadCadFileAsync(string fileUrl)
+        public async Task<(byte[] fileContent, string contentType, string fileName)> DownloadCadFileAsync(string fileUrl)
         {
             if (string.IsNullOrEmpty(fileUrl))
                 throw new ArgumentException("FileUrl is required", nameof(fileUrl));

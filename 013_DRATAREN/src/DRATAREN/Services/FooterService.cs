@@ -30,8 +30,6 @@ namespace DRATAREN.Services
 
                         info = "<h3><b>" + DataBase.Token("PARPRT_verstit", user.Options.Lang) + " " + tmp.Substring(5) + "</b></h3>";
 
-                        System.Windows.Forms.Label lblInfo = new System.Windows.Forms.Label();
-                        lblInfo.Text = info;
 
                         if (d["LNG"].s != "")
                         {
@@ -60,7 +58,7 @@ namespace DRATAREN.Services
 
         public DisclaimerDto GenerateDisclaimer(UserData user)
         {
-            if (user.Options.Lang == enLanguage.DEUTSCH)
+            if (user.Options.Lang == enLanguage.DE)
             {
                 return new DisclaimerDto
                 {

@@ -16,47 +16,47 @@ namespace DRATAREN.Services
             List<ModuleDto> moduleList = new List<ModuleDto>
             {
                 // Reciprocating Compressor
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_RecipSemiHermetic), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_SemiHermetic", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_RecipSemiHermetic2Stage), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_SemiHermetic2Stage", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_RecipOpenDrive), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_OpenDrive", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_RecipOpenDriveTransport), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_OpenDriveTransport", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.VELVORA), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_SemiHermetic", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.SHK), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_SemiHermetic2Stage", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.OHK), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_OpenDrive", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.OHF), Label = new List<string> {DataBase.Token("Technology_ReciprocatingCompressor", lang), DataBase.Token("Design_OpenDriveTransport", lang)} },
                 // Screw Compressor
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_BSE_Screw), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_SemiHermetic", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_BSE_OpenDrive), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_OpenDrive", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_BSE_Compact), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_Compact", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.HS), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_SemiHermetic", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.OS), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_OpenDrive", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CS), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_Compact", lang)} },
                 // Scroll Compressor
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_ScrollCompressor), Label = new List<string> {DataBase.Token("Technology_ScrollCompressor", lang), DataBase.Token("Design_Hermetic", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.ESC), Label = new List<string> {DataBase.Token("Technology_ScrollCompressor", lang), DataBase.Token("Design_Hermetic", lang)} },
                 // CondensingUnit
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_CondensingUnit), Label = new List<string> {DataBase.Token("Technology_CondensingUnit", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_CondensingUnit2Stage), Label = new List<string> {DataBase.Token("Technology_CondensingUnit", lang), DataBase.Token("Design_2Stage", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.LH), Label = new List<string> {DataBase.Token("Technology_CondensingUnit", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.LSH), Label = new List<string> {DataBase.Token("Technology_CondensingUnit", lang), DataBase.Token("Design_2Stage", lang)} },
                 // WaterCondenser
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_WaterCondenser), Label = new List<string> {DataBase.Token("Technology_WaterCooledCondenser", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_Evaporator), Label = new List<string> {DataBase.Token("Technology_ST_Evaporator", lang)} },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.PrjWindow_CO2System), Label = new List<string> {DataBase.Token("Technology_CO2System", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.WV), Label = new List<string> {DataBase.Token("Technology_WaterCooledCondenser", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.SQD), Label = new List<string> {DataBase.Token("Technology_ST_Evaporator", lang)} },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CO2), Label = new List<string> {DataBase.Token("Technology_CO2System", lang)} },
                 // Link
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.GotoLink_Smartube), Label = new List<string> {DataBase.Token("modtitle_HEX_SmarTube", lang)}, Link = lang == Tordalio.enLanguage.DEUTSCH ? "https://www.vendor.example/de/tools/software/smartube.jsp" : "https://www.vendor.example/en/tools/software/smartube.jsp" },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.GotoLink_AWA), Label = new List<string> {DataBase.Token("modtitle_AWA", lang)}, Link = lang == Tordalio.enLanguage.DEUTSCH ? "https://products.awa-armaturenwerk.de/?lg=de" : "https://products.awa-armaturenwerk.de/?lg=en" },
-                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.GotoLink_CO2GasCooler), Label = new List<string> {DataBase.Token("modtitle_CO2GasCooler", lang)}, Link = $"https://tools.vendor.example/gascooler-tool/"}
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.SMARTUBE), Label = new List<string> {DataBase.Token("modtitle_HEX_SmarTube", lang)}, Link = lang == Tordalio.enLanguage.DE ? "https://www.vendor.example/de/tools/software/smartube.jsp" : "https://www.vendor.example/en/tools/software/smartube.jsp" },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.AWA), Label = new List<string> {DataBase.Token("modtitle_AWA", lang)}, Link = lang == Tordalio.enLanguage.DE ? "https://products.awa-armaturenwerk.de/?lg=de" : "https://products.awa-armaturenwerk.de/?lg=en" },
+                new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CO2GasCooler), Label = new List<string> {DataBase.Token("modtitle_CO2GasCooler", lang)}, Link = $"https://tools.vendor.example/gascooler-tool/"}
             };
 
             // ACP-specific modules (only if user has ACP access)
             if (UserData.IncludesACP && user.EnableACP)
             {
-                moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.WarrProcess_New), Label = new List<string> {DataBase.Token("Technology_ACP", lang)} });
+                moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.ACP), Label = new List<string> {DataBase.Token("Technology_ACP", lang)} });
             }
 
             // Check for Helicom
             if (user.EnableTester)
             {
-                moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.CalcWindow_Helicom), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_Helicom", lang, "Helicom")} });
+                moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.HELICOM), Label = new List<string> {DataBase.Token("Technology_ScrewCompressor", lang), DataBase.Token("Design_Helicom", lang, "Helicom")} });
             }
 
             // Reference Report
-            string refrReportLink = lang == enLanguage.DEUTSCH 
+            string refrReportLink = lang == enLanguage.DE 
                 ? $"https://www.refrigerantreport-de.example/" 
                 : $"https://www.refrigerantreport.example/";
 
-            moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.GotoLink_RefrReportAbo), Label = new List<string> {DataBase.Token("RefrReport", lang)}, Link = refrReportLink });
+            moduleList.Add(new() { Name = Enum.GetName(typeof(Tordalio.enModulID), enModulID.REPORT), Label = new List<string> {DataBase.Token("RefrReport", lang)}, Link = refrReportLink });
 
             // For the Helicom module, we want to change to a screw image
             string prefix = UrlHelper.BaseUrl + $"img/moduleImages";
@@ -71,7 +71,7 @@ namespace DRATAREN.Services
                 }
             }
 
-            var helicomModule = moduleList.FirstOrDefault(m => m.Name == enModulID.CalcWindow_Helicom.ToString());
+            var helicomModule = moduleList.FirstOrDefault(m => m.Name == enModulID.HELICOM.ToString());
 
             if (helicomModule != null)
             {

@@ -72,21 +72,21 @@ namespace DRATAREN.Services
             // UserGroup
             var userGroups = new List<DTOs.Option>()
             {
-                new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_NORMAL), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_NORMAL) },
+                new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.Standard), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.Standard) },
             };
 
             if (user.Usergroup_BIM)
             {
-                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_BIM), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_BIM) });
+                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.BIM), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.BIM) });
 
             }
             if (user.Usergroup_OEM)
             {
-                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_OEM), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_OEM) });
+                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.OEM), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.OEM) });
             }
             if (user.Usergroup_ACP)
             {
-                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_ACP), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.UG_ACP) });
+                userGroups.Add(new DTOs.Option { Label = Enum.GetName(typeof(enUserGroup), enUserGroup.ACP), Value = Enum.GetName(typeof(enUserGroup), enUserGroup.ACP) });
             }
 
             options.Add(new OptionDto

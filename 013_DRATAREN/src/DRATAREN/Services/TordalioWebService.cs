@@ -235,8 +235,8 @@ public class TordalioWebService : ITordalioWebService
 
         // SI values are paired with 50 Hz and IP values with 60 Hz electrical data, always edition
         // 0.
-        var dllValuesSi = GetDllValues(productId, enPowerFrequence.Pf50, 0, mot);
-        var dllValuesIp = GetDllValues(productId, enPowerFrequence.Pf60, 0, mot);
+        var dllValuesSi = GetDllValues(productId, enPowerFrequence.Hertz50, 0, mot);
+        var dllValuesIp = GetDllValues(productId, enPowerFrequence.Hertz60, 0, mot);
         string currentSectionKey = null;
 
         for (int i = 0; i < numDataCols; i++)
@@ -365,11 +365,11 @@ public class TordalioWebService : ITordalioWebService
         // frequency text.
         string designCode = dll.Output_Design switch
         {
-            enMotorWindingType.StarDelta => "D-3-",
-            enMotorWindingType.DeltaStar => "Y-3-",
-            enMotorWindingType.PartWinding12 => "PW-3-",
-            enMotorWindingType.Single => "-3-",
-            enMotorWindingType.Parallel => "-3-",
+            enMotorWindingType.Dreieck => "D-3-",
+            enMotorWindingType.Stern => "Y-3-",
+            enMotorWindingType.PW => "PW-3-",
+            enMotorWindingType.Asynchron => "-3-",
+            enMotorWindingType.PM => "-3-",
             _ => "-"
         };
 
@@ -542,7 +542,7 @@ public class TordalioWebService : ITordalioWebService
                 var fileFormat = row["fileformat"].s?.ToUpper();
                 // HTML documents link by document id, all others by full code, both lower-cased.
                 url = fileFormat == "HTML"
-                    ? Converter.HomepageDocuDownloadLink(docId.ToLower(), OnlineResourceType.Webpage, "")
+                    ? Converter.HomepageDocuDownloadLink(docId.ToLower(), OnlineResourceType.HTML, "")
                     : Converter.HomepageDocuDownloadLink(fullCode.ToLower(), OnlineResourceType.PDF, "");
             }
 
@@ -560,7 +560,7 @@ public class TordalioWebService : ITordalioWebService
             {
                 Id = docId,
                 Type = !string.IsNullOrEmpty(minorGrp)
-                    ? DataBase.Token("GLOB_Doku_" + minorGrp, enLanguage.ENGLISH, null)
+                    ? DataBase.Token("GLOB_Doku_" + minorGrp, enLanguage.EN, null)
                     : row["majorgrp"].s,
                 Title = row["title"].s,
                 Lang = row["lang"].s,

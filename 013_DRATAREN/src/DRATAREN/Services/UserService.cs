@@ -12,7 +12,6 @@ using Microsoft.AspNetCore.Mvc;
 using TordalioTypes;
 using Microsoft.Extensions.Configuration;
 using Azure.Storage.Blobs.Models;
-using static DRATAREN.Services.UcAccBlockPresetService;
 using System;
 using Microsoft.TeamFoundation.Build.WebApi;
 using Microsoft.VisualStudio.Services.Common;
@@ -20,13 +19,11 @@ using Microsoft.VisualStudio.Services.Common;
 using TeamProject = Microsoft.TeamFoundation.Core.WebApi.TeamProject;
 using Build = Microsoft.TeamFoundation.Build.WebApi.Build;
 using BuildDefinition = Microsoft.TeamFoundation.Build.WebApi.BuildDefinition;
-using FileInfo = Tordalio.FileInfo;
-using TordalioTypes.Queries;
+using DRATAREN.Services.Queries;
 using System.Formats.Asn1;
 using System.Globalization;
 using CommandLine;
 using System.Net.Http;
-using TordalioTypes.Models.Keycloak;
 using System.Text.Json;
 
 namespace DRATAREN.Services
@@ -514,7 +511,7 @@ namespace DRATAREN.Services
           return (accessToken: newAccessToken, refreshToken: newRefreshToken);
         }
 
-        public (bool success, string errorMsg) SaveFeedback(string userId, string userEmail, SendFeedbackDto feedback)
+        public (bool success, string message) SaveFeedback(string userId, string userEmail, SendFeedbackDto feedback)
         {
           var query = UserQueries.GetInsertFeedbackQuery();
 

@@ -9,8 +9,8 @@ public static class LimitConstants
 
 	public static List<enModulID> SpecialDiagramModules = new()
 	{
-		enModulID.ModulID_9000,
-		enModulID.ModulID_8000,
-		enModulID.ModulID_7000
+		enModulID.SQD,
+		enModulID.CO2,
+		enModulID.ACP
 	};
 }

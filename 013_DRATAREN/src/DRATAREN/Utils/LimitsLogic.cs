@@ -1,4 +1,3 @@
-using Calculation;
 using Microsoft.EntityFrameworkCore;
 
 namespace DRATAREN.Utils;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace API.Services.Queries
+namespace DRATAREN.Services.Queries
 {
     public static class UserQueries
     {
@@ -75,6 +75,16 @@ namespace API.Services.Queries
                         " ALLOW_PAGE_LOCKS  = ON) ON [PRIMARY]" +
                         ") ON [PRIMARY] " +
                         "  ";
+        }
+
+        /// <summary>
+        /// Stores one feedback message; the values come as the parameters @UserID, @Date, @Name,
+        /// @Email, @Subject and @FeedbackMessage.
+        /// </summary>
+        public static string GetInsertFeedbackQuery()
+        {
+            return " INSERT INTO UserFeedback (UserID, Date, Name, Email, Subject, FeedbackMessage)" +
+                   " VALUES (@UserID, @Date, @Name, @Email, @Subject, @FeedbackMessage) ";
         }
 
         public static string GetInsertVersionQuery(string dbtable, Guid userId, List<string> param50)
