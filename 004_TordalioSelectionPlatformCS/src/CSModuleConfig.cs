@@ -30,6 +30,7 @@ using Tordalio.Selection.Platform.SearchFocus;
 using Tordalio.Selection.Platform.Services;
 using Tordalio.Selection.Platform.Utils;
 using Microsoft.Extensions.DependencyInjection;
+using Domain.Models;
 
 namespace Tordalio.Selection.Platform.CS
 {
@@ -60,6 +61,10 @@ namespace Tordalio.Selection.Platform.CS
             services.AddKeyedScoped<IInputCheckService, CSInputCheckService> (Id);
             services.AddKeyedScoped<IOutputCheckService, CSOutputCheckService> (Id);
             services.AddKeyedScoped<ILimitsService, CSLimitsService> (Id);
+            // CSInputCheckService asks for the limits service by the series key CS2019: the same
+            // scoped instance as under Id.
+            services.AddKeyedScoped<ILimitsService> (Series.CS2019,
+                (sp, _) => sp.GetRequiredKeyedService<ILimitsService> (Id));
             services.AddKeyedScoped<IFinalFilter, FinalFilterCapacity> (Id);
             services.AddKeyedScoped<ISearchFocus, DefaultSearchFocus> (Id);
             services.AddKeyedScoped<ISystemFactory<CSApiInput, CompressorSystemInput>, CSSystemFactory> (Id);

@@ -1,20 +1,22 @@
-using Tordalio.FluidData;
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.FinalFilter;
-using Tordalio.Selection.Platform.OperatorGenerator;
-using Tordalio.Selection.Platform.Operator;
-using Tordalio.Selection.Platform.PostProcessor;
-using Tordalio.Selection.Platform.Results;
-using Tordalio.Selection.Platform.Services;
-using Tordalio.Selection.Platform.SearchAlgorithm;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.FinalFilter;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
+using Tordalio.Selection.Platform.Abstractions.OperatorGenerator;
+using Tordalio.Selection.Platform.Abstractions.Pipeline;
+using Tordalio.Selection.Platform.Abstractions.PostProcessor;
+using Tordalio.Selection.Platform.Abstractions.SearchAlgorithm;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Domain.Results;
 using Microsoft.Extensions.DependencyInjection;
-using Tordalio.Selection.Platform.Inputs;
 
 namespace Tordalio.Selection.Platform;
 
 /// <summary>
 /// Runs one selection request end to end: initialise fluid data and search focus, generate
-/// operators, search, then filter, post-process and add hints in standard mode only.
+/// operators, search, then filter, post-process and add hints in standard mode only. The module
+/// registers it and every collaborator under its Id; each collaborator is resolved with the key
+/// this instance was resolved with ([FromKeyedServices] inherits the key).
 /// </summary>
 public class BriroLix<T> where T : APIinput
 {
@@ -28,12 +30,12 @@ public class BriroLix<T> where T : APIinput
 
     public BriroLix(
         IFluidData fluidData,
-        [FromKeyedServices("OperatingFirstSearchFocus")] ISearchFocus searchFocus,
-        [FromKeyedServices("BasedOnConfiguations")] IOperatorGenerator<T> operatorGenerator,
-        [FromKeyedServices("SinglePass")] ISearchAlgorithm searchAlgorithm,
-        [FromKeyedServices("FluidVelocityThresholdFinalFilter")] IFinalFilter finalFilter,
-        [FromKeyedServices("Overcompression")] IPostProcessor postProcessor,
-        [FromKeyedServices("CondensingAndFlankTemperatureHintService")] IHintService hintService
+        [FromKeyedServices] ISearchFocus searchFocus,
+        [FromKeyedServices] IOperatorGenerator<T> operatorGenerator,
+        [FromKeyedServices] ISearchAlgorithm searchAlgorithm,
+        [FromKeyedServices] IFinalFilter finalFilter,
+        [FromKeyedServices] IPostProcessor postProcessor,
+        [FromKeyedServices] IHintService hintService
     )
     {
         _fluidData = fluidData;
@@ -49,18 +51,22 @@ public class BriroLix<T> where T : APIinput
     {
         // Fluid data and search focus hold per-request state, so they must be initialised before
         // operators are generated or searched.
-        _fluidData.Initialize(apiInputs.Refrigerant.Code);
+        _fluidData.Initialize(apiInputs.RefrigerantData.Code);
         _searchFocus.Initialize(apiInputs.SystemConfig.SystemMode, apiInputs.FrequencyInverterConfig.Type);
         var operators = await _operatorGenerator.GenerateOperators(apiInputs);
 
-        var reports = await _searchAlgorithm.SearchOperators(operators, apiInputs.CalculationConfig.CapacityRequest);
+        var operatorReportPairs = await _searchAlgorithm.SearchOperators(operators, apiInputs.CalculationConfig.CapacityRequest);
+        IList<Result<ISystemReport>> reports = operatorReportPairs.Select(pair => pair.Item2).ToList();
 
         // Final filtering and post-processing apply only in standard calculation mode; other modes
         // return the raw search reports, still with hints.
         if (apiInputs.CalculationConfig.CalculationMode == Domain.Models.CalculationMode.Standard)
         {
             reports = _finalFilter.DoFinalFiltering(reports, apiInputs.CalculationConfig.CapacityRequest);
-            reports = await _postProcessor.PostProcess(reports);
+            // The post processor recalculates through each kept report's own operator.
+            reports = await _postProcessor.PostProcess(reports
+                .Select(report => (operatorReportPairs.FirstOrDefault(pair => ReferenceEquals(pair.Item2, report)).Operator, report))
+                .ToList(), _searchFocus);
         }
 
         // Hints are assigned concurrently and only to successful reports, but each receives the

@@ -11,7 +11,6 @@ using Domain.Results;
 using Domain.Utils;
 using Tordalio.Selection.Platform.CS.OilFlow;
 using Tordalio.Selection.Platform.FrequencyInverters;
-using Domain.Models.TordalioCommerciality;
 using System.Runtime.CompilerServices;
 using Tordalio.Selection.Platform.Abstractions.SystemConditions;
 
@@ -31,6 +30,14 @@ public partial class CSCompressor : ICompressor<CompressorSystemInput, Compresso
     public IRefrigerantPoint? Outlet { get; set; }
 
     internal readonly Product Product;
+
+    public CSCompressor(ProductRefrigerant productRefrigerant, IRefrigerantPoint inlet, IRefrigerantPoint outlet)
+    {
+        ProductRefrigerant = productRefrigerant;
+        Product = productRefrigerant.Product;
+        Inlet = inlet;
+        Outlet = outlet;
+    }
 
     /// <summary>
     /// Order matters: mass flow must exist before the outlet enthalpy, and power before current and

@@ -33,6 +33,15 @@ public class EcoCompressorCSH1(ProductRefrigerant productRefrigerant, CSCompress
     public IRefrigerantPoint Inlet { get; set; }
     public IRefrigerantPoint Outlet { get; set; }
 
+    public EcoCompressorCSH1(ProductRefrigerant productRefrigerant, CSCompressor compressor, IFluidData fluidData,
+        IRefrigerantPoint inlet, IRefrigerantPoint outlet, IRefrigerantPoint ecoInlet)
+        : this(productRefrigerant, compressor, fluidData)
+    {
+        Inlet = inlet;
+        Outlet = outlet;
+        EcoInlet = ecoInlet;
+    }
+
     public async Task<Result> Run(CompressorSystemInput input)
     {
         // A missing coefficient set is thrown as an exception, while missing economizer
@@ -99,7 +108,7 @@ public class EcoCompressorCSH1(ProductRefrigerant productRefrigerant, CSCompress
         PowerConsumption = BaseCompressor.PowerConsumption + powerConsumptionToCompressEcoMassflow;
 
         var currResult =
-            FrequencyInverter.GetCurrentConsumption(refrigerant, frequencyInverter, compressorData,
+            FrequencyInverter.GetCurrentConsumption(refrigerant.Code, frequencyInverter, compressorData,
                 ProductRefrigerant.Product.ProductName, PowerConsumption, coefficients.CurrentCoefficient,
                 coefficients.AsyncMotorWithInverter, electricGrid);
         if (currResult.IsFailure)

@@ -24,7 +24,7 @@ public class EcoCompressorCSH3_CSW(
     IFluidData fluidData)
     : IEcoCompressor<CompressorSystemInput, CompressorSystemOutput, CSCompressor>
 {
-    private static readonly double[] LossCoefficients =
+    internal static readonly double[] LossCoefficients =
     [
         -5.059066, 76.32393, -396.8713, 1049.943, -1493.5, 1085.938, -316.7538
     ];
@@ -41,6 +41,15 @@ public class EcoCompressorCSH3_CSW(
     public IRefrigerantPoint EcoInlet { get; set; }
     public IRefrigerantPoint Inlet { get; set; }
     public IRefrigerantPoint Outlet { get; set; }
+
+    public EcoCompressorCSH3_CSW(CSCompressor baseCompressor, IFluidData fluidData,
+        IRefrigerantPoint inlet, IRefrigerantPoint outlet, IRefrigerantPoint ecoInlet)
+        : this(baseCompressor.ProductRefrigerant, baseCompressor, fluidData)
+    {
+        Inlet = inlet;
+        Outlet = outlet;
+        EcoInlet = ecoInlet;
+    }
 
     public async Task<Result> Run(CompressorSystemInput input)
     {
@@ -132,7 +141,7 @@ public class EcoCompressorCSH3_CSW(
         PowerConsumption = BaseCompressor.PowerConsumption + powerConsumptionToCompressEcoMassflow;
 
         var currResult =
-            FrequencyInverter.GetCurrentConsumption(input.Refrigerant, input.FrequencyInverter, input.CompressorData,
+            FrequencyInverter.GetCurrentConsumption(input.Refrigerant.Code, input.FrequencyInverter, input.CompressorData,
                 ProductRefrigerant.Product.ProductName, PowerConsumption, coefficients.CurrentCoefficient,
                 coefficients.AsyncMotorWithInverter, input.ElectricGrid);
         if (currResult.IsFailure)

@@ -39,6 +39,17 @@ public class EcoCompressorCSV : IEcoCompressor<CompressorSystemInput, Compressor
 
     public IRefrigerantPoint Outlet { get; set; } = null!;
 
+    public EcoCompressorCSV(CSVCompressor baseCompressor, IFluidData fluidData,
+        IRefrigerantPoint inlet, IRefrigerantPoint outlet, IRefrigerantPoint ecoInlet)
+    {
+        BaseCompressor = baseCompressor;
+        ProductRefrigerant = baseCompressor.ProductRefrigerant;
+        FluidData = fluidData;
+        Inlet = inlet;
+        Outlet = outlet;
+        EcoInlet = ecoInlet;
+    }
+
     private static readonly double[] LossCoefficients = [0.68499, -0.10345, -0.017318, -0.33837, 0, 0, 0];
 
     public async Task<Result> Run(CompressorSystemInput input)
@@ -118,7 +129,7 @@ public class EcoCompressorCSV : IEcoCompressor<CompressorSystemInput, Compressor
         // Current is computed from the combined power, converted to kW. FrequencyInverter and
         // ElectricGrid are assumed to be set for this path.
         var currentResult = FrequencyInverters.FrequencyInverter.GetCurrentConsumption(
-            input.Refrigerant,
+            input.Refrigerant.Code,
             input.FrequencyInverter!,
             input.CompressorData,
             ProductRefrigerant.Product.ProductName,

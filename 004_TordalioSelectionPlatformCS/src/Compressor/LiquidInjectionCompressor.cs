@@ -46,6 +46,18 @@ public class LiquidInjectionCompressor : ICompressor<CompressorSystemInput, Comp
 
     public double? LICoolingCapacity { get; set; }
 
+    public LiquidInjectionCompressor(ProductRefrigerant productRefrigerant, CSCompressor compressor,
+        double maximumOutletTemperature, IRefrigerantPoint inlet, IRefrigerantPoint outlet,
+        IRefrigerantPoint liquidInjectionInlet)
+    {
+        ProductRefrigerant = productRefrigerant;
+        Compressor = compressor;
+        MaximumOutletTemperature = maximumOutletTemperature;
+        Inlet = inlet;
+        Outlet = outlet;
+        LiquidInjectionInlet = liquidInjectionInlet;
+    }
+
     public Task<Result> Run(CompressorSystemInput inputs)
     {
         // The result of the base run is not checked, and the values are copied from it whatever

@@ -43,6 +43,16 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
     private double _oilCoolerOutletTemperature;
     private bool _oilVolumeFlowIncreasedForExternalCooling;
 
+    public OilCoolerCompressor(ProductRefrigerant productRefrigerant, CSCompressor compressor,
+        double maxOutletTemperature, IRefrigerantPoint inlet, IRefrigerantPoint outlet)
+    {
+        ProductRefrigerant = productRefrigerant;
+        _compressor = compressor;
+        _maxOutletTemperature = maxOutletTemperature;
+        Inlet = inlet;
+        Outlet = outlet;
+    }
+
     public async Task<Result> Run(CompressorSystemInput input)
     {
         var result = await _compressor.Run(input);

@@ -22,7 +22,7 @@ public class CSH3EcoCompressorCalculations : IEcoCompressorCalculations
         // 0.2 multiplies it by 1.1. Suction flow must be nonzero.
         var chamberPressureAtEcoPosition = pressureInEcoChamber * (2 + ecoInlet.MassFlow / inlet.MassFlow) / 2;
         var expansionLossCoefficient =
-            EcoCalculationsUtil.CalcExpansionLossCoef(pressureInEcoChamber, ecoInlet.Pressure);
+            EcoCalculationsUtil.CalcExpansionLossCoef(pressureInEcoChamber, ecoInlet.Pressure, Compressor.EcoCompressorCSH3_CSW.LossCoefficients);
 
         return (chamberPressureAtEcoPosition, expansionLossCoefficient);
     }

@@ -20,7 +20,7 @@ public class CSWEcoCompressorCalculations : IEcoCompressorCalculations
                                            Math.Pow(volumetricRatioEco, inlet.Kappa) *
                                            (2 + ecoInlet.MassFlow / inlet.MassFlow) / 2;
         var expansionLossCoefficient =
-        EcoCalculationsUtil.CalcExpansionLossCoef(chamberPressureAtEcoPosition, ecoInlet.Pressure);
+        EcoCalculationsUtil.CalcExpansionLossCoef(chamberPressureAtEcoPosition, ecoInlet.Pressure, Compressor.EcoCompressorCSH3_CSW.LossCoefficients);
 
         return (chamberPressureAtEcoPosition, expansionLossCoefficient);
     }

@@ -1,6 +1,5 @@
 using Tordalio.Selection.Platform.Abstractions.MappingProfiles;
 using Tordalio.Selection.Platform.Abstractions.Inputs;
-using Tordalio.Selection.Platform.CS.Validations;
 using Tordalio.Selection.Platform.MappingProfiles;
 using Domain;
 using Domain.Models;

@@ -3,9 +3,10 @@ using Tordalio.Selection.Platform.MappingProfiles;
 using Tordalio.Selection.Platform.CS.Utils;
 using Domain.Models;
 using Domain.Utils;
-using CompressorSystem = Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 
 namespace Tordalio.Selection.Platform.CS.Outputs;
+
+using CompressorSystem = Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 
 public record CSApiSystemOutput : ApiSystemOutput
 {

@@ -20,7 +20,7 @@ public class CSVPostProcessor : BasePostProcessor
     {
         var input = report.APIinput;
         // The lower bound is at least 1, so the clamps never send 0 or less.
-        var minCR = Math.Max(report.Outputs.First().MinFrequency ?? 0, 1);
+        var minCR = (int)Math.Max(report.Outputs.First().MinFrequency ?? 0, 1);
         var maxCapacity = searchFocus.GetSearchVariable(report);
 
         // Erster Durchlauf: Probe-CR um von 100 %-Volllast ausgehend einen hinreichend stabilen Interpolationspunkt

@@ -1,9 +1,7 @@
-using Tordalio.Selection.Platform.Abstractions.Extensions;
 using Tordalio.Selection.Platform.Abstractions.Pipeline;
-using Tordalio.Selection.Platform.Extensions;
 using Domain.Models;
 using Domain.Models.BriroLixEntities;
-using Refrigerant = Tordalio.Selection.Platform.Abstractions.SystemComponents.Refrigerant;
+using Refrigerant = Tordalio.Selection.Platform.Abstractions.CompressorSystem.Refrigerant;
 
 namespace Tordalio.Selection.Platform.CS.Services;
 

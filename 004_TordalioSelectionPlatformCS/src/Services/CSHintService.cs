@@ -5,7 +5,7 @@ using Tordalio.Selection.Platform.Abstractions.SearchFocus;
 using Tordalio.Selection.Platform.CompressorSystem;
 using Tordalio.Selection.Platform.CS.Utils;
 using Tordalio.Selection.Platform.Utils;
-using Domain.Limits.RegionType;
+using static Domain.Limits.RegionType;
 using Domain.Models;
 using Domain.Models.BriroLixEntities;
 using Domain.Utils;

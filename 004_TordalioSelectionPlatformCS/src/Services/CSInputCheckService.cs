@@ -213,7 +213,7 @@ public class CSInputCheckService : InputCheckServiceBase
             op);
 
         if (lim.IsFailure) return lim.Error;
-        else minCr = lim.Value.Constraint;
+        else minCr = lim.Value.ConstraintLimit;
 
         if (minCr > capacityRegulation)
         {

@@ -26,7 +26,7 @@ public class CSOutputCheckService : IOutputCheckService
         // Only economiser conditions have a subcooler outlet, so all other conditions pass. Liquid
         // leaving the subcooler must not be colder than the economiser dew temperature.
         if (input.SystemConditions is EcoSystemConditions systemConditions
-            && systemConditions.SubcoolerOutlet.Temperature < output.EcoDewTemperature)
+            && systemConditions.SubcoolerOutlet?.Temperature < output.EcoDewTemperature)
         {
             return new LiquidSubcoolerTemperatureBeyondTolerableRange();
         }

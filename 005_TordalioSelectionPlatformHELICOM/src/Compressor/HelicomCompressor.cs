@@ -45,6 +45,15 @@ public class HelicomCompressor<TIn, TOut>(HelicomTuning tuning, IHelicomApiClien
 
     public IRefrigerantPoint Outlet { get; set; }
 
+    public HelicomCompressor(ProductRefrigerant productRefrigerant, HelicomTuning tuning, IHelicomApiClient apiClient,
+        IRefrigerantPoint inlet, IRefrigerantPoint outlet)
+        : this(tuning, apiClient)
+    {
+        ProductRefrigerant = productRefrigerant;
+        Inlet = inlet;
+        Outlet = outlet;
+    }
+
     public async Task<Result> Run(TIn input)
     {
         var gridFrequencyHz = input.ElectricGrid.Frequency.HzToInt();

@@ -18,7 +18,7 @@ public class HelicomInputCheckService : InputCheckServiceBase
         // Only the fixed-frequency branch is checked: it requires a positive
         // inverter frequency.
         if (apiInputs is HelicomApiInput helicomInput &&
-            helicomInput.HelicomSetup.Slider == Domain.HelicomSlider.HelicomOperatingMode.FixedFrequency &&
+            helicomInput.HelicomSetup.Slider == HelicomSlider.ViSlider &&
             helicomInput.FrequencyInverterConfig.Frequency <= 0)
         {
             // The failure is returned as a Result, not thrown, so the caller decides how to report

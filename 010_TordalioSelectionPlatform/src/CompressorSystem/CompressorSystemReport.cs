@@ -1,4 +1,9 @@
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
+using Tordalio.Selection.Platform.Abstractions.Operator;
 using Domain.Models;
+using Domain.Models.BriroLixEntities;
 
 namespace Tordalio.Selection.Platform.CompressorSystem;
 
@@ -7,20 +12,29 @@ namespace Tordalio.Selection.Platform.CompressorSystem;
 /// </summary>
 public class CompressorSystemReport : ISystemReport
 {
-    /// <inheritdoc />
-    public Operator.IOperator Operator { get; init; }
-
     /// <summary>
-    /// The cast throws InvalidCastException if Operator holds any other IOperator type, and yields
-    /// null if Operator is null.
+    /// The operator that calculated this report.
     /// </summary>
-    public Operator.CompressorSystemOperator CompressorSystemOperator => (Operator.CompressorSystemOperator)Operator;
+    public IOperator Operator { get; init; }
 
     /// <inheritdoc />
     public CompressorSystemOutput[] Outputs { get; init; }
 
+    /// <inheritdoc />
+    public APIinput APIinput { get; init; }
+
+    /// <summary>
+    /// The fluid data the operator calculated with.
+    /// </summary>
+    public IFluidData FluidData { get; init; }
+
+    /// <summary>
+    /// The product and refrigerant of the calculated compressor system.
+    /// </summary>
+    public ProductRefrigerant ProductRefrigerant { get; init; }
+
     /// <summary>
     /// Gets or sets job hints.
     /// </summary>
-    public Hints? Hints { get; set; }
+    public Hints Hints { get; set; }
 }

@@ -1,6 +1,7 @@
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Results;
-using Tordalio.Selection.Platform.SearchAlgorithm;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Domain.Results;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Tordalio.Selection.Platform.Abstractions.FinalFilter;
 using Domain.Exceptions;
 
 namespace Tordalio.Selection.Platform.FinalFilter;
@@ -15,7 +16,7 @@ public class FinalFilterCapacity : IFinalFilter
 {
     private readonly ISearchFocus _searchFocus;
 
-    public FinalFilterCapacity([FromKeyedServices(SearchFocusOption.Capacity)] ISearchFocus searchFocus)
+    public FinalFilterCapacity([FromKeyedServices] ISearchFocus searchFocus)
     {
         _searchFocus = searchFocus;
     }
@@ -54,7 +55,7 @@ public class FinalFilterCapacity : IFinalFilter
 
         // With a frequency inverter active, an undersized result is dropped unless it exceeds 95%
         // of the request, e.g. 96 kW passes for 100 kW but 94 kW does not.
-        if (!AllowSmallerCandidate(filterTarget, _searchFocus.GetSearchVariable(result), result.Operator.APIinput.FrequencyInverterConfig.Type))
+        if (!AllowSmallerCandidate(filterTarget, _searchFocus.GetSearchVariable(result), result.APIinput.FrequencyInverterConfig.Type))
         {
             bestCandidate = [];
         }

@@ -1,6 +1,7 @@
 using System.Numerics;
 using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Domain.Results;
 using Tordalio.Selection.Platform.Utils;
 using Domain.Exceptions;
 using Domain.Models.SharedEntities;
@@ -62,7 +63,7 @@ public static class ExternalFrequencyInverter
     /// </summary>
     public static double GetVoltageAppliedToMotor(FrequencyInverterConfig frequencyInverter, ElectricityGrid electricityGrid)
     {
-        return frequencyInverter.Frequency <= electricityGrid.Frequency ? (double)electricityGrid.Voltage / electricityGrid.Frequency * frequencyInverter.Frequency : electricityGrid.Voltage;
+        return frequencyInverter.Frequency <= (int)electricityGrid.Frequency ? (double)electricityGrid.Voltage / (int)electricityGrid.Frequency * frequencyInverter.Frequency : electricityGrid.Voltage;
     }
 
     private static double CalcReactance(double inductivity, double frequency)

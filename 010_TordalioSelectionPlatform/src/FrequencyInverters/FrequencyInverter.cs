@@ -1,5 +1,7 @@
+using Domain.Utils;
 using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Domain.Results;
 using Domain.Models;
 using Domain.Models.SharedEntities;
 
@@ -62,7 +64,7 @@ public static class FrequencyInverter
     {
         // Scales power by grid frequency: 50 Hz leaves it unchanged, and 60 Hz multiplies it by 1
         // - 10/60. The result is then divided by 1000 before the polynomial.
-        powerConsumption *= 1 - ((electricityGrid.Frequency - 50) / 60.0);
+        powerConsumption *= 1 - (((int)electricityGrid.Frequency - 50) / 60.0);
         powerConsumption /= 1000;
 
         return TordalioMath.Polynomial([currentCoefficients.C1, currentCoefficients.C2, currentCoefficients.C3, currentCoefficients.C4, currentCoefficients.C5], powerConsumption) * (electricityGrid.CurrentFactor);

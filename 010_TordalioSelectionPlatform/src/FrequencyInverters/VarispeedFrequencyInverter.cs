@@ -1,6 +1,8 @@
+using Domain.Utils;
 using System.Collections.Immutable;
 using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Domain.Results;
 using Tordalio.Selection.Platform.Utils;
 using Domain.Exceptions;
 using Domain.Models;

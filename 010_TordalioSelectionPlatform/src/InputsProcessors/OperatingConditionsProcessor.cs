@@ -1,6 +1,9 @@
-using Tordalio.FluidData;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
 using Tordalio.FluidData.RefrigerantPoint;
-using Tordalio.Selection.Platform.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.OperatingConditionsProcessors;
+using Tordalio.Selection.Platform.Abstractions.SystemConditions;
+using Tordalio.Selection.Platform.SystemConditions;
 using Tordalio.Selection.Platform.Utils;
 using Domain.Models;
 using Domain.Records;
@@ -26,7 +29,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
             _meanTemperatureConverter = meanTemperatureConverter;
         }
 
-        public SystemConditions GetSystemConditions(OperatingPoint operatingPoint, OperatingConditions operatingConditions)
+        public ISystemConditions GetSystemConditions(OperatingPoint operatingPoint, OperatingConditions operatingConditions)
         {
             double highPressure;
             double lowPressure;
@@ -83,14 +86,14 @@ namespace Tordalio.Selection.Platform.InputsProcessors
 
             double ecoTemperatureDifference = operatingConditions.SubcoolerModeTemperature;
 
-            var systemConditions = new SystemConditions
+            // The bubble temperatures are read back from the condenser outlet and compressor inlet
+            // points, which sit at the high and low pressure.
+            var systemConditions = new EcoSystemConditions
             {
                 HighPressure = highPressure,
                 LowPressure = lowPressure,
                 EvaporatingTemperature = temporaryEvaporatingTemperature,
                 CondensingTemperature = temporaryCondensingTemperature,
-                CondensingBubbleTemperature = condensingBubbleTemperature,
-                EvaporatingBubbleTemperature = evaporatingBubbleTemperature,
                 UsefulSuperheat = usefulSuperheat,
                 CondenserOutlet = condenserOutlet,
                 CompressorInlet = compressorInlet,
@@ -100,29 +103,6 @@ namespace Tordalio.Selection.Platform.InputsProcessors
             };
 
             return systemConditions;
-        }
-
-        /// <summary>
-        /// Builds conditions from the module's standard rating conditions instead of the caller's;
-        /// the operatingConditions argument is not read.
-        /// </summary>
-        public SystemConditions GetNormSystemConditions(OperatingConditions operatingConditions, OperatingPoint operatingPoint, UnitSystem unitSystem)
-        {
-            OperatingConditions VELVORANormOperatingConditions;
-
-            // Only "VELVORA" and "CS" are recognised; any other module id throws.
-            switch (_moduleId)
-            {
-                case "VELVORA":
-                    VELVORANormOperatingConditions = new Platform.VELVORA.VELVORANormConditions(unitSystem, _fluidData.Refrigerant);
-                    break;
-                case "CS":
-                    VELVORANormOperatingConditions = new Platform.CS.CSNormConditions(unitSystem);
-                    break;
-                default:
-                    throw new NotImplementedException("Module not supported");
-            }
-            return GetSystemConditions(operatingPoint, VELVORANormOperatingConditions);
         }
 
         /// <summary>
@@ -145,7 +125,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
         /// mode returns the set difference, and any other mode turns an absolute °C inlet
         /// temperature into a difference. Example: 20 °C inlet at 263.15 K (-10 °C) gives 30.
         /// </summary>
-        private static double CalculateUsefulSuperheat(double evaporatingTemperature, OperatingConditions operatingConditions)
+        internal static double CalculateUsefulSuperheat(double evaporatingTemperature, OperatingConditions operatingConditions)
         {
             if (operatingConditions.UsefulSuperheatMode == UsefulSuperheatMode.UsefulSuperheatUnknown)
             {
@@ -164,7 +144,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
         /// Normal mode adds superheat to the evaporating dew temperature; any other mode reads the
         /// setting as an absolute inlet temperature in °C.
         /// </summary>
-        private static double CalculateCompressorInletTemperature(double evaporatingTemperature, OperatingConditions operatingConditions)
+        internal static double CalculateCompressorInletTemperature(double evaporatingTemperature, OperatingConditions operatingConditions)
         {
             if (operatingConditions.SuperheatMode == SuperheatMode.Normal)
             {

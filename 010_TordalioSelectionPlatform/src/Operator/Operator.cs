@@ -1,10 +1,11 @@
-using Tordalio.FluidData;
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.DbContexts;
-using Tordalio.Selection.Platform.Inputs;
-using Tordalio.Selection.Platform.Repositories;
-using Tordalio.Selection.Platform.Results;
-using Tordalio.Selection.Platform.Services;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
+using Tordalio.Selection.Platform.Abstractions.Repositories;
+using Domain.Results;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Tordalio.Selection.Platform.Abstractions.SystemConditions;
+using Tordalio.Selection.Platform.Abstractions.Pipeline;
 
 namespace Tordalio.Selection.Platform.Operator;
 
@@ -17,31 +18,25 @@ public abstract class Operator<TInput, TOutput>(
     IRefrigerantSystem<TInput, TOutput> refrigerantSystem,
     APIinput apiInput,
     SystemConditionsOperatingMode[] conditionsAndModes,
-    IEnumerable<CompressorSystemInput> compressorSystemInput,
-    IEnumerable<SystemConditions> normSystemConditionsPerOP,
+    IEnumerable<TInput> compressorSystemInput,
+    IEnumerable<ISystemConditions> normSystemConditionsPerOP,
     IFluidData fluidData,
-    IDbContext dbContext,
-    RefrigerantSystemInfo systemInfo) : IOperator
+    ILimitsService limitsService,
+    IProductsRepository productsRepository) : IOperator
     where TInput : IRefrigerantSystemInput where TOutput : IRefrigerantSystemOutput
 {
-    /// <summary>
-    /// These two fields are not set by the primary constructor, so they stay null unless a derived
-    /// class assigns them.
-    /// </summary>
-    public ILimitsService LimitsService;
-    public IProductsRepository ProductsRepository;
+    public ILimitsService LimitsService = limitsService;
+    public IProductsRepository ProductsRepository = productsRepository;
     public IRefrigerantSystem<TInput, TOutput> RefrigerantSystem { get; init; } = refrigerantSystem;
     public APIinput APIinput { get; set; } = apiInput;
     public SystemConditionsOperatingMode[] ConditionsAndModes { get; init; } = conditionsAndModes;
-    public IEnumerable<CompressorSystemInput> CompressorSystemInputs { get; init; } = compressorSystemInput;
-    public IEnumerable<SystemConditions> NormSystemConditionsPerOP { get; set; } = normSystemConditionsPerOP;
+    public IEnumerable<TInput> CompressorSystemInputs { get; init; } = compressorSystemInput;
+    public IEnumerable<ISystemConditions> NormSystemConditionsPerOP { get; set; } = normSystemConditionsPerOP;
     public IFluidData FluidData { get; init; } = fluidData;
-    public IDbContext DbContext { get; init; } = dbContext;
     /// <summary>
-    /// Being required, every object initializer must set SystemInfo again, replacing the
-    /// constructor value.
+    /// Set by the derived operator's constructor from its system's product.
     /// </summary>
-    public required RefrigerantSystemInfo SystemInfo { get; init; } = systemInfo;
+    public RefrigerantSystemInfo SystemInfo { get; init; }
     public abstract Task<Result<ISystemReport>> CalculateReport();
     /// <summary>
     /// Each tuple pairs one input with the output the refrigerant system produced for it.

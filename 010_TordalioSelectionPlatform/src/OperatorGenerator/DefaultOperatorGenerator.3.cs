@@ -1,3 +1,4 @@
+using BelraNex;
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Abstractions.FluidData;
 using Tordalio.Selection.Platform.Abstractions.Inputs;
@@ -21,6 +22,10 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Tordalio.Selection.Platform.OperatorGenerator;
 
+/// <summary>
+/// The module registers this generator and every collaborator under its Id; each collaborator is
+/// resolved with the key this generator was resolved with ([FromKeyedServices] inherits the key).
+/// </summary>
 public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenerator<TApiInput> where TApiInput: APIinput where TSystemInput: CompressorSystemInput
 {
     private readonly IFluidData _fluidData;
@@ -34,21 +39,21 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
     private readonly ISystemFactory<TApiInput, TSystemInput> _systemFactory;
 
     public DefaultOperatorGenerator(IFluidData fluidData,
-        [FromKeyedServices(AbstractionsServicesKeys.LimitsService)]
+        [FromKeyedServices]
         ILimitsService limitsService,
-        [FromKeyedServices(AbstractionsServicesKeys.ProductsRepository)]
+        [FromKeyedServices]
         IProductsRepository productsRepository,
-        [FromKeyedServices(AbstractionsServicesKeys.OperatingModeService)]
+        [FromKeyedServices]
         IOperatingModeService operatingModeService,
-        [FromKeyedServices(AbstractionsServicesKeys.NormOperatingConditionsProvider)]
+        [FromKeyedServices]
         INormOperatingConditionsProvider normConditionsProvider,
-        [FromKeyedServices(AbstractionsServicesKeys.OperatingConditionsProcessorFactory)]
+        [FromKeyedServices]
         IOperatingConditionsProcessorFactory processorFactory,
-        [FromKeyedServices(AbstractionsServicesKeys.InputCheckService)]
+        [FromKeyedServices]
         IInputCheckService inputCheckService,
-        [FromKeyedServices(AbstractionsServicesKeys.OutputCheckService)]
+        [FromKeyedServices]
         IOutputCheckService outputCheckService,
-        [FromKeyedServices(AbstractionsServicesKeys.SystemFactory)]
+        [FromKeyedServices]
         ISystemFactory<TApiInput, TSystemInput> systemFactory)
     {
         _fluidData = fluidData;

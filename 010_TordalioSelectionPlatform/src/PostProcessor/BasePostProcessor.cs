@@ -13,27 +13,27 @@ public abstract class BasePostProcessor : IPostProcessor
     /// Runs one task per operator/report pair concurrently; Task.WhenAll keeps the results in input
     /// order, so index i of the result matches index i of the input.
     /// </summary>
-    public async Task<IList<Result<ISystemReport>>> PostProcess(IList<(IOperator Operator, Result<ISystemReport> Report)> operatorReportPairs, ISearchFocus searchFocus)
+    public async Task<IList<Result<ISystemReport>>> PostProcess(IList<(IOperator Operator, Result<ISystemReport>)> operatorReportPairs, ISearchFocus searchFocus)
     {
         return await Task.WhenAll(operatorReportPairs.Select(async pair =>
         {
             // Failed reports pass through unchanged so one failing operator does not stop the
             // others.
-            if (pair.Report.IsFailure)
+            if (pair.Item2.IsFailure)
             {
-                return pair.Report;
+                return pair.Item2;
             }
             
-            var apiInput = pair.Report.Value.APIinput;
+            var apiInput = pair.Item2.Value.APIinput;
             // Regulation is adjusted only in target-capacity mode and never for UFD inverters;
             // every other report is returned as calculated.
             if (apiInput.CalculationConfig.CalculationMode == CalculationMode.TargetCapacity &&
                 apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.UFD)
             {
-                return await AdjustCapacityRegulationToMatchCapacityRequest(pair.Report.Value, pair.Operator, searchFocus);
+                return await AdjustCapacityRegulationToMatchCapacityRequest(pair.Item2.Value, pair.Operator, searchFocus);
             }
             
-            return pair.Report;
+            return pair.Item2;
         }));
     }
     

@@ -1,7 +1,9 @@
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Inputs;
-using Tordalio.Selection.Platform.Operators;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Tordalio.Selection.Platform.Abstractions.PostProcessor;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Domain.Results;
 using Tordalio.Selection.Platform.Utils;
 using Domain.Models;
 
@@ -9,22 +11,23 @@ namespace Tordalio.Selection.Platform.PostProcessor;
 
 public class FrequencyRegulatorPostProcessor : IPostProcessor
 {
-    public async Task<IList<Result<ISystemReport>>> PostProcess(IList<Result<ISystemReport>> reports)
+    public async Task<IList<Result<ISystemReport>>> PostProcess(IList<(IOperator Operator, Result<ISystemReport>)> operatorReportPairs, ISearchFocus searchFocus)
     {
-        return await Task.WhenAll(reports.Select(async report =>
+        return await Task.WhenAll(operatorReportPairs.Select(async pair =>
         {
+            var (op, report) = pair;
             if (report.IsFailure)
             {
                 return report;
             }
 
-            var apiInput = report.Value.Operator.APIinput;
+            var apiInput = op.APIinput;
             // Only MinMax runs with an inverter are recalculated; failed and other reports pass
             // through unchanged.
             if (apiInput.CalculationConfig.CalculationMode == CalculationMode.MinMax &&
                 apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.None)
             {
-                return await AdjustCapacityRegulationToMatchCapacityRequest(report.Value);
+                return await AdjustCapacityRegulationToMatchCapacityRequest(report.Value, op);
             }
 
             return report;
@@ -32,9 +35,9 @@ public class FrequencyRegulatorPostProcessor : IPostProcessor
     }
 
     private static async Task<Result<ISystemReport>> AdjustCapacityRegulationToMatchCapacityRequest(
-        ISystemReport report)
+        ISystemReport report, IOperator op)
     {
-        var apiInput = report.Operator.APIinput;
+        var apiInput = op.APIinput;
 
         // Only the first output's limits are used. An empty Outputs throws, as does any system
         // mode other than Evaporator or Condenser.
@@ -61,8 +64,8 @@ public class FrequencyRegulatorPostProcessor : IPostProcessor
         newFrequency = LimitFrequency(newFrequency, minFrequency, maxFrequency,
             apiInput.FrequencyInverterConfig.Type);
         // The frequency is written into the shared input before the report is recalculated.
-        report.Operator.APIinput.FrequencyInverterConfig.Frequency = newFrequency;
-        return await report.Operator.CalculateReport();
+        op.APIinput.FrequencyInverterConfig.Frequency = newFrequency;
+        return await op.CalculateReport();
     }
 
 

@@ -1,6 +1,7 @@
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Operator;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Domain.Results;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Tordalio.Selection.Platform.SearchAlgorithm;
@@ -10,17 +11,17 @@ namespace Tordalio.Selection.Platform.SearchAlgorithm;
 /// variable rises with displacement; reports are calculated lazily so only the probed indices and
 /// their neighbours cost a calculation.
 /// </summary>
-public class BinarySearchCapacity : ISearchAlgorithm
+public class BinarySearchCapacity : Abstractions.SearchAlgorithm.ISearchAlgorithm
 {
     private readonly ISearchFocus _searchFocus;
     private const int maxIteration = 1000;
 
-    public BinarySearchCapacity([FromKeyedServices(Models.SearchAlgorithmType.BinarySearchCapacity)] ISearchFocus searchFocus)
+    public BinarySearchCapacity([FromKeyedServices] ISearchFocus searchFocus)
     {
         _searchFocus = searchFocus;
     }
     
-    public async Task<IList<Result<ISystemReport>>> SearchOperators(
+    public async Task<IList<(IOperator Operator, Result<ISystemReport>)>> SearchOperators(
         IEnumerable<Result<IOperator>> inputOperators, double searchTarget)
     {
         // With no successful operator, every input failure is passed through one-to-one so callers
@@ -29,8 +30,8 @@ public class BinarySearchCapacity : ISearchAlgorithm
 
         if (successOperators.Count == 0)
         {
-            List<Result<ISystemReport>> errorReports = [];
-            errorReports.AddRange(inputOperators.Select(res => Result.Failure<ISystemReport>(res.Error)));
+            List<(IOperator Operator, Result<ISystemReport>)> errorReports = [];
+            errorReports.AddRange(inputOperators.Select(res => ((IOperator)null!, Result.Failure<ISystemReport>(res.Error))));
             return errorReports;
         }
         
@@ -49,7 +50,7 @@ public class BinarySearchCapacity : ISearchAlgorithm
 
         if (reportResults[lowerBound].IsFailure)
         {
-            return reportResults;
+            return WithOperators(operators, reportResults);
         }
         
         //Target is smaller than the smallest value
@@ -58,7 +59,7 @@ public class BinarySearchCapacity : ISearchAlgorithm
         // continues.
         if (lowestSearchValue != 0 && searchTarget < lowestSearchValue)
         {
-            return [reportResults[lowerBound]];
+            return [(OperatorAt(operators, lowerBound), reportResults[lowerBound])];
         }
 
         // Searching downward from the top finds the largest successful candidate.
@@ -66,14 +67,14 @@ public class BinarySearchCapacity : ISearchAlgorithm
 
         if (reportResults[upperBound].IsFailure)
         {
-            return reportResults;
+            return WithOperators(operators, reportResults);
         }
         
         //If search target is bigger than the biggest value, all values are smaller
         var highestSearchValue = _searchFocus.GetSearchVariable(reportResults[upperBound].Value);
         if (highestSearchValue != 0 && searchTarget > highestSearchValue)
         {
-            return [reportResults[upperBound]];
+            return [(OperatorAt(operators, upperBound), reportResults[upperBound])];
         }
 
         // Written this way to avoid int overflow of lowerBound + upperBound; for bounds 3 and 8 it
@@ -103,10 +104,14 @@ public class BinarySearchCapacity : ISearchAlgorithm
             stop = await CheckStopCriteriaAndAddSurroundingCandidatesWhenFinished(middle, lowerBound, upperBound, searchTarget, operators, reportResults);
         }
 
-        List<Result<ISystemReport>> result = [];
         // Only calculated slots are returned, successes ordered by search variable with failures
-        // appended after them.
-        result.AddRange(reportResults.Where(IsCalculated).Bind(results => FilterAndSortReports(results)));
+        // appended after them, each with the operator that calculated it.
+        var calculated = Enumerable.Range(0, operators.Count).Where(i => IsCalculated(reportResults[i])).ToList();
+        List<(IOperator Operator, Result<ISystemReport>)> result = [];
+        result.AddRange(calculated.Where(i => reportResults[i].IsSuccess)
+            .OrderBy(i => _searchFocus.GetSearchVariable(reportResults[i].Value))
+            .Select(i => (OperatorAt(operators, i), reportResults[i])));
+        result.AddRange(calculated.Where(i => reportResults[i].IsFailure).Select(i => (OperatorAt(operators, i), reportResults[i])));
         return result;
     }
 
@@ -230,6 +235,12 @@ public class BinarySearchCapacity : ISearchAlgorithm
     /// <summary>
     /// A null slot marks a report not yet calculated.
     /// </summary>
+    private static IOperator OperatorAt(List<Result<IOperator>> operators, int index) =>
+        operators[index].IsSuccess ? operators[index].Value : null!;
+
+    private static List<(IOperator Operator, Result<ISystemReport>)> WithOperators(List<Result<IOperator>> operators, Result<ISystemReport>[] reports) =>
+        reports.Select((report, index) => (OperatorAt(operators, index), report)).ToList();
+
     private static bool IsCalculated(Result<ISystemReport> report) => report != null;
     
     private static bool IsSuccessful(Result<ISystemReport> report) => report is { IsSuccess: true };

@@ -1,19 +1,19 @@
-using Tordalio.Selection.Platform.CompressorSystem;
-using Tordalio.Selection.Platform.Operator;
-using Tordalio.Selection.Platform.Results;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Domain.Results;
 using Microsoft.Extensions.DependencyInjection;
 
 namespace Tordalio.Selection.Platform.SearchAlgorithm;
 
-internal class CalculateAllSearchAlgorithm : ISearchAlgorithm
+internal class CalculateAllSearchAlgorithm : Abstractions.SearchAlgorithm.ISearchAlgorithm
 {
     /// <summary>
     /// Calculates every successful operator concurrently; failed ones keep their error, and the
     /// output order matches the input order.
     /// </summary>
-    public async Task<IList<Result<ISystemReport>>> SearchOperators(
+    public async Task<IList<(IOperator Operator, Result<ISystemReport>)>> SearchOperators(
         IEnumerable<Result<IOperator>> operators, double searchTarget) => await Task.WhenAll(operators.Select(
         async op => op is { IsSuccess: true }
-            ? await op.Value.CalculateReport()
-            : Result.Failure<ISystemReport>(op.Error)));
+            ? (op.Value, await op.Value.CalculateReport())
+            : ((IOperator)null!, Result.Failure<ISystemReport>(op.Error))));
 }

@@ -1,4 +1,5 @@
-using Tordalio.Selection.Platform.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Domain.Models;
 
 namespace Tordalio.Selection.Platform.SearchAlgorithm;

@@ -1,3 +1,4 @@
+using BelraNex;
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Abstractions.Inputs;
 using Tordalio.Selection.Platform.Abstractions.Pipeline;

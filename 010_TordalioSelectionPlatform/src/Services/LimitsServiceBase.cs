@@ -90,7 +90,7 @@ public abstract class LimitsServiceBase : ILimitsService
         return IsAnyOperatingPointInsideAnyRegion(operatingPoints, regions);
     }
 
-    public async Task<Result<(int tc, double maxAllowedTc)>> GetLimitConstraintAndMaxAllowedTc<T>(int constraintUserInput, ProductRefrigerant productRefrigerant, UserMode userMode, OperatingPoint operatingPoint) where T : RegionType, ILimitConstraint
+    public async Task<Result<(int ConstraintLimit, double MaxAllowedTCondensingLimit)>> GetLimitConstraintAndMaxAllowedTc<T>(int constraintUserInput, ProductRefrigerant productRefrigerant, UserMode userMode, OperatingPoint operatingPoint) where T : RegionType, ILimitConstraint
     {
         // The user's constraint input doubles as the capacity step for the lookup.
         var regionsOrCrStepNull = await GetLimitRegions([productRefrigerant], userMode, productRefrigerant.OperatingMode, crStep: constraintUserInput);

@@ -1,6 +1,8 @@
 using Domain.Models;
 using Tordalio.Selection.Platform.Services;
+using Tordalio.Selection.Platform.Abstractions.Pipeline;
 using Tordalio.Selection.Platform.Operator;
+using Tordalio.Selection.Platform.Abstractions.Operator;
 
 namespace Tordalio.Selection.Platform.Utils;
 

@@ -1,4 +1,5 @@
 using Tordalio.Selection.Platform.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.LegacyCode.LegacyIntegration;
 
 namespace Tordalio.Selection.Platform.Utils;

@@ -1,4 +1,5 @@
 using Tordalio.FluidData;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
 using Domain.Exceptions;
 
 namespace Tordalio.Selection.Platform.Utils;
@@ -18,6 +19,11 @@ public class MeanTemperatureConverter
         _fluidData = fluidData;
     }
 
+
+    /// <summary>
+    /// Dew temperature (K) of the fluid at a pressure (Pa).
+    /// </summary>
+    public double GetDewTemperature(double pressure) => _fluidData.T_D_p(pressure);
 
     /// <summary>
     /// The variable named bubblePressure holds the bubble temperature at the dew pressure, so the

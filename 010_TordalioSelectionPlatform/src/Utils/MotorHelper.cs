@@ -1,14 +1,16 @@
+using BelraNex;
+using Domain.Models;
 using Tordalio.Selection.Platform.LegacyCode.LegacyIntegration;
-using Tordalio.Selection.Platform.Inputs;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
 
 namespace Tordalio.Selection.Platform.Utils;
 
 public static class MotorHelper
 {
     // See VB function: Function GMS_Zahl(i_Freq As Integer, ul As Boolean) As Integer
-    public static int GetMotorFrequency(int freq, bool isUL)
+    public static int GetMotorFrequency(GridFrequency freq, bool isUL)
     {
-        switch (freq)
+        switch ((int)freq)
         {
             case 50 when isUL:
                 return 3;

@@ -31,6 +31,16 @@ public static class RefrigerantConstants
         "R513A", "R1234yf", "R1234ze(E)", "R515B"
     ];
 
+    /// <summary>
+    /// The CSW2 / CSH group of the minimum discharge gas temperature hint (DGT below TC + 15 K).
+    /// It takes precedence over the first group, whose medium-pressure refrigerants it repeats.
+    /// </summary>
+    public static readonly string[] MinDgtCswGroupRefrigerants =
+    [
+        "R134a", "R450A", "R513A",
+        "R1234yf", "R1234ze(E)", "R515B"
+    ];
+
     public static readonly string[] MinDgtSecondGroupRefrigerants =
     [
         "R22", "R407C"

@@ -1,5 +1,5 @@
 using Domain.Exceptions;
-using Tordalio.Selection.Platform.Results;
+using Domain.Results;
 
 namespace Tordalio.Selection.Platform.Utils;
 

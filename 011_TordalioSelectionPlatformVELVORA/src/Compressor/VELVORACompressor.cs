@@ -33,6 +33,14 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
     public IRefrigerantPoint Inlet { get; set; }
     public IRefrigerantPoint Outlet { get; set; }
 
+    public VELVORACompressor(ProductRefrigerant productRefrigerant, IRefrigerantPoint inlet, IRefrigerantPoint outlet)
+    {
+        ProductRefrigerant = productRefrigerant;
+        Product = productRefrigerant.Product;
+        Inlet = inlet;
+        Outlet = outlet;
+    }
+
     public virtual Task<Result> Run(CompressorSystemInput input)
     {
         // Throws rather than failing through the Result so that a product without fitted
@@ -123,7 +131,7 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
     private Result<double> GetCurrentConsumption(CompressorSystemInput input, Coefficients coefficients)
     {
         // compressor current consumption
-        Result<double> currentConsumptionResult = FrequencyInverter.GetCurrentConsumption(input.Refrigerant, input.FrequencyInverter,
+        Result<double> currentConsumptionResult = FrequencyInverter.GetCurrentConsumption(input.Refrigerant.Code, input.FrequencyInverter,
             input.CompressorData, Product.ProductName, PowerConsumption, coefficients.CurrentCoefficient, coefficients.AsyncMotorWithInverter, input.ElectricGrid);
 
         if (currentConsumptionResult.IsFailure)

@@ -209,7 +209,7 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
         Outlet.UpdateByPressureAndEnthalpy(highPressure, outletEnthalpy);
 
         // Unlike the base class, no Varispeed maximum-current check is made here.
-        Domain.Results.Result<double> currentConsumptionResult = FrequencyInverter.GetCurrentConsumption(input.Refrigerant,
+        Domain.Results.Result<double> currentConsumptionResult = FrequencyInverter.GetCurrentConsumption(input.Refrigerant.Code,
             input.FrequencyInverter, input.CompressorData, Product.ProductName, PowerConsumption,
             coefficients.CurrentCoefficient, coefficients.AsyncMotorWithInverter, input.ElectricGrid);
 

@@ -1,6 +1,5 @@
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Abstractions.Inputs;
-using Tordalio.Selection.Platform.Model;
 using Domain.Models;
 using System.Diagnostics.CodeAnalysis;
 using Domain.Records;

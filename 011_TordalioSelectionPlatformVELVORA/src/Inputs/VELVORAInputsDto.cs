@@ -1,5 +1,4 @@
 using Tordalio.Selection.Platform.Abstractions.Inputs;
-using Tordalio.Selection.Platform.Model;
 
 namespace Tordalio.Selection.Platform.VELVORA.Inputs;
 

@@ -3,7 +3,6 @@ using Tordalio.Selection.Platform.Abstractions.Inputs;
 using Tordalio.Selection.Platform.Abstractions.MappingProfiles;
 using Tordalio.Selection.Platform.VELVORA.Inputs;
 using Tordalio.Selection.Platform.MappingProfiles;
-using Tordalio.Selection.Platform.Model;
 using Domain.Models;
 using Domain.Records;
 using Domain.Utils;

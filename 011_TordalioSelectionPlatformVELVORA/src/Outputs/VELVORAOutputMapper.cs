@@ -1,4 +1,4 @@
-using Abstractions.Results;
+using Domain.Results;
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Abstractions.Operator;
 using Tordalio.Selection.Platform.MappingProfiles;

@@ -9,7 +9,7 @@ using Domain;
 using Domain.Exceptions;
 using Tordalio.Selection.Platform.Abstractions.SystemConditions;
 using Domain.Limits;
-using Domain.Limits.RegionType;
+using static Domain.Limits.RegionType;
 using Domain.Models.BriroLixEntities;
 using Domain.Models;
 using Domain.Records;
@@ -247,9 +247,9 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         var diff = Math.Abs(inputTc - maxAllowedTc);
     
         return new HighCondensingTempError(
-            maxTc: maxAllowedTcKelvin,
-            violationBy: diff,
-            tempUnit: tempUnit
+            suggestedTemperature: maxAllowedTcKelvin,
+            temperatureDeviation: diff,
+            temperatureUnit: tempUnit
         );
     }
 

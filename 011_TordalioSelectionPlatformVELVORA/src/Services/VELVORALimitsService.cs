@@ -1,6 +1,5 @@
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Data;
-using Tordalio.Selection.Platform.Model;
 using Tordalio.Selection.Platform.Services;
 using Domain.Models.BriroLixEntities;
 

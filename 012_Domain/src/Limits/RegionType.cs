@@ -247,6 +247,15 @@ public abstract record RegionType
     }
 
     /// <summary>
+    /// Region of the limits where the oil BSE170 is needed; its pattern is the lower-cased
+    /// identifier.
+    /// </summary>
+    public sealed record BSE170() : RegionType
+    {
+        public override string Identifier => $"BSE170";
+    }
+
+    /// <summary>
     /// Applies to all regions, unless there's a conflict.
     /// </summary>
     public sealed record All() : RegionType

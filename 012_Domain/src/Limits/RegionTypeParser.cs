@@ -31,6 +31,7 @@ public static class RegionTypeParser
         RegisterSimpleType(parsers, new RegionType.LiquidInjectionTemp());
         RegisterSimpleType(parsers, new RegionType.LiquidInjection());
         RegisterSimpleType(parsers, new RegionType.OilCooling());
+        RegisterSimpleType(parsers, new RegionType.BSE170());
         RegisterSimpleType(parsers, new RegionType.All());
         RegisterSimpleType(parsers, new RegionType.Exceptions());
 

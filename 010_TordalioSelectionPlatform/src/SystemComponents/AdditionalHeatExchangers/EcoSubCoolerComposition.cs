@@ -1,3 +1,5 @@
+using Tordalio.Selection.Platform.Abstractions.FluidData;
+using Tordalio.Selection.Platform.Abstractions.SystemComponents.AdditionalHeatExchangers;
 using Tordalio.FluidData.RefrigerantPoint;
 
 namespace Tordalio.Selection.Platform.SystemComponents.AdditionalHeatExchangers;
@@ -13,6 +15,14 @@ public class EcoSubCoolerComposition : ISubCooler
     public IRefrigerantPoint OutletToCompressor { get; set; }
 
     public double Capacity { get; set; }
+
+    public EcoSubCoolerComposition(IRefrigerantPoint inletFromCondenser, IRefrigerantPoint outletToExpansionValve,
+        IRefrigerantPoint outletToCompressor)
+    {
+        InletFromCondenser = inletFromCondenser;
+        OutletToExpansionValve = outletToExpansionValve;
+        OutletToCompressor = outletToCompressor;
+    }
 
     public void Run()
     {

@@ -1,3 +1,5 @@
+using Tordalio.Selection.Platform.Abstractions.FluidData;
+using Tordalio.Selection.Platform.Abstractions.SystemComponents.AdditionalHeatExchangers;
 using Tordalio.FluidData.RefrigerantPoint;
 
 namespace Tordalio.Selection.Platform.SystemComponents.AdditionalHeatExchangers;
@@ -15,6 +17,15 @@ public class EcoSubCoolerCompositionTemperatureDifference : ISubCooler
     public IRefrigerantPoint OutletToCompressor { get; set; }
 
     public double Capacity { get; set; }
+
+    public EcoSubCoolerCompositionTemperatureDifference(IRefrigerantPoint inletFromCondenser,
+        IRefrigerantPoint outletToExpansionValve, IRefrigerantPoint outletToCompressor, double temperatureDifference)
+    {
+        InletFromCondenser = inletFromCondenser;
+        OutletToExpansionValve = outletToExpansionValve;
+        OutletToCompressor = outletToCompressor;
+        TemperatureDifference = temperatureDifference;
+    }
 
     public void Run()
     {

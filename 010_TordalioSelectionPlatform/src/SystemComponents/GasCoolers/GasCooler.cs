@@ -1,6 +1,7 @@
 using Tordalio.Selection.Platform.Abstractions.FluidData;
 using Tordalio.Selection.Platform.Abstractions.SystemComponents.GasCoolers;
 using Tordalio.Selection.Platform.SystemComponents.Condensers;
+using Tordalio.Selection.Platform.Abstractions.SystemComponents.Condensers;
 
 namespace Tordalio.Selection.Platform.SystemComponents.GasCoolers;
 

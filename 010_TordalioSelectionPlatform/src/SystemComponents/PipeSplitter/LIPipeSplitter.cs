@@ -1,4 +1,6 @@
+using Tordalio.Selection.Platform.Abstractions.SystemComponents.PipeSplitter;
 using Tordalio.FluidData;
+using Tordalio.Selection.Platform.Abstractions.FluidData;
 using Tordalio.FluidData.RefrigerantPoint;
 
 namespace Tordalio.Selection.Platform.SystemComponents.PipeSplitter;
@@ -8,6 +10,13 @@ public class LIPipeSplitter : IPipeSplitter
     public IRefrigerantPoint Inlet { get; set; }
     public IRefrigerantPoint Outlet { get; set; }
     public IRefrigerantPoint OutletCompressor { get; set; }
+
+    public LIPipeSplitter(IRefrigerantPoint inlet, IRefrigerantPoint outlet, IRefrigerantPoint outletCompressor)
+    {
+        Inlet = inlet;
+        Outlet = outlet;
+        OutletCompressor = outletCompressor;
+    }
 
     /// <summary>
     /// The injection branch gets the same temperature as the main liquid line, at inlet pressure.

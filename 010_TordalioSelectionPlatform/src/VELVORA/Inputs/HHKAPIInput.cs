@@ -1,4 +1,4 @@
-using Tordalio.Selection.Platform.Inputs;
+using Tordalio.Selection.Platform.Abstractions.Inputs;
 
 namespace Tordalio.Selection.Platform.VELVORA.Inputs;
 /// <summary>

@@ -1,4 +1,5 @@
 using Tordalio.Selection.Platform.Services;
+using Tordalio.Selection.Platform.Abstractions.Pipeline;
 using Domain.Models;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,20 +1,29 @@
-using Tordalio.Selection.Platform.Interfaces;
+using Tordalio.Selection.Platform.Abstractions;
+using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
+using Tordalio.Selection.Platform.Abstractions.FinalFilter;
+using Tordalio.Selection.Platform.Abstractions.OperatingConditionsProcessors;
+using Tordalio.Selection.Platform.Abstractions.Operator;
+using Tordalio.Selection.Platform.Abstractions.OperatorGenerator;
+using Tordalio.Selection.Platform.Abstractions.Pipeline;
+using Tordalio.Selection.Platform.Abstractions.PostProcessor;
+using Tordalio.Selection.Platform.Abstractions.Repositories;
+using Tordalio.Selection.Platform.Abstractions.SearchAlgorithm;
+using Tordalio.Selection.Platform.Abstractions.SearchFocus;
+using Tordalio.Selection.Platform.Abstractions.SystemFactories;
 using Tordalio.Selection.Platform.VELVORA.Inputs;
 using Microsoft.Extensions.DependencyInjection;
-using Tordalio.Selection.Platform.InputsProcessors;
+using Tordalio.Selection.Platform.Data.Repositories;
+using Tordalio.Selection.Platform.OperatingConditionsProcessors;
 using Tordalio.Selection.Platform.PostProcessor;
+using Tordalio.Selection.Platform.VELVORA.InputsProcessors;
 using Tordalio.Selection.Platform.SystemFactories;
 using Tordalio.Selection.Platform.OperatorGenerator;
 using Tordalio.Selection.Platform.VELVORA.Services;
 using Tordalio.Selection.Platform.Services;
-using Tordalio.Selection.Platform.Repositories;
 using Tordalio.Selection.Platform.SearchAlgorithm;
 using Tordalio.Selection.Platform.FinalFilter;
-using Tordalio.Selection.Platform.VELVORA.TechData;
 using Tordalio.Selection.Platform.Utils;
-using Tordalio.Selection.Platform.Operator;
-using Tordalio.Selection.Platform.Results;
-using Tordalio.Selection.Platform.CompressorSystem;
+using Domain.Results;
 using Tordalio.Selection.Platform.VELVORA.Outputs;
 
 namespace Tordalio.Selection.Platform.VELVORA
@@ -37,20 +46,31 @@ namespace Tordalio.Selection.Platform.VELVORA
             // service.
             services
                 .AddKeyedScoped<BriroLix<VELVORAApiInput>>(Id)
-                .AddKeyedScoped<IOperatingConditionsProcessor, OperatingConditionsProcessor>(Id)
+                .AddKeyedScoped<IOperatingConditionsProcessorFactory, OperatingConditionsProcessorFactory>(Id)
+                .AddKeyedScoped<INormOperatingConditionsProvider, VELVORANormOperatingConditionsProvider>(Id)
                 .AddKeyedScoped<IPostProcessor, FrequencyRegulatorPostProcessor>(Id)
-                .AddKeyedScoped<ISystemFactory<VELVORAApiInput>, VELVORASystemFactory>(Id)
-                .AddKeyedScoped<IOperatorGenerator<VELVORAApiInput>, DefaultOperatorGenerator<VELVORAApiInput>>(Id)
+                .AddKeyedScoped<ISystemFactory<VELVORAApiInput, CompressorSystemInput>, VELVORASystemFactory>(Id)
+                .AddKeyedScoped<IOperatorGenerator<VELVORAApiInput>, DefaultOperatorGenerator<VELVORAApiInput, CompressorSystemInput>>(Id)
                 .AddKeyedScoped<IOperatingModeService, VELVORAOperatingModeService>(Id)
                 .AddKeyedScoped<IInputCheckService, VELVORAInputCheckService>(Id)
+                .AddKeyedScoped<IOutputCheckService, VELVORAOutputCheckService>(Id)
                 .AddKeyedScoped<IProductsRepository, ProductsRepository>(Id)
                 .AddKeyedScoped<ISearchAlgorithm, BinarySearchCapacity>(Id)
-                .AddKeyedScoped<ILimitsService, LimitsService>(Id)
+                .AddKeyedScoped<ILimitsService, VELVORALimitsService>(Id)
                 .AddKeyedScoped<IFinalFilter, FinalFilterCapacity>(Id)
                 .AddKeyedScoped<IHintService, VELVORAHintService>(Id)
-                .AddKeyedScoped<IHHKTechData, VELVORATechData>(Id)
-                .AddKeyedScoped<ISearchFocus,SearchFocus>(Id)
-                .AddKeyedScoped<MeanTemperatureConverter>(Id);
+                .AddKeyedScoped<IHintsRepository, VELVORAHintsRepository>(Id)
+                // TechDataService (the fuller copy of VELVORATechData) with the VELVORA motor speeds
+                // at 50 Hz and 60 Hz.
+                .AddKeyedScoped<ITechDataService>(Id,
+                    (sp, _) => new TechDataService(sp.GetRequiredKeyedService<IProductsRepository>(Id), 1450, 1750))
+                .AddKeyedScoped<ISearchFocus, VELVORASearchFocus>(Id)
+                .AddKeyedScoped<MeanTemperatureConverter>(Id)
+                // VELVORAHintService asks for these by class name: the same scoped instances as
+                // under Id, so the search focus it reads is the one the platform initialised.
+                .AddKeyedScoped<ILimitsService>(nameof(VELVORALimitsService), (sp, _) => sp.GetRequiredKeyedService<ILimitsService>(Id))
+                .AddKeyedScoped<ISearchFocus>(nameof(VELVORASearchFocus), (sp, _) => sp.GetRequiredKeyedService<ISearchFocus>(Id))
+                .AddKeyedScoped<IHintsRepository>(nameof(VELVORAHintsRepository), (sp, _) => sp.GetRequiredKeyedService<IHintsRepository>(Id));
         }
         
         /// <summary>

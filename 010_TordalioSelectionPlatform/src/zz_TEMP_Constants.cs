@@ -1,0 +1,1 @@
+namespace Domain.Constants { public static class Refrigerants { public static readonly string[] CompleteListStandardized = []; } }
