@@ -44,16 +44,14 @@ public abstract class OutputMapperBase : IOutputMapper
         // error being reported.
         if (results[0].IsFailure)
         {
-            if (results[0].Error is ErrorCodeException ex)
+            // A failure without an error code (for example a failed server call) is reported as an
+            // unhandled error.
+            ErrorCodeException ex = results[0].Error as ErrorCodeException ?? new UnhandledError(results[0].Error.Message);
+            return new ApiSystemOutput
             {
-                return new ApiSystemOutput
-                {
-                    result = ex.ErrorCode,
-                    o_Err = ex.ErrorMessage ?? string.Empty
-                };
-            }
-
-            return new ApiSystemOutput();
+                result = ex.ErrorCode,
+                o_Err = ex.ErrorMessage ?? string.Empty
+            };
         }
 
         // Unit system, mode and refrigerant are taken from the first result only and applied to
