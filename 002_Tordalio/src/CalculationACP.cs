@@ -1902,7 +1902,7 @@ namespace Tordalio
             }
             else
             {
-                return GlobalOptions.PathToImagesDirectory + @"products\" + imgName;
+                return GlobalOptions.PathToImagesDirectory + @"products/" + imgName;
             }
         }
         public override string GetLimitsDrawingData_Limitclass(string compr)
@@ -2700,7 +2700,7 @@ namespace Tordalio
             foreach (var dimDrawing in dimDrawings)
             {
                 // A drawing is listed only if its image file exists.
-                if (File.Exists(GlobalOptions.PathToImagesDirectory + @"drawings\" + dimDrawing + ".jpg"))
+                if (File.Exists(GlobalOptions.PathToImagesDirectory + @"drawings/" + dimDrawing + ".jpg"))
                 {
                     string fn = "";
                     if(url)
@@ -2713,7 +2713,7 @@ namespace Tordalio
                     }
                     else
                     {
-                        fn = GlobalOptions.PathToImagesDirectory + @"drawings\" + dimDrawing + ".jpg";
+                        fn = GlobalOptions.PathToImagesDirectory + @"drawings/" + dimDrawing + ".jpg";
                     }
                     // With a single drawing the generic default caption is used. With several,
                     // each gets its own DRAW_ token.

@@ -1487,7 +1487,7 @@ namespace Tordalio
 
 			string URL = "";
 
-			string DBlocalPath = GlobalOptions.PathToImagesDirectory + @"training\";
+			string DBlocalPath = GlobalOptions.PathToImagesDirectory + @"training/";
 
 			//only for desktop the next code is valid...
 			try

@@ -731,7 +731,7 @@ namespace Tordalio
             // instead of returning a broken path.
             if (fn != "")
             {
-                if (File.Exists(GlobalOptions.PathToImagesDirectory + "products\\" + fn))
+                if (File.Exists(GlobalOptions.PathToImagesDirectory + "products/" + fn))
                 {
                     if (url)
                     {
@@ -743,7 +743,7 @@ namespace Tordalio
                         {
                             return fn;
                         }
-                        return GlobalOptions.PathToImagesDirectory + "products\\" + fn;
+                        return GlobalOptions.PathToImagesDirectory + "products/" + fn;
                     }
                 }
                 fn = "";
@@ -800,7 +800,7 @@ namespace Tordalio
             }
             if (fn != "")
             {
-                if (File.Exists(GlobalOptions.PathToImagesDirectory + "products\\" + fn))
+                if (File.Exists(GlobalOptions.PathToImagesDirectory + "products/" + fn))
                 {
                     if (url)
                     {
@@ -812,7 +812,7 @@ namespace Tordalio
                         {
                             return fn;
                         }
-                        return GlobalOptions.PathToImagesDirectory + "products\\" + fn;
+                        return GlobalOptions.PathToImagesDirectory + "products/" + fn;
                     }
                 }
                 fn = "";
@@ -836,7 +836,7 @@ namespace Tordalio
             {
                 // A drawing name is returned only if the matching .jpg exists, so callers get
                 // either a usable path or an empty string.
-                if (File.Exists(GlobalOptions.PathToImagesDirectory + "drawings\\" + drawfile + ".jpg"))
+                if (File.Exists(GlobalOptions.PathToImagesDirectory + "drawings/" + drawfile + ".jpg"))
                 {
                     if (url)
                     {
@@ -844,7 +844,7 @@ namespace Tordalio
                     }
                     else
                     {
-                        return GlobalOptions.PathToImagesDirectory + "drawings\\" + drawfile + ".jpg";
+                        return GlobalOptions.PathToImagesDirectory + "drawings/" + drawfile + ".jpg";
                     }
                 }
                 drawfile = "";
@@ -867,7 +867,7 @@ namespace Tordalio
 
             foreach (var drawFile in drawFiles)
             {
-                if (File.Exists(GlobalOptions.PathToImagesDirectory + "drawings\\" + drawFile + ".jpg"))
+                if (File.Exists(GlobalOptions.PathToImagesDirectory + "drawings/" + drawFile + ".jpg"))
                 {
                     string value = "";
                     if (url)
@@ -882,7 +882,7 @@ namespace Tordalio
                         }
                         else
                         {
-                            value = GlobalOptions.PathToImagesDirectory + "drawings\\" + drawFile + ".jpg";
+                            value = GlobalOptions.PathToImagesDirectory + "drawings/" + drawFile + ".jpg";
                         }
                     }
                     // The token is drawing-specific only when there are several drawings; a single

@@ -113,7 +113,7 @@ namespace Tordalio
                     {
                         // Slashes in type names would make sub-folders, so they are replaced with
                         // underscores.
-                        lotPath = fpath + "\\" + compType.Replace("/", "_") + ".pdf";
+                        lotPath = fpath + "/" + compType.Replace("/", "_") + ".pdf";
                         if (BeginLotPdfEvent != null)
                         {
                             LotEventArgs leai = new LotEventArgs(null, lotPath, multi);

@@ -2416,7 +2416,7 @@ namespace Tordalio
                     // When no .diagram file exists, a fixed 450x250 PNG is used instead. Operating
                     // points are painted onto it as red dots using the pixel mapping in To2X and
                     // Tc2Y.
-                    fileName = Path.Combine(GlobalOptions.PathToImagesDirectory, "limits\\450x250");
+                    fileName = Path.Combine(GlobalOptions.PathToImagesDirectory, "limits/450x250");
                     fileName = Path.Combine(fileName, curLimit.FileName + ".png");
                     if (File.Exists(fileName))
                     {
@@ -2739,7 +2739,7 @@ namespace Tordalio
                 else
                 {
                     SchemaDrawingDataResult schemaDrawingData = calc.GetSchemaDrawingData();
-                    Bitmap bitmap = new Bitmap(Path.Combine(GlobalOptions.PathToImagesDirectory, "schema\\1600x960\\" + schemaDrawingData.FileName + ".png"));
+                    Bitmap bitmap = new Bitmap(Path.Combine(GlobalOptions.PathToImagesDirectory, "schema/1600x960/" + schemaDrawingData.FileName + ".png"));
                     Graphics graphics = Graphics.FromImage(bitmap);
                     System.Drawing.Font font = new System.Drawing.Font(FontFamily.GenericSansSerif, 10f);
                     foreach (SchemaDrawingDataResult.datarow current in schemaDrawingData.Point)
@@ -3053,7 +3053,7 @@ namespace Tordalio
             s2 = LoadString("Dat_Mass");
             p1 = section.AddParagraph(s2, "Heading2");
             p1.Format.SpaceAfter = "2mm";
-            s2 = Path.Combine(GlobalOptions.PathToImagesDirectory, "drawings\\" + comprData.DimensionalDrawing + ".jpg");
+            s2 = Path.Combine(GlobalOptions.PathToImagesDirectory, "drawings/" + comprData.DimensionalDrawing + ".jpg");
             if(File.Exists(s2))
             {
                 MigraDocCore.DocumentObjectModel.Shapes.Image img = section.AddImage(s2);

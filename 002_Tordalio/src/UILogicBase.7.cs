@@ -376,7 +376,6 @@ namespace Tordalio
 			/// </summary>
 			OpPointsMatrix_Hdln,
 			OpPointsMatrix_HdlnACP,
-			ComprRatio,
 			LimitDiagramSetpointX,
 			LimitDiagramSetpointY,
 			ExternalCoolingLabel,

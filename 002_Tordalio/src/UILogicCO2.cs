@@ -1901,10 +1901,10 @@ namespace Tordalio
         {
             // Ten compressor rows are created, each as a pair of elements. One is a type row with
             // four combo boxes; the other is a ratio row with three percentages and an ejector
-            // combo box. Row i uses IDs ComprType + i and ComprRatio + i.
+            // combo box. Row i uses IDs AddInput_CO2_CompressorType + i and AddInput_CO2_CompressorCapacity + i.
             for (int idx = 0; idx < 10; idx++)
             {
-                InputElement cboxComprType = new InputElement(((int)InputID.ComprType + idx), InputElementType.LabelComboBoxComboBox, true,
+                InputElement cboxComprType = new InputElement(((int)InputID.AddInput_CO2_CompressorType + idx), InputElementType.LabelComboBoxComboBox, true,
                  new InputField[]
                   {
                             new InputLabel(Calculation.Options.Lang, String.Format("# {0}", idx + 1), false, true),
@@ -1916,7 +1916,7 @@ namespace Tordalio
                 );
                 cboxComprType.ChangeEvent += ChangeEvent_CO2_CompressorType;
                 InputElements.Add(cboxComprType);
-                InputElement edtComprRatio = new InputElement(((int)InputID.ComprRatio + idx), InputElementType.LabelEditEditLabel, true,
+                InputElement edtComprRatio = new InputElement(((int)InputID.AddInput_CO2_CompressorCapacity + idx), InputElementType.LabelEditEditLabel, true,
                  new InputField[]
                   {
                             new InputLabel(Calculation.Options.Lang, String.Format("# {0}", idx + 1), false, true),
@@ -2012,7 +2012,7 @@ namespace Tordalio
 
                 // The loop variable el is reused for each row, so any element passed in as a
                 // parameter is ignored here.
-                el = FindElement((int)InputID.ComprType + idx);
+                el = FindElement((int)InputID.AddInput_CO2_CompressorType + idx);
                 if (el != null)
                 {
                     if (lowPressVis && !InputData.Flags_PreselCapa)
@@ -2030,7 +2030,7 @@ namespace Tordalio
                     el.ShowFields(true, lowPressVis, medPressVis, highPressVis, ejectorVis);
                 }
 
-                el = FindElement((int)InputID.ComprRatio + idx);
+                el = FindElement((int)InputID.AddInput_CO2_CompressorCapacity + idx);
                 if (el != null)
                 {
                     // In the ratio row, each stage uses a number field followed by its unit label.

@@ -216,7 +216,7 @@ internal class Program
         }
         catch (Exception ex)
         {
-            File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "\\LastCrashReport.txt",  ex.ToString());
+            File.WriteAllText(AppDomain.CurrentDomain.BaseDirectory + "/LastCrashReport.txt",  ex.ToString());
         }
     }
 }

@@ -38,9 +38,9 @@ namespace DRATAREN.Services
                 // The file name is taken as given and joined to the schema folder; only a file
                 // that resolves inside that folder and exists is used, otherwise sFile is cleared
                 // and a blank bitmap is returned.
-                sFile = GlobalOptions.PathToImagesDirectory + @"schema\400x240\" + fileName + ".png";
+                sFile = GlobalOptions.PathToImagesDirectory + @"schema/400x240/" + fileName + ".png";
 
-                if (!IsInsideFolder(GlobalOptions.PathToImagesDirectory + @"schema\400x240\", sFile) || !System.IO.File.Exists(sFile)) {
+                if (!IsInsideFolder(GlobalOptions.PathToImagesDirectory + @"schema/400x240/", sFile) || !System.IO.File.Exists(sFile)) {
                     sFile = string.Empty;
                 }
             }
