@@ -1,1 +1,0 @@
-namespace Domain.Constants { public static class Refrigerants { public static readonly string[] CompleteListStandardized = []; } }
