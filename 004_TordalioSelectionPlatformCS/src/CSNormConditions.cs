@@ -12,7 +12,7 @@ namespace Tordalio.Selection.Platform.CS {
             switch ( unitSystem ) {
                 case UnitSystem.SI:
                     switch ( ecoMode ) {
-                        case EcoMode.None:
+                        case EcoMode.Disabled:
                             SINormConditions ();
                             break;
 
@@ -24,7 +24,7 @@ namespace Tordalio.Selection.Platform.CS {
 
                 case UnitSystem.IP:
                     switch ( ecoMode ) {
-                        case EcoMode.None:
+                        case EcoMode.Disabled:
                             IPNormConditions ();
                             break;
 
@@ -37,37 +37,37 @@ namespace Tordalio.Selection.Platform.CS {
         }
 
         private void SINormConditions () {
-            SuperheatMode = SuperheatMode.Undefined;
+            SuperheatMode = SuperheatMode.Superheat;
             SuperheatModeTemperature = 10;
-            SubcoolingMode = SubcoolingMode.Undefined;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0;
         }
 
         private void IPNormConditions () {
-            SuperheatMode = SuperheatMode.Undefined;
+            SuperheatMode = SuperheatMode.Superheat;
             // 20 °F difference is about 11.1 K, close to the 10 K used for SI.
             SuperheatModeTemperature = Domain.Utils.UnitConverter.FahrenheitToKelvinDifference ( 20 );
-            SubcoolingMode = SubcoolingMode.Undefined;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = Domain.Utils.UnitConverter.FahrenheitToKelvinDifference ( 15 );
         }
 
         private void SIEcoNormConditions () {
-            SuperheatMode = SuperheatMode.Undefined;
+            SuperheatMode = SuperheatMode.Superheat;
             SuperheatModeTemperature = 10;
-            SubcoolingMode = SubcoolingMode.Undefined;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0;
             // Every eco set forces EcoMode.Standard, whatever non-None mode was passed in.
-            EcoMode = Domain.Models.EcoMode.Standard;
+            EcoMode = Domain.Models.EcoMode.DeltaTSubcoolerOutTDewEco;
             SubcoolerModeTemperature = 5;
         }
 
         private void IPEcoNormConditions () {
-            SuperheatMode = SuperheatMode.Undefined;
+            SuperheatMode = SuperheatMode.Superheat;
             SuperheatModeTemperature = Domain.Utils.UnitConverter.FahrenheitToKelvinDifference ( 20 );
-            SubcoolingMode = SubcoolingMode.Undefined;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             // IP with an economizer uses no subcooling, unlike the 15 °F in IP without one.
             SubcoolingModeTemperature = 0;
-            EcoMode = Domain.Models.EcoMode.Standard;
+            EcoMode = Domain.Models.EcoMode.DeltaTSubcoolerOutTDewEco;
             SubcoolerModeTemperature = Domain.Utils.UnitConverter.FahrenheitToKelvinDifference ( 10 );
         }
     }

@@ -19,10 +19,10 @@ INSERT INTO "CapacityRegulations" ("Id", "Type", "Min", "IsDeleted", "CRProductI
 INSERT INTO "Products" ("Id", "ProductName", "Series", "SeriesCode", "Module", "MotorVersion", "NumberOfCylinders",
     "NominalDisplacement", "NominalRPM", "MinFrequency", "MaxFrequency", "MaxPowerConsumptionAt50Hz", "FIType",
     "SupportCapacityCalc", "IsDeleted", "UpdatedByDbGUI", "CapacityRegulationId") VALUES
-    (1, 'CSX84', 'XPK', 'CS2019', 'CS', 1, 0, 84, 2900, 25, 60, 32000, 'WithoutFrequencyInverter', 1, 0, 0, 1),
-    (2, 'CSX165', 'XPK', 'CS2019', 'CS', 1, 0, 165, 2900, 25, 60, 62000, 'WithoutFrequencyInverter', 1, 0, 0, 1),
-    (3, 'VX4-48', 'Standard', NULL, 'VELVORA', 1, 4, 48, 1450, 30, 70, 18000, 'WithoutFrequencyInverter', 1, 0, 0, 2),
-    (4, 'VX6-99', 'Standard', NULL, 'VELVORA', 1, 6, 99, 1450, 30, 70, 36000, 'WithoutFrequencyInverter', 1, 0, 0, 3);
+    (1, 'CSX84', 'XPK', 'CS2019', 'CS', 1, 0, 84, 2900, 25, 60, 32000, 'WITHOUT', 1, 0, 0, 1),
+    (2, 'CSX165', 'XPK', 'CS2019', 'CS', 1, 0, 165, 2900, 25, 60, 62000, 'WITHOUT', 1, 0, 0, 1),
+    (3, 'VX4-48', 'STD', NULL, 'VELVORA', 1, 4, 48, 1450, 30, 70, 18000, 'WITHOUT', 1, 0, 0, 2),
+    (4, 'VX6-99', 'STD', NULL, 'VELVORA', 1, 6, 99, 1450, 30, 70, 36000, 'WITHOUT', 1, 0, 0, 3);
 
 -- Volumetric efficiency. CS (FunctionID 2): lambda = C1 + r (C4 + r C7), r = pc/p0;
 -- VELVORA (FunctionID 1): lambda = C1 + C4 r^C7. C2, C3, C5, C6, C8, C9 add a tc dependence.

@@ -60,7 +60,7 @@ public class BriroLix<T> where T : APIinput
 
         // Final filtering and post-processing apply only in standard calculation mode; other modes
         // return the raw search reports, still with hints.
-        if (apiInputs.CalculationConfig.CalculationMode == Domain.Models.CalculationMode.Standard)
+        if (apiInputs.CalculationConfig.CalculationMode == Domain.Models.CalculationMode.CapacitySpecification)
         {
             reports = _finalFilter.DoFinalFiltering(reports, apiInputs.CalculationConfig.CapacityRequest);
             // The post processor recalculates through each kept report's own operator.

@@ -40,7 +40,7 @@ public class ProductRulesTests
     [Fact]
     public void TranscriticalSeries_StoreTheirLimitsUnderStandardMode()
     {
-        Assert.Equal(OperatingMode.STANDARD, OperatingMode.TRANSCRITICAL.ResolveStoredOperatingMode(Series.T));
+        Assert.Equal(OperatingMode.STANDARD, OperatingMode.TRANSCRITICAL.ResolveStoredOperatingMode(Series.STDCO2TRANS));
         Assert.Equal(OperatingMode.TRANSCRITICAL, OperatingMode.TRANSCRITICAL.ResolveStoredOperatingMode(Series.CSH));
     }
 

@@ -34,10 +34,10 @@ internal sealed class FakeOperator(double displacement, double capacity, Excepti
 
 internal static class Inputs
 {
-    public static APIinput Api(double capacityRequest = 0, FrequencyInverterType fiType = FrequencyInverterType.No) => new()
+    public static APIinput Api(double capacityRequest = 0, FrequencyInverterType fiType = FrequencyInverterType.WITHOUT) => new()
     {
-        CalculationConfig = new CalculationConfig { CalculationMode = CalculationMode.Standard, CapacityRequest = capacityRequest },
-        SystemConfig = new SystemConfig { SystemMode = SystemMode.Heating },
+        CalculationConfig = new CalculationConfig { CalculationMode = CalculationMode.CapacitySpecification, CapacityRequest = capacityRequest },
+        SystemConfig = new SystemConfig { SystemMode = SystemMode.RefrigerationSystem },
         RefrigerantData = new RefrigerantData { Code = "R134a" },
         OperatingConditions = new OperatingConditions(),
         CompressorData = new CompressorData { Motor = new Motor() },

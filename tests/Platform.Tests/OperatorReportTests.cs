@@ -39,7 +39,7 @@ public class OperatorReportTests
         SystemConfig = new SystemConfig(),
         Refrigerant = new RefrigerantData { Code = "R134a" },
         CompressorData = new CompressorData { Motor = new Motor() },
-        FrequencyInverter = new FrequencyInverterConfig { Type = FrequencyInverterType.Internal, Frequency = frequency },
+        FrequencyInverter = new FrequencyInverterConfig { Type = FrequencyInverterType.INTERNAL, Frequency = frequency },
         SystemConditions = new BasicSystemConditions { CompressorInlet = new Point(270), CondenserOutlet = new Point(300), EvaporatingTemperature = 265 },
         ElectricGrid = new ElectricityGrid(),
         Settings = new Settings()

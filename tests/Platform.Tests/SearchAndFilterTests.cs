@@ -14,7 +14,7 @@ public class SearchAndFilterTests
     private static DefaultSearchFocus Focus()
     {
         var focus = new DefaultSearchFocus();
-        focus.Initialize(SystemMode.Heating, FrequencyInverterType.No);
+        focus.Initialize(SystemMode.RefrigerationSystem, FrequencyInverterType.WITHOUT);
         return focus;
     }
 
@@ -62,9 +62,9 @@ public class SearchAndFilterTests
     }
 
     [Theory]
-    [InlineData(FrequencyInverterType.No, 90, new double[] { 90, 105 })]
-    [InlineData(FrequencyInverterType.Internal, 90, new double[] { 105, 130 })]
-    [InlineData(FrequencyInverterType.Internal, 96, new double[] { 96, 105 })]
+    [InlineData(FrequencyInverterType.WITHOUT, 90, new double[] { 90, 105 })]
+    [InlineData(FrequencyInverterType.INTERNAL, 90, new double[] { 105, 130 })]
+    [InlineData(FrequencyInverterType.INTERNAL, 96, new double[] { 96, 105 })]
     public void Final_filter_keeps_an_undersized_compressor_only_without_inverter_or_above_95_percent(
         FrequencyInverterType inverter, double undersized, double[] expected)
     {

@@ -52,7 +52,7 @@ public partial class CSCompressor : ICompressor<CompressorSystemInput, Compresso
 
         // Without an inverter the compressor runs at grid frequency; otherwise it runs at the
         // inverter's set frequency.
-        Frequency = frequencyInverter.Type == FrequencyInverterType.NoFrequencyInverter
+        Frequency = frequencyInverter.Type == FrequencyInverterType.WITHOUT
             ? gridFrequencyInt
             : frequencyInverter.Frequency;
 
@@ -213,7 +213,7 @@ public partial class CSCompressor : ICompressor<CompressorSystemInput, Compresso
         // With an inverter the speed is MaxFrequency*60 rpm, scaled by the regulation percentage.
         // For example, 60 Hz, 3000 rpm nominal and 50 % give 3600/3000*0.5 = 0.6 times the
         // displacement. Without an inverter the regulation percentage is not applied here.
-        return frequencyInverterType == FrequencyInverterType.FrequencyInverter
+        return frequencyInverterType == FrequencyInverterType.INTERNAL
             ? (maxFrequency * 60 / nominalRPM) * (selectedCr / 100.0) * displacement
             : (frequencyReferencePoint / nominalRPM) * displacement;
     }

@@ -98,7 +98,7 @@ public class CSVCompressor : CSCompressor
     {
         return CalculateIdealVolumeFlow(
             frequency,
-            FrequencyInverterType.FrequencyInverter,
+            FrequencyInverterType.INTERNAL,
             100);
     }
 

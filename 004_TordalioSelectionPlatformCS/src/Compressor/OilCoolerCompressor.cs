@@ -160,7 +160,7 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
         output.CosPhi = _compressor.CosPhi;
         output.OilVolumeFlow = _compressor.OilVolumeFlow;
         output.CapacityRegulation = _compressor.CapacityRegulation;
-        output.AdditionalCoolingMode = AdditionalCoolingMode.OilCooler;
+        output.AdditionalCoolingMode = AdditionalCoolingMode.OilCooling;
     }
 
     #endregion

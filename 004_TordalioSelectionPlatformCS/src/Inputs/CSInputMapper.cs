@@ -14,17 +14,17 @@ public class CSInputMapper : InputMapperBase, IInputMapper<CSInputsDto, CSApiInp
         var apiInput = base.MapToAPIinput(inputs);
         var csInput = new CSApiInput(apiInput);
         // An i_OP value of 3 maps to Condenser; every other value is cast directly.
-        var operatingMode = inputs.i_OP == 3 ? OperatingMode.Condenser : (OperatingMode)inputs.i_OP;
+        var operatingMode = inputs.i_OP == 3 ? OperatingMode.ECO : (OperatingMode)inputs.i_OP;
 
         // i_TM is read only when i_OP is 2, and i_OP 3 always forces subcooling.
         var ecoMode = inputs.i_OP switch
         {
             2 => (EcoMode)inputs.i_TM,
-            3 => EcoMode.Subcooling,
-            _ => EcoMode.NoEco,
+            3 => EcoMode.AdditionalSubcooling,
+            _ => EcoMode.Disabled,
         };
 
-        var isCapacityRequestMode = csInput.CalculationConfig.CalculationMode == CalculationMode.CapacityRequest;
+        var isCapacityRequestMode = csInput.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification;
         // In capacity request mode the regulation starts at 100, and the post processor searches
         // from there. Metric subcooler values pass through unchanged. Imperial differences are
         // converted as differences, without the 32-degree offset, while imperial absolute values
@@ -42,12 +42,12 @@ public class CSInputMapper : InputMapperBase, IInputMapper<CSInputsDto, CSApiInp
             OperatingConditions = apiInput.OperatingConditions with
             {
                 AdditionalCoolingMode = (AdditionalCoolingMode)inputs.i_TOC,
-                MaxOutletTemperature = apiInput.Settings.UnitSystem == UnitSystem.Metric
+                MaxOutletTemperature = apiInput.Settings.UnitSystem == UnitSystem.SI
                     ? UnitConverter.CelsiusToKelvin(inputs.i_TOL)
                     : UnitConverter.FahrenheitToKelvin(inputs.i_TOL),
-                SubcoolerModeTemperature = apiInput.Settings.UnitSystem == UnitSystem.Metric
+                SubcoolerModeTemperature = apiInput.Settings.UnitSystem == UnitSystem.SI
                     ? inputs.i_TLC
-                    : ecoMode == EcoMode.SubcoolerTemperatureDifference
+                    : ecoMode == EcoMode.DeltaTSubcoolerOutTDewEco
                         ? UnitConverter.FahrenheitToKelvinDifference(inputs.i_TLC)
                         : UnitConverter.FahrenheitToCelsius(inputs.i_TLC),
                 EcoMode = ecoMode

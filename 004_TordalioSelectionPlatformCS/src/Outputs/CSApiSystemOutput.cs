@@ -66,7 +66,7 @@ public class CSOutputMapper : OutputMapperBase
 
         // The medium reference is the mean of dew and bubble; for example, 270 K and 266 K give
         // 268 K. If either value is null, the result is null.
-        if (referenceTemperature == ReferenceTemperature.Medium)
+        if (referenceTemperature == ReferenceTemperature.Mean)
         {
             return (output.LiquidInjectionDewTemperature +
                     output.LiquidInjectionBubbleTemperature) / 2;
@@ -79,7 +79,7 @@ public class CSOutputMapper : OutputMapperBase
     {
         // As with injection, the medium reference averages dew and bubble, and a null value
         // propagates.
-        if (referenceTemperature == ReferenceTemperature.Medium)
+        if (referenceTemperature == ReferenceTemperature.Mean)
         {
             return (output.EcoDewTemperature + output.EcoBubbleTemperature) / 2;
         }
@@ -106,7 +106,7 @@ public class CSOutputMapper : OutputMapperBase
         var q = output.AdditionalCoolingMode switch
         {
             AdditionalCoolingMode.LiquidInjection => output.LICoolingCapacity,
-            AdditionalCoolingMode.OilCooler => output.OilCoolerCapacity,
+            AdditionalCoolingMode.OilCooling => output.OilCoolerCapacity,
             _ => null
         };
 
@@ -139,12 +139,12 @@ public class CSOutputMapper : OutputMapperBase
         // Temperatur am Ausgang des Subcoolers
         if (output.LiquidTemperatureAfterSubcooler is not null)
         {
-            if (unitSystem == UnitSystem.Metric)
+            if (unitSystem == UnitSystem.SI)
             {
                 return UnitConverter.KelvinToCelsius((double)output.LiquidTemperatureAfterSubcooler);
             }
 
-            if (unitSystem == UnitSystem.Imperial)
+            if (unitSystem == UnitSystem.IP)
             {
                 return UnitConverter.KelvinToFahrenheit((double)output.LiquidTemperatureAfterSubcooler);
             }
@@ -152,7 +152,7 @@ public class CSOutputMapper : OutputMapperBase
 
         // Ansonsten Temperatur am Ausgang des Condensers
 
-        if (unitSystem == UnitSystem.Metric)
+        if (unitSystem == UnitSystem.SI)
         {
             return UnitConverter.KelvinToCelsius(output.LiquidTemperatureAfterCondenser);
         }
@@ -164,8 +164,8 @@ public class CSOutputMapper : OutputMapperBase
     public override int GetOperatingMode(EcoMode ecoMode, CompressorSystem.CompressorSystemOutput systemOutput)
     {
         // Subcooling eco mode overrides the operating mode computed in the output.
-        return ecoMode == EcoMode.Subcooling
-            ? (int)OperatingMode.Subcooling
+        return ecoMode == EcoMode.AdditionalSubcooling
+            ? (int)OperatingMode.ECO
             : (int)systemOutput.OperatingMode;
     }
 
@@ -173,6 +173,6 @@ public class CSOutputMapper : OutputMapperBase
     {
         // Norm conditions apply to refrigeration at 100 % regulation, or to any regulation when an
         // inverter is fitted.
-        return isRefrigerationSystem && (selectedCR == 100 || fiType == FrequencyInverterType.Yes);
+        return isRefrigerationSystem && (selectedCR == 100 || fiType == FrequencyInverterType.INTERNAL);
     }
 }

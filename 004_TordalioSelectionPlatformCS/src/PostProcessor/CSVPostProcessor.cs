@@ -97,8 +97,8 @@ public class CSVPostProcessor : BasePostProcessor
         // Only evaporation and condensation modes have a capacity to match; any other mode throws.
         return systemMode switch
         {
-            SystemMode.Evaporation => report.Outputs[0].EvaporatorCapacity,
-            SystemMode.Condensation => report.Outputs[0].CondenserCapacity,
+            SystemMode.RefrigerationSystem => report.Outputs[0].EvaporatorCapacity,
+            SystemMode.HeatPumpSystem => report.Outputs[0].CondenserCapacity,
             _ => throw new NotImplementedException()
         };
     }

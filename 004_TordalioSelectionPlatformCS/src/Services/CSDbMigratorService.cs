@@ -23,10 +23,10 @@ public class CSDbMigratorService : IDbMigratorService
     public CRType? GetCRType(int? b, int? crSteplessMin, Series? series) => 
         (crSteplessMin, series) switch 
         {
-            ( 100, Series.ICM_20_CS) =>   CRType.Stepped,
-            ( 100, Series.CR_180_CS) =>  CRType.Stepped,
-            ( < 100, Series.CR_180_CS) =>  CRType.Stepless,
-            ( 100, Series.ICM_30_CS) =>  CRType.Stepped, 
-            _ =>  CRType.None
+            ( 100, Series.ICM_20_CS) =>   CRType.CR1Stepped,
+            ( 100, Series.CR_180_CS) =>  CRType.CR1Stepped,
+            ( < 100, Series.CR_180_CS) =>  CRType.CR2Varistepped,
+            ( 100, Series.ICM_30_CS) =>  CRType.CR1Stepped, 
+            _ =>  CRType.Without
         };
 }

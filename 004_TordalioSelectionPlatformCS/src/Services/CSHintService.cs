@@ -100,7 +100,7 @@ public class CSHintService : IHintService
 
         // The Asercom hint applies only to manual Asercom calculation at 100 capacity regulation
         // with a standard motor.
-        if (input.CalculationConfig.CalculationMode == CalculationMode.AsercomManual
+        if (input.CalculationConfig.CalculationMode == CalculationMode.TypeSpecification
             && input.CompressorData.CapacityRegulation == 100
             && MotorHelper.IsMotorStandard(input))
         {
@@ -192,7 +192,7 @@ public class CSHintService : IHintService
             // When the mode is LiquidInjection or OilCooler, these checks are skipped even if the
             // applied cooling capacity is zero.
             var isAdditionalCoolingNotCalculated = output.AdditionalCoolingMode is not
-                (AdditionalCoolingMode.LiquidInjection or AdditionalCoolingMode.OilCooler);
+                (AdditionalCoolingMode.LiquidInjection or AdditionalCoolingMode.OilCooling);
             var correctedDischargeGasTemperature = GetCorrectedDischargeGasTemperature(output, refrigerantCode);
 
             if (isDgtCswGroup && isAdditionalCoolingNotCalculated &&
@@ -270,7 +270,7 @@ public class CSHintService : IHintService
         return output.AdditionalCoolingMode switch
         {
             AdditionalCoolingMode.LiquidInjection => output.LICoolingCapacity > 0,
-            AdditionalCoolingMode.OilCooler => output.OilCoolerCapacity > 0,
+            AdditionalCoolingMode.OilCooling => output.OilCoolerCapacity > 0,
             _ => false
         };
     }
@@ -329,7 +329,7 @@ public class CSHintService : IHintService
         int numOfReports,
         Hints hints)
     {
-        var isCalculate = apiInput.CalculationConfig.CalculationMode == CalculationMode.Calculate;
+        var isCalculate = apiInput.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification;
         // Sizing hints are given only for a single report in Calculate mode.
         if (numOfReports > 1 || !isCalculate) return hints;
 
@@ -372,7 +372,7 @@ public class CSHintService : IHintService
     {
         // Products with a built-in frequency inverter never get this hint. Otherwise it applies
         // only to CS2019 in the CS series with R1234ze(E) or R515B.
-        if (report.APIinput.FrequencyInverterConfig.Type == FrequencyInverterType.BuiltIn) return hints;
+        if (report.APIinput.FrequencyInverterConfig.Type == FrequencyInverterType.INTERNAL) return hints;
         if (report.ProductRefrigerant.Product.Series != Series.CS) return hints;
         if (report.ProductRefrigerant.Product.SeriesCode != "CS2019") return hints;
         if (report.ProductRefrigerant.RefrigerantCode is not ("R1234ze(E)" or "R515B")) return hints;
@@ -411,7 +411,7 @@ public class CSHintService : IHintService
 
         // The oil flow hint requires the oil cooler mode and the increased flow flag on that
         // output. It also requires a capable series.
-        if (output.AdditionalCoolingMode != AdditionalCoolingMode.OilCooler)
+        if (output.AdditionalCoolingMode != AdditionalCoolingMode.OilCooling)
             return false;
 
         if (!output.OilVolumeFlowIncreasedForExternalCooling)

@@ -41,7 +41,7 @@ public class CSInputCheckService : InputCheckServiceBase
         foreach (var productRefrigerant in productRefrigerants)
         {
             // Capacity step and inverter type checks only apply when a product is being selected.
-            if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.Selection)
+            if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.TypeSpecification)
             {
                 result = result
                     .Then(() => ValidateCr(productRefrigerant.Product, apiInputs))
@@ -60,7 +60,7 @@ public class CSInputCheckService : InputCheckServiceBase
         
         // The motor check runs once after all products, not once per product, and only in
         // selection mode.
-        if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.Selection)
+        if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.TypeSpecification)
         {
            result = result.Then(() => ValidateMotor(apiInputs));
         }
@@ -92,7 +92,7 @@ public class CSInputCheckService : InputCheckServiceBase
                                                                                               ProductRefrigerant productRefrigerant)
     {
         bool isInternalFiSeries = productRefrigerant.Product.Series is Series.RFP or Series.RFC;
-        if (!isInternalFiSeries || input.FrequencyInverter.Type != FrequencyInverterType.Internal)
+        if (!isInternalFiSeries || input.FrequencyInverter.Type != FrequencyInverterType.INTERNAL)
         {
             // Series outside RFP and RFC, or those without an internal inverter, get no limit
             // lookup; their minimum input is always a fixed 25% capacity step.
@@ -143,7 +143,7 @@ public class CSInputCheckService : InputCheckServiceBase
         // Kelvin first.
         var pos = Limits.GetOPPositionRegardingLimitRegions(input.OperatingPoint.Convert(UnitConverter.KelvinToCelsius), crMaxLimitRegion);
         // The upper limit applies only to points inside the region; points on or outside it pass.
-        if (pos.OperatingPointLimitPosition != OperatingPointLimitPosition.In) return Result.Success();   
+        if (pos.OperatingPointLimitPosition != OperatingPointLimitPosition.InsideLimits) return Result.Success();   
 
         crMaxLimitRegion.Type.TryExtract<RegionType.CrMaxLimit>(out var crMaxLimit);
         var maxNominalCr = crMaxLimit.Constraint;
@@ -175,7 +175,7 @@ public class CSInputCheckService : InputCheckServiceBase
         string seriesCode)
     {
         // This check only applies to eco conditions with the economiser active.
-        if(input.SystemConditions is not EcoSystemConditions ecoSystemConditions || ecoSystemConditions.EcoMode != EcoMode.Active)
+        if(input.SystemConditions is not EcoSystemConditions ecoSystemConditions || ecoSystemConditions.EcoMode != EcoMode.Auto)
         {
             return Result.Success();
         }
@@ -198,7 +198,7 @@ public class CSInputCheckService : InputCheckServiceBase
         var capacityRegulation = input.CompressorData.CapacityRegulation;
         
         // Full load without an inverter needs no region lookup.
-        if (capacityRegulation == 100 && input.FrequencyInverterConfig.Type == FrequencyInverterType.None) return Result.Success();
+        if (capacityRegulation == 100 && input.FrequencyInverterConfig.Type == FrequencyInverterType.WITHOUT) return Result.Success();
         var op = input.OperatingPoints.FirstOrDefault();
 
         // With no operating points there is nothing to compare against the limit regions, so the
@@ -236,7 +236,7 @@ public class CSInputCheckService : InputCheckServiceBase
     }
 
     private static Result ValidateMaximumCrForInternalFICompressors(FrequencyInverterType fiType, int capacityRegulation)  {
-        if (fiType == FrequencyInverterType.Internal && capacityRegulation > 100)
+        if (fiType == FrequencyInverterType.INTERNAL && capacityRegulation > 100)
         {
             return new MaximumCrExceeded();
         }
@@ -276,7 +276,7 @@ public class CSInputCheckService : InputCheckServiceBase
         }
         // A variable-step product fails when IsVaristep matches the selected value. The value is
         // passed as text in the current culture's format.
-        if(product.CapacityRegulation.Type == CRType.VariableStep &&
+        if(product.CapacityRegulation.Type == CRType.CR2Varistepped &&
            product.CapacityRegulation.CRProductInformation is not null &&
            product.CapacityRegulation.CRProductInformation.IsVaristep(selectedCR.ToString())
         )
@@ -293,7 +293,7 @@ public class CSInputCheckService : InputCheckServiceBase
         var selectedCR = input.CompressorData.CapacityRegulation;
         // Full load always passes. So does any value below 100 on an internal-inverter product,
         // because the region checks cover those steps.
-        if(selectedCR == 100 || selectedCR < 100 && product.FIType == FrequencyInverterType.Internal) {
+        if(selectedCR == 100 || selectedCR < 100 && product.FIType == FrequencyInverterType.INTERNAL) {
             return result;
         }
         result = result
@@ -321,7 +321,7 @@ public class CSInputCheckService : InputCheckServiceBase
 
             switch (referenceTemperature)
             {
-                case ReferenceTemperature.Bubble:
+                case ReferenceTemperature.Mean:
                     // R407C needs at least 5. Every other refrigerant needs at least 2.
                     if(superheat < 5 && refCode == RefrigerantCode.R407C.Value())
                     {
@@ -359,13 +359,13 @@ public class CSInputCheckService : InputCheckServiceBase
         {
             return frequencyInverterType switch
             {
-                FrequencyInverterType.None => new CompressorOnlyAvailableWithInternalFI(),
-                FrequencyInverterType.Internal => Result.Success(),
+                FrequencyInverterType.WITHOUT => new CompressorOnlyAvailableWithInternalFI(),
+                FrequencyInverterType.INTERNAL => Result.Success(),
                 _ => new NoFrequencyInverterAvailable()
             };
         }
         
-        return frequencyInverterType == FrequencyInverterType.None ? 
+        return frequencyInverterType == FrequencyInverterType.WITHOUT ? 
             Result.Success() : new NoFrequencyInverterAvailable();
     }
     
@@ -389,7 +389,7 @@ public class CSInputCheckService : InputCheckServiceBase
     {
         // Discharge gas bounds are only checked when additional cooling is not set to
         // NotAvailable.
-        if (apiInputs.OperatingConditions.AdditionalCoolingMode == AdditionalCoolingMode.NotAvailable)
+        if (apiInputs.OperatingConditions.AdditionalCoolingMode == AdditionalCoolingMode.Auto)
         {
             return Result.Success();
         }
@@ -408,7 +408,7 @@ public class CSInputCheckService : InputCheckServiceBase
 
     private static Result ValidateMinDgt(APIinput apiInputs)
     {
-        if (apiInputs.OperatingConditions.AdditionalCoolingMode == AdditionalCoolingMode.NotAvailable)
+        if (apiInputs.OperatingConditions.AdditionalCoolingMode == AdditionalCoolingMode.Auto)
         {
             return Result.Success();
         }
@@ -432,7 +432,7 @@ public class CSInputCheckService : InputCheckServiceBase
     private static Result ValidateOperatingMode(APIinput apiInputs)
     {
         // Eco Auto is accepted only when the operating mode is CO2.
-        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.CO2 && apiInputs.OperatingConditions.EcoMode == EcoMode.Auto)
+        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.ECO && apiInputs.OperatingConditions.EcoMode == EcoMode.Auto)
         {
             return new OperatingModeInvalidForModuleError();
         }
@@ -445,7 +445,7 @@ public class CSInputCheckService : InputCheckServiceBase
         APIinput apiInputs)
     {
         // Economiser data is only required in CO2Bubble mode; series not named here pass.
-        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.CO2Bubble)
+        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.ECO)
         {
             return Result.Success();
         }
@@ -481,7 +481,7 @@ public class CSInputCheckService : InputCheckServiceBase
     {
         // The flag is true when additional cooling is requested, despite its name. CSH, RFP and
         // CSW then fail.
-        bool isOperatingModeWithoutAdditionalCooling = additionalCoolingMode != AdditionalCoolingMode.NotAvailable;
+        bool isOperatingModeWithoutAdditionalCooling = additionalCoolingMode != AdditionalCoolingMode.Auto;
         if(isOperatingModeWithoutAdditionalCooling &&
             productSeries is Series.CSH or Series.RFP or Series.CSW)
         {

@@ -28,6 +28,6 @@ public class CSOperatingModeService : OperatingModeService
     /// </summary>
     public override OperatingMode[] GetValidOperatingModesForModule()
     {
-        return [OperatingMode.Refrigeration];
+        return [OperatingMode.STANDARD];
     }
 }

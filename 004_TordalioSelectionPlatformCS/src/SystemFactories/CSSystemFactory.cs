@@ -102,9 +102,9 @@ public class CSSystemFactory : ISystemFactory<CSApiInput, CompressorSystemInput>
         {
             return ecoMode switch
             {
-                EcoMode.EcoTemperatureDifference => new EcoSubCoolerCompositionTemperatureDifference(
+                EcoMode.DeltaTSubcoolerOutTDewEco => new EcoSubCoolerCompositionTemperatureDifference(
                     inletFromCondenser, outletToExpansionValve, outletToCompressor, temperatureDifference),
-                EcoMode.EcoTemperatureDifferenceRecommended => new EcoSubCoolerCompositionTemperatureDifference(
+                EcoMode.Auto => new EcoSubCoolerCompositionTemperatureDifference(
                     inletFromCondenser, outletToExpansionValve, outletToCompressor, 10),
                 EcoMode.Disabled=> throw new InvalidOperationException("SubcoolerResolver called with Disabled EcoMode"),
                 _ => new EcoSubCoolerComposition(inletFromCondenser, outletToExpansionValve,
@@ -128,7 +128,7 @@ public class CSSystemFactory : ISystemFactory<CSApiInput, CompressorSystemInput>
             outletRefrigerant.SetPressureBoundaryCondition(outlet.Pressure);
             CSCompressor csCompressor;
             // Any inverter type other than Disabled produces the variable-speed CSVCompressor.
-            if (input.FrequencyInverterConfig.Type == FrequencyInverterType.Disabled)
+            if (input.FrequencyInverterConfig.Type == FrequencyInverterType.WITHOUT)
             {
                 csCompressor = new CSCompressor(productRefrigerant, inlet, outletRefrigerant);
             }
@@ -181,25 +181,25 @@ public class CSSystemFactory : ISystemFactory<CSApiInput, CompressorSystemInput>
         // system, which is given all three compressor resolvers and the outlet temperature limit.
         system = systemConfig switch
         {
-            OperatingMode.Eco when series is "CSH2013" =>
+            OperatingMode.ECO when series is "CSH2013" =>
                 new EcoSystem<EcoCompressorCSH1, CSCompressor>(productRefrigerant,
                     ecoCSH1CompressorResolver,
                     condenserResolver, evaporatorResolver,
                     expansionValveResolver, subcoolerResolver,
                     fluidData, input.OperatingConditions.AdditionalCoolingMode),
-            OperatingMode.Eco when series is "CS2019" or "CSW105-2018" =>
+            OperatingMode.ECO when series is "CS2019" or "CSW105-2018" =>
                 new EcoSystem<EcoCompressorCSH3_CSW, CSCompressor>(
                     productRefrigerant,
                     ecoCSH3CompressorResolver,
                     condenserResolver, evaporatorResolver, expansionValveResolver, subcoolerResolver,
                     fluidData, input.OperatingConditions.AdditionalCoolingMode),
-            OperatingMode.Eco when series is "CSV2019" =>
+            OperatingMode.ECO when series is "CSV2019" =>
                 new EcoSystem<EcoCompressorCSV, CSVCompressor>(productRefrigerant,
                     ecoCSVCompressorResolver,
                     condenserResolver, evaporatorResolver, expansionValveResolver, subcoolerResolver
 
                     , fluidData, input.OperatingConditions.AdditionalCoolingMode),
-            OperatingMode.Eco =>
+            OperatingMode.ECO =>
                 throw new NotImplementedException("Economizer system only implemented for this compressor series"),
             _ => additionalCoolingMode switch
             {
@@ -209,7 +209,7 @@ public class CSSystemFactory : ISystemFactory<CSApiInput, CompressorSystemInput>
                         condenserResolver, evaporatorResolver,
                         expansionValveResolver, pipeSplitterResolver,
                         fluidData),
-                AdditionalCoolingMode.OilCooler =>
+                AdditionalCoolingMode.OilCooling =>
                     new BasicSystem<OilCoolerCompressor,CompressorSystemInput>(productRefrigerant,
                         oilCoolerCompressorResolver,
                         condenserResolver, evaporatorResolver,

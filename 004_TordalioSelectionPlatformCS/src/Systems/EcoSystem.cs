@@ -174,7 +174,7 @@ public class EcoSystem<TEcoCompressor, TBaseCompressor>(
         CompressorSystemOutput output)
     {
         // With no additional cooling the liquid injection fields stay at their defaults.
-        if (additionalCoolingMode == AdditionalCoolingMode.None)
+        if (additionalCoolingMode == AdditionalCoolingMode.Auto)
         {
             return;
         }

@@ -11,7 +11,7 @@ namespace Tordalio.Selection.Platform.CS.Utils {
         internal static double GetCorrectedDgt ( CompressorSystemOutput output, string refrigerantCode ) {
             var correctionFactor = output.AdditionalCoolingMode switch {
                 AdditionalCoolingMode.LiquidInjection => output.DGTWithoutCooling.Value,
-                AdditionalCoolingMode.Cooler => output.DGTWithoutCooling.Value,
+                AdditionalCoolingMode.OilCooling => output.DGTWithoutCooling.Value,
                 _ => output.DGT
             };
 

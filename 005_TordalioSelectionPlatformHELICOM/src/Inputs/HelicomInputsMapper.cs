@@ -29,8 +29,8 @@ public class HelicomInputsMapper : InputMapperBase, IInputMapper<HELICOMInputsDt
             Products = !string.IsNullOrWhiteSpace(inputs.i_Typ)
                 ? new List<ProductInfo> { new ProductInfo { ProductName = inputs.i_Typ } }
                 : compressorInput.Products,
-            SystemConfig = baseInput.SystemConfig with { OperatingMode = OperatingMode.TordalioNorm },
-            OperatingConditions = baseInput.OperatingConditions with { SubcoolingMode = SubcoolingMode.NoSubcooling },
+            SystemConfig = baseInput.SystemConfig with { OperatingMode = OperatingMode.STANDARD },
+            OperatingConditions = baseInput.OperatingConditions with { SubcoolingMode = SubcoolingMode.Subcooling },
             FrequencyInverterConfig = baseInput.FrequencyInverterConfig with
             {
                 Frequency = inputs.i_Frequency

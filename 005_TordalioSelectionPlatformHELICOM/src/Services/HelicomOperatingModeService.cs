@@ -85,6 +85,6 @@ public class HelicomOperatingModeService : IOperatingModeService
     public OperatingMode[] GetValidOperatingModesForModule()
     {
         // The external (HELICOM mock) unit only drives a constant-speed compressor.
-        return [OperatingMode.Constant_Speed];
+        return [OperatingMode.STANDARD];
     }
 }

@@ -90,7 +90,7 @@ public class HelicomProductsRepository : IProductsRepository
             NominalDisplacement = 174000.0 * mock.Tuning.V_s,
             NumberOfCylinders = 0,
             SupportCapacityCalc = false,
-            FIType = FrequencyInverterType.None
+            FIType = FrequencyInverterType.WITHOUT
         };
     }
 
@@ -105,7 +105,7 @@ public class HelicomProductsRepository : IProductsRepository
             ProductId = 0,
             CoefficientsId = 0,
             RefrigerantCode = refrigerantCode,
-            OperatingMode = OperatingMode.Constant_Speed,
+            OperatingMode = OperatingMode.STANDARD,
             IsVisible = true,
             Product = BuildProduct(mock),
             Coefficients = null!

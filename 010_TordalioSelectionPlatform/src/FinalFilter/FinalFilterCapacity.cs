@@ -68,7 +68,7 @@ public class FinalFilterCapacity : IFinalFilter
 
     private bool AllowSmallerCandidate(double filterTarget, double smallerCandidateCapacity, Domain.Models.FrequencyInverterType frequencyInverterType)
     {
-        if (frequencyInverterType == Domain.Models.FrequencyInverterType.Off)
+        if (frequencyInverterType == Domain.Models.FrequencyInverterType.WITHOUT)
         {
             return true;
         }

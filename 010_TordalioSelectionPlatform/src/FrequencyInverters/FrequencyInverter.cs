@@ -13,13 +13,13 @@ public static class FrequencyInverter
     {
         // Standard scales by ideal volume flow; other types scale by nominal displacement per
         // hour, hence the 3600.
-        return frequencyInverter.Type == FrequencyInverterType.Standard ? powerConsumption * idealVolumeFlow : (powerConsumption * nominalDisplacement) / 3600;
+        return frequencyInverter.Type == FrequencyInverterType.WITHOUT ? powerConsumption * idealVolumeFlow : (powerConsumption * nominalDisplacement) / 3600;
     }
 
     public static double GetPowerConsumptionFactor(FrequencyInverterConfig frequencyInverter, double lowPressure, double highPressure, PowerFICoefficient coefficients, bool isRefrigerantCO2)
     {
         // Missing coefficients or a standard inverter leave the power unchanged at factor 1.
-        if (coefficients is null || frequencyInverter.Type == FrequencyInverterType.Standard)
+        if (coefficients is null || frequencyInverter.Type == FrequencyInverterType.WITHOUT)
         {
             return 1;
         }
@@ -35,15 +35,15 @@ public static class FrequencyInverter
     public static double GetFILambdaFactor(FrequencyInverterConfig frequencyInverter, LambdaFICoefficient coefficients)
     {
         // A cubic in frequency, written in Horner form.
-        return frequencyInverter.Type == FrequencyInverterType.Standard ? 1 : coefficients is null ? 1 : coefficients.C1 + frequencyInverter.Frequency * (coefficients.C2 + frequencyInverter.Frequency * (coefficients.C3 + frequencyInverter.Frequency * coefficients.C4));
+        return frequencyInverter.Type == FrequencyInverterType.WITHOUT ? 1 : coefficients is null ? 1 : coefficients.C1 + frequencyInverter.Frequency * (coefficients.C2 + frequencyInverter.Frequency * (coefficients.C3 + frequencyInverter.Frequency * coefficients.C4));
     }
 
     public static Result<double> GetCurrentConsumption(string refrigerantCode, FrequencyInverterConfig frequencyInverter, CompressorData compressor, string productName, double powerConsumption, CurrentCoefficient currentCoefficients, AsyncMotorWithInverterData asyncMotorCoefficient, ElectricityGrid electricityGrid)
     {
         Result<double> currentConsumption = frequencyInverter.Type switch
         {
-            FrequencyInverterType.Variable => VarispeedFrequencyInverter.GetCurrentConsumption(frequencyInverter, productName, powerConsumption, currentCoefficients, electricityGrid),
-            FrequencyInverterType.External => ExternalFrequencyInverter.GetCurrentConsumption(refrigerantCode, frequencyInverter, compressor, productName, powerConsumption, asyncMotorCoefficient, electricityGrid),
+            FrequencyInverterType.INTERNAL => VarispeedFrequencyInverter.GetCurrentConsumption(frequencyInverter, productName, powerConsumption, currentCoefficients, electricityGrid),
+            FrequencyInverterType.EXTERNAL => ExternalFrequencyInverter.GetCurrentConsumption(refrigerantCode, frequencyInverter, compressor, productName, powerConsumption, asyncMotorCoefficient, electricityGrid),
             _ => GetCurrentConsumptionWithoutFrequencyInverter(powerConsumption, electricityGrid, currentCoefficients)
         };
 
@@ -55,7 +55,7 @@ public static class FrequencyInverter
     /// </summary>
     public static double GetCosPhi(FrequencyInverterType frequencyInverterType, ElectricityGrid electricityGrid, double currentConsumption, double powerConsumption)
     {
-        return frequencyInverterType == FrequencyInverterType.Standard
+        return frequencyInverterType == FrequencyInverterType.WITHOUT
             && currentConsumption != 0
             && electricityGrid.Voltage != 0 ? powerConsumption / (currentConsumption * electricityGrid.Voltage * Math.Sqrt(3)) : 0;
     }

@@ -14,9 +14,9 @@ public static class VarispeedFrequencyInverter
 {
     private static readonly Dictionary<VarispeedType, double> MaximumInputCurrent = new()
     {
-        { VarispeedType.HHP, 17.8d },
-        { VarispeedType.HHPIP, 26.7d },
-        { VarispeedType.IP, 44d }
+        { VarispeedType.F1, 17.8d },
+        { VarispeedType.F3, 26.7d },
+        { VarispeedType.F4, 44d }
     };
 
     /// <summary>
@@ -43,7 +43,7 @@ public static class VarispeedFrequencyInverter
     {
         // Converts the current to a reference condition before the limit check. HHP scales to 230
         // V at 50 Hz; other types use a divisor of 4·f + 24, which is 224 at 50 Hz.
-        double converted = GetVarispeedTypeFromCompressorName(compressorName) == VarispeedType.HHP
+        double converted = GetVarispeedTypeFromCompressorName(compressorName) == VarispeedType.F1
             ? compressorCurrent * 400 / 230 * 50 / frequency
             : compressorCurrent * 400 / ((4 * frequency) + 24);
 

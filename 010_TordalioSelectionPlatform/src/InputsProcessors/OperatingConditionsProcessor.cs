@@ -42,7 +42,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
             // In mean-temperature mode the pressures come from the converter and the dew and
             // bubble temperatures are read back from them; otherwise TC and T0 are taken as dew
             // temperatures and the pressures follow from them.
-            if (operatingConditions.ReferenceTemperature == ReferenceTemperature.MeanTemperatures)
+            if (operatingConditions.ReferenceTemperature == ReferenceTemperature.Mean)
             {
                 highPressure = _meanTemperatureConverter.CalculateCondensingPressure(operatingPoint.TC);
                 temporaryCondensingTemperature = _fluidData.T_D_p(highPressure);
@@ -112,7 +112,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
         /// </summary>
         private static double CalculateCondenserOutletTemperature(double condensingBubbleTemperature, OperatingConditions operatingConditions)
         {
-            if (operatingConditions.SubcoolingMode == SubcoolingMode.Normal)
+            if (operatingConditions.SubcoolingMode == SubcoolingMode.Subcooling)
             {
                 return condensingBubbleTemperature - operatingConditions.SubcoolingModeTemperature;
             }
@@ -127,12 +127,12 @@ namespace Tordalio.Selection.Platform.InputsProcessors
         /// </summary>
         internal static double CalculateUsefulSuperheat(double evaporatingTemperature, OperatingConditions operatingConditions)
         {
-            if (operatingConditions.UsefulSuperheatMode == UsefulSuperheatMode.UsefulSuperheatUnknown)
+            if (operatingConditions.UsefulSuperheatMode == UsefulSuperheatMode.False)
             {
                 return operatingConditions.UsefulSuperheat;
             }
 
-            if (operatingConditions.SuperheatMode == SuperheatMode.Normal)
+            if (operatingConditions.SuperheatMode == SuperheatMode.Superheat)
             {
                 return operatingConditions.SuperheatModeTemperature;
             }
@@ -146,7 +146,7 @@ namespace Tordalio.Selection.Platform.InputsProcessors
         /// </summary>
         internal static double CalculateCompressorInletTemperature(double evaporatingTemperature, OperatingConditions operatingConditions)
         {
-            if (operatingConditions.SuperheatMode == SuperheatMode.Normal)
+            if (operatingConditions.SuperheatMode == SuperheatMode.Superheat)
             {
                 return evaporatingTemperature + operatingConditions.SuperheatModeTemperature;
             }
@@ -162,21 +162,21 @@ namespace Tordalio.Selection.Platform.InputsProcessors
             subcoolerOutlet.SetPressureBoundaryCondition(condenserOutlet.Pressure);
             switch (operatingConditions.EcoMode)
             {
-                case EcoMode.Superheat:
+                case EcoMode.AdditionalSubcooling:
                     double temporarySubcoolerOutletSuperheated = condenserOutlet.Temperature - operatingConditions.SubcoolerModeTemperature;
                     subcoolerOutlet.SetTemperatureBoundaryCondition(temporarySubcoolerOutletSuperheated);
                     return subcoolerOutlet;
-                case EcoMode.OutletTemperature:
+                case EcoMode.SubCoolerOutletTemperature:
                     double temperatureInKelvin = UnitConverter.CelsiusToKelvin(operatingConditions.SubcoolerModeTemperature);
                     subcoolerOutlet.SetTemperatureBoundaryCondition(temperatureInKelvin);
                     return subcoolerOutlet;
-                case EcoMode.TemperatureDifference:
+                case EcoMode.DeltaTSubcoolerOutTDewEco:
                     double temporaryEcoDifference = condenserOutlet.Temperature - operatingConditions.SubcoolerModeTemperature;
                     // This mode and EcoTemperatureDifference set the state with
                     // UpdateByTemperatureAndPressure instead of a temperature boundary condition.
                     subcoolerOutlet.UpdateByTemperatureAndPressure(temporaryEcoDifference, subcoolerOutlet.Pressure);
                     return subcoolerOutlet;
-                case EcoMode.EcoTemperatureDifference:
+                case EcoMode.Auto:
                     // Fixed 10 K drop below the condenser outlet, ignoring
                     // SubcoolerModeTemperature. Example: 308.15 K gives 298.15 K.
                     double defaultTemperatureDifference = 10;

@@ -47,11 +47,11 @@ public abstract class InputMapperBase
                 // Superheat and subcooling are temperature differences in their normal mode and
                 // temperatures (°C) otherwise.
                 SuperheatMode = flags.SuperheatMode,
-                SuperheatModeTemperature = flags.SuperheatMode == SuperheatMode.Normal
+                SuperheatModeTemperature = flags.SuperheatMode == SuperheatMode.Superheat
                     ? ToKelvinDifference(inputs.i_TS, unitSystem)
                     : ToCelsius(inputs.i_TS, unitSystem),
                 SubcoolingMode = flags.SubcoolingMode,
-                SubcoolingModeTemperature = flags.SubcoolingMode == SubcoolingMode.Normal
+                SubcoolingModeTemperature = flags.SubcoolingMode == SubcoolingMode.Subcooling
                     ? ToKelvinDifference(inputs.i_TL, unitSystem)
                     : ToCelsius(inputs.i_TL, unitSystem),
                 UsefulSuperheatMode = flags.CalcWithUsefulSuperheat,
@@ -83,14 +83,14 @@ public abstract class InputMapperBase
 
     // Capacities come in kW (metric) or kBtu/h (imperial); the pipeline works in W.
     private static double ToWatt(double capacity, UnitSystem unitSystem) =>
-        unitSystem == UnitSystem.Metric ? capacity.KiloWattToWatt() : capacity / UnitConverter.WattTokBtuPerHour(1);
+        unitSystem == UnitSystem.SI ? capacity.KiloWattToWatt() : capacity / UnitConverter.WattTokBtuPerHour(1);
 
     private static double ToKelvin(double temperature, UnitSystem unitSystem) =>
-        unitSystem == UnitSystem.Metric ? temperature.CelsiusToKelvin() : temperature.FahrenheitToKelvin();
+        unitSystem == UnitSystem.SI ? temperature.CelsiusToKelvin() : temperature.FahrenheitToKelvin();
 
     private static double ToCelsius(double temperature, UnitSystem unitSystem) =>
-        unitSystem == UnitSystem.Metric ? temperature : temperature.FahrenheitToCelsius();
+        unitSystem == UnitSystem.SI ? temperature : temperature.FahrenheitToCelsius();
 
     private static double ToKelvinDifference(double difference, UnitSystem unitSystem) =>
-        unitSystem == UnitSystem.Metric ? difference : difference.FahrenheitToKelvinDifference();
+        unitSystem == UnitSystem.SI ? difference : difference.FahrenheitToKelvinDifference();
 }

@@ -58,7 +58,7 @@ public abstract class OutputMapperBase : IOutputMapper
         // the second compressor too.
         var apiInput = results[0].Value.APIinput;
         var unitSystem = apiInput.Settings.UnitSystem;
-        var isRefrigerationSystem = apiInput.SystemConfig.SystemMode == SystemMode.Refrigeration;
+        var isRefrigerationSystem = apiInput.SystemConfig.SystemMode == SystemMode.RefrigerationSystem;
         var showNormConditions = ShouldShowNormConditions(isRefrigerationSystem,
             apiInput.CompressorData.CapacityRegulation, apiInput.FrequencyInverterConfig.Type);
 
@@ -127,7 +127,7 @@ public abstract class OutputMapperBase : IOutputMapper
         var maxCapacity = ConvertCapacity(isRefrigerationSystem ? compressor.MaxEvaporatorCapacity : compressor.MaxCondenserCapacity, unitSystem);
         var dischargeGasTemperature = GetDischargeGasTemperature(compressor, apiInput.RefrigerantData, unitSystem, apiInput.Settings.UserMode);
         var operatingMode = GetOperatingMode(apiInput.OperatingConditions.EcoMode, compressor);
-        var displacement = unitSystem == UnitSystem.Metric
+        var displacement = unitSystem == UnitSystem.SI
             ? compressor.GeometricDisplacement.CubicMeterPerSecondToCubicMeterPerHour()
             : compressor.GeometricDisplacement.CubicMeterPerSecondToCubicFootPerHour();
         var massFlow = ConvertMassflow(compressor.CondenserMassFlow, unitSystem) ?? 0;
@@ -180,23 +180,23 @@ public abstract class OutputMapperBase : IOutputMapper
 
     /// <summary>W to kW (metric) or kBtu/h (imperial).</summary>
     protected static double? ConvertCapacity(double? watt, UnitSystem unitSystem) =>
-        watt is not { } value ? null : unitSystem == UnitSystem.Metric ? value.WattToKiloWatt() : value.WattTokBtuPerHour();
+        watt is not { } value ? null : unitSystem == UnitSystem.SI ? value.WattToKiloWatt() : value.WattTokBtuPerHour();
 
     /// <summary>K to °C (metric) or °F (imperial).</summary>
     protected static double? ConvertTemperature(double? kelvin, UnitSystem unitSystem) =>
-        kelvin is not { } value ? null : unitSystem == UnitSystem.Metric ? value.KelvinToCelsius() : value.KelvinToFahrenheit();
+        kelvin is not { } value ? null : unitSystem == UnitSystem.SI ? value.KelvinToCelsius() : value.KelvinToFahrenheit();
 
     /// <summary>kg/s to kg/h (metric) or lb/h (imperial).</summary>
     protected static double? ConvertMassflow(double? kgPerSecond, UnitSystem unitSystem) =>
-        kgPerSecond is not { } value ? null : unitSystem == UnitSystem.Metric ? value.KgPerSecondToKgPerHour() : value.KgPerSecondToPoundPerHour();
+        kgPerSecond is not { } value ? null : unitSystem == UnitSystem.SI ? value.KgPerSecondToKgPerHour() : value.KgPerSecondToPoundPerHour();
 
     /// <summary>Pa to bar (metric) or psig (imperial).</summary>
     protected static double? ConvertPressure(double? pascal, UnitSystem unitSystem) =>
-        pascal is not { } value ? null : unitSystem == UnitSystem.Metric ? value.PascalToBar() : value.PascalToPsig();
+        pascal is not { } value ? null : unitSystem == UnitSystem.SI ? value.PascalToBar() : value.PascalToPsig();
 
     /// <summary>m³/s to m³/h (metric) or US gal/min (imperial).</summary>
     protected static double? ConvertOilVolumeFlow(double? cubicMeterPerSecond, UnitSystem unitSystem) =>
-        cubicMeterPerSecond is not { } value ? null : unitSystem == UnitSystem.Metric
+        cubicMeterPerSecond is not { } value ? null : unitSystem == UnitSystem.SI
             ? value.CubicMeterPerSecondToCubicMeterPerHour()
             : value.CubicMeterPerSecondToCubicMeterPerHour().CubicMeterPerHourToAmericanGallonPerMinute();
 }

@@ -105,7 +105,7 @@ public partial class CompressorSystemOperator<TIn> : Operator<TIn, CompressorSys
     {
         // UFD inverters report both frequency limits as 0, and no min/max capacities are
         // calculated for them.
-        if (minFrequencyInput.FrequencyInverter.Type == FrequencyInverterType.UFD)
+        if (minFrequencyInput.FrequencyInverter.Type == FrequencyInverterType.WITHOUT)
         {
             output.MinFrequency = 0;
             output.MaxFrequency = 0;

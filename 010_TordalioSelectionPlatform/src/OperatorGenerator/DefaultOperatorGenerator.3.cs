@@ -143,7 +143,7 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
 
         // Default keeps all stored modes. A specific mode is resolved for each product's series
         // before it is compared.
-        var filtered = requestedMode == OperatingMode.Default
+        var filtered = requestedMode == OperatingMode.AUTO
             ? productRefrigerants
             : productRefrigerants.Where(pr => MatchesRequestedOperatingMode(pr, requestedMode)).ToArray();
 
@@ -289,7 +289,7 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
     {
         return frequencyInverter.Type switch
         {
-            FrequencyInverterType.Default => fiType is FrequencyInverterType.Default or FrequencyInverterType.Summer,
+            FrequencyInverterType.WITHOUT => fiType is FrequencyInverterType.WITHOUT or FrequencyInverterType.EXTERNAL,
             _ => fiType == frequencyInverter.Type
         };
     }
@@ -315,7 +315,7 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
     private async Task<(ISystemConditions SystemConditions, List<(ProductRefrigerant ProductRefrigerant, Result Result)> ProductOperatingModes)> GetProductRefrigerantsWithValidation(ProductRefrigerant[] productRefrigerants, TApiInput apiInput)
     {
         // Modes to validate: specific mode → just that one; Default → all modes valid for this module
-        var operatingModesToCheck = apiInput.SystemConfig.OperatingMode == OperatingMode.Default
+        var operatingModesToCheck = apiInput.SystemConfig.OperatingMode == OperatingMode.AUTO
             ? _operatingModeService.GetValidOperatingModesForModule()
             : [apiInput.SystemConfig.OperatingMode];
 
@@ -327,9 +327,9 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
             .Where(pr => operatingModesToCheck.Any(mode => MatchesRequestedOperatingMode(pr, mode)))
             .OrderBy(pr => pr.OperatingMode switch
             {
-                OperatingMode.TransCriticalMT => 0,
-                OperatingMode.TransCriticalLT => 1,
-                OperatingMode.Subcritical     => 2,
+                OperatingMode.TRANSCRITICAL => 0,
+                OperatingMode.BOOSTER => 1,
+                OperatingMode.STANDARD     => 2,
                 _                             => 3
             })
             .ToArray();

@@ -27,8 +27,8 @@ public abstract class BasePostProcessor : IPostProcessor
             var apiInput = pair.Item2.Value.APIinput;
             // Regulation is adjusted only in target-capacity mode and never for UFD inverters;
             // every other report is returned as calculated.
-            if (apiInput.CalculationConfig.CalculationMode == CalculationMode.TargetCapacity &&
-                apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.UFD)
+            if (apiInput.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification &&
+                apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.WITHOUT)
             {
                 return await AdjustCapacityRegulationToMatchCapacityRequest(pair.Item2.Value, pair.Operator, searchFocus);
             }

@@ -24,8 +24,8 @@ public class FrequencyRegulatorPostProcessor : IPostProcessor
             var apiInput = op.APIinput;
             // Only MinMax runs with an inverter are recalculated; failed and other reports pass
             // through unchanged.
-            if (apiInput.CalculationConfig.CalculationMode == CalculationMode.MinMax &&
-                apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.None)
+            if (apiInput.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification &&
+                apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.WITHOUT)
             {
                 return await AdjustCapacityRegulationToMatchCapacityRequest(report.Value, op);
             }
@@ -43,10 +43,10 @@ public class FrequencyRegulatorPostProcessor : IPostProcessor
         // mode other than Evaporator or Condenser.
         var (minValue, maxValue) = apiInput.SystemConfig.SystemMode switch
         {
-            SystemMode.Evaporator => (
+            SystemMode.RefrigerationSystem => (
                 report.Outputs.First().MinEvaporatorCapacity ?? 0,
                 report.Outputs.First().MaxEvaporatorCapacity ?? 0),
-            SystemMode.Condenser => (report.Outputs.First().MinCondenserCapacity ?? 0,
+            SystemMode.HeatPumpSystem => (report.Outputs.First().MinCondenserCapacity ?? 0,
                 report.Outputs.First().MaxCondenserCapacity ?? 0),
             _ => throw new NotImplementedException()
         };

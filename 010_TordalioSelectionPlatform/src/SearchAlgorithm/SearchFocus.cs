@@ -29,14 +29,14 @@ public class SearchFocus : ISearchFocus
         
         return _systemMode switch
         {
-            SystemMode.Cooling => _frequencyInverterType switch
+            SystemMode.RefrigerationSystem => _frequencyInverterType switch
             {
-                FrequencyInverterType.KnownSuction => report.Outputs.First().EvaporatorCapacity,
+                FrequencyInverterType.WITHOUT => report.Outputs.First().EvaporatorCapacity,
                 _ => report.Outputs.First().MaxEvaporatorCapacity ?? 0,
             },
-            SystemMode.Heating => _frequencyInverterType switch
+            SystemMode.HeatPumpSystem => _frequencyInverterType switch
             {
-                FrequencyInverterType.KnownSuction => report.Outputs.First().CondenserCapacity,
+                FrequencyInverterType.WITHOUT => report.Outputs.First().CondenserCapacity,
                 _ => report.Outputs.First().MaxCondenserCapacity ?? 0,
             },
             _ => throw new NotImplementedException()

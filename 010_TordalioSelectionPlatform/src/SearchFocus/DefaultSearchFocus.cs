@@ -30,10 +30,10 @@ public class DefaultSearchFocus : ISearchFocus
         // output is read, so an empty Outputs throws.
         return _systemMode switch
         {
-            SystemMode.Heating when _frequencyInverterType == FrequencyInverterType.No => report.Outputs.First().EvaporatorCapacity,
-            SystemMode.Heating when _frequencyInverterType != FrequencyInverterType.No => report.Outputs.First().MaxEvaporatorCapacity.GetValueOrDefault(),
-            SystemMode.Cooling when _frequencyInverterType == FrequencyInverterType.No => report.Outputs.First().CondenserCapacity,
-            SystemMode.Cooling when _frequencyInverterType != FrequencyInverterType.No => report.Outputs.First().MaxCondenserCapacity.GetValueOrDefault(),
+            SystemMode.RefrigerationSystem when _frequencyInverterType == FrequencyInverterType.WITHOUT => report.Outputs.First().EvaporatorCapacity,
+            SystemMode.RefrigerationSystem when _frequencyInverterType != FrequencyInverterType.WITHOUT => report.Outputs.First().MaxEvaporatorCapacity.GetValueOrDefault(),
+            SystemMode.HeatPumpSystem when _frequencyInverterType == FrequencyInverterType.WITHOUT => report.Outputs.First().CondenserCapacity,
+            SystemMode.HeatPumpSystem when _frequencyInverterType != FrequencyInverterType.WITHOUT => report.Outputs.First().MaxCondenserCapacity.GetValueOrDefault(),
             _ => throw new NotSupportedException()
         };
     }

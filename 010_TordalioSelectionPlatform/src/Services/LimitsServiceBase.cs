@@ -151,7 +151,7 @@ public abstract class LimitsServiceBase : ILimitsService
             operatingPoint
                 .Convert(UnitConverter.KelvinToCelsius)
                 .GetOPPositionRegardingLimitRegions(region)
-                .OperatingPointLimitPosition == OperatingPointLimitPosition.Inside));
+                .OperatingPointLimitPosition == OperatingPointLimitPosition.InsideLimits));
 
     private static List<LimitsData> FilterLimitsDataByCapacityRegulation(List<LimitsData> limitsData, int crStep)
     {

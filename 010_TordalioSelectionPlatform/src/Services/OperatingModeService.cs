@@ -24,7 +24,7 @@ public abstract class OperatingModeService : IOperatingModeService
     /// is valid and the products' data decides.
     /// </summary>
     public virtual OperatingMode[] GetValidOperatingModesForModule() =>
-        Enum.GetValues<OperatingMode>().Where(mode => mode != OperatingMode.Default).Distinct().ToArray();
+        Enum.GetValues<OperatingMode>().Where(mode => mode != OperatingMode.AUTO).Distinct().ToArray();
 
     protected OperatingModeService(IProductsRepository productsRepository,
         ILimitsService limitsService, MeanTemperatureConverter meanTemperatureConverter)
@@ -73,7 +73,7 @@ public abstract class OperatingModeService : IOperatingModeService
             // The point must lie inside the region of this product's motor version; any edge
             // position is reported below.
             var opStatus = GetOperatingPointLimitStatus(product.MotorVersion, limitRegions, celsiusOperatingPoint);
-            if (opStatus.OperatingPointLimitPosition == OperatingPointLimitPosition.Inside)
+            if (opStatus.OperatingPointLimitPosition == OperatingPointLimitPosition.InsideLimits)
             {
                 productsWithOperatingModeResults.Add((productRefrigerant, Result.Success()));
                 continue;
@@ -121,10 +121,10 @@ public abstract class OperatingModeService : IOperatingModeService
         {
             validTemp = operatingPointPosition.OperatingPointLimitPosition switch
             {
-                OperatingPointLimitPosition.LowEvapTemp or OperatingPointLimitPosition.HighEvapTemp =>
+                OperatingPointLimitPosition.LowT0 or OperatingPointLimitPosition.HighT0 =>
                     _meanTemperatureConverter.GetEvaporatingMeanTemperatureByDewPoint(validTemp, condensingPressure,
                         condenserOutletTemperature),
-                OperatingPointLimitPosition.LowCondTemp or OperatingPointLimitPosition.HighCondTemp =>
+                OperatingPointLimitPosition.LowTc or OperatingPointLimitPosition.HighTc =>
                     _meanTemperatureConverter.GetCondensingMeanTemperatureByDewPoint(validTemp),
                 _ => throw new NotSupportedException()
             };
@@ -133,7 +133,7 @@ public abstract class OperatingModeService : IOperatingModeService
         // A lower bound rounds midpoints up and an upper bound rounds them down, so the reported
         // value stays inside the limit; for a low limit of -10.25 °C, -10.2 is reported rather
         // than -10.3.
-        var roundingMode = operatingPointPosition.OperatingPointLimitPosition is OperatingPointLimitPosition.LowEvapTemp or OperatingPointLimitPosition.LowCondTemp
+        var roundingMode = operatingPointPosition.OperatingPointLimitPosition is OperatingPointLimitPosition.LowT0 or OperatingPointLimitPosition.LowTc
             ? MidpointRounding.ToPositiveInfinity
             : MidpointRounding.ToNegativeInfinity;
 
@@ -144,7 +144,7 @@ public abstract class OperatingModeService : IOperatingModeService
         {
             UnitSystem.SI => (TemperatureUnit.Celsius,
                 UnitConverter.CelsiusToKelvin(Math.Round(UnitConverter.KelvinToCelsius(validTemp), 1, roundingMode))),
-            UnitSystem.USC => (TemperatureUnit.Fahrenheit,
+            UnitSystem.IP => (TemperatureUnit.Fahrenheit,
                 UnitConverter.FahrenheitToKelvin(Math.Round(UnitConverter.KelvinToFahrenheit(validTemp), 1, roundingMode))),
             _ => throw new NotSupportedException()
         };
@@ -152,16 +152,16 @@ public abstract class OperatingModeService : IOperatingModeService
         // as success.
         return operatingPointPosition.OperatingPointLimitPosition switch
         {
-            OperatingPointLimitPosition.LowEvapTemp => new LowEvaporatingTempError(
+            OperatingPointLimitPosition.LowT0 => new LowEvaporatingTempError(
                 roundedTemp,
                 operatingPointPosition.TemperatureDeviation, tempUnit),
-            OperatingPointLimitPosition.HighEvapTemp =>
+            OperatingPointLimitPosition.HighT0 =>
                 new HighEvaporatingTempError(roundedTemp,
                     operatingPointPosition.TemperatureDeviation, tempUnit),
-            OperatingPointLimitPosition.LowCondTemp =>
+            OperatingPointLimitPosition.LowTc =>
                 new LowCondensingTempError(roundedTemp,
                     operatingPointPosition.TemperatureDeviation, tempUnit),
-            OperatingPointLimitPosition.HighCondTemp =>
+            OperatingPointLimitPosition.HighTc =>
                 new HighCondensingTempError(roundedTemp,
                     operatingPointPosition.TemperatureDeviation, tempUnit),
             _ => Result.Success()
@@ -179,11 +179,11 @@ public abstract class OperatingModeService : IOperatingModeService
 
         return status.OperatingPointLimitPosition switch
         {
-            OperatingPointLimitPosition.HighCondTemp => new HighPressureAboveLimitError(status.ValidTemp!.Value, unitSystem),
-            OperatingPointLimitPosition.LowCondTemp => new HighPressureBelowLimitError(status.ValidTemp!.Value, unitSystem),
-            OperatingPointLimitPosition.LowEvapTemp => new TranscriticalLowEvaporatingTempError(
+            OperatingPointLimitPosition.HighTc => new HighPressureAboveLimitError(status.ValidTemp!.Value, unitSystem),
+            OperatingPointLimitPosition.LowTc => new HighPressureBelowLimitError(status.ValidTemp!.Value, unitSystem),
+            OperatingPointLimitPosition.LowT0 => new TranscriticalLowEvaporatingTempError(
                 _meanTemperatureConverter.GetDewTemperature(status.ValidTemp!.Value.BarToPascal()), unitSystem),
-            OperatingPointLimitPosition.HighEvapTemp => new TranscriticalHighEvaporatingTempError(
+            OperatingPointLimitPosition.HighT0 => new TranscriticalHighEvaporatingTempError(
                 _meanTemperatureConverter.GetDewTemperature(status.ValidTemp!.Value.BarToPascal()), unitSystem),
             _ => Result.Success()
         };
@@ -240,7 +240,7 @@ public abstract class OperatingModeService : IOperatingModeService
         IReadOnlyList<LimitsRegions> limitRegions) =>
         operatingPoints.All(operatingPoint => limitRegions.Any(region =>
             Limits.GetOPPositionRegardingLimitRegions(operatingPoint.Convert(UnitConverter.KelvinToCelsius), region)
-                .OperatingPointLimitPosition == OperatingPointLimitPosition.Inside));
+                .OperatingPointLimitPosition == OperatingPointLimitPosition.InsideLimits));
 
     public bool AreAnyOperatingPointsInsideAnyOperatingMode(Product product, IList<LimitsData> limitsData,
         IList<OperatingPoint> operatingPoints, IList<OperatingMode> operatingModesToCheck, int capacityRegulation)
@@ -258,7 +258,7 @@ public abstract class OperatingModeService : IOperatingModeService
             if (operatingPoints.Any(operatingPoint =>
                     Limits.GetOPPositionRegardingLimitRegions(operatingPoint.Convert(UnitConverter.KelvinToCelsius),
                         motorRegion).OperatingPointLimitPosition ==
-                    OperatingPointLimitPosition.Inside))
+                    OperatingPointLimitPosition.InsideLimits))
             {
                 return true;
             }
@@ -280,7 +280,7 @@ public abstract class OperatingModeService : IOperatingModeService
 
             var opPosition =
                 Limits.GetOPPositionRegardingLimitRegions(celsiusOperatingPoint, motorVersionRegion);
-            if (opPosition.OperatingPointLimitPosition == OperatingPointLimitPosition.Inside)
+            if (opPosition.OperatingPointLimitPosition == OperatingPointLimitPosition.InsideLimits)
                 return motorVersion == 2
                     ? new ChooseMotor2Error()
                     : new ChooseMotor1Error();

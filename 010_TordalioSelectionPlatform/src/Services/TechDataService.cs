@@ -41,7 +41,7 @@ public class TechDataService(
         var goalFrequency = techDataInput.i_Net / 100;
         var maxPower = product.MaxPowerConsumptionAt50Hz;
 
-        if (product.FIType != FrequencyInverterType.NotPossible)
+        if (product.FIType != FrequencyInverterType.WITHOUT)
         {
             // Codes 1 and 3 use the 50 Hz speed and 2 and 4 the 60 Hz speed; any other code gives
             // factor 0, which makes the power 0.

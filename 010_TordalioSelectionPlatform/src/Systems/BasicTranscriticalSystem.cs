@@ -206,7 +206,7 @@ public class BasicTranscriticalSystem<T>
             ? evaporatingCapacity / compressor.PowerConsumption
             : 0;
         output.Frequency = input.FrequencyInverter.Frequency;
-        output.OperatingMode = OperatingMode.ScrollTranscritical;
+        output.OperatingMode = OperatingMode.TRANSCRITICAL;
 
         return output;
     }

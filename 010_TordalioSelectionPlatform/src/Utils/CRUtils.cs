@@ -14,7 +14,7 @@ public static class CRUtils
     public static bool IsCapacityRegulationLow(int numberOfCylinders, UserMode userMode, Series? series,
         int capacityRegulation)
     {
-        var isExpertMode = userMode == UserMode.Expert;
+        var isExpertMode = userMode == UserMode.OEM;
         var isNotStandard4Or6 =
             !(numberOfCylinders == 4 || numberOfCylinders == 6);
 

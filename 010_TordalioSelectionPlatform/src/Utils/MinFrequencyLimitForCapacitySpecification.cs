@@ -14,9 +14,9 @@ public static class MinFrequencyLimitForCapacitySpecification
     /// </summary>
     public static int GetMinFrequencyLimit(FrequencyInverterType frequencyInverterType) => frequencyInverterType switch
     {
-        FrequencyInverterType.With => 40,
-        FrequencyInverterType.IHM => 55,
-        FrequencyInverterType.Without => 0,
+        FrequencyInverterType.EXTERNAL => 40,
+        FrequencyInverterType.INTERNAL => 55,
+        FrequencyInverterType.WITHOUT => 0,
         _ => throw new NotImplementedException($"Frequency inverter type {frequencyInverterType} is not supported.")
     };
 }

@@ -10,8 +10,8 @@ public static class PistonCompressorConstants
     /// </summary>
     public static readonly OperatingMode[] OperatingModes =
         [
-            OperatingMode.HeatPump_StandardCondensing,
-            OperatingMode.LowTemperature_Brine,
-            OperatingMode.LowTemperature_Water
+            OperatingMode.STANDARD,
+            OperatingMode.ECO,
+            OperatingMode.BOOSTER
         ];
 }

@@ -43,37 +43,37 @@ namespace Tordalio.Selection.Platform.VELVORA
 
         private void SINormConditions()
         {
-            SuperheatMode = SuperheatMode.Useful;
+            SuperheatMode = SuperheatMode.CompressorInletTemperature;
             SuperheatModeTemperature = 20.0;
-            SubcoolingMode = SubcoolingMode.Normal;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0.0;
         }
 
         private void SINormConditionsCO2()
         {
-            SuperheatMode = SuperheatMode.Normal;
+            SuperheatMode = SuperheatMode.Superheat;
             SuperheatModeTemperature = 10.0;
-            SubcoolingMode = SubcoolingMode.Normal;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0.0;
         }
 
         private void IPNormConditions()
         {
-            SuperheatMode = SuperheatMode.Useful;
+            SuperheatMode = SuperheatMode.CompressorInletTemperature;
             // Converted to °C because Useful mode reads the value as an absolute inlet
             // temperature.
             SuperheatModeTemperature = UnitConverter.FahrenheitToCelsius(65);
-            SubcoolingMode = SubcoolingMode.Normal;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0.0;
         }
 
         private void IPNormConditionsCO2()
         {
-            SuperheatMode = SuperheatMode.Normal;
+            SuperheatMode = SuperheatMode.Superheat;
             // Converted as a temperature difference, not an absolute temperature, because Normal
             // mode adds it to the dew temperature.
             SuperheatModeTemperature = UnitConverter.FahrenheitToKelvinDifference(20);
-            SubcoolingMode = SubcoolingMode.Normal;
+            SubcoolingMode = SubcoolingMode.Subcooling;
             SubcoolingModeTemperature = 0.0;
         }
     }

@@ -28,7 +28,7 @@ namespace Tordalio.Selection.Platform.VELVORA.CapacityRegulation
 				return 1d;
 			}
 
-			var isTandem = product.Series == Series.RHH_TANDEM;
+			var isTandem = product.Series == Series.TANDEM;
 
 			// Exact floating-point equality is used here, so a position like 99.9999 still goes
 			// through interpolation.

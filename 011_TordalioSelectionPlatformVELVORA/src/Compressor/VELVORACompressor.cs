@@ -53,7 +53,7 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
         bool isRefrigerantSuperheatDependent = ProductRefrigerant.Refrigerant?.HasSuperheatFactor ?? false;
 
         // volume flow calculation
-        double frequency = input.FrequencyInverter.Type == FrequencyInverterType.NotUsed
+        double frequency = input.FrequencyInverter.Type == FrequencyInverterType.WITHOUT
             ? input.ElectricGrid.Frequency.HzToInt()
             : input.FrequencyInverter.Frequency;
 
@@ -140,7 +140,7 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
         }
 
         // checking the current
-        if (input.FrequencyInverter.Type == FrequencyInverterType.VarispeedFI
+        if (input.FrequencyInverter.Type == FrequencyInverterType.INTERNAL
             && VarispeedCurrentValidator.IsMaxCurrentExceeded(Product.ProductName, currentConsumptionResult.Value, input.FrequencyInverter.Frequency))
         {
             return new MaxCurrentExceededInFiError();
@@ -244,7 +244,7 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
     private static double GetOilPumpPowerConsumption(FrequencyInverterConfig frequencyInverter, PowerOilPumpCoefficient? coefficients)
     {
         // Only the Varispeed inverter drives a separate oil pump; every other case adds no power.
-        if (coefficients == null || frequencyInverter.Type != FrequencyInverterType.VarispeedFI)
+        if (coefficients == null || frequencyInverter.Type != FrequencyInverterType.INTERNAL)
         {
             return 0.0;
         }
@@ -390,13 +390,13 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
 
         double factor = frequencyInverterType switch
         {
-            FrequencyInverterType.NewFrequencyInverter
-                => frequency / (int)GridFrequency.FiftyHertz * volumeFlow,
+            FrequencyInverterType.EXTERNAL
+                => frequency / (int)GridFrequency.Hz50 * volumeFlow,
             _ => frequency switch
             {
-                (int)GridFrequency.FiftyHertz => 1450d / rpm * volumeFlow,
-                (int)GridFrequency.SixtyHertz => 1750d / rpm * volumeFlow,
-                _ => frequency / (int)GridFrequency.FiftyHertz * volumeFlow
+                (int)GridFrequency.Hz50 => 1450d / rpm * volumeFlow,
+                (int)GridFrequency.Hz60 => 1750d / rpm * volumeFlow,
+                _ => frequency / (int)GridFrequency.Hz50 * volumeFlow
             }
         };
 

@@ -152,14 +152,14 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
         int capacityRegulation = input.CompressorData.CapacityRegulation;
 
         FrequencyInverterType inverterType = input.FrequencyInverter.Type;
-        double frequency = inverterType == FrequencyInverterType.NotUsed
+        double frequency = inverterType == FrequencyInverterType.WITHOUT
             ? (int)input.ElectricGrid.Frequency
             : input.FrequencyInverter.Frequency;
 
         GridFrequency gridFrequency = input.ElectricGrid.Frequency;
         // The factor is 1750/1450 ≈ 1.207 on a 60 Hz grid and 1 otherwise, and it is applied even
         // when an inverter sets the frequency.
-        double rpmCorrectionFactor = (gridFrequency == GridFrequency.SixtyHertz ? 1750d : PolynomialFitReferenceRpm)
+        double rpmCorrectionFactor = (gridFrequency == GridFrequency.Hz60 ? 1750d : PolynomialFitReferenceRpm)
             / PolynomialFitReferenceRpm;
 
         Frequency = input.FrequencyInverter.Frequency;
@@ -173,7 +173,7 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
             highPressure, lowPressure, frequency, capacityRegulation, inverterType);
 
         // external frequency inverter: mass flow scaled with the frequency ratio
-        if (inverterType == FrequencyInverterType.NewFrequencyInverter)
+        if (inverterType == FrequencyInverterType.EXTERNAL)
         {
             // This applies on top of the external inverter polynomial factor in CalculateMassFlow;
             // e.g. 40 Hz on a 50 Hz grid multiplies the flow by 0.8.
@@ -331,9 +331,9 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
     {
         return frequencyInverterType switch
         {
-            FrequencyInverterType.VarispeedFI => (30d * frequency - 50d) / PolynomialFitReferenceRpm *
+            FrequencyInverterType.INTERNAL => (30d * frequency - 50d) / PolynomialFitReferenceRpm *
                 EvaluateInternalFiPolynomial(MassFlowInternalFiCoefficients, frequency, highPressure, lowPressure, t0Celsius),
-            FrequencyInverterType.NewFrequencyInverter => EvaluateMassFlowExternalFi(frequency),
+            FrequencyInverterType.EXTERNAL => EvaluateMassFlowExternalFi(frequency),
             _ => 1.0,
         };
     }
@@ -343,10 +343,10 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
     {
         return frequencyInverterType switch
         {
-            FrequencyInverterType.VarispeedFI => (30d * frequency - 50d) / PolynomialFitReferenceRpm *
+            FrequencyInverterType.INTERNAL => (30d * frequency - 50d) / PolynomialFitReferenceRpm *
                 EvaluateInternalFiPolynomial(MassFlowInternalFiCoefficients, frequency, highPressure, lowPressure, t0Celsius) /
                 EvaluateInternalFiPolynomial(PowerInternalFiCoefficients, frequency, highPressure, lowPressure, t0Celsius),
-            FrequencyInverterType.NewFrequencyInverter => EvaluatePowerExternalFi(frequency, highPressure, lowPressure),
+            FrequencyInverterType.EXTERNAL => EvaluatePowerExternalFi(frequency, highPressure, lowPressure),
             _ => 1.0,
         };
     }

@@ -6,9 +6,9 @@ public static class VarispeedCurrentValidator
 {
     private static readonly Dictionary<VarispeedType, double> MaximumInputCurrent = new()
     {
-        { VarispeedType._04, 17.8 },
-        { VarispeedType._07, 26.7 },
-        { VarispeedType._11, 44 }
+        { VarispeedType.F1, 17.8 },
+        { VarispeedType.F3, 26.7 },
+        { VarispeedType.F4, 44 }
     };
     
     public static bool IsMaxCurrentExceeded(string compressorName, double compressorCurrent, double frequency)
@@ -16,7 +16,7 @@ public static class VarispeedCurrentValidator
         var type = GetVarispeedTypeFromCompressorName(compressorName);
         // Example for type 04: 10 A at 50 Hz gives 10 × 400 / 230 ≈ 17.4 A; other types at 50 Hz
         // give 10 × 400 / 224 ≈ 17.9 A.
-        double correctedCurrent = type == VarispeedType._04 ?
+        double correctedCurrent = type == VarispeedType.F1 ?
             compressorCurrent * 400 / 230 * 50 / frequency :
             compressorCurrent * 400 / (4 * frequency + 24);
         var maxAllowedCurrent = GetCurrentLimit(type);

@@ -26,7 +26,7 @@ public class VELVORAInputsMapper : InputMapperBase, IInputMapper<VELVORAInputsDt
         // taken from i_TC converted from bar to pascal.
         var operatingPoints = operatingMode switch
         {
-            OperatingMode.Subcooling =>
+            OperatingMode.TRANSCRITICAL =>
             [
                 new OperatingPoint(apiInput.OperatingPoints[0].T0,inputs.i_TC.BarToPascal())
             ],
@@ -41,7 +41,7 @@ public class VELVORAInputsMapper : InputMapperBase, IInputMapper<VELVORAInputsDt
             OperatingPoints = operatingPoints,
             FrequencyInverterConfig = new FrequencyInverterConfig
             {
-                Frequency = (output.Flags.CalculationMode == CalculationMode.Design && inputs.i_FI is 1 or 2 ) ?
+                Frequency = (output.Flags.CalculationMode == CalculationMode.TypeSpecification && inputs.i_FI is 1 or 2 ) ?
                     50 : inputs.i_FCF,
                 Type = (FrequencyInverterType)inputs.i_FI
             }
@@ -54,21 +54,21 @@ public class VELVORAInputsMapper : InputMapperBase, IInputMapper<VELVORAInputsDt
     protected override Domain.Models.Series GetSeries(InputsDto? src, Flags flags)
     {
         // Tandem takes precedence over every other input when choosing the series.
-        if (flags.CalcWithTandem == CalcWithTandem.True)
+        if (flags.CalcWithTandem == CalcWithTandem.Tandem)
         {
-            return Domain.Models.Series.XHHKT;
+            return Domain.Models.Series.TANDEM;
         }
         
         // Patterns are tried in order, so i_FI of 1 selects XHHKv before refrigerant or series are
         // looked at.
         return src switch
         {
-            { i_FI: 1 } => Domain.Models.Series.XHHKv,
-            { i_Ref: "R744", i_Serie: 0 } => Domain.Models.Series.VELVORA,
-            { i_Ref: "R744", i_Serie: 2 } => Domain.Models.Series.MTZ,
+            { i_FI: 1 } => Domain.Models.Series.VARISPD,
+            { i_Ref: "R744", i_Serie: 0 } => Domain.Models.Series.STDCO2SUB,
+            { i_Ref: "R744", i_Serie: 2 } => Domain.Models.Series.STDCO2TRANS,
             { i_Serie: 44} => Domain.Models.Series.XHHK,
             { i_Serie: 45} => Domain.Models.Series.XHGS,
-            _ => Domain.Models.Series.None
+            _ => Domain.Models.Series.STD
         };
     }
 }

@@ -17,7 +17,7 @@ public class VELVORANormOperatingConditionsProvider(IFluidData fluidData) : INor
         VELVORANormConditions velvoraNormConditions = new(unitSystem, fluidData.Refrigerant);
         // Only subcooling mode keeps the user's subcooling temperature; every other value comes
         // from the norm conditions.
-        if (operatingMode == OperatingMode.Subcooling)
+        if (operatingMode == OperatingMode.TRANSCRITICAL)
             return velvoraNormConditions with { SubcoolingModeTemperature = operatingConditions.SubcoolingModeTemperature};
         
         return velvoraNormConditions;

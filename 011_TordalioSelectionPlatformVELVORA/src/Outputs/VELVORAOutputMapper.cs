@@ -41,7 +41,7 @@ public class VELVORAOutputMapper: OutputMapperBase
     {
         // Outside extended mode, discharge temperatures above the limit are hidden by returning
         // null instead of a value.
-        if (userMode != UserMode.Extended)
+        if (userMode != UserMode.OEM)
         {
             // Non-CO2 refrigerants are capped at 140 °C; DGT is held in Kelvin and converted
             // before comparing.

@@ -52,7 +52,7 @@ public class VELVORAHintService : IHintService
         var output = report.Outputs.First();
         
         // Feature Hints
-        if (inputs.CalculationConfig.CalculationMode == CalculationMode.CalculationPoints)
+        if (inputs.CalculationConfig.CalculationMode == CalculationMode.TypeSpecification)
         {
             hints = AssignAlternativeMotorVersionHint(refrigerant, inputs.OperatingPoints, inputs.FrequencyInverterConfig.Type, product.MotorVersion, hints);
 
@@ -63,7 +63,7 @@ public class VELVORAHintService : IHintService
             hints = await AssignAsercomHint(refrigerant, inputs, productRefrigerant, output.OperatingMode, hints);
         }
         
-        if (inputs.CalculationConfig.CalculationMode == CalculationMode.CapacityRequirement)
+        if (inputs.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification)
         {
             hints = AssignCompressorSizingHints(inputs, capacityRequestOutput, numOfReports, hints);
         }
@@ -88,7 +88,7 @@ public class VELVORAHintService : IHintService
 
     private static Hints AssignPowerAtFiInletHint(FrequencyInverterType fiType, Hints hints)
     {
-        if (fiType == FrequencyInverterType.MOC)
+        if (fiType == FrequencyInverterType.INTERNAL)
         {
             hints.Hint2 |= (int)BitmaskCategoryHint2.PowerAtFiInlet;
         }
@@ -99,7 +99,7 @@ public class VELVORAHintService : IHintService
     private static Hints AssignPowerConsumptionAtCompressorInlet(FrequencyInverterType fiType, Hints hints)
     {
         // JFY-7230
-        if (fiType == FrequencyInverterType.BCRTB)
+        if (fiType == FrequencyInverterType.EXTERNAL)
         {
             hints.Hint2 |= (int)BitmaskCategoryHint2.PowerConsumptionAtCompressorInlet;
         }
@@ -221,7 +221,7 @@ public class VELVORAHintService : IHintService
         if (RefrigerantConstants.AlternativeMotorRefrigerants.Contains(refrigerant) && 
             isNegativeTemperature && 
             motorSeries.HasValue &&  motorSeries.Value == 1 && 
-            frequencyInverterType == FrequencyInverterType.NONE)
+            frequencyInverterType == FrequencyInverterType.WITHOUT)
         {
             hints.Hint1 |= (int)BitmaskCategoryHint1.AlternativeMotorHint;
         }
@@ -235,7 +235,7 @@ public class VELVORAHintService : IHintService
 
         // Any of these disqualifies the Asercom hint: a mode other than CrMode, a BCRTB inverter,
         // or capacity regulation other than 100.
-        var asercomCrAndFiLimitation = operatingMode != OperatingMode.CrMode || apiInput.FrequencyInverterConfig.Type == FrequencyInverterType.BCRTB || apiInput.CompressorData.CapacityRegulation != 100;
+        var asercomCrAndFiLimitation = operatingMode != OperatingMode.STANDARD || apiInput.FrequencyInverterConfig.Type == FrequencyInverterType.EXTERNAL || apiInput.CompressorData.CapacityRegulation != 100;
         
         var isAdditionalCoolingAndSuperheat = await _limitsService.IsAnyOperatingPointInside<RegionType.AdditionalCooling, RegionType.Superheat>(CompositionOperator.And, apiInput.OperatingPoints, productRefrigerant, apiInput.CompressorData.CapacityRegulation, apiInput.Settings.UserMode);
         
@@ -266,7 +266,7 @@ public class VELVORAHintService : IHintService
             hints.Hint1 |= (int)BitmaskCategoryHint1.TentativeData;
         }
 
-        if (apiInput.CalculationConfig.CalculationMode == CalculationMode.CalculationPoints)
+        if (apiInput.CalculationConfig.CalculationMode == CalculationMode.TypeSpecification)
         {
             // Reads the CapacityRegulation bit that AssignCRHint set earlier in the same mode.
             // This method must therefore run after AssignCRHint, or Ecoline products with
@@ -282,7 +282,7 @@ public class VELVORAHintService : IHintService
 
         // Tentative data is also flagged for any inverter type other than NONE. ORing it again has
         // no further effect.
-        if (RefrigerantConstants.IndividualAgreementRefrigerants.Contains(refrigerantCode) || apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.NONE)
+        if (RefrigerantConstants.IndividualAgreementRefrigerants.Contains(refrigerantCode) || apiInput.FrequencyInverterConfig.Type != FrequencyInverterType.WITHOUT)
         {
             hints.Hint1 |= (int)BitmaskCategoryHint1.TentativeData;
         }
@@ -312,7 +312,7 @@ public class VELVORAHintService : IHintService
         if (capacityRequested)
         {
             // JFY-14944
-            if (apiInput.FrequencyInverterConfig.Type == FrequencyInverterType.MOC)
+            if (apiInput.FrequencyInverterConfig.Type == FrequencyInverterType.INTERNAL)
             {
                 // Under MOC an undersized result sets this Hint2 bit instead of
                 // CompressorSizingPositive.
@@ -336,7 +336,7 @@ public class VELVORAHintService : IHintService
     private async Task<Hints> AssignDesignCurrentFor70HzHint(ProductRefrigerant productRefrigerant, int? motorVersion, FrequencyInverterType frequencyInverterType, Hints hints)
     {
         // SSPSER-1062 Only for motor version 3 (70 Hz) and not for MOC frequency inverters
-        if (motorVersion != 3 || frequencyInverterType == FrequencyInverterType.MOC) return hints;
+        if (motorVersion != 3 || frequencyInverterType == FrequencyInverterType.INTERNAL) return hints;
         
         var secondPositionHint = await _hintsRepository.GetSecondPositionHint(productRefrigerant.ProductId);
         

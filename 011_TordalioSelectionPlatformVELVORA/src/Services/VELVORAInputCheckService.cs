@@ -51,7 +51,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
             
             // Frequency inverter, oil, motor and operating-mode checks run only in compressor
             // mode. The capacity regulation check and the grid frequency check run in every mode.
-            if(cMode == CalculationMode.Compressor){
+            if(cMode == CalculationMode.TypeSpecification){
                 res = await res
                     .Then(() => ValidateCompressorFICombination(product, apiInputs.FrequencyInverterConfig.Type))
                     .Then(() => ValidateFI(product, apiInputs))
@@ -60,7 +60,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
             }
         }
         
-        if(cMode == CalculationMode.Compressor){
+        if(cMode == CalculationMode.TypeSpecification){
         res = await res
             .ThenAsync(async () => await ValidateOilId(apiInputs))
             .Then(() => base.ValidateMotor(apiInputs))
@@ -91,7 +91,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
             return new EvaporatingTempAboveCriticalError(unitSystem);
         }
 
-        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.MaxPressure)
+        if (apiInputs.SystemConfig.OperatingMode != OperatingMode.TRANSCRITICAL)
         {
             return firstOp.TC > criticalTemp
                 ? new CondensingTempAboveCriticalError(unitSystem)
@@ -175,7 +175,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
 
     private static double NominalHighPressureBarForOptimization(FrequencyInverterType fiType, string productName)
     {
-        if (fiType == FrequencyInverterType.InternalFiWithForcedLubrication)
+        if (fiType == FrequencyInverterType.INTERNAL)
             return 75.0;
 
         return productName.Contains("8FTE-140", StringComparison.Ordinal) ||
@@ -214,7 +214,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     
         // Only SEU/SEUC with a variable-speed forced-lubrication FI get a curve-based minimum. All
         // others return the product's static minimum, or 0 when it is not set.
-        if (!isSeu || input.FrequencyInverter.Type != FrequencyInverterType.VariableSpeedWithForcedLubrication)
+        if (!isSeu || input.FrequencyInverter.Type != FrequencyInverterType.EXTERNAL)
         {
             return input with { FrequencyInverter = input.FrequencyInverter with { Frequency = minFrequency } };
         }
@@ -241,7 +241,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         var tempUnit = UnitConverter.GetTemperatureUnit(input.Settings.UnitSystem);
         // The exceedance is converted to the display unit before taking the difference. The error
         // still carries the maximum TC in Kelvin.
-        var (maxAllowedTc, inputTc) = input.Settings.UnitSystem == UnitSystem.Si
+        var (maxAllowedTc, inputTc) = input.Settings.UnitSystem == UnitSystem.SI
             ? (UnitConverter.KelvinToCelsius(maxAllowedTcKelvin), UnitConverter.KelvinToCelsius(input.OperatingPoint.TC))
             : (UnitConverter.KelvinToFahrenheit(maxAllowedTcKelvin), UnitConverter.KelvinToFahrenheit(input.OperatingPoint.TC));
         var diff = Math.Abs(inputTc - maxAllowedTc);
@@ -258,7 +258,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         var fiType = input.FrequencyInverter.Type;
         var compressorInletTemp = UnitConverter.KelvinToCelsius(input.SystemConditions.CompressorInlet.Temperature);
         // Only internal FIs are limited here, and only when the suction gas is above 20 °C.
-        return fiType == FrequencyInverterType.InternalFiWithForcedLubrication && compressorInletTemp > 20
+        return fiType == FrequencyInverterType.INTERNAL && compressorInletTemp > 20
             ? new SuctionGasLimitationForVarispeedError()
             : Result.Success();
     }
@@ -296,7 +296,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         // Below 5 K superheat, the error type depends on whether the mean temperature is the
         // reference temperature.
         return systemConditions.Superheat < 5 
-            ? referenceTemperature == ReferenceTemperature.MeanTemperature 
+            ? referenceTemperature == ReferenceTemperature.Mean 
                 ? new SuperheatTooLowWithMeanReferenceTempError(operatingPoint.T0, tempUnit)
                 : new SuperheatTooLowWithoutMeanReferenceTempError() 
             : Result.Success();
@@ -339,7 +339,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         // Only a CR below the hidden threshold, at a point inside the minimum-CR region, is
         // checked again against the hidden region.
         if (positionRelativeToMinCrLimitRegion.OperatingPointLimitPosition ==
-            OperatingPointLimitPosition.InsideRegion &&
+            OperatingPointLimitPosition.InsideLimits &&
             input.CompressorData.CapacityRegulation < crHiddenValue)
         {
             var crHiddenLimitRegionPosition =
@@ -375,7 +375,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
 
         // The minimum superheat from the region applies only to operating points inside that
         // region.
-        if (operatingPointPositionRegardingLimitRegion.OperatingPointLimitPosition != OperatingPointLimitPosition.InsideRegion)
+        if (operatingPointPositionRegardingLimitRegion.OperatingPointLimitPosition != OperatingPointLimitPosition.InsideLimits)
             return Result.Success();
         
         var minRegionSh = superheatGreaterThanRegion.TemperatureDifference;
@@ -426,17 +426,17 @@ public class VELVORAInputCheckService : InputCheckServiceBase
 
     private static Result ValidateCompressorFICombination(Product product, FrequencyInverterType frequencyInverterType)
     {
-        if (product.Series == Series.SEUC && frequencyInverterType != FrequencyInverterType.InternalFiWithForcedLubrication)
+        if (product.Series == Series.SEUC && frequencyInverterType != FrequencyInverterType.INTERNAL)
             return new CompressorOnlyAvailableWithInternalFI();
 
-        if (frequencyInverterType != FrequencyInverterType.None)
+        if (frequencyInverterType != FrequencyInverterType.WITHOUT)
         {
             // Choosing any FI requires the product to have at least one frequency bound.
             if (product.MinFrequency == null && product.MaxFrequency == null)
                 return new CompressorHasNoFiError();
         }
 
-        if (product.FIType == FrequencyInverterType.None && frequencyInverterType != FrequencyInverterType.None)
+        if (product.FIType == FrequencyInverterType.WITHOUT && frequencyInverterType != FrequencyInverterType.WITHOUT)
             return new CompressorHasNoFiError();
 
         return Result.Success();
@@ -472,7 +472,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         if (product.CapacityRegulation == null || modeNotAvailable)
             return new CrModeNotAvailableError();
 
-        if (product.CapacityRegulation.Type == CRType.DiscreteSteps &&
+        if (product.CapacityRegulation.Type == CRType.CR1Stepped &&
             product.CapacityRegulation.CRProductInformation is not null &&
             product.CapacityRegulation.CRProductInformation.IsVaristep(selectedCR.ToString()))
             return new InvalidCrValueError();
@@ -485,7 +485,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
         if (selectedCR > 100)
             return new MaxCrValueExceededError();
 
-        if (product.CapacityRegulation.Type == CRType.VarioStep &&
+        if (product.CapacityRegulation.Type == CRType.CR2Varistepped &&
             selectedCR < product.CapacityRegulation.Min)
             return new CrValueBelowMinimumError(
                 $"{product.CapacityRegulation.Min}%");
@@ -497,7 +497,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         // Capacity regulation and a frequency inverter cannot be combined. Only 100 % CR is
         // allowed with an FI.
-        if (selectedCR != 100 && apiInputs.FrequencyInverterConfig.Type != FrequencyInverterType.None)
+        if (selectedCR != 100 && apiInputs.FrequencyInverterConfig.Type != FrequencyInverterType.WITHOUT)
             return new CrAndFiCombinationError();
 
         if (!apiInputs.SystemConfig.OperatingMode.IsCompatibleWithCapacityRegulation(selectedCR))
@@ -510,7 +510,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         // If either frequency bound is null, the lifted comparison is false, so only the bound
         // that is present is enforced.
-        if (apiInputs.FrequencyInverterConfig.Type != FrequencyInverterType.None &&
+        if (apiInputs.FrequencyInverterConfig.Type != FrequencyInverterType.WITHOUT &&
             (apiInputs.FrequencyInverterConfig.Frequency < product.MinFrequency ||
              apiInputs.FrequencyInverterConfig.Frequency > product.MaxFrequency))
             return new FrequencyNotInRangeError(
@@ -518,9 +518,9 @@ public class VELVORAInputCheckService : InputCheckServiceBase
 
         // A variable-speed forced-lubrication FI is allowed only in the Standard and MinPressure
         // modes.
-        if (apiInputs.FrequencyInverterConfig.Type == FrequencyInverterType.VariableSpeedWithForcedLubrication &&
-            apiInputs.SystemConfig.OperatingMode != OperatingMode.MinPressure &&
-            apiInputs.SystemConfig.OperatingMode != OperatingMode.Standard)
+        if (apiInputs.FrequencyInverterConfig.Type == FrequencyInverterType.EXTERNAL &&
+            apiInputs.SystemConfig.OperatingMode != OperatingMode.BOOSTER &&
+            apiInputs.SystemConfig.OperatingMode != OperatingMode.STANDARD)
             return new FiNotAvailableForOperatingModeError();
 
         return Result.Success();
@@ -531,7 +531,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         var selectedOperatingMode = apiInputs.SystemConfig.OperatingMode;
 
-        if (selectedOperatingMode == OperatingMode.Standard)
+        if (selectedOperatingMode == OperatingMode.STANDARD)
             return Result.Success();
         
         var limitRegions = await _limitsService.GetLimitRegions([productRefrigerant], apiInputs.Settings.UserMode, selectedOperatingMode, apiInputs.CompressorData.CapacityRegulation);
@@ -551,7 +551,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         var selectedOperatingMode = apiInputs.SystemConfig.OperatingMode;
 
-        if (selectedOperatingMode == OperatingMode.Standard)
+        if (selectedOperatingMode == OperatingMode.STANDARD)
             return Result.Success();
         
         var productRefrigerants = productRefrigerant.Product.ProductRefrigerants
@@ -590,15 +590,15 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         // In relative mode the setting is the target inlet temperature in °C, so superheat is that
         // value minus T0. For example, 10 °C with T0 = -10 °C gives 20 K.
-        var superheatValue = conditions.SuperheatMode == SuperheatMode.Absolute
+        var superheatValue = conditions.SuperheatMode == SuperheatMode.Superheat
             ? conditions.SuperheatModeTemperature
             : conditions.SuperheatModeTemperature - UnitConverter.KelvinToCelsius(operatingPoint.T0);
 
         return mode switch
         {
-            UserMode.ExpertMode when refrigerant is "R290" or "R1270" && superheatValue < 5 =>
+            UserMode.OEM when refrigerant is "R290" or "R1270" && superheatValue < 5 =>
                 new SuperheatTooLowDependentOnUserModeError(),
-            UserMode.ExpertMode => Result.Success(),
+            UserMode.OEM => Result.Success(),
             _ when refrigerant == "R1270" && superheatValue < 20 => new SuperheatTooLowDependentOnUserModeError(),
             _ => Result.Success()
         };

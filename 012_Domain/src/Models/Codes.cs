@@ -4,20 +4,12 @@ public enum CalcWithFan
 {
     WithoutFan = 0,
     WithFan = 1,
-    // Names the callers read for the values above.
-    WITHOUTFAN = WithoutFan,
-    INTERMEDIATE = WithFan,
 }
 
 public enum CalcWithTandem
 {
     Single = 0,
     Tandem = 1,
-    // Names the callers read for the values above.
-    WITHOUT = Single,
-    ENABLED = Tandem,
-    OperatingTandem = Tandem,
-    True = Tandem,
 }
 
 /// <summary>
@@ -31,35 +23,6 @@ public enum OperatingMode
     BOOSTER = 4,
     TRANSCRITICAL = 5,
     RI = 6,
-    // Names the callers read for the values above.
-    None = AUTO,
-    none = AUTO,
-    Empty = AUTO,
-    Default = AUTO,
-    Standard = STANDARD,
-    Refrigeration = STANDARD,
-    WR = STANDARD,
-    CrMode = STANDARD,
-    Tandem = STANDARD,
-    TordalioNorm = STANDARD,
-    Constant_Speed = STANDARD,
-    Eva = STANDARD,
-    Heating = STANDARD,
-    HeatPump_StandardCondensing = STANDARD,
-    Subcritical = STANDARD,
-    Eco = ECO,
-    CO2 = ECO,
-    CO2Bubble = ECO,
-    LowTemperature_Brine = ECO,
-    MinPressure = BOOSTER,
-    AC = BOOSTER,
-    LowTemperature_Water = BOOSTER,
-    TransCriticalLT = BOOSTER,
-    Subcooling = TRANSCRITICAL,
-    MaxPressure = TRANSCRITICAL,
-    ScrollTranscritical = TRANSCRITICAL,
-    TransCriticalMT = TRANSCRITICAL,
-    Condenser = ECO,
 }
 
 public enum Series
@@ -80,24 +43,6 @@ public enum Series
     CSVW = 13,
     CSW = 14,
     CSH2T = 15,
-    // Names the callers read for the values above.
-    None = STD,
-    Standard = STD,
-    S2Plus = STDCO2SUB,
-    VELVORA = STDCO2SUB,
-    S2S4 = STDCO2TRANS,
-    MTZ = STDCO2TRANS,
-    T = STDCO2TRANS,
-    VarispeedHhpIpP = VARISPDTRANS,
-    Zx_WBLB = VARISPDTRANS,
-    Tandem = TANDEM,
-    XHHKT = TANDEM,
-    ECoPlus = TANDEM,
-    RHH_TANDEM = TANDEM,
-    Varispeed = VARISPD,
-    XHHKv = VARISPD,
-    ATEXZone12 = ATEX,
-    Dormant2ndGen = ATEX,
     // Further series the callers name.
     Zx_WSLB = 16,
     A = 17,
@@ -180,14 +125,6 @@ public enum UnitSystem
 {
     SI = 0,
     IP = 1,
-    // Names the callers read for the values above.
-    Metric = SI,
-    METRIC = SI,
-    Si = SI,
-    Imperial = IP,
-    IMPERIAL = IP,
-    US = IP,
-    USC = IP,
 }
 
 public enum UserMode
@@ -195,21 +132,12 @@ public enum UserMode
     STANDARD = 0,
     OEM = 1,
     BIM = 2,
-    // Names the callers read for the values above.
-    Expert = OEM,
-    ExpertMode = OEM,
-    Extended = OEM,
-    Laptop = OEM,
-    USA = OEM,
 }
 
 public enum HeatTransferFluid
 {
     Water = 0,
     SeaWater = 1,
-    // Names the callers read for the values above.
-    VOLUMEFLOW = Water,
-    MASSFLOW = SeaWater,
 }
 
 public enum TemperatureUnit
@@ -224,21 +152,11 @@ public enum AdditionalCoolingMode
     Auto = 0,
     LiquidInjection = 1,
     OilCooling = 2,
-    // Names the callers read for the values above.
-    None = Auto,
-    NotAvailable = Auto,
-    SelectAdditionalCooling = Auto,
-    LIQUID_INJECTION = LiquidInjection,
-    OilCooler = OilCooling,
-    Cooler = OilCooling,
 }
 public enum ApplicationLimits
 {
     Standard = 0,
     Expanded = 1,
-    // Names the callers read for the values above.
-    CONDENSING = Standard,
-    SUPERCRITICAL = Expanded,
 }
 
 
@@ -249,37 +167,13 @@ public enum GridFrequency
 // ReSharper restore InconsistentNaming
 {
     Hz50 = 50,
-    Hz60 = 60,
-    // Names the callers read for the values above.
-    FiftyHertz = Hz50,
-    SixtyHertz = Hz60,
+    Hz60 = 60
 }
 
 public enum CalculationMode
 {
     CapacitySpecification = 0,
     TypeSpecification = 1,
-    // Names the callers read for the values above.
-    Selection = TypeSpecification,
-    Calculate = CapacitySpecification,
-    CapacityRequest = CapacitySpecification,
-    CapacityRequirement = CapacitySpecification,
-    TargetCapacity = CapacitySpecification,
-    MinMax = CapacitySpecification,
-    Hint = CapacitySpecification,
-    Standard = CapacitySpecification,
-    StandardCalculation = CapacitySpecification,
-    capacitySpecificationCalculation = CapacitySpecification,
-    TABLE = CapacitySpecification,
-    AsercomManual = TypeSpecification,
-    CalculationPoints = TypeSpecification,
-    Compressor = TypeSpecification,
-    CO = TypeSpecification,
-    TandemCalculation = TypeSpecification,
-    Design = TypeSpecification,
-    Technical = TypeSpecification,
-    typeSpecificationCalculation = TypeSpecification,
-    ANALYTIC = TypeSpecification,
 }
 
 public enum CRType
@@ -287,17 +181,6 @@ public enum CRType
     Without = 0,
     CR1Stepped = 1,
     CR2Varistepped = 2,
-    // Names the callers read for the values above.
-    None = Without,
-    Unit = Without,
-    Stepped = CR1Stepped,
-    DiscreteSteps = CR1Stepped,
-    Stepless = CR2Varistepped,
-    Linear = CR2Varistepped,
-    VariStep = CR2Varistepped,
-    VariableStep = CR2Varistepped,
-    VarioStep = CR2Varistepped,
-    Varistep = CR2Varistepped,
 }
 
 public enum VarispeedType
@@ -305,13 +188,6 @@ public enum VarispeedType
     F1 = 0,
     F3 = 1,
     F4 = 2,
-    // Names the callers read for the values above.
-    HHP = F1,
-    _04 = F1,
-    HHPIP = F3,
-    _07 = F3,
-    IP = F4,
-    _11 = F4,
 }
 
 
@@ -320,109 +196,30 @@ public enum FrequencyInverterType
     WITHOUT = 0,
     INTERNAL = 1,
     EXTERNAL = 2,
-    // Names the callers read for the values above.
-    None = WITHOUT,
-    NONE = WITHOUT,
-    none = WITHOUT,
-    No = WITHOUT,
-    Without = WITHOUT,
-    NoFrequencyInverter = WITHOUT,
-    WithoutFrequencyInverter = WITHOUT,
-    NotUsed = WITHOUT,
-    Disabled = WITHOUT,
-    Off = WITHOUT,
-    DOL = WITHOUT,
-    Standard = WITHOUT,
-    Static = WITHOUT,
-    NoSpeedControl = WITHOUT,
-    NotPossible = WITHOUT,
-    Default = WITHOUT,
-    UFD = WITHOUT,
-    KnownSuction = WITHOUT,
-    Internal = INTERNAL,
-    BuiltIn = INTERNAL,
-    InternalFiWithForcedLubrication = INTERNAL,
-    CapacityRegulationUnit = INTERNAL,
-    IHM = INTERNAL,
-    Speedtronic = INTERNAL,
-    Yes = INTERNAL,
-    On = INTERNAL,
-    Varispeed = INTERNAL,
-    VarispeedFI = INTERNAL,
-    VFD = INTERNAL,
-    Variable = INTERNAL,
-    Normal = INTERNAL,
-    MOC = INTERNAL,
-    FrequencyInverterBC = INTERNAL,
-    External = EXTERNAL,
-    NewFrequencyInverter = EXTERNAL,
-    Frequency = EXTERNAL,
-    IntegratedFrequencyInverter = EXTERNAL,
-    FrequencyInverter = INTERNAL,
-    WithFrequencyInverter = INTERNAL,
-    With = EXTERNAL,
-    VariableSpeedWithForcedLubrication = EXTERNAL,
-    BCRTB = EXTERNAL,
-    SpeedControlOn = EXTERNAL,
-    Optional = EXTERNAL,
-    Summer = EXTERNAL,
 }
 
 public enum SubcoolingMode
 {
     Subcooling = 0,
     CondenserOutletTemperature = 1,
-    // Names the callers read for the values above.
-    DEFAULT = Subcooling,
-    Normal = Subcooling,
-    Undefined = Subcooling,
-    Condensation = Subcooling,
-    NoSubcooling = Subcooling,
-    DAY = CondenserOutletTemperature,
 }
 
 public enum ReferenceTemperature
 {
     Dew = 0,
-    Mean = 1,
-    // Names the callers read for the values above.
-    CONDENSER = Dew,
-    Bubble = Mean,
-    Medium = Mean,
-    MeanTemperature = Mean,
-    MeanTemperatures = Mean,
-    EVAPORATOR = Mean,
+    Mean = 1
 }
 
 public enum SuperheatMode
 {
     Superheat = 0,
     CompressorInletTemperature = 1,
-    // Names the callers read for the values above.
-    DEFAULT = Superheat,
-    Normal = Superheat,
-    Undefined = Superheat,
-    Absolute = Superheat,
-    Evaporation = Superheat,
-    UnitsOfExHeading = Superheat,
-    CONSTANTIN = CompressorInletTemperature,
-    Useful = CompressorInletTemperature,
 }
 
 public enum SystemMode
 {
     RefrigerationSystem = 0,
     HeatPumpSystem = 1,
-    // Names the callers read for the values above.
-    REFRIGERATION = RefrigerationSystem,
-    Refrigeration = RefrigerationSystem,
-    Heating = RefrigerationSystem,
-    Evaporation = RefrigerationSystem,
-    Evaporator = RefrigerationSystem,
-    HEATPUMP = HeatPumpSystem,
-    Cooling = HeatPumpSystem,
-    Condensation = HeatPumpSystem,
-    Condenser = HeatPumpSystem,
 }
 
 public enum UsefulSuperheatMode
@@ -432,10 +229,6 @@ public enum UsefulSuperheatMode
     /// </summary>
     True = 0,
     False = 1,
-    // Names the callers read for the values above.
-    USINGSUPERHEAT = True,
-    NOUSINGSUPERHEAT = False,
-    UsefulSuperheatUnknown = False,
 }
 
 /// <summary>
@@ -456,22 +249,6 @@ public enum EcoMode
     DeltaTSubcoolerOutTDewEco = 2,
     Auto = 3,
     Disabled = 4,
-    // Names the callers read for the values above.
-    OutletTemperature = SubCoolerOutletTemperature,
-    Subcooling = AdditionalSubcooling,
-    HighTemperatureOn = AdditionalSubcooling,
-    Superheat = AdditionalSubcooling,
-    SubcoolerTemperatureDifference = DeltaTSubcoolerOutTDewEco,
-    EcoTemperatureDifference = DeltaTSubcoolerOutTDewEco,
-    MinimumDegreesOfEconomization = DeltaTSubcoolerOutTDewEco,
-    Standard = DeltaTSubcoolerOutTDewEco,
-    Active = Auto,
-    EcoTemperatureDifferenceRecommended = Auto,
-    MaximumRefrigerationCapacity = Auto,
-    Subcritical_Clag = Auto,
-    TemperatureDifference = Auto,
-    None = Disabled,
-    NoEco = Disabled,
 }
 
 public enum OperatingPointLimitPosition
@@ -481,16 +258,6 @@ public enum OperatingPointLimitPosition
     HighT0 = 2,
     LowTc = 3,
     HighTc = 4,
-    // Names the callers read for the values above.
-    In = InsideLimits,
-    Inside = InsideLimits,
-    inside = InsideLimits,
-    InsideRegion = InsideLimits,
-    InLimitRegion = InsideLimits,
-    LowEvapTemp = LowT0,
-    HighEvapTemp = HighT0,
-    LowCondTemp = LowTc,
-    HighCondTemp = HighTc,
 }
 
 public enum LimitsRegionDetectionType
@@ -499,9 +266,4 @@ public enum LimitsRegionDetectionType
     StartsWith = 1,
     Contains = 2,
     ContainsIgnoreCase = 3,
-    // Names the callers read for the values above.
-    Regular = Equal,
-    StartsWithRegularExpression = StartsWith,
-    ContainsRegularExpression = Contains,
-    ContainsAndIgnore = ContainsIgnoreCase,
 }

@@ -2,31 +2,31 @@ namespace Domain.Models;
 
 public class Flags
 {
-    /// <see cref="CalculationMode.ANALYTIC"/>
+    /// <see cref="CalculationMode.TypeSpecification"/>
     public CalculationMode CalculationMode;
-    /// <see cref="SubcoolingMode.DEFAULT"/>
+    /// <see cref="SubcoolingMode.Subcooling"/>
     public SubcoolingMode SubcoolingMode;
-    /// <see cref="HeatTransferFluid.VOLUMEFLOW"/>
+    /// <see cref="HeatTransferFluid.Water"/>
     public HeatTransferFluid HeatTransferFluid;
-    /// <see cref="CalcWithFan.WITHOUTFAN"/>
+    /// <see cref="CalcWithFan.WithoutFan"/>
     public CalcWithFan CalcWithFan;
     /// <see cref="UserMode.STANDARD"/>
     public UserMode UserMode;
-    /// <see cref="ApplicationLimits.CONDENSING"/>
+    /// <see cref="ApplicationLimits.Standard"/>
     public ApplicationLimits ApplicationLimits;
     /// <see cref="SystemPressureDrop.None"/>
     public SystemPressureDrop SystemPressureDrop;
-    /// <see cref="CalcWithTandem.WITHOUT"/>
+    /// <see cref="CalcWithTandem.Single"/>
     public CalcWithTandem CalcWithTandem;
-    /// <see cref="ReferenceTemperature.CONDENSER"/>
+    /// <see cref="ReferenceTemperature.Dew"/>
     public ReferenceTemperature ReferenceTemperature;
     /// <see cref="UnitSystem.SI"/>
     public UnitSystem UnitSystem;
-    /// <see cref="SuperheatMode.DEFAULT"/> 
+    /// <see cref="SuperheatMode.Superheat"/> 
     public SuperheatMode SuperheatMode;
-    /// <see cref="SystemMode.HEATPUMP"/>
+    /// <see cref="SystemMode.HeatPumpSystem"/>
     public SystemMode CalcWithHeatPump;
-    /// <see cref="UsefulSuperheatMode.USINGSUPERHEAT"/>
+    /// <see cref="UsefulSuperheatMode.True"/>
     public UsefulSuperheatMode CalcWithUsefulSuperheat;
 
     /// <summary>
@@ -58,24 +58,25 @@ public class Flags
             systemPressureDrop = SystemPressureDrop.LP;
         }
 
-        // Each field reads a single bit. A value of 0 decodes to TABLE, DAY, VOLUMEFLOW,
-        // WITHOUTFAN, STANDARD, CONDENSING, None, WITHOUT, CONDENSER, SI, CONSTANTIN, HEATPUMP and
-        // NOUSINGSUPERHEAT. Bits that are tested nowhere are ignored.
+        // Each field reads a single bit. A value of 0 decodes to CapacitySpecification,
+        // CondenserOutletTemperature, Water, WithoutFan, STANDARD, Standard, None, Single, Dew, SI,
+        // CompressorInletTemperature, HeatPumpSystem and False. Bits that are tested nowhere
+        // are ignored.
         return new Flags
         {
-            CalculationMode = (flags & 0x2) != 0 ? CalculationMode.ANALYTIC : CalculationMode.TABLE,
-            SubcoolingMode = (flags & 0x10) != 0 ? SubcoolingMode.DEFAULT : SubcoolingMode.DAY,
-            HeatTransferFluid = (flags & 0x40) == 0 ? HeatTransferFluid.VOLUMEFLOW : HeatTransferFluid.MASSFLOW,
-            CalcWithFan = (flags & 0x100) == 0 ? CalcWithFan.WITHOUTFAN : CalcWithFan.INTERMEDIATE,
+            CalculationMode = (flags & 0x2) != 0 ? CalculationMode.TypeSpecification : CalculationMode.CapacitySpecification,
+            SubcoolingMode = (flags & 0x10) != 0 ? SubcoolingMode.Subcooling : SubcoolingMode.CondenserOutletTemperature,
+            HeatTransferFluid = (flags & 0x40) == 0 ? HeatTransferFluid.Water : HeatTransferFluid.SeaWater,
+            CalcWithFan = (flags & 0x100) == 0 ? CalcWithFan.WithoutFan : CalcWithFan.WithFan,
             UserMode = user,
-            ApplicationLimits = (flags & 0x4000) == 0 ? ApplicationLimits.CONDENSING : ApplicationLimits.SUPERCRITICAL,
+            ApplicationLimits = (flags & 0x4000) == 0 ? ApplicationLimits.Standard : ApplicationLimits.Expanded,
             SystemPressureDrop = systemPressureDrop,
-            CalcWithTandem = (flags & 0x200) == 0 ? CalcWithTandem.WITHOUT : CalcWithTandem.ENABLED,
-            ReferenceTemperature = (flags & 0x80) == 0 ? ReferenceTemperature.CONDENSER : ReferenceTemperature.EVAPORATOR,
+            CalcWithTandem = (flags & 0x200) == 0 ? CalcWithTandem.Single : CalcWithTandem.Tandem,
+            ReferenceTemperature = (flags & 0x80) == 0 ? ReferenceTemperature.Dew : ReferenceTemperature.Mean,
             UnitSystem = (flags & 0x1) == 0 ? UnitSystem.SI : UnitSystem.IP,
-            SuperheatMode = (flags & 0x4) != 0 ? SuperheatMode.DEFAULT : SuperheatMode.CONSTANTIN,
-            CalcWithHeatPump = (flags & 0x40000) == 0 ? SystemMode.HEATPUMP : SystemMode.REFRIGERATION,
-            CalcWithUsefulSuperheat = (flags & 0x8) != 0 ? UsefulSuperheatMode.USINGSUPERHEAT : UsefulSuperheatMode.NOUSINGSUPERHEAT,
+            SuperheatMode = (flags & 0x4) != 0 ? SuperheatMode.Superheat : SuperheatMode.CompressorInletTemperature,
+            CalcWithHeatPump = (flags & 0x40000) == 0 ? SystemMode.HeatPumpSystem : SystemMode.RefrigerationSystem,
+            CalcWithUsefulSuperheat = (flags & 0x8) != 0 ? UsefulSuperheatMode.True : UsefulSuperheatMode.False,
         };
     }
 }

@@ -9,8 +9,8 @@ public static class OperatingModeExtensions
     /// while still requiring their stored/public operating mode to be OperatingMode.STANDARD.
     /// </summary>
     public static bool IsTranscritical(this Series series) => series
-        is Series.T
-        or Series.Zx_WBLB
+        is Series.STDCO2TRANS
+        or Series.VARISPDTRANS
         or Series.Zx_WSLB;
 
     /// <summary>

@@ -10,11 +10,11 @@ public static class Converters
     /// Every value except ATEXZone12 is stored as its enum name.
     /// </summary>
     public static readonly ValueConverter<Series, string> SeriesConverter = new ValueConverter<Series, string>(
-        v => v == Series.ATEXZone12
+        v => v == Series.ATEX
             ? "ATEX(Zone 1+2)"
             : v.ToString(),
         s => s == "ATEX(Zone 1+2)"
-            ? Series.ATEXZone12
+            ? Series.ATEX
             : Enum.Parse<Series>(s));
 
     /// <summary>

@@ -21,10 +21,10 @@ public class VELVORADbMigratorService : IDbMigratorService
         // pair not listed, including a null series, yields null.
         return (cr.Value, series) switch
         {
-            (1, Series.VELVORA) => "2cylstd",
-            (2, Series.VELVORA) => "4cylstd",
-            (3, Series.VELVORA) => "6cylstd",
-            (33, Series.VELVORA) => "8cylstd",
+            (1, Series.STD) => "2cylstd",
+            (2, Series.STD) => "4cylstd",
+            (3, Series.STD) => "6cylstd",
+            (33, Series.STD) => "8cylstd",
             (2, Series.ECS) => "2cyltandemstd",
             (4, Series.ECS) => "4cyltandemstd",
             (6, Series.ECS) => "6cyltandemstd",
@@ -40,16 +40,16 @@ public class VELVORADbMigratorService : IDbMigratorService
         {
             if (crSteplessMin.Value < 100)
             {
-                return CRType.Stepless;
+                return CRType.CR2Varistepped;
             }
 
             // A minimum stepless value above 100 matches neither branch and also ends as None.
             if (crSteplessMin.Value == 100)
             {
-                return CRType.Stepped;
+                return CRType.CR1Stepped;
             }
         }
 
-        return CRType.None;
+        return CRType.Without;
     }
 }

@@ -4,6 +4,7 @@ namespace Domain.Models.Enums;
 /// Bits of the first hint word (<see cref="Hints.Hint1"/>). The values the CS hint service sets as
 /// plain numbers are the same hints: 1 tentative data, 2 additional cooling, 128 individual
 /// agreement, 256 / 512 compressor sizing, 32768 / 131072 minimum discharge gas temperature.
+/// VELVORA's hint service gives an undersized compressor 67108864 and keeps 512 for WBHE2.
 /// </summary>
 [Flags]
 public enum BitmaskCategoryHint1
@@ -14,7 +15,7 @@ public enum BitmaskCategoryHint1
     AlternativeMotorHint = 8,
     TGL = 128,
     CompressorSizingNegative = 256,
-    CompressorSizingPositive = 512,
+    CompressorSizingPositive = 67108864,
     UnfavorableOperation = 512,
     WBHEPerformanceWarning = 1024,
     MinimumDischargeGasTemperatureHint = 32768,
