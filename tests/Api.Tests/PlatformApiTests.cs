@@ -89,7 +89,7 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
 {
     private const string Cs = """ "i_NET":100,"i_DS":1,"i_OV":400,"i_FCOF":50,"i_OP":1,"i_TOL":120,"i_Serie":1,"i_TS":10,"i_TOC":0,"i_Q":40,"i_CR":100,"i_Ref":"R404A","i_T0":-10,"i_TC":40 """;
     private const string Velvora = """ "i_NET":100,"i_DS":1,"i_OV":400,"i_FCOF":50,"i_FCF":50,"i_OP":1,"i_Serie":0,"i_TS":10,"i_Q":20,"i_CR":100,"i_Ref":"R404A","i_T0":-10,"i_TC":40 """;
-    private const string Helicom = """ "i_Flags":22,"i_Typ":"HX805","i_Ref":"R134a","i_T0":5,"i_TC":40,"i_TS":5,"i_Frequency":50,"i_Slider":0,"i_ViSetup":2,"i_MotorVersion":0,"i_VolumeDisplacement":0 """;
+    private const string Helicom = """ "i_Flags":20,"i_Typ":"HX805","i_Ref":"R134a","i_T0":5,"i_TC":40,"i_TS":5,"i_Frequency":50,"i_Slider":0,"i_ViSetup":2,"i_MotorVersion":0,"i_VolumeDisplacement":0 """;
 
     /// <summary>Posts the route's base request with the given fields overriding it (later keys win).</summary>
     private async Task<JsonElement> Post(string route, string baseFields, string fields = "")
@@ -101,21 +101,21 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
 
     private static double D(JsonElement output, string name) => output.GetProperty(name).GetDouble();
 
-    /// <summary>A computed result: no error, capacity, power and mass flow, COP = condenser capacity / power (heat pump flags).</summary>
+    /// <summary>A computed result: no error, capacity, power and mass flow, COP = useful cooling capacity / power (refrigeration).</summary>
     private static void AssertComputed(JsonElement output, string product)
     {
         Assert.Equal(0, output.GetProperty("result").GetInt32());
         Assert.Equal(product, output.GetProperty("o_T1").GetString());
         Assert.True(D(output, "o_Q1") > 0 && D(output, "output_1") > 0 && D(output, "o_M1") > 0);
-        Assert.Equal(D(output, "o_QC1") / D(output, "output_1"), D(output, "o_E1"), 1e-9);
+        Assert.Equal(D(output, "o_QU1") / D(output, "output_1"), D(output, "o_E1"), 1e-9);
     }
 
     [Fact]
     public async Task Cs_selects_the_compressors_around_the_capacity_and_computes_them_at_the_operating_point()
     {
-        var atTc40 = await Post("/CS", Cs, "\"i_Flags\":20");
-        var atTc50 = await Post("/CS", Cs, "\"i_Flags\":20,\"i_TC\":50");
-        var larger = await Post("/CS", Cs, "\"i_Flags\":20,\"i_Q\":120");
+        var atTc40 = await Post("/CS", Cs, "\"i_Flags\":22");
+        var atTc50 = await Post("/CS", Cs, "\"i_Flags\":22,\"i_TC\":50");
+        var larger = await Post("/CS", Cs, "\"i_Flags\":22,\"i_Q\":60");
 
         AssertComputed(atTc40, "CSX84Y");
         AssertComputed(atTc50, "CSX84Y");
@@ -124,14 +124,14 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
         // The nearest compressor below the requested capacity comes first, the nearest above second.
         AssertComputed(larger, "CSX84Y");
         Assert.Equal("CSX165Y", larger.GetProperty("o_T2").GetString());
-        Assert.True(D(larger, "o_Q1") < 120 && D(larger, "o_Q2") >= 120);
+        Assert.True(D(larger, "o_Q1") < 60 && D(larger, "o_Q2") >= 60);
     }
 
     [Fact]
     public async Task Velvora_computes_the_given_compressor_at_full_load_and_at_a_capacity_step()
     {
-        var fullLoad = await Post("/VELVORA", Velvora, "\"i_Flags\":22,\"i_ProductTypes\":[\"VX4-48\"]");
-        var halfLoad = await Post("/VELVORA", Velvora, "\"i_Flags\":22,\"i_ProductTypes\":[\"VX4-48\"],\"i_CR\":50");
+        var fullLoad = await Post("/VELVORA", Velvora, "\"i_Flags\":20,\"i_ProductTypes\":[\"VX4-48\"]");
+        var halfLoad = await Post("/VELVORA", Velvora, "\"i_Flags\":20,\"i_ProductTypes\":[\"VX4-48\"],\"i_CR\":50");
 
         AssertComputed(fullLoad, "VX4-48Y");
         Assert.Equal(0, halfLoad.GetProperty("result").GetInt32());
@@ -170,17 +170,17 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
     [InlineData("\"i_T0\":-60,\"i_TC\":40", -31)]  // evaporating temperature below the limits envelope
     public async Task Cs_refuses_an_operating_point_outside_the_limits_envelope(string point, int error)
     {
-        var output = await Post("/CS", Cs, "\"i_Flags\":20," + point);
+        var output = await Post("/CS", Cs, "\"i_Flags\":22," + point);
 
         Assert.Equal(error, output.GetProperty("result").GetInt32());
         Assert.Equal("", output.GetProperty("o_T1").GetString());
     }
 
     [Theory]
-    [InlineData("/CS", Cs, "\"i_Flags\":20,\"i_Ref\":\"R999\"", -12)]                       // unknown refrigerant
-    [InlineData("/CS", Cs, "\"i_Flags\":22,\"i_ProductTypes\":[\"CSX999\"]", -11)]         // unknown product
+    [InlineData("/CS", Cs, "\"i_Flags\":22,\"i_Ref\":\"R999\"", -12)]                       // unknown refrigerant
+    [InlineData("/CS", Cs, "\"i_Flags\":20,\"i_ProductTypes\":[\"CSX999\"]", -11)]         // unknown product
     [InlineData("/CS_TechData", "\"i_Typ\":\"CSX999Y\",\"i_Net\":100", "", -11)]            // unknown product
-    [InlineData("/VELVORA", Velvora, "\"i_Flags\":22,\"i_ProductTypes\":[\"VX4-48\"],\"i_CR\":37", -59)] // CR step not offered
+    [InlineData("/VELVORA", Velvora, "\"i_Flags\":20,\"i_ProductTypes\":[\"VX4-48\"],\"i_CR\":37", -59)] // CR step not offered
     [InlineData("/HELICOM", Helicom, "\"i_T0\":45", -9)]                                       // the HELICOM server refuses the point
     public async Task A_request_the_input_checks_refuse_gets_their_error(string route, string baseFields, string fields, int error)
     {

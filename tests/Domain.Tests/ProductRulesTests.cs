@@ -54,4 +54,17 @@ public class ProductRulesTests
         Assert.Equal(message, error.ErrorMessage);
         Assert.Equal(-31, error.ErrorCode);
     }
+
+    [Theory]
+    [InlineData(0x14, CalculationMode.TypeSpecification, SystemMode.RefrigerationSystem)]
+    [InlineData(0x16, CalculationMode.CapacitySpecification, SystemMode.RefrigerationSystem)]
+    [InlineData(0x40016, CalculationMode.CapacitySpecification, SystemMode.HeatPumpSystem)]
+    public void Flags_DecodeTheEngineOptionsWord(int flags, CalculationMode mode, SystemMode system)
+    {
+        // The word is the legacy engine's: 0x2 preselects by capacity, 0x40000 calculates a heat pump.
+        var decoded = Flags.ConvertFlags(flags);
+
+        Assert.Equal(mode, decoded.CalculationMode);
+        Assert.Equal(system, decoded.CalcWithHeatPump);
+    }
 }

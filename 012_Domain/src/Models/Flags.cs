@@ -2,7 +2,7 @@ namespace Domain.Models;
 
 public class Flags
 {
-    /// <see cref="CalculationMode.TypeSpecification"/>
+    /// <see cref="CalculationMode.CapacitySpecification"/>
     public CalculationMode CalculationMode;
     /// <see cref="SubcoolingMode.Subcooling"/>
     public SubcoolingMode SubcoolingMode;
@@ -24,7 +24,7 @@ public class Flags
     public UnitSystem UnitSystem;
     /// <see cref="SuperheatMode.Superheat"/> 
     public SuperheatMode SuperheatMode;
-    /// <see cref="SystemMode.HeatPumpSystem"/>
+    /// <see cref="SystemMode.RefrigerationSystem"/>
     public SystemMode CalcWithHeatPump;
     /// <see cref="UsefulSuperheatMode.True"/>
     public UsefulSuperheatMode CalcWithUsefulSuperheat;
@@ -58,13 +58,13 @@ public class Flags
             systemPressureDrop = SystemPressureDrop.LP;
         }
 
-        // Each field reads a single bit. A value of 0 decodes to CapacitySpecification,
+        // Each field reads a single bit. A value of 0 decodes to TypeSpecification,
         // CondenserOutletTemperature, Water, WithoutFan, STANDARD, Standard, None, Single, Dew, SI,
-        // CompressorInletTemperature, HeatPumpSystem and False. Bits that are tested nowhere
+        // CompressorInletTemperature, RefrigerationSystem and False. Bits that are tested nowhere
         // are ignored.
         return new Flags
         {
-            CalculationMode = (flags & 0x2) != 0 ? CalculationMode.TypeSpecification : CalculationMode.CapacitySpecification,
+            CalculationMode = (flags & 0x2) != 0 ? CalculationMode.CapacitySpecification : CalculationMode.TypeSpecification,
             SubcoolingMode = (flags & 0x10) != 0 ? SubcoolingMode.Subcooling : SubcoolingMode.CondenserOutletTemperature,
             HeatTransferFluid = (flags & 0x40) == 0 ? HeatTransferFluid.Water : HeatTransferFluid.SeaWater,
             CalcWithFan = (flags & 0x100) == 0 ? CalcWithFan.WithoutFan : CalcWithFan.WithFan,
@@ -75,7 +75,7 @@ public class Flags
             ReferenceTemperature = (flags & 0x80) == 0 ? ReferenceTemperature.Dew : ReferenceTemperature.Mean,
             UnitSystem = (flags & 0x1) == 0 ? UnitSystem.SI : UnitSystem.IP,
             SuperheatMode = (flags & 0x4) != 0 ? SuperheatMode.Superheat : SuperheatMode.CompressorInletTemperature,
-            CalcWithHeatPump = (flags & 0x40000) == 0 ? SystemMode.HeatPumpSystem : SystemMode.RefrigerationSystem,
+            CalcWithHeatPump = (flags & 0x40000) == 0 ? SystemMode.RefrigerationSystem : SystemMode.HeatPumpSystem,
             CalcWithUsefulSuperheat = (flags & 0x8) != 0 ? UsefulSuperheatMode.True : UsefulSuperheatMode.False,
         };
     }
