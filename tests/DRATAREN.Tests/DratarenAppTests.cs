@@ -5,6 +5,9 @@ using System.Text;
 using System.Text.Json;
 using DRATAREN.Utils;
 
+// The app is one process with global engine state: the test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DRATAREN.Tests;
 
 /// <summary>
@@ -16,7 +19,7 @@ namespace DRATAREN.Tests;
 public class DratarenAppTests
 {
     // One app for all tests (the engine keeps global state); each test uses its own session.
-    private static readonly Lazy<Uri> App = new(Start);
+    internal static readonly Lazy<Uri> App = new(Start);
 
     private static Uri Start()
     {
@@ -45,7 +48,7 @@ public class DratarenAppTests
         throw new TimeoutException("DRATAREN did not start");
     }
 
-    private static HttpClient Client(string? session = null)
+    internal static HttpClient Client(string? session = null)
     {
         var client = new HttpClient { BaseAddress = App.Value };
         if (session != null)
@@ -53,14 +56,14 @@ public class DratarenAppTests
         return client;
     }
 
-    private static async Task<JsonElement> Json(HttpResponseMessage response)
+    internal static async Task<JsonElement> Json(HttpResponseMessage response)
     {
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
     }
 
     // Depth-first list of the input elements, as the PATCH paths count them.
-    private static List<JsonElement> Elements(JsonElement controls)
+    internal static List<JsonElement> Elements(JsonElement controls)
     {
         var list = new List<JsonElement>();
         foreach (var control in controls.EnumerateArray())
@@ -72,16 +75,16 @@ public class DratarenAppTests
         return list;
     }
 
-    private static JsonElement Element(JsonElement calc, string name) =>
+    internal static JsonElement Element(JsonElement calc, string name) =>
         Elements(calc.GetProperty("Controls")).First(e => e.GetProperty("ElementName").GetString() == name);
 
-    private static List<string> Choices(JsonElement element, int field) =>
+    internal static List<string> Choices(JsonElement element, int field) =>
         element.GetProperty("Fields")[field].GetProperty("Elements").EnumerateArray()
             .Select(e => e.GetProperty("Value") is var v && v.ValueKind == JsonValueKind.Object ? v.GetProperty("type").GetString()! : v.ToString())
             .ToList();
 
     // The results matrix row whose legend is the given text; its first value as a number.
-    private static double ResultValue(JsonElement results, string legend)
+    internal static double ResultValue(JsonElement results, string legend)
     {
         var row = results.GetProperty("Output").GetProperty("Mx").EnumerateArray()
             .First(r => r[0].GetProperty("Text1").GetString() == legend);
