@@ -23,6 +23,7 @@ public class DratarenAppTests
 
     private static Uri Start()
     {
+        PipelineTests.StartAzureDevOpsServer();
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;
