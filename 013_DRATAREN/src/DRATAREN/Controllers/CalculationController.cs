@@ -147,7 +147,7 @@ namespace DRATAREN.Controllers
         [HttpGet]
         [Route("PredefinedModuleInputs")]
         [AuthenticatedSession]
-        public async Task<CalculationDto> GetPredefinedModuleInputs(string mod, string type, CancellationToken cancellationToken)
+        public async Task<CalculationDto> GetPredefinedModuleInputs(string mod, string? type, CancellationToken cancellationToken)
         {
             using var uiLogic = await _calculationService.GetUILogic(null, mod);
 

@@ -47,7 +47,7 @@ namespace DRATAREN.Controllers
         [Route("Limits")]
         [AuthenticatedSession]
         [HelicomAccess]
-        public async Task<List<LimitDto>> GetCalculationLimit(enCO2Step co2step, string comprName, int? drawingVal, bool modeAcc)
+        public async Task<List<LimitDto>> GetCalculationLimit(enCO2Step co2step, string? comprName, int? drawingVal, bool modeAcc)
         {
             using var uiLogic = await _calculationService.GetUILogic();
 
@@ -69,7 +69,7 @@ namespace DRATAREN.Controllers
         [Route("TechData")]
         [AuthenticatedSession]
         [HelicomAccess]
-        public async Task<TechDataDto> GetTechData(string comprName, bool modeAcc)
+        public async Task<TechDataDto> GetTechData(string? comprName, bool modeAcc)
         {
             using var uiLogic = await _calculationService.GetUILogic(null, null, modeAcc);
 

@@ -58,7 +58,7 @@ public class DiagramController : ControllerBase
     
     [HttpGet]
     [Route("Schema")]
-    public async Task<FileStreamResult> GetCalculationSchema(string type, string fileName)
+    public async Task<FileStreamResult> GetCalculationSchema(string? type, string? fileName)
     {
         var theme = await _sessionService.GetSessionDataAsync<string>("Theme") ?? "light";
         using var uiLogic = await _calculationService.GetUILogic();

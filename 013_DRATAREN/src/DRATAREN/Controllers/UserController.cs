@@ -140,7 +140,7 @@ namespace DRATAREN.Controllers
         /// <returns></returns>
         [HttpGet]
         [Route("GetTordalioUser")]
-        public async Task<UserData> GetTordalioUser(string id, string name, bool oem, Guid userID)
+        public async Task<UserData> GetTordalioUser(string? id, string? name, bool oem, Guid userID)
         {
             var userData = new UserData(userID, "", "", "", "", null);
             var bitzeruser = await _userPermissionsService.GetTordalioUser(id, name, oem, userData);

@@ -31,8 +31,8 @@ namespace DRATAREN.DTOs
 
     public class OptionsWithPermissionsDto
     {
-        public List<OptionDto> Options { get; set; }
-        public UserPermissionsObjectDto UserPermissions { get; set; }
+        public List<OptionDto>? Options { get; set; }
+        public UserPermissionsObjectDto? UserPermissions { get; set; }
     }
 
     public class Option

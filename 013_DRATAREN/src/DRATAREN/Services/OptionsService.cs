@@ -267,7 +267,7 @@ namespace DRATAREN.Services
                 user.Options.Usergroup_BIM = userPermissions.Usergroup_BIM;
                 user.Options.Usergroup_OEM = userPermissions.Usergroup_OEM;
                 user.Options.Usergroup_SQD = userPermissions.Usergroup_SQD;
-                user.Options.UserGroup_Warr = userPermissions.Usergroup_Warr;
+                user.Options.Usergroup_Warr = userPermissions.Usergroup_Warr;
                 user.Options.Usergroup_Tester = userPermissions.Usergroup_Tester;
             }
 
