@@ -55,9 +55,9 @@ namespace Tordalio
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
-				// Dependent rows are only pushed from an Unchained update. When this update is
-				// itself part of a chain, the chain does not start again from here.
-				if( chain == UIChainMode.Unchained )
+				// Dependent rows are only pushed from a Chained update. An Unchained update
+				// refreshes this row alone.
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_EvapTempMean( chain, reset );
 			}
 		}
@@ -135,7 +135,7 @@ namespace Tordalio
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_Superheating( chain, reset );
 			}
 		}
@@ -208,7 +208,7 @@ namespace Tordalio
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_MaxHEXPressureDrop( chain, reset );
 			}
 		}
@@ -274,7 +274,7 @@ namespace Tordalio
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_FoulingFactor( chain, reset );
 			}
 		}
@@ -333,7 +333,7 @@ namespace Tordalio
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_OilViscosity( chain, reset );
 			}
 		}
@@ -410,7 +410,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if( result.Data.Count > 0 )
 					cb.Value = InputData.TubeMaterial = result.Data[cb.SelectedIndex].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_TubeMaterial( chain, reset );
 			}
 		}
@@ -485,7 +485,7 @@ namespace Tordalio
 				el.SetField( 0, InputData.FlagFDP );
 				el.EnableFields( true );
 
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_FastDeliveryProduct( chain, reset );
 			}
 		}
@@ -577,7 +577,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if( listResult.Data.Count > 0 )
 					cb.Value = InputData.NumberOfCircuits = listResult.Data[cb.SelectedIndex].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_NumberOfCircuits( chain, reset );
 			}
 		}
@@ -651,7 +651,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if(listResult.Data.Count > 0)
 					cb.Value = InputData.NumberOfActiveCircuits = listResult.Data[cb.SelectedIndex].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_NumberOfActiveCircuits( chain, reset );
 			}
 		}
@@ -723,7 +723,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if( result.Data.Count > 0 )
 					cb.Value = InputData.ShellSize = result.Data[ cb.SelectedIndex ].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_ShellSize( chain, reset );
 			}
 		}
@@ -799,7 +799,7 @@ namespace Tordalio
 				bool flag = enabled ? InputData.MaxShellSizeOp : false;
 				el.SetField( 0, flag );
 
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_MaxShellSizeOption( chain, reset );
 			}
 		}
@@ -872,7 +872,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if( result.Data.Count > 0 )
 					cb.Value = InputData.TubeLength = result.Data[cb.SelectedIndex].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_TubeLength( chain, reset );
 			}
 		}
@@ -942,7 +942,7 @@ namespace Tordalio
 				bool flag = enabled ? InputData.MaxTubeLengthOp : false;
 				el.SetField( 0, flag );
 
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_MaxTubeLengthOption( chain, reset );
 			}
 		}
@@ -1014,7 +1014,7 @@ namespace Tordalio
 				// Update the value in input data:
 				if( result.Data.Count > 0 )
 					cb.Value = InputData.BundleType = result.Data[cb.SelectedIndex].value;
-				if( chain == UIChainMode.Unchained )
+				if( chain == UIChainMode.Chained )
 					ChainUpdate_BundleType( chain, reset );
 			}
 		}

@@ -9,7 +9,7 @@ namespace Tordalio
         #region NUMBER OF BAFFLE
         /// <summary>
         /// Refreshes the baffle-count combo box from the calculation. A Reset request lets the
-        /// calculation choose its default item. In Unchained mode it then runs the dependent
+        /// calculation choose its default item. In Chained mode it then runs the dependent
         /// updates itself.
         /// </summary>
         protected void Update_NumberOfBaffle(UIChainMode chain, UIResetMode reset, InputElement el = null)
@@ -54,9 +54,8 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.NumberOfBaffle = listresult.Data[i.SelectedIndex].value;
 
-            // Chained callers run the dependent updates themselves, so the hook runs here only for
-            // an Unchained call. This keeps a cascade from being triggered twice.
-            if (chain == UIChainMode.Unchained)
+            // The hook runs only for a Chained call; an Unchained call refreshes this row alone.
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_NumberOfBaffle(chain, reset);
         }
 
@@ -153,9 +152,8 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.Distributor = listresult.Data[i.SelectedIndex].value;
 
-            // Chained callers take care of dependents, so the hook runs here only for an Unchained
-            // call.
-            if (chain == UIChainMode.Unchained)
+            // The hook runs only for a Chained call.
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Distributor(chain, reset);
         }
 
@@ -237,7 +235,7 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.FlowType = listresult.Data[i.SelectedIndex].value;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_FlowType(chain, reset);
         }
 
@@ -317,7 +315,7 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.NumberOfRefPasses = listresult.Data[i.SelectedIndex].value;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_NumberOfRefPasses(chain, reset);
         }
 
@@ -392,7 +390,7 @@ namespace Tordalio
                 // Field 2 is the unit label next to the number.
                 el.SetField(2, res.Unit);
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TeDewRange(chain, reset);
         }
 
@@ -463,7 +461,7 @@ namespace Tordalio
                 el.SetField(1, res.Value);
                 el.SetField(2, res.Unit);
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_ShellRange(chain, reset);
         }
 
@@ -534,7 +532,7 @@ namespace Tordalio
             // relabels the field.
             el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Circuit1(chain, reset);
         }
 
@@ -597,7 +595,7 @@ namespace Tordalio
 
             el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Circuit2(chain, reset);
         }
 
@@ -651,7 +649,7 @@ namespace Tordalio
 
             el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Circuit3(chain, reset);
         }
 
@@ -705,7 +703,7 @@ namespace Tordalio
 
             el.SetField(2, Converter.Units(enUnits.m, Calculation.Input.Flags_IPUnits));
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Circuit4(chain, reset);
         }
 
@@ -776,7 +774,7 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.BaseTemp = listresult.Data[i.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_BaseTemp(chain, reset);
         }
 
@@ -868,7 +866,7 @@ namespace Tordalio
             // button is enabled.
             EnableSeriesActionButton();
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Series(chain, reset);
         }
 
@@ -903,7 +901,7 @@ namespace Tordalio
                         InputData.FCType = enFCType.WithoutFC;
 
                     // For this series the evaporating and condensing temperature rows are reset
-                    // with their own Unchained cascades before the series' dependents run.
+                    // on their own (Unchained) before the series' dependents run.
                     if (InputData.Series == enSeries.VMLH_SERIES){
                         Update_Temp0(UIChainMode.Unchained, UIResetMode.Reset);
                         Update_TempCond(UIChainMode.Unchained, UIResetMode.Reset);
@@ -988,7 +986,7 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.ComprKind = listresult.Data[i.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_ComprKind(chain, reset);
         }
 
@@ -1061,7 +1059,7 @@ namespace Tordalio
             if (listresult.Data.Count > 0)
                 i.Value = InputData.MotorSeries = listresult.Data[i.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_MotorSeries(chain, reset);
         }
 

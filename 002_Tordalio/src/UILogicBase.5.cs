@@ -61,9 +61,8 @@ namespace Tordalio
                 // the shown entry the same. An empty list leaves OpMode unchanged.
                 comboBox0.Value = InputData.OpMode = result.Data[comboBox0.SelectedIndex].type;
             }
-            // Only an unchained update runs the chain hook, so a chained update started by another
-            // row does not trigger further chaining.
-            if (chain == UIChainMode.Unchained)
+            // Only a chained update runs the chain hook; an unchained one refreshes this row alone.
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_OpModeCO2(chain, reset);
         }
         /// <summary>
@@ -157,7 +156,7 @@ namespace Tordalio
                 // any clamping to Min and Max.
                 InputData.Capacity = rn.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Capacity(chain, reset);
         }
         /// <summary>
@@ -322,7 +321,7 @@ namespace Tordalio
                 CompressorChanged();
             }
             EnableComprTypeActionButton();
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_ComprType(chain, reset);
         }
         /// <summary>
@@ -446,7 +445,7 @@ namespace Tordalio
             bool enabled = result.Enabled;
             // All three fields share one enable state, including the placeholder.
             el.EnableFields(new bool[] { enabled, enabled, enabled });
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_IncOldTypes(chain, reset);
         }
         /// <summary>
@@ -527,7 +526,7 @@ namespace Tordalio
                 InputData.Temp0 = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_Temp0(chain, reset);
         }
         /// <summary>
@@ -603,7 +602,7 @@ namespace Tordalio
                 InputData.TempCond = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TempCond(chain, reset);
         }
         /// <summary>
@@ -680,7 +679,7 @@ namespace Tordalio
                 InputData.TempAmbient = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TempAmbient(chain, reset);
         }
         /// <summary>
@@ -758,7 +757,7 @@ namespace Tordalio
                 InputData.CondPress = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CondPress(chain, reset);
         }
         /// <summary>
@@ -781,8 +780,8 @@ namespace Tordalio
                     {
                         InputData.CondPressManu = (bool)e.value;
                         // Toggling manual entry reruns the update with Reset so the engine
-                        // supplies a fresh value and enable state for the number. Because the
-                        // update is unchained, it also runs ChainUpdate_CondPress.
+                        // supplies a fresh value and enable state for the number. The update is
+                        // unchained, so it refreshes this row alone.
                         Update_CondPress(UIChainMode.Unchained, UIResetMode.Reset, (InputElement)sender);
                     }
                     finally
@@ -873,7 +872,7 @@ namespace Tordalio
                 el.EnableFields(new bool[] { true, rn.Enabled, true });
                 InputData.TempLiquid = rn.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TempLiquid(chain, reset);
         }
         /// <summary>
@@ -896,9 +895,8 @@ namespace Tordalio
                     try
                     {
                         InputData.LiqTempMode = (enLiqTempMode)e.value;
-                        // The unchained update with Reset already calls ChainUpdate_TempLiquid
-                        // with Unchained and Reset. The next line calls the hook again with
-                        // Chained and Normal, so a mode change runs it twice.
+                        // The unchained update with Reset refreshes this row alone; the next
+                        // line then runs the hook once with Chained and Normal.
                         Update_TempLiquid(UIChainMode.Unchained, UIResetMode.Reset, (InputElement)sender);
                         ChainUpdate_TempLiquid(UIChainMode.Chained, UIResetMode.Normal);
                     }
@@ -990,7 +988,7 @@ namespace Tordalio
                 el.EnableFields(new bool[] { true, rn.Enabled, true });
                 InputData.TempLiquidSubc = rn.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TempLiquidSubc(chain, reset);
         }
         /// <summary>
@@ -1013,8 +1011,8 @@ namespace Tordalio
                     try
                     {
                         InputData.LiqTempSubcMode = (enLiqTempSubcMode)e.value;
-                        // As with the liquid temperature, the mode change runs the chain hook
-                        // twice: once inside the update and once here.
+                        // As with the liquid temperature, the mode change reloads the row alone
+                        // and then runs the chain hook once here.
                         Update_TempLiquidSubc(UIChainMode.Unchained, UIResetMode.Reset, (InputElement)sender);
                         ChainUpdate_TempLiquidSubc(UIChainMode.Chained, UIResetMode.Normal);
                     }
@@ -1109,7 +1107,7 @@ namespace Tordalio
                 el.EnableFields(new bool[] { true, rn.Enabled, true });
                 InputData.TempDiffCond = rn.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_TempDiffCond(chain, reset);
         }
         /// <summary>
@@ -1132,8 +1130,8 @@ namespace Tordalio
                     try
                     {
                         InputData.TempDiffCondMode = (enTempDiffCondMode)e.value;
-                        // The mode change reloads the row with Reset, which also runs the chain
-                        // hook once before the chained call below.
+                        // The mode change reloads the row alone with Reset; the chained call
+                        // below then runs the chain hook.
                         Update_TempDiffCond(UIChainMode.Unchained, UIResetMode.Reset, (InputElement)sender);
                         ChainUpdate_TempDiffCond(UIChainMode.Chained, UIResetMode.Normal);
                     }

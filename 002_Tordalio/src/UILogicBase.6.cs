@@ -113,7 +113,7 @@ namespace Tordalio
             if (result.Data.Count > 0)
                 inp.Value = InputData.CalcMethod = result.Data[inp.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CalcMethod(chain, reset);
         }
 
@@ -196,7 +196,7 @@ namespace Tordalio
             if (result.Data.Count > 0)
                 inp.Value = InputData.UsageType = result.Data[inp.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_UsageType(chain, reset);
         }
 
@@ -300,7 +300,7 @@ namespace Tordalio
                 Update_OpPointsMatrix_Line(UIChainMode.Unchained, reset, el, el.ElementId, result);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_OpPointsMatrix_Hdln(chain, reset);
         }
 
@@ -325,7 +325,7 @@ namespace Tordalio
                 el.SetField(4, result.hdln4);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_OpPointsMatrix_Line(chain, reset);
         }
 
@@ -418,7 +418,7 @@ namespace Tordalio
                     ((InputNumber)el.Fields[4]).Enabled });
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_OpPointsMatrix_Line(chain, reset);
         }
 
@@ -541,7 +541,7 @@ namespace Tordalio
             // Flags_Subcooler here; that flag is only written by the change event.
             el.SetField(0, result.Value);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_LiquidSubCooler(chain, reset);
         }
 
@@ -611,7 +611,7 @@ namespace Tordalio
             if (result.Data.Count > 0)
                 inp.Value = InputData.CoolingMedium = result.Data[inp.SelectedIndex].type;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CoolingMedium( chain, reset );
         }
         
@@ -683,7 +683,7 @@ namespace Tordalio
                 InputData.WaterConc = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_WaterConc(chain, reset);
         }
 
@@ -754,7 +754,7 @@ namespace Tordalio
             if (result.Data.Count > 0)
                 inp.Value = InputData.PassCount = result.Data[inp.SelectedIndex].value;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_PassCount( chain, reset ) ;
         }
 
@@ -838,7 +838,7 @@ namespace Tordalio
                 el.EnableFields(true, edit.Enabled, true);
                 InputData.TempCond = edit.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CondTempCap(chain, reset);
         }
 
@@ -927,7 +927,7 @@ namespace Tordalio
                 InputData.DischargeGasTemp = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_DischargeGasTemp(chain, reset);
 
 
@@ -998,7 +998,7 @@ namespace Tordalio
             }
 
             // The water inlet temperature change event stores the value but runs no chain update.
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_WaterInTemp(chain, reset);
         }
 
@@ -1088,7 +1088,7 @@ namespace Tordalio
                 InputData.WaterOutTempVol = edit.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_WaterOutTempVol( chain, reset);
         }
 

@@ -75,7 +75,7 @@ namespace Tordalio
             // list is left empty, and the write-back depends only on res.Data.Count.
             if (res.Data.Count > 0) cb.Value = (InputData.CapReg = res.Data[cb.SelectedIndex].value);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CapacityRegulation(chain, reset);
             }
@@ -156,7 +156,7 @@ namespace Tordalio
                 el.EnableFields(new bool[3] { true, b, b });
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_MotorRPM(chain, reset);
             }
@@ -254,7 +254,7 @@ namespace Tordalio
                 }
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_DriveType(chain, reset);
             }
@@ -330,7 +330,7 @@ namespace Tordalio
                 if (res.Data.Count > 0) cb.Value = (InputData.ComprRPM = res.Data[cb.SelectedIndex].rpm);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_ComprRPM(chain, reset);
             }
@@ -423,7 +423,7 @@ namespace Tordalio
                 }
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_ComprRPM2(chain, reset);
             }
@@ -609,7 +609,7 @@ namespace Tordalio
             // per-type data during the list calls that the slider then depends on.
             Update_CircleMotorFrequence(chain, reset);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CircleComprList1(chain, reset);
             }
@@ -687,7 +687,7 @@ namespace Tordalio
             }
             cb.UpdateComboBox(cbitems.ToArray(), res.NewItemIndex);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CircleComprList3(chain, reset);
             }
@@ -813,7 +813,7 @@ namespace Tordalio
                 }
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CircleComprList3(chain, reset);
             }
@@ -970,7 +970,7 @@ namespace Tordalio
                 }
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CircleComprList3(chain, reset);
             }

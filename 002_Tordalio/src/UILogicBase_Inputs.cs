@@ -99,7 +99,7 @@ namespace Tordalio
                 // is displayed.
                 InputData.Fouling = fouling.Value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_Fouling(chain, reset);
             }
@@ -192,7 +192,7 @@ namespace Tordalio
                 InputData.UsesFrequencyConverter = (value = usesFrequencyConverterList.Data[inputComboBox.SelectedIndex].value);
                 inputComboBox2.Value = value;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_UsesFrequencyConverter(chain, reset);
             }
@@ -284,7 +284,7 @@ namespace Tordalio
         !InputData.Flags_PreselCapa,
         true
             });
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CompressorCountSelection(chain, reset);
             }
@@ -379,7 +379,7 @@ namespace Tordalio
         !InputData.Flags_PreselCapa,
         true
             });
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_ModelSelection(chain, reset);
             }
@@ -444,7 +444,7 @@ namespace Tordalio
                 el.IsVisible = ((int)InputData.ModulID != 1900 || !InputData.ModeEER);
                 el.SetField(0, InputData.PowerCtrlType == enPowCtrlType.None);
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_PowerControlNone(chain, reset);
             }
@@ -589,7 +589,7 @@ namespace Tordalio
                     }
                 }
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_PowerControlVaripack(chain, reset);
             }
@@ -714,7 +714,7 @@ namespace Tordalio
                     });
                 }
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_PowerControlCR2(chain, reset);
             }
@@ -849,7 +849,7 @@ namespace Tordalio
                     });
                 }
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_PowerControlStepped(chain, reset);
             }
@@ -973,7 +973,7 @@ namespace Tordalio
                 // fell back to 0 because that type was not in the list.
                 inputComboBox.Value = InputData.PowerCtrlType;
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_CapacityDropDown(chain, reset);
             }
@@ -1084,7 +1084,7 @@ namespace Tordalio
         coolingmethoddata.enabled,
         true
             });
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_ExternalOilCooling(chain, reset);
             }

@@ -6,7 +6,7 @@ namespace Tordalio
     /// <summary>
     /// Builds and links the CO2 input form. Each field has an AddInput method that creates it, an
     /// Update method that reloads it from the calculation, and a ChangeEvent method that writes
-    /// user edits back. Each Update, when unchained, passes on to the next field through the
+    /// user edits back. Each Update, when chained, passes on to the next field through the
     /// ChainUpdate methods.
     /// </summary>
     public class UILogicCO2 : UILogicBase
@@ -15,8 +15,8 @@ namespace Tordalio
         public UILogicCO2(CalculationBase calc) : base(calc)
         {
             // The elements are added in display order. Each AddInput immediately runs its Update
-            // unchained, so the chain reaches fields that have not been created yet. Their
-            // FindElement returns null and they return early.
+            // unchained, so it fills only its own field; fields that have not been created yet
+            // are not reached.
             AddInput_CO2_SystemDesign();
 
             //Produktauswahl
@@ -133,7 +133,7 @@ namespace Tordalio
                 cb.Value = InputData.SystemDesign = cbem.Data[cb.SelectedIndex].value;
 
             // Weiterleiten
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SystemDesign(chain, reset);
         }
 
@@ -182,7 +182,7 @@ namespace Tordalio
             }
             el.SetField(0, InputData.Flags_PreselCapa);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SelectCapacity(chain, reset);
         }
 
@@ -231,7 +231,7 @@ namespace Tordalio
             el.EnableFields(!InputData.CO2EjectorEnabled);
             el.SetField(0, !InputData.Flags_PreselCapa);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SelectComprType(chain, reset);
         }
 
@@ -311,7 +311,7 @@ namespace Tordalio
             // changed there.
             el.IsVisible = iir;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_OperatingHeader(chain, reset);
         }
 
@@ -414,7 +414,7 @@ namespace Tordalio
                 cbeList.Clear();
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_Series2(chain, reset);
         }
 
@@ -505,7 +505,7 @@ namespace Tordalio
             // editable. In the enable list it matches the high-pressure combo box, field 3.
             el.EnableFields(true, true, true, false, true);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_OpMode2(chain, reset);
         }
 
@@ -525,8 +525,7 @@ namespace Tordalio
                         tmp[step] = (enOpMode)e.value;
                         InputData.OpModeArray = tmp;
 
-                        // Only this row is refreshed and the chain is not continued, because the
-                        // update is chained.
+                        // The update is chained, so the rows after this one are refreshed too.
                         Update_CO2_OpMode2(UIChainMode.Chained, UIResetMode.Normal);
                     }
                 }
@@ -595,7 +594,7 @@ namespace Tordalio
             // The third step's combo box (field 3) is always shown read-only.
             el.EnableFields(true, true, true, false);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_FreqInv2(chain, reset);
         }
 
@@ -697,7 +696,7 @@ namespace Tordalio
                 el.EnableFields(true, result[0].Enabled, true, result[1].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_Temp0(chain, reset);
         }
 
@@ -794,7 +793,7 @@ namespace Tordalio
                 el.EnableFields(true, false, false, result[1].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_TempCond(chain, reset);
         }
 
@@ -871,7 +870,7 @@ namespace Tordalio
             else
                 el.IsVisible = false;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_Deheater(chain, reset);
         }
 
@@ -885,8 +884,7 @@ namespace Tordalio
                     try
                     {
                         InputData.Flags_CO2Deheater = (bool)e.value;
-                        // Toggling the checkbox changes only this row, so the chain is not
-                        // continued.
+                        // The update is chained, so the rows after this one are refreshed too.
                         Update_CO2_Deheater(UIChainMode.Chained, UIResetMode.Normal);
                     }
                     finally
@@ -979,7 +977,7 @@ namespace Tordalio
                 el.EnableFields(true, result[0].Enabled, true, result[1].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_TempSuction(chain, reset);
         }
 
@@ -1108,7 +1106,7 @@ namespace Tordalio
                 el.EnableFields(true, result[0].Enabled, true, result[1].Enabled, true, result[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_TempUsefSuperheat(chain, reset);
         }
 
@@ -1193,7 +1191,7 @@ namespace Tordalio
 
             el.EnableFields(true, false, false, result[1].Enabled, true, result[2].Enabled, true);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_MidPressure(chain, reset);
         }
 
@@ -1209,8 +1207,7 @@ namespace Tordalio
                     try
                     {
                         InputData.MediumPressure = (double)e.value;
-                        // The refresh runs unchained, so the dependent option fields after
-                        // mid-pressure are reloaded too.
+                        // The refresh runs unchained, so only the mid-pressure row is reloaded.
                         Update_CO2_MidPressure(UIChainMode.Unchained, UIResetMode.Normal);
                     }
                     finally
@@ -1266,7 +1263,7 @@ namespace Tordalio
                 InputData.TempGasCooler = result.Value;
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_GasCoolOut(chain, reset);
         }
 
@@ -1342,7 +1339,7 @@ namespace Tordalio
             {
                 l.UpdateText("PAR_TLrel", true);
             }
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SubCoolInt(chain, reset);
         }
 
@@ -1416,7 +1413,7 @@ namespace Tordalio
                 InputData.HighPressure = result.Value;
             }
             el.EnableFields(true, false, false, result.Enabled, true);
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_HighPressure(chain, reset);
         }
 
@@ -1481,7 +1478,7 @@ namespace Tordalio
             // the group header.
             el.SetField(1, Calculation.Input.Flags_CO2Sideload);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SideloadGroup(chain, reset);
         }
 
@@ -1541,7 +1538,7 @@ namespace Tordalio
                 el.EnableFields(true, result.Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SideloadPower(chain, reset);
         }
 
@@ -1602,7 +1599,7 @@ namespace Tordalio
                 el.EnableFields(true, result.Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SideloadUsefulOverheat(chain, reset);
         }
 
@@ -1675,7 +1672,7 @@ namespace Tordalio
             else
                 el.IsVisible = false;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_IwtTkStage(chain, reset);
         }
 
@@ -1773,7 +1770,7 @@ namespace Tordalio
                 el.EnableFields(true, result[0].Enabled, true, result[1].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_Capacity(chain, reset);
         }
 
@@ -1862,7 +1859,7 @@ namespace Tordalio
                     ((CalculationCO2)Calculation).SetEvenComprRatio(idx0);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_CompressorCount(chain, reset);
         }
 
@@ -2054,7 +2051,7 @@ namespace Tordalio
                 }
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_CompressorType(chain, reset);
         }
 
@@ -2307,7 +2304,7 @@ namespace Tordalio
             }
 
             el.EnableFields(true, ena[0], ena[1], ena[2]);
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_ExtFU(chain, reset);
         }
 
@@ -2324,8 +2321,7 @@ namespace Tordalio
                     // stored as 47.
                     tmp[idx] = (int)(double)e.value;
                     InputData.FCMotorFrequAry = tmp;
-                    // The sender element is refreshed and the chain continues, so fields after the
-                    // slider see the new frequency.
+                    // Only the sender element is refreshed (unchained).
                     Update_CO2_ExtFU(UIChainMode.Unchained, UIResetMode.Normal, sender as InputElement);
                 }
                 finally
@@ -2396,7 +2392,7 @@ namespace Tordalio
             // The row is shown only in parallel mode.
             el.IsVisible = Calculation.Input.IsCo2ParallelMode;
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_ParallelSideload(chain, reset);
         }
 
@@ -2513,7 +2509,7 @@ namespace Tordalio
                 chbxIrange.UpdateText("FCO2_IHXParallel", true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_IHXParallel(chain, reset);
         }
 
@@ -2604,7 +2600,7 @@ namespace Tordalio
             el.EnableFields(true, true, stage1vis, stage1vis & stage2vis);
             el.ShowFields(true, true, true, true);
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_HeatRecoveryEnable(chain, reset);
         }
 
@@ -2671,7 +2667,7 @@ namespace Tordalio
                 el.EnableFields(true, results[0].Enabled, results[1].Enabled, results[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_HeatFluidInletTemperature(chain, reset);
         }
 
@@ -2733,7 +2729,7 @@ namespace Tordalio
                 el.EnableFields(true, results[0].Enabled, results[1].Enabled, results[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_HeatFluidOutletTemperature(chain, reset);
         }
 
@@ -2794,7 +2790,7 @@ namespace Tordalio
                 el.EnableFields(true, results[0].Enabled, results[1].Enabled, results[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_HeatRecoveryCapacity(chain, reset);
         }
 
@@ -2855,7 +2851,7 @@ namespace Tordalio
                 el.EnableFields(true, results[0].Enabled, results[1].Enabled, results[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_SpecificHeatCapacityOfHeatFluid(chain, reset);
         }
 
@@ -2915,7 +2911,7 @@ namespace Tordalio
                 el.EnableFields(true, results[0].Enabled, results[1].Enabled, results[2].Enabled, true);
             }
 
-            if (chain == UIChainMode.Unchained)
+            if (chain == UIChainMode.Chained)
                 ChainUpdate_CO2_MinPinchPoint(chain, reset);
         }
 

@@ -102,12 +102,16 @@ public class DratarenAppTests
     [Fact]
     public async Task Calc_returns_the_input_controls_from_the_data_set()
     {
-        var calc = await Json(await Client("controls").GetAsync("/api/v1/calc?mod=VELVORA"));
+        var client = Client("controls");
+        var calc = await Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
+        // The type list is filled once selection by type is chosen (field 0 of the type row).
+        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == "ComprType");
+        var byType = await Json(await client.PatchAsync("/api/v1/calc?mod=VELVORA", new StringContent($"[{{\"op\":\"replace\",\"path\":\"/{index}/0\",\"value\":true}}]", Encoding.UTF8, "application/json")));
 
         Assert.Contains("R134a", Choices(Element(calc, "Refrigerant"), 1));
         Assert.Contains("R744", Choices(Element(calc, "Refrigerant"), 1));
-        Assert.Contains("4EC-6.F1", Choices(Element(calc, "30100"), 2));
-        Assert.Contains("6FE-50", Choices(Element(calc, "30100"), 2));
+        Assert.Contains("4EC-6.F1", Choices(Element(byType, "ComprType"), 1));
+        Assert.Contains("6FE-50", Choices(Element(byType, "ComprType"), 1));
     }
 
     [Fact]
