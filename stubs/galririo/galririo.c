@@ -8,9 +8,11 @@
  * Every output is computed from its input with plain formulas:
  *  - refrigerants: a two-point saturation curve ln p = A - B / T per refrigerant, a gas constant
  *    for the suction vapour and a glide for blends;
- *  - compressors: displacement from the type designation, mass flow from displacement, suction
- *    density and a volumetric efficiency falling with the pressure ratio, capacity from mass
- *    flow and the enthalpy difference, power from the polytropic compression work;
+ *  - compressors: the types each design call knows (those of the engine's data set) with their
+ *    displacement (from the type designation for other names), mass flow from displacement,
+ *    suction density and a volumetric efficiency falling with the pressure ratio, capacity from
+ *    mass flow and the enthalpy difference, power from the polytropic compression work; without
+ *    a type (capacity mode) a design call selects the type that meets the requested capacity;
  *  - motors: size from the displacement, speed and power from the frequency, currents from
  *    power and voltage.
  */
@@ -140,11 +142,53 @@ static refrigerant ref_of(const char *name)
 static double p_sat(const refrigerant *f, double t) { return exp(f->a - f->b / (t + 273.15)); }
 static double t_sat(const refrigerant *f, double p) { return f->b / (f->a - log(p > 1e-6 ? p : 1e-6)) - 273.15; }
 
+/* ---- the types the library knows ---- */
+
+/* The types of each design call (the same types stand in the engine's data set) with their
+   series number as Converter.SeriesNo sends it (0: no series of their own), their swept volume
+   at 50 Hz in m3/h (for the WV condensers the size their tube area follows from) and marks. */
+enum { TANDEM = 1, R717_ONLY = 2 };
+typedef struct { const char *call; int serie; const char *typ; double volume; int marks; } known_type;
+
+static const known_type known_types[] = {
+    { "CS", 1, "CSH6553-35", 330, 0 }, { "CS", 1, "CSH7573-60", 560, 0 }, { "CS", 1, "CSVH24-125", 900, 0 },
+    { "CS", 2, "CSW6583-40", 380, 0 }, { "CS", 2, "CSW7593-80", 700, 0 },
+    { "HS", 1, "HSK7471-75", 160, 0 }, { "HS", 1, "HSK8591-180", 410, 0 },
+    { "HS", 2, "HSN7471-60", 140, 0 }, { "HS", 2, "HSN8591-160", 350, 0 },
+    { "OS", 1, "OSK5341", 500, 0 }, { "OS", 1, "OSK7461", 900, 0 }, { "OS", 2, "OSN8571", 1400, 0 },
+    { "OS", 0, "OSKA5341", 500, R717_ONLY },
+    { "ESC", 1, "ESH730", 60, 0 }, { "ESC", 1, "ESH736", 75, 0 }, { "ESC", 1, "ESH736-2", 150, TANDEM },
+    { "ESC", 2, "GSD80235VA", 100, 0 }, { "ESC", 2, "GSD80295VW", 180, 0 }, { "ESC", 8, "ESH77-60", 120, 0 },
+    { "SHK", 0, "S4T-5.2", 110, 0 }, { "SHK", 0, "S6F-30.2", 230, 0 },
+    { "OHF", 0, "4PFC", 50, 0 }, { "OHF", 0, "6PFC", 90, 0 },
+    { "OHK", 0, "4N.2", 50, 0 }, { "OHK", 0, "6F.2", 90, 0 },
+    { "OHK", 0, "W4NA", 50, R717_ONLY }, { "OHK", 0, "W6FA", 90, R717_ONLY },
+    { "LH", 1, "LH64/4EC-4.2", 10, 0 }, { "LH", 1, "LH104/4EC-4.2", 16, 0 }, { "LH", 2, "LHZ104/4EC-4.2", 16, 0 },
+    { "LH", 3, "LHQ84/4EC-4.2", 13, 0 }, { "LH", 4, "LD044/2HC-1.2", 6, 0 }, { "LH", 5, "LHV6/4FC-5.F1", 20, 0 },
+    { "LLSH", 0, "LH104/S4N-8.2", 220, 0 }, { "LLSH", 0, "LH135/S4G-12.2", 400, 0 },
+    { "LWV", 0, "K573H", 38, 0 }, { "LWV", 0, "K573HB", 38, 0 }, { "LWV", 0, "K813H", 68, 0 }, { "LWV", 0, "K1053HP", 105, 0 },
+};
+#define KNOWN_TYPES ((int)(sizeof known_types / sizeof known_types[0]))
+
+/* The entry of a type in a design call's list (any call's when call is NULL), or NULL. */
+static const known_type *known_type_of(const char *call, const char *typ)
+{
+    for (int k = 0; k < KNOWN_TYPES; ++k)
+        if ((call == NULL || strcmp(known_types[k].call, call) == 0) && strcmp(known_types[k].typ, typ) == 0)
+            return &known_types[k];
+    return NULL;
+}
+
 /* ---- compressors ---- */
 
-/* Swept volume at 50 Hz in m3/h, from the digits and letters of the type designation. */
+typedef struct { char typ[128]; char ref[64]; } names;
+
+/* Swept volume at 50 Hz in m3/h: a known type's own, else from the digits and letters of the
+   type designation. */
 static double displacement(const char *typ)
 {
+    const known_type *known = known_type_of(NULL, typ);
+    if (known) return known->volume;
     double digits = 0, letters = 0;
     for (const char *c = typ; *c; ++c)
     {
@@ -166,6 +210,7 @@ typedef struct
     double vg;     /* swept volume at the running speed, m3/h */
     double p0, pc; /* suction and discharge pressure, bar */
     double qh;     /* heat rejection, kW */
+    double qsh;    /* the part of q from the suction superheat, kW */
 } point;
 
 /* One operating point: evaporating t0 and condensing tc (dew), suction gas ts, liquid tl (both
@@ -181,7 +226,7 @@ static point compressor_point(const char *typ, const char *refname, double t0, d
     if (tl >= tc || tl < -100) tl = tc;
     o.p0 = p_sat(&f, t0);
     o.pc = p_sat(&f, tc);
-    if (f.r > 0.18 && f.kappa > 1.25 && tc > 28) o.pc = fmax(o.pc, 2.7 * tc - 6.1); /* CO2 above the critical point */
+    if ((strstr(refname, "744") || strstr(refname, "CO2")) && tc > 28) o.pc = fmax(o.pc, 2.7 * tc - 6.1); /* CO2 above the critical point */
     double ratio = o.pc / o.p0;
     double lambda = fmax(0.15, 0.96 - 0.045 * (ratio - 1.0));
     double rho = o.p0 * 100.0 / (f.r * (ts + 273.15));
@@ -190,6 +235,7 @@ static point compressor_point(const char *typ, const char *refname, double t0, d
     double dh = f.latent - 0.9 * t0 - f.cpl * (tl - t0) + 0.6 * (ts - t0);
     if (dh < 10) dh = 10;
     o.q = o.m / 3600.0 * dh;
+    o.qsh = o.m / 3600.0 * 0.6 * (ts - t0);
     double k = f.kappa, tsk = ts + 273.15;
     double w = k / (k - 1) * f.r * tsk * (pow(ratio, (k - 1) / k) - 1.0);
     double eta = 0.72 - 0.004 * fabs(speed * 50 - 50);
@@ -199,6 +245,46 @@ static point compressor_point(const char *typ, const char *refname, double t0, d
     o.qh = o.q + o.p;
     o.i = volt > 0 ? o.p * 1000.0 / (sqrt(3.0) * volt * 0.85) : 0;
     return o;
+}
+
+/* The type a design call calculates. In capacity mode (i_Flags bit 2) the smallest of the call's
+   types in the series (all of them for series 0) that reaches the requested capacity at the
+   operating point, the largest when none does; tandem types only for a tandem (bit 512),
+   ammonia types only for R717. Else the given type, when the call knows it. n->typ is set to
+   the selected type; an unknown type or an empty selection leaves the point zero. */
+static point select_point(const char *call, int flags, int serie, double qreq, names *n,
+                          double t0, double tc, double ts, double tl, double speed, double volt)
+{
+    point best;
+    memset(&best, 0, sizeof best);
+    if ((flags & 2) == 0)
+        return known_type_of(call, n->typ) ? compressor_point(n->typ, n->ref, t0, tc, ts, tl, speed, volt) : best;
+    const char *chosen = NULL;
+    int ammonia = strstr(n->ref, "717") != NULL;
+    for (int k = 0; k < KNOWN_TYPES; ++k)
+    {
+        const known_type *e = &known_types[k];
+        if (strcmp(e->call, call) != 0 || (serie != 0 && e->serie != serie)) continue;
+        if (((e->marks & TANDEM) != 0) != ((flags & 512) != 0) || ((e->marks & R717_ONLY) && !ammonia)) continue;
+        point p = compressor_point(e->typ, n->ref, t0, tc, ts, tl, speed, volt);
+        if (p.q <= 0) continue;
+        int meets = p.q >= qreq, best_meets = chosen && best.q >= qreq;
+        if (!chosen || (meets && (!best_meets || p.q < best.q)) || (!meets && !best_meets && p.q > best.q))
+        {
+            best = p;
+            chosen = e->typ;
+        }
+    }
+    snprintf(n->typ, sizeof n->typ, "%s", chosen ? chosen : "");
+    return best;
+}
+
+/* Net cooling capacity: the capacity less the part of the suction superheat that is not useful
+   (i_TN percent is useful when i_Flags bit 8 asks for a useful superheat, else all of it). */
+static double net_capacity(point pt, int flags, double tn)
+{
+    double useful = (flags & 8) != 0 ? fmin(fmax(tn, 0), 100) / 100.0 : 1.0;
+    return pt.q - (1.0 - useful) * pt.qsh;
 }
 
 static double hz_of_freq_id(int id)
@@ -420,8 +506,6 @@ EXPORT int BNP_Voltage(BNP_Voltage_Input *in, BNP_Voltage_Output *out, int32_t *
 
 /* ---- compressor selections (struct records) ---- */
 
-typedef struct { char typ[128]; char ref[64]; } names;
-
 static names names_of(BSTR typ, BSTR ref)
 {
     names n;
@@ -440,13 +524,13 @@ static double speed_of(int fi, double fc_hz, int motor_number, double cr)
 }
 
 /* Fields every selection record carries; set 1 holds the selected type, set 2 stays empty. */
-#define SELECTION_COMMON(o, n, pt, qreq)                                          \
+#define SELECTION_COMMON(o, n, pt, qnet)                                          \
     do {                                                                          \
         bstr_set(&(o)->o_T1, (n).typ);                                            \
         bstr_set(&(o)->o_T2, "");                                                 \
         (o)->o_Q1 = (pt).q;                                                       \
         (o)->o_QU1 = (pt).q;                                                      \
-        (o)->o_QN1 = (qreq) > 0 ? (qreq) : (pt).q;                                \
+        (o)->o_QN1 = (qnet);                                                      \
         (o)->o_QC1 = (pt).q;                                                      \
         (o)->o_QH1 = (pt).qh;                                                     \
         (o)->o_E1 = (pt).cop;                                                     \
@@ -464,8 +548,8 @@ EXPORT int CS_Design(CS_Design_Input *in, CS_Design_Output *out)
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCOF, in->i_NET, in->i_CR);
     double volt = in->i_OV > 0 ? in->i_OV : 400;
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, volt);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("CS", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, volt);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_OP1 = in->i_OP;
     out->o_CR1 = in->i_CR > 0 ? in->i_CR : 100;
@@ -486,8 +570,8 @@ EXPORT int HS_Design(HS_Design_Input *in, HS_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCOF, in->i_NET, in->i_CR);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("HS", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_OP1 = in->i_OP;
     out->o_CR1 = in->i_CR > 0 ? in->i_CR : 100;
@@ -507,8 +591,8 @@ EXPORT int OS_Design(OS_Design_Input *in, OS_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCOF, in->i_NET, in->i_CR);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("OS", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_OP1 = in->i_OP;
     out->o_P1 = pt.p;
@@ -525,8 +609,8 @@ EXPORT int ESC_Design(ESC_Design_Input *in, ESC_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("ESC", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_FCF1 = (int)lround(speed * 50);
     out->o_FCFmin1 = in->i_FI != 0 ? 25 : out->o_FCF1;
@@ -544,8 +628,8 @@ EXPORT int SHK_Design(SHK_Design_Input *in, SHK_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("SHK", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     /* Two-stage: the intermediate pressure is the geometric mean of suction and discharge. */
     double pi = sqrt(pt.p0 * pt.pc);
     out->o_OP1 = in->i_OP;
@@ -571,8 +655,8 @@ EXPORT int SHK_Design(SHK_Design_Input *in, SHK_Design_Output *out)
 EXPORT int OHF_Design(OHF_Design_Input *in, OHF_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("OHF", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_P1 = pt.p;
     out->o_CV1 = pt.q > 0 ? pt.p / pt.q : 0;
@@ -582,8 +666,8 @@ EXPORT int OHF_Design(OHF_Design_Input *in, OHF_Design_Output *out)
 EXPORT int OHK_Design(OHK_Design_Input *in, OHK_Design_Output *out)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    point pt = select_point("OHK", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_OP1 = in->i_OP;
     out->o_P1 = pt.p;
@@ -598,7 +682,7 @@ EXPORT int VELVORA_Design(VELVORA_Design_Input_Native *in, VELVORA_Design_Output
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
     point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
-    SELECTION_COMMON(out, n, pt, in->i_Q);
+    SELECTION_COMMON(out, n, pt, net_capacity(pt, in->i_Flags, in->i_TN));
     out->o_M1 = pt.m;
     out->o_OP1 = in->i_OP;
     out->o_FCF1 = (int)lround(speed * 50);
@@ -1271,7 +1355,7 @@ EXPORT int LH_Design(LH_Design_Input *in, uint8_t *buffer, int32_t *size)
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
     LH_Design_Output *o = calloc(1, sizeof *o);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    point pt = select_point("LH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
         LH_Design_OutputData *d = &o->o_Data[o->n_o_Data++];
@@ -1301,7 +1385,7 @@ EXPORT int LLSH_Design(LLSH_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     LLSH_Design_Output *o = calloc(1, sizeof *o);
-    point pt = compressor_point(n.typ, n.ref, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
+    point pt = select_point("LLSH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
         LLSH_Design_OutputData *d = &o->o_Data[o->n_o_Data++];
@@ -1338,15 +1422,49 @@ static double lwv_lmtd(double tc, double twe, double twa)
 }
 static double lwv_speed(double vol_m3h, int passes) { return vol_m3h / 3600.0 / (20.0 / passes * 3.14159 * 0.006 * 0.006); }
 
+/* Water flow of a condenser at the design water speed of 1.5 m/s in the tubes of one pass, m3/h. */
+static double lwv_design_flow(void) { return 1.5 / lwv_speed(1.0, 1); }
+
+/* Condenser capacity of a type at one pass count and outlet temperature, kW. */
+static double lwv_capacity(const char *typ, double u, int pass, double tc, double twe, double twa)
+{
+    return u * (1 + 0.1 * (pass - 1)) * lwv_area(typ) * lwv_lmtd(tc, twe, twa);
+}
+
 EXPORT int LWV_Design(LWV_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     char typ[128];
     bstr_get(in->i_Typ, typ, sizeof typ);
     LWV_Design_Output o;
     memset(&o, 0, sizeof o);
-    double dt = in->i_TWA - in->i_TWE;
+    /* An outlet temperature of 0 is the volume-flow mode: the outlet temperature follows from the
+       heat and the design water flow. */
+    double twa = in->i_TWA != 0 ? in->i_TWA : in->i_TWE + in->i_QC * 3.6 / (4.19 * lwv_design_flow());
+    double dt = twa - in->i_TWE;
     double u = 1.0 / (1.0 / 1.2 + fmax(0, in->i_Fouling) * 1000);
-    if (displacement(typ) > 0 && dt > 0)
+    int top = in->i_Pass > 0 ? in->i_Pass : 4;
+    /* Capacity mode (i_Flags bit 2): the smallest condenser that transfers the heat at the most
+       passes asked for, the largest when none does. Else the given type, when it is known. */
+    if (in->i_Flags & 2)
+    {
+        const char *chosen = NULL;
+        double best = 0;
+        for (int k = 0; k < KNOWN_TYPES; ++k)
+        {
+            if (strcmp(known_types[k].call, "LWV") != 0) continue;
+            double q = lwv_capacity(known_types[k].typ, u, top, in->i_TC, in->i_TWE, twa);
+            int meets = q >= in->i_QC, best_meets = chosen && best >= in->i_QC;
+            if (!chosen || (meets && (!best_meets || q < best)) || (!meets && !best_meets && q > best))
+            {
+                best = q;
+                chosen = known_types[k].typ;
+            }
+        }
+        snprintf(typ, sizeof typ, "%s", chosen ? chosen : "");
+    }
+    else if (!known_type_of("LWV", typ))
+        typ[0] = 0;
+    if (typ[0] && dt > 0)
         for (int pass = 1; pass <= 4; ++pass)
         {
             if (in->i_Pass > 0 && pass != in->i_Pass) continue;
@@ -1355,13 +1473,14 @@ EXPORT int LWV_Design(LWV_Design_Input *in, uint8_t *buffer, int32_t *size)
             d->o_Pass = pass;
             d->o_VI = in->i_QC / (4.19 * dt) * 3.6;
             d->o_WI = lwv_speed(d->o_VI, pass);
-            d->o_QC = u * (1 + 0.1 * (pass - 1)) * lwv_area(typ) * lwv_lmtd(in->i_TC, in->i_TWE, in->i_TWA);
+            /* The heat condensed: the heat asked for, as far as the condenser transfers it. */
+            d->o_QC = fmin(in->i_QC, lwv_capacity(typ, u, pass, in->i_TC, in->i_TWE, twa));
             d->o_TC = in->i_TC;
-            d->o_TWA = in->i_TWA;
+            d->o_TWA = twa;
             d->o_DP = 8.0 * pass * d->o_WI * d->o_WI;
         }
     o.result = o.n_o_Data > 0 ? 0 : -2;
-    snprintf(o.o_Err, sizeof o.o_Err, "%s", o.result == 0 ? "" : "No condenser for these water temperatures");
+    snprintf(o.o_Err, sizeof o.o_Err, "%s", o.result == 0 ? "" : typ[0] ? "No condenser for these water temperatures" : "Condenser type not found");
     writer w = { buffer, *size, 0 };
     write_LWV_Design_Output(&w, &o);
     return finish(&w, size, o.result);

@@ -1,7 +1,9 @@
 // Stand-in for the CLSTDLLWrpr evaporator calculation wrapper (CSTDLLWrpr session calls used by
 // GalriRio.SQD_Design). CalcEvap rates shell-and-tube evaporators with a plain heat balance:
 // brine duty Q = V * rho * cp * (Tin - Tout), LMTD against the dew temperature, and a model's
-// capacity U * A * LMTD from its tube count and length.
+// capacity U * A * LMTD from its tube count (from the shell diameter) and tube length. Models are
+// named "SQD" + shell diameter (mm) + tube length (dm) + bundle + "-" + baffles + "-" + distributor,
+// e.g. SQD3503311-09-6037; the first 10 characters name the shell and the tubes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -77,18 +79,46 @@ namespace CLSTDLLWrpr
             double lmtd = ((tin - te) - (tout - te)) / Math.Log((tin - te) / (tout - te));
             double fouling = Math.Max(0, IsSet(input.FoulingFactorShell) ? input.FoulingFactorShell : 0) + Math.Max(0, IsSet(input.FoulingFactorTube) ? input.FoulingFactorTube : 0);
             double u = 1.0 / (1.0 / 1500.0 + fouling);
-            double tubeLength = ParseOr(input.sTLength, 2.4);
             double circuits = Math.Max(1, ParseOr(input.sNCircuits, 1));
             double refMassFlow = q / 180000.0;
             double dpBrine = 0;
 
-            string[] models = input.Model == "ALL" || string.IsNullOrEmpty(input.Model)
-                ? new[] { "SQD 40", "SQD 80", "SQD 160", "SQD 320" }
-                : new[] { input.Model };
-
-            foreach (string model in models)
+            // Selection ("ALL"): per shell size the shortest tube length that reaches the duty (the
+            // longest when none does). A given model is rated as its name says.
+            var models = new List<(string Name, int Tubes, double TubeLength)>();
+            if (input.Model == "ALL" || string.IsNullOrEmpty(input.Model))
             {
-                int tubes = (int)Math.Max(10, ParseOr(new string(Array.FindAll(model.ToCharArray(), char.IsDigit)), 40));
+                string suffix = Digits(input.sNRowsC, "11", 2) + "-" + Digits(input.sBaffles, "9", 2) + "-" + Digits(input.sDist, "6037", 4);
+                foreach (int shell in ShellSizes)
+                {
+                    if (IsNumber(input.sShell) && ParseOr(input.sShell, 0) != shell) continue;
+                    int tubes = Tubes(shell);
+                    double length = 0;
+                    foreach (double mm in TubeLengths)
+                    {
+                        if (IsNumber(input.sTLength) && ParseOr(input.sTLength, 0) != mm) continue;
+                        length = mm / 1000;
+                        if (u * tubes * Math.PI * 0.016 * length * lmtd >= q) break;
+                    }
+                    if (length > 0) models.Add(("SQD" + shell + Math.Round(length * 10).ToString("00") + suffix, tubes, length));
+                }
+            }
+            else if (input.Model.Length >= 8 && input.Model.StartsWith("SQD") && int.TryParse(input.Model.Substring(3, 3), out int shellSize) && shellSize > 0)
+            {
+                double code = ParseOr(input.Model.Substring(6, 2), 0);
+                double mm = Array.Find(TubeLengths, l => Math.Round(l / 100) == code);
+                models.Add((input.Model, Tubes(shellSize), mm > 0 ? mm / 1000 : ParseOr(input.sTLength, 2400) / 1000));
+            }
+            if (models.Count == 0)
+            {
+                nRet = 2;
+                Ax = nRet;
+                sProfile = "Evaporator model not found";
+                return;
+            }
+
+            foreach (var (model, tubes, tubeLength) in models)
+            {
                 double area = tubes * Math.PI * 0.016 * tubeLength;
                 double capacity = u * area * lmtd;
                 double margin = (capacity / q - 1) * 100;
@@ -160,6 +190,18 @@ namespace CLSTDLLWrpr
             Ax = nRet;
             sProfile = nRet == 0 ? swVersion : "No evaporator model within the margin limits";
         }
+
+        private static readonly int[] ShellSizes = { 150, 200, 250, 300, 350, 400, 450, 500 };
+        private static readonly double[] TubeLengths = { 1843, 2243, 2543, 2793, 3048, 3343, 3643, 3943 };
+
+        // Tubes of 16 mm that fit a shell of the given inner diameter in mm.
+        private static int Tubes(int shell) => (int)Math.Round(0.9 * Math.Pow(shell / 16.0, 2));
+
+        private static bool IsNumber(string text) => ParseOr(text, 0) > 0;
+
+        // A numeric option with leading zeros, or the fallback when the option is "ALL" or empty.
+        private static string Digits(string text, string fallback, int width) =>
+            ((int)ParseOr(text, ParseOr(fallback, 0))).ToString(new string('0', width), CultureInfo.InvariantCulture);
 
         private static double ParseOr(string text, double fallback)
         {
