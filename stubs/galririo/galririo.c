@@ -170,12 +170,20 @@ static const known_type known_types[] = {
 };
 #define KNOWN_TYPES ((int)(sizeof known_types / sizeof known_types[0]))
 
-/* The entry of a type in a design call's list (any call's when call is NULL), or NULL. */
+/* The entry of a type in a design call's list (any call's when call is NULL), or NULL. The name
+   may carry one suffix of a refrigerant or oil variant (Y, P, Z, -K). */
 static const known_type *known_type_of(const char *call, const char *typ)
 {
+    size_t len = strlen(typ), base = len;
+    if (len > 2 && strcmp(typ + len - 2, "-K") == 0) base = len - 2;
+    else if (len > 1 && strchr("YPZ", typ[len - 1])) base = len - 1;
     for (int k = 0; k < KNOWN_TYPES; ++k)
-        if ((call == NULL || strcmp(known_types[k].call, call) == 0) && strcmp(known_types[k].typ, typ) == 0)
+    {
+        const char *t = known_types[k].typ;
+        if ((call == NULL || strcmp(known_types[k].call, call) == 0)
+            && (strcmp(t, typ) == 0 || (strlen(t) == base && strncmp(t, typ, base) == 0)))
             return &known_types[k];
+    }
     return NULL;
 }
 

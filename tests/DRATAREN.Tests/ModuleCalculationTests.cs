@@ -1,0 +1,102 @@
+using System.Globalization;
+using System.Text;
+using System.Text.Json;
+using static DRATAREN.Tests.DratarenAppTests;
+
+namespace DRATAREN.Tests;
+
+/// <summary>
+/// Module calculations on their default inputs, as the front end drives them: selection by
+/// capacity, a chosen type, and the values the engine works out.
+/// </summary>
+public class ModuleCalculationTests
+{
+    // Sets one field of the named input element through the PATCH the front end sends.
+    private static async Task<JsonElement> Patch(HttpClient client, string mod, JsonElement calc, string name, int field, string value)
+    {
+        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == name);
+        var patch = $"[{{\"op\":\"replace\",\"path\":\"/{index}/{field}\",\"value\":{value}}}]";
+        return await DratarenAppTests.Json(await client.PatchAsync($"/api/v1/calc?mod={mod}", new StringContent(patch, Encoding.UTF8, "application/json")));
+    }
+
+    private static async Task<JsonElement> Results(HttpClient client, string mod)
+    {
+        var results = await DratarenAppTests.Json(await client.GetAsync($"/api/v1/calc/Results?mod={mod}"));
+        Assert.Equal(0, results.GetProperty("Output").GetProperty("FatalErrorNr").GetInt32());
+        return results;
+    }
+
+    // The type named in the first results row (type and motor code).
+    private static string ResultType(JsonElement results) =>
+        results.GetProperty("Output").GetProperty("Mx")[0][1].GetProperty("Text1").GetString()!;
+
+    [Fact]
+    public async Task Selection_by_capacity_takes_the_type_that_meets_the_requested_capacity()
+    {
+        var client = Client("by-capacity");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=LH"));
+        var large = await Results(client, "LH");
+        await Patch(client, "LH", calc, "Capacity", 1, "3");
+        var small = await Results(client, "LH");
+
+        Assert.True(ResultValue(large, "Cooling capacity") >= 9);
+        Assert.InRange(ResultValue(small, "Cooling capacity"), 3, ResultValue(large, "Cooling capacity") - 0.1);
+        Assert.NotEqual(ResultType(large), ResultType(small));
+    }
+
+    [Fact]
+    public async Task A_chosen_type_is_calculated()
+    {
+        var client = Client("by-type");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=SHK"));
+        var byType = await Patch(client, "SHK", calc, "ComprType", 0, "true");
+        var types = Choices(Element(byType, "ComprType"), 1);
+        Assert.Contains("S4T-5.2", types);
+        var chosen = types.Last();
+        await Patch(client, "SHK", byType, "ComprType", 1, $"\"{chosen}\"");
+        var results = await Results(client, "SHK");
+
+        Assert.StartsWith(chosen, ResultType(results));
+        Assert.True(ResultValue(results, "Cooling capacity") > 0);
+    }
+
+    [Fact]
+    public async Task Net_cooling_capacity_counts_only_the_useful_superheat()
+    {
+        var client = Client("net");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=HS"));
+        calc = await Patch(client, "HS", calc, "TempUseSuperheat", 0, "true");
+        await Patch(client, "HS", calc, "TempUseSuperheat", 1, "50");
+        var results = await Results(client, "HS");
+
+        Assert.InRange(ResultValue(results, "Cooling capacity (net)"), 0.1, ResultValue(results, "Cooling capacity") - 0.1);
+    }
+
+    [Fact]
+    public async Task Water_cooled_condenser_in_volume_flow_mode_works_out_the_outlet_temperature()
+    {
+        var client = Client("wv-flow");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=WV"));
+        // Selection by type switches the water side to volume-flow mode.
+        calc = await Patch(client, "WV", calc, "ComprType", 0, "true");
+        var inlet = double.Parse(Element(calc, "WaterInTemp").GetProperty("Fields")[1].GetProperty("Value").GetString()!, CultureInfo.InvariantCulture);
+        var results = await Results(client, "WV");
+
+        Assert.True(ResultValue(results, "TWA") > inlet);
+    }
+
+    [Fact]
+    public async Task Evaporator_selection_follows_the_requested_capacity()
+    {
+        var client = Client("sqd");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=SQD"));
+        var before = await Results(client, "SQD");
+        await Patch(client, "SQD", calc, "EvaporatorCapacity", 1, "130");
+        var after = await Results(client, "SQD");
+
+        // Row 2 of the evaporator results is the capacity of each listed model.
+        var capacity = (JsonElement r) => double.Parse(r.GetProperty("Output").GetProperty("Mx")[2][1].GetProperty("Text1").GetString()!.Replace(',', '.'), CultureInfo.InvariantCulture);
+        Assert.Equal(500, capacity(before));
+        Assert.Equal(130, capacity(after));
+    }
+}
