@@ -34,6 +34,8 @@ public class DratarenJobTests
     {
         var client = Client("accessories");
         var calc = await Json(await client.GetAsync("/api/v1/calc?mod=HS"));
+        // A capacity whose compressor's current an inverter covers.
+        calc = await Patch(client, "HS", calc, "Capacity", 1, "50");
         await Patch(client, "HS", calc, "VaripackPowerControl", 0, "true");
         await Json(await client.GetAsync("/api/v1/calc/Results?mod=HS"));
         var before = await Json(await client.GetAsync("/api/v1/Accessories?shouldToggle=true"));
