@@ -243,11 +243,11 @@ static void motor_code(char *dst, int number, int design)
     snprintf(dst, 32, "%d%c%d", number / 10, design == 2 ? 'P' : 'S', number % 10);
 }
 
+/* The range alone ("360-440"): the callers add the unit, winding and frequency. */
 static void voltage_range(char *dst, int volt, int number)
 {
-    double hz = hz_of_freq_id(number % 10);
-    if (hz <= 0) hz = (volt == 208 || volt == 460 || volt == 575) ? 60 : 50;
-    snprintf(dst, 64, "%d-%dV/3/%dHz", (int)(volt * 0.9), (int)(volt * 1.1), (int)hz);
+    (void)number;
+    snprintf(dst, 64, "%d-%d", (int)(volt * 0.9), (int)(volt * 1.1));
 }
 
 EXPORT int BNP_Standard(BNP_Standard_Input *in, BNP_Standard_Output *out)
@@ -362,6 +362,12 @@ static int techdata_common(BSTR typb, int number, int design, int volt, motor *m
     if (number / 10 <= 0 || hz_of_freq_id(number % 10) <= 0) number = motor_size(typ) * 10 + number % 10;
     *m = motor_data(number, volt);
     if (m->pn <= 0) return -2;
+    /* The currents follow the compressor's largest power input (t0 12 degC, tc 65 degC) at the
+       motor's speed, so they differ by type and not only by motor size. */
+    double p = compressor_point(typ, "R134a", 12, 65, 22, 65, m->speed / (60.0 * 50 * 0.97), volt).p;
+    m->wc = p * 1000.0 / (sqrt(3.0) * volt * 0.85);
+    m->lra = 6.0 * m->wc;
+    m->mcc = 1.4 * m->wc;
     motor_code(mc, number, design);
     voltage_range(vr, volt, number);
     return 0;

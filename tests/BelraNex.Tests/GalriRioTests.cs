@@ -31,7 +31,7 @@ public class GalriRioTests
         Assert.Equal(0, at60.techData.result);
         Assert.True(at60.standard.o_Factor > at50.standard.o_Factor);
         Assert.True(at60.techData.o_WC > at50.techData.o_WC);
-        Assert.Contains("60Hz", at60.standard.o_VR);
+        Assert.Equal("414-506", at60.standard.o_VR);
     }
 
     [Fact]

@@ -106,8 +106,8 @@ public class DratarenAppTests
 
         Assert.Contains("R134a", Choices(Element(calc, "Refrigerant"), 1));
         Assert.Contains("R744", Choices(Element(calc, "Refrigerant"), 1));
-        Assert.Contains("4EC-6.F1", Choices(Element(calc, "30100"), 2));
-        Assert.Contains("6FE-50", Choices(Element(calc, "30100"), 2));
+        Assert.Contains("VX4-48", Choices(Element(calc, "30100"), 2));
+        Assert.Contains("VX6-99", Choices(Element(calc, "30100"), 2));
     }
 
     [Fact]
@@ -154,7 +154,7 @@ public class DratarenAppTests
         var client = Client("dimensions");
         await Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
 
-        var dimensions = await Json(await client.GetAsync("/api/v1/CalculationTabs/Dimensions?comprName=4EC-6.F1"));
+        var dimensions = await Json(await client.GetAsync("/api/v1/CalculationTabs/Dimensions?comprName=VX4-48"));
 
         var drawing = new Uri(dimensions.GetProperty("DimensionsImg").GetString()!);
         Assert.EndsWith("/img/drawings/D_4EC.jpg", drawing.AbsolutePath);

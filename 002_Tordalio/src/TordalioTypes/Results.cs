@@ -384,8 +384,9 @@ namespace Tordalio
         public enCO2Step DiffComprTypes_CO2Step { get; set; } = enCO2Step.undefined;
 
         /// <summary>
-        /// The different compressor types of the results, built on every read. For the CO2 module
-        /// only the types of DiffComprTypes_CO2Step count, unless that step is undefined.
+        /// The different compressor types of the results, built on every read: the internal type
+        /// name (the data set's) with the type as shown. For the CO2 module only the types of
+        /// DiffComprTypes_CO2Step count, unless that step is undefined.
         /// </summary>
         public SortedDictionary<string, string> DiffComprTypes
         {
@@ -394,11 +395,12 @@ namespace Tordalio
                 SortedDictionary<string, string> types = new SortedDictionary<string, string>();
                 foreach (OpPointResult res in calcResList)
                 {
-                    if (!string.IsNullOrEmpty(res.ComprType) && !types.ContainsKey(res.ComprType))
+                    string type = string.IsNullOrEmpty(res.ComprTypeInt) ? res.ComprType : res.ComprTypeInt;
+                    if (!string.IsNullOrEmpty(type) && !types.ContainsKey(type))
                     {
                         if (DiffComprTypes_ModulID != enModulID.CO2 || DiffComprTypes_CO2Step == enCO2Step.undefined || res.Co2Step == DiffComprTypes_CO2Step)
                         {
-                            types.Add(res.ComprType, res.ComprType);
+                            types.Add(type, res.ComprType);
                         }
                     }
                 }

@@ -12,6 +12,8 @@ namespace BelraNex
         public int i_Serie;
         public int i_Method;
         public String i_Typ = "";
+        // The platform API reads the chosen type under this name (empty in capacity mode).
+        public String[] i_ProductTypes => String.IsNullOrEmpty(i_Typ) ? new String[0] : new[] { i_Typ };
         public int i_CC;
         public String i_Ref = "";
         public double i_Q;

@@ -664,7 +664,8 @@ namespace DRATAREN.Services
                 if (exportType == "lot")
                 {
                     var error = "";
-                    if ((int)calc.InheritedModule == (int)enModulID.VELVORA)
+                    // An LH unit's compressor is one of the VELVORA series: its lot sheet is the VELVORA one.
+                    if ((int)calc.InheritedModule == (int)enModulID.VELVORA || (int)calc.InheritedModule == (int)enModulID.LH)
                     {
                         var lot = _calculationService.CreateCalc(user, enModulID.VELVORA, calc.CalcID);
                         lot.Input.Series = calc.Input.Series;
