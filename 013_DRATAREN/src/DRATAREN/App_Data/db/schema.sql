@@ -181,6 +181,69 @@ CREATE TABLE td_acc (
   data12 TEXT
 );
 
+CREATE TABLE td_fs (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_oa (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_oca (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_owc (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_efi (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_cp (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
+CREATE TABLE td_iq (
+  type TEXT NOT NULL,
+  unit TEXT,
+  data01 TEXT,
+  data02 TEXT,
+  data03 TEXT,
+  data04 TEXT
+);
+
 CREATE TABLE td_cs (
   type TEXT NOT NULL,
   unit TEXT,
