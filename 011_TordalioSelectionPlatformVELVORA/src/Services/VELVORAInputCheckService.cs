@@ -531,7 +531,8 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         var selectedOperatingMode = apiInputs.SystemConfig.OperatingMode;
 
-        if (selectedOperatingMode == OperatingMode.STANDARD)
+        // AUTO chooses no mode: the operator generator keeps every stored mode of the product.
+        if (selectedOperatingMode == OperatingMode.STANDARD || selectedOperatingMode == OperatingMode.AUTO)
             return Result.Success();
         
         var limitRegions = await _limitsService.GetLimitRegions([productRefrigerant], apiInputs.Settings.UserMode, selectedOperatingMode, apiInputs.CompressorData.CapacityRegulation);
@@ -551,7 +552,7 @@ public class VELVORAInputCheckService : InputCheckServiceBase
     {
         var selectedOperatingMode = apiInputs.SystemConfig.OperatingMode;
 
-        if (selectedOperatingMode == OperatingMode.STANDARD)
+        if (selectedOperatingMode == OperatingMode.STANDARD || selectedOperatingMode == OperatingMode.AUTO)
             return Result.Success();
         
         var productRefrigerants = productRefrigerant.Product.ProductRefrigerants
