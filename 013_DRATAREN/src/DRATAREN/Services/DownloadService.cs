@@ -664,10 +664,11 @@ namespace DRATAREN.Services
                 if (exportType == "lot")
                 {
                     var error = "";
-                    // An LH unit's compressor is one of the VELVORA series: its lot sheet is the VELVORA one.
+                    // An LH unit's compressor is one of the VELVORA series: it gets the VELVORA lot sheet,
+                    // calculated by its own module.
                     if ((int)calc.InheritedModule == (int)enModulID.VELVORA || (int)calc.InheritedModule == (int)enModulID.LH)
                     {
-                        var lot = _calculationService.CreateCalc(user, enModulID.VELVORA, calc.CalcID);
+                        var lot = _calculationService.CreateCalc(user, calc.InheritedModule, calc.CalcID);
                         lot.Input.Series = calc.Input.Series;
                         lot.Input.Refrigerant = calc.Input.Refrigerant;
                         lot.Input.ComprType = calc.Input.ComprType;
