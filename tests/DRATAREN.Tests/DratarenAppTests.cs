@@ -1,6 +1,8 @@
+using System.Diagnostics;
 using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using DRATAREN.Utils;
@@ -21,12 +23,28 @@ public class DratarenAppTests
     // One app for all tests (the engine keeps global state); each test uses its own session.
     internal static readonly Lazy<Uri> App = new(Start);
 
-    private static Uri Start()
+    private static int FreePort()
     {
         var listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();
         var port = ((IPEndPoint)listener.LocalEndpoint).Port;
         listener.Stop();
+        return port;
+    }
+
+    private static Uri Start()
+    {
+        // The platform API (the built 008_api, its VELVORA results) as a child process on a free
+        // port, stopped when the tests end; DRATAREN reaches it through Platform:AppServiceUrl.
+        var api = typeof(DratarenAppTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == "PlatformApi").Value!;
+        var apiPort = FreePort();
+        var apiStart = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { WorkingDirectory = Path.GetDirectoryName(api)! };
+        foreach (var arg in new[] { api, "--urls", $"http://127.0.0.1:{apiPort}", "--environment", "Development" }) apiStart.ArgumentList.Add(arg);
+        var apiProcess = Process.Start(apiStart)!;
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => apiProcess.Kill(true);
+        Environment.SetEnvironmentVariable("Platform__AppServiceUrl", $"http://127.0.0.1:{apiPort}");
+
+        var port = FreePort();
         var main = typeof(ProgramArgs).Assembly.EntryPoint!;
         // Run alone, the host takes its application name (where MVC finds the controllers) from
         // the entry assembly; here that is the test host.
@@ -39,13 +57,14 @@ public class DratarenAppTests
         {
             try
             {
-                if (probe.GetAsync("/api/v1/Diagnostics").Result.IsSuccessStatusCode)
+                // Any answer of the platform API (404 for its root) tells it is listening.
+                if (probe.GetAsync("/api/v1/Diagnostics").Result.IsSuccessStatusCode && probe.GetAsync($"http://127.0.0.1:{apiPort}/").Result != null)
                     return uri;
             }
             catch (AggregateException) { }
             Thread.Sleep(250);
         }
-        throw new TimeoutException("DRATAREN did not start");
+        throw new TimeoutException("DRATAREN or the platform API did not start");
     }
 
     internal static HttpClient Client(string? session = null)
