@@ -1363,13 +1363,14 @@ EXPORT int CO2CALC_GustavLorentzen(const uint8_t *inbuf, int32_t insize, uint8_t
 /* ---- condensing units ---- */
 
 /* Condensing unit: compressor plus an air-cooled condenser whose condensing temperature sits
-   i_TC above ambient at full load (the fan power is 4 % of the compressor's). */
+   12 K above the ambient i_TC, as in the air-cooled packs (the fan power is 4 % of the compressor's). */
 EXPORT int LH_Design(LH_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
     LH_Design_Output *o = calloc(1, sizeof *o);
-    point pt = select_point("LH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
+    double tc = in->i_TC + 12;
+    point pt = select_point("LH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, tc, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
         LH_Design_OutputData *d = &o->o_Data[o->n_o_Data++];
@@ -1381,7 +1382,7 @@ EXPORT int LH_Design(LH_Design_Input *in, uint8_t *buffer, int32_t *size)
         voltage_range(vr, d->o_OV, d->o_Net);
         snprintf(d->o_VR, sizeof d->o_VR, "%s", vr);
         d->o_Q = pt.q; d->o_QU = pt.q; d->o_QC = pt.qh; d->o_P = pt.p * 1.04; d->o_I = pt.i * 1.04; d->o_PF = 0.04 * pt.p;
-        d->o_M = pt.m; d->o_TC = in->i_TC; d->o_DT = pt.qh / (0.6 * displacement(n.typ)); d->o_DTU = d->o_DT;
+        d->o_M = pt.m; d->o_TC = tc; d->o_DT = tc - in->i_TC; d->o_DTU = pt.qh / (0.6 * displacement(n.typ));
         d->o_FCF = (int)lround(speed * 50); d->o_FCFmin = in->i_FI != 0 ? 25 : d->o_FCF; d->o_FCFmax = in->i_FI != 0 ? 70 : d->o_FCF;
         d->o_Qmin = pt.q * d->o_FCFmin / (speed * 50); d->o_Qmax = pt.q * d->o_FCFmax / (speed * 50);
         o->o_Hint1 = pt.th > 130 ? 1 : 0;

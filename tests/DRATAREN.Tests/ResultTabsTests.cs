@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Net;
 using System.Text;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using static DRATAREN.Tests.DratarenAppTests;
 
 namespace DRATAREN.Tests;
@@ -121,8 +122,11 @@ public class ResultTabsTests
         var lot = results.GetProperty("ActionButtons").EnumerateArray().First(b => b.ToString().Contains("cont=lot"));
 
         var sheet = await client.GetAsync(new Uri(lot.GetProperty("Value").GetString()!).PathAndQuery);
+        var text = UglyToad.PdfPig.PdfDocument.Open(await sheet.Content.ReadAsByteArrayAsync()).GetPage(1).Text;
 
         Assert.True(lot.GetProperty("Enabled").GetBoolean());
         Assert.Equal("application/pdf", sheet.Content.Headers.ContentType?.MediaType);
+        // The cooling capacities at -10 °C of the rating points A to E, each at its own ambient.
+        Assert.Equal(5, Regex.Matches(text, @"CoolCapP[A-E](\d+[,.]\d\d)").Select(m => m.Groups[1].Value).Distinct().Count());
     }
 }
