@@ -20,7 +20,8 @@ namespace Tordalio
             this.Input.i_Ref = Converter.Ref(input.Refrigerant, false);
             this.Input.i_Q = input.Capacity;
             this.Input.i_T0 = input.Temp0;
-            this.Input.i_TC = input.TempCond;
+            // The unit's condensing temperature follows from the ambient: the engine takes the ambient here.
+            this.Input.i_TC = input.TempAmbient;
             this.Input.i_TS = input.TempSuction;
             this.Input.i_TL = input.TempLiquid;
             this.Input.i_TM = Converter.TMDLLNo(input);

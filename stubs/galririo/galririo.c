@@ -1400,7 +1400,8 @@ EXPORT int LLSH_Design(LLSH_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     LLSH_Design_Output *o = calloc(1, sizeof *o);
-    point pt = select_point("LLSH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, in->i_TC, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
+    double tc = in->i_TC + 12; /* condensing 12 K above the ambient i_TC, as in LH_Design */
+    point pt = select_point("LLSH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, tc, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
         LLSH_Design_OutputData *d = &o->o_Data[o->n_o_Data++];
@@ -1412,8 +1413,8 @@ EXPORT int LLSH_Design(LLSH_Design_Input *in, uint8_t *buffer, int32_t *size)
         voltage_range(vr, d->o_OV, d->o_Net);
         snprintf(d->o_VR, sizeof d->o_VR, "%s", vr);
         d->o_Q = pt.q; d->o_QU = pt.q; d->o_P = pt.p * 1.04; d->o_I = pt.i * 1.04;
-        d->o_ML = pt.m; d->o_MH = pt.m * 1.15; d->o_TC = in->i_TC;
-        d->o_DT = pt.qh / (0.6 * displacement(n.typ)); d->o_DTU = d->o_DT;
+        d->o_ML = pt.m; d->o_MH = pt.m * 1.15; d->o_TC = tc;
+        d->o_DT = tc - in->i_TC; d->o_DTU = pt.qh / (0.6 * displacement(n.typ));
         o->o_Hint1 = pt.th > 130 ? 1 : 0;
     }
     o->result = pt.q > 0 ? 0 : -2;
