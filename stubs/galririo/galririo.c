@@ -1362,14 +1362,18 @@ EXPORT int CO2CALC_GustavLorentzen(const uint8_t *inbuf, int32_t insize, uint8_t
 
 /* ---- condensing units ---- */
 
-/* Condensing unit: compressor plus an air-cooled condenser whose condensing temperature sits
-   12 K above the ambient i_TC, as in the air-cooled packs (the fan power is 4 % of the compressor's). */
+/* Condensing temperature of an air-cooled condenser: 12 K above the ambient (condensing units and
+   air-cooled packs). */
+static double air_cooled_tc(double ambient) { return ambient + 12; }
+
+/* Condensing unit: compressor plus an air-cooled condenser whose condensing temperature follows from
+   the ambient i_TC (the fan power is 4 % of the compressor's). */
 EXPORT int LH_Design(LH_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     double speed = speed_of(in->i_FI, in->i_FCF, in->i_NET, in->i_CR);
     LH_Design_Output *o = calloc(1, sizeof *o);
-    double tc = in->i_TC + 12;
+    double tc = air_cooled_tc(in->i_TC);
     point pt = select_point("LH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, tc, in->i_TS, in->i_TL, speed, in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
@@ -1400,7 +1404,7 @@ EXPORT int LLSH_Design(LLSH_Design_Input *in, uint8_t *buffer, int32_t *size)
 {
     names n = names_of(in->i_Typ, in->i_Ref);
     LLSH_Design_Output *o = calloc(1, sizeof *o);
-    double tc = in->i_TC + 12; /* condensing 12 K above the ambient i_TC, as in LH_Design */
+    double tc = air_cooled_tc(in->i_TC);
     point pt = select_point("LLSH", in->i_Flags, in->i_Serie, in->i_Q, &n, in->i_T0, tc, in->i_TS, in->i_TL, speed_of(0, 0, in->i_NET, 0), in->i_OV > 0 ? in->i_OV : 400);
     if (pt.q > 0)
     {
@@ -1651,7 +1655,7 @@ EXPORT int SACP_Design(const uint8_t *inbuf, int32_t insize, uint8_t *buffer, in
     SACP_Design_Output *o = calloc(1, sizeof *o);
     memset(&in, 0, sizeof in);
     read_SACP_Design_Input(&r, &in);
-    double tc = in.i_TC > in.i_TAmb ? in.i_TC : in.i_TAmb + 12;
+    double tc = in.i_TC > in.i_TAmb ? in.i_TC : air_cooled_tc(in.i_TAmb);
     double hz = in.i_Freq == 2 || in.i_Freq == 4 ? 60 : 50;
     point one = compressor_point(in.i_Typ, in.i_Ref, in.i_T0, tc, in.i_TS, in.i_TL, hz / 50.0, in.i_OV > 0 ? in.i_OV : 400);
     motor m = motor_data(type_motor_number(in.i_Typ, in.i_Freq), in.i_OV > 0 ? in.i_OV : 400);
