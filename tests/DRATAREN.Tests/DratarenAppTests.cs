@@ -32,18 +32,55 @@ public class DratarenAppTests
         return port;
     }
 
+    // A program this project builds (its path in the assembly metadata under the key), as a child
+    // process on a free port, stopped when the tests end; its address once the port answers.
+    private static string StartBuilt(string key, params string[] args)
+    {
+        var dll = typeof(DratarenAppTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == key).Value!;
+        var port = FreePort();
+        var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
+        {
+            WorkingDirectory = Path.GetDirectoryName(dll)!,
+            RedirectStandardOutput = true,
+            RedirectStandardError = true,
+        };
+        foreach (var arg in new[] { dll, "--urls", $"http://127.0.0.1:{port}" }.Concat(args)) start.ArgumentList.Add(arg);
+        var process = Process.Start(start)!;
+        process.OutputDataReceived += (_, _) => { };
+        process.ErrorDataReceived += (_, _) => { };
+        process.BeginOutputReadLine();
+        process.BeginErrorReadLine();
+        AppDomain.CurrentDomain.ProcessExit += (_, _) => process.Kill(entireProcessTree: true);
+
+        for (var i = 0; !PortAnswers(port); i++)
+        {
+            if (process.HasExited || i > 150)
+                throw new InvalidOperationException($"{key} did not start");
+            Thread.Sleep(200);
+        }
+        return $"http://127.0.0.1:{port}";
+    }
+
+    private static bool PortAnswers(int port)
+    {
+        try
+        {
+            using var client = new TcpClient();
+            client.Connect("127.0.0.1", port);
+            return true;
+        }
+        catch (SocketException)
+        {
+            return false;
+        }
+    }
+
     private static Uri Start()
     {
-        PipelineTests.StartAzureDevOpsServer();
-        // The platform API (the built 008_api, its VELVORA results) as a child process on a free
-        // port, stopped when the tests end; DRATAREN reaches it through Platform:AppServiceUrl.
-        var api = typeof(DratarenAppTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>().Single(a => a.Key == "PlatformApi").Value!;
-        var apiPort = FreePort();
-        var apiStart = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet") { WorkingDirectory = Path.GetDirectoryName(api)! };
-        foreach (var arg in new[] { api, "--urls", $"http://127.0.0.1:{apiPort}", "--environment", "Development" }) apiStart.ArgumentList.Add(arg);
-        var apiProcess = Process.Start(apiStart)!;
-        AppDomain.CurrentDomain.ProcessExit += (_, _) => apiProcess.Kill(true);
-        Environment.SetEnvironmentVariable("Platform__AppServiceUrl", $"http://127.0.0.1:{apiPort}");
+        // The platform API (the built 008_api, its VELVORA results) and the Azure DevOps server
+        // stand-in (the admin pipeline routes), named to DRATAREN through its settings' environment.
+        Environment.SetEnvironmentVariable("Platform__AppServiceUrl", StartBuilt("PlatformApi", "--environment", "Development"));
+        Environment.SetEnvironmentVariable("AzureDevops__ProjectUrl", StartBuilt("AzureDevOpsServerStub"));
 
         var port = FreePort();
         var main = typeof(ProgramArgs).Assembly.EntryPoint!;
@@ -58,14 +95,13 @@ public class DratarenAppTests
         {
             try
             {
-                // Any answer of the platform API (404 for its root) tells it is listening.
-                if (probe.GetAsync("/api/v1/Diagnostics").Result.IsSuccessStatusCode && probe.GetAsync($"http://127.0.0.1:{apiPort}/").Result != null)
+                if (probe.GetAsync("/api/v1/Diagnostics").Result.IsSuccessStatusCode)
                     return uri;
             }
             catch (AggregateException) { }
             Thread.Sleep(250);
         }
-        throw new TimeoutException("DRATAREN or the platform API did not start");
+        throw new TimeoutException("DRATAREN did not start");
     }
 
     internal static HttpClient Client(string? session = null)
@@ -80,6 +116,23 @@ public class DratarenAppTests
     {
         Assert.Equal(HttpStatusCode.OK, response.StatusCode);
         return JsonDocument.Parse(await response.Content.ReadAsStringAsync()).RootElement;
+    }
+
+    internal static StringContent Body(string json) => new(json, Encoding.UTF8, "application/json");
+
+    // Sets one field of the named input element (value as JSON) through the PATCH the front end sends.
+    internal static async Task<JsonElement> Patch(HttpClient client, string mod, JsonElement calc, string name, int field, string value)
+    {
+        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == name);
+        return await Json(await client.PatchAsync($"/api/v1/calc?mod={mod}", Body($"[{{\"op\":\"replace\",\"path\":\"/{index}/{field}\",\"value\":{value}}}]")));
+    }
+
+    // The results of the module's calculation, which must have no fatal error.
+    internal static async Task<JsonElement> Results(HttpClient client, string mod)
+    {
+        var results = await Json(await client.GetAsync($"/api/v1/calc/Results?mod={mod}"));
+        Assert.Equal(0, results.GetProperty("Output").GetProperty("FatalErrorNr").GetInt32());
+        return results;
     }
 
     // Depth-first list of the input elements, as the PATCH paths count them.
@@ -125,8 +178,7 @@ public class DratarenAppTests
         var client = Client("controls");
         var calc = await Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
         // The type list is filled once selection by type is chosen (field 0 of the type row).
-        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == "ComprType");
-        var byType = await Json(await client.PatchAsync("/api/v1/calc?mod=VELVORA", new StringContent($"[{{\"op\":\"replace\",\"path\":\"/{index}/0\",\"value\":true}}]", Encoding.UTF8, "application/json")));
+        var byType = await Patch(client, "VELVORA", calc, "ComprType", 0, "true");
 
         Assert.Contains("R134a", Choices(Element(calc, "Refrigerant"), 1));
         Assert.Contains("R744", Choices(Element(calc, "Refrigerant"), 1));
@@ -158,11 +210,8 @@ public class DratarenAppTests
         var before = await Json(await client.GetAsync("/api/v1/calc/Results?mod=HS"));
 
         // Raise the condensing temperature by 10 K through the PATCH the front end sends.
-        var elements = Elements(calc.GetProperty("Controls"));
-        var index = elements.FindIndex(e => e.GetProperty("ElementName").GetString() == "TempCond");
-        var tc = double.Parse(elements[index].GetProperty("Fields")[1].GetProperty("Value").GetString()!, CultureInfo.InvariantCulture);
-        var patch = $"[{{\"op\":\"replace\",\"path\":\"/{index}/1\",\"value\":{(tc + 10).ToString(CultureInfo.InvariantCulture)}}}]";
-        var patched = await Json(await client.PatchAsync("/api/v1/calc?mod=HS", new StringContent(patch, Encoding.UTF8, "application/json")));
+        var tc = double.Parse(Element(calc, "TempCond").GetProperty("Fields")[1].GetProperty("Value").GetString()!, CultureInfo.InvariantCulture);
+        var patched = await Patch(client, "HS", calc, "TempCond", 1, (tc + 10).ToString(CultureInfo.InvariantCulture));
         Assert.Equal((tc + 10).ToString(CultureInfo.InvariantCulture), Element(patched, "TempCond").GetProperty("Fields")[1].GetProperty("Value").GetString());
         var after = await Json(await client.GetAsync("/api/v1/calc/Results?mod=HS"));
 

@@ -16,15 +16,6 @@ public class DratarenJobTests
     // Named here, as the namespace Json (of the JSON Patch package) hides the imported one.
     private static Task<JsonElement> Json(HttpResponseMessage response) => DratarenAppTests.Json(response);
 
-    private static StringContent Body(string json) => new(json, Encoding.UTF8, "application/json");
-
-    // PATCH one field of the element with the given name, as the front end does.
-    private static async Task<JsonElement> Patch(HttpClient client, string mod, JsonElement calc, string name, int field, string value)
-    {
-        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == name);
-        return await Json(await client.PatchAsync($"/api/v1/calc?mod={mod}", Body($"[{{\"op\":\"replace\",\"path\":\"/{index}/{field}\",\"value\":{value}}}]")));
-    }
-
     private static string InverterType(JsonElement accessories) =>
         accessories.GetProperty("VaripackEFIGroup").GetProperty("UcAccBlockEFI").GetProperty("allTrAccCompr")[0]
             .GetProperty("ResultLabel").GetProperty("Text").GetString()!;

@@ -1,5 +1,4 @@
 using System.Globalization;
-using System.Text;
 using System.Text.Json;
 using static DRATAREN.Tests.DratarenAppTests;
 
@@ -11,21 +10,6 @@ namespace DRATAREN.Tests;
 /// </summary>
 public class ModuleCalculationTests
 {
-    // Sets one field of the named input element through the PATCH the front end sends.
-    private static async Task<JsonElement> Patch(HttpClient client, string mod, JsonElement calc, string name, int field, string value)
-    {
-        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == name);
-        var patch = $"[{{\"op\":\"replace\",\"path\":\"/{index}/{field}\",\"value\":{value}}}]";
-        return await DratarenAppTests.Json(await client.PatchAsync($"/api/v1/calc?mod={mod}", new StringContent(patch, Encoding.UTF8, "application/json")));
-    }
-
-    private static async Task<JsonElement> Results(HttpClient client, string mod)
-    {
-        var results = await DratarenAppTests.Json(await client.GetAsync($"/api/v1/calc/Results?mod={mod}"));
-        Assert.Equal(0, results.GetProperty("Output").GetProperty("FatalErrorNr").GetInt32());
-        return results;
-    }
-
     // The type named in the first results row (type and motor code).
     private static string ResultType(JsonElement results) =>
         results.GetProperty("Output").GetProperty("Mx")[0][1].GetProperty("Text1").GetString()!;

@@ -1,8 +1,4 @@
-using System.Diagnostics;
 using System.Net;
-using System.Net.Sockets;
-using System.Reflection;
-using System.Text;
 using System.Text.Json;
 using static DRATAREN.Tests.DratarenAppTests;
 
@@ -10,61 +6,11 @@ namespace DRATAREN.Tests;
 
 /// <summary>
 /// DRATAREN's admin pipeline routes against the Azure DevOps server stand-in (the built
-/// stubs/azure-devops-server), which the shared start runs as a child process on a free port and
-/// names to DRATAREN in AzureDevops__ProjectUrl; it is stopped when the test process ends.
+/// stubs/azure-devops-server), which the shared start runs and names to DRATAREN in
+/// AzureDevops__ProjectUrl.
 /// </summary>
 public class PipelineTests
 {
-    private static Uri? _azureDevOpsServer;
-
-    internal static void StartAzureDevOpsServer()
-    {
-        var listener = new TcpListener(IPAddress.Loopback, 0);
-        listener.Start();
-        var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-        listener.Stop();
-        var dll = typeof(PipelineTests).Assembly.GetCustomAttributes<AssemblyMetadataAttribute>()
-            .Single(a => a.Key == "AzureDevOpsServerStub").Value!;
-        var start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
-        {
-            WorkingDirectory = Path.GetDirectoryName(dll)!,
-            RedirectStandardOutput = true,
-            RedirectStandardError = true,
-        };
-        foreach (var arg in new[] { dll, "--urls", $"http://127.0.0.1:{port}" }) start.ArgumentList.Add(arg);
-        var server = Process.Start(start)!;
-        server.OutputDataReceived += (_, _) => { };
-        server.ErrorDataReceived += (_, _) => { };
-        server.BeginOutputReadLine();
-        server.BeginErrorReadLine();
-        AppDomain.CurrentDomain.ProcessExit += (_, _) => server.Kill(entireProcessTree: true);
-
-        for (var i = 0; !PortAnswers(port); i++)
-        {
-            if (server.HasExited || i > 150)
-                throw new InvalidOperationException("The Azure DevOps server stand-in did not start");
-            Thread.Sleep(200);
-        }
-        _azureDevOpsServer = new Uri($"http://127.0.0.1:{port}");
-        Environment.SetEnvironmentVariable("AzureDevops__ProjectUrl", _azureDevOpsServer.ToString());
-    }
-
-    private static bool PortAnswers(int port)
-    {
-        try
-        {
-            using var client = new TcpClient();
-            client.Connect("127.0.0.1", port);
-            return true;
-        }
-        catch (SocketException)
-        {
-            return false;
-        }
-    }
-
-    private static StringContent Body(string json) => new(json, Encoding.UTF8, "application/json");
-
     [Fact]
     public async Task Admin_triggers_the_release_pipeline_with_a_version_and_reads_its_newest_build()
     {
@@ -72,7 +18,7 @@ public class PipelineTests
         var settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "appsettings.json")))
             .RootElement.GetProperty("AzureDevops");
         var project = settings.GetProperty("ProjectName").GetString();
-        var devOps = new HttpClient { BaseAddress = new Uri(_azureDevOpsServer!, $"{project}/_apis/build/") };
+        var devOps = new HttpClient { BaseAddress = new Uri(new Uri(Environment.GetEnvironmentVariable("AzureDevops__ProjectUrl")!), $"{project}/_apis/build/") };
         // The pipelines as an administrator sets them up: the database update (id 1), then the release (id 2).
         await DratarenAppTests.Json(await devOps.PostAsync("definitions", Body("""{"name":"database-update"}""")));
         var release = await DratarenAppTests.Json(await devOps.PostAsync("definitions", Body("""{"name":"release"}""")));

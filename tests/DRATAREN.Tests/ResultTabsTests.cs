@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Net;
-using System.Text;
 using System.Text.Json;
 using System.Text.RegularExpressions;
 using static DRATAREN.Tests.DratarenAppTests;
@@ -16,14 +15,8 @@ public class ResultTabsTests
     private static async Task<JsonElement> Calculate(HttpClient client, string module)
     {
         await DratarenAppTests.Json(await client.GetAsync($"/api/v1/calc?mod={module}"));
-        var results = await DratarenAppTests.Json(await client.GetAsync($"/api/v1/calc/Results?mod={module}"));
-        Assert.Equal(0, results.GetProperty("Output").GetProperty("FatalErrorNr").GetInt32());
-        return results;
+        return await Results(client, module);
     }
-
-    private static Task<HttpResponseMessage> Patch(HttpClient client, string module, int index, int field, object value) =>
-        client.PatchAsync($"/api/v1/calc?mod={module}", new StringContent(
-            JsonSerializer.Serialize(new[] { new { op = "replace", path = $"/{index}/{field}", value } }), Encoding.UTF8, "application/json"));
 
     // The first value of the tech data row with the given legend.
     private static string TechValue(JsonElement techData, string legend) =>
@@ -71,13 +64,11 @@ public class ResultTabsTests
     {
         var client = Client("chosen");
         var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
-        var index = Elements(calc.GetProperty("Controls")).FindIndex(e => e.GetProperty("ElementName").GetString() == "ComprType");
-        await DratarenAppTests.Json(await Patch(client, "VELVORA", index, 0, true));
-        await DratarenAppTests.Json(await Patch(client, "VELVORA", index, 1, "VX6-99"));
+        await Patch(client, "VELVORA", calc, "ComprType", 0, "true");
+        await Patch(client, "VELVORA", calc, "ComprType", 1, "\"VX6-99\"");
 
-        var results = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc/Results?mod=VELVORA"));
+        var results = await Results(client, "VELVORA");
 
-        Assert.Equal(0, results.GetProperty("Output").GetProperty("FatalErrorNr").GetInt32());
         var types = results.GetProperty("Output").GetProperty("Mx")[0];
         Assert.StartsWith("VX6-99", types[1].GetProperty("Text1").GetString());
         Assert.True(ResultValue(results, "Cooling capacity") > 0);
@@ -113,11 +104,9 @@ public class ResultTabsTests
     {
         var client = Client("lot");
         var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=LH"));
-        var elements = Elements(calc.GetProperty("Controls"));
-        var type = elements.FindIndex(e => e.GetProperty("ElementName").GetString() == "ComprType");
-        await DratarenAppTests.Json(await Patch(client, "LH", elements.FindIndex(e => e.GetProperty("ElementName").GetString() == "Refrigerant"), 1, "R404A"));
-        await DratarenAppTests.Json(await Patch(client, "LH", type, 0, true));
-        await DratarenAppTests.Json(await Patch(client, "LH", type, 1, "LH64/4EC-4.2"));
+        await Patch(client, "LH", calc, "Refrigerant", 1, "\"R404A\"");
+        await Patch(client, "LH", calc, "ComprType", 0, "true");
+        await Patch(client, "LH", calc, "ComprType", 1, "\"LH64/4EC-4.2\"");
         var results = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc/Results?mod=LH"));
         var lot = results.GetProperty("ActionButtons").EnumerateArray().First(b => b.ToString().Contains("cont=lot"));
 
