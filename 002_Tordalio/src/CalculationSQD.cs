@@ -389,6 +389,7 @@ namespace Tordalio
 				{
 					ComprTypeInt = type,
 					ComprType = sqdOutput.strModel,
+					ComprTypeMC = sqdOutput.strModel,
 					EvapCapacity = sqdOutput.strNomCapacity,
 					ErrLevel = sqdOutput.strErrLevel,
 					DelTime = sqdOutput.strDelTime,

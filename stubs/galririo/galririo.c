@@ -146,8 +146,9 @@ static double t_sat(const refrigerant *f, double p) { return f->b / (f->a - log(
 
 /* The types of each design call (the same types stand in the engine's data set) with their
    series number as Converter.SeriesNo sends it (0: no series of their own), their swept volume
-   at 50 Hz in m3/h (for the WV condensers the size their tube area follows from) and marks. */
-enum { TANDEM = 1, R717_ONLY = 2 };
+   at 50 Hz in m3/h (for the WV condensers the size their tube area follows from) and marks
+   (R717_ONLY and R717_TOO: the types the data set approves for R717). */
+enum { TANDEM = 1, R717_ONLY = 2, R717_TOO = 4 };
 typedef struct { const char *call; int serie; const char *typ; double volume; int marks; } known_type;
 
 static const known_type known_types[] = {
@@ -159,9 +160,9 @@ static const known_type known_types[] = {
     { "OS", 0, "OSKA5341", 500, R717_ONLY },
     { "ESC", 1, "ESH730", 60, 0 }, { "ESC", 1, "ESH736", 75, 0 }, { "ESC", 1, "ESH736-2", 150, TANDEM },
     { "ESC", 2, "GSD80235VA", 100, 0 }, { "ESC", 2, "GSD80295VW", 180, 0 }, { "ESC", 8, "ESH77-60", 120, 0 },
-    { "SHK", 0, "S4T-5.2", 110, 0 }, { "SHK", 0, "S6F-30.2", 230, 0 },
-    { "OHF", 0, "4PFC", 50, 0 }, { "OHF", 0, "6PFC", 90, 0 },
-    { "OHK", 0, "4N.2", 50, 0 }, { "OHK", 0, "6F.2", 90, 0 },
+    { "SHK", 0, "S4T-5.2", 110, R717_TOO }, { "SHK", 0, "S6F-30.2", 230, R717_TOO },
+    { "OHF", 0, "4PFC", 50, R717_TOO }, { "OHF", 0, "6PFC", 90, R717_TOO },
+    { "OHK", 0, "4N.2", 50, R717_TOO }, { "OHK", 0, "6F.2", 90, R717_TOO },
     { "OHK", 0, "W4NA", 50, R717_ONLY }, { "OHK", 0, "W6FA", 90, R717_ONLY },
     { "LH", 1, "LH64/4EC-4.2", 10, 0 }, { "LH", 1, "LH104/4EC-4.2", 16, 0 }, { "LH", 2, "LHZ104/4EC-4.2", 16, 0 },
     { "LH", 3, "LHQ84/4EC-4.2", 13, 0 }, { "LH", 4, "LD044/2HC-1.2", 6, 0 }, { "LH", 5, "LHV6/4FC-5.F1", 20, 0 },
@@ -258,8 +259,9 @@ static point compressor_point(const char *typ, const char *refname, double t0, d
 /* The type a design call calculates. In capacity mode (i_Flags bit 2) the smallest of the call's
    types in the series (all of them for series 0) that reaches the requested capacity at the
    operating point, the largest when none does; tandem types only for a tandem (bit 512),
-   ammonia types only for R717. Else the given type, when the call knows it. n->typ is set to
-   the selected type; an unknown type or an empty selection leaves the point zero. */
+   ammonia types only for R717 and for R717 only the types approved for it. Else the given type,
+   when the call knows it. n->typ is set to the selected type; an unknown type or an empty
+   selection leaves the point zero. */
 static point select_point(const char *call, int flags, int serie, double qreq, names *n,
                           double t0, double tc, double ts, double tl, double speed, double volt)
 {
@@ -273,7 +275,8 @@ static point select_point(const char *call, int flags, int serie, double qreq, n
     {
         const known_type *e = &known_types[k];
         if (strcmp(e->call, call) != 0 || (serie != 0 && e->serie != serie)) continue;
-        if (((e->marks & TANDEM) != 0) != ((flags & 512) != 0) || ((e->marks & R717_ONLY) && !ammonia)) continue;
+        if (((e->marks & TANDEM) != 0) != ((flags & 512) != 0) || ((e->marks & R717_ONLY) && !ammonia)
+            || (ammonia && !(e->marks & (R717_ONLY | R717_TOO)))) continue;
         point p = compressor_point(e->typ, n->ref, t0, tc, ts, tl, speed, volt);
         if (p.q <= 0) continue;
         int meets = p.q >= qreq, best_meets = chosen && best.q >= qreq;

@@ -83,4 +83,22 @@ public class ModuleCalculationTests
         Assert.Equal(500, capacity(before));
         Assert.Equal(130, capacity(after));
     }
+
+    [Fact]
+    public async Task A_model_chosen_from_the_evaporator_results_is_the_one_calculated()
+    {
+        var client = Client("sqd-chosen");
+        await client.GetAsync("/api/v1/calc?mod=SQD");
+        var header = (await Results(client, "SQD")).GetProperty("Output").GetProperty("Mx")[0];
+        var chosen = header[2].GetProperty("Text1").GetString()!;
+        Assert.Equal(chosen, header[2].GetProperty("Link").GetString());
+
+        var calc = await DratarenAppTests.Json(await client.GetAsync($"/api/v1/calc/PredefinedModuleInputs?mod=SQD&type={chosen}"));
+
+        // One model column between the legend and the download cell: the chosen one.
+        var models = calc.GetProperty("Results").GetProperty("Output").GetProperty("Mx")[0];
+        Assert.Equal(3, models.GetArrayLength());
+        Assert.Equal(chosen, models[1].GetProperty("Text1").GetString());
+        Assert.Contains(Element(calc, "ShellSize").GetProperty("Fields")[1].GetProperty("Value").GetString()!, chosen);
+    }
 }

@@ -3,7 +3,9 @@
 // brine duty Q = V * rho * cp * (Tin - Tout), LMTD against the dew temperature, and a model's
 // capacity U * A * LMTD from its tube count (from the shell diameter) and tube length. Models are
 // named "SQD" + shell diameter (mm) + tube length (dm) + bundle + "-" + baffles + "-" + distributor,
-// e.g. SQD3503311-09-6037; the first 10 characters name the shell and the tubes.
+// e.g. SQD3503311-09-6037; the first 10 characters name the shell and the tubes; each rated model answers
+// the keys of the input lists that its name encodes (shell 350, tube length 3343, bundle 11,
+// baffles 9, distributor 6037), so that a model chosen from the results is rated again.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -84,7 +86,7 @@ namespace CLSTDLLWrpr
             double dpBrine = 0;
 
             // Selection ("ALL"): per shell size the shortest tube length that reaches the duty (the
-            // longest when none does). A given model is rated as its name says.
+            // longest when none does). A given model is rated as its name says. Tube lengths in mm.
             var models = new List<(string Name, int Tubes, double TubeLength)>();
             if (input.Model == "ALL" || string.IsNullOrEmpty(input.Model))
             {
@@ -97,17 +99,17 @@ namespace CLSTDLLWrpr
                     foreach (double mm in TubeLengths)
                     {
                         if (IsNumber(input.sTLength) && ParseOr(input.sTLength, 0) != mm) continue;
-                        length = mm / 1000;
-                        if (u * tubes * Math.PI * 0.016 * length * lmtd >= q) break;
+                        length = mm;
+                        if (u * tubes * Math.PI * 0.016 * length / 1000 * lmtd >= q) break;
                     }
-                    if (length > 0) models.Add(("SQD" + shell + Math.Round(length * 10).ToString("00") + suffix, tubes, length));
+                    if (length > 0) models.Add(("SQD" + shell + Math.Round(length / 100).ToString("00") + suffix, tubes, length));
                 }
             }
             else if (input.Model.Length >= 8 && input.Model.StartsWith("SQD") && int.TryParse(input.Model.Substring(3, 3), out int shellSize) && shellSize > 0)
             {
                 double code = ParseOr(input.Model.Substring(6, 2), 0);
                 double mm = Array.Find(TubeLengths, l => Math.Round(l / 100) == code);
-                models.Add((input.Model, Tubes(shellSize), mm > 0 ? mm / 1000 : ParseOr(input.sTLength, 2400) / 1000));
+                models.Add((input.Model, Tubes(shellSize), mm > 0 ? mm : ParseOr(input.sTLength, 2400)));
             }
             if (models.Count == 0)
             {
@@ -117,8 +119,11 @@ namespace CLSTDLLWrpr
                 return;
             }
 
-            foreach (var (model, tubes, tubeLength) in models)
+            foreach (var (model, tubes, tubeLengthMm) in models)
             {
+                double tubeLength = tubeLengthMm / 1000;
+                // The keys of the input lists (shell, tube length, bundle, baffles, distributor) that the name encodes.
+                string[] parts = (model + "--").Split('-');
                 double area = tubes * Math.PI * 0.016 * tubeLength;
                 double capacity = u * area * lmtd;
                 double margin = (capacity / q - 1) * 100;
@@ -175,14 +180,14 @@ namespace CLSTDLLWrpr
                     strMinVFRShell = F(flow * 3600 * 0.5),
                     strMaxVFRShell = F(flow * 3600 * 2),
                     strMinRMFRCirc = F(refMassFlow / circuits * 0.3),
-                    strShellIDE = F(Math.Sqrt(tubes) * 0.03 * 1000),
-                    strTubeLength = F(tubeLength),
+                    strShellIDE = model.Substring(3, 3),
+                    strTubeLength = tubeLengthMm.ToString(CultureInfo.InvariantCulture),
                     strTubeL = F(tubeLength),
                     strTubeMat = input.TubeMat,
                     strNTubes = tubes.ToString(CultureInfo.CurrentCulture),
-                    strNRowsC = input.sNRowsC,
-                    strBaffles = input.sBaffles,
-                    strDist = input.sDist,
+                    strNRowsC = parts[0].Length > 8 ? parts[0].Substring(8) : "",
+                    strBaffles = ((int)ParseOr(parts[1], 0)).ToString(CultureInfo.InvariantCulture),
+                    strDist = parts[2],
                 });
             }
 
