@@ -118,7 +118,7 @@ namespace SolroVik
          }
          catch
          {
-            return;
+            throw;
          }
       }
       public static int GetErrCodeFromStrMsg(string sStr)
