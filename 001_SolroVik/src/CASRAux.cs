@@ -50,9 +50,9 @@ namespace SolroVik
             // 0.00005 K.
             if (Math.Abs(Math.Round((T - Taux_fin), 4)) != 0)
             {
-               // Reflects the computed temperature about T to form the next guess: if T is 300 K
-               // and the pass returns 302 K, the next pass starts from 298 K.
-               Taux_ini = T - (Taux_fin - T);
+               // Shifts the current guess by the error of the computed temperature: if T is 300 K
+               // and a 300 K guess returns 302 K, the next pass starts from 298 K.
+               Taux_ini = Taux_ini - (Taux_fin - T);
                blnOk = false;
                iCont++;
             }
@@ -114,7 +114,7 @@ namespace SolroVik
             }
             if (Math.Abs(Math.Round((T - Taux_fin), 4)) != 0)
             {
-               Taux_ini = T - (Taux_fin - T);
+               Taux_ini = Taux_ini - (Taux_fin - T);
                blnOk = false;
                iCont++;
             }
