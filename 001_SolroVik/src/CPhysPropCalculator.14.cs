@@ -78,7 +78,7 @@ namespace SolroVik
                 }
                 else
                 {
-                    ioderr = CASRDecl.cp_B_T(FluidName, Prop1, ref OUTVALU);
+                    ioderr = CASRDecl.ka_B_T(FluidName, Prop1, ref OUTVALU);
                 }
             }
             // Check if calculation was performed correctly
