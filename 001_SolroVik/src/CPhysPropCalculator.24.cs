@@ -14,7 +14,7 @@ namespace SolroVik
             double dprop = -1.0e35;
             ierr = 0;
             herr = "";
-            if (Prop == -1.0e35 || Prop == null)
+            if (Prop == null || (!(Prop is string) && Prop == -1.0e35))
             {
                 iflag = 1;
             }
@@ -22,9 +22,8 @@ namespace SolroVik
             if (iflag == 0)
             {
                 lprop = Convert.ToString(Prop);
-                dprop = Convert.ToDouble(Prop);
-
                 if (lprop.Trim().Length == 0) iflag = 2;
+                else dprop = Convert.ToDouble(Prop);
 
                 // A numeric zero is only accepted when its text is exactly "0".
                 if (iflag == 0 && dprop == 0 && lprop != "0")
