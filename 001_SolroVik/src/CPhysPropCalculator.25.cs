@@ -161,7 +161,7 @@ namespace SolroVik
                 if (Prop2 != 0 && Code.Length == 2)
                 {
                     V = 1 / Prop2;
-                    Code = CAPPUtil.Mid(Code, 1, Convert.ToChar("V"));
+                    Code = CAPPUtil.Mid(Code, 2, Convert.ToChar("V"));
                 }
                 if (!boCheckFlag(iflag2))
                 {
