@@ -95,14 +95,15 @@ namespace SolroVik
             int l = -1;
             try
             {
-                // Picks the first of the five tabulated concentrations in row 2 that reaches x;
-                // the 0.9999 factor lets an x equal to a table point match despite rounding. If
-                // none matches, i stays -1 and the indexing below throws, giving -2e06.
+                // Finds the first of the five tabulated concentrations in row 2 that reaches x and
+                // takes the interval ending there; the 0.9999 factor lets an x equal to a table
+                // point match despite rounding. If none matches, i stays -1 and the indexing below
+                // throws, giving -2e06.
                 for (j = 0; j <= 4; j++)
                 {
                     if (CCHCV[2, j] >= dblXHCV * 0.9999)
                     {
-                        i = j;
+                        i = Math.Max(j - 1, 0);
                         break;
                     }
                 }
@@ -185,7 +186,7 @@ namespace SolroVik
                 {
                     if (CCHC[2, j] >= dblXHC * 0.9999)
                     {
-                        i = j;
+                        i = Math.Max(j - 1, 0);
                         break;
                     }
                 }
