@@ -16,7 +16,7 @@ namespace SolroVik {
 
             if (CheckCalcPropError(Density_rg, ierr) == true)
             {
-                return Density_rg;
+                return Trim2(herr);
             }
             else if (string.Equals(Inp, "B_T", StringComparison.OrdinalIgnoreCase))
             {

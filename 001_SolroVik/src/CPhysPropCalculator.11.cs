@@ -13,12 +13,12 @@ namespace SolroVik
 			int tempD_B_T2 = -999;
 			string Lcode = InpCode;
 			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
-			// Result is still null here, so an early return after an input error gives back
-			// whatever CheckCalcPropError leaves it as.
+			// An input error returns the error text, as CheckCalcPropError gets Result by value
+			// and cannot set it.
 			dynamic Needinput = CheckCalcPropError(Result, ierr);
 			if (Needinput == true)
 			{
-				return Result;
+				return Trim2(herr);
 			}
 
 			tempD_B_T2 = CASRDecl.v_B_T(FluidName, Prop1, ref tempD_B_T);
@@ -41,7 +41,7 @@ namespace SolroVik
 			dynamic Needinput = CheckCalcPropError(Result, ierr);
 			if (Needinput == true)
 			{
-				return Result;
+				return Trim2(herr);
 			}
 
 			tempD_B_T2 = CASRDecl.v_D_T(FluidName, Prop1, ref tempD_B_T);

@@ -27,7 +27,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref INPC, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(vvalue, ierr) == true)
-                return vvalue;
+                return Trim2(herr);
 
             if (String.Equals(INPC, "B_T", StringComparison.OrdinalIgnoreCase))
             {

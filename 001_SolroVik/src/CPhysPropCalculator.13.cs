@@ -21,7 +21,7 @@ namespace SolroVik
             var Property = InpCode;
             CalcProp(FluidName, InpCode, ref Property, Units, ref Prop1, ref Prop2, Prop3);
             if (CheckCalcPropError(Output, ierr) == true)
-                return Output;
+                return Trim2(herr);
             if (string.Equals(Property, "B_T", StringComparison.OrdinalIgnoreCase))
                 ErrCode = CASRDecl.cv_B_T(FluidName, Prop1, ref Value);
             else if (string.Equals(Property, "D_T", StringComparison.OrdinalIgnoreCase))

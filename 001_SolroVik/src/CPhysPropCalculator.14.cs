@@ -30,7 +30,7 @@ namespace SolroVik
 
             if (CheckCalcPropError(OUTVAL, ierr) == true)
             {
-                return OUTVAL;
+                return Trim2(herr);
             }
 
             // Call subroutines to calculate properties

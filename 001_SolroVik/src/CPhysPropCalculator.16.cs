@@ -676,7 +676,7 @@ namespace SolroVik
 			// read Prop1 after this call, not the value the caller passed.
 			CalcProp(FluidName, InpCode, ref OutCode, Units, ref Prop1, ref Prop2, Prop3);
 			if (CheckCalcPropError(retval, ierr) == true) {
-				return retval;
+				return Trim2(herr);
 			}
 
 			InpCode = InpCode.ToUpperInvariant().Trim();

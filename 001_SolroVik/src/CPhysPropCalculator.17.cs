@@ -28,7 +28,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref CalcCode, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(StrProp1, this.ierr) == true)
-                return StrProp1;
+                return Trim2(herr);
             else if (String.Equals(CalcCode, "B_T", StringComparison.OrdinalIgnoreCase))
                 ierr = CASRDecl.surf_B_T(FluidName, Prop1, ref z);
             else if (String.Equals(CalcCode, "D_T", StringComparison.OrdinalIgnoreCase))

@@ -20,7 +20,7 @@ namespace SolroVik
             // still -999 here.
             if (CheckCalcPropError(prop_outp, this.ierr) == true)
             {
-                return prop_outp;
+                return Trim2(herr);
             }
             else if (String.Equals(InpCodeC, "B_T", StringComparison.OrdinalIgnoreCase))
             {

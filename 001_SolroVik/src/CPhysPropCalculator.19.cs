@@ -21,7 +21,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref InpCode1, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(a1, ierr) == true)
-                return a1;
+                return Trim2(herr);
 
 
             delr = CASRDecl.h_B_T(FluidName, (dynamic)Prop1, ref TempVar);
@@ -45,7 +45,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref InpCode1, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(a1, ierr) == true)
-                return a1;
+                return Trim2(herr);
 
 
             // Same sequence as LiquidEnthalpy, but h_D_T gives the saturated vapour value.

@@ -16,7 +16,7 @@ namespace SolroVik {
             // CalcProp may rewrite str, so the branches below test str rather than InpCode.
             CalcProp(FluidName, InpCode, ref str, Units, ref Prop1, ref Prop2, Prop3);
             if (CheckCalcPropError(EntropyOut, ierr) == true)
-                return EntropyOut;
+                return Trim2(herr);
             // Codes match without regard to case, and an unmatched code leaves err at -999.
             if (string.Equals(str, "B_T", StringComparison.OrdinalIgnoreCase))
                 err = (int)CASRDecl.s_B_T(FluidName, Prop1, ref Prop);

@@ -30,7 +30,7 @@ namespace SolroVik
 
             if (CheckCalcPropError(outp, ierr) == true)
             {
-                return outp;
+                return Trim2(herr);
             }
 
             // Only Prop1 reaches the vapour entropy routine; Prop2 and Prop3 feed CalcProp alone.
@@ -69,7 +69,7 @@ namespace SolroVik
 
             if (CheckCalcPropError(outp, ierr) == true)
             {
-                return outp;
+                return Trim2(herr);
             }
 
             // This mirrors VaporEntropy but calls the liquid-side routine with the same Prop1.

@@ -27,7 +27,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref NewInpCode, Units, ref Prop1, ref Prop2, Prop3);
             // error check
             if (CheckCalcPropError(Quality1, ierr) == true)
-                return Quality1;
+                return Trim2(herr);
             // calc prop X
             if (NewInpCode.IndexOf("X") == 0)
             {

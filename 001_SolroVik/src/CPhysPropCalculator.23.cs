@@ -22,7 +22,7 @@ namespace SolroVik
             // InpCode2, not the caller's InpCode.
             CalcProp(FluidName, InpCode, ref InpCode2, Units, ref Prop1, ref Prop2, Prop3);
             if (CheckCalcPropError(PropOut, ierr) == true) {
-                return PropOut;
+                return Trim2(herr);
             }
             if (String.Equals(InpCode2, "B_T", StringComparison.OrdinalIgnoreCase)) {
                 IErrorProp = CASRDecl.sn_B_T(FluidName, Prop1, ref WItem);

@@ -43,7 +43,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref InpCode2, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(ReturnVal, ierr) == true)
-                return ReturnVal;
+                return Trim2(herr);
 
             // CalcProp may rewrite InpCode2, so the switch uses its normalized code and not the
             // caller's InpCode. The match ignores case.

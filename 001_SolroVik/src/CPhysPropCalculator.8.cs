@@ -39,7 +39,7 @@ namespace SolroVik
             this.CalcProp(FluidName, InpCode, ref ccCode, Units, ref Prop1, ref Prop2, Prop3);
             if (this.CheckCalcPropError(ccout, this.ierr) == true)
             {
-                return ccout;
+                return Trim2(herr);
             }
             // State codes are matched case-insensitively, so "b_t" picks the same routine as
             // "B_T".

@@ -18,7 +18,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref InpCode2, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(LiquidCp, ierr) == true)
-                return LiquidCp;
+                return Trim2(herr);
 
             iCode = CASRDecl.cp_B_T(FluidName, Prop1, ref dens);
 
@@ -44,7 +44,7 @@ namespace SolroVik
             CalcProp(FluidName, InpCode, ref InpCode2, Units, ref Prop1, ref Prop2, Prop3);
 
             if (CheckCalcPropError(VaporCp, ierr) == true)
-                return VaporCp;
+                return Trim2(herr);
 
             iCode = CASRDecl.cp_D_T(FluidName, Prop1, ref dens);
 

@@ -26,7 +26,7 @@ namespace SolroVik
 
 			dynamic cpv = null;
 
-			if (CheckCalcPropError(cpv, ierr) == true) return cpv;
+			if (CheckCalcPropError(cpv, ierr) == true) return Trim2(herr);
 			if (string.Equals(ICode, "B_T", StringComparison.OrdinalIgnoreCase))
 			{
 				ierrTP = CASRDecl.cp_B_T(FluidName, Prop1, ref ASRout);
