@@ -28,7 +28,7 @@ namespace SolroVik
 
 
             // check error
-            if (CheckCalcPropError(ret_val, ierr) == true) return ret_val;
+            if (CheckCalcPropError(ret_val, ierr) == true) return Trim2(herr);
 
             // implement specific input codes
 
