@@ -653,11 +653,10 @@ namespace Tordalio.Accessories
 
                 // A compressor/OP group ends when either number changes; its best point is flushed
                 // to the current OP's list before the new group starts. point1cs is kept across
-                // groups, so the test only skips the initial -1 and a group whose best row has
-                // list index 0.
+                // groups, so the test only skips the initial -1.
                 if (item.ComprNo != latCompr || item.OppointNo != latOp)
                 {
-                    if (point1cs > 0)
+                    if (point1cs >= 0)
                     {
                         pts1cs.Add(point1cs);
                         caps1cs.Add(maxc1cs);
@@ -699,7 +698,7 @@ namespace Tordalio.Accessories
                 latCompr = item.ComprNo;
             }
             // The last group is never closed inside the loop, so it is added here without the
-            // point1cs > 0 test; with no usable rows this adds point -1 with capacity 0.
+            // point1cs >= 0 test; with no usable rows this adds point -1 with capacity 0.
             pts1cs.Add(point1cs);
             caps1cs.Add(maxc1cs);
 
