@@ -351,9 +351,9 @@ namespace Tordalio
                         newRes.OilVolFlow = newRes.ACPData.o_PerformanceData.o_VOL;
                         newRes.OilCoolOutlTemp = newRes.ACPData.o_PerformanceData.o_TOL;
                         newRes.NormTxt = GetNormen();
-                        // Hint1 is assigned from ACPData further below, so at this point this test
-                        // reads whatever value Hint1 held before that assignment.
-                        newRes.ShowAsercomCert = (newRes.Hint1 & 65536) != 0;
+                        // Hint1 is assigned from ACPData further below, so this test reads the
+                        // hint value from ACPData directly.
+                        newRes.ShowAsercomCert = (newRes.ACPData.o_Hint1 & 65536) != 0;
                         // nur wenn Punkt berechenbar
                         Input.LastOpMode = newRes.OpMode;
                         newRes.CapStepNo = 1;
