@@ -900,6 +900,7 @@ namespace Tordalio
                 {
                     int savedMotorType = 0;
                     enMotorWindingType savedMotorDesign = 0;
+                    bool motorSaved = false;
 
                     // For these modes the motor taken from the first matching operating point
                     // result is set for a moment, so GetCurrents works out the electrical data for
@@ -916,6 +917,7 @@ namespace Tordalio
                                 {
                                     savedMotorType = input.MotorID;
                                     savedMotorDesign = input.MotorDesign;
+                                    motorSaved = true;
                                     // check the 1st Op which has a result
                                     input.MotorID = opr.MotorID;
                                     input.MotorDesign = opr.MotorDesign;
@@ -928,9 +930,8 @@ namespace Tordalio
                     GetCurrentsResult res = new GetCurrentsResult();
                     res = GetCurrents(ref data);
 
-                    // The saved motor is restored only when the saved ID was above 0; if
-                    // input.MotorID was 0 before, the temporary motor stays set.
-                    if (savedMotorType > 0)
+                    // The saved motor is restored whenever a temporary motor was set above.
+                    if (motorSaved)
                     {
                         input.MotorID = savedMotorType;
                         input.MotorDesign = savedMotorDesign;
