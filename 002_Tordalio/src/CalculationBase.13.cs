@@ -713,9 +713,9 @@ namespace Tordalio
                             row.Add(cell);
 
                             cell = new ResultMatrixCell();
-                            // Unlike circuit 1, which picks COP or EER by whether COP is positive,
-                            // circuit 2 picks by the EER mode flag.
-                            if(!this.Input.ModeEER)
+                            // As in circuit 1, COP is shown when it is positive,
+                            // otherwise EER.
+                            if (res.COP > 0)
                                 cell.Text1 = ResDbl(res.COP, enUnits.undefined, true);
                             else
                                 cell.Text1 = ResDbl(res.EER, enUnits.undefined, true);
