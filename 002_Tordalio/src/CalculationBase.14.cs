@@ -297,26 +297,26 @@ namespace Tordalio
       string secToken = TordalioTypes.Queries.TordalioDataQueries.GetCMRC02TokensQuery(requestValues);
       SqlDataBase db = new SqlDataBase();
       var result = db.SqlQuery(secToken, TordalioTypes.Queries.TordalioDataQueries.GetCMRC02TokensParams(requestValues));
-      var parentOption = result.Data.FirstOrDefault(x => x["OptionID"].s == "BasicModule");
+      var parentOption = result.Success ? result.Data.FirstOrDefault(x => x["OptionID"].s == "BasicModule") : null;
 
       Cell.Text1 = opt.BasicModule + " " + extBoardToken;
       Cell.Style = "STD3";
       MatrixRow.Add(Cell);
 
       Cell = new ResultMatrixCell();
-      Cell.Text1 = DataBase.Token(parentOption["token_extendOfDelivery"].s, Options.Lang);
+      Cell.Text1 = parentOption != null ? DataBase.Token(parentOption["token_extendOfDelivery"].s, Options.Lang) : "";
       Cell.Style = "STD3";
       MatrixRow.Add(Cell);
 
       Cell = new ResultMatrixCell();
-      Cell.Text1 = DataBase.Token(parentOption["token_functionality"].s, Options.Lang);
+      Cell.Text1 = parentOption != null ? DataBase.Token(parentOption["token_functionality"].s, Options.Lang) : "";
       Cell.Style = "STD3";
       MatrixRow.Add(Cell);
       this.Output.ResMatrix.Mx.Add(MatrixRow);
 
       // The basic module row has already been written above, so it is removed here to stop the
       // loop from listing it a second time.
-      result.Data.Remove(parentOption);
+      if (parentOption != null) result.Data.Remove(parentOption);
 
       if (result.Success)
       {
