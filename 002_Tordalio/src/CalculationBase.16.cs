@@ -59,7 +59,7 @@ namespace Tordalio
                     break;
                 // 2. Zeile
                 case "lab_hex_evaptempdewinput":
-                    Output.PresetProperties.Add(new PresetProperties() { Label = DataBase.Token("lab_hex_evaptempdewinput", Options.Lang), Value = ResDbl(Input.EvapTempDew, GetUnitByTokenId(entry)) });
+                    Output.PresetProperties.Add(new PresetProperties() { Label = DataBase.Token("lab_hex_evaptempdewinput", Options.Lang), Value = ResDbl(Input.EvapTempDew, GetUnitByTokenId(entry), false) });
                     break;
                 case "lab_hex_evaptempdewcalc":
                     Output.PresetProperties.Add(new PresetProperties() { Label = DataBase.Token("lab_hex_evaptempdewcalc", Options.Lang), Value = ResText(output.strTeDewCalc, GetUnitByTokenId(entry)) });
