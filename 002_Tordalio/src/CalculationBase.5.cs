@@ -631,8 +631,8 @@ namespace Tordalio
 							// An exact match becomes the new fallback, so later slots take the
 							// most recent valid type.
 							int tmpcidx = this.FindSameOrSimilarType(result.GetAvailTypes(i, comprno), cp1.Ctype);
-							// When mainindex is out of range for this list, tmpcidx can still be
-							// -1 and the else branch reads index -1.
+							// When mainindex is out of range for this list and tmpcidx is -1,
+							// the else branch falls back to the first entry.
 							if (tmpcidx < 0 && result.GetAvailTypes(i, comprno).Count>0 && mainindex < result.GetAvailTypes(i, comprno).Count )
 							{
 								cp1.Ctext = result.GetAvailTypes(i, comprno)[mainindex].text;
@@ -640,6 +640,7 @@ namespace Tordalio
 							}
 							else
 							{
+								if (tmpcidx < 0) tmpcidx = 0;
                                 cp1.Ctext = result.GetAvailTypes(i, comprno)[tmpcidx].text;
                                 cp1.Ctype = result.GetAvailTypes(i, comprno)[tmpcidx].type;
 								mainindex = tmpcidx;
