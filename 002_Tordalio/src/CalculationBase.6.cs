@@ -1104,6 +1104,7 @@ namespace Tordalio
             {
                 GetEdit_CheckMinMax(result, ref reset, Input.Capacity);
                 if (Input.Capacity == 0) reset = true;
+                if (reset) GetEdit_Fill(result, GetCapacityEdit_CapaSI(), GetCapacityEdit_CapaIP());
                 result.Text = Dbl2Str(result.Value, -1, true);
             }
             // The shown value is always written back, so a reset default ends up in the input.
