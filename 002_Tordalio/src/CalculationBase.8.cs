@@ -194,6 +194,8 @@ namespace Tordalio
                     if (!Input.ModeACC)
                     {
                         ComprData.Set.Remove(type);
+                        comprData = new ComprDataResult();
+                        comprData.Type = type;
                     }
                 }
             }
