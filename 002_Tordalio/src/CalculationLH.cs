@@ -912,21 +912,26 @@ namespace Tordalio
                     }
                     // Rows are removed from the highest stored index down, so earlier indices in
                     // the same list stay valid while removing.
+                    List<int> fDelete = new List<int>();
                     for (int n = (fPTypelyMi.Count - 1); n >= 0; n--)////delete all "-"-typelys except this with highest SEPR
                     {
                         // If no pair scores above 0, highestFMinus stays -1 and nothing is
                         // removed.
                         if ((highestFMinus >= 0) && (fPTypelyMi[n] != highestFMinus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypelyMi[n]);
+                            fDelete.Add(fPTypelyMi[n]);
                         }
                     }
                     for (int n = (fPTypely.Count - 1); n >= 0; n--) //delete all "+"-typelys except this with highest SEPR
                     {
                         if ((highestFPlus >= 0) && (fPTypely[n] != highestFPlus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypely[n]);
+                            fDelete.Add(fPTypely[n]);
                         }
+                    }
+                    foreach (int d in fDelete.OrderByDescending(x => x))
+                    {
+                        Output.CalcResList.RemoveAt(d);
                     }
                 }
 
@@ -963,19 +968,24 @@ namespace Tordalio
                             }
                         }
                     }
+                    List<int> fDelete = new List<int>();
                     for (int n = (fPTypelyMi.Count - 1); n >= 0; n--)////delete all "-"-typelys except this with highest SEPR
                     {
                         if ((highestFMinus >= 0) && (fPTypelyMi[n] != highestFMinus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypelyMi[n]);
+                            fDelete.Add(fPTypelyMi[n]);
                         }
                     }
                     for (int n = (fPTypely.Count - 1); n >= 0; n--) //delete all "+"-typelys except this with highest SEPR
                     {
                         if ((highestFPlus >= 0) && (fPTypely[n] != highestFPlus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypely[n]);
+                            fDelete.Add(fPTypely[n]);
                         }
+                    }
+                    foreach (int d in fDelete.OrderByDescending(x => x))
+                    {
+                        Output.CalcResList.RemoveAt(d);
                     }
                 }
 
@@ -1010,19 +1020,24 @@ namespace Tordalio
                             }
                         }
                     }
+                    List<int> fDelete = new List<int>();
                     for (int n = (fPTypelyMi.Count - 1); n >= 0; n--)////delete all "-"-typelys except this with highest SEPR
                     {
                         if ((highestFMinus >= 0) && (fPTypelyMi[n] != highestFMinus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypelyMi[n]);
+                            fDelete.Add(fPTypelyMi[n]);
                         }
                     }
                     for (int n = (fPTypely.Count - 1); n >= 0; n--) //delete all "+"-typelys except this with highest SEPR
                     {
                         if ((highestFPlus >= 0) && (fPTypely[n] != highestFPlus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypely[n]);
+                            fDelete.Add(fPTypely[n]);
                         }
+                    }
+                    foreach (int d in fDelete.OrderByDescending(x => x))
+                    {
+                        Output.CalcResList.RemoveAt(d);
                     }
                 }
 
@@ -1057,19 +1072,24 @@ namespace Tordalio
                             }
                         }
                     }
+                    List<int> fDelete = new List<int>();
                     for (int n = (fPTypelyMi.Count - 1); n >= 0; n--)////delete all "-"-typelys except this with highest SEPR
                     {
                         if ((highestFMinus >= 0) && (fPTypelyMi[n] != highestFMinus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypelyMi[n]);
+                            fDelete.Add(fPTypelyMi[n]);
                         }
                     }
                     for (int n = (fPTypely.Count - 1); n >= 0; n--) //delete all "+"-typelys except this with highest SEPR
                     {
                         if ((highestFPlus >= 0) && (fPTypely[n] != highestFPlus))
                         {
-                            Output.CalcResList.RemoveAt(fPTypely[n]);
+                            fDelete.Add(fPTypely[n]);
                         }
+                    }
+                    foreach (int d in fDelete.OrderByDescending(x => x))
+                    {
+                        Output.CalcResList.RemoveAt(d);
                     }
                 }
 
