@@ -654,7 +654,7 @@ namespace Tordalio
                             }
                             Input.FCMotorFrequence = fcAct;
 
-                            var lshPower = new LH_Design(Input, Options);
+                            var lshPower = new LLSH_Design(Input, Options);
 
                             try
                             {
@@ -694,16 +694,16 @@ namespace Tordalio
                                 if (i == 1 || i == 5)
                                 {
                                     // ergebniss für OpPoint[i] übernehmen
-                                    LH_Design_OutputData dOut = lshPower.Output.o_Data[0];
-                                    osRes = CalculateSEPR_myres(dOut, dPowerFan, lshPower.Output.o_Hint2, lshPower.Output.o_Hint3);
+                                    LLSH_Design_OutputData dOut = lshPower.Output.o_Data[0];
+                                    osRes = CalculateSEPR_myres(dOut, dPowerFan, lshPower.Output.o_Hint2, 0);
                                     osRes.TempAmb = Input.TempAmbient;
                                     break;
                                 }
                                 else
                                 {
                                     // ergebniss für OpPoint[i] übernehmen
-                                    LH_Design_OutputData dOut = lshPower.Output.o_Data[0];
-                                    myresNew = CalculateSEPR_myres(dOut, dPowerFan, lshPower.Output.o_Hint2, lshPower.Output.o_Hint3);
+                                    LLSH_Design_OutputData dOut = lshPower.Output.o_Data[0];
+                                    myresNew = CalculateSEPR_myres(dOut, dPowerFan, lshPower.Output.o_Hint2, 0);
                                     myresNew.TempAmb = Input.TempAmbient;
 
                                         // StandardCapacty
@@ -835,7 +835,7 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii]);
+								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
 							}
 						}
 					}
@@ -891,7 +891,7 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii]);
+								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
 							}
 						}
 					}
@@ -947,7 +947,7 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii]);
+								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
 							}
 						}
 					}
@@ -1003,7 +1003,7 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii]);
+								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
 							}
 						}
 					}
