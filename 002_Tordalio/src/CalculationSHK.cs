@@ -24,7 +24,7 @@ namespace Tordalio
             base.InitInputData();
             Input.ModulID = enModulID.SHK;
 
-            Input.Refrigerant = enRef.R723; // Default
+            Input.Refrigerant = enRef.R290; // Default
 
             Input.Series = enSeries.Standard; // Default
 
