@@ -1912,7 +1912,7 @@ namespace Tordalio
                 object[,] dataSuc=calc.Output.Co2BoosterDesignRes.CreateDrawableData(calc.Output.Co2BoosterDesignRes.o_Data[2].SP);
                 object[,] dataGas=calc.Output.Co2BoosterDesignRes.CreateDrawableData(calc.Output.Co2BoosterDesignRes.o_Data[1].SP);
                 object[,] dataCon=calc.Output.Co2BoosterDesignRes.CreateDrawableData(calc.Output.Co2BoosterDesignRes.o_Data[0].SP);
-                object[,] dataEjc=calc.Output.Co2BoosterDesignRes.CreateDrawableData(calc.Output.Co2BoosterDesignRes.o_EjectorData.SP);
+                object[,] dataEjc=calc.Output.Co2BoosterDesignRes.o_EjectorData!=null ? calc.Output.Co2BoosterDesignRes.CreateDrawableData(calc.Output.Co2BoosterDesignRes.o_EjectorData.SP) : null;
 
                 PHDiagram phDiagram=new PHDiagram(calc.Input.Flags_IPUnits, calc.Input.CO2EjectorEnabled);
                 phDiagram.ScaleFontSize=20;
@@ -1997,7 +1997,7 @@ namespace Tordalio
                     p1.Format.SpaceBefore="2mm";
                     p1.Format.SpaceAfter="2mm";
 
-                    for(int i=0;i<(dataCon.GetLength(0)<dataGas.GetLength(0)?dataCon.GetLength(0):dataGas.GetLength(0));i++)
+                    for(int i=0;i<dataGas.GetLength(0);i++)
                     {
                         if(i>=dataGas.GetLength(0))
                             break;
@@ -3432,8 +3432,9 @@ namespace Tordalio
             calc.Input.Acc_Kind = accKind;
             calc.Input.ModeACC = modeAcc;
             calc.Output.ResMatrix.Mx = matrix;
-            // The saved results are appended, not assigned, to the result list that the last
-            // accessory run filled.
+            // The result list that the last accessory run filled is cleared and refilled with
+            // the saved results.
+            calc.Output.AccRes.ResList.Clear();
             calc.Output.AccRes.ResList.AddRange(accResultList);
         }
 
@@ -3881,7 +3882,7 @@ namespace Tordalio
                 foreach (KeyValuePair<string, string> type in listOfTypes)
                 {
                     ComprDataResult comprData = calc.GetComprData(type.Key);
-                    if (comprData.TechDataList.Data.Count > 0)
+                    if (comprData != null && comprData.TechDataList.Data.Count > 0)
                         DefinePageTechData(document, type.Key, type.Key, comprData, ++techDataBookmarkIndex);
                 }
                 // LastViewedAccResult is set to this accessory so the info page loads its module
