@@ -115,12 +115,12 @@ namespace Tordalio {
         }
 
         /// <summary>
-        /// Unlike the other pairs, this is not inverted: PiNormal and PiEcoStar read and write the
-        /// same field with the same sense.
+        /// Like the other pairs, this is inverted: PiNormal is the logical opposite of PiEcoStar
+        /// over the same field.
         /// </summary>
         public bool PiNormal {
-            set { piEcoStar = value; }
-            get { return piEcoStar; }
+            set { PiEcoStar = !value; }
+            get { return !PiEcoStar; }
         }
 
         public bool PiEcoStar {
