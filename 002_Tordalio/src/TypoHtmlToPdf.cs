@@ -93,8 +93,8 @@ namespace Tordalio {
                     // is only written during the replay. The text gathered so far is flushed first
                     // so it keeps its previous weight.
                     case HtmlTags.strong:
+                        WriteText("HtmlBold");
                         if (_table != null) {
-                            WriteText();
                             _build.Add("strong:true");
                         }
                         _bold = true; 
@@ -113,7 +113,7 @@ namespace Tordalio {
                     // Earlier text is flushed before _table is set, so it is written to the
                     // section and not into the table commands. Clearing _build drops anything left
                     // from an earlier table.
-                    case HtmlTags.table: _build.Clear(); WriteText("HtmlTable"); _table = _section.AddTable(); _section.LastParagraph.Format.SpaceAfter = "2mm"; break;
+                    case HtmlTags.table: _build.Clear(); WriteText("HtmlTable"); _table = _section.AddTable(); if (_section.LastParagraph != null) _section.LastParagraph.Format.SpaceAfter = "2mm"; break;
                     // A row marker resets the cell counter, so cells are counted from zero within
                     // each row.
                     case HtmlTags.tr:    _build.Add($"+row"); _cell = 0; break;
@@ -128,8 +128,8 @@ namespace Tordalio {
                     case HtmlTags.h1: WriteText(); break;
                     case HtmlTags.h2: WriteText(); break;
                     case HtmlTags.strong:
+                        WriteText();
                         if (_table != null) {
-                            WriteText();
                             _build.Add("strong:false");
                         }
                         _bold = false;
@@ -173,9 +173,10 @@ namespace Tordalio {
                     case "+row": 
                         _row = _table.AddRow(); 
                         _cell = 0; 
+                        _paragraph = null;
                         break;
                     case "+col": 
-                        _cell++;
+                        _cell += 1 + _row.Cells[_cell].MergeRight;
                         _paragraph = null;
                         _align = ParagraphAlignment.Left;
                         _color = Colors.Black;
@@ -200,7 +201,7 @@ namespace Tordalio {
         /// case.
         /// </summary>
         void TableAttribute(string attr) {
-            string[] tokens = attr.Split("\t".ToCharArray());
+            string[] tokens = attr.Split("\t".ToCharArray(), 2);
             int span = 0;
             switch (tokens[0]) {
                 case "bgcolor":
@@ -253,6 +254,8 @@ namespace Tordalio {
         protected override void NodeAttribute(List<int> path, string name, string value) {
             // Attributes outside a table, such as those on font or a, are discarded.
             if (_table != null) _build.Add(name + "\t" + value);
+            int span;
+            if (_table != null && name == "colspan" && int.TryParse(value, out span) && span > 1) _cell += span - 1;
         }
 
         /// <summary>
@@ -290,14 +293,14 @@ namespace Tordalio {
 
         /// <summary>
         /// Flushes pending text in the style on top of the stack, then pops that style. Inside a
-        /// table the text is queued as a command, and the return skips the pop, so the style stack
-        /// is not unwound.
+        /// table the text is queued as a command, and the style is popped before the return.
         /// </summary>
         void WriteText() {
             if (_text.Length > 0) {
                 if (_table != null) {
                     _build.Add("\t" + _text.ToString());
                     _text.Clear();
+                    if (_style.Count > 1) _style.RemoveAt(_style.Count - 1);
                     return;
                 } else {
                     if (_paragraph == null) {
@@ -348,13 +351,14 @@ namespace Tordalio {
 
         /// <summary>
         /// Flushes pending text in the current style, then pushes newStyle for the text that
-        /// follows. Inside a table the return skips the push.
+        /// follows. Inside a table the style is pushed before the return.
         /// </summary>
         void WriteText(string newStyle) {
             if (_text.Length > 0) {
                 if (_table != null) {
                     _build.Add("\t" + _text.ToString());
                     _text.Clear();
+                    _style.Add(newStyle);
                     return;
                 } else {
                     if (_paragraph == null) {
