@@ -62,7 +62,7 @@ namespace Tordalio.UI.ACP
       // count of 2, indexes 0 and 1 show.
       MyElement.IsVisible =  mOpPointIndex < (mSelTC ? Calculation.Input.AcpOpPointCountTC : Calculation.Input.AcpOpPointCountT0);
       // The flag array has four entries to match the four field slots; the fourth slot is null.
-      MyElement.EnableFields(new bool[] { true, true, result.Enabled, result.Enabled });
+      MyElement.EnableFields(new bool[] { true, result.Enabled, true, result.Enabled });
 
     }
     protected override void LocalChangeEvent(object sender, InputChangeEventArgs e)
