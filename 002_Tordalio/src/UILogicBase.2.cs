@@ -69,7 +69,7 @@ namespace Tordalio
             InputData.HeatingFluidFreezP = d;
             // The unit label follows the unit system option, so switching to IP changes only the
             // displayed unit text here.
-            el.SetField(2, Converter.Units(enUnits.Pressure, (calc.Options.UnitSystem == enUnitSystem.IP)));
+            el.SetField(2, Converter.Units(enUnits.T, (calc.Options.UnitSystem == enUnitSystem.IP)));
 
             // Dependent fields are refreshed only in chained mode. AddInput_ calls pass Unchained
             // so that building the form does not cascade.
