@@ -468,9 +468,8 @@ namespace Tordalio
 		/// </summary>
 		protected void Update_FastDeliveryProduct( UIChainMode chain, UIResetMode reset, InputElement el = null )
 		{
-			// The order here matters: a hidden row first forces FlagFDP to false, but a reset
-			// afterwards sets it to true again, so after a reset the flag is true even when the
-			// row is hidden. The checkbox is then refreshed from InputData and always left
+			// A hidden row forces FlagFDP to false, and only a visible row has the flag set to
+			// true by a reset. The checkbox is then refreshed from InputData and always left
 			// enabled.
 			if( CanFindElement( ref el, UIElement.FastDeliveryProduct ) )
 			{
@@ -478,8 +477,7 @@ namespace Tordalio
 				// A hidden fast-delivery row cannot leave the filter active.
 				if( !el.IsVisible )
 					InputData.FlagFDP = false;
-
-				if( reset == UIResetMode.Reset )
+				else if( reset == UIResetMode.Reset )
 					InputData.FlagFDP = true;
 
 				el.SetField( 0, InputData.FlagFDP );
