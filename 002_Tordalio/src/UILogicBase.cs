@@ -622,9 +622,9 @@ namespace Tordalio
                     try
                     {
                         InputData.Method = (enMethod)e.value;
-                        // A method change chains into the refrigerant update because the
-                        // refrigerant list depends on it.
-                        ChainUpdate_Refrigerants(UIChainMode.Chained, UIResetMode.Normal);
+                        // A method change runs the method chain because dependent lists such as
+                        // the refrigerant list depend on it.
+                        ChainUpdate_Method(UIChainMode.Chained, UIResetMode.Normal);
                     }
                     finally { EndDataUpdate(); }
                 }
