@@ -62,6 +62,7 @@ namespace Tordalio
                 try
                 {
                     InputData.TempDiffSubc = (double)e.value;
+                    ChainUpdate_TempDiffSubc(UIChainMode.Chained, UIResetMode.Normal);
                 }
                 finally
                 {
