@@ -2213,19 +2213,19 @@ namespace Tordalio
         }
 
         /// <summary>
-        /// Stores a percentage ratio for the current row. Field 1 maps to index 0 and field 3 maps
-        /// to index 1.
+        /// Stores a percentage ratio for the current row. Field 1 maps to index 0, field 3 maps
+        /// to index 1 and field 5 maps to index 2.
         /// </summary>
         private void ChangeEvent_CO2_CompressorRatio(object sender, InputChangeEventArgs e)
         {
             int idx0 = (sender as InputElement).ElementId % 100;
 
-            if (e.fieldIndex == 1 || e.fieldIndex == 3)
+            if (e.fieldIndex == 1 || e.fieldIndex == 3 || e.fieldIndex == 5)
             {
                 BeginDataUpdate(false);
                 try
                 {
-                    int idx = ((e.fieldIndex == 1) ? 0 : 1);
+                    int idx = (e.fieldIndex - 1) / 2;
                     if (idx < InputData.ComprRatioArray.GetLength(0))
                     {
                         float[,] tmp = InputData.ComprRatioArray;
@@ -2524,7 +2524,7 @@ namespace Tordalio
                     try
                     {
                         Calculation.Input.Flags_CO2IHXParallel = (bool)e.value;
-                        Update_CO2_ParallelSideload(UIChainMode.Chained, UIResetMode.Normal);
+                        Update_CO2_IHXParallel(UIChainMode.Chained, UIResetMode.Normal);
                     }
                     finally
                     {
