@@ -44,6 +44,16 @@ public class AserepFluidDataTests
     }
 
     [Fact]
+    public void TwoPhaseEnthalpyOfABlendFollowsTheVolume()
+    {
+        var fluidData = For("R407C");
+        var functions = new TwoPhaseFluidFunctions(fluidData);
+        double volume = 0.5 * (fluidData.v_B_T(273.15) + fluidData.v_D_T(273.15));
+
+        Assert.Equal(0.5 * (fluidData.h_B_T(273.15) + fluidData.h_D_T(273.15)), functions.GetEnthalpyByTemperatureAndSpecificVolume(273.15, volume), 3);
+    }
+
+    [Fact]
     public void VapourPointIsCompressedAlongItsEntropy()
     {
         var fluidData = For("R134a");

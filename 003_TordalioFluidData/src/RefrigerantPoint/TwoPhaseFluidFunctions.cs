@@ -93,7 +93,7 @@ namespace Tordalio.FluidData.RefrigerantPoint
             // linearly in volume.
             double pressure = f_x(specificVolumeAtBubble, specificVolumeAtDew, pressureBubble, pressureDew, specificVolume);
             
-            return f_x(enthalpyAtBubble, enthalpyAtDew, pressureBubble, pressureDew, pressure);
+            return f_x(pressureBubble, pressureDew, enthalpyAtBubble, enthalpyAtDew, pressure);
         }
         
         public double GetEntropyByTemperatureAndSpecificVolume(double temperature, double specificVolume)
