@@ -58,11 +58,14 @@ public class LiquidInjectionCompressor : ICompressor<CompressorSystemInput, Comp
         LiquidInjectionInlet = liquidInjectionInlet;
     }
 
-    public Task<Result> Run(CompressorSystemInput inputs)
+    public async Task<Result> Run(CompressorSystemInput inputs)
     {
-        // The result of the base run is not checked, and the values are copied from it whatever
-        // the outcome.
-        Compressor.Run(inputs);
+        // The base run is awaited, and its values are copied only when it succeeds.
+        var baseResult = await Compressor.Run(inputs);
+        if (!baseResult.IsSuccess)
+        {
+            return baseResult;
+        }
 
         Frequency = Compressor.Frequency;
         GeometricDisplacement = Compressor.GeometricDisplacement;
@@ -76,10 +79,10 @@ public class LiquidInjectionCompressor : ICompressor<CompressorSystemInput, Comp
         // A 0.5 K tolerance above the limit is allowed before injection is used.
         if (Compressor.Outlet.Temperature > MaximumOutletTemperature + 0.5)
         {
-            return CalculateWithLiquidInjection(inputs);
+            return await CalculateWithLiquidInjection(inputs);
         }
 
-        return Task.FromResult(Result.Success());
+        return Result.Success();
     }
 
     private Task<Result> CalculateWithLiquidInjection(CompressorSystemInput inputs)

@@ -44,8 +44,10 @@ public class LiquidInjectionCompressor : ICompressor<CompressorSystemInput, Comp
 
     #region Run
 
-    public Task<Result> Run(CompressorSystemInput inputs) {
-        Compressor.Run(inputs);
+    public async Task<Result> Run(CompressorSystemInput inputs) {
+        Result baseResult = await Compressor.Run(inputs);
+        if (baseResult.IsFailure)
+            return baseResult;
         Frequency = Compressor.Frequency;
         GeometricDisplacement = Compressor.GeometricDisplacement;
         PowerConsumption = Compressor.PowerConsumption;
@@ -58,9 +60,9 @@ public class LiquidInjectionCompressor : ICompressor<CompressorSystemInput, Comp
 
         // A 0.5 margin avoids triggering injection for discharges just at the limit.
         if (Compressor.Outlet.Temperature > MaximumOutletTemperature + 0.5)
-            return CalculateWithLiquidInjection(inputs);
+            return await CalculateWithLiquidInjection(inputs);
 
-        return Task.FromResult(Result.Success());
+        return Result.Success();
     }
 
     // Start method of finding calculation for Liquid Injection system
