@@ -78,6 +78,7 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
             Outlet.UpdateByPressureAndEnthalpy(_compressor.Outlet.Pressure, _compressor.Outlet.Enthalpy);
             _oilCoolerOutletTemperature = _compressor.Outlet.Temperature;
             oilCoolerCapacity = 0;
+            _oilCoolerCapacity = 0;
         }
         else
         {
@@ -93,8 +94,7 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
                 return Result.Failure(outletTemperatureResult.Error);
             }
 
-            // The field is written only when cooling is needed. It is never reset to zero within
-            // this method.
+            // The field holds the cooler load of this run. It is zero when no cooling is needed.
             _oilCoolerCapacity = oilCoolerCapacity;
             _oilCoolerOutletTemperature = outletTemperatureResult.Value.CelsiusToKelvin();
         }
