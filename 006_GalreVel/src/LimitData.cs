@@ -206,15 +206,15 @@ namespace GalreVel
         /// <summary>
         /// aktuelle Position (Sollpunkt)
         /// </summary>
-        public PointF SetPoint { get { return setPoint; } set { setPoint = value; } }
+        public PointF SetPoint { get { return setPoint; } set { setPoint = value; FireSetPointChangedEvent(); } }
         /// <summary>
         /// aktuelle Position auf der X-Achse
         /// </summary>
-        public float SetPointX { get { return setPoint.X; } set { setPoint.X = value; } }
+        public float SetPointX { get { return setPoint.X; } set { setPoint.X = value; FireSetPointChangedEvent(); } }
         /// <summary>
         /// aktuelle Position auf der Y-Achse
         /// </summary>
-        public float SetPointY { get { return setPoint.Y; } set { setPoint.Y = value; } }
+        public float SetPointY { get { return setPoint.Y; } set { setPoint.Y = value; FireSetPointChangedEvent(); } }
         /// <summary>
         /// Diagrammbeschreibung
         /// </summary>

@@ -406,9 +406,9 @@ namespace GalreVel
                                 // the set point unchanged.
                                 if (rd.region != null && rd.region.IsVisible(e.Location))           //innerhalb der Regionen kann ein Sollpunkt gesetzt werden
                                 {
-                                    // Takes the rounded diagram coordinates. These setters only
-                                    // assign the field, so LimitData.OnSetPointChanged is not
-                                    // raised; only this control's event fires.
+                                    // Takes the rounded diagram coordinates. Each setter raises
+                                    // LimitData.OnSetPointChanged; this control's event fires
+                                    // once after both.
                                     data.SetPointX = DIAGx;                                         //Sollpunktübernahme
                                     data.SetPointY = DIAGy;                                         //Sollpunktübernahme
                                     Invalidate();                                                   //Neuzeichnen
