@@ -64,7 +64,7 @@ namespace GalreVel
          {
             if (width > 0)
             {
-               width = width - szBorderMeasure.Width;
+               width = width - szBorderMeasure.Width - this.padding.Horizontal;
                if (width > 0)
                {
                   szBorderMeasure = szBorderMeasure + g.MeasureString(this.text, this.font, (int)width);
@@ -79,7 +79,7 @@ namespace GalreVel
          {
             if (width > 0)
             {
-               width = width - szBorderMeasure.Width;
+               width = width - szBorderMeasure.Width - this.padding.Horizontal;
                if (width > 0)
                {
                   szBorderMeasure = szBorderMeasure + g.MeasureString(this.text, defaultFont, (int)width);
@@ -94,7 +94,7 @@ namespace GalreVel
          szBorderMeasure.Height = szBorderMeasure.Height + this.padding.Vertical;
          if (width > 0)
          {
-            szBorderMeasure.Width = width;
+            szBorderMeasure.Width = width + this.padding.Horizontal;
          }
          else
          {
