@@ -1281,7 +1281,7 @@ static void co2_sp(CO2CALC_CO2Booster_OutData *d, int nr1, int nr2, double p1, d
 /* Booster system: stage 0 low temperature (discharging to the medium pressure), stage 1 medium
    temperature and stage 2 parallel compression of the flash gas (both discharging to the gas
    cooler at i_PHP, or the optimum pressure of the gas cooler outlet temperature). */
-EXPORT int CO2CALC_CO2FlashgasDesign(const uint8_t *inbuf, int32_t insize, uint8_t *buffer, int32_t *size)
+EXPORT int CO2CALC_CO2BoosterDesign(const uint8_t *inbuf, int32_t insize, uint8_t *buffer, int32_t *size)
 {
     reader r = { inbuf, insize, 0 };
     CO2CALC_CO2BoosterDesign_Input in;

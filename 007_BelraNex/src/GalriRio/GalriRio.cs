@@ -286,7 +286,7 @@ namespace GalriRio
             return output;
         }
 
-        [DllImportAttribute(@"GalriRio.dll", EntryPoint = "CO2CALC_CO2FlashgasDesign", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
+        [DllImportAttribute(@"GalriRio.dll", EntryPoint = "CO2CALC_CO2BoosterDesign", CharSet = CharSet.Unicode, CallingConvention = CallingConvention.StdCall)]
         [return: MarshalAs(UnmanagedType.I4)]
         static extern int Native_Call_CO2CALC_CO2BoosterDesign(
                 [In, MarshalAs(UnmanagedType.LPArray)] byte[] input,
