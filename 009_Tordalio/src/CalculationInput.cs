@@ -629,7 +629,7 @@ namespace Tordalio
 		public const double AcpOilCoolerCoolantOutletTempDefaultSi = 35; // °C
 		public const double AcpOilCoolerCoolantOutletTempDefaultIp = 95; // °F
 
-		public double AcpOilCoolerCoolantVolumeFlow { get; set; } = AcpOilCoolerCoolantVolumeFlowDefaultIp;
+		public double AcpOilCoolerCoolantVolumeFlow { get; set; } = AcpOilCoolerCoolantVolumeFlowDefaultSi;
 		public const double AcpOilCoolerCoolantVolumeFlowDefaultSi = 10; // l/h
 		public const double AcpOilCoolerCoolantVolumeFlowDefaultIp = 6;  // ft³/h
 		public enAcpOilCoolerFlag AcpOilCoolerCoolantFlag { get; set; } = AcpOilCoolerCoolantFlagDefault;
