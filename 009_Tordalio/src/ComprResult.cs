@@ -542,15 +542,15 @@ namespace Tordalio
 
         /// <summary>
         /// Stores or replaces the output for input. The lookup first moves any existing entry to
-        /// the head, which is why a hit can be updated through First. A stored output equal to
-        /// default is treated as no hit, so the same input is added again as a new node.
+        /// the head, which is why a hit can be updated through First. An existing entry is updated
+        /// in place even when its stored output equals default.
         /// </summary>
         public void AddResult(INPUTTYPE input, OUTPUTTYPE output)
         {
             OUTPUTTYPE entry = FindResult(input);
 
             // After a successful FindResult the matching node is always First.
-            if (entry != null)
+            if (First != null && First.Input.Equals(input))
             {
                 First.Output = output;
             }
