@@ -834,7 +834,7 @@ namespace Tordalio
             int retVal = 0;
 
             // Returns 1 as soon as two neighbouring compressors differ. Circle 1 and circle 2 each
-            // use their own count, but both read entries with second argument 1. With preselected
+            // use their own count and read their own entries. With preselected
             // capacity, Part is compared; otherwise Ctype. Fewer than two compressors give 0.
             if (input.Flags_PreselCapa)
             {
@@ -854,7 +854,7 @@ namespace Tordalio
                 {
                     for (int i = 1; i < input.NumbOfCompr2; i++)
                     {
-                        if (input.GetSelPerCompr(i, 1).Part != input.GetSelPerCompr(i - 1, 1).Part)
+                        if (input.GetSelPerCompr(i, 2).Part != input.GetSelPerCompr(i - 1, 2).Part)
                         {
                             retVal = 1;
                             break;
@@ -880,7 +880,7 @@ namespace Tordalio
                 {
                     for (int i = 1; i < input.NumbOfCompr2; i++)
                     {
-                        if (input.GetSelPerCompr(i, 1).Ctype != input.GetSelPerCompr(i - 1, 1).Ctype)
+                        if (input.GetSelPerCompr(i, 2).Ctype != input.GetSelPerCompr(i - 1, 2).Ctype)
                         {
                             retVal = 1;
                             break;

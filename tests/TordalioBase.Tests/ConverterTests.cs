@@ -41,4 +41,33 @@ public class ConverterTests
         var input = new CalculationInput { SeriesArray = new[] { enSeries.CS_CSH, enSeries.CS_CSW, enSeries.ESC_ORBITBoreal, enSeries.ESC_ELH } };
         Assert.Equal(expected, Converter.SeriesNo(input, false, step));
     }
+
+    /// <summary>
+    /// The second circuit is judged by its own compressors: two different ones there give 1,
+    /// though the first circuit has two equal ones.
+    /// </summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void EqualOrIndivSteps_ReadsTheCompressorsOfCircle2(bool preselCapa)
+    {
+        var input = new CalculationInput { Flags_PreselCapa = preselCapa };
+        input.SetNumbOfCompr(1, 2);
+        input.SetNumbOfCompr(2, 2);
+        for (int i = 0; i < 2; i++)
+        {
+            var same = input.GetSelPerCompr(i, 1);
+            same.Ctype = "4FES-5Y";
+            input.SetSelPerCompr(same, i, 1);
+        }
+        var first = input.GetSelPerCompr(0, 2);
+        first.Ctype = "4FES-5Y";
+        first.Part = 70;
+        input.SetSelPerCompr(first, 0, 2);
+        var second = input.GetSelPerCompr(1, 2);
+        second.Ctype = "4EES-4Y";
+        second.Part = 30;
+        input.SetSelPerCompr(second, 1, 2);
+        Assert.Equal(1, Converter.EqualOrIndivSteps(input, 2));
+    }
 }
