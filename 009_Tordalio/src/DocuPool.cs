@@ -75,7 +75,7 @@ namespace Tordalio
                 {
                     string sql_docugrp;
 
-                    docuGroups = new DBTabDocuGrp();
+                    var groups = new DBTabDocuGrp();
                     sql_docugrp = " select *  from docugrp  order by docgrp ";
 
                     SqlDataBase sqldb = new SqlDataBase();
@@ -102,9 +102,10 @@ namespace Tordalio
                             }
                             // A duplicate group name in the table throws here if Set is a
                             // dictionary.
-                            docuGroups.Set.Add(grp, clist);
+                            groups.Set.Add(grp, clist);
                         }
                     }
+                    docuGroups = groups;
                 }
                 return docuGroups;
             }
@@ -112,8 +113,8 @@ namespace Tordalio
 
 
         /// <summary>
-        /// Queries only when the pool is empty or the timestamp changed; new rows are appended to
-        /// the existing pool, so the same timestamp twice does not duplicate entries.
+        /// Queries only when the pool is empty or the timestamp changed; the pool is rebuilt from
+        /// the query, so repeated loads do not duplicate entries.
         /// </summary>
         public void Load(int timestamp = 0)
         {
@@ -128,6 +129,7 @@ namespace Tordalio
                 // Recorded before the query, so a failed query is not retried for the same
                 // timestamp.
                 LastTimeStamp = timestamp;
+                DocPool.Clear();
                 GetDocuPool(sql_docupool);
             }
         }
