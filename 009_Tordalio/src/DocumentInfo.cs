@@ -278,8 +278,8 @@ namespace Tordalio
                     ret = (int)v.d;
                     break;
                 case enSqlResType.DateTime:
-                    // Whole seconds since year 1; the int cast overflows for present-day dates.
-                    ret = (int)(v.dt.Ticks / TimeSpan.TicksPerSecond);
+                    // Whole Unix seconds, matching the DateTs computation.
+                    ret = (int)((v.dt.ToFileTimeUtc() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc()) / 10000000);
                     break;
             }
             return ret;
