@@ -468,8 +468,8 @@ namespace Tordalio
                 int idx = 0;
                 foreach (var obj in (Array)val)
                 {
-                  // A null array element throws here, since ToString is called on it.
-                  lines.Add(fi.Name + "[" + idx.ToString() + "]=" + obj.ToString());
+                  // A null array element is written as an empty value.
+                  lines.Add(fi.Name + "[" + idx.ToString() + "]=" + obj?.ToString());
                   idx++;
                 }
               }
