@@ -51,6 +51,8 @@ namespace Tordalio
                 }
 
 
+                string mySqlConnString = "";
+
                 if (webserverMachine == enWebserverMachine.LIVE)
                 {
                     if (firstspirit)
