@@ -252,6 +252,20 @@ namespace Tordalio
                                                     val.type = enSqlResType.Int;
                                                 }
 
+                                                if (fieldType == typeof(long))
+                                                {
+                                                    val.i = (int)myReader.GetInt64(idx);
+                                                    val.s = val.i.ToString();
+                                                    val.type = enSqlResType.Int;
+                                                }
+
+                                                if (fieldType == typeof(decimal))
+                                                {
+                                                    val.d = (double)myReader.GetDecimal(idx);
+                                                    val.s = val.d.ToString("#,#");
+                                                    val.type = enSqlResType.Dbl;
+                                                }
+
                                                 if (fieldType == typeof(double))
                                                 {
                                                     val.d = myReader.GetDouble(idx);
@@ -485,18 +499,16 @@ namespace Tordalio
                         if (!string.IsNullOrEmpty(cols) && !string.IsNullOrEmpty(vals))
                         {
 
-                            sql = "  INSERT INTO [" + dbtable + "] (" + cols + ") VALUES (" + vals + "); ";
+                            sql = "  INSERT INTO [" + dbtable + "] (" + cols + ") VALUES (" + vals + "); " + (withIdentityCol ? "SELECT SCOPE_IDENTITY(); " : "");
 
                             SqlCommand myCommand = new SqlCommand(sql, myConnection);
 
-                            myCommand.ExecuteNonQuery();
+                            object identity = myCommand.ExecuteScalar();
 
 
                             if (withIdentityCol)
                             {
-                                SqlCommand resCommand = new SqlCommand("SELECT SCOPE_IDENTITY()", myConnection);
-
-                                resID = Convert.ToInt32(resCommand.ExecuteScalar());
+                                resID = Convert.ToInt32(identity);
 
                                 Console.WriteLine("Primary-Key-ID des INSERT: {0}", resID);
                             }
@@ -585,19 +597,17 @@ namespace Tordalio
                         if (!string.IsNullOrEmpty(cols) && !string.IsNullOrEmpty(vals))
                         {
 
-                            sql = "  INSERT INTO [" + dbtable + "] (" + cols + ") VALUES (" + vals + "); ";
+                            sql = "  INSERT INTO [" + dbtable + "] (" + cols + ") VALUES (" + vals + "); " + (withIdentityCol ? "SELECT SCOPE_IDENTITY(); " : "");
 
                             SqlCommand myCommand = new SqlCommand(sql, myConnection);
                             myCommand.Parameters.AddRange(sqlParams.ToArray());
 
-                            myCommand.ExecuteNonQuery();
+                            object identity = myCommand.ExecuteScalar();
 
 
                             if (withIdentityCol)
                             {
-                                SqlCommand resCommand = new SqlCommand("SELECT SCOPE_IDENTITY()", myConnection);
-
-                                resID = Convert.ToInt32(resCommand.ExecuteScalar());
+                                resID = Convert.ToInt32(identity);
 
                                 Console.WriteLine("Primary-Key-ID des INSERT: {0}", resID);
                             }
