@@ -155,10 +155,14 @@ namespace Tordalio
 					+ "         MyTordalioAzID = @MyTordalioAzID,                 "
 					+ "         SessionCnt  = SessionCnt + 1          "
 					+ "  WHERE  UserID = '" + uid.ToString() + "' "
+					+ "  IF @@ROWCOUNT = 0 "
+					+ "      INSERT INTO [UserSettings_" + tableCode + "] ( UserID, LastSession, SessionCnt, CreateDate, MyTordalioID, MyTordalioAzID ) "
+					+ "      VALUES ( @UserID, getdate(), '1', getdate(), '0', @MyTordalioAzID ) "
 					+ "";
 				var sqlparam = new Dictionary<string, object>()
 				{
 					{ "@MyTordalioAzID", MyTordalioAzID ?? "" },
+					{ "@UserID", uid },
 				};
 				SqlDataBase sql = new SqlDataBase();
 				sql.SqlQuery( sqlcmd, sqlparam );
