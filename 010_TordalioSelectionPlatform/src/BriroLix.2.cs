@@ -59,9 +59,9 @@ namespace Tordalio.Selection.Platform
             
             IList<Result<ISystemReport>> reports = results;
 
-            // Final filtering and post-processing run only in Hint mode; in every other mode the
-            // raw search results are returned with hints attached.
-            if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.Hint)
+            // Final filtering and post-processing run only in standard (capacity specification) mode;
+            // in every other mode the raw search results are returned with hints attached.
+            if (apiInputs.CalculationConfig.CalculationMode == CalculationMode.CapacitySpecification)
             {
                 reports = _finalFilter.DoFinalFiltering(reports, apiInputs.CalculationConfig.CapacityRequest);
 
