@@ -42,8 +42,8 @@ namespace Tordalio.Selection.Platform.Compressor
         }
 
         /// <summary>
-        /// Every numeric field is summed, including temperatures, enthalpies and cos phi, which
-        /// gives totals rather than averages. Frequency and name are left unset.
+        /// Flows, power and current are summed. Enthalpies and outlet temperature are mass flow
+        /// weighted averages, and cos phi is current weighted. Frequency and name are left unset.
         /// </summary>
         public static CompressorOutput GetTotalCompressorOutput(CompressorOutput[] compressorOutputs)
         {
@@ -53,12 +53,24 @@ namespace Tordalio.Selection.Platform.Compressor
             {
                 output.MassFlow += compressorOutput.MassFlow;
                 output.PowerConsumption += compressorOutput.PowerConsumption;
-                output.EnthalpyAtCompressorOutlet += compressorOutput.EnthalpyAtCompressorOutlet;
-                output.EnthalpyAtCompressorInlet += compressorOutput.EnthalpyAtCompressorInlet;
+                output.EnthalpyAtCompressorOutlet += compressorOutput.EnthalpyAtCompressorOutlet * compressorOutput.MassFlow;
+                output.EnthalpyAtCompressorInlet += compressorOutput.EnthalpyAtCompressorInlet * compressorOutput.MassFlow;
                 output.IdealVolumeFlow += compressorOutput.IdealVolumeFlow;
-                output.OutletTemperature += compressorOutput.OutletTemperature;
+                output.OutletTemperature += compressorOutput.OutletTemperature * compressorOutput.MassFlow;
                 output.CurrentConsumption += compressorOutput.CurrentConsumption;
-                output.CosPhi += compressorOutput.CosPhi;
+                output.CosPhi += compressorOutput.CosPhi * compressorOutput.CurrentConsumption;
+            }
+
+            if (output.MassFlow != 0)
+            {
+                output.EnthalpyAtCompressorOutlet /= output.MassFlow;
+                output.EnthalpyAtCompressorInlet /= output.MassFlow;
+                output.OutletTemperature /= output.MassFlow;
+            }
+
+            if (output.CurrentConsumption != 0)
+            {
+                output.CosPhi /= output.CurrentConsumption;
             }
 
             output.CompressorOutputs = compressorOutputs;
