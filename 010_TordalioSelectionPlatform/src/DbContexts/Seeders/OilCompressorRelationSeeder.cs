@@ -757,7 +757,7 @@ public static class OilCompressorRelationSeeder
             Id = 79,
             Module = "CS",
             Series = "CSH.5",
-            Refrigerant = "R1234ze(E) ",
+            Refrigerant = "R1234ze(E)",
             OilApplication = "STANDARD",
             OilId = "11"
         },
@@ -856,7 +856,7 @@ public static class OilCompressorRelationSeeder
             Id = 90,
             Module = "CS",
             Series = "CSH.6",
-            Refrigerant = "R1234ze(E) ",
+            Refrigerant = "R1234ze(E)",
             OilApplication = "STANDARD",
             OilId = "10"
         },
@@ -955,7 +955,7 @@ public static class OilCompressorRelationSeeder
             Id = 101,
             Module = "CS",
             Series = "CSH.6",
-            Refrigerant = "R1234ze(E) ",
+            Refrigerant = "R1234ze(E)",
             OilApplication = "Condensing temperature above 60C",
             OilId = "11"
         },
