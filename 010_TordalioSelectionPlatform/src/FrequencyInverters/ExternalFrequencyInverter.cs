@@ -132,9 +132,9 @@ public static class ExternalFrequencyInverter
     {
         var (current, _) = CalculateCircuitDiagram(0.000001, externalMotorInverter, rr);
         double computer = 0, functionOfSlip;
-        // slipfractionmax is negative (about -0.02), so each halving pulls the guess toward it,
-        // past zero into negative slip.
-        double slip = 0.000001, slipfractionmax = slip - 0.02;
+        // slip and slipfractionmax bracket the search (about 0 to 0.02); each halving keeps the
+        // half in which the power residual changes sign.
+        double slip = 0.000001, slipfractionmax = slip + 0.02;
         double computerLast = (slip + slipfractionmax) / 2.0;
 
         const int iterationMax = 12;
@@ -150,7 +150,16 @@ public static class ExternalFrequencyInverter
                 return current;
             }
 
-            computerLast = (computerLast + slipfractionmax) / 2.0;
+            if (computer < 0)
+            {
+                slip = computerLast;
+            }
+            else
+            {
+                slipfractionmax = computerLast;
+            }
+
+            computerLast = (slip + slipfractionmax) / 2.0;
         }
 
         // This tolerance is relative to the target power, unlike the absolute one used by the
