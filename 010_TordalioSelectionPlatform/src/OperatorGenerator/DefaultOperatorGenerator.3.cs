@@ -166,7 +166,10 @@ public class DefaultOperatorGenerator<TApiInput, TSystemInput> : IOperatorGenera
 
         // Only the first product/mode pair is considered, and its failure is returned as the
         // single result, even when later candidates might have succeeded. An empty result list
-        // would throw on the index.
+        // is reported as a mode the module does not allow.
+        if (productOperatingModes.Count == 0)
+            return new OperatingModeInvalidForModuleError();
+
         if (productOperatingModes[0].Result.IsFailure)
             return productOperatingModes[0].Result.Error;
 
