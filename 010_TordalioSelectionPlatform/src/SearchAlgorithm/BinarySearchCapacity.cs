@@ -185,7 +185,9 @@ public class BinarySearchCapacity : Abstractions.SearchAlgorithm.ISearchAlgorith
         //If this value was not yet calculated, calculate it
         if (!IsCalculated(reports[index]))
         {
-            reports[index] = await operators[index].Value.CalculateReport();
+            reports[index] = operators[index].IsSuccess
+                ? await operators[index].Value.CalculateReport()
+                : Result.Failure<ISystemReport>(operators[index].Error);
             
             //If this value has a successful report, return successful report
             //If operators only has one entry break => report is likely not successful but need to calculate additional required values (e.g. Class, MCS,...) 
@@ -204,7 +206,9 @@ public class BinarySearchCapacity : Abstractions.SearchAlgorithm.ISearchAlgorith
             
             if (!IsCalculated(reports[index]))
             {
-                reports[index] = await operators[index].Value.CalculateReport();
+                reports[index] = operators[index].IsSuccess
+                    ? await operators[index].Value.CalculateReport()
+                    : Result.Failure<ISystemReport>(operators[index].Error);
             }
         }
 
