@@ -136,9 +136,12 @@ public abstract class LimitsServiceBase : ILimitsService
         // Example: entries (30, 50 °C) and (50, 60 °C) with input 40 give 50 + 0.5 × 10 = 55 °C.
         // If the input is at or below every constraint, the upper entry's MaxTc is used directly.
         // If no upper entry exists either, the default value is used.
+        // If the input is above every constraint, the lower entry's MaxTc is used directly.
         var maxAllowedT = lowerRegionData.Equals(default(LimitConstraintAndMaxTc))  // if it's default it means that we there is no match in lower region (outside data), we select the upper region data
                     ? upperRegionData.MaxTc
-                    : lowerRegionData.MaxTc + GetTemperatureAndConstraintGradient(lowerRegionData, upperRegionData) * (frequencyInput - lowerRegionData.LimitConstraint);
+                    : upperRegionData.Equals(default(LimitConstraintAndMaxTc))
+                        ? lowerRegionData.MaxTc
+                        : lowerRegionData.MaxTc + GetTemperatureAndConstraintGradient(lowerRegionData, upperRegionData) * (frequencyInput - lowerRegionData.LimitConstraint);
         
         return maxAllowedT.CelsiusToKelvin();
     }
