@@ -186,7 +186,7 @@ namespace Tordalio.Selection.Platform.SystemComponents.Compressor
             var maxFrequency = Product.MaxFrequency ?? 60;
             var idealDisplacement = Product.NominalDisplacement / 3600.0;
             double volumeFlowForFrequency = frequencyInverterType == FrequencyInverterType.WithFrequencyInverter
-                ? maxFrequency * 60 / rpm * (selectedCr / 100.0) * idealDisplacement
+                ? frequency * 60 / rpm * (selectedCr / 100.0) * idealDisplacement
                 : nominalRPM / rpm * idealDisplacement;
             return volumeFlowForFrequency;
         }
