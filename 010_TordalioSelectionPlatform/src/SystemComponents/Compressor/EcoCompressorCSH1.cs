@@ -53,7 +53,7 @@ public class EcoCompressorCSH1 : ICompressor<CompressorSystemInput, CompressorSy
 
     #region Run
 
-    public Task<Result> Run(CompressorSystemInput inputs) {
+    public async Task<Result> Run(CompressorSystemInput inputs) {
         // Coefficients are fetched only on the first Run and cached. GetCoefficients throws when
         // they are missing, so ecoCoefficient is non-null from here on.
         Coefficients ??= GetCoefficients(inputs, Product);
@@ -68,7 +68,9 @@ public class EcoCompressorCSH1 : ICompressor<CompressorSystemInput, CompressorSy
 
         // The base compressor must run first, because every flow and power below is its result
         // plus the eco contribution.
-        BaseCompressor.Run(inputs);
+        Result baseResult = await BaseCompressor.Run(inputs);
+        if (baseResult.IsFailure)
+            return baseResult;
         Frequency = BaseCompressor.Frequency;
         GeometricDisplacement = BaseCompressor.GeometricDisplacement;
 
@@ -83,7 +85,7 @@ public class EcoCompressorCSH1 : ICompressor<CompressorSystemInput, CompressorSy
             CosPhi = BaseCompressor.CosPhi;
             Outlet.UpdateByTemperatureAndPressure(BaseCompressor.Outlet.Temperature, BaseCompressor.Outlet.Pressure);
 
-            return Task.FromResult(Result.Success());
+            return Result.Success();
         }
 
         // Runs at most MaxIterations + 1 passes. A pressure that never settles gives
@@ -129,10 +131,10 @@ public class EcoCompressorCSH1 : ICompressor<CompressorSystemInput, CompressorSy
 
             // Converged once eco pressure moves by less than 1 between passes.
             if (Math.Abs(oldPressure - newPressure) < 1)
-                return Task.FromResult(Result.Success());
+                return Result.Success();
         }
 
-        return Task.FromResult(Result.Failure(new IterationRangeExceededError()));
+        return Result.Failure(new IterationRangeExceededError());
     }
 
     #region Helpers
