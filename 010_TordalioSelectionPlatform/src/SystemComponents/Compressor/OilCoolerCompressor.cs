@@ -50,17 +50,18 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
         Outlet.MassFlow = Compressor.Outlet.MassFlow;
         
         // The 0.5 K tolerance means a discharge up to half a kelvin above the maximum counts as
-        // uncooled, so no oil cooler is sized and OilCoolerCapacity keeps its previous value.
+        // uncooled, so no oil cooler is sized and OilCoolerCapacity is zero.
         if (Compressor.Outlet.Temperature <= MaxOutletTemperature + 0.5)
         {
+            OilCoolerCapacity = 0;
             Outlet.UpdateByPressureAndEnthalpy(Compressor.Outlet.Pressure, Compressor.Outlet.Enthalpy);
             OilCoolerOutletTemperature = Compressor.Outlet.Temperature;
             return Result.Success();
         }
 
-        // Uses Outlet's own pressure, not the compressor outlet pressure, so Outlet must already
-        // hold the discharge pressure before Run is called.
-        Outlet.UpdateByTemperatureAndPressure(MaxOutletTemperature, Outlet.Pressure);
+        // Uses the compressor outlet pressure, so the capped state sits at this run's discharge
+        // pressure.
+        Outlet.UpdateByTemperatureAndPressure(MaxOutletTemperature, Compressor.Outlet.Pressure);
 
         var defaultMaxOutletTemperatureInCelsius = UnitConverter.KelvinToCelsius(MaxOutletTemperature);
         // Enthalpy drop from the uncooled discharge to the capped state, times mass flow, is the
