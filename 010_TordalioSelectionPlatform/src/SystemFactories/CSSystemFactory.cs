@@ -49,7 +49,7 @@ public class CSSystemFactory : ISystemFactory<CSApiInput>
         // functions below exist only to be handed over as resolvers.
         switch (input.OperatingConditions.AdditionalCoolingMode)
         {
-            case AdditionalCoolingMode.SelectAdditionalCooling:
+            case AdditionalCoolingMode.LiquidInjection:
                 return new LIBaseSystem(
                     product,
                     LICompressorResolver,
