@@ -206,7 +206,7 @@ public partial class CSCompressor : ICompressor<CompressorSystemInput, Compresso
         // Any frequency other than exactly 50 uses the 3500 rpm reference.
         var frequencyReferencePoint = frequency == 50 ? 2900.0 : 3500.0;
 
-        var nominalRPM = Product.NominalRPM ?? 1;
+        var nominalRPM = Product.NominalRPM ?? 2900;
         var displacement = Product.NominalDisplacement / 3600;
         var maxFrequency = Product.MaxFrequency ?? 60;
 

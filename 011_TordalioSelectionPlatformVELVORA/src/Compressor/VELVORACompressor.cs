@@ -386,7 +386,7 @@ public partial class VELVORACompressor : ICompressor<CompressorSystemInput, Comp
         double volumeFlow = Product.NominalDisplacement / 3600;
 
         // nominal rpm is used, otherwise 1450 rpm and 50 hz as default in the old selection
-        int rpm = Product.NominalRPM ?? 1;
+        int rpm = Product.NominalRPM ?? 1450;
 
         double factor = frequencyInverterType switch
         {

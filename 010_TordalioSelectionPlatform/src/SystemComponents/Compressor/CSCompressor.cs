@@ -182,7 +182,7 @@ namespace Tordalio.Selection.Platform.SystemComponents.Compressor
         private double CalculateIdealVolumeFlow(double frequency, FrequencyInverterType frequencyInverterType, int selectedCr)
         {
             var nominalRPM = frequency == 50 ? 2900.0 : 3500.0;
-            var rpm = Product.NominalRPM ?? 1;
+            var rpm = Product.NominalRPM ?? 2900;
             var maxFrequency = Product.MaxFrequency ?? 60;
             var idealDisplacement = Product.NominalDisplacement / 3600.0;
             double volumeFlowForFrequency = frequencyInverterType == FrequencyInverterType.WithFrequencyInverter

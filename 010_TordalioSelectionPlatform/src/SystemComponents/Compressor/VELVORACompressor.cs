@@ -375,13 +375,13 @@ public class VELVORACompressor : ICompressor<CompressorSystemInput, CompressorSy
 
     /// <summary>
     /// Nominal displacement is per hour, so divide by 3600 for per second. A null NominalRPM
-    /// becomes 1.
+    /// becomes 1450.
     /// </summary>
     private double GetIdealVolumeFlow(
         double frequency,
         FrequencyInverterType frequencyInverterType) {
         double nominalIdealVolumeFlow = Product.NominalDisplacement / 3600.0;
-        double nominalRPM = Product.NominalRPM ?? 1;
+        double nominalRPM = Product.NominalRPM ?? 1450;
 
 
         // The integrated inverter scales linearly with frequency relative to 50 Hz.

@@ -321,8 +321,8 @@ namespace Tordalio.Selection.Platform.VELVORA.Compressor
         {
             // Nominal displacement is divided by 3600 to give a per-second value.
             double baseDisplacement = Product.NominalDisplacement / 3600;
-            // A missing nominal RPM falls back to 1, which makes 1450/baseRpm equal 1450 at 50 Hz.
-            int baseRpm = Product.NominalRPM ?? 1;
+            // A missing nominal RPM falls back to 1450, so 1450/baseRpm equals 1 at 50 Hz.
+            int baseRpm = Product.NominalRPM ?? 1450;
 
             // At 50 or 60 Hz without the Frequency inverter type, flow is scaled by fixed speeds
             // of 1450 or 1750 rpm against nominal RPM. Other frequencies scale linearly from 50
