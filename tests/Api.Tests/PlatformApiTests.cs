@@ -190,6 +190,15 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
     }
 
     [Fact]
+    public async Task Cs_names_the_allowed_suction_gas_superheat_as_a_span_when_it_is_exceeded()
+    {
+        var output = await Post("/CS", Cs, "\"i_Flags\":22,\"i_TS\":25");
+
+        Assert.Equal(-44, output.GetProperty("result").GetInt32());
+        Assert.Equal("20,0 °C", output.GetProperty("o_Err").GetString());
+    }
+
+    [Fact]
     public async Task An_empty_body_gets_the_unhandled_error()
     {
         using var response = await fixture.Client.PostAsync("/CS", new StringContent("", Encoding.UTF8, "application/json"));

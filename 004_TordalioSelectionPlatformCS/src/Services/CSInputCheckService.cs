@@ -379,9 +379,9 @@ public class CSInputCheckService : InputCheckServiceBase
             return Result.Success();
         }
 
-        // Non-SI users get the Fahrenheit form of the error, with the extra flag set.
+        // Non-SI users get the Fahrenheit form of the error; both forms format the limit as a span.
         return input.Settings.UnitSystem == UnitSystem.SI
-            ? new MaximumSuctionGasSuperheatExceeded(maxSuctionGasSuperheat, TemperatureUnit.Celsius)
+            ? new MaximumSuctionGasSuperheatExceeded(maxSuctionGasSuperheat, TemperatureUnit.Celsius, true)
             : new MaximumSuctionGasSuperheatExceeded(maxSuctionGasSuperheat, TemperatureUnit.Fahrenheit, true);
     }
     

@@ -115,6 +115,7 @@ public abstract class TemperatureException : ErrorCodeException
         var (value, unitSymbol) = temperatureUnit switch
         {
             TemperatureUnit.Kelvin => (temperature, "K"),
+            TemperatureUnit.Celsius when difference => (temperature, "°C"),
             TemperatureUnit.Celsius => (UnitConverter.KelvinToCelsius(temperature), "°C"),
             TemperatureUnit.Fahrenheit when difference => (UnitConverter.KelvinToFahrenheitDifference(temperature), "°F"),
             TemperatureUnit.Fahrenheit => (UnitConverter.KelvinToFahrenheit(temperature), "°F"),
