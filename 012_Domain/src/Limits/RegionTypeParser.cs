@@ -179,9 +179,9 @@ public static class RegionTypeParser
 
     private static int ExtractNumber(string regionString)
     {
-        // Only the first run of digits is read. "Superheat > 7.5" yields 7, and a minus sign is
-        // dropped, so "-5" yields 5.
-        var match = Regex.Match(regionString, @"(\d+)");
+        // Only the first run of digits is read. "Superheat > 7.5" yields 7, and a minus sign that
+        // does not follow a letter or digit is kept, so "-5" yields -5.
+        var match = Regex.Match(regionString, @"((?:(?<!\w)-)?\d+)");
         if (!match.Success)
             throw new ArgumentException($"Cannot extract number from '{regionString}'");
 
