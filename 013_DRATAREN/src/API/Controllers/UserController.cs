@@ -100,6 +100,7 @@ namespace API.Controllers
         /// </summary>
         [HttpGet]
         [Route("KillApiProcess")]
+        [Admin]
         [AuthenticatedSession]
         public IActionResult Shutdown()
         {
