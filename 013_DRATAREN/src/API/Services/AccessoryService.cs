@@ -1483,9 +1483,9 @@ namespace API.Services
                 accExtFreqInv.IncludeOldTypes = incl;
                 accExtFreqInv.UpdateAccessoryList();
             }
-            // Unlike the oil cooler variant, no Calculate call runs here before the block is
-            // updated.
+            // As in the oil cooler variant, Calculate runs before the block is updated.
             this._accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateAccesoryList(true);
+            this._accessoryInputsDto.trAccEFI.UcAccBlockEFI.Accessory?.Calculate();
             this._accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateBlock();
             this._accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateResult();
 

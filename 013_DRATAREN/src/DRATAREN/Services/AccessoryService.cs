@@ -1622,6 +1622,7 @@ namespace DRATAREN.Services
             }
 
             _accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateAccesoryList(true);
+            _accessoryInputsDto.trAccEFI.UcAccBlockEFI.Accessory?.Calculate();
             _accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateBlock();
             _accessoryInputsDto.trAccEFI.UcAccBlockEFI.UpdateResult();
             if (_accessoryInputsDto.trAccEFI.UcAccBlockEFI.IsInitialDisplayedResult)
