@@ -149,7 +149,7 @@ namespace API.Services
                 sasBuilder.ExpiresOn = DateTimeOffset.UtcNow.AddMinutes(5);
 
                 // Azure.Storage.Sas.BlobContainerSasPermissions
-                sasBuilder.SetPermissions(BlobContainerSasPermissions.Create);
+                sasBuilder.SetPermissions(BlobContainerSasPermissions.Read);
 
                 var sasUri = blobClient.GenerateSasUri(sasBuilder).ToString();
                 return sasUri;

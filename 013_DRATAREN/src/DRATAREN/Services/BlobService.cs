@@ -122,7 +122,7 @@ namespace DRATAREN.Services
                     Resource = "b"
                 };
 
-                sasBuilder.SetPermissions(BlobContainerSasPermissions.Create);
+                sasBuilder.SetPermissions(BlobContainerSasPermissions.Read);
 
                 var sasUri = blobClient.GenerateSasUri(sasBuilder).ToString();
                 
