@@ -100,7 +100,7 @@ namespace API.Services
             Dictionary<string, string> dim_Drawlist = calc.GetDimDrawings(selectedType, includeONS: false, includeNA: true);
             // An unknown or null drawing key is replaced by the first available drawing. When
             // there are no drawings it stays as given, which can be null.
-            if (dim_Drawlist.Any() && !dim_Drawlist.ContainsKey(selectedDraw))
+            if (dim_Drawlist.Any() && (selectedDraw == null || !dim_Drawlist.ContainsKey(selectedDraw)))
             {
                 selectedDraw = dim_Drawlist.First().Key;
             }
@@ -142,10 +142,10 @@ namespace API.Services
             {
                 // In module 9000 the entries are collapsed by the first 8 characters of the
                 // display name, and only the first key of each prefix is kept. A name shorter than
-                // 8 characters makes Substring throw.
+                // 8 characters is used whole.
                 if (calc.InheritedModule == 9000)
                 {
-                    string productVariantName = kvp.Value.Substring(0, 8);
+                    string productVariantName = kvp.Value.Length > 8 ? kvp.Value.Substring(0, 8) : kvp.Value;
                     if (!onlyshowProductVariantName.Contains(productVariantName))
                     {
                         onlyshowProductVariantName.Add(productVariantName);

@@ -153,10 +153,10 @@ namespace DRATAREN.Services
             {
                 // In TRIAC mode the list shows one entry per distinct 8-character model prefix.
                 // The first key in sorted order wins for each prefix. Product names shorter than 8
-                // characters make Substring throw.
+                // characters are used whole.
                 if (calc.InheritedModule == enModulID.SQD)
                 {
-                    string triacPackageModel = item.Value.Substring(0, 8);
+                    string triacPackageModel = item.Value.Length > 8 ? item.Value.Substring(0, 8) : item.Value;
                     if (!triacPackageProducts.Contains(triacPackageModel))
                     {
 						triacPackageProducts.Add(triacPackageModel);
