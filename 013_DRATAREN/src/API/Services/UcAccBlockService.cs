@@ -84,7 +84,7 @@ public class UcAccBlockService
         {
             List<AccessoryCompressor> compressors = Accessory?.Compressors;
 
-            for (int i = 0; i < compressors?.Count; ++i)
+            for (int i = 0; i < compressors?.Count && i < allTrAccCompr.Count; ++i)
             {
                 allTrAccCompr[i].DdlAccSelectInput.Items.Clear();
                 int j = 0;
