@@ -39,8 +39,8 @@ namespace API.Services
 
             if (netIsAvailable)
             {
-                // id and name are inserted unescaped into the query string.
-                var url = $"{_apiBaseUrl}/api/v1/User/GetTordalioUser?id={id}&name={name}&oem={oem}&userID={user.UserID}";
+                // id and name are escaped before being inserted into the query string.
+                var url = $"{_apiBaseUrl}/api/v1/User/GetTordalioUser?id={Uri.EscapeDataString(id ?? string.Empty)}&name={Uri.EscapeDataString(name ?? string.Empty)}&oem={oem}&userID={user.UserID}";
                 return _httpClient.Get<UserData>(url);
             }
 

@@ -32,9 +32,8 @@ namespace DRATAREN.Services
                 return Task.FromResult(user);
             }
 
-            // Query values are inserted without URL encoding, so an id or name containing '&', '='
-            // or spaces changes the query string the API receives.
-            var url = $"{_apiBaseUrl}/api/v1/User/GetTordalioUser?id={id}&name={name}&oem={oem}&userID={user.UserID}";
+            // id and name are URL-encoded, so '&', '=' or spaces in them stay part of the value.
+            var url = $"{_apiBaseUrl}/api/v1/User/GetTordalioUser?id={Uri.EscapeDataString(id ?? string.Empty)}&name={Uri.EscapeDataString(name ?? string.Empty)}&oem={oem}&userID={user.UserID}";
             return _httpClient.Get<UserData>(url);
         }
     }
