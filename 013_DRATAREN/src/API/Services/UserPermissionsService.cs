@@ -25,8 +25,10 @@ namespace API.Services
                 user.MyTordalioData.Add("firstname", "");
 
                 // All groups are cleared first so nothing from the previous user carries over when
-                // the lookup finds no match. Usergroup_Warr is not reset here.
+                // the lookup finds no match.
                 user.Usergroup_Admin = false;
+                user.Usergroup_Warr = false;
+                user.UserRoleList = new List<string>();
                 user.Usergroup_BIM = false;
                 user.Usergroup_OEM = false;
                 user.Usergroup_ACP = false;
@@ -50,11 +52,11 @@ namespace API.Services
                         string permGroup = "";
                         string sqltext = " SELECT  MailUser, MailDomain, UserGroup "
                             + " FROM    UserPermissions "
-                            + " WHERE   ( LOWER(MailDomain) LIKE LOWER(@mailDomain) ) "
+                            + " WHERE   ( LOWER(MailDomain) = LOWER(@mailDomain) ) "
                             + " AND     ("
                             + "   (MailUser is null) "
                             + "            OR (MailUser like '') "
-                            + "            OR (LOWER(MailUser) LIKE LOWER(@mailUser))"
+                            + "            OR (LOWER(MailUser) = LOWER(@mailUser))"
                             + " ) ORDER BY MailUser ";
                         Dictionary<string, object> queryParams = new Dictionary<string, object>()
                         {

@@ -48,17 +48,16 @@ namespace DRATAREN.Services
                     { 
                         string usergroup = "";
                         // Rows with an empty MailUser are domain-wide defaults; rows whose
-                        // MailUser matches the local part are user-specific. LIKE means '%' or '_'
-                        // in the id act as wildcards.
+                        // MailUser matches the local part are user-specific.
                         string sql = @" SELECT  MailUser, MailDomain, UserGroup " +
                                      @" FROM    UserPermissions " +
                                      @" WHERE    " +
-                                     @" ( LOWER(MailDomain) LIKE LOWER(@mailDomain) ) " +
+                                     @" ( LOWER(MailDomain) = LOWER(@mailDomain) ) " +
                                      @" AND " +
                                      @"    (   " +
                                      @"    (MailUser is null)  " +
                                      @"    OR (MailUser like '') " +
-                                     @"    OR (LOWER(MailUser) LIKE LOWER(@workingID))  " +
+                                     @"    OR (LOWER(MailUser) = LOWER(@workingID))  " +
                                      @"    ) " +
                                      @" ORDER BY MailUser ";
 
