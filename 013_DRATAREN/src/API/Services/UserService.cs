@@ -218,7 +218,7 @@ namespace API.Services
                                 $" KO = @langKO,  " +
                                 $" VN = @langVN,  " +
                                 $" RU = @langRU " +
-                                $"Where Version LIKE @version";
+                                $"Where Version LIKE @version AND ApplicationName = 'winsw'";
 
             SqlDBResult res2 = _sqlDB.SqlQuery(queryWinsw, GetApplicationUpdateInfoParams(updateVersionDto, userId));
 
