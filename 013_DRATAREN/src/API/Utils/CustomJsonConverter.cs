@@ -86,10 +86,12 @@ namespace API.Utils
                         // Changes the caller's array in place, not only the written output.
                         ChangeNanValue(ref array[i, j]);
                         var converter = _valueConverter;
-                        // With no converter the cell is skipped, so object arrays come out as
-                        // empty rows.
-                        if (converter == null)
+                        // With no converter the cell is written by the serializer, as with
+                        // object arrays.
+                        if (converter == null) {
+                            JsonSerializer.Serialize(writer, array[i, j], typeof(T), options);
                             continue;
+                        }
 
                         converter.WriteOrSerialize(writer, array[i, j], options);
                     }
