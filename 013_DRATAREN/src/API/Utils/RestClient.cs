@@ -22,6 +22,7 @@ namespace API.Utils
             httpRequestMessage.Headers.Add("x-session-id", sessionIdHeader);
 
             var httpResponseMessage = await _httpClient.SendAsync(httpRequestMessage);
+            httpResponseMessage.EnsureSuccessStatusCode();
             var responseContent = await httpResponseMessage.Content.ReadAsStringAsync();
             var responseData = JsonSerializer.Deserialize<T>(responseContent, Helpers.CustomJsonSerializerOptionsProvider.Options);
 
@@ -45,6 +46,7 @@ namespace API.Utils
             httpRequestMessage.Content = new StringContent(requestJson, System.Text.Encoding.UTF8, "application/json");
 
             var httpResponseMessage = await _httpClient.SendAsync(httpRequestMessage);
+            httpResponseMessage.EnsureSuccessStatusCode();
             var responseContent = await httpResponseMessage.Content.ReadAsStringAsync();
             var responseData = JsonSerializer.Deserialize<TResponse>(responseContent, Helpers.CustomJsonSerializerOptionsProvider.Options);
 
