@@ -1,3 +1,4 @@
+using DRATAREN.CustomAttributes;
 using DRATAREN.IServices;
 using Microsoft.AspNetCore.Mvc;
 
@@ -16,6 +17,7 @@ public class StorageAccountController : ControllerBase
     
     // GET api/v1/StorageAccount
     [HttpGet]
+    [AuthenticatedSession]
     public ActionResult<string> GetBlobStorageSasToken([FromQuery] string storageAccount, string containerName, string blobName)
     {
         try
