@@ -5,6 +5,12 @@ namespace DRATAREN.DTOs;
 /// </summary>
 public record CustomDiagramRegion
 {
+    public CustomDiagramRegion()
+    {
+        RegionType = String.Empty;
+        Points = new List<CornerPoint>();
+    }
+
     public CustomDiagramRegion(String regionType, List<CornerPoint> cornerPoints)
     {
         RegionType = regionType;
