@@ -140,9 +140,9 @@ internal class Program
                     options.TokenValidationParameters = new TokenValidationParameters()
                     {
                         ValidateIssuer = true,
-                        ValidateAudience = false,
+                        ValidateAudience = true,
                         ValidateLifetime = true,
-                        ClockSkew = TimeSpan.FromHours(8),
+                        ClockSkew = TokenValidationParameters.DefaultClockSkew,
                         ValidateIssuerSigningKey = true
                     };
                 });
