@@ -301,7 +301,9 @@ namespace DRATAREN.Services
                     _accessoryInputsDto.trAccMotCpl.UcAccBlockMotCpl.Enabled = true;
                     accessory1.Enabled = true;
                     _accessoryInputsDto.trAccMotCpl.chkAccMotCpl.Value = true;
+                    var lastViewedBeforeCpl = calc.LastViewedAccResult;
                     chkAccMotCpl_CheckedChanged(calc);
+                    calc.LastViewedAccResult = lastViewedBeforeCpl;
                     _accessoryInputsDto.trAccMotCpl.chkAccMotCpl.Enabled = true;
                 }
                 else
