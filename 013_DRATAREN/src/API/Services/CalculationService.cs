@@ -1346,7 +1346,7 @@ namespace API.Services
                     object[,] stage1 = calcCO2.Output.Co2BoosterDesignRes.CreateDrawableData(calcCO2.Output.Co2BoosterDesignRes.o_Data[0].SP);
                     object[,] stage2 = calcCO2.Output.Co2BoosterDesignRes.CreateDrawableData(calcCO2.Output.Co2BoosterDesignRes.o_Data[1].SP);
                     object[,] stage3 = calcCO2.Output.Co2BoosterDesignRes.CreateDrawableData(calcCO2.Output.Co2BoosterDesignRes.o_Data[2].SP);
-                    object[,] ejector = calcCO2.Output.Co2BoosterDesignRes.CreateDrawableData(calcCO2.Output.Co2BoosterDesignRes.o_EjectorData.SP);
+                    object[,] ejector = calcCO2.Output.Co2BoosterDesignRes.o_EjectorData != null ? calcCO2.Output.Co2BoosterDesignRes.CreateDrawableData(calcCO2.Output.Co2BoosterDesignRes.o_EjectorData.SP) : null;
 
                     if (stage1 != null && ((enCo2StageEnable)calc.Input.Co2EnabledStage).HasFlag(enCo2StageEnable.HeatRecovery))
                     {//LP
@@ -1537,10 +1537,10 @@ namespace API.Services
 
                     if (isFanCoil)
                     {
-                        // The ejector stage uses the given name and drawing whatever the step is,
-                        // and stores its type in slot 4.
-                        var generatedCompresstionType = comprName ?? calc.Input.TechData_SelectedType;
-                        var generatedDrawingVal = drawingVal ?? calc.Input.SelectedLimitDrawing_EJ;
+                        // Like the other stages, the ejector stage uses the given name and drawing
+                        // only for its own step, and keeps its type in slot 4.
+                        var generatedCompresstionType = co2step == enCO2Step.StageEjector && !string.IsNullOrEmpty(comprName) ? comprName : calc.Input.TechData_SelectedType4;
+                        var generatedDrawingVal = co2step == enCO2Step.StageEjector && drawingVal.HasValue ? drawingVal.Value : calc.Input.SelectedLimitDrawing_EJ;
                         var limitDto = AddSingleLimitDiagram(calc, enCO2Step.StageEjector, calc.GetCO2StepName(enCO2Step.StageEjector), ref generatedCompresstionType, ref generatedDrawingVal);
                         limitDtos.Add(limitDto);
 

@@ -1662,7 +1662,9 @@ namespace DRATAREN.Services
                     object[,] lp = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[0].SP);
                     object[,] mp = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[1].SP);
                     object[,] hp = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[2].SP);
-                    object[,] ejector = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_EjectorData.SP);
+                    object[,] ejector = co2Calc.Output.Co2BoosterDesignRes.o_EjectorData != null
+                                            ? co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_EjectorData.SP)
+                                            : null;
                     if (lp != null && calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                     {
                         string stepTitle = calc.GetCO2StepName(enCO2Step.LT, false);
@@ -1898,8 +1900,12 @@ namespace DRATAREN.Services
                     if (ejectorVisible)
                     {
                         // ejector
-                        string ejectorComprName = comprName ?? calc.Input.TechData_SelectedType;
-                        int ejectorDrawingIndex = drawingVal ?? calc.Input.SelectedLimitDrawing_EJ;
+                        string ejectorComprName = co2step == enCO2Step.EJ && !string.IsNullOrEmpty(comprName)
+                                                 ? comprName
+                                                 : calc.Input.TechData_SelectedType4;
+                        int ejectorDrawingIndex = co2step == enCO2Step.EJ && drawingVal.HasValue
+                                                 ? drawingVal.Value
+                                                 : calc.Input.SelectedLimitDrawing_EJ;
 
                         var limitCo2Dto = this.AddSingleLimitDiagram(
                                               calc,

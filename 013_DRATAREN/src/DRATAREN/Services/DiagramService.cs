@@ -424,7 +424,7 @@ namespace DRATAREN.Services
                             co2SaturatedData = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[2].SP);
                             co2OilData = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[1].SP);
                             co2RefData = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_Data[0].SP);
-                            ejectorData = co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_EjectorData.SP);
+                            ejectorData = co2Calc.Output.Co2BoosterDesignRes.o_EjectorData != null ? co2Calc.Output.Co2BoosterDesignRes.CreateDrawableData(co2Calc.Output.Co2BoosterDesignRes.o_EjectorData.SP) : null;
                         }
 
                         // create diagram settings
