@@ -103,7 +103,7 @@ namespace DRATAREN.Services
             var drawings = calc.GetDimDrawings(compr, false, true);
             // An unknown or null drawing key falls back to the first drawing of the chosen
             // compressor.
-            if (drawings.Any() && !drawings.ContainsKey(draw))
+            if (drawings.Any() && (draw == null || !drawings.ContainsKey(draw)))
                 draw = drawings.First().Key;
 
             calc.Input.TechData_SelectedType = compr ?? string.Empty;
