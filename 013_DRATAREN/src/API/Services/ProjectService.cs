@@ -202,8 +202,14 @@ namespace API.Services
                                    "          WHERE    [MyTordalioAzID] LIKE @MyTordalioAzID" +
                                    "          AND      [ProjectID] = '" + projid.ToString() + "' ";
                     var db = new SqlDataBase();
+                    var owned = db.SqlQuery(" SELECT   [ProjectID]" +
+                                            "          FROM     [UserProjects]" +
+                                            "          WHERE    [MyTordalioAzID] LIKE @MyTordalioAzID" +
+                                            "          AND      [ProjectID] = @ProjectID ",
+                                            new Dictionary<string, object> { { "@MyTordalioAzID", user.MyTordalioAzID }, { "@ProjectID", projid } });
+                    var isOwner = owned.Success && owned.Data.Count > 0;
                     var dbr = db.SqlQuery(sqlQuery, new Dictionary<string, object> { { "@MyTordalioAzID", user.MyTordalioAzID } });
-                    if (dbr.Success)
+                    if (dbr.Success && isOwner)
                     {
                         var blobName = $"{projid.ToString("000000000")}.tordalio";
                         await blobContainerClient.DeleteBlobAsync(blobName);

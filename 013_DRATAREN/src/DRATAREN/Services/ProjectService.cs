@@ -171,8 +171,11 @@ namespace DRATAREN.Services
                     var sql = " DELETE             FROM     [UserProjects]          WHERE    [MyTordalioAzID] LIKE @MyTordalioAzID          AND      [ProjectID] = '" +
                               projid + "' ";
                     var db = new SqlDataBase();
+                    var owned = db.SqlQuery(" SELECT   [ProjectID]          FROM     [UserProjects]          WHERE    [MyTordalioAzID] LIKE @MyTordalioAzID          AND      [ProjectID] = @ProjectID ",
+                                            new Dictionary<string, object> { { "@MyTordalioAzID", user.MyTordalioAzID }, { "@ProjectID", projid } });
+                    var isOwner = owned.Success && owned.Data.Any();
                     var res = db.SqlQuery(sql, new Dictionary<string, object> { { "@MyTordalioAzID", user.MyTordalioAzID } });
-                    if (res.Success)
+                    if (res.Success && isOwner)
                     {
                         var filename = projid.ToString("000000000") + ".tordalio";
 
