@@ -157,6 +157,17 @@ public class DratarenJobTests
     }
 
     [Fact]
+    public async Task Product_of_a_series_is_found_by_its_id()
+    {
+        var client = Client("catalogue-id");
+        var listed = (await Json(await client.GetAsync("/api/v1/Series/HSK"))).GetProperty("Data")[0].GetProperty("Products")[0];
+
+        var product = await Json(await client.GetAsync($"/api/v1/Products/{listed.GetProperty("Id").GetString()}"));
+
+        Assert.Equal(listed.GetProperty("ModelNumber").GetString(), product.GetProperty("ModelNumber").GetString());
+    }
+
+    [Fact]
     public async Task Project_exported_is_imported_into_a_new_session()
     {
         var client = Client("export");

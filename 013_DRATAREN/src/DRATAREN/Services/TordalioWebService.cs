@@ -87,7 +87,7 @@ public class TordalioWebService : ITordalioWebService
     {
         return rows.Select(dbRow => new SeriesProductDto
         {
-            Id = dbRow["comprid"].s,
+            Id = dbRow["name0"].s,
             ModelNumber = dbRow["name0"].s,
             CountryAvailability = new CountryAvailabilityDto
             {
