@@ -85,7 +85,7 @@ public class UcAccBlockService
             //Update List of possible accessories shown in the drop shown
             var compressors = Accessory?.Compressors;
 
-            for (var i = 0; i < compressors?.Count; i++)
+            for (var i = 0; i < compressors?.Count && i < allTrAccCompr.Count; i++)
             {
                 allTrAccCompr[i].DdlAccSelectInput.Items.Clear();
                 var itemIndex = 0;
