@@ -25,9 +25,11 @@ namespace DRATAREN.Services
                 user.MyTordalioData.Add("lastname", name);
                 user.MyTordalioData.Add("firstname", "");
 
-                // Usergroup_Warr and Usergroup_Tester are not reset here and keep their old values
+                // All group flags and the role list are reset here and stay cleared
                 // unless a usergroup row is found.
                 user.Usergroup_Admin = user.Usergroup_BIM = user.Usergroup_OEM = user.Usergroup_ACP = user.Usergroup_SQD = false;
+                user.Usergroup_Warr = user.Usergroup_Tester = false;
+                user.UserRoleList = new List<string>();
 
                 if (!string.IsNullOrEmpty(id))
                 {
