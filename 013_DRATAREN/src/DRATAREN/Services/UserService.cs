@@ -237,7 +237,7 @@ namespace DRATAREN.Services
                 "  KO = @langKO, " +
                 "  VN = @langVN, " +
                 "  RU = @langRU " +
-                "  Where Version LIKE @version";
+                "  Where Version LIKE @version AND ApplicationName = 'winsw'";
 
             var res2 = _sqlDB.SqlQuery(secondSql, GetApplicationUpdateInfoParams(updateVersionDto, userId));
 
