@@ -34,13 +34,14 @@ namespace API.Utils
         }
 
         /// <summary>
-        /// Sends the exception message to the client with status 500.
+        /// Sends a generic error message to the client with status 500; the exception itself only
+        /// goes to Application Insights.
         /// </summary>
         private static Task HandleExceptionAsync(HttpContext context, Exception exception)
         {
             // The message is wrapped in HttpResponseDTO so error replies have the same JSON shape
             // as other responses.
-            HttpResponseDTO<string> reponseObject = new HttpResponseDTO<string>(exception.Message);
+            HttpResponseDTO<string> reponseObject = new HttpResponseDTO<string>("An unexpected error occurred.");
             string result = JsonSerializer.Serialize(reponseObject);
           
             context.Response.ContentType = "application/json";

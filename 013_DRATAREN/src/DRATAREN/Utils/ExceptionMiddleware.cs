@@ -29,7 +29,7 @@ public class ExceptionMiddleware
 
 	private static Task HandleExceptionAsync(HttpContext context, Exception exception)
 	{
-		ErrorDto<string> error = new(exception.Message);
+		ErrorDto<string> error = new("An unexpected error occurred.");
 		var result = JsonSerializer.Serialize(error);
 		context.Response.ContentType = "application/json";
 		context.Response.StatusCode = 500;
