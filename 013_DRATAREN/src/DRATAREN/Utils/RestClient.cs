@@ -25,8 +25,9 @@ public class RestClient : IRestClient
         // Every call sends a fresh random session ID, so no session is carried across calls.
         var sessionId = Guid.NewGuid().ToString();
         requestUri.Headers.Add("x-session-id", sessionId);
-        // The status code is not checked; an error body is deserialized like a normal one.
+        // A non-success status code throws before the body is read.
         var response = await _httpClient.SendAsync(requestUri);
+        response.EnsureSuccessStatusCode();
         var contentString = await response.Content.ReadAsStringAsync();
         var content = JsonSerializer.Deserialize<T>(contentString, Helpers.CustomJsonSerializerOptionsProvider.Options);
 
@@ -48,6 +49,7 @@ public class RestClient : IRestClient
         var jsonContent = JsonSerializer.Serialize(requestBody, Helpers.CustomJsonSerializerOptionsProvider.Options);
         requestUri.Content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
         var response = await _httpClient.SendAsync(requestUri);
+        response.EnsureSuccessStatusCode();
         var contentString = await response.Content.ReadAsStringAsync();
         var content = JsonSerializer.Deserialize<TResponse>(contentString, Helpers.CustomJsonSerializerOptionsProvider.Options);
 
