@@ -26,7 +26,7 @@ public class ProductsRepository : IProductsRepository
         // Siblings share the base name, series, refrigerant and operating mode, so the result
         // includes the given product's own motor version, highest first.
         return await _dbContext.ProductRefrigerants
-            .Where(pr => pr.Product.ProductName.StartsWith($"{baseName}-")
+            .Where(pr => (pr.Product.ProductName == baseName || pr.Product.ProductName.StartsWith($"{baseName}-"))
                          && pr.Product.SeriesCode == productRefrigerant.Product.SeriesCode
                          && pr.RefrigerantCode == productRefrigerant.RefrigerantCode
                          && pr.OperatingMode == productRefrigerant.OperatingMode)
