@@ -30,7 +30,7 @@ namespace SolroVik
 
             if (CheckCalcPropError(OUTVAL, ierr) == true)
             {
-                return OUTVAL;
+                return Trim2(herr);
             }
 
             // Call subroutines to calculate properties
@@ -78,7 +78,7 @@ namespace SolroVik
                 }
                 else
                 {
-                    ioderr = CASRDecl.cp_B_T(FluidName, Prop1, ref OUTVALU);
+                    ioderr = CASRDecl.ka_B_T(FluidName, Prop1, ref OUTVALU);
                 }
             }
             // Check if calculation was performed correctly
