@@ -353,7 +353,7 @@ namespace Tordalio
                         newRes.NormTxt = GetNormen();
                         // Hint1 is assigned from ACPData further below, so this test reads the
                         // hint value from ACPData directly.
-                        newRes.ShowAsercomCert = (newRes.ACPData.o_Hint1 & 65536) != 0;
+                        newRes.ShowAsercomCert = (newRes.ACPData.o_Hint1 & (int)enHints.HiHint2_AsercomCert) != 0;
                         // nur wenn Punkt berechenbar
                         Input.LastOpMode = newRes.OpMode;
                         newRes.CapStepNo = 1;

@@ -310,7 +310,7 @@ namespace Tordalio
                         res.GetHintTxt(Options.Lang);
                         res.NormTxt = GetNormen();
                         // Hint1 bit 65536 turns on the Asercom certificate display.
-                        res.ShowAsercomCert = ((res.Hint1 & 65536) != 0);
+                        res.ShowAsercomCert = ((res.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0);
 
                         string type = res.ComprType;
                         ComprDataResult myres = new ComprDataResult();

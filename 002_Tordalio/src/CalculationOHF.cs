@@ -280,7 +280,7 @@ namespace Tordalio
                     r.NormTxt = GetNormen();
                     // The certification mark is bit 16 of Hint1 (65536 = 1 << 16). The same test
                     // is used for the second result and in the capacity table.
-                    r.ShowAsercomCert = (r.Hint1 & 65536) != 0;
+                    r.ShowAsercomCert = (r.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0;
 
                     string lcType = r.ComprType;
                     ComprDataResult d = new ComprDataResult();
@@ -326,7 +326,7 @@ namespace Tordalio
                     r.GetHintTxt(Options.Lang);
 
                     r.NormTxt = GetNormen();
-                    r.ShowAsercomCert = (r.Hint1 & 65536) != 0;
+                    r.ShowAsercomCert = (r.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0;
 
                     string lcType = r.ComprType;
                     ComprDataResult d = new ComprDataResult();
@@ -404,7 +404,7 @@ namespace Tordalio
                     r.GetHintTxt(Options.Lang);
 
                     r.NormTxt = GetNormen();
-                    r.ShowAsercomCert = (r.Hint1 & 65536) != 0;
+                    r.ShowAsercomCert = (r.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0;
                 }
                 else
                     r.ErrorNr = -999941;

@@ -394,7 +394,7 @@ namespace Tordalio
                 res1.GetHintTxt(Options.Lang);
                 res1.NormTxt = GetNormen();
                 // Bit 0x10000 of the first hint word turns on the certificate display.
-                res1.ShowAsercomCert = ((res1.Hint1 & 0x10000) == 0x10000);
+                res1.ShowAsercomCert = ((res1.Hint1 & (int)enHints.HiHint2_AsercomCert) == (int)enHints.HiHint2_AsercomCert);
                 string type2 = (string)res1.ComprType.Clone();
                 ComprDataResult cdata1 = new ComprDataResult();
                 cdata1 = GetComprData(type2);
@@ -442,7 +442,7 @@ namespace Tordalio
                 res2.Hint2 = calc.Output.o_Hint2;
                 res2.GetHintTxt(Options.Lang);
                 res2.NormTxt = GetNormen();
-                res2.ShowAsercomCert = ((res2.Hint1 & 0x10000) == 0x10000);
+                res2.ShowAsercomCert = ((res2.Hint1 & (int)enHints.HiHint2_AsercomCert) == (int)enHints.HiHint2_AsercomCert);
                 string type2 = (string)res2.ComprType.Clone();
                 ComprDataResult cdata1 = new ComprDataResult();
                 cdata1 = GetComprData(type2);
@@ -513,7 +513,7 @@ namespace Tordalio
                     capres.Hint2 = myres.Output.o_Hint2;
                     capres.GetHintTxt(Options.Lang);
                     capres.NormTxt = GetNormen();
-                    capres.ShowAsercomCert = ((capres.Hint1 & 0x10000) == 0x10000);
+                    capres.ShowAsercomCert = ((capres.Hint1 & (int)enHints.HiHint2_AsercomCert) == (int)enHints.HiHint2_AsercomCert);
                 }
                 else
                 {

@@ -400,7 +400,7 @@ namespace Tordalio
                 r.NormTxt = GetNormen();
                 // The certificate mark is shown when bit 16 (0x00010000) of the first hint word is
                 // set.
-                r.ShowAsercomCert = ((r.Hint1 & 0x00010000) != 0);
+                r.ShowAsercomCert = ((r.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0);
 
                 string r_DetPressCompr = r.ComprType;
                 ComprDataResult r_CDat = new ComprDataResult();
@@ -451,7 +451,7 @@ namespace Tordalio
                 r.Hint2 = osdesign.Output.o_Hint2;
                 r.GetHintTxt(Options.Lang);
                 r.NormTxt = GetNormen();
-                r.ShowAsercomCert = ((r.Hint1 & 0x00010000) != 0);
+                r.ShowAsercomCert = ((r.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0);
 
                 string r_DetPressCompr = r.ComprType;
                 ComprDataResult r_CDat = new ComprDataResult();

@@ -335,7 +335,7 @@ namespace Tordalio
                     opRes1.NormTxt = GetNormen();
 
                     //  Zertifikat
-                    opRes1.ShowAsercomCert = (opRes1.Hint1 & 65536) != 0;
+                    opRes1.ShowAsercomCert = (opRes1.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0;
 
                     // Verdichtertypenbezogene Daten holen
                     var type = opRes1.ComprType;

@@ -426,7 +426,7 @@ namespace Tordalio
                 newResult.GetHintTxt(this.Options.Lang);
                 newResult.NormTxt = this.GetNormen();
                 // Bit value 65536 of Hint1 marks the certification note.
-                newResult.ShowAsercomCert = ((newResult.Hint1 & 65536) != 0);    // Bit 17: Asercom certified Germany
+                newResult.ShowAsercomCert = ((newResult.Hint1 & (int)enHints.HiHint2_AsercomCert) != 0);    // Bit 17: Asercom certified Germany
                 string ct = newResult.ComprType;                    
                 ComprDataResult comprData = GetComprData(ct);
                 Input.LastOpMode = newResult.OpMode;
