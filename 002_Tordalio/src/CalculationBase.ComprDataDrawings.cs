@@ -326,8 +326,8 @@ namespace Tordalio
 
                         comprData.CRCount = rec["CR"].i;
                         // CRsteplessMin is read as an integer, so any fraction in the database is
-                        // lost before the float cast.
-                        comprData.CRSteplessMin = (float)rec["CRsteplessMin"].i;
+                        // lost before it is stored as float.
+                        comprData.CRSteplessMin = rec["CRsteplessMin"].i;
                         comprData.FCMin = rec["fcmin"].i;
                         comprData.FCMax = rec["fcmax"].i;
                         // Fan power is stored in watts and converted to kilowatts here, for

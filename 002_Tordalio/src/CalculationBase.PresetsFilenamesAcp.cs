@@ -235,7 +235,7 @@ namespace Tordalio
                 myfunc.DefinitionFile = GlobalOptions.PathToNameplateFiles;
                 // Passing false to Invoke; the return code decides whether the motor data below is
                 // taken.
-                rc = ((TordalioFunction)myfunc).Invoke(false);
+                rc = myfunc.Invoke(false);
             }
             catch (Exception)
             {

@@ -27,10 +27,9 @@ namespace Tordalio
       string unit = "";
       if (tok == "GLOB_Strom") // jednotka pro proud
       {
-        // A voltage entered directly takes priority over the motor ID. The cast drops decimals, so
-        // 230.7 becomes "230".
+        // A voltage entered directly takes priority over the motor ID.
         if (Input.MotorVoltage > 0) // Napětí je zadané napřímo 
-          unit = ((int)Input.MotorVoltage).ToString();
+          unit = Input.MotorVoltage.ToString();
         else
           if (Input.MotorID == 100) unit = "400"; else unit = "460";
         // The result is the label suffix, for example " (400" + the volt unit text + ")".
@@ -81,7 +80,7 @@ namespace Tordalio
             {
               // The token key is built from the numeric delivery state, so state 2 reads token
               // "Acc_LRSet2". Accessories other than receivers show " -- ".
-              st = DataBase.Token("Acc_LRSet" + (int)res.Delivery, Options.Lang);
+              st = DataBase.Token("Acc_LRSet" + res.Delivery, Options.Lang);
             }
             Cell.SetTexts(st, 0.0, enUnits.undefined, Options);
             break;

@@ -1642,7 +1642,7 @@ namespace Tordalio
                     if (Input.ModeEER)
                     {
                         // For example, OppointNo 1 gives 100%, 2 gives 75% and 3 gives 50%.
-                        mc.Text1 = (1.0 - (((double)r.OppointNo - 1.0) * 0.25)).ToString("0%");
+                        mc.Text1 = (1.0 - ((r.OppointNo - 1.0) * 0.25)).ToString("0%");
                     }
                     else
                     {

@@ -1367,7 +1367,7 @@ namespace Tordalio
                 {
                     // Uses the condensing temperature of the first result row minus the liquid
                     // temperature, e.g. 50 - 40 = 10 K.
-                    schema7 = this.GetSchemaDrawing_Temp(0, (((OpPointResult)this.Output.CalcResList[0]).TempCond - Input.TempLiquid), enUnits.T);
+                    schema7 = this.GetSchemaDrawing_Temp(0, (this.Output.CalcResList[0].TempCond - Input.TempLiquid), enUnits.T);
                 }
             }
             else

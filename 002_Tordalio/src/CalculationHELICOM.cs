@@ -1235,7 +1235,7 @@ namespace Tordalio
 
 			try
 			{
-				callResult = ((TordalioFunction)dllObj).Invoke(false);
+				callResult = dllObj.Invoke(false);
 			}
 			catch (Exception)
 			{
@@ -1341,7 +1341,7 @@ namespace Tordalio
 
 			// NewItemIndex must be a valid index into Data here; WC and AC are always filled, so
 			// the default index is never -1 before this read.
-			Input.UsageType = (enUsageType)(result.Data[result.NewItemIndex].type);
+			Input.UsageType = result.Data[result.NewItemIndex].type;
 			return result;
 		}
 

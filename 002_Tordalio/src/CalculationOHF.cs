@@ -168,9 +168,9 @@ namespace Tordalio
                     // The error token key comes from the negated code, so -12 looks up "Err_12".
                     // The final text reads "<token>: <native detail> [12]", and the detail part is
                     // left out when the design object gives none.
-                    errText = DataBase.Token("Err_" + ((int)(errVal * -1)).ToString(), Options.Lang);
+                    errText = DataBase.Token("Err_" + (errVal * -1).ToString(), Options.Lang);
                     if (ohfDesign.ErrorText!="")  errText = errText +": "+ ohfDesign.ErrorText;
-                    errText = errText +" ["+ ((int)(errVal * -1)).ToString()+"]";
+                    errText = errText +" ["+ (errVal * -1).ToString()+"]";
                 }
             }
             catch (System.Exception ex)
@@ -265,7 +265,7 @@ namespace Tordalio
                     r.DisplaceVol = ohfDesign.Output.o_VG1;
                     r.MassFlow = ohfDesign.Output.o_M1;
                     r.TempHotGas = ohfDesign.Output.o_TH1;
-                    r.CylinderVolume = (double)ohfDesign.Output.o_CV1;
+                    r.CylinderVolume = ohfDesign.Output.o_CV1;
 
                     r.ComprTypeMC = r.ComprType; // bleibt "OHF", "OHFS" etc.
                     r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.OHF, this.Input.Refrigerant);
@@ -316,7 +316,7 @@ namespace Tordalio
                     r.DisplaceVol = ohfDesign.Output.o_VG2;
                     r.MassFlow = ohfDesign.Output.o_M2;
                     r.TempHotGas = ohfDesign.Output.o_TH2;
-                    r.CylinderVolume = (double)ohfDesign.Output.o_CV2;
+                    r.CylinderVolume = ohfDesign.Output.o_CV2;
 
                     r.ComprTypeMC = r.ComprType; // bleibt "OHF", "OHFS" etc.
                     r.ComprTypeInt = Converter.InternalComprName(r.ComprType, enModulID.OHF, this.Input.Refrigerant);

@@ -170,7 +170,7 @@ namespace Tordalio
                 {
                     // Invoke returns a negative error code on failure and 0 or more otherwise. Any
                     // exception is turned into the fixed code in the catch block below.
-                    ret = ((TordalioFunction)shkDesign).Invoke(false);
+                    ret = shkDesign.Invoke(false);
                 }
 
                 // Record event: Function end
@@ -444,7 +444,7 @@ namespace Tordalio
             // Problems with calc inside try-catch
             try
             {
-                ret = ((TordalioFunction)shkDesign).Invoke(false);
+                ret = shkDesign.Invoke(false);
             }
             catch (Exception)
             {
@@ -687,7 +687,7 @@ namespace Tordalio
             SHK_TechData shkTech = new SHK_TechData(Input, Options, compr);
             try
             {
-                ret = ((TordalioFunction)shkTech).Invoke(false);
+                ret = shkTech.Invoke(false);
             }
             catch (Exception)
             {

@@ -146,8 +146,8 @@ namespace Tordalio
         ret = check1.Invoke(false);
         if (ret < 0)
         {
-          txtError += DataBase.Token("Err_" + ((int)(-1 * ret)).ToString(), options.Lang);
-          txtError += " [" + ((int)(-1 * ret)).ToString() + "]";
+          txtError += DataBase.Token("Err_" + (-1 * ret).ToString(), options.Lang);
+          txtError += " [" + (-1 * ret).ToString() + "]";
         }
       }
       catch (Exception ex)
@@ -180,8 +180,8 @@ namespace Tordalio
         ret = check2.Invoke(false);
         if (ret < 0)
         {
-          txtError += DataBase.Token("Err_" + ((int)(-1 * ret)).ToString(), options.Lang);
-          txtError += " [" + ((int)(-1 * ret)).ToString() + "]";
+          txtError += DataBase.Token("Err_" + (-1 * ret).ToString(), options.Lang);
+          txtError += " [" + (-1 * ret).ToString() + "]";
         }
       }
       catch (Exception ex)
@@ -243,14 +243,14 @@ namespace Tordalio
        
         if (ret < 0)
         {
-          txtError = DataBase.Token("Err_" + ((int)(-1 * ret)).ToString(), Options.Lang);
+          txtError = DataBase.Token("Err_" + (-1 * ret).ToString(), Options.Lang);
           // Extra detail from the design call is placed between the token text and the code
           // number.
           if (curcalc.ErrorText != "")
           {
             txtError += ": " + curcalc.ErrorText;
           }
-          txtError += " [" + ((int)(-1 * ret)).ToString() + "]";
+          txtError += " [" + (-1 * ret).ToString() + "]";
         }
       }
       catch (Exception ex)

@@ -2564,7 +2564,7 @@ namespace Tordalio
                         Cell cell1 = row1.Cells[2];
                         // The legend key packs two values: key / 1000 is passed as the first style
                         // value and key % 1000 as the second. For example, 2005 gives 2 and 5.
-                        Bitmap img1 = ldSettings.Style.DrawLegend(bkColor, (int)(leg.Key / 1000), leg.Key % 1000, 32, 20);
+                        Bitmap img1 = ldSettings.Style.DrawLegend(bkColor, leg.Key / 1000, leg.Key % 1000, 32, 20);
                         pngName = Path.GetTempFileName();
                         tempFiles.Add(pngName);
                         img1.Save(pngName, ImageFormat.Png);
@@ -2746,8 +2746,8 @@ namespace Tordalio
                     {
                         // Schema label coordinates are scaled by 4 onto the 1600x960 bitmap. Each
                         // label gets a white box so text stays readable over the drawing.
-                        float x = (float)(current.x * 4);
-                        float y = (float)(current.y * 4);
+                        float x = current.x * 4;
+                        float y = current.y * 4;
                         SizeF sizef = graphics.MeasureString(current.text, font);
                         graphics.FillRectangle(Brushes.White, x, y, sizef.Width, sizef.Height);
                         graphics.DrawString(current.text, font, Brushes.Black, x, y);

@@ -629,7 +629,7 @@ namespace Tordalio
                 num.SetLimits(res.Min, res.Max);
                 num.Unit = res.Unit;
                 editor.SetField(1, res.Text + res.Unit);
-                editor.SetField(2, (double)res.Value);
+                editor.SetField(2, res.Value);
                 // The fractional part is dropped, e.g. 49.8 becomes 49, in the same way as in the
                 // slider change handler.
                 InputData.FCMotorFrequence = (int)Math.Truncate(res.Value);

@@ -551,7 +551,7 @@ namespace Tordalio
                         obj.SetLimits(freqSlider.Min, freqSlider.Max);
                         obj.Unit = freqSlider.Unit;
                         el.SetField(1, freqSlider.Text + freqSlider.Unit);
-                        el.SetField(2, (double)freqSlider.Value);
+                        el.SetField(2, freqSlider.Value);
                         // The frequency is stored as a whole number, so a slider value of 50.7 is
                         // saved as 50. The change handler truncates in the same way, so both paths
                         // compare equal values.
@@ -691,7 +691,7 @@ namespace Tordalio
                     obj.SetLimits(cRSteplessSlider.Min, cRSteplessSlider.Max);
                     obj.Unit = cRSteplessSlider.Unit;
                     el.SetField(1, cRSteplessSlider.Text + cRSteplessSlider.Unit);
-                    el.SetField(2, (double)cRSteplessSlider.Value);
+                    el.SetField(2, cRSteplessSlider.Value);
                     // The stepless slider shows a positive percentage but CapReg stores it
                     // negated, so a slider value of 75.4 is truncated to 75 and saved as -75. A
                     // negative CapReg marks stepless control, while the stepped combo box writes
@@ -754,7 +754,7 @@ namespace Tordalio
                         // becomes -62. It is compared as float against CapReg, so moving the
                         // slider within the same whole percent does not trigger an update.
                         int num = -(int)Math.Truncate((double)e.value);
-                        if (InputData.CapReg != (float)num)
+                        if (InputData.CapReg != num)
                         {
                             BeginDataUpdate(false, false);
                             try

@@ -625,7 +625,7 @@ namespace Tordalio
                 num.SetLimits(er.Min, er.Max);
                 num.Unit = er.Unit;
                 el.SetField(1, er.Text);                // Frequency string '50Hz'
-                el.SetField(2, (double)er.Value);
+                el.SetField(2, er.Value);
                 // Stored as whole hertz by truncation, for example 52.7 gives 52 and -0.5 gives 0.
                 InputData.FCMotorFrequence = (int)Math.Truncate(er.Value);
                 el.EnableFields(true, true, er.Enabled);
@@ -698,7 +698,7 @@ namespace Tordalio
             num.SetLimits(er.Min, er.Max);
             num.Unit = er.Unit;
             el.SetField(1, er.Text);
-            el.SetField(2, (double)er.Value);
+            el.SetField(2, er.Value);
             // Truncated to a whole percent, for example 37.9 gives 37.
             InputData.CapReg = (float)Math.Truncate(er.Value);
             el.EnableFields(true, true, er.Enabled);

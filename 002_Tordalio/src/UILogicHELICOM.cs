@@ -169,7 +169,7 @@ namespace Tordalio
                     BeginDataUpdate(false, false);
                     try
                     {
-                        Calculation.Input.HelicomApplicationType = (enHELICOMApplication)val;
+                        Calculation.Input.HelicomApplicationType = val;
                         Update_Application(UIChainMode.Chained, UIResetMode.Normal);
                     }
                     finally { EndDataUpdate(); }

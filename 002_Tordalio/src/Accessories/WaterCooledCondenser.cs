@@ -208,7 +208,7 @@ namespace Tordalio.Accessories
             // buffer and the type list.
             if (Calculation.Output != null && Calculation.Output.CalcResList.Count > csresidx)
             {
-                WVCalc.Input.Capacity = Calculation.Output.CalcResList[(int)csresidx].CapacityCond;
+                WVCalc.Input.Capacity = Calculation.Output.CalcResList[csresidx].CapacityCond;
             }
             else
             {
@@ -236,7 +236,7 @@ namespace Tordalio.Accessories
                 // Negative return codes are errors; the text is looked up by the positive code,
                 // with the design's own message and the number appended, e.g. -12 gives "...: ...
                 // [12]".
-                ret = ((TordalioFunction)Fcl).Invoke(false);
+                ret = Fcl.Invoke(false);
                 if (ret < 0)
                 {
                     etxt = DataBase.Token("Err_" + (ret * -1).ToString(), WVCalc.Options.Lang);
