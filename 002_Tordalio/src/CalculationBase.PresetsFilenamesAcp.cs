@@ -262,8 +262,8 @@ namespace Tordalio
         {
             // Returns an empty result by default; modules with frequency converter choices
             // override this.
-            GetGenericListResult<enOptWithOrWithout> myraeshly = new GetGenericListResult<enOptWithOrWithout>();
-            return myraeshly;
+            GetGenericListResult<enOptWithOrWithout> result = new GetGenericListResult<enOptWithOrWithout>();
+            return result;
         }
         /// <summary>
         /// Anzahl Verdichter bei Mehrfachverdichtern
@@ -274,8 +274,8 @@ namespace Tordalio
         {
             // Returns an empty result by default; multi-compressor modules override this to supply
             // the counts.
-            GetGenericListResult<int> myraeshly = new GetGenericListResult<int>();
-            return myraeshly;
+            GetGenericListResult<int> result = new GetGenericListResult<int>();
+            return result;
         }
         /// <summary>
         /// Formats a number with its unit text, taken from Input.Flags_IPUnits. With
