@@ -48,10 +48,10 @@ namespace Tordalio
 				{
 					// Field 0 is the caption, field 1 is the number edit and field 2 is the unit
 					// label. The number field gets its limits before its value is set.
-					InputNumber Min = (InputNumber)el.Fields[1];
-					Min.Minimum = result.Min;
-					Min.Maximum = result.Max;
-					Min.AutoText = result.Text;
+					InputNumber inp = (InputNumber)el.Fields[1];
+					inp.Minimum = result.Min;
+					inp.Maximum = result.Max;
+					inp.AutoText = result.Text;
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
@@ -128,10 +128,10 @@ namespace Tordalio
 
 				if( result.ErrorCode == 0 )
 				{
-					InputNumber Min = (InputNumber)el.Fields[1];
-					Min.Minimum = result.Min;
-					Min.Maximum = result.Max;
-					Min.AutoText = result.Text;
+					InputNumber inp = (InputNumber)el.Fields[1];
+					inp.Minimum = result.Min;
+					inp.Maximum = result.Max;
+					inp.AutoText = result.Text;
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
@@ -201,10 +201,10 @@ namespace Tordalio
 
 				if( result.ErrorCode == 0 )
 				{
-					InputNumber Min = (InputNumber)el.Fields[1];
-					Min.Minimum = result.Min;
-					Min.Maximum = result.Max;
-					Min.AutoText = result.Text;
+					InputNumber inp = (InputNumber)el.Fields[1];
+					inp.Minimum = result.Min;
+					inp.Maximum = result.Max;
+					inp.AutoText = result.Text;
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
@@ -267,10 +267,10 @@ namespace Tordalio
 
 				if( result.ErrorCode == 0 )
 				{
-					InputNumber Min = (InputNumber)el.Fields[1];
-					Min.Minimum = result.Min;
-					Min.Maximum = result.Max;
-					Min.AutoText = result.Text;
+					InputNumber inp = (InputNumber)el.Fields[1];
+					inp.Minimum = result.Min;
+					inp.Maximum = result.Max;
+					inp.AutoText = result.Text;
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
@@ -326,10 +326,10 @@ namespace Tordalio
 
 				if( result.ErrorCode == 0 )
 				{
-					InputNumber Min = (InputNumber)el.Fields[1];
-					Min.Minimum = result.Min;
-					Min.Maximum = result.Max;
-					Min.AutoText = result.Text;
+					InputNumber inp = (InputNumber)el.Fields[1];
+					inp.Minimum = result.Min;
+					inp.Maximum = result.Max;
+					inp.AutoText = result.Text;
 					el.SetField( 1, result.Value );
 					el.SetField( 2, result.Unit );
 				}
