@@ -1,7 +1,6 @@
 using System;
 
 namespace Tordalio {
-    // The bit values of the packed options word stand in 009's enFlags (same bits, read under 009's names).
 
     /// <summary>
     /// Unpacks the options word into booleans and packs them again. Each option has a pair of
