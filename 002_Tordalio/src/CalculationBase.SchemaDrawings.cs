@@ -20,7 +20,7 @@ namespace Tordalio
             string str = "";
             if (!Input.ModePAR && !Input.ModeEER)
             {
-                schema_t5_c1 = Convert.ToDouble(Input.TempCond);
+                schema_t5_c1 = Input.TempCond;
             }
             // This block runs after the non-PAR/non-EER block above, so in ACP mode its value
             // wins. It also reads SelPerOpPoints[0], which must exist in that case.
@@ -58,7 +58,7 @@ namespace Tordalio
             }
             if (schema_t5_c1 > -200)
             {
-                str = GetSchemaDrawing_Temp(5, Convert.ToDouble(schema_t5_c1));
+                str = GetSchemaDrawing_Temp(5, schema_t5_c1);
                 if (schema_t5_c2 > -200)
                 {
                     str += " (" + GetSchemaDrawing_Temp(5, schema_t5_c2) + ")";
