@@ -195,7 +195,7 @@ namespace SolroVik {
 
 				// Temperatures are in degrees Celsius, so anything at or above absolute zero
 				// counts as supplied. The -1e35 sentinel does not.
-				if (dblTemperature >= -273.15)
+				if (dblTemperature >= -CtoK)
 				{
 					bTsupplied = true;
 					nInputCount = (short)(nInputCount + 1);

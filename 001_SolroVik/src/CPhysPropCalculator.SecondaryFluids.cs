@@ -75,7 +75,7 @@ namespace SolroVik
                 }
                 // A temperature below absolute zero is rejected for every fluid, including ones
                 // with no case in the switch.
-                if (dblTemperature < -273.15)
+                if (dblTemperature < -CtoK)
                 {
                     PPD_SecondaryFluidProperty = -999992.0;
                     return PPD_SecondaryFluidProperty;
@@ -731,7 +731,7 @@ namespace SolroVik
                             // A mean of -273.15 turns dblTDiff into absolute temperature in
                             // kelvin. The viscosity branch inverts it to 1/T, which the matEta
                             // coefficients expect.
-                            dblMeanTemp = -273.15;
+                            dblMeanTemp = -CtoK;
                             matX[0, 0] = -81.0;
                             matRho[0, 0] = 1095.0;
                             matRho[0, 1] = -0.89229;
@@ -773,7 +773,7 @@ namespace SolroVik
                             dblMinTemp = -40.0;
                             dblMaxTemp = 400.0;
                             dblMeanConc = 100.0;
-                            dblMeanTemp = -273.15;
+                            dblMeanTemp = -CtoK;
                             // For this fluid the freezing point is fixed at -40, equal to
                             // dblMinTemp, because only matX[0,0] is non-zero.
                             matX[0, 0] = -40.0;
