@@ -17,11 +17,11 @@ namespace SolroVik {
         private double PPD_Mixture_PQ(long lngPhysQuantity,string sFluidName, string sinpCode, string sText,
             double dblProp1, double dblProp2) {
             // 沸点と露点を求める。
-            double dTb = -1e+35, dTd = -1e+35, dTx = -1e+35;
+            double dTb = dErrorValue, dTd = dErrorValue, dTx = dErrorValue;
             dynamic oTemp = null ;
             // -1e+35 is the "no value" marker. It stays in place whenever a calculation returns
             // something non-numeric, and the caller gets it back unchanged.
-            double PropValue = -1e+35;
+            double PropValue = dErrorValue;
             try {
                 string strBubbleInp = "TBUB";       //'  沸点の計算のインプットコード
                 string strDewInp = "TDEW";          //'  露点の計算のインプットコード
@@ -175,7 +175,7 @@ namespace SolroVik {
                         break;
                     default:
                         //'  引数が正しくない場合、
-                        PropValue = -999997;
+                        PropValue = dUndefinedRef;
                         break;
                 }
             } catch {

@@ -18,10 +18,10 @@ namespace SolroVik
             dynamic objProp = null;
             // -1e+35 marks "not computed"; TP, TVAP and TLIQ keep it when their lookup is not
             // numeric.
-            double TP = -1e+35;
-            double TVAP = -1e+35;
-            double TLIQ = -1e+35;
-            double PF = -1e+35;
+            double TP = dErrorValue;
+            double TVAP = dErrorValue;
+            double TLIQ = dErrorValue;
+            double PF = dErrorValue;
 
             try
             {
@@ -275,7 +275,7 @@ namespace SolroVik
                         // -999997 is the error marker for an unsupported request. Callers compare
                         // against this exact value, so it must stay distinct from the -1e+35 "not
                         // computed" sentinel.
-                        PF = -999997d;
+                        PF = dUndefinedRef;
                         break;
                 }
                 return PF;

@@ -1299,7 +1299,7 @@ namespace SolroVik
                                 default:
                                     // -999997 means the property number is not supported for this
                                     // fluid. The freezing point (20) is handled earlier.
-                                    PPD_SecondaryFluidProperty = -999997.0;
+                                    PPD_SecondaryFluidProperty = dUndefinedRef;
                                     return PPD_SecondaryFluidProperty;
                             }
                             break;
@@ -1321,7 +1321,7 @@ namespace SolroVik
                                     PPD_SecondaryFluidProperty = PPD_HyCoolVi(dblc, dblTDiff, matEta);
                                     break;
                                 default:
-                                    PPD_SecondaryFluidProperty = -999997.0;
+                                    PPD_SecondaryFluidProperty = dUndefinedRef;
                                     return PPD_SecondaryFluidProperty;
                             }
                             break;
