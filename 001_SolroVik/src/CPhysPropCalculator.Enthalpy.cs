@@ -8,12 +8,12 @@ namespace SolroVik
         {
             // -1.0e35 and -999 mark "no value yet"; a code that matches no branch leaves both
             // unchanged for the final check.
-            double TempLast = (double)-1.0e35;
-            double HLast = (double)-1.0e35;
+            double TempLast = -1.0e35;
+            double HLast = -1.0e35;
             dynamic prop_outp = null;
             dynamic InpSpec = null;
-            int ierr = (int)-999;
-            int HierrC = (int)-999;
+            int ierr = -999;
+            int HierrC = -999;
             string InpCodeC = InpCode;
             CalcProp(FluidName, InpCode, ref InpCodeC, Units, ref Prop1, ref Prop2, Prop3);
             // The check reads this.ierr, the field set by CalcProp, not the local ierr, which is

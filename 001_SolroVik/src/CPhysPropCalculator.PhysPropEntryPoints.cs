@@ -53,7 +53,7 @@ namespace SolroVik {
 				q = GetPhysProp(ppProperty.ppSATURATION_PRESSURE, flT, -(float)1E35, 1, 1, ref s);
 
 				//determine state for zeotropic mixtures
-				if (GetPhysProp(ppProperty.ppGLIDE, flT, (double)q, -(float)1E35, 1, ref s) > 0) {
+				if (GetPhysProp(ppProperty.ppGLIDE, flT, q, -(float)1E35, 1, ref s) > 0) {
 					if (flP > (double)(p * (1 + h))) {
 						GetFluidStateRet = ppFluidState.ppSubcooledLiquid;
 						return GetFluidStateRet;
