@@ -9,7 +9,7 @@ namespace SolroVik
         /// </summary>
         object LiquidCp(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, object Prop2 = null, double Prop3 = -1e+35)
         {
-            double dens = -1E+35;
+            double cp = -1E+35;
             dynamic LiquidCp = null;
             int iCode = -999;
             string InpCode2 = InpCode;
@@ -20,11 +20,11 @@ namespace SolroVik
             if (CheckCalcPropError(LiquidCp, ierr) == true)
                 return Trim2(herr);
 
-            iCode = CASRDecl.cp_B_T(FluidName, Prop1, ref dens);
+            iCode = CASRDecl.cp_B_T(FluidName, Prop1, ref cp);
 
             // Unit conversion runs only when CheckASRPoutput accepts the library code; otherwise
             // its own result is returned unconverted.
-            if (CheckASRPoutput(ref LiquidCp, dens, iCode) == true)
+            if (CheckASRPoutput(ref LiquidCp, cp, iCode) == true)
                 LiquidCp = ConvertUnits("-S", Units, FluidName, LiquidCp, 0);
 
             return LiquidCp;
@@ -36,7 +36,7 @@ namespace SolroVik
         /// </summary>
         object VaporCp(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, object Prop2 = null, double Prop3 = -1e+35)
         {
-            double dens = -1E+35;
+            double cp = -1E+35;
             dynamic VaporCp = null;
             int iCode = -999;
             string InpCode2 = InpCode;
@@ -46,9 +46,9 @@ namespace SolroVik
             if (CheckCalcPropError(VaporCp, ierr) == true)
                 return Trim2(herr);
 
-            iCode = CASRDecl.cp_D_T(FluidName, Prop1, ref dens);
+            iCode = CASRDecl.cp_D_T(FluidName, Prop1, ref cp);
 
-            if (CheckASRPoutput(ref VaporCp, dens, iCode) == true)
+            if (CheckASRPoutput(ref VaporCp, cp, iCode) == true)
                 VaporCp = ConvertUnits("-S", Units, FluidName, VaporCp, 0);
 
             return VaporCp;

@@ -9,8 +9,8 @@ namespace SolroVik
 		private object LiquidDensity(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, dynamic Prop2 = null, double Prop3 = -1E+35)
 		{
 			dynamic Result = null;
-			double tempD_B_T = -1E+35;
-			int tempD_B_T2 = -999;
+			double SpecVol = -1E+35;
+			int ErrCode = -999;
 			string Lcode = InpCode;
 			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
 			// An input error returns the error text, as CheckCalcPropError gets Result by value
@@ -21,9 +21,9 @@ namespace SolroVik
 				return Trim2(herr);
 			}
 
-			tempD_B_T2 = CASRDecl.v_B_T(FluidName, Prop1, ref tempD_B_T);
+			ErrCode = CASRDecl.v_B_T(FluidName, Prop1, ref SpecVol);
 			// Density is taken as the reciprocal of the value v_B_T fills in.
-			if (CheckASRPoutput(ref Result, 1.0/tempD_B_T, tempD_B_T2))
+			if (CheckASRPoutput(ref Result, 1.0/SpecVol, ErrCode))
 			{
 				Result = ConvertUnits("-D", Units, FluidName, Result, 0);
 			}
@@ -34,8 +34,8 @@ namespace SolroVik
 		private object VaporDensity(string FluidName, string InpCode, string Units = "", dynamic Prop1 = null, dynamic Prop2 = null, double Prop3 = -1E+35)
 		{
 			dynamic Result = null;
-			double tempD_B_T = -1E+35;
-			int tempD_B_T2 = -999;
+			double SpecVol = -1E+35;
+			int ErrCode = -999;
 			string Lcode = InpCode;
 			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
 			dynamic Needinput = CheckCalcPropError(Result, ierr);
@@ -44,9 +44,9 @@ namespace SolroVik
 				return Trim2(herr);
 			}
 
-			tempD_B_T2 = CASRDecl.v_D_T(FluidName, Prop1, ref tempD_B_T);
+			ErrCode = CASRDecl.v_D_T(FluidName, Prop1, ref SpecVol);
 			// Same reciprocal step as the liquid path, using the v_D_T value.
-			if (CheckASRPoutput(ref Result, 1.0/tempD_B_T, tempD_B_T2))
+			if (CheckASRPoutput(ref Result, 1.0/SpecVol, ErrCode))
 			{
 				Result = ConvertUnits("-D", Units, FluidName, Result, 0);
 			}

@@ -16,7 +16,7 @@ namespace SolroVik
 			double ASRout = -1e+35;
 			double ASRout2 = -1e+35;
 
-			dynamic B_TP = null;
+			dynamic L_TP = null;
 			dynamic V_TP = null;
 			int ierrTP = -999;
 			int ierrhTP = -999;
@@ -61,8 +61,8 @@ namespace SolroVik
 
 				// When v at (T, p) cannot be obtained, cp falls back to the B_T state at
 				// temperature alone.
-				if (CheckASRPoutput(ref B_TP, ASRout2, ierrhTP))
-					ierrTP = CASRDecl.cp_L_Tv(FluidName, Prop1, B_TP, ref ASRout);
+				if (CheckASRPoutput(ref L_TP, ASRout2, ierrhTP))
+					ierrTP = CASRDecl.cp_L_Tv(FluidName, Prop1, L_TP, ref ASRout);
 				else
 					ierrTP = CASRDecl.cp_B_T(FluidName, Prop1, ref ASRout);
 			}

@@ -11,8 +11,8 @@ namespace SolroVik
             dynamic Prop2 = null,  //I:  second property
            double Prop3 = -1e35) { //I:  third property
             double WItem = -1e35;
-            double HItem = -1e35;
-            dynamic QItem = null;
+            double VItem = -1e35;
+            dynamic VCheckedItem = null;
             dynamic PropOut = null;
             int IErrorProp = -999;
             int IErrorVal = -999;
@@ -37,21 +37,21 @@ namespace SolroVik
             } else if (String.Equals(InpCode2, "V_TV", StringComparison.OrdinalIgnoreCase)) {
                 IErrorProp = CASRDecl.sn_V_Tv(FluidName, Prop1, Prop2, ref WItem);
             } else if (String.Equals(InpCode2, "V_TP", StringComparison.OrdinalIgnoreCase)) {
-                // Pressure input takes two calls: this one yields an intermediate value in HItem,
-                // and only a checked result (QItem) is passed on as the second argument to the
+                // Pressure input takes two calls: this one yields an intermediate value in VItem,
+                // and only a checked result (VCheckedItem) is passed on as the second argument to the
                 // sn_V_Tv call.
-                IErrorVal = CASRDecl.v_V_Tp(FluidName, Prop1, Prop2, ref HItem);
-                CheckPressMethod = CheckASRPoutput(ref QItem, HItem, IErrorVal);
+                IErrorVal = CASRDecl.v_V_Tp(FluidName, Prop1, Prop2, ref VItem);
+                CheckPressMethod = CheckASRPoutput(ref VCheckedItem, VItem, IErrorVal);
                 if (CheckPressMethod) {
-                    IErrorProp = CASRDecl.sn_V_Tv(FluidName, Prop1, QItem, ref WItem);
+                    IErrorProp = CASRDecl.sn_V_Tv(FluidName, Prop1, VCheckedItem, ref WItem);
                 }
             } else if (String.Equals(InpCode2, "L_TV", StringComparison.OrdinalIgnoreCase)) {
                 IErrorProp = CASRDecl.sn_L_Tv(FluidName, Prop1, Prop2, ref WItem);
             } else if (String.Equals(InpCode2, "L_TP", StringComparison.OrdinalIgnoreCase)) {
-                IErrorVal = CASRDecl.v_L_Tp(FluidName, Prop1, Prop2, ref HItem);
-                CheckPressMethod = CheckASRPoutput(ref QItem, HItem, IErrorVal);
+                IErrorVal = CASRDecl.v_L_Tp(FluidName, Prop1, Prop2, ref VItem);
+                CheckPressMethod = CheckASRPoutput(ref VCheckedItem, VItem, IErrorVal);
                 if (CheckPressMethod) {
-                    IErrorProp = CASRDecl.sn_L_Tv(FluidName, Prop1, QItem, ref WItem);
+                    IErrorProp = CASRDecl.sn_L_Tv(FluidName, Prop1, VCheckedItem, ref WItem);
                 } else {
                     // When the L_TP intermediate check fails, this branch falls back to sn_B_T on
                     // temperature alone, while V_TP in the same case leaves WItem and IErrorProp
