@@ -64,7 +64,7 @@ namespace SolroVik {
             // The routine fills a specific volume, so density is its reciprocal; the -1e35
             // sentinel in SpecVol turns into a tiny negative value rather than a division fault if no
             // branch ran.
-            if (CheckASRPoutput(ref Density_rg, (object)(1d / SpecVol), n))
+            if (CheckASRPoutput(ref Density_rg, 1d / SpecVol, n))
             {
                 // Conversion runs only when the output check accepts the result; otherwise
                 // Density_rg is returned as the check left it.

@@ -15,8 +15,7 @@ namespace SolroVik
 			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
 			// An input error returns the error text, as CheckCalcPropError gets Result by value
 			// and cannot set it.
-			dynamic Needinput = CheckCalcPropError(Result, ierr);
-			if (Needinput == true)
+			if (CheckCalcPropError(Result, ierr) == true)
 			{
 				return Trim2(herr);
 			}
@@ -38,8 +37,7 @@ namespace SolroVik
 			int ErrCode = -999;
 			string Lcode = InpCode;
 			CalcProp(FluidName, InpCode, ref Lcode, Units, ref Prop1, ref Prop2, Prop3);
-			dynamic Needinput = CheckCalcPropError(Result, ierr);
-			if (Needinput == true)
+			if (CheckCalcPropError(Result, ierr) == true)
 			{
 				return Trim2(herr);
 			}

@@ -131,7 +131,7 @@ namespace SolroVik {
 		}
 
 		public float GetPhysProp(ppProperty ePhysProp, double dblT, double dblP, double dblX, short shSIDE, ref string sUnit) {
-			float fltPhysProp = System.Convert.ToSingle(-(double)1e35);
+			float fltPhysProp = System.Convert.ToSingle(-1e35);
 			int iPhysProp = (int)ePhysProp;
 			string psProcName = "GetPhysProp";
 
