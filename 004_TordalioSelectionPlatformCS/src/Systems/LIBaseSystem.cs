@@ -10,6 +10,7 @@ using Tordalio.Selection.Platform.Abstractions.SystemComponents.Evaporators;
 using Tordalio.Selection.Platform.Abstractions.SystemComponents.ExpansionValves;
 using Tordalio.Selection.Platform.Abstractions.SystemConditions;
 using Tordalio.Selection.Platform.CS.Compressor;
+using Tordalio.Selection.Platform.Utils;
 using Domain.Models.BriroLixEntities;
 using Domain.Results;
 
@@ -83,7 +84,7 @@ public class LIBaseSystem(
 
         // Subtracts 5 percent of the power from the condenser capacity, matching the 95 percent
         // share used in the economiser cycle.
-        var condenserCapacityWithRadiation = condenser.Capacity - compressor.PowerConsumption * 0.05;
+        var condenserCapacityWithRadiation = condenser.Capacity - compressor.PowerConsumption * RadiationConstants.DefaultFactor;
         // Uses suction flow times the enthalpy rise across the evaporator; injected flow does not
         // pass through it and is excluded.
         var evaporatingCapacity = compressor.Inlet.MassFlow * (compressor.Inlet.Enthalpy - evaporator.Inlet.Enthalpy);

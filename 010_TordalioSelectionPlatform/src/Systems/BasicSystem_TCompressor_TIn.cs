@@ -5,6 +5,7 @@ using Tordalio.Selection.Platform.Abstractions.SystemComponents.Compressor;
 using Tordalio.Selection.Platform.Abstractions.SystemComponents.Condensers;
 using Tordalio.Selection.Platform.Abstractions.SystemComponents.Evaporators;
 using Tordalio.Selection.Platform.Abstractions.SystemComponents.ExpansionValves;
+using Tordalio.Selection.Platform.Utils;
 using Domain.Models.BriroLixEntities;
 using Domain.Results;
 using Tordalio.FluidData.RefrigerantPoint;
@@ -99,7 +100,7 @@ public class BasicSystem<TCompressor, TIn> : ICompressorRefrigerantSystem<TIn, C
 
         // 5% of compressor power is subtracted from the condenser capacity, as the name
         // CondenserCapacityWithRadiation indicates.
-        double condenserCapacity = condenser.Capacity - (compressor.PowerConsumption * 0.05);
+        double condenserCapacity = condenser.Capacity - (compressor.PowerConsumption * RadiationConstants.DefaultFactor);
         // Capacity is mass flow × (suction enthalpy − evaporator inlet enthalpy). It is written
         // after the components' WriteOutput calls, so it overrides any value they set.
         double evaporatingCapacity = compressor.Inlet.MassFlow * (compressor.Inlet.Enthalpy - evaporator.Inlet.Enthalpy);

@@ -195,7 +195,7 @@ public class BasicTranscriticalSystem<T>
         gasCooler.WriteOutput(output);
         evaporator.WriteOutput(output);
 
-        double condenserCapacity = gasCooler.Capacity - (compressor.PowerConsumption * 0.05);
+        double condenserCapacity = gasCooler.Capacity - (compressor.PowerConsumption * RadiationConstants.DefaultFactor);
         double evaporatingCapacity = compressor.Inlet.MassFlow
             * (compressor.Inlet.Enthalpy - evaporator.Inlet.Enthalpy);
 
