@@ -2,6 +2,7 @@ using Domain.Results;
 using Tordalio.Selection.Platform.Abstractions.CompressorSystem;
 using Tordalio.Selection.Platform.Abstractions.Operator;
 using Tordalio.Selection.Platform.MappingProfiles;
+using Tordalio.Selection.Platform.Utils;
 using Domain;
 using Domain.Models;
 using Domain.Utils;
@@ -45,12 +46,12 @@ public class VELVORAOutputMapper: OutputMapperBase
         {
             // Non-CO2 refrigerants are capped at 140 °C; DGT is held in Kelvin and converted
             // before comparing.
-            if (!refrigerant.IsRefrigerantCO2 && output.DGT.KelvinToCelsius() > 140)
+            if (!refrigerant.IsRefrigerantCO2 && output.DGT.KelvinToCelsius() > MaxDischargeTemperature.VELVORAStandard)
             {
                 return null;
             }
             // CO2 gets a higher cap of 160 °C.
-            if (refrigerant.IsRefrigerantCO2 && output.DGT.KelvinToCelsius() > 160)
+            if (refrigerant.IsRefrigerantCO2 && output.DGT.KelvinToCelsius() > MaxDischargeTemperature.VELVORAForCO2)
             {
                 return null;
             }
