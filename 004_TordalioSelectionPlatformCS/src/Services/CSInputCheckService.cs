@@ -9,6 +9,7 @@ using Tordalio.Selection.Platform.Abstractions.Pipeline;
 using Tordalio.Selection.Platform.Abstractions.SystemConditions;
 using Tordalio.Selection.Platform.Services;
 using Tordalio.Selection.Platform.SystemConditions;
+using Tordalio.Selection.Platform.Utils;
 using Domain;
 using Domain.Exceptions;
 using Domain.Limits;
@@ -96,7 +97,7 @@ public class CSInputCheckService : InputCheckServiceBase
         {
             // Series outside RFP and RFC, or those without an internal inverter, get no limit
             // lookup; their minimum input is always a fixed 25% capacity step.
-            return input with { CompressorData = input.CompressorData with { CapacityRegulation = 25 } };
+            return input with { CompressorData = input.CompressorData with { CapacityRegulation = CSConstants.MinCR } };
         }
 
         var crInput = input.CompressorData.CapacityRegulation;
