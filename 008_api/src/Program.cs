@@ -98,14 +98,12 @@ app.MapPost($"/{HelicomModuleConfig.ModuleId}", HelicomModuleConfig.Calculation)
 
 app.MapPost("/VELVORA_TechData", async (TechDataInputDto techDataInput, [FromKeyedServices("VELVORA")] ITechDataService techData) =>
 {
-    var techDataOutput = await techData.GetTechData(techDataInput);
-    return techDataOutput;
+    return await techData.GetTechData(techDataInput);
 });
 
 app.MapPost("/CS_TechData", async (CSTechDataInputDto techDataInput, [FromKeyedServices("CS")] ITechDataService techData) =>
 {
-    var techDataOutput = await techData.GetTechData(techDataInput);
-    return techDataOutput;
+    return await techData.GetTechData(techDataInput);
 });
 
 dbSetup.Invoke(app);

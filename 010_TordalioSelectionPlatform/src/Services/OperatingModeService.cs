@@ -195,8 +195,7 @@ public abstract class OperatingModeService : IOperatingModeService
     {
         var motorVersionRegion = GetLimitRegionForSelectedMotor(motorVersion, limitRegions);
 
-        var opPosition = Limits.GetOPPositionRegardingLimitRegions(celsiusOperatingPoint, motorVersionRegion);
-        return opPosition;
+        return Limits.GetOPPositionRegardingLimitRegions(celsiusOperatingPoint, motorVersionRegion);
     }
 
     public LimitsRegions GetLimitRegionForSelectedMotor(Product selectedProduct, List<LimitsRegions> limitRegions) =>
