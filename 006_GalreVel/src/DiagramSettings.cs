@@ -216,7 +216,7 @@ namespace GalreVel
 
       public float SizeSetPoint
       {
-         get => ((float)sizeSetPoint) * ZoomFactor;
+         get => sizeSetPoint * ZoomFactor;
          set => sizeSetPoint = value;
       }
 
@@ -254,7 +254,7 @@ namespace GalreVel
 
       public float ShadowOffset
       {
-         get => ((float)this.shadowOffset) * ZoomFactor;
+         get => this.shadowOffset * ZoomFactor;
          set => this.shadowOffset = value;
       }
 
