@@ -23,8 +23,8 @@ namespace Tordalio
                     {
                         // The slot index is the enLanguage value, so the first 14 enum members
                         // must match column names in the token table.
-                        string[] values = new string[14];
-                        for (int i = 0; i < 14; i++)
+                        string[] values = new string[LanguageCount];
+                        for (int i = 0; i < LanguageCount; i++)
                         {
                             string name = ((enLanguage) i).ToString();
                             values[i] = dictionary.ContainsKey(name) ? dictionary[name].s : "";
