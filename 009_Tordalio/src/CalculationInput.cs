@@ -506,7 +506,7 @@ namespace Tordalio
 
 		public const int AcpCompressorCountMin = 2;
 		public const int AcpCompressorCountMax = 3;
-		public int AcpCompressorCount { get; set; } = 2;
+		public int AcpCompressorCount { get; set; } = AcpCompressorCountDefault;
 		public const int AcpCompressorCountDefault = 2;
 
 		public enAcpVsdMode AcpVsdMode { get; set; } = enAcpVsdMode.Auto;
