@@ -109,7 +109,7 @@ namespace Tordalio
             Input.i_Data.i_OP = Converter.OpModeDLLNo(input, false);
             Input.i_Data.i_Modul = (int)input.ModulID;
             // Module ID 8000 is sent to the library as 1100.
-            if (Input.i_Data.i_Modul == 8000) { Input.i_Data.i_Modul = 1100; }
+            if (Input.i_Data.i_Modul == (int)enModulID.CO2) { Input.i_Data.i_Modul = (int)enModulID.VELVORA; }
             Input.i_Ref = Converter.Ref(input.Refrigerant, false);
             Input.i_T0 = input.Temp0;
             Input.i_TC = input.TempCond;

@@ -94,7 +94,7 @@ namespace Tordalio
             Input.i_FCOF = input.FCPowerFrequence;
             Input.i_OP = Converter.OpModeDLLNo(input, false);
             Input.i_Modul = (int)input.ModulID;
-            if (Input.i_Modul == 8000) { Input.i_Modul = 1100; }
+            if (Input.i_Modul == (int)enModulID.CO2) { Input.i_Modul = (int)enModulID.VELVORA; }
             Input.i_Tamb = input.EfiTempAmbient;
             Input.i_Altitude = input.EfiSeaHeight;
             Input.i_TM = Converter.TMDLLNo(input);

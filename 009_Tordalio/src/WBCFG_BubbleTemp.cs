@@ -69,7 +69,7 @@ namespace Tordalio
 			{
 				// Both LH and LSH are sent to the engine as module 1100, not as their own module
 				// number.
-				i_Module = 1100;  // bccfg module for LH is comcp
+				i_Module = (int)enModulID.VELVORA;  // bccfg module for LH is comcp
 			}
 			i_Ref    = Tordalio.Converter.Ref(input.Refrigerant, false);
 			i_TC     = tc;

@@ -101,7 +101,7 @@ namespace Tordalio
 			Input.i_Flags  = i_Flags;         
 			// Module 7000 is passed to the engine as 1700. The stored field and I_Module still
 			// hold 7000.
-			Input.i_Module = (i_Module == 7000)?1700:i_Module;        
+			Input.i_Module = (i_Module == (int)enModulID.ACP)?(int)enModulID.OS:i_Module;        
 			Input.i_Ref    = i_Ref;            
 			Input.i_T0     = i_T0;             
 			Input.i_TC     = i_TC;             
