@@ -103,7 +103,6 @@ namespace DRATAREN.Services
             // each URL is unique.
             if (currentCallculation.Input.ModulID == enModulID.CO2)
             {
-                // new link as indicated in #4442
                 var url = new UriBuilder(UrlHelper.SchemaUrl);
                 const int W = 330;
                 const int H = 340;
