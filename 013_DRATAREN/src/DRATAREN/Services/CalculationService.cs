@@ -90,11 +90,9 @@ namespace DRATAREN.Services
                     break;
             }
 
-            var baseCalc = calc;
+            calc.CalcID = cid;
 
-            baseCalc.CalcID = cid;
-
-            return baseCalc;
+            return calc;
         }
 
         public string GetSchemaUrl(CalculationBase currentCallculation)
