@@ -254,10 +254,9 @@ public class TordalioWebService : ITordalioWebService
             // next headline. "td_HDLN_Motor" becomes the key "motor".
             if (fieldName.StartsWith(HeadlinePrefix))
             {
-                var section = fieldName;
-                var strippedSection = section.Substring(
+                var strippedSection = fieldName.Substring(
                     HeadlinePrefix.Length,
-                    section.Length - HeadlinePrefix.Length);
+                    fieldName.Length - HeadlinePrefix.Length);
                 currentSectionKey = strippedSection.ToLower();
                 dataFields[currentSectionKey] = new Dictionary<string, ValueUnitPairDto>();
                 continue;
@@ -640,8 +639,7 @@ public class TordalioWebService : ITordalioWebService
 
                 if (tokenId.StartsWith(GroupPrefix))
                 {
-                    var token = tokenId;
-                    var groupKey = token.Substring(GroupPrefix.Length, token.Length - GroupPrefix.Length).ToLower();
+                    var groupKey = tokenId.Substring(GroupPrefix.Length, tokenId.Length - GroupPrefix.Length).ToLower();
                     // The first table to define a group or field key wins; later tables do not
                     // overwrite its label.
                     if (!groups.ContainsKey(groupKey))
