@@ -57,8 +57,8 @@ public static class LimitsLogic
         foreach (int fillStyleId in fillStyleIds)
         {
             DiagramRegion diagramRegion = diagramSupport.GetRegionCorners(fillStyleId);
-            var test = GetCornerPoints(diagramRegion);
-            CustomDiagramRegion? customDiagramRegion = CreateDiagramRegion(diagramSupport, fillStyleId, diagramRegion, test);
+            var cornerPoints = GetCornerPoints(diagramRegion);
+            CustomDiagramRegion? customDiagramRegion = CreateDiagramRegion(diagramSupport, fillStyleId, diagramRegion, cornerPoints);
             if (customDiagramRegion != null)
             {
                 customDiagramRegions.Add(customDiagramRegion);
