@@ -21,12 +21,12 @@ public class RestClient : IRestClient
 
     public async Task<T> Get<T>(string apiUrl)
     {
-        var requestUri = new HttpRequestMessage(HttpMethod.Get, apiUrl);
+        var request = new HttpRequestMessage(HttpMethod.Get, apiUrl);
         // Every call sends a fresh random session ID, so no session is carried across calls.
         var sessionId = Guid.NewGuid().ToString();
-        requestUri.Headers.Add("x-session-id", sessionId);
+        request.Headers.Add("x-session-id", sessionId);
         // A non-success status code throws before the body is read.
-        var response = await _httpClient.SendAsync(requestUri);
+        var response = await _httpClient.SendAsync(request);
         response.EnsureSuccessStatusCode();
         var contentString = await response.Content.ReadAsStringAsync();
         var content = JsonSerializer.Deserialize<T>(contentString, Helpers.CustomJsonSerializerOptionsProvider.Options);
@@ -42,13 +42,13 @@ public class RestClient : IRestClient
 
     public async Task<TResponse> Post<TBody, TResponse>(string apiUrl, TBody requestBody)
     {
-        var requestUri = new HttpRequestMessage(HttpMethod.Post, apiUrl);
+        var request = new HttpRequestMessage(HttpMethod.Post, apiUrl);
         var sessionId = Guid.NewGuid().ToString();
-        requestUri.Headers.Add("x-session-id", sessionId);
+        request.Headers.Add("x-session-id", sessionId);
         // Uses the shared options, so null members are omitted from the request body.
         var jsonContent = JsonSerializer.Serialize(requestBody, Helpers.CustomJsonSerializerOptionsProvider.Options);
-        requestUri.Content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
-        var response = await _httpClient.SendAsync(requestUri);
+        request.Content = new StringContent(jsonContent, Encoding.UTF8, "application/json");
+        var response = await _httpClient.SendAsync(request);
         response.EnsureSuccessStatusCode();
         var contentString = await response.Content.ReadAsStringAsync();
         var content = JsonSerializer.Deserialize<TResponse>(contentString, Helpers.CustomJsonSerializerOptionsProvider.Options);
