@@ -3,7 +3,6 @@ using DRATAREN.Utils;
 using Tordalio;
 using System.Collections.Generic;
 using System.Linq;
-using int_bz = System.Int32;
 
 namespace DRATAREN.Services
 {
@@ -56,13 +55,13 @@ namespace DRATAREN.Services
 			// and 3 in 5 rows give [0,3,5], which makes the groups 0–2 and 3–4. Rows before the
 			// first headline belong to no group. With no headline at all the list is only [Count],
 			// so no groups are built.
-			List<int_bz> headlines = comprData.TechDataList.Data.Select((d, i) => d.extra == "HDLN" ? i : -1).Where(d => d != -1).ToList();
+			List<int> headlines = comprData.TechDataList.Data.Select((d, i) => d.extra == "HDLN" ? i : -1).Where(d => d != -1).ToList();
 			headlines.Add(comprData.TechDataList.Data.Count);
 
 			for (int i = 0; i < headlines.Count - 1; i++)
 			{
-				int_bz start = headlines[i];
-				int_bz end = headlines[i + 1];
+				int start = headlines[i];
+				int end = headlines[i + 1];
 
 				var headrow = comprData.TechDataList.Data.GetRange(start, end - start);
 
@@ -268,7 +267,7 @@ namespace DRATAREN.Services
 
             // The grouping works like the technical data grouping: each headline starts a group
             // and the count is added as the end marker.
-            List<int_bz> headlines = docuList.Data.Select((d, i) => d.Value.isheadln ? i : -1).Where(d => d != -1).ToList();
+            List<int> headlines = docuList.Data.Select((d, i) => d.Value.isheadln ? i : -1).Where(d => d != -1).ToList();
             headlines.Add(docuList.Data.Count);
 
 			if (docuList.Data.Count > 0)
