@@ -229,7 +229,7 @@ namespace DRATAREN.Services
             // mode. Otherwise the empty default table is returned.
             var isDCCompr = calc.Input.Acc_Kind == enAccKind.OilCoolerWater;
             // When triac compr or isDCCompr and calc.Input.ModeAcc include tab Dimension table
-            if ((int)calc.Input.ModulID == (int)enModulID.SQD || (calc.Input.ModeACC && isDCCompr))
+            if (calc.Input.ModulID == enModulID.SQD || (calc.Input.ModeACC && isDCCompr))
             {
                 dimTable = calc.GetDimensionTables();
 			}

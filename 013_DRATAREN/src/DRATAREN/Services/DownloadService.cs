@@ -529,7 +529,7 @@ namespace DRATAREN.Services
                 var addParamTable = Convert.ToBoolean((string)item.Value);
 
                 // modification for LOT-PDF-Download
-                if ((int)calc.Input.ModulID == (int)enModulID.VELVORA)
+                if (calc.Input.ModulID == enModulID.VELVORA)
                 {
                     addParamTable = true;
                 }
@@ -666,7 +666,7 @@ namespace DRATAREN.Services
                     var error = "";
                     // An LH unit's compressor is one of the VELVORA series: it gets the VELVORA lot sheet,
                     // calculated by its own module.
-                    if ((int)calc.InheritedModule == (int)enModulID.VELVORA || (int)calc.InheritedModule == (int)enModulID.LH)
+                    if (calc.InheritedModule == enModulID.VELVORA || calc.InheritedModule == enModulID.LH)
                     {
                         var lot = _calculationService.CreateCalc(user, calc.InheritedModule, calc.CalcID);
                         lot.Input.Series = calc.Input.Series;
@@ -708,7 +708,7 @@ namespace DRATAREN.Services
                         }
 
                     }
-                    if ((int)calc.InheritedModule == (int)enModulID.DRV)
+                    if (calc.InheritedModule == enModulID.DRV)
                     {
                         var drv = _calculationService.CreateCalc(user, enModulID.DRV, calc.CalcID);
                         drv.Input.Series = calc.Input.Series;
