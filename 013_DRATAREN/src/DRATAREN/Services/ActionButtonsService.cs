@@ -90,10 +90,10 @@ namespace DRATAREN.Services
                 },
             };
 
-            // Module 9000 gets no accessories page option. Removal is by InputName, so renaming
+            // The SQD module gets no accessories page option. Removal is by InputName, so renaming
             // "Output_Pages5" above without changing this filter would leave the checkbox in the
             // modal.
-            if ((int)calc.Input.ModulID == 9000)
+            if (calc.Input.ModulID == enModulID.SQD)
             {
                 pdfInputs.RemoveAll((PdfPropertyDto pdfProperty) => pdfProperty.InputName == "Output_Pages5");
             }
