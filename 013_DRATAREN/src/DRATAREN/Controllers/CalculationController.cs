@@ -141,7 +141,7 @@ namespace DRATAREN.Controllers
             }
             _telemetryClient.TrackEvent("GetResults-Timeout");
             // 504 with a localized plain-text body instead of JSON.
-            return new ContentResult { StatusCode = 504, Content = DataBase.Token("timeOutError", lang), ContentType = "text/plain" };
+            return new ContentResult { StatusCode = StatusCodes.Status504GatewayTimeout, Content = DataBase.Token("timeOutError", lang), ContentType = "text/plain" };
             }
 
         [HttpGet]

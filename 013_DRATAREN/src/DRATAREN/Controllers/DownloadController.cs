@@ -58,7 +58,7 @@ public class DownloadController : ControllerBase
         }
         catch (Exception ex)
         {
-            return StatusCode(500, new { message = "Internal server error: " + ex.Message });
+            return StatusCode(StatusCodes.Status500InternalServerError, new { message = "Internal server error: " + ex.Message });
         }
     }
 }

@@ -427,7 +427,7 @@ namespace DRATAREN.Controllers
                 return Ok();
             }
 
-            return StatusCode(500, $"Failed to save feedback: {errorMessage}");
+            return StatusCode(StatusCodes.Status500InternalServerError, $"Failed to save feedback: {errorMessage}");
         }
     }
     // <CUSTOM_CODE decorator="Authentication-Controller">

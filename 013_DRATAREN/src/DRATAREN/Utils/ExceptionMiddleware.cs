@@ -32,7 +32,7 @@ public class ExceptionMiddleware
 		ErrorDto<string> error = new("An unexpected error occurred.");
 		var result = JsonSerializer.Serialize(error);
 		context.Response.ContentType = "application/json";
-		context.Response.StatusCode = 500;
+		context.Response.StatusCode = StatusCodes.Status500InternalServerError;
 		return context.Response.WriteAsync(result);
 	}
 }
