@@ -31,7 +31,7 @@ public class BriroLixTests
         var reports = await briroLix.Run(apiInput);
 
         Assert.Equal([40d, 50d], reports.Select(r => r.Value.Outputs[0].EvaporatorCapacity));
-        Assert.Equal("R134a", ((InitializeOnlyFluidData)(object)fluidData).Refrigerant);
+        Assert.Equal("R134a", ((InitializeOnlyFluidData)fluidData).Refrigerant);
         Assert.Equal([2, 2], hints.ReportCounts);
     }
 
