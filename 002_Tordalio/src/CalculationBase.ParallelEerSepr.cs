@@ -795,6 +795,19 @@ namespace Tordalio
         }
 
         /// <summary>
+        /// Removes the result rows at the given indices, highest first, so that every index still
+        /// names its row when it is removed.
+        /// </summary>
+        protected void RemoveCalcResRows(List<int> rows)
+        {
+            rows.Sort();
+            for (int i = rows.Count - 1; i >= 0; i--)
+            {
+                Output.CalcResList.RemoveAt(rows[i]);
+            }
+        }
+
+        /// <summary>
         /// Collects one capacity/power pair per step into slots 0 to 6: A, B+, B-, C+, C-, D+ and
         /// D-. Power is compressor power plus fan power. The method returns 0 when any slot is
         /// empty, when the DLL reports an error, or when it throws. A result of 0 therefore does

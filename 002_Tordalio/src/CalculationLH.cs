@@ -910,8 +910,8 @@ namespace Tordalio
                             }
                         }
                     }
-                    // Rows are removed from the highest stored index down, so earlier indices in
-                    // the same list stay valid while removing.
+                    // The rows of both lists are collected first and then removed together,
+                    // highest index first, so every stored index stays valid while removing.
                     List<int> fDelete = new List<int>();
                     for (int n = (fPTypelyMi.Count - 1); n >= 0; n--)////delete all "-"-typelys except this with highest SEPR
                     {
@@ -929,10 +929,7 @@ namespace Tordalio
                             fDelete.Add(fPTypely[n]);
                         }
                     }
-                    foreach (int d in fDelete.OrderByDescending(x => x))
-                    {
-                        Output.CalcResList.RemoveAt(d);
-                    }
+                    RemoveCalcResRows(fDelete);
                 }
 
                 // The index lists are rebuilt here because the removals above shifted every later
@@ -983,10 +980,7 @@ namespace Tordalio
                             fDelete.Add(fPTypely[n]);
                         }
                     }
-                    foreach (int d in fDelete.OrderByDescending(x => x))
-                    {
-                        Output.CalcResList.RemoveAt(d);
-                    }
+                    RemoveCalcResRows(fDelete);
                 }
 
                 fPTypely = new List<int>();
@@ -1035,10 +1029,7 @@ namespace Tordalio
                             fDelete.Add(fPTypely[n]);
                         }
                     }
-                    foreach (int d in fDelete.OrderByDescending(x => x))
-                    {
-                        Output.CalcResList.RemoveAt(d);
-                    }
+                    RemoveCalcResRows(fDelete);
                 }
 
                 fPTypely = new List<int>();
@@ -1087,10 +1078,7 @@ namespace Tordalio
                             fDelete.Add(fPTypely[n]);
                         }
                     }
-                    foreach (int d in fDelete.OrderByDescending(x => x))
-                    {
-                        Output.CalcResList.RemoveAt(d);
-                    }
+                    RemoveCalcResRows(fDelete);
                 }
 
 

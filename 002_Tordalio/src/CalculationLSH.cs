@@ -816,6 +816,7 @@ namespace Tordalio
 							}
 						}
 					}
+					List<int> vPos_Delete = new List<int>();
 					// nur besten Varianten behalten
                     for (int ii = vPos_B_minus.Count - 1; ii >= 0; ii--)
 					{
@@ -823,7 +824,7 @@ namespace Tordalio
 						{
 							if (vPos_B_minus[ii] != B_Pos_Minus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_minus[ii]);
+								vPos_Delete.Add(vPos_B_minus[ii]);
 							}
 						}
 					}
@@ -835,10 +836,11 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
+								vPos_Delete.Add(vPos_B_plus[ii]);
 							}
 						}
 					}
+					RemoveCalcResRows(vPos_Delete);
 				}
 
 				// Varainte fuer C
@@ -873,6 +875,7 @@ namespace Tordalio
 							}
 						}
 					}
+					List<int> vPos_Delete = new List<int>();
 					// nur besten Varianten behalten
 					for (int ii = (vPos_B_minus.Count - 1); ii >= 0; ii += -1)
 					{
@@ -880,7 +883,7 @@ namespace Tordalio
 						{
 							if (vPos_B_minus[ii] != B_Pos_Minus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_minus[ii]);
+								vPos_Delete.Add(vPos_B_minus[ii]);
 							}
 						}
 					}
@@ -891,10 +894,11 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
+								vPos_Delete.Add(vPos_B_plus[ii]);
 							}
 						}
 					}
+					RemoveCalcResRows(vPos_Delete);
 				}
 
 				// Varainte fuer D
@@ -929,6 +933,7 @@ namespace Tordalio
 							}
 						}
 					}
+					List<int> vPos_Delete = new List<int>();
 					// nur besten Varianten behalten
 					for (int ii = (vPos_B_minus.Count - 1); ii >= 0; ii += -1)
 					{
@@ -936,7 +941,7 @@ namespace Tordalio
 						{
 							if (vPos_B_minus[ii] != B_Pos_Minus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_minus[ii]);
+								vPos_Delete.Add(vPos_B_minus[ii]);
 							}
 						}
 					}
@@ -947,10 +952,11 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
+								vPos_Delete.Add(vPos_B_plus[ii]);
 							}
 						}
 					}
+					RemoveCalcResRows(vPos_Delete);
 				}
 
 				// Varainte fuer E
@@ -985,6 +991,7 @@ namespace Tordalio
 							}
 						}
 					}
+					List<int> vPos_Delete = new List<int>();
 					// nur besten Varianten behalten
 					for (int ii = (vPos_B_minus.Count - 1); ii >= 0; ii += -1)
 					{
@@ -992,7 +999,7 @@ namespace Tordalio
 						{
 							if (vPos_B_minus[ii] != B_Pos_Minus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_minus[ii]);
+								vPos_Delete.Add(vPos_B_minus[ii]);
 							}
 						}
 					}
@@ -1003,10 +1010,11 @@ namespace Tordalio
 						{
 							if (vPos_B_plus[ii] != B_Pos_Plus)
 							{
-								Output.CalcResList.RemoveAt(vPos_B_plus[ii] - vPos_B_minus.FindAll(p => p < vPos_B_plus[ii] && p != B_Pos_Minus).Count);
+								vPos_Delete.Add(vPos_B_plus[ii]);
 							}
 						}
 					}
+					RemoveCalcResRows(vPos_Delete);
 				}
 
 				// Seven capacity and power pairs are passed to the coefficient calculation. Plain
