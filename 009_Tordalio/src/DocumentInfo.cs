@@ -162,11 +162,7 @@ namespace Tordalio
                             DateTime dt;
                             if (DateTime.TryParse(this.Date, out dt))
                             {
-                                var start = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                                // File time counts 100 ns ticks, so dividing by 10,000,000 gives
-                                // Unix seconds; for 1970-01-02 UTC this is 86400.
-                                long dsec = (dt.ToFileTimeUtc() - start.ToFileTimeUtc()) / 10000000;
-                                DateTs = dsec.ToString();
+                                DateTs = UnixSeconds(dt).ToString();
                             }
                             else
                             {
@@ -263,6 +259,16 @@ namespace Tordalio
             return "";
         }
 
+        /// <summary>
+        /// Whole Unix seconds of a date. File time counts 100 ns ticks, so dividing by 10,000,000
+        /// gives seconds; for 1970-01-02 UTC this is 86400.
+        /// </summary>
+        private static long UnixSeconds(DateTime dt)
+        {
+            var start = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return (dt.ToFileTimeUtc() - start.ToFileTimeUtc()) / 10000000;
+        }
+
         private int AsInteger(SqlDBResult.value v)
         {
             int ret = 0;
@@ -278,8 +284,8 @@ namespace Tordalio
                     ret = (int)v.d;
                     break;
                 case enSqlResType.DateTime:
-                    // Whole Unix seconds, matching the DateTs computation.
-                    ret = (int)((v.dt.ToFileTimeUtc() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc).ToFileTimeUtc()) / 10000000);
+                    // Whole Unix seconds, as DateTs holds them.
+                    ret = (int)UnixSeconds(v.dt);
                     break;
             }
             return ret;
