@@ -125,6 +125,9 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
         AssertComputed(larger, "CSX84Y");
         Assert.Equal("CSX165Y", larger.GetProperty("o_T2").GetString());
         Assert.True(D(larger, "o_Q1") < 60 && D(larger, "o_Q2") >= 60);
+        // Without economiser or injection the evaporator mass flow of each compressor is its mass flow.
+        Assert.Equal(D(larger, "o_M1"), D(larger, "o_ML1"), 9);
+        Assert.Equal(D(larger, "o_M2"), D(larger, "o_ML2"), 9);
     }
 
     [Fact]

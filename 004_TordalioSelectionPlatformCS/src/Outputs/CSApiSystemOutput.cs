@@ -15,8 +15,7 @@ public record CSApiSystemOutput : ApiSystemOutput
 public class CSOutputMapper : OutputMapperBase
 {
     /// <summary>
-    /// The first output fills the slot-1 fields. A second output fills the slot-2 fields and also
-    /// rewrites ML1, TJ1, PJ1, TE1 and PE1, so those then show the second output's values.
+    /// The first output fills the slot-1 fields and a second output the slot-2 fields.
     /// </summary>
     public override void SetModuleSpecificOutputs(
         ApiSystemOutput output,
@@ -41,11 +40,11 @@ public class CSOutputMapper : OutputMapperBase
         {
             output.o_QA2 = GetAdditionalCoolingCapacity(secondOutput, unitSystem);
             output.o_ME2 = GetAdditionalCompressorInletMassflow(secondOutput, unitSystem);
-            output.o_ML1 = ConvertMassflow(secondOutput.EvaporatorMassFlow, unitSystem);
-            output.o_TJ1 = ConvertTemperature(GetInjectionTemperature(secondOutput, referenceTemperature), unitSystem);
-            output.o_PJ1 = ConvertPressure(secondOutput.LiquidInjectionPressure, unitSystem);
-            output.o_TE1 = ConvertTemperature(GetEcoTemperature(secondOutput, referenceTemperature), unitSystem);
-            output.o_PE1 = ConvertPressure(secondOutput.EcoPressure, unitSystem);
+            output.o_ML2 = ConvertMassflow(secondOutput.EvaporatorMassFlow, unitSystem);
+            output.o_TJ2 = ConvertTemperature(GetInjectionTemperature(secondOutput, referenceTemperature), unitSystem);
+            output.o_PJ2 = ConvertPressure(secondOutput.LiquidInjectionPressure, unitSystem);
+            output.o_TE2 = ConvertTemperature(GetEcoTemperature(secondOutput, referenceTemperature), unitSystem);
+            output.o_PE2 = ConvertPressure(secondOutput.EcoPressure, unitSystem);
             output.o_TL2 = GetLiquidTemperatureOutput(secondOutput, unitSystem);
             output.o_QS2 = ConvertCapacity(secondOutput.SubcoolerCapacity, unitSystem);
             output.o_TOL2 = ConvertTemperature(secondOutput.OilCoolerOutletTemperature, unitSystem);
