@@ -10,6 +10,7 @@ using Tordalio.Selection.Platform.Abstractions.SystemComponents.Compressor;
 using Tordalio.Selection.Platform.Abstractions.SystemConditions;
 using Tordalio.Selection.Platform.Operator;
 using Tordalio.Selection.Platform.SystemConditions;
+using Tordalio.Selection.Platform.Utils;
 
 namespace Platform.Tests;
 
@@ -32,6 +33,18 @@ public class OperatorReportTests
         // Capacities scale with the mass flow at the limit frequencies: 50 Hz gives 5 kW.
         Assert.Equal(3000, output.MinEvaporatorCapacity!.Value, 6);
         Assert.Equal(7300, output.MaxEvaporatorCapacity!.Value, 6);
+    }
+
+    [Fact]
+    public async Task Root_finding_passes_on_the_error_of_a_failed_evaluation()
+    {
+        var error = new EcoCalculationFailedError();
+
+        // The first midpoint of [0, 10] is 5, where the function fails.
+        var result = await Solvers.BrentRootFindingAsync(
+            x => Task.FromResult(x == 5 ? Result.Failure<double>(error) : Result.Success(x - 7)), 0, 10, 1e-6, 50);
+
+        Assert.Same(error, result.Error);
     }
 
     private static CompressorSystemInput Input(double frequency) => new()

@@ -18,7 +18,9 @@ public static class Solvers
         int maxIterations)
     {
         var resultAtLowerBound = await func(lowerBound);
+        if (resultAtLowerBound.IsFailure) return resultAtLowerBound;
         var resultAtUpperBound = await func(upperBound);
+        if (resultAtUpperBound.IsFailure) return resultAtUpperBound;
 
         if (resultAtLowerBound.Value * resultAtUpperBound.Value > 0)
             throw new ArgumentException("Root is not bracketed in [lower, upper].");
@@ -27,6 +29,7 @@ public static class Solvers
         {
             var midpoint = (lowerBound + upperBound) / 2.0;
             var resultAtMidpoint = await func(midpoint);
+            if (resultAtMidpoint.IsFailure) return resultAtMidpoint;
 
             // Converges on the function value, not the interval width; a midpoint whose value is
             // below tolerance in magnitude is returned.
