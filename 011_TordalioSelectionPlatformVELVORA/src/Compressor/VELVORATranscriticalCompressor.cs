@@ -18,7 +18,6 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
 {
     internal const double PolynomialFitReferenceSuperheatR744 = 10d;
     internal const double PolynomialFitReferenceRpm = 1450d;
-    internal const double PolynomialPressureRatioScale = 100000.0;
 
     // determined by polynomial fits; unit: [-]
     internal static readonly double[] MassFlowInternalFiCoefficients =
@@ -292,8 +291,7 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
     internal static double EvaluateInternalFiPolynomial(double[] coefficients, double frequency,
         double highPressure, double lowPressure, double t0Celsius)
     {
-        // the pressure ratio is scaled by 100000
-        double x1 = highPressure / lowPressure * PolynomialPressureRatioScale;
+        double x1 = highPressure / lowPressure;
         double x12 = frequency * frequency;
 
         // Each term is linear in frequency plus a base term times a quadratic frequency correction
@@ -320,7 +318,7 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
     internal static double EvaluatePowerExternalFi(double frequency, double highPressure, double lowPressure)
     {
         double[] coefficients = PowerExternalFiCoefficients;
-        double x1 = highPressure / lowPressure * PolynomialPressureRatioScale;
+        double x1 = highPressure / lowPressure;
         double factor = frequency * (coefficients[0] + x1 * coefficients[1]) + (x1 * coefficients[2] + coefficients[3]);
         // The power factor is multiplied by a fixed quadratic in frequency.
         return factor * (0.486192 + frequency * (0.014252333 - 5.831861E-05 * frequency));
