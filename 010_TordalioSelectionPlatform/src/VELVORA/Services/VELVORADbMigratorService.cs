@@ -24,7 +24,7 @@ public class VELVORADbMigratorService : IDbMigratorService
             (1, Series.STD) => "2cylstd",
             (2, Series.STD) => "4cylstd",
             (3, Series.STD) => "6cylstd",
-            (33, Series.STD) => "8cylstd",
+            (4, Series.STD) => "8cylstd",
             (2, Series.ECS) => "2cyltandemstd",
             (4, Series.ECS) => "4cyltandemstd",
             (6, Series.ECS) => "6cyltandemstd",
