@@ -44,12 +44,11 @@ public static class OutputMappingProfile
                 };
             }
 
-            // Any other failure yields result 0 and an empty error text, the same as a call that
-            // had no error detail.
+            // Any other failure is reported as an unhandled error with its message.
             return new()
             {
-                result = 0,
-                o_Err = string.Empty
+                result = new UnhandledError().ErrorCode,
+                o_Err = results[0].Error.Message
             };
         }
 
