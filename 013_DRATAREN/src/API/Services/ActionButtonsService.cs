@@ -35,6 +35,9 @@ namespace API.Services
             var closeBtnLabel = DataBase.Token("GLOB_Close", L);
             var header = DataBase.Token("Drk_OutputPDF", L);
 
+            // Get user headlines
+            Usr.GetUserHeadlines();
+
             // Pdf properties
             var pdfProperties = new List<PdfPropertyDto>{
                 new PdfPropertyDto() { Label = DataBase.Token("Output_Titlepage", L),  Type = InputTypes.CheckBox.ToString(),  InputName = "Output_Pages1" , Value = false},
@@ -53,9 +56,6 @@ namespace API.Services
                 // Remove 
                 pdfProperties.RemoveAll(pdfProperty => pdfProperty.InputName == "Output_Pages5");
             }
-
-            // Get user headlines
-            Usr.GetUserHeadlines();
 
             // Return
             var result = new PdfModalDto()

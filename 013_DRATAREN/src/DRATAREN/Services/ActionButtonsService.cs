@@ -26,6 +26,7 @@ namespace DRATAREN.Services
             var okBtn = DataBase.Token("GLOB_File", lang);
             var closeBtn = DataBase.Token("GLOB_Close", lang);
             var header = DataBase.Token("Drk_OutputPDF", lang);
+            user.GetUserHeadlines();
             // Each InputName matches a property name in PdfParams and calc.Input, so the client
             // can post the values back under the same keys. The results pages are the only page
             // checked by default.
@@ -98,9 +99,6 @@ namespace DRATAREN.Services
                 pdfInputs.RemoveAll((PdfPropertyDto pdfProperty) => pdfProperty.InputName == "Output_Pages5");
             }
 
-            // This is called after the headline values have already been read into the DTOs above,
-            // so anything it loads into user.Options does not reach this modal's inputs.
-            user.GetUserHeadlines();
             var pdfModalDto = new PdfModalDto
             {
                 OkBtnLabel = okBtn,
