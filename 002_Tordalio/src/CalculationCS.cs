@@ -769,11 +769,11 @@ namespace Tordalio
                 {
                     if (this.Input.OpMode == enOpMode.HSCS_Standard)
                     {
-                        norms.Add(DataBase.Token("FESC_NormUSorb", this.Options.Lang, null));
+                        norms.Add(DataBase.Token("FCS_Norm1US", this.Options.Lang, null));
                     }
                     else
                     {
-                        norms.Add(DataBase.Token("FCS_Norm1US", this.Options.Lang, null));
+                        norms.Add(DataBase.Token("FESC_NormUSorb", this.Options.Lang, null));
                     }
                 }
             }

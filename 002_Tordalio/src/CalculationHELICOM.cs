@@ -430,11 +430,11 @@ namespace Tordalio
 					{
 						if (Input.OpMode == Tordalio.enOpMode.HSCS_Standard)
 						{
-							result.Add(DataBase.Token("FESC_NormUSorb", Options.Lang));
+							result.Add(DataBase.Token("FCS_Norm1US", Options.Lang));
 						}
 						else
 						{
-							result.Add(DataBase.Token("FCS_Norm1US", Options.Lang));
+							result.Add(DataBase.Token("FESC_NormUSorb", Options.Lang));
 						}
 					}
 				}

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using static DRATAREN.Tests.DratarenAppTests;
 
 namespace DRATAREN.Tests;
@@ -100,5 +101,19 @@ public class ModuleCalculationTests
         Assert.Equal(3, models.GetArrayLength());
         Assert.Equal(chosen, models[1].GetProperty("Text1").GetString());
         Assert.Contains(Element(calc, "ShellSize").GetProperty("Fields")[1].GetProperty("Value").GetString()!, chosen);
+    }
+
+    [Fact]
+    public async Task Cs_in_ip_units_names_the_us_norm_of_the_standard_mode()
+    {
+        var client = Client("cs-ip");
+        var options = JsonNode.Parse(await client.GetStringAsync("/api/v1/Options"))!;
+        options["Options"]!.AsArray().First(o => (string?)o!["Id"] == "UnitSystem")!["Value"] = "IP";
+        await DratarenAppTests.Json(await client.PostAsync("/api/v1/Options", Body(options.ToJsonString())));
+        await client.GetAsync("/api/v1/calc?mod=CS");
+
+        var norms = (await Results(client, "CS")).GetProperty("Output").GetProperty("NormTxt");
+
+        Assert.Equal("Norm1 US", Assert.Single(norms.EnumerateArray()).GetString());
     }
 }
