@@ -483,6 +483,7 @@ namespace Tordalio
                 string cols = "";
                 string vals = "";
                 string sql = "";
+                List<SqlParameter> sqlParams = new List<SqlParameter>();
 
                 try
                 {
@@ -492,8 +493,10 @@ namespace Tordalio
 
                         foreach (KeyValuePair<string, string> val in data)
                         {
+                            string paramName = "@p" + sqlParams.Count;
                             cols = cols + ((cols != "") ? ", " : "") + "[" + val.Key + "]";
-                            vals = vals + ((vals != "") ? ", " : "") + val.Value;
+                            vals = vals + ((vals != "") ? ", " : "") + paramName;
+                            sqlParams.Add(new SqlParameter(paramName, val.Value ?? ""));
                         }
 
                         if (!string.IsNullOrEmpty(cols) && !string.IsNullOrEmpty(vals))
@@ -502,6 +505,7 @@ namespace Tordalio
                             sql = "  INSERT INTO [" + dbtable + "] (" + cols + ") VALUES (" + vals + "); " + (withIdentityCol ? "SELECT SCOPE_IDENTITY(); " : "");
 
                             SqlCommand myCommand = new SqlCommand(sql, myConnection);
+                            myCommand.Parameters.AddRange(sqlParams.ToArray());
 
                             object identity = myCommand.ExecuteScalar();
 
@@ -637,7 +641,7 @@ namespace Tordalio
 
         }
 
-        public int UpdateQuery_WEB(string dbtable, List<KeyValuePair<string, string>> data, string where)
+        public int UpdateQuery_WEB(string dbtable, List<KeyValuePair<string, string>> data, string where, Dictionary<string, object> whereParams = null)
         {
 
             SqlDBResult sqlResult = new SqlDBResult();
@@ -673,6 +677,7 @@ namespace Tordalio
             if (doSql)
             {
                 string cols = "";
+                List<SqlParameter> sqlParams = new List<SqlParameter>();
 
                 try
                 {
@@ -682,7 +687,9 @@ namespace Tordalio
 
                         foreach (KeyValuePair<string, string> val in data)
                         {
-                            cols = ((cols != "") ? cols + ", " : "") + " [" + val.Key + "] = " + val.Value + " ";
+                            string paramName = "@p" + sqlParams.Count;
+                            cols = ((cols != "") ? cols + ", " : "") + " [" + val.Key + "] = " + paramName + " ";
+                            sqlParams.Add(new SqlParameter(paramName, val.Value ?? ""));
                         }
 
                         if (cols != "")
@@ -691,6 +698,14 @@ namespace Tordalio
                             cols = " UPDATE [" + dbtable + "]  SET     " + cols + "  WHERE   " + where + "; ";
 
                             SqlCommand myCommand = new SqlCommand(cols, myConnection);
+                            myCommand.Parameters.AddRange(sqlParams.ToArray());
+                            if (whereParams != null)
+                            {
+                                foreach (KeyValuePair<string, object> whereParam in whereParams)
+                                {
+                                    myCommand.Parameters.Add(new SqlParameter(whereParam.Key, whereParam.Value));
+                                }
+                            }
 
                             myCommand.ExecuteNonQuery();
 

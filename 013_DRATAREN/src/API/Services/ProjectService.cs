@@ -85,11 +85,11 @@ namespace API.Services
                     title = Converter.CleanString(title);
                     var keyValueList = new List<KeyValuePair<string, string>>
                     {
-                        new ("MyTordalioID", "'0'"),
-                        new ("MyTordalioAzID", "'" + user.MyTordalioAzID.Replace("'", "''") + "'"),
-                        new ("Title", "'" + title?.Replace("'", "''") + "'"),
-                        new ("IsDeleted", "'0'"),
-                        new ("ChangeDate", $"'{modDateString}'")
+                        new ("MyTordalioID", "0"),
+                        new ("MyTordalioAzID", user.MyTordalioAzID),
+                        new ("Title", title),
+                        new ("IsDeleted", "0"),
+                        new ("ChangeDate", modDateString)
                     };
                     var insert = new SqlDataBase();
                     projID = insert.InsertQuery_WEB("UserProjects", keyValueList);

@@ -74,11 +74,11 @@ namespace DRATAREN.Services
             title = Converter.CleanString(title);
 
             var sqlInsert = new List<KeyValuePair<string, string>> {
-                new("MyTordalioID", "'0'"),
-                new("MyTordalioAzID", "'" + user.MyTordalioAzID.Replace("'", "''") + "'"),
-                new("Title", "'" + title?.Replace("'", "''") + "'"),
-                new("IsDeleted", "'" + isDeleted + "'"),
-                new("ChangeDate", "'" + changeDate + "'"),
+                new("MyTordalioID", "0"),
+                new("MyTordalioAzID", user.MyTordalioAzID),
+                new("Title", title),
+                new("IsDeleted", isDeleted.ToString()),
+                new("ChangeDate", changeDate),
             };
 
             var sql = new SqlDataBase();
