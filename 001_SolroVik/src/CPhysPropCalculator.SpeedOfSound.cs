@@ -31,9 +31,10 @@ namespace SolroVik
             } else if (String.Equals(InpCode2, "C_T", StringComparison.OrdinalIgnoreCase)) {
                 IErrorProp = CASRDecl.sn_C_T(FluidName, Prop1, ref WItem);
             } else if (String.Equals(InpCode2, "TX", StringComparison.OrdinalIgnoreCase)) {
-                IErrorProp = CASRDecl.h_Tx(FluidName, Prop1, Prop2, ref WItem);
+                // The library has no speed of sound for a two-phase state, so WItem and IErrorProp
+                // keep their initial values, as with the other transport properties.
             } else if (String.Equals(InpCode2, "PX", StringComparison.OrdinalIgnoreCase)) {
-                IErrorProp = CASRDecl.h_px(FluidName, Prop1, Prop2, ref WItem);
+                // Two-phase as well: no value.
             } else if (String.Equals(InpCode2, "V_TV", StringComparison.OrdinalIgnoreCase)) {
                 IErrorProp = CASRDecl.sn_V_Tv(FluidName, Prop1, Prop2, ref WItem);
             } else if (String.Equals(InpCode2, "V_TP", StringComparison.OrdinalIgnoreCase)) {

@@ -49,6 +49,21 @@ public class CPhysPropCalculatorTests
     }
 
     [Fact]
+    public void TwoPhaseSpeedOfSoundGivesNoValueLikeTheOtherTransportProperties()
+    {
+        const int R515B = 5158;
+        var calc = Calculator(R515B);
+        string unit = "";
+        // -19 C at 1.01325 bar lies inside R515B's glide; the library has no two-phase sound speed.
+        double t = -19, p = 101325, x = NotGiven, conc = 0;
+        int fluid = R515B, liquidSpeedOfSound = 26;
+
+        Assert.InRange(calc.GetPhysProp(ppProperty.ppQUALITY, t, p, x, 1, ref unit), 0.01f, 0.99f);
+        float conductivity = calc.GetPhysProp(ppProperty.ppTHERMAL_CONDUCTIVITY_LIQUID, t, p, x, 1, ref unit);
+        Assert.Equal(conductivity, (float)calc.PhysPropDirect(ref t, ref p, ref x, ref conc, ref fluid, ref liquidSpeedOfSound));
+    }
+
+    [Fact]
     public void UnknownFluidGivesTheFluidErrorCode()
     {
         var calc = Calculator(9999);
