@@ -88,8 +88,8 @@ namespace Tordalio.UI.ACP
       if (e.fieldIndex == 1)
       {
         double fieldValue = (double)e.value;
-        // The Invalid flag writes to the outlet temperature; every other flag value writes to the
-        // volume flow.
+        // The OutletTemp flag writes to the outlet temperature; every other flag value writes to
+        // the volume flow.
         if (Flag == enAcpOilCoolerFlag.OutletTemp)
         {
           if (fieldValue != Temp)
