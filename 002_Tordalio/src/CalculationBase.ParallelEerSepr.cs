@@ -337,7 +337,7 @@ namespace Tordalio
                                 // --- FC ---
                                 if (fDatRow.o_FCF > 0)
                                 {
-                                    guiSub.CRStep = ResDbl(fDatRow.o_FCF, enUnits.T, true);
+                                    guiSub.CRStep = ResDbl(fDatRow.o_FCF, enUnits.Hz, true);
                                 } else
                                 {
                                     // Without a DLL frequency (zero or negative), the mains
