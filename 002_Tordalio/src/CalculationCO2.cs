@@ -2252,10 +2252,10 @@ namespace Tordalio
 
             if (co2step == enCO2Step.MT || co2step==enCO2Step.PA)
             {
-                // With frequency control, the first compressor is taken from the variable-speed
-                // series and the rest follow the chosen series. Without it, every compressor
-                // follows the series.
-                if (Input.PowerCtrlTypeAry[(int) co2step] == enPowCtrlType.FIInternal)
+                // With frequency control (FIExternal, the one GetPowerCtrlTypeList offers), the first
+                // compressor is taken from the variable-speed series and the rest follow the chosen
+                // series. Without it, every compressor follows the series.
+                if (Input.PowerCtrlTypeAry[(int) co2step] == enPowCtrlType.FIExternal)
                 {
                     if (this.firstcompr)
                     {

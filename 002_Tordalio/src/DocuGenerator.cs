@@ -2203,7 +2203,7 @@ namespace Tordalio
                 {
                     int imageCt = 0;
                     int divider = varipack ? 2 : 3;
-                    bool isVarispeed = calc.Input.PowerCtrlTypeAry[2] == enPowCtrlType.FIInternal;
+                    bool isVarispeed = calc.Input.PowerCtrlTypeAry[2] == enPowCtrlType.FIExternal;
                     if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.PA))
                     {
                         SortedDictionary<string, string> dict = calc.GetListOfUsedProducts(true, enCO2Step.PA);
@@ -2226,7 +2226,7 @@ namespace Tordalio
                     }
 
                     SortedDictionary<string, string> dict2 = calc.GetListOfUsedProducts(true, enCO2Step.MT);
-                    bool isVarispeed1 = calc.Input.PowerCtrlTypeAry[1] == enPowCtrlType.FIInternal;
+                    bool isVarispeed1 = calc.Input.PowerCtrlTypeAry[1] == enPowCtrlType.FIExternal;
                     foreach (KeyValuePair<string, string> types in dict2)
                     {
                         bool varispeed = varipack && isVarispeed1;
@@ -2241,7 +2241,7 @@ namespace Tordalio
                     if (calc.Input.Co2EnabledStage.HasFlag(enCo2StageEnable.LT))
                     {
                         SortedDictionary<string, string> dict3 = calc.GetListOfUsedProducts(true, enCO2Step.LT);
-                        bool isVarispeed2 = calc.Input.PowerCtrlTypeAry[0] == enPowCtrlType.FIInternal;
+                        bool isVarispeed2 = calc.Input.PowerCtrlTypeAry[0] == enPowCtrlType.FIExternal;
                         foreach (KeyValuePair<string, string> types in dict3)
                         {
                             bool varispeed = varipack && isVarispeed2;
