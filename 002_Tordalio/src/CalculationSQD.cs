@@ -1331,8 +1331,8 @@ namespace Tordalio
 				GetSQDDistributor_Fill(result, "6033", ref localIndex);
 				GetSQDDistributor_Fill(result, "6034", ref localIndex);
 				// Customer distributors are inserted between 6034 and 6042 in the SQD group list.
-				// The index passed is a copy, so localIndex does not advance past them.
-				GetSQDCustomerDistributor_Fill(result, localIndex);
+				// localIndex is passed by ref, so it advances past them.
+				GetSQDCustomerDistributor_Fill(result, ref localIndex);
 				GetSQDDistributor_Fill(result, "6042", ref localIndex);
 				GetSQDDistributor_Fill(result, "6043", ref localIndex);
 				GetSQDDistributor_Fill(result, "6044", ref localIndex);
@@ -1343,7 +1343,7 @@ namespace Tordalio
 			}
 			else
             {
-				GetSQDCustomerDistributor_Fill(result, localIndex);
+				GetSQDCustomerDistributor_Fill(result, ref localIndex);
 			}
 			if (result.NewItemIndex < 0 | reset)
 			{
@@ -1354,9 +1354,9 @@ namespace Tordalio
 		}
 
 		/// <summary>
-		/// curridx is a local copy, so the index advanced here is not seen by the caller.
+		/// curridx is passed by ref, so the caller sees the index advanced here.
 		/// </summary>
-		public void GetSQDCustomerDistributor_Fill(GetGenericListResult<string> result, int curridx)
+		public void GetSQDCustomerDistributor_Fill(GetGenericListResult<string> result, ref int curridx)
         {
 			GetSQDDistributor_Fill(result, "6035", ref curridx);
 			GetSQDDistributor_Fill(result, "6036", ref curridx);
