@@ -1066,24 +1066,27 @@ namespace Tordalio
                 });
             }
             inputComboBox.UpdateComboBox(list.ToArray(), externalOilCoolingMethodList.NewItemIndex);
-            // Reads the cooling-method row at NewItemIndex directly from Data, even when ErrorCode
-            // is nonzero and the combo box was filled with no items; the min, max, default value
-            // and enabled state of the temperature field all come from this one row.
-            coolingmethoddata = externalOilCoolingMethodList.Data[externalOilCoolingMethodList.NewItemIndex];
-            inputNumber.Minimum = coolingmethoddata.lowLimit;
-            inputNumber.Maximum = coolingmethoddata.highLimit;
-            inputNumber.Unit = externalOilCoolingMethodList.unitText;
-            inputNumber.AutoText = externalOilCoolingMethodList.autoText;
-            el.SetField(1, coolingmethoddata.value);
-            // The unit label is blanked when the method has no editable temperature, so a disabled
-            // field shows no unit.
-            el.SetField(2, coolingmethoddata.enabled ? externalOilCoolingMethodList.unitText : "");
-            el.EnableFields(new bool[3]
+            // With no rows (a failed list call fills none) the field is left as it was; otherwise
+            // the min, max, default value and enabled state of the temperature field all come from
+            // the cooling-method row at NewItemIndex.
+            if (externalOilCoolingMethodList.Data.Count > 0)
             {
-        true,
-        coolingmethoddata.enabled,
-        true
-            });
+                coolingmethoddata = externalOilCoolingMethodList.Data[externalOilCoolingMethodList.NewItemIndex];
+                inputNumber.Minimum = coolingmethoddata.lowLimit;
+                inputNumber.Maximum = coolingmethoddata.highLimit;
+                inputNumber.Unit = externalOilCoolingMethodList.unitText;
+                inputNumber.AutoText = externalOilCoolingMethodList.autoText;
+                el.SetField(1, coolingmethoddata.value);
+                // The unit label is blanked when the method has no editable temperature, so a disabled
+                // field shows no unit.
+                el.SetField(2, coolingmethoddata.enabled ? externalOilCoolingMethodList.unitText : "");
+                el.EnableFields(new bool[3]
+                {
+            true,
+            coolingmethoddata.enabled,
+            true
+                });
+            }
             if (chain == UIChainMode.Chained)
             {
                 ChainUpdate_ExternalOilCooling(chain, reset);
