@@ -365,9 +365,10 @@ namespace Tordalio
                 try
                 {
                     InputData.OpMode = (enOpMode)e.value;
-                    // A new operating mode only changes the info button here; ChainUpdate_OpMode
-                    // is not called from this handler.
+                    // A new operating mode changes the info button and, chained with Normal reset,
+                    // the rows that depend on it.
                     EnableOpmodeActionButton();
+                    ChainUpdate_OpMode(UIChainMode.Chained, UIResetMode.Normal);
                 }
                 finally
                 {
