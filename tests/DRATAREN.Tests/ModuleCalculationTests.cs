@@ -46,6 +46,52 @@ public class ModuleCalculationTests
     }
 
     [Fact]
+    public async Task Co2_selection_by_type_takes_the_first_medium_stage_compressor_from_the_variable_speed_series()
+    {
+        var client = Client("co2-by-type");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=CO2"));
+        Assert.Equal("FIExternal", Element(calc, "CO2FreqInv2").GetProperty("Fields")[2].GetProperty("Value").GetString());
+
+        var byType = await Patch(client, "CO2", calc, "CO2SelectComprType", 0, "true");
+
+        // Field 2 of the first type row: the medium stage's first compressor.
+        Assert.Equal(new[] { "4MTC-10F" }, Choices(Element(byType, "AddInput_CO2_CompressorType"), 2));
+    }
+
+    [Fact]
+    public async Task Velvora_operating_mode_refreshes_the_capacity_steps()
+    {
+        var client = Client("velvora-opmode");
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
+        calc = await Patch(client, "VELVORA", calc, "Refrigerant", 1, "\"R404A\"");
+        calc = await Patch(client, "VELVORA", calc, "ComprType", 0, "true");
+        Assert.Equal(new[] { "100", "50" }, Choices(Element(calc, "SteppedPowerControl"), 1));
+
+        // R404A offers reduced steps only in the automatic and SLA modes.
+        calc = await Patch(client, "VELVORA", calc, "OpMode", 1, "\"VELVORA_VaricSLB\"");
+
+        Assert.Equal(new[] { "100" }, Choices(Element(calc, "SteppedPowerControl"), 1));
+    }
+
+    [Fact]
+    public async Task Parallel_compound_with_frequency_inverter_shows_the_compressor_frequency_in_hertz()
+    {
+        var client = Client("par-frequency");
+        await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=VELVORA"));
+        await DratarenAppTests.Json(await client.GetAsync("/api/v1/ActionButtons/ParallelCompound"));
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=VELVORA&resetSession=false"));
+        await Patch(client, "VELVORA", calc, "CapacityDropDown", 1, "\"FIExternal\"");
+        await Results(client, "VELVORA");
+
+        // Opens the compressor columns of operating point A in the detail view.
+        await client.GetAsync("/api/v1/calc/UpdateCalcResultList?resultIdx=0");
+        var details = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc/Results?mod=VELVORA&resultView=RESDET"));
+
+        var frequency = details.GetProperty("Output").GetProperty("Mx").EnumerateArray().First(r => r[0].GetProperty("Text1").GetString() == "Compressor frequency");
+        Assert.EndsWith(" Hz", frequency[2].GetProperty("Text1").GetString());
+    }
+
+    [Fact]
     public async Task Net_cooling_capacity_counts_only_the_useful_superheat()
     {
         var client = Client("net");
@@ -115,5 +161,20 @@ public class ModuleCalculationTests
         var norms = (await Results(client, "CS")).GetProperty("Output").GetProperty("NormTxt");
 
         Assert.Equal("Norm1 US", Assert.Single(norms.EnumerateArray()).GetString());
+    }
+
+    [Fact]
+    public async Task Sqd_distributor_after_the_customer_distributors_stays_chosen_when_an_earlier_input_changes()
+    {
+        var client = Client("sqd-distributor");
+        // The SQD user group lists the distributors 6042 to 6048 after the customer ones.
+        await DratarenAppTests.Json(await client.PostAsync("/api/v1/Options", Body("""{"Options":[],"UserPermissions":{"Usergroup_SQD":true}}""")));
+        var calc = await DratarenAppTests.Json(await client.GetAsync("/api/v1/calc?mod=SQD"));
+        calc = await Patch(client, "SQD", calc, "Distributor", 1, "\"6042\"");
+
+        // The baffle count precedes the distributor, so its change refills the distributor list.
+        calc = await Patch(client, "SQD", calc, "NumberOfBaffle", 1, "\"9\"");
+
+        Assert.Equal("6042", Element(calc, "Distributor").GetProperty("Fields")[1].GetProperty("Value").GetString());
     }
 }
