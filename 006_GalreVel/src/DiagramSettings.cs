@@ -81,6 +81,7 @@ namespace GalreVel
             using (var fs = new FileStream(fileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                BinaryFormatter formatter = new BinaryFormatter();
+               formatter.Binder = new AllowedTypesBinder(typeof(DiagramTheme).Assembly);
                DiagramTheme obj = formatter.Deserialize(fs) as DiagramTheme;
                fs.Close();
                if (obj != null)

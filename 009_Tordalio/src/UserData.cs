@@ -637,6 +637,7 @@ namespace Tordalio
 		{
 			bool success = false;
 			BinaryFormatter bf = new BinaryFormatter();
+			bf.Binder = new GalreVel.AllowedTypesBinder(typeof(GlobalOptions).Assembly);
 			var newOptions = bf.Deserialize( stream ) as GlobalOptions;
 			if (newOptions != null)
 			{

@@ -1,7 +1,9 @@
 using System.Net;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using Tordalio;
 using static DRATAREN.Tests.DratarenAppTests;
 
 namespace DRATAREN.Tests;
@@ -184,6 +186,22 @@ public class DratarenJobTests
 
         Assert.Equal(-15, imported.GetProperty("Input").GetProperty("Temp0").GetDouble());
         Assert.Equal(ResultValue(exportedResults, "Cooling capacity"), ResultValue(importedResults, "Cooling capacity"));
+    }
+
+    [Serializable]
+    private class OtherOptions : GlobalOptions { }
+
+    [Fact]
+    public async Task Project_holding_a_type_outside_the_project_file_is_not_imported()
+    {
+        var importer = Client("import-other");
+        using var file = new MemoryStream();
+        new BinaryFormatter().Serialize(file, new TordalioProjectFile(enModulID.HS, new CalculationInput(), new OtherOptions()));
+        var form = new MultipartFormDataContent { { new ByteArrayContent(file.ToArray()), "file", "other.tordalio" } };
+
+        var response = await importer.PostAsync("/api/v1/UserProjects/ImportProject", form);
+
+        Assert.False(response.IsSuccessStatusCode);
     }
 
     [Fact]

@@ -84,6 +84,21 @@ public class LimitDiagramTests
         Assert.Equal(Color.Red.ToArgb(), bmp.GetPixel(red.X, red.Y).ToArgb());
     }
 
+    [Serializable]
+    private class OtherFillTheme : FillColorTheme { }
+
+    // A style file may hold only the style types; a theme of any other type refuses the whole file.
+    [Fact]
+    public void LoadStyleFile_RefusesAFileHoldingATypeOutsideTheStyles()
+    {
+        string style = Path.Combine(Directory.CreateTempSubdirectory().FullName, "LimitEditor.style");
+        var settings = MakeSettings();
+        settings.Style.FillThemes.Add(new OtherFillTheme { Id = 3, Description = "C" });
+        Assert.True(settings.SaveStyleFile(style));
+
+        Assert.False(new LimitDiagramSettings().LoadStyleFile(style));
+    }
+
     // The first closed region in list order that holds the point names the answer.
     [Theory]
     [InlineData(-40f, 20f, DiagramQueryResult.Ok, "1")]

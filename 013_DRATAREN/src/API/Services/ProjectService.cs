@@ -55,6 +55,7 @@ namespace API.Services
             {
                 await using var stream = await httpClient.GetStreamAsync(secureUri);
                 var bf = new BinaryFormatter();
+                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)
                     data.Input.ModeACC = false;
@@ -238,6 +239,7 @@ namespace API.Services
             using (var stream = file.OpenReadStream())
             {
                 var bf = new BinaryFormatter();
+                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
                 stream.Seek(0, SeekOrigin.Begin);
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)

@@ -48,6 +48,7 @@ namespace DRATAREN.Services
                 await using var stream = await httpClient.GetStreamAsync(serviceSasUrl);
 
                 var bf = new BinaryFormatter();
+                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)
                     data.Input.ModeACC = false; 
@@ -204,6 +205,7 @@ namespace DRATAREN.Services
             using (var reader = file.OpenReadStream())
             {
                 var bf = new BinaryFormatter();
+                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
                 reader.Seek(0, SeekOrigin.Begin);
                 project = bf.Deserialize(reader) as TordalioProjectFile;
                 if (project != null)
