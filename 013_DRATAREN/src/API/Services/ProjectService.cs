@@ -22,6 +22,9 @@ namespace API.Services
         private readonly string _userProjects;
         private readonly string _blobStorageConnString;
         private readonly TelemetryClient _telemetryClient;
+        // The types a .tordalio file may hold: the project file, its input and its options.
+        private static readonly GalreVel.AllowedTypesBinder _projectFileBinder =
+            new(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
 
         public ProjectService(IConfiguration configuration, TelemetryClient telemetryClient)
         {
@@ -55,7 +58,7 @@ namespace API.Services
             {
                 await using var stream = await httpClient.GetStreamAsync(secureUri);
                 var bf = new BinaryFormatter();
-                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
+                bf.Binder = _projectFileBinder;
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)
                     data.Input.ModeACC = false;
@@ -239,7 +242,7 @@ namespace API.Services
             using (var stream = file.OpenReadStream())
             {
                 var bf = new BinaryFormatter();
-                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
+                bf.Binder = _projectFileBinder;
                 stream.Seek(0, SeekOrigin.Begin);
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)

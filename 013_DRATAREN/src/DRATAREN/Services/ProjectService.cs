@@ -15,6 +15,9 @@ namespace DRATAREN.Services
         private readonly string _userProjects;
         private readonly string _blobStorageConnString;
         private readonly TelemetryClient _telemetryClient;
+        // The types a .tordalio file may hold: the project file, its input and its options.
+        private static readonly GalreVel.AllowedTypesBinder _projectFileBinder =
+            new(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
 
         public ProjectService(IConfiguration configuration, TelemetryClient telemetryClient)
         {
@@ -48,7 +51,7 @@ namespace DRATAREN.Services
                 await using var stream = await httpClient.GetStreamAsync(serviceSasUrl);
 
                 var bf = new BinaryFormatter();
-                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
+                bf.Binder = _projectFileBinder;
                 data = bf.Deserialize(stream) as TordalioProjectFile;
                 if (data != null)
                     data.Input.ModeACC = false; 
@@ -205,7 +208,7 @@ namespace DRATAREN.Services
             using (var reader = file.OpenReadStream())
             {
                 var bf = new BinaryFormatter();
-                bf.Binder = new GalreVel.AllowedTypesBinder(typeof(TordalioProjectFile).Assembly, typeof(CalculationInput).Assembly);
+                bf.Binder = _projectFileBinder;
                 reader.Seek(0, SeekOrigin.Begin);
                 project = bf.Deserialize(reader) as TordalioProjectFile;
                 if (project != null)
