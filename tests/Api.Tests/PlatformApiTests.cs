@@ -184,6 +184,7 @@ public class PlatformApiTests(PlatformFixture fixture) : IClassFixture<PlatformF
     [InlineData("/CS", Cs, "\"i_Flags\":20,\"i_ProductTypes\":[\"CSX999\"]", -11)]         // unknown product
     [InlineData("/CS_TechData", "\"i_Typ\":\"CSX999Y\",\"i_Net\":100", "", -11)]            // unknown product
     [InlineData("/VELVORA", Velvora, "\"i_Flags\":20,\"i_ProductTypes\":[\"VX4-48\"],\"i_CR\":37", -59)] // CR step not offered
+    [InlineData("/CS", Cs, "\"i_Flags\":22,\"i_TOC\":2,\"i_TOL\":80,\"i_T0\":-30,\"i_TC\":50", -148)] // oil cooling, product without oil cooler data
     [InlineData("/HELICOM", Helicom, "\"i_T0\":45", -9)]                                       // the HELICOM server refuses the point
     public async Task A_request_the_input_checks_refuse_gets_their_error(string route, string baseFields, string fields, int error)
     {

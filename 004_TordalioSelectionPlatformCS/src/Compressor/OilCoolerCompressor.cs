@@ -174,8 +174,12 @@ public class OilCoolerCompressor : ICompressor<CompressorSystemInput, Compressor
         double oilVolumeFlow)
     {
         var oilCoolerCapacityInKiloWatt = UnitConverter.WattToKiloWatt(oilCoolerCapacity);
-        // The coefficient can be null here but is dereferenced without a check.
+        // A product without oil cooler coefficients offers no oil cooling.
         OilCoolerCoefficient? oilCoolerCoefficient = ProductRefrigerant.Coefficients?.OilCoolerCoefficient;
+        if (oilCoolerCoefficient is null)
+        {
+            return Result.Failure<double>(new AdditionalCoolingNotAvailable());
+        }
 
         var stepTemperature = defaultMaxOutletTemperatureInCelsius;
         for (var i = 0; i < MaxIterationsForOilCoolerOutletTemperature; i++)
