@@ -65,5 +65,9 @@ public class LimitsTests
 
         Assert.True(region.Type.Is(new RegionType.MotorVersion(2)));
         Assert.True(region.Type.Is<RegionType.AdditionalCooling>());
+
+        // "and" binds closer than "or".
+        var grouped = new LimitsRegions { TypeIdentifier = "motor 2 and Fan or all" };
+        Assert.True(grouped.Type.ContainsAll<RegionType.MotorVersion, RegionType.All>(CompositionOperator.Or));
     }
 }

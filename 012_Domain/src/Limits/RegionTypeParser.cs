@@ -96,10 +96,9 @@ public static class RegionTypeParser
         var idxAnd = regionString.IndexOf(" and ", StringComparison.OrdinalIgnoreCase);
         var idxOr = regionString.IndexOf(" or ", StringComparison.OrdinalIgnoreCase);
 
-        // This splits at whichever operator appears first, with no precedence and right-nested
-        // results. For example, "A or B and C" becomes Or(A, And(B, C)), and "A and B or C"
-        // becomes And(A, Or(B, C)).
-        if (idxAnd >= 0 && (idxOr < 0 || idxAnd < idxOr))
+        // "and" binds closer than "or": the text splits at "and" only when it holds no "or", so
+        // "A or B and C" becomes Or(A, And(B, C)), and "A and B or C" becomes Or(And(A, B), C).
+        if (idxAnd >= 0 && idxOr < 0)
         {
             var left = regionString[..idxAnd];
             // The offset 5 is the length of " and " and skips the operator and its surrounding
