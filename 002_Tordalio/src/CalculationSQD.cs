@@ -1388,9 +1388,9 @@ namespace Tordalio
 
 			var r = new GetGenericListResult<enNumberOfRefPasses>();
 			int newindex = -1;
-			// bestindex stays -1 here, so the fallback sets NewItemIndex to -1.
 			int bestindex = -1;
 			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses, ref newindex);
+			bestindex = newindex;
 			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses2, ref newindex);
 			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses4, ref newindex);
 			GetSQDNumberOfRefPasses_Fill(r, enNumberOfRefPasses.RefPasses8, ref newindex);
