@@ -618,6 +618,7 @@ namespace Tordalio.Selection.Platform.Data.DbContexts
 
             // Keyed by ProductId alone, so each product has at most one second-position hint.
             modelBuilder.Entity<SecondPositionHintsForProduct>().HasKey(secondPositionHint => new { secondPositionHint.ProductId });
+            modelBuilder.Entity<SecondPositionHintsForProduct>().Property(secondPositionHint => secondPositionHint.ProductId).ValueGeneratedNever();
 
             modelBuilder.Entity<ProductRefrigerant>(entity =>
             {

@@ -1468,13 +1468,9 @@ namespace Tordalio.Selection.Platform.Data.Migrations
 
             modelBuilder.Entity("Domain.Models.BriroLixEntities.SecondPositionHintsForProduct", b =>
                 {
-                    // ProductId here is an identity column, so SQL Server assigns it on insert. A
-                    // row cannot be given a chosen product's Id through a normal EF insert.
+                    // ProductId holds the product's Id, so it is not generated.
                     b.Property<int>("ProductId")
-                        .ValueGeneratedOnAdd()
                         .HasColumnType("int");
-
-                    SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("ProductId"));
 
                     b.Property<int?>("DesignCurrentHint")
                         .HasColumnType("int");

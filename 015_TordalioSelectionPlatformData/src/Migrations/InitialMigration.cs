@@ -399,8 +399,7 @@ namespace Tordalio.Selection.Platform.Data.Migrations
                 name: "SecondPositionHintsForProducts",
                 columns: table => new
                 {
-                    ProductId = table.Column<int>(type: "int", nullable: false)
-                        .Annotation("SqlServer:Identity", "1, 1"),
+                    ProductId = table.Column<int>(type: "int", nullable: false),
                     DesignCurrentHint = table.Column<int>(type: "int", nullable: true)
                 },
                 constraints: table =>
@@ -3944,13 +3943,10 @@ namespace Tordalio.Selection.Platform.Data.Migrations
 
             modelBuilder.Entity("Domain.Models.BriroLixEntities.SecondPositionHintsForProduct", b =>
                 {
-                    // ProductId is the whole key here and is an identity column, so SQL Server
-                    // assigns it on insert. No foreign key to Products is declared for this table.
+                    // ProductId is the whole key here and holds the product's Id, so it is not
+                    // generated. No foreign key to Products is declared for this table.
                     b.Property<int>("ProductId")
-                        .ValueGeneratedOnAdd()
                         .HasColumnType("int");
-
-                    SqlServerPropertyBuilderExtensions.UseIdentityColumn(b.Property<int>("ProductId"));
 
                     b.Property<int?>("DesignCurrentHint")
                         .HasColumnType("int");
