@@ -129,10 +129,28 @@ namespace Tordalio
                                             val.type = enSqlResType.Int;
                                         }
 
+                                        if (fieldType == typeof(long) || fieldType == typeof(uint) || fieldType == typeof(ulong))
+                                        {
+                                            val.i = (int)Convert.ToInt64(myReader.GetValue(idx));
+                                            val.type = enSqlResType.Int;
+                                        }
+
                                         if (fieldType == typeof(double))
                                         {
                                             val.d = myReader.GetDouble(idx);
                                             val.type = enSqlResType.Dbl;
+                                        }
+
+                                        if (fieldType == typeof(decimal))
+                                        {
+                                            val.d = (double)myReader.GetDecimal(idx);
+                                            val.type = enSqlResType.Dbl;
+                                        }
+
+                                        if (fieldType == typeof(DateTime))
+                                        {
+                                            val.dt = myReader.GetDateTime(idx);
+                                            val.type = enSqlResType.DateTime;
                                         }
                                         if (fieldType == typeof(bool))
                                         {
