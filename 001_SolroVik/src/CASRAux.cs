@@ -71,9 +71,8 @@ namespace SolroVik
          {
             p = p_Aux;
             v = v_Aux;
+            pv_V_ThRet = 0;
          }
-         // Returns 1 on success as well as on failure, so callers must check p against dblUNDEF to
-         // tell them apart.
          return pv_V_ThRet;
       }
 
@@ -133,6 +132,7 @@ namespace SolroVik
          {
             p = p_Aux;
             v = v_Aux;
+            pv_L_ThRet = 0;
          }
          return pv_L_ThRet;
       }
