@@ -59,6 +59,7 @@ namespace Tordalio.Selection.Platform.Compressor
                 output.OutletTemperature += compressorOutput.OutletTemperature * compressorOutput.MassFlow;
                 output.CurrentConsumption += compressorOutput.CurrentConsumption;
                 output.CosPhi += compressorOutput.CosPhi * compressorOutput.CurrentConsumption;
+                output.IsRefrigerantCO2 |= compressorOutput.IsRefrigerantCO2;
             }
 
             if (output.MassFlow != 0)
