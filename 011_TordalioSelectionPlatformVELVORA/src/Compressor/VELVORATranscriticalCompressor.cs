@@ -156,9 +156,9 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
             : input.FrequencyInverter.Frequency;
 
         GridFrequency gridFrequency = input.ElectricGrid.Frequency;
-        // The factor is 1750/1450 ≈ 1.207 on a 60 Hz grid and 1 otherwise, and it is applied even
-        // when an inverter sets the frequency.
-        double rpmCorrectionFactor = (gridFrequency == GridFrequency.Hz60 ? 1750d : PolynomialFitReferenceRpm)
+        // The factor is 1750/1450 ≈ 1.207 on a 60 Hz grid and 1 otherwise. An internal inverter
+        // already gives the speed from its own frequency, so it takes 1.
+        double rpmCorrectionFactor = (gridFrequency == GridFrequency.Hz60 && inverterType != FrequencyInverterType.INTERNAL ? 1750d : PolynomialFitReferenceRpm)
             / PolynomialFitReferenceRpm;
 
         Frequency = input.FrequencyInverter.Frequency;
@@ -179,7 +179,8 @@ public class VELVORATranscriticalCompressor : VELVORACompressor
             massFlow *= frequency / (int)gridFrequency;
         }
 
-        // The polynomials were determined at 1450 rpm; 60 Hz grids are corrected to 1750 rpm.
+        // The polynomials were determined at 1450 rpm; 60 Hz grids are corrected to 1750 rpm unless
+        // an internal inverter sets the speed.
         massFlow *= rpmCorrectionFactor;
         PowerConsumption = UnitConverter.KiloWattToWatt(powerConsumptionKiloWatt * rpmCorrectionFactor);
 
