@@ -641,7 +641,7 @@ namespace Tordalio
 
         }
 
-        public int UpdateQuery_WEB(string dbtable, List<KeyValuePair<string, string>> data, string where, Dictionary<string, object> whereParams = null)
+        public int UpdateQuery_WEB(string dbtable, List<KeyValuePair<string, string>> data, string where)
         {
 
             SqlDBResult sqlResult = new SqlDBResult();
@@ -699,13 +699,6 @@ namespace Tordalio
 
                             SqlCommand myCommand = new SqlCommand(cols, myConnection);
                             myCommand.Parameters.AddRange(sqlParams.ToArray());
-                            if (whereParams != null)
-                            {
-                                foreach (KeyValuePair<string, object> whereParam in whereParams)
-                                {
-                                    myCommand.Parameters.Add(new SqlParameter(whereParam.Key, whereParam.Value));
-                                }
-                            }
 
                             myCommand.ExecuteNonQuery();
 
